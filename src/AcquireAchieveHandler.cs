@@ -1,0 +1,44 @@
+using UnityEngine;
+using ClientCommon;
+using ClientCommon.CommandBody;
+using ClientCommon.ServerEventBody;
+using ClientCommon.ClientRet;
+using ExitGames.Client.Photon;
+using ClientCommon.ReturnCode;
+
+/// <summary>
+/// Sends a successful achievement reward reply on to the game UI controller. Any other return code
+/// is only logged.
+/// </summary>
+public class AcquireAchieveHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+	
+	public AcquireAchieveHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+	
+	override public byte Code
+	{
+		get
+		{
+			return (byte)OperationCode.AcquireAchieve;
+		}
+	}
+	
+	override public void OnHandleResponse(OperationResponse response)
+	{
+		Debug.Log("AcquireAchieveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		
+		// The body is read before the return code is checked, so a failed reply is deserialized
+		// too, and then nothing is done with it.
+		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+		AcquireAchieveResponseBody body = Body.DeserializeRaw<AcquireAchieveResponseBody>(rawBody);
+		
+		if (response.ReturnCode == (short)ReturnCodes.Success)
+		{
+			_controller.ResponseAcquireAchieve(body);
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using ClientCommon;
+using ClientCommon.CommandBody;
+using ClientCommon.ServerEventBody;
+using ClientCommon.ClientRet;
+using ExitGames.Client.Photon;
+using ClientCommon.ReturnCode;
+
+/// <summary>
+/// Forwards a successful gold praise in the arena to the UI controller. Failures are only logged.
+/// </summary>
+public class ArenaGoldPraiseHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+	
+	public ArenaGoldPraiseHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+	
+	override public byte Code
+	{
+		get
+		{
+			return (byte)OperationCode.ArenaGoldPraise;
+		}
+	}
+	
+	override public void OnHandleResponse(OperationResponse response)
+	{
+		Debug.Log("ArenaGoldPraiseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		
+		// This is deserialized whatever the return code is, although the body is used only on
+		// success.
+		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+		ArenaGoldPraiseResponseBody body = Body.DeserializeRaw<ArenaGoldPraiseResponseBody>(rawBody);
+
+		if (response.ReturnCode == (short)ReturnCodes.Success)
+		{
+			_controller.ResponseArenaGoldPraise(body);
+		}
+	}
+}

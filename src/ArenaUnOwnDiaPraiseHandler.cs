@@ -1,0 +1,43 @@
+using UnityEngine;
+using ClientCommon;
+using ClientCommon.CommandBody;
+using ClientCommon.ServerEventBody;
+using ClientCommon.ClientRet;
+using ExitGames.Client.Photon;
+using ClientCommon.ReturnCode;
+
+/// <summary>
+/// Forwards a successful diamond praise in the arena to the UI controller. Failures are only
+/// logged.
+/// </summary>
+public class ArenaUnOwnDiaPraiseHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+	
+	public ArenaUnOwnDiaPraiseHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+	
+	override public byte Code
+	{
+		get
+		{
+			return (byte)OperationCode.ArenaUnOwnDiaPraise;
+		}
+	}
+	
+	override public void OnHandleResponse(OperationResponse response)
+	{
+		Debug.Log("ArenaUnOwnDiaPraiseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		
+		// The body is deserialized before the return code check, even for failed replies.
+		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+		ArenaUnOwnDiaPraiseResponseBody body = Body.DeserializeRaw<ArenaUnOwnDiaPraiseResponseBody>(rawBody);
+
+		if (response.ReturnCode == (short)ReturnCodes.Success)
+		{
+			_controller.ResponseArenaUnOwnDiaPraise(body);
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using ClientCommon;
+using ClientCommon.CommandBody;
+using ClientCommon.ServerEventBody;
+using ClientCommon.ClientRet;
+using ExitGames.Client.Photon;
+using ClientCommon.ReturnCode;
+
+/// <summary>
+/// Forwards the sorted warehouse to the UI on success. The log prefix does not match this class
+/// name, so searching the log by class name will not find it.
+/// </summary>
+public class ArrangeWarehouseHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+	
+	public ArrangeWarehouseHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+	
+	override public byte Code
+	{
+		get
+		{
+			return (byte)OperationCode.ArrangeWarehouse;
+		}
+	}
+	
+	override public void OnHandleResponse(OperationResponse response)
+	{
+		Debug.Log("WarehouseWithdrawItem::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		
+		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+		// This is deserialized for every return code, although only the success path uses it.
+		ArrangeWarehouseResponseBody body = Body.DeserializeRaw<ArrangeWarehouseResponseBody>(rawBody);
+
+		if (response.ReturnCode == (short)ReturnCodes.Success)
+		{
+			_controller.ResponseArrangeWarehouse(body);
+		}
+	}
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+using ClientCommon;
+using ClientCommon.CommandBody;
+using ClientCommon.ServerEventBody;
+using ClientCommon.ClientRet;
+using ExitGames.Client.Photon;
+using ClientCommon.ReturnCode;
+
+/// <summary>
+/// Forwards battle power rankings to the UI on success. Failures are only logged.
+/// </summary>
+public class BattlePowerRankingsHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+	
+	public BattlePowerRankingsHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+	
+	override public byte Code
+	{
+		get
+		{
+			return (byte)OperationCode.BattlePowerRankings;
+		}
+	}
+	
+	override public void OnHandleResponse(OperationResponse response)
+	{
+		Debug.Log("BattlePowerRankingsHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		// The body is deserialized before the return code check, even for failed replies.
+		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+		BattlePowerRankingsResponseBody body = Body.DeserializeRaw<BattlePowerRankingsResponseBody>(rawBody);
+
+		if (response.ReturnCode == (short)ReturnCodes.Success)
+		{
+			_controller.ResponseBattlePowerRankings(body);
+		}
+	}
+}

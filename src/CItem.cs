@@ -1,0 +1,9 @@
+/// <summary>
+/// Empty abstract base.
+/// </summary>
+public abstract class CItem {
+    protected CItem()
+    {
+
+    }
+}

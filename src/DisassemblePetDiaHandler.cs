@@ -1,0 +1,35 @@
+using ExitGames.Client.Photon;
+using ClientCommon;
+using UnityEngine;
+
+/// <summary>
+/// Passes a successful pet dia disassembly to the game screen; failures are only logged.
+/// </summary>
+public class DisassemblePetDiaHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+    public DisassemblePetDiaHandler(GameUIController controller)
+        : base(null)
+    {
+        _controller = controller;
+    }
+
+    public override byte Code
+    {
+        get { return (byte)CommandCode.DISASSEMBLE_PET_DIA; }
+    }
+
+    public override void OnHandleResponse(OperationResponse response)
+    {
+        Debug.Log("DisassemblePetDiaHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+        // The body is read only on success, so a failure reply needs no body.
+        if (response.ReturnCode == (short)ClientCommon.ReturnCode.SUCCESS)
+        {
+            var body = Body.DeserializeRaw<CommandBody.DisassemblePetDiaResponseBody>((byte[])response.Parameters[(byte)ParameterCode.BODY]);
+            _controller.ResponseDiaDisassemblePet(body);
+        }
+        else
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+public interface IDungeonKillCount
+{
+	/// <summary>
+	/// Carries no count; IDungeonKilledMonster is the one that passes a monster type.
+	/// </summary>
+	void UpdateDungeonKillCount();
+}

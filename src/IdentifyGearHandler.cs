@@ -1,0 +1,34 @@
+using UnityEngine;
+using ClientCommon;
+using ClientCommon.CommandBody;
+using ExitGames.Client.Photon;
+
+public class IdentifyGearHandler : PhotonOperationHandler {
+
+	GameUIController _controller;
+
+	public IdentifyGearHandler(GameUIController controller) : base(null){
+		_controller = controller;
+	}
+	
+	public override byte Code{
+		get{ return GameOperationCode.IdentifyGear; }
+	}
+	
+	public override void OnHandleResponse(OperationResponse response){
+		Debug.Log("IdentifyGearHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		
+		// Deserialized before the return code is checked, so every reply, including failures, must
+		// carry a Body parameter.
+		IdentifyGearResponseBody body = Body.DeserializeRaw<IdentifyGearResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
+		
+		if(response.ReturnCode == ReturnValue.OK){
+			_controller.ResponseIdentifyGear(body);
+		}else if(response.ReturnCode == ReturnValue.Error_NoBelongGuild) {
+			// Same toast text key as the guild shop uses for a no-guild reply.
+			_controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0 ,ToastPosition.Center);
+		}else {
+
+		}
+	}
+}

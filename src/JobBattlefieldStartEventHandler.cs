@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty MonoBehaviour placeholder; it holds no state or logic.
+/// </summary>
+public class JobBattlefieldStartEventHandler : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using ClientCommon;
+using ClientCommon.ServerEventBody;
+
+/// <summary>
+/// Passes a change of monster ownership from the server to the in-game controller as the whole
+/// body.
+/// </summary>
+public class MonsterOwnershipChangeEventHandler : PhotonEventHandler
+{
+    public MonsterOwnershipChangeEventHandler(InGameController controller)
+        : base(controller)
+    {
+    }
+
+    public override byte Code
+    {
+        get
+        {
+            return 0;
+        }
+    }
+
+    public override int? SubCode
+    {
+        get
+        {
+            return base.SubCode;
+        }
+    }
+
+    public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
+    {
+        InGameController playController = controller as InGameController;
+        if (playController != null)
+        {
+            // The Body parameter must be a byte array for this body type, or the cast throws.
+            SEBMonsterOwnershipChangeEventBody eventBody = Body.DeserializeRaw<SEBMonsterOwnershipChangeEventBody>((byte[])eventData.Parameters[FieldCode.Body]);
+            playController.ReceiveMonsterOwnershipChangeEvent(eventBody);
+        }
+    }
+}

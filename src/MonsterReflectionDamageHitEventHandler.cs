@@ -1,0 +1,51 @@
+using UnityEngine;
+using ClientCommon;
+using ClientCommon.ServerEventBody;
+using ClientCommon.PacketData;
+
+/// <summary>
+/// Passes reflected damage taken by a monster to the in-game controller, logging the killer when
+/// the monster dies.
+/// </summary>
+public class MonsterReflectionDamageHitEventHandler : PhotonEventHandler
+{
+    public MonsterReflectionDamageHitEventHandler(InGameController controller)
+        : base(controller)
+    {
+    }
+
+    public override byte Code
+    {
+        get
+        {
+            return 0;
+        }
+    }
+
+    public override int? SubCode
+    {
+        get
+        {
+            return base.SubCode;
+        }
+    }
+
+    public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
+    {
+        InGameController playController = controller as InGameController;
+        if (playController != null)
+        {
+            SEBMonsterReflectionDamageHitEventBody eventBody = Body.DeserializeRaw<SEBMonsterReflectionDamageHitEventBody>((byte[])eventData.Parameters[FieldCode.Body]);
+
+            // An hp of zero or less counts as a kill, and only then is the killer logged.
+            if (eventBody.hp <= 0)
+            {
+                // The attacker is cast to a hero attacker, so a kill by any other attacker kind
+                // throws here and the controller is never told.
+                Debug.Log("Monster Dead :: " + eventBody.monsterInstanceId + " Killer :: " + ((PDHeroAttacker)eventBody.attacker).accountHeroId);
+            }
+
+            playController.ReceiveMonsterReflectionHitEvent(eventBody);
+        }
+    }
+}

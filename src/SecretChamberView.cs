@@ -1,0 +1,55 @@
+using ClientCommon.PacketData;
+using UnityEngine;
+
+/// <summary>
+/// Base view; Awake builds a SecretDarknessController, so this view holds that subclass as its
+/// controller.
+/// </summary>
+public class SecretChamberView : InGame
+{
+    SecretChamberController _controller;
+
+    public SecretChamberView() : base()
+    {
+    }
+
+    public override IViewController Controller
+    {
+        get
+        {
+            return _controller;
+        }
+        protected set
+        {
+            // Any controller that is not a SecretDarknessController is stored as null.
+            _controller = value as SecretDarknessController;
+        }
+    }
+
+    public override void Awake()
+    {
+        Controller = new SecretDarknessController(this); 
+    }
+
+    protected override void Start()
+    {
+        base.Start();
+
+        _gameUI.ShowRightBottomBattleMenu(true);
+        _gameUI.ShowQuestInfo(false);
+        _gameUI.ShowAutoPlayerButton(true);
+        _gameUI.ShowRightTopMenu(false);
+        _gameUI.ShowLeftTopMenu(false);
+
+        if (InGameController.Inst != null)
+        {
+            ((InGame)InGameController.Inst.ControlledView).PlayStartBGM();
+        }
+    }
+
+
+    public override void PlayStartBGM()
+    {
+        PlayBGM("BGM_A_HiddenRoom");
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+
+/// <summary>
+/// Receives the broadcast that a hero got off a pet and forwards the body to the controller.
+/// </summary>
+public class UnRidePetEventHandler : PhotonEventHandler {
+    public UnRidePetEventHandler(InGameController controller)
+		: base(controller) {
+	}
+	
+	public override byte Code {
+		get {
+			return (byte)PhotonOperationCommon.PhotonEventCode.INVALIDVALUE;
+		}
+	}
+
+	public override int? SubCode {
+		get {
+			return base.SubCode;
+		}
+	}
+
+	public override void OnHandleEvent(EventData eventData) {
+		// The event is ignored unless the controller is an InGameController.
+		InGameController ctrlr = controller as InGameController;
+		if (ctrlr != null) {
+			// Raw bytes under EventBody are read as SEBUnRidePetEventBody.
+			ClientCommon.ServerEventBody.SEBUnRidePetEventBody eventBody = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBUnRidePetEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
+			ctrlr.ReceiveUnRidePetEvent(eventBody);
+		}
+	}
+}

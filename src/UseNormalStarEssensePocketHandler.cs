@@ -1,0 +1,42 @@
+using ClientCommon;
+using ClientCommon.CommandBody;
+using ExitGames.Client.Photon;
+using UnityEngine;
+
+/// <summary>
+/// Relays the reply to a normal star essence pocket use; code 0 forwards the body, 101 shows a
+/// toast, others are ignored.
+/// </summary>
+public class UseNormalStarEssensePocketHandler : PhotonOperationHandler
+{
+	private GameUIController _controller;
+
+	public override byte Code
+	{
+		get
+		{
+			return 0;
+		}
+	}
+
+	public UseNormalStarEssensePocketHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+
+	public override void OnHandleResponse(OperationResponse response)
+	{
+		Debug.Log((object)("UseNormalStarEssensePocketHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
+		// Parameter 2 is unpacked on every reply, not only on success.
+		UseNormalStarEssensePocketResponseBody useData = Body.DeserializeRaw<UseNormalStarEssensePocketResponseBody>((byte[])response.Parameters[(byte)2]);
+		switch (response.ReturnCode)
+		{
+		case 0:
+			_controller.ResponseUseNormalStarEssensePocket(useData);
+			break;
+		case 101:
+			_controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
+			break;
+		}
+	}
+}

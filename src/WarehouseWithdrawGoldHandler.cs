@@ -1,0 +1,42 @@
+using ClientCommon;
+using ClientCommon.CommandBody;
+using ExitGames.Client.Photon;
+using UnityEngine;
+
+/// <summary>
+/// Relays the reply to a gold withdrawal from the warehouse; code 0 forwards the body, 101 shows a
+/// toast.
+/// </summary>
+public class WarehouseWithdrawGoldHandler : PhotonOperationHandler
+{
+	private GameUIController _controller;
+
+	public override byte Code
+	{
+		get
+		{
+			return 0;
+		}
+	}
+
+	public WarehouseWithdrawGoldHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+
+	public override void OnHandleResponse(OperationResponse response)
+	{
+		Debug.Log((object)("WarehouseWithdrawItem::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
+		// Parameter 2 is unpacked for every reply, whatever the return code.
+		WarehouseWithdrawGoldResponseBody responseBody = Body.DeserializeRaw<WarehouseWithdrawGoldResponseBody>((byte[])response.Parameters[(byte)2]);
+		switch (response.ReturnCode)
+		{
+		case 0:
+			_controller.ResponseWarehouseWithdrawGold(responseBody);
+			break;
+		case 101:
+			_controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
+			break;
+		}
+	}
+}
