@@ -13,9 +13,6 @@ using ClientCommon.ItemData;
 using ClientCommon.MailData;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using DanceCube.Sound;
-using DanceCube.AssetBundle;
-using DanceCube.Notify;
 
 public partial class GameUIController
 {

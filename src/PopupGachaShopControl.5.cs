@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Amoeba;
 
 public partial class PopupGachaShopControl : MonoBehaviour
 {

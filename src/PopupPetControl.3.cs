@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections;
-using EasyMobile.Prototype;
 using RappelzHelper;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using BestHTTP.SocketIO;
 using LitJson;
 using RappelzWeb;
 using RappelzWebCommonLib;

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using RTLTMPro;
 using RappelzConstants;
 using DG.Tweening;
-using TNetSdk;
 
 public partial class PopupTrainingControl : MonoBehaviour {
 	#region FOH
