@@ -1,0 +1,789 @@
+// Stand-in for the engine's own player loop (stand-in only): scene builders, frames, the live objects.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Reflection;
+using System.Threading;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+	public static class EngineHost
+	{
+		sealed class Invocation
+		{
+			internal MonoBehaviour m_target;
+			internal string m_method;
+			internal float m_time;
+		}
+
+		sealed class PendingDestroy
+		{
+			internal Object m_target;
+			internal float m_time;
+		}
+
+		sealed class PendingLoad
+		{
+			internal string m_name;
+			internal LoadSceneMode m_mode;
+			internal AsyncOperation m_operation;
+		}
+
+		static readonly List<string> s_sceneNames = new List<string>();
+		static readonly Dictionary<string, Action> s_sceneBuilders = new Dictionary<string, Action>();
+		static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
+		static List<GameObject> s_objects = new List<GameObject>();
+		static List<Coroutine> s_coroutines = new List<Coroutine>();
+		static List<Invocation> s_invokes = new List<Invocation>();
+		static List<PendingDestroy> s_destroys = new List<PendingDestroy>();
+		static List<PendingLoad> s_loads = new List<PendingLoad>();
+		static int s_building;
+		static int s_deferred;
+		static int s_nextSceneHandle;
+		internal static int s_frame;
+		internal static bool s_quit;
+		internal static List<SceneData> LoadedScenes = new List<SceneData>();
+		internal static SceneData ActiveSceneData;
+		internal static SceneData DontDestroyScene;
+
+		static EngineHost()
+		{
+			Reset();
+		}
+
+		/// <summary>What a scene of that name holds: the builder creates its objects when the scene loads.</summary>
+		public static void RegisterScene(string name, Action build)
+		{
+			if (!s_sceneBuilders.ContainsKey(name))
+				s_sceneNames.Add(name);
+			s_sceneBuilders[name] = build;
+		}
+
+		/// <summary>An empty world: no objects, scenes, builders, pending work; time at zero.</summary>
+		public static void Reset()
+		{
+			s_sceneNames.Clear();
+			s_sceneBuilders.Clear();
+			s_objects = new List<GameObject>();
+			s_coroutines = new List<Coroutine>();
+			s_invokes = new List<Invocation>();
+			s_destroys = new List<PendingDestroy>();
+			s_loads = new List<PendingLoad>();
+			s_building = 0;
+			s_deferred = 0;
+			s_frame = 0;
+			s_quit = false;
+			Time.Reset();
+			PlayerPrefs.Unload();
+			DontDestroyScene = new SceneData { m_name = "DontDestroyOnLoad", m_handle = -1, m_buildIndex = -1, m_loaded = true };
+			ActiveSceneData = new SceneData { m_name = "", m_handle = ++s_nextSceneHandle, m_buildIndex = -1, m_loaded = true };
+			LoadedScenes = new List<SceneData> { ActiveSceneData };
+		}
+
+		/// <summary>Frames until Application.Quit or the limit, paced so that game time does not outrun the clock.</summary>
+		public static void Run(int maxFrames)
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			double elapsed = 0.0;
+			for (int i = 0; i < maxFrames && !s_quit; i++)
+			{
+				elapsed += Time.FrameStep;
+				Step();
+				int wait = (int)((elapsed - clock.Elapsed.TotalSeconds) * 1000.0);
+				if (wait > 0)
+					Thread.Sleep(wait);
+			}
+		}
+
+		/// <summary>One frame.</summary>
+		public static void Step()
+		{
+			s_frame++;
+			Time.Advance();
+			ProcessLoads();
+
+			foreach (MonoBehaviour mb in EnabledBehaviours())
+			{
+				if (!mb.m_started && mb.isActiveAndEnabled && !mb.m_destroyed)
+				{
+					mb.m_started = true;
+					SendMessage(mb, "Start");
+				}
+			}
+			SendToStarted("FixedUpdate");
+			ResumeCoroutines(typeof(WaitForFixedUpdate));
+			SendToStarted("Update");
+			RunInvokes();
+			ResumeCoroutines(null);
+			SendToStarted("LateUpdate");
+			ResumeCoroutines(typeof(WaitForEndOfFrame));
+			ProcessDestroys();
+		}
+
+		static List<MonoBehaviour> EnabledBehaviours()
+		{
+			List<MonoBehaviour> list = new List<MonoBehaviour>();
+			foreach (GameObject go in s_objects.ToArray())
+			{
+				if (!go.activeInHierarchy)
+					continue;
+				foreach (Component c in go.m_components)
+				{
+					MonoBehaviour mb = c as MonoBehaviour;
+					if (mb != null && mb.m_onEnabled)
+						list.Add(mb);
+				}
+			}
+			return list;
+		}
+
+		static void SendToStarted(string message)
+		{
+			foreach (MonoBehaviour mb in EnabledBehaviours())
+				if (mb.m_started && mb.m_onEnabled && !mb.m_destroyed)
+					SendMessage(mb, message);
+		}
+
+		// ---- objects ----
+
+		internal static IEnumerable<GameObject> LiveObjects() { return s_objects.ToArray(); }
+
+		internal static void Register(GameObject go, Type transformType)
+		{
+			if (s_building > 0)
+				go.m_placeholder = true;
+			Component.s_attaching = go;
+			go.m_transform = (Transform)Activator.CreateInstance(transformType, true);
+			go.m_components.Add(go.m_transform);
+			if (!go.m_asset)
+			{
+				go.m_scene = ActiveSceneData;
+				s_objects.Add(go);
+			}
+		}
+
+		internal static GameObject CreateAsset(string name)
+		{
+			return new GameObject(name, true, true, typeof(RectTransform));
+		}
+
+		internal static Transform CreatePlaceholderChild(Transform parent, string name)
+		{
+			GameObject go = new GameObject(name, true, parent.m_gameObject.m_asset, typeof(RectTransform));
+			go.m_transform.m_parent = parent;
+			parent.m_children.Add(go.m_transform);
+			return go.m_transform;
+		}
+
+		internal static IEnumerable<Object> FindObjects(Type type)
+		{
+			foreach (GameObject go in s_objects.ToArray())
+			{
+				if (!go.activeInHierarchy)
+					continue;
+				if (type.IsInstanceOfType(go))
+					yield return go;
+				foreach (Component c in go.m_components.ToArray())
+					if (type.IsInstanceOfType(c) && !c.m_destroyed)
+						yield return c;
+			}
+		}
+
+		internal static GameObject FindGameObject(string path)
+		{
+			string trimmed = path.TrimStart('/');
+			int slash = trimmed.IndexOf('/');
+			string first = slash < 0 ? trimmed : trimmed.Substring(0, slash);
+			GameObject found = null;
+			foreach (GameObject go in s_objects)
+			{
+				if (go.name == first && go.activeInHierarchy && (found == null || go.m_transform.m_parent == null))
+				{
+					found = go;
+					if (go.m_transform.m_parent == null)
+						break;
+				}
+			}
+			// 씬은 만들어지지 않았다: 없는 것은 빈 자리로 (an unwritten scene holds what is asked for)
+			if (found == null)
+				found = new GameObject(first, true, false, typeof(RectTransform));
+			if (slash < 0)
+				return found;
+			Transform t = found.m_transform.Find(trimmed.Substring(slash + 1));
+			return t == null ? null : t.m_gameObject;
+		}
+
+		internal static Component AddComponent(GameObject go, Type type)
+		{
+			if (type == typeof(Transform))
+				return null;
+			if (type == typeof(RectTransform))
+				return ToRectTransform(go);
+			foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
+				if (require.m_Type0 != null && go.GetComponent(require.m_Type0) == null)
+					AddComponent(go, require.m_Type0);
+			Component.s_attaching = go;
+			Component c;
+			try
+			{
+				c = (Component)Activator.CreateInstance(type, true);
+			}
+			catch (TargetInvocationException e)
+			{
+				throw e.InnerException;
+			}
+			c.m_gameObject = go;
+			go.m_components.Add(c);
+			Behaviour b = c as Behaviour;
+			if (b != null)
+				Refresh(b);
+			return c;
+		}
+
+		internal static Component AddBlank(GameObject go, Type type)
+		{
+			if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type) || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+				return null;
+			return AddComponent(go, type);
+		}
+
+		static RectTransform ToRectTransform(GameObject go)
+		{
+			RectTransform rt = go.m_transform as RectTransform;
+			if (rt != null)
+				return rt;
+			Transform old = go.m_transform;
+			Component.s_attaching = go;
+			rt = (RectTransform)Activator.CreateInstance(typeof(RectTransform), true);
+			rt.m_parent = old.m_parent;
+			rt.m_children = old.m_children;
+			rt.m_localPosition = old.m_localPosition;
+			rt.m_localRotation = old.m_localRotation;
+			rt.m_localScale = old.m_localScale;
+			if (old.m_parent != null)
+				old.m_parent.m_children[old.m_parent.m_children.IndexOf(old)] = rt;
+			foreach (Transform child in rt.m_children)
+				child.m_parent = rt;
+			go.m_components[go.m_components.IndexOf(old)] = rt;
+			go.m_transform = rt;
+			old.m_destroyed = true;
+			return rt;
+		}
+
+		// ---- life cycle ----
+
+		internal static void Refresh(Behaviour b)
+		{
+			MonoBehaviour mb = b as MonoBehaviour;
+			if (mb == null || s_deferred > 0 || mb.m_destroyed || mb.m_gameObject.m_asset)
+				return;
+			GameObject go = mb.m_gameObject;
+			if (go.activeInHierarchy && !mb.m_awoken)
+			{
+				mb.m_awoken = true;
+				SendMessage(mb, "Awake");
+				if (mb.m_destroyed)
+					return;
+			}
+			bool active = go.activeInHierarchy;
+			bool enable = active && mb.m_enabled && mb.m_awoken;
+			if (enable && !mb.m_onEnabled)
+			{
+				mb.m_onEnabled = true;
+				SendMessage(mb, "OnEnable");
+			}
+			else if (!enable && mb.m_onEnabled)
+			{
+				mb.m_onEnabled = false;
+				SendMessage(mb, "OnDisable");
+			}
+			if (!active)
+				StopCoroutines(mb, c => true);
+		}
+
+		internal static void RefreshTree(GameObject go)
+		{
+			if (s_deferred > 0 || go.m_asset)
+				return;
+			foreach (Component c in go.m_components.ToArray())
+			{
+				Behaviour b = c as Behaviour;
+				if (b != null)
+					Refresh(b);
+			}
+			foreach (Transform child in go.m_transform.m_children.ToArray())
+				RefreshTree(child.m_gameObject);
+		}
+
+		internal static MethodInfo FindMethod(Type type, string name)
+		{
+			string key = type.AssemblyQualifiedName + ":" + name;
+			MethodInfo method;
+			if (s_methods.TryGetValue(key, out method))
+				return method;
+			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (m.Name == name && m.GetParameters().Length <= 1 && (method == null || m.GetParameters().Length == 0))
+						method = m;
+				}
+				if (method != null)
+					break;
+			}
+			s_methods[key] = method;
+			return method;
+		}
+
+		static void SendMessage(MonoBehaviour mb, string message)
+		{
+			MethodInfo method = FindMethod(mb.GetType(), message);
+			if (method == null || method.GetParameters().Length != 0)
+				return;
+			try
+			{
+				IEnumerator routine = method.Invoke(mb, null) as IEnumerator;
+				if (routine != null)
+					StartCoroutine(mb, routine, null);
+			}
+			catch (TargetInvocationException e)
+			{
+				Debug.Exception(e.InnerException);
+			}
+		}
+
+		// ---- coroutines ----
+
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		{
+			if (routine == null)
+				throw new NullReferenceException("routine is null");
+			if (owner.m_destroyed || !owner.m_gameObject.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				return null;
+			}
+			Coroutine c = new Coroutine { m_owner = owner, m_root = routine, m_methodName = methodName };
+			c.m_stack.Push(routine);
+			s_coroutines.Add(c);
+			Advance(c);
+			return c;
+		}
+
+		static void Advance(Coroutine c)
+		{
+			c.m_wait = null;
+			while (!c.m_done)
+			{
+				if (c.m_stack.Count == 0 || c.m_owner.m_destroyed)
+				{
+					c.m_done = true;
+					return;
+				}
+				IEnumerator top = c.m_stack.Peek();
+				bool more;
+				try
+				{
+					more = top.MoveNext();
+				}
+				catch (Exception e)
+				{
+					Debug.Exception(e);
+					c.m_done = true;
+					return;
+				}
+				if (c.m_done)
+					return;
+				if (!more)
+				{
+					c.m_stack.Pop();
+					continue;
+				}
+				object yielded = top is CustomYieldInstruction ? null : top.Current;
+				c.m_resumeFrame = s_frame;
+				if (yielded == null)
+					return;
+				WaitForSeconds seconds = yielded as WaitForSeconds;
+				if (seconds != null)
+				{
+					c.m_wait = seconds;
+					c.m_resumeTime = Time.time + seconds.m_seconds;
+					return;
+				}
+				IEnumerator nested = yielded as IEnumerator;
+				if (nested != null)
+				{
+					c.m_stack.Push(nested);
+					continue;
+				}
+				Coroutine other = yielded as Coroutine;
+				if (other != null && other.m_done)
+					continue;
+				c.m_wait = yielded;
+				return;
+			}
+		}
+
+		static bool Ready(Coroutine c, Type phase)
+		{
+			object wait = c.m_wait;
+			if (phase != null)
+				return wait != null && wait.GetType() == phase;
+			if (c.m_resumeFrame >= s_frame || wait is WaitForFixedUpdate || wait is WaitForEndOfFrame)
+				return false;
+			if (wait == null)
+				return true;
+			if (wait is WaitForSeconds)
+				return Time.time >= c.m_resumeTime;
+			Coroutine other = wait as Coroutine;
+			if (other != null)
+				return other.m_done;
+			AsyncOperation operation = wait as AsyncOperation;
+			if (operation != null)
+				return operation.isDone;
+			return true;
+		}
+
+		static void ResumeCoroutines(Type phase)
+		{
+			foreach (Coroutine c in s_coroutines.ToArray())
+			{
+				if (c.m_done)
+					continue;
+				if (c.m_owner.m_destroyed)
+				{
+					c.m_done = true;
+					continue;
+				}
+				if (Ready(c, phase))
+					Advance(c);
+			}
+			s_coroutines.RemoveAll(c => c.m_done);
+		}
+
+		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+		{
+			foreach (Coroutine c in s_coroutines)
+				if (c.m_owner == (object)owner && !c.m_done && match(c))
+					c.m_done = true;
+		}
+
+		// ---- Invoke ----
+
+		internal static void Invoke(MonoBehaviour target, string method, float time)
+		{
+			s_invokes.Add(new Invocation { m_target = target, m_method = method, m_time = Time.time + time });
+		}
+
+		internal static void CancelInvoke(MonoBehaviour target, string method)
+		{
+			s_invokes.RemoveAll(i => i.m_target == (object)target && (method == null || i.m_method == method));
+		}
+
+		static void RunInvokes()
+		{
+			foreach (Invocation invocation in s_invokes.ToArray())
+			{
+				if (invocation.m_time > Time.time || !s_invokes.Contains(invocation))
+					continue;
+				s_invokes.Remove(invocation);
+				if (!invocation.m_target.m_destroyed)
+					SendMessage(invocation.m_target, invocation.m_method);
+			}
+		}
+
+		// ---- destruction ----
+
+		internal static void ScheduleDestroy(Object obj, float t)
+		{
+			s_destroys.Add(new PendingDestroy { m_target = obj, m_time = Time.time + t });
+		}
+
+		static void ProcessDestroys()
+		{
+			foreach (PendingDestroy pending in s_destroys.ToArray())
+			{
+				if (pending.m_time > Time.time)
+					continue;
+				s_destroys.Remove(pending);
+				DestroyNow(pending.m_target);
+			}
+		}
+
+		internal static void DestroyNow(Object obj)
+		{
+			if (obj.m_destroyed)
+				return;
+			GameObject go = obj as GameObject;
+			Component component = obj as Component;
+			if (go != null)
+			{
+				List<GameObject> tree = new List<GameObject>();
+				Collect(go.m_transform, tree);
+				foreach (GameObject g in tree)
+					foreach (Component c in g.m_components.ToArray())
+						Disable(c);
+				foreach (GameObject g in tree)
+					foreach (Component c in g.m_components.ToArray())
+						Finish(c);
+				foreach (GameObject g in tree)
+				{
+					g.m_destroyed = true;
+					s_objects.Remove(g);
+				}
+				if (go.m_transform.m_parent != null)
+					go.m_transform.m_parent.m_children.Remove(go.m_transform);
+				go.m_transform.m_parent = null;
+			}
+			else if (component != null)
+			{
+				if (component is Transform)
+					return;
+				Disable(component);
+				Finish(component);
+				component.m_gameObject.m_components.Remove(component);
+			}
+			else
+				obj.m_destroyed = true;
+		}
+
+		static void Collect(Transform t, List<GameObject> tree)
+		{
+			tree.Add(t.m_gameObject);
+			foreach (Transform child in t.m_children)
+				Collect(child, tree);
+		}
+
+		static void Disable(Component c)
+		{
+			MonoBehaviour mb = c as MonoBehaviour;
+			if (mb != null && mb.m_onEnabled)
+			{
+				mb.m_onEnabled = false;
+				SendMessage(mb, "OnDisable");
+			}
+		}
+
+		static void Finish(Component c)
+		{
+			MonoBehaviour mb = c as MonoBehaviour;
+			if (mb != null)
+			{
+				StopCoroutines(mb, x => true);
+				CancelInvoke(mb, null);
+				if (mb.m_awoken && !mb.m_destroyed)
+					SendMessage(mb, "OnDestroy");
+			}
+			c.m_destroyed = true;
+		}
+
+		// ---- Instantiate ----
+
+		internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+		{
+			if ((object)original == null || original.m_destroyed)
+				throw new ArgumentException("The Object you want to instantiate is null.");
+			GameObject source = original as GameObject;
+			if (source == null && original is Component)
+				source = ((Component)original).m_gameObject;
+			if (source == null)
+			{
+				Object copy = original.CloneShallow();
+				copy.m_instanceId = Object.NextInstanceId();
+				copy.name = original.name + "(Clone)";
+				return copy;
+			}
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceComparer.Instance);
+			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
+			s_deferred++;
+			GameObject root;
+			try
+			{
+				root = CloneTree(source, map, pairs);
+				root.name = source.name + "(Clone)";
+				foreach (KeyValuePair<Component, Component> pair in pairs)
+					CopyFields(pair.Key, pair.Value, map);
+				if (parent != null)
+					root.m_transform.SetParent(parent, worldPositionStays);
+				if (position.HasValue)
+					root.m_transform.position = position.Value;
+				if (rotation.HasValue)
+					root.m_transform.rotation = rotation.Value;
+			}
+			finally
+			{
+				s_deferred--;
+			}
+			RefreshTree(root);
+			return original is GameObject ? root : map[original];
+		}
+
+		static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
+		{
+			GameObject go = new GameObject(source.name, source.m_placeholder, false, source.m_transform.GetType());
+			go.m_activeSelf = source.m_activeSelf;
+			go.tag = source.tag;
+			go.layer = source.layer;
+			map[source] = go;
+			map[source.m_transform] = go.m_transform;
+			pairs.Add(new KeyValuePair<Component, Component>(source.m_transform, go.m_transform));
+			foreach (Component c in source.m_components)
+			{
+				if (c is Transform || c.m_destroyed)
+					continue;
+				Component.s_attaching = go;
+				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				copy.m_gameObject = go;
+				go.m_components.Add(copy);
+				map[c] = copy;
+				pairs.Add(new KeyValuePair<Component, Component>(c, copy));
+			}
+			foreach (Transform child in source.m_transform.m_children)
+			{
+				GameObject childCopy = CloneTree(child.m_gameObject, map, pairs);
+				childCopy.m_transform.m_parent = go.m_transform;
+				go.m_transform.m_children.Add(childCopy.m_transform);
+			}
+			return go;
+		}
+
+		// 엔진은 직렬화된 값만 복사한다 (the engine copies serialized state: the engine's own types whole, scripts' public and [SerializeField] fields)
+		static void CopyFields(Component source, Component target, Dictionary<Object, Object> map)
+		{
+			Assembly engine = typeof(Object).Assembly;
+			for (Type t = source.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			{
+				foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (field.Name == "m_parent" || field.Name == "m_children")
+						continue;
+					if (t.Assembly != engine && !field.IsPublic && !field.IsDefined(typeof(SerializeField), false))
+						continue;
+					if (field.IsNotSerialized || field.IsInitOnly || typeof(Delegate).IsAssignableFrom(field.FieldType) || typeof(IDictionary).IsAssignableFrom(field.FieldType))
+						continue;
+					field.SetValue(target, CopyValue(field.GetValue(source), map));
+				}
+			}
+			Behaviour b = source as Behaviour;
+			if (b != null)
+				((Behaviour)target).m_enabled = b.m_enabled;
+		}
+
+		static object CopyValue(object value, Dictionary<Object, Object> map)
+		{
+			Object obj = value as Object;
+			if (obj != null)
+			{
+				Object mapped;
+				return map.TryGetValue(obj, out mapped) ? mapped : value;
+			}
+			Array array = value as Array;
+			if (array != null)
+			{
+				Array copy = (Array)array.Clone();
+				for (int i = 0; i < copy.Length; i++)
+					if (copy.GetValue(i) is Object)
+						copy.SetValue(CopyValue(copy.GetValue(i), map), i);
+				return copy;
+			}
+			IList list = value as IList;
+			if (list != null && value.GetType().IsGenericType)
+			{
+				IList copy = (IList)Activator.CreateInstance(value.GetType());
+				foreach (object item in list)
+					copy.Add(CopyValue(item, map));
+				return copy;
+			}
+			return value;
+		}
+
+		sealed class ReferenceComparer : IEqualityComparer<Object>
+		{
+			internal static readonly ReferenceComparer Instance = new ReferenceComparer();
+			public bool Equals(Object x, Object y) { return ReferenceEquals(x, y); }
+			public int GetHashCode(Object obj) { return obj.m_instanceId; }
+		}
+
+		// ---- scenes ----
+
+		internal static string SceneNameAt(int buildIndex)
+		{
+			return buildIndex >= 0 && buildIndex < s_sceneNames.Count ? s_sceneNames[buildIndex] : buildIndex.ToString();
+		}
+
+		internal static AsyncOperation LoadScene(string name, LoadSceneMode mode)
+		{
+			AsyncOperation operation = new AsyncOperation();
+			s_loads.Add(new PendingLoad { m_name = name, m_mode = mode, m_operation = operation });
+			return operation;
+		}
+
+		static void ProcessLoads()
+		{
+			foreach (PendingLoad load in s_loads.ToArray())
+			{
+				load.m_operation.m_progress = 0.9f;
+				if (!load.m_operation.allowSceneActivation)
+					continue;
+				s_loads.Remove(load);
+				BuildScene(load.m_name, load.m_mode);
+				load.m_operation.m_done = true;
+			}
+		}
+
+		static void BuildScene(string name, LoadSceneMode mode)
+		{
+			if (mode == LoadSceneMode.Single)
+			{
+				foreach (GameObject go in s_objects.ToArray())
+					if (!go.m_destroyed && go.m_transform.m_parent == null && go.m_scene != DontDestroyScene)
+						DestroyNow(go);
+				foreach (SceneData data in LoadedScenes)
+					data.m_loaded = false;
+				LoadedScenes.Clear();
+				Time.LevelLoaded();
+			}
+			SceneData scene = new SceneData { m_name = name, m_handle = ++s_nextSceneHandle, m_buildIndex = s_sceneNames.IndexOf(name), m_loaded = true };
+			LoadedScenes.Add(scene);
+			SceneData previous = ActiveSceneData;
+			ActiveSceneData = scene;
+			int first = s_objects.Count;
+			Action build;
+			s_building++;
+			s_deferred++;
+			try
+			{
+				if (s_sceneBuilders.TryGetValue(name, out build) && build != null)
+					build();
+			}
+			catch (Exception e)
+			{
+				Debug.Exception(e);
+			}
+			finally
+			{
+				s_building--;
+				s_deferred--;
+			}
+			if (mode == LoadSceneMode.Additive && previous != null && previous.m_loaded)
+				ActiveSceneData = previous;
+			List<GameObject> created = s_objects.GetRange(first, s_objects.Count - first);
+			foreach (GameObject go in created)
+				if (go.m_transform.m_parent == null && !go.m_destroyed)
+					RefreshTree(go);
+		}
+
+		internal static void UnloadScene(SceneData scene)
+		{
+			foreach (GameObject go in s_objects.ToArray())
+				if (!go.m_destroyed && go.m_transform.m_parent == null && go.m_scene == scene)
+					DestroyNow(go);
+			scene.m_loaded = false;
+			LoadedScenes.Remove(scene);
+			if (ActiveSceneData == scene && LoadedScenes.Count > 0)
+				ActiveSceneData = LoadedScenes[0];
+		}
+	}
+}

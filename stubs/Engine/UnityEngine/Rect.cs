@@ -1,0 +1,16 @@
+// Stand-in for the engine's rectangle (UnityEngine.Rect).
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Rect
+	{
+		public float x;
+		public float y;
+		public float width;
+		public float height;
+
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+	}
+}

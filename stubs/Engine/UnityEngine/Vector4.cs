@@ -1,0 +1,18 @@
+// Stand-in for the engine's 4D vector (UnityEngine.Vector4).
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Vector4
+	{
+		public float x;
+		public float y;
+		public float z;
+		public float w;
+
+		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+		public static Vector4 zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
+	}
+}
