@@ -115,6 +115,9 @@ namespace UnityEngine
 			SendToStarted("FixedUpdate");
 			ResumeCoroutines(typeof(WaitForFixedUpdate));
 			SendToStarted("Update");
+			foreach (Object agent in FindObjects(typeof(NavMeshAgent)))
+				if (((NavMeshAgent)agent).enabled)
+					((NavMeshAgent)agent).Tick(Time.deltaTime);
 			RunInvokes();
 			ResumeCoroutines(null);
 			SendToStarted("LateUpdate");

@@ -1,0 +1,103 @@
+// Stand-in for the engine's animation objects (Animator, controllers, curves): parameters held and read back, nothing animated.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum AnimatorControllerParameterType
+	{
+		Float = 1,
+		Int = 3,
+		Bool = 4,
+		Trigger = 9
+	}
+
+	public class RuntimeAnimatorController : Object
+	{
+	}
+
+	public class AnimatorOverrideController : RuntimeAnimatorController
+	{
+	}
+
+	public class Avatar : Object
+	{
+	}
+
+	public struct AnimatorStateInfo
+	{
+		internal int m_nameHash;
+		internal float m_normalizedTime;
+
+		public float normalizedTime { get { return m_normalizedTime; } }
+		public bool IsName(string name) { return Animator.StringToHash(name) == m_nameHash; }
+	}
+
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, object> m_parameters = new Dictionary<string, object>();
+
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		public Avatar avatar { get; set; }
+		public float speed { get; set; } = 1f;
+
+		public static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
+
+		public void SetBool(string name, bool value) { m_parameters[name] = value; }
+		public bool GetBool(string name) { object v; return m_parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
+		public void SetFloat(string name, float value) { m_parameters[name] = value; }
+		public float GetFloat(string name) { object v; return m_parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
+		public void SetInteger(string name, int value) { m_parameters[name] = value; }
+		public void SetTrigger(string name) { m_parameters[name] = true; }
+		public void ResetTrigger(string name) { m_parameters[name] = false; }
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+	}
+
+	public abstract class StateMachineBehaviour : ScriptableObject
+	{
+		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+	}
+
+	public class ScriptableObject : Object
+	{
+	}
+
+	[Serializable]
+	public struct Keyframe
+	{
+		public float time;
+		public float value;
+
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
+	}
+
+	[Serializable]
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+		// 키 사이를 곧게 잇는다 (linear between keys)
+		public float Evaluate(float time)
+		{
+			if (keys == null || keys.Length == 0)
+				return 0f;
+			if (time <= keys[0].time)
+				return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+			{
+				if (time <= keys[i].time)
+				{
+					float span = keys[i].time - keys[i - 1].time;
+					float t = span > 0f ? (time - keys[i - 1].time) / span : 1f;
+					return Mathf.LerpUnclamped(keys[i - 1].value, keys[i].value, t);
+				}
+			}
+			return keys[keys.Length - 1].value;
+		}
+	}
+}

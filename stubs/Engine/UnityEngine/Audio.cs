@@ -1,0 +1,32 @@
+// Stand-in for the engine's audio (AudioSource, AudioClip, AudioListener): values held, nothing heard.
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		public float length { get; internal set; }
+	}
+
+	public class AudioListener : Behaviour
+	{
+		public static float volume { get; set; } = 1f;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip { get; set; }
+		public float volume { get; set; } = 1f;
+		public float pitch { get; set; } = 1f;
+		public float time { get; set; }
+		public bool loop { get; set; }
+		public bool mute { get; set; }
+		public bool playOnAwake { get; set; } = true;
+		public float spatialBlend { get; set; }
+		public bool isPlaying { get; private set; }
+
+		public void Play() { isPlaying = clip != null; time = 0f; }
+		public void Stop() { isPlaying = false; time = 0f; }
+		public void Pause() { isPlaying = false; }
+		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+	}
+}
