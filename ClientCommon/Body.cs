@@ -1,19 +1,21 @@
+using System.Text;
+using LitJson;
+
 namespace ClientCommon
 {
 	/// <summary>
-	/// Base of every command, response and event body. A shell so that the parts written side by
-	/// side can start; the protocol part fills in the serialization.
+	/// Base of every command, response and event body: its public fields travel as JSON (UTF-8) under a parameter key.
 	/// </summary>
 	public class Body
 	{
 		public static byte[] SerializeRaw(Body body)
 		{
-			throw new System.NotImplementedException();
+			return Encoding.UTF8.GetBytes(JsonMapper.ToJson(body));
 		}
 
-		public static T DeserializeRaw<T>(byte[] rawBody) where T : Body, new()
+		public static T DeserializeRaw<T>(byte[] rawBody) where T : Body
 		{
-			throw new System.NotImplementedException();
+			return JsonMapper.ToObject<T>(Encoding.UTF8.GetString(rawBody));
 		}
 	}
 }
