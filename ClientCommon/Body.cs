@@ -1,3 +1,4 @@
+using System;
 using System.Text;
 using LitJson;
 
@@ -8,6 +9,13 @@ namespace ClientCommon
 	/// </summary>
 	public class Body
 	{
+		static Body()
+		{
+			// LitJson has no Guid mapping: ids travel as their string form
+			JsonMapper.RegisterExporter<Guid>((value, writer) => writer.Write(value.ToString()));
+			JsonMapper.RegisterImporter<string, Guid>(value => new Guid(value));
+		}
+
 		public static byte[] SerializeRaw(Body body)
 		{
 			return Encoding.UTF8.GetBytes(JsonMapper.ToJson(body));

@@ -1,0 +1,16 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAbyssTowerRanking
+	{
+		public int accountHeroId;
+		public int costumeId;
+		public bool costumeVisible;
+		public long floor;
+		public int heroId;
+		public int heroLevel;
+		public int mountTier;
+		public string name;
+		public int ranking;
+		public int tradition;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAccountHeroEssenceExchangeRoundEntry
+	{
+		public bool received;
+		public int useEssenceCount;
+	}
+}

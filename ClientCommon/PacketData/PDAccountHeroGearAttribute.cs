@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAccountHeroGearAttribute
+	{
+		public int id;
+		public int type;
+		public float value;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAccountHeroGuildProductCount
+	{
+		public int count;
+		public int productId;
+	}
+}

@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAccountHeroSuppressionQuest
+	{
+		public int chapterId;
+		public bool completed;
+		public PDSuppressionQuestRound currentRound;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAnkouTombMonsterInstance
+	{
+		public long instanceId;
+		public int monsterType;
+	}
+}

@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDGearDisassembleResultItem
+	{
+		public int count;
+		public int itemId;
+		public bool owned;
+	}
+}

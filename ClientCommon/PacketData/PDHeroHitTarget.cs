@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDHeroHitTarget
+	{
+		public int accountHeroId;
+		public PDVector3 position;
+	}
+}

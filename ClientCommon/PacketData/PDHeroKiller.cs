@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDHeroKiller
+	{
+		public int accountHeroId;
+		public string name;
+	}
+}

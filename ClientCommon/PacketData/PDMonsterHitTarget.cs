@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDMonsterHitTarget
+	{
+		public long monsterInstanceId;
+		public PDVector3 position;
+	}
+}

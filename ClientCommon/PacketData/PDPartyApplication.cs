@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDPartyApplication
+	{
+		public PDAccountHeroSimple accountHero;
+		public long id;
+	}
+}

@@ -1,0 +1,10 @@
+namespace ClientCommon.PacketData
+{
+	public class PDRankingEquippedGear
+	{
+		public int accountHeroId;
+		public int enchantLevel;
+		public int gearId;
+		public int slotId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDSocket
+	{
+		public int itemId;
+		public int no;
+	}
+}

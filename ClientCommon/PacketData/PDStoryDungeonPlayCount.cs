@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDStoryDungeonPlayCount
+	{
+		public int count;
+		public int storyDungeonId;
+	}
+}
