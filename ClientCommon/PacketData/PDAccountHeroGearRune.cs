@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDAccountHeroGearRune
 	{
+		public int id;
+		public float value;
 	}
 }

@@ -1,8 +1,7 @@
 namespace ClientCommon.PacketData
 {
-	public class PDAnkouTombMonsterInstance
+	public class PDAnkouTombMonsterInstance : PDMonsterInstance
 	{
-		public long instanceId;
 		public int monsterType;
 	}
 }

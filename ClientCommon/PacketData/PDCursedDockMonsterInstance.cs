@@ -1,6 +1,6 @@
 namespace ClientCommon.PacketData
 {
-	public class PDCursedDockMonsterInstance
+	public class PDCursedDockMonsterInstance : PDMonsterInstance
 	{
 	}
 }

@@ -1,7 +1,6 @@
 namespace ClientCommon.PacketData
 {
-	public class PDExpDungeonMonsterInstance
+	public class PDExpDungeonMonsterInstance : PDMonsterInstance
 	{
-		public long instanceId;
 	}
 }

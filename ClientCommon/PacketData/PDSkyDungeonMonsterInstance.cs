@@ -1,7 +1,6 @@
 namespace ClientCommon.PacketData
 {
-	public class PDSkyDungeonMonsterInstance
+	public class PDSkyDungeonMonsterInstance : PDMonsterInstance
 	{
-		public long instanceId;
 	}
 }

@@ -1,6 +1,6 @@
 namespace ClientCommon.PacketData
 {
-	public class PDStoryDungeonMonsterInstance
+	public class PDStoryDungeonMonsterInstance : PDMonsterInstance
 	{
 	}
 }

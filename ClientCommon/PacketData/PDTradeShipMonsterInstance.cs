@@ -1,6 +1,6 @@
 namespace ClientCommon.PacketData
 {
-	public class PDTradeShipMonsterInstance
+	public class PDTradeShipMonsterInstance : PDMonsterInstance
 	{
 	}
 }

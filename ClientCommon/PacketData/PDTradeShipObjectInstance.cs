@@ -1,10 +1,7 @@
 namespace ClientCommon.PacketData
 {
-	public class PDTradeShipObjectInstance
+	public class PDTradeShipObjectInstance : PDMonsterInstance
 	{
-		public long instanceId;
-		public int monsterCharacterId;
 		public int objectId;
-		public PDVector3 position;
 	}
 }
