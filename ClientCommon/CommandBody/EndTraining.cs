@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class EndTrainingCommandBody : Body
+	{
+	}
+
+	public class EndTrainingResponseBody : Body
+	{
+	}
+}
