@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class FieldOfHonorWaitingTimeRemoveCommandBody : Body
+	{
+	}
+
+	public class FieldOfHonorWaitingTimeRemoveResponseBody : Body
+	{
+		public int dia;
+	}
+}
