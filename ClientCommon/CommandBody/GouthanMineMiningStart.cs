@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GouthanMineMiningStartCommandBody : Body
+	{
+		public long mineralInstanceId;
+	}
+}

@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildApplyAcceptCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+
+	public class GuildApplyAcceptResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildApplyRefuseAllCommandBody : Body
+	{
+	}
+
+	public class GuildApplyRefuseAllResponseBody : Body
+	{
+	}
+}

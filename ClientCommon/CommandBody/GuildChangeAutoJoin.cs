@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildChangeAutoJoinCommandBody : Body
+	{
+	}
+
+	public class GuildChangeAutoJoinResponseBody : Body
+	{
+	}
+}

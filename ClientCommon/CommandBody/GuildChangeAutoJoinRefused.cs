@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildChangeAutoJoinRefusedCommandBody : Body
+	{
+	}
+
+	public class GuildChangeAutoJoinRefusedResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildDisbandCancelCommandBody : Body
+	{
+	}
+
+	public class GuildDisbandCancelResponseBody : Body
+	{
+	}
+}

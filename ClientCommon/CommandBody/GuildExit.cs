@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildExitCommandBody : Body
+	{
+	}
+
+	public class GuildExitResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildInviteCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+
+	public class GuildInviteResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildInviteByNameCommandBody : Body
+	{
+		public string accountHeroName;
+	}
+
+	public class GuildInviteByNameResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace ClientCommon.CommandBody
+{
+	public class GuildInviteRefuseCommandBody : Body
+	{
+		public Guid guildId;
+	}
+
+	public class GuildInviteRefuseResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildInviteRefuseAllCommandBody : Body
+	{
+	}
+
+	public class GuildInviteRefuseAllResponseBody : Body
+	{
+	}
+}

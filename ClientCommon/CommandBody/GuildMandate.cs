@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildMandateCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+
+	public class GuildMandateResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildMessageRegisterCommandBody : Body
+	{
+		public string message;
+	}
+
+	public class GuildMessageRegisterResponseBody : Body
+	{
+	}
+}
