@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class LoginCommandBody : Body
+	{
+		public string accessToken;
+	}
+}
