@@ -13,7 +13,6 @@ using ClientCommon.CommandBody;
 
 public partial class GameUI : MonoBehaviour
 {
-    private bool[] _isShowingNotice;
 
     public IEnumerator NoticeFreeGacha()
     {

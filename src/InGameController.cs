@@ -25,11 +25,9 @@ public partial class InGameController : ViewController
 	
 	public event UpdateMonsterCountEvent OnUpdateMonsterCount;
 	
-	public delegate void UpdateMonsterCountEvent(int cnt, int total);
 
 	public event PlayerKillUser OnPlayerKillUser;
 
-	public delegate void PlayerKillUser(wUserKilled[] killed);
 
 	public float MaxHeight { get; private set; }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using WebCommon;
 
-public class IntroController : ViewController
+public partial class IntroController : ViewController
 {
 	#region Private Methods
 

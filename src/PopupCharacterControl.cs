@@ -18,126 +18,95 @@ public partial class PopupCharacterControl : MonoBehaviour
 
 	private ScrollSnap m_scrollSnap = null;
 
-	public delegate void ChangeAutoDistributeDelegate(bool isAuto);
 
 	public event ChangeAutoDistributeDelegate ChangeAutoDistribute;
 
-	public delegate void InitiateStatsDelegate();
 
 	public event InitiateStatsDelegate InitiateStats;
 
-	public delegate void ChangeStatsDelegate(int[] aAssigns);
 
 	public event ChangeStatsDelegate ChangeStats;
 
-	public delegate void PutOnGearDelegate(InventorySlot slot);
 
 	public event PutOnGearDelegate PutOnGear;
 
-	public delegate void TakeOffGearDelegate(EquipSlot slot);
 
 	public event TakeOffGearDelegate TakeOffGear;
 
-	public delegate void DisassembleGearDelegate(InventorySlot slot);
 
 	public event DisassembleGearDelegate DisassembleGear;
 
-	public delegate void GoRefineryDelegate(InventorySlot slot);
 
 	public event GoRefineryDelegate GoRefinery;
 
-	public delegate void UseHeroItemDelegate(InventorySlot slot);
 
 	public event UseHeroItemDelegate UseHeroItem;
 
-	public delegate void SellHeroItemDelegate(InventorySlot slot);
 
 	public event SellHeroItemDelegate SellHeroItem;
 
-	public delegate void SplitHeroItemDelegate(InventorySlot slot, int iItemCount);
 
 	public event SplitHeroItemDelegate SplitHeroItem;
 
-	public delegate void ExtendSlotsDelegate();
 
 	public event ExtendSlotsDelegate ExtendSlots;
 
-	public delegate void ArrangeInventoryDelegate();
 
 	public event ArrangeInventoryDelegate ArrangeInventory;
 
-	public delegate void LevelUpSkillDelegate(int slot, int amount);
 
 	public event LevelUpSkillDelegate LevelUpSkill;
 
-	public delegate void AcquireTraditionDelegate(int tid);
 
 	public event AcquireTraditionDelegate AcquireTradition;
 
-	public delegate void IdentifyGearDelegate(InventorySlot slot);
 
 	public event IdentifyGearDelegate IdentifyGear;
-	public delegate void AcquireOrbDelegate(int tid);
 
 	public event AcquireOrbDelegate AcquireOrb;
 
-	public delegate void GoResourceDelegate(string strIdentifier);
 
 	public event GoResourceDelegate GoResource;
 
-	public delegate void EnchantMountDelegate(Mount parts);
 
 	public event EnchantMountDelegate EnchantMount;
 
-	public delegate void EvolveMountDelegate(Mount parts);
 
 	public event EvolveMountDelegate EvolveMount;
 
-	public delegate void AcquireConstellationDelegate(int cid);
 
 	public event AcquireConstellationDelegate AcquireConstellation;
 
-	public delegate void AcquireConstellationStepDelegate(int cid);
 
 	public event AcquireConstellationStepDelegate AcquireConstellationStep;
 
-	public delegate void PlaySoundDelegate(string strSound);
 
 	public event PlaySoundDelegate PlaySound;
 
-	public delegate void DisplayMessageDelegate(string strMessage);
 
 	public event DisplayMessageDelegate DisplayMessage;
 
-	public delegate void DisplaytoastDelegate(string strMessage);
 
 	public event DisplaytoastDelegate DisplayToast;
 
-	public delegate void ConfirmDelegate(string strMessage);
 
 	public event ConfirmDelegate Confirm;
 
-    public delegate void CostumeEnchantDelegate(AccountCostume ac);
 
     public event CostumeEnchantDelegate CostumeEnchant;
 
-    public delegate void CostumeEquipDelegate(AccountCostume _Costume);
 
     public event CostumeEquipDelegate CostumeEquip;
 
-    public delegate void CostumeUnequipDelegate(int _iSlot);
 
     public event CostumeUnequipDelegate CostumeUnequip;
 
 
-    public delegate void CostumeVisibilityChangeDelegate(int _iSlot, int _visibility);
 
     public event CostumeVisibilityChangeDelegate CostumeVisibilityChange;
 
-    public delegate void DisassembleCostumeTicketDelegate(InventorySlot slot, int count);
     public event DisassembleCostumeTicketDelegate DisassembleCostumeTicket;
 
-    public delegate void DisassembleCostumeDelegate(AccountCostume ac);
     public event DisassembleCostumeDelegate DisassembleCostume;
 
     public bool DisassembleCheck { get; set; }

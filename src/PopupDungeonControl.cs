@@ -15,17 +15,7 @@ public partial class PopupDungeonControl : MonoBehaviour
     /// </summary>
     private bool _isReceive = true;	//중복 요청 체크
 
-    /// <summary>
-    /// Marks which dungeon popup is open; None means no dungeon detail popup is showing.
-    /// </summary>
-    private enum DungeonType
-    {
-        None,
-        StoryDungeon,
-        ExpDungeon,
-        GoldDungeon
-    }
-    private DungeonType _selectDungeon = DungeonType.None;
+    private DungeonType _selectDungeon;
 
     private Transform m_trnfBg;
     private Transform m_trnfToggle;

@@ -12,17 +12,6 @@ using UnityEngine.UI;
 
 public partial class PopupGachaShopControl : MonoBehaviour
 {
-	private Character _character;
-	private PacketData.PDAccountHeroPetEx[] _pickPetList;
-	private PacketData.PDAccountHeroGearEx[] _pickProductList;
-	private PacketData.PDPickWarehouseSlot[] _pickWarehouseList;
-	private Transform _panelBackground;
-	private Transform _panelItemBox;
-	private int _index;
-	private int _indexGear;
-	private bool _isReceive;
-	private int _pickMethodItem;
-	private int m_nGachaCategoryIndex;
 
 	public delegate void ArrangeInventoryDelegate(int sortInventoryType);
 

@@ -7,67 +7,46 @@ using LitJson;
 
 public partial class PopupPetControl : MonoBehaviour
 {
-	public delegate void EquipPetDelegate (int nAccountPetId);
 	public event EquipPetDelegate	EquipPetEvent;
 
-	public delegate void UnEquipPetDelegate (int nSlotId);
 	public event UnEquipPetDelegate	UnEquipPetEvent;
 
-	public delegate void ParticipatePetDelegate (int nAccountPetId);
 	public event ParticipatePetDelegate ParticipatePetEvent;
 
-	public delegate void UnParticipatePet ();
 	public event UnParticipatePet UnParticipatePetEvent;
 
-	public delegate void ArrangePetInventoryDelegate (List<PetInventorySlot> petInventoryList);
 	public event ArrangePetInventoryDelegate ArrangePetInventoryEvent;
 
-	public delegate void DisassemblePetDelegate (List<int> nPetList);
 	public event DisassemblePetDelegate DisassemblePetEvent;
 
-	public delegate void DiaDisassemblePetDelegate (int nAccountPetId);
 	public event DiaDisassemblePetDelegate DiaDisassemblePetEvent;
 
-	public delegate void LevelUpPetDelegate (int nAccountPetId, List<HeroItem> itemList);
 	public event LevelUpPetDelegate LevelUpPetEvent;
 
-	public delegate void BeadMakeOneDelegate ();
 	public event BeadMakeOneDelegate BeadMakeOneEvent;
 
-	public delegate void BeadMakeDozenDelegate ();
 	public event BeadMakeDozenDelegate BeadMakeDozenEvent;
 
-	public delegate void BeadEquipDelegate (int accountBeadId, int nSocketIndex);
 	public event BeadEquipDelegate BeadEquipEvent;
 
-	public delegate void BeadUnEquipDelegate (int nSocketIndex);
 	public event BeadUnEquipDelegate BeadUnEquipEvent;
 
-	public delegate void BeadArrangeInventoryDelegate (List<BeadInventorySlot> beadList);
 	public event BeadArrangeInventoryDelegate BeadArrangeInventoryEvent;
 
-	public delegate void BeadEnchantDelegate (int bagSlotId, List<int> accountBeadId);
 	public event BeadEnchantDelegate BeadEnchantEvent;
 
-	public delegate void BeadMakeStepChangeDelegate (int bagSlotId, int nClickedMakeStepId);
 	public event BeadMakeStepChangeDelegate BeadMakeStepChangeEvent;
 
-	public delegate void OpenGetWayPopupDelegate (int nItemId);
 	public event OpenGetWayPopupDelegate OpenGetWayPopupEvent;
 
-	public delegate void OpenGachaPopupDelegate ();
 	public event OpenGachaPopupDelegate OpenGachaPopupEvent;
 
-	public delegate void PlaySoundDelegate();
 	public event PlaySoundDelegate PlaySound;
 
-	public delegate void ToastingDelegate(string contents);
 	public event ToastingDelegate ToastingEvent;
 
-	public delegate void PetSlotExtendDelegate (int nCount, int nCashSpent_Type, int nCashSpent_Count, int nGoods_Type, int nGoods_Count);
 	public event PetSlotExtendDelegate	PetSlotExtendEvent;
 
-	public delegate void BeadSocketExtendDelegate (int nCount, int nCashSpent_Type, int nCashSpent_Count, int nGoods_Type, int nGoods_Count);
 	public event BeadSocketExtendDelegate	BeadSocketExtendEvent;
 
 	private const int k_nDisplayCount = 2;

@@ -12,46 +12,32 @@ public partial class PopupReinforceControl : MonoBehaviour {
     /// UI 전송 요청 인터페이스
     /// </summary>
     /// <param name="uiai"></param>
-    public delegate void SendEnchantGearDelegate(UIInterations.InterationAction uiai, long targetGearId, bool isUseSuccessUpScroll, bool isUseWealth);
     public event SendEnchantGearDelegate SendEnchantGearEvent;
 
-    public delegate void SendEnchantRuneDelegate(UIInterations.InterationAction uiai, long targetGearId, int runeType, bool isUseSuccessUpScroll, bool isUseWealth);
     public event SendEnchantRuneDelegate SendEnchantRuneEvent;
 
-    public delegate void SendEnchantGearElementalDelegate(UIInterations.InterationAction uiai, long targetItemId, bool isUseSuccessUpScroll, bool isUseWealth);
     public event SendEnchantGearElementalDelegate SendEnchantGearElementalEvent;
 
-    public delegate void CreateInfoPopupDelegate(string strTitle, string strContents, bool bIsActiveDarkPanel, bool select, PopupCallbackDelegate popupCallback);
     public event CreateInfoPopupDelegate CreateInfoPopupEvent;
 
-    public delegate void CreateAlertPopupDelegate(int code, List<int> alertList);
     public event CreateAlertPopupDelegate CreateAlertPopupEvent;
 
-    public delegate void CreateSelectElementPopupDelegate(string strTitle, string strContents, string[] strButton, int nSelectIndex, PopupSelectedIndexCallbackDelegate SelectedIndexCallback);
     public event CreateSelectElementPopupDelegate CreateSelectElementPopupEvent;
 
-    public delegate void OpenGetWayDelegate(MENU_STATE menu, int nType);
     public event OpenGetWayDelegate OpenGetWayEvent;
 
-    public delegate void ToastingDelegate(string text, float duration, ToastPosition position = ToastPosition.Center);
     public event ToastingDelegate ToastingEvent;
 
-    public delegate void PlaySoundDelegate(string str);
     public event PlaySoundDelegate PlaySound;
 
-    public delegate void UpdateBattlePowerDelegate();
     public event UpdateBattlePowerDelegate UpdateBattlePowerEvent;
 
-    public delegate void ShortCutRefineryDelegate(int nType);
     public event ShortCutRefineryDelegate ShortCutRefineryEvent;
 
-    public delegate void ShortCutRefineryDetailDelegate(MENU_STATE callMenuState, int nItemId);
     public event ShortCutRefineryDetailDelegate ShortCutRefineryDetailEvent;
 
-    public delegate bool IsMenuActivate(int type);
     public event IsMenuActivate IsMenuActivateEvent;
 
-    public delegate void SetPopupPageDelegate(int cur);
     public event SetPopupPageDelegate SetPopupPageEvent;
 
     //확률+ 스코롤

@@ -9,7 +9,6 @@ using UnityEngine.UI;
 /// </summary>
 public partial class PopupRewardControl : MonoBehaviour
 {
-    public delegate void PlaySoundDelegate(string sSnd);
 
     /// <summary>
     /// These values select the rich-text colours in GetTextColor.

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Attribute = ShareEnums.Attribute;
 
 /// <summary>
 /// Controls the special-event popup. It has one tab per display index (0 to 7). Each display is
