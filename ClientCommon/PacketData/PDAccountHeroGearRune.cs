@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAccountHeroGearRune
+	{
+		public int id;
+		public float value;
+	}
+}
