@@ -6,7 +6,6 @@ using UnityEngine.UI;
 
 using Body = ClientCommon.Body;
 using Boomlagoon.JSON;
-using CommandBody = ClientCommon.CommandBody;
 using ClientCommon;
 using ServerCommon;
 

@@ -1,4 +1,3 @@
-using CommandBody = ClientCommon.CommandBody;
 using ExitGames.Client.Photon;
 using UnityEngine;
 

@@ -7,7 +7,6 @@ using ExitGames.Client.Photon;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.ClientEventBody;
-using PacketData = ClientCommon.PacketData;
 
 public partial class InGameController : ViewController
 {
