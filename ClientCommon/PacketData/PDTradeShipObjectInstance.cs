@@ -1,0 +1,7 @@
+namespace ClientCommon.PacketData
+{
+	public class PDTradeShipObjectInstance : PDMonsterInstance
+	{
+		public int objectId;
+	}
+}
