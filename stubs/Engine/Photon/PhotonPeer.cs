@@ -11,7 +11,6 @@ namespace ExitGames.Client.Photon
 {
 	public enum ConnectionProtocol : byte
 	{
-		Udp = 0,
 		Tcp = 1,
 	}
 
@@ -44,7 +43,7 @@ namespace ExitGames.Client.Photon
 	}
 
 	/// <summary>
-	/// A connection to the game server over TCP, whatever protocol is asked for. A reader thread queues
+	/// A connection to the game server over TCP. A reader thread queues
 	/// what arrives; Service() sends what is queued and hands what arrived to the listener on the caller's thread.
 	/// A refused connection reports ExceptionOnConnect, a lost one DisconnectByServer, each followed by Disconnect.
 	/// </summary>
