@@ -4,7 +4,6 @@ using ClientCommon.Protocol;
 using ClientCommon.CommandBody;
 using Rappelz.Common;
 using ExitGames.Client.Photon;
-using ExitGames.Client.Photon.LoadBalancing;
 
 // 8.3.2. 캐릭터 변경 (Change Hero)
 public class ChangeHeroHandler : PhotonOperationHandler

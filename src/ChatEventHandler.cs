@@ -1,4 +1,3 @@
-using Photon;
 using ClientCommon;
 using ClientCommon.ServerEventBody;
 

@@ -1,4 +1,3 @@
-using Photon;
 using LitJson;
 using ClientCommon;
 using ClientCommon.CommandBody;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.Purchasing;
 using System.Collections.Generic;
 using ClientCommon;
-using Photon;
 using LitJson;
 using RappelzServerCommon;
 using static ClientCommon.PacketData;

@@ -4,7 +4,6 @@ using ClientCommon;
 using ClientCommon.PacketAction;
 using ClientCommon.PacketData;
 using LitJson;
-using Photon.Pun;
 using Rappelz.Account;
 using Rappelz.Game;
 using UnityEngine;

@@ -3,7 +3,6 @@ using ClientCommon;
 using ClientCommon.Protocol;
 using Rappelz.Common;
 using ExitGames.Client.Photon;
-using ExitGames.Client.Photon.LoadBalancing;
 
 // 8.2. PC 접속
 public class LoginHandler : PhotonOperationHandler

@@ -5,7 +5,6 @@ using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
-using Photon;
 using RTLTMAppTwo.Communication.Handler.RappelzServerResponse;
 using RTLTMAppTwo.Communication.Handler.SRPGServerEvent;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Photon;
 using Core.Data;
 using DG.Tweening;
 
