@@ -12,6 +12,12 @@ namespace UnityEngine
 		Trigger = 9
 	}
 
+	public class AnimatorControllerParameter
+	{
+		public string name { get; set; }
+		public AnimatorControllerParameterType type { get; set; }
+	}
+
 	public class RuntimeAnimatorController : Object
 	{
 	}
@@ -31,11 +37,14 @@ namespace UnityEngine
 
 		public float normalizedTime { get { return m_normalizedTime; } }
 		public bool IsName(string name) { return Animator.StringToHash(name) == m_nameHash; }
+		public bool IsTag(string tag) { return false; }
 	}
 
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> m_parameters = new Dictionary<string, object>();
+		readonly HashSet<string> m_triggers = new HashSet<string>();
+		int m_state;
 
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public Avatar avatar { get; set; }
@@ -48,10 +57,30 @@ namespace UnityEngine
 		public void SetFloat(string name, float value) { m_parameters[name] = value; }
 		public float GetFloat(string name) { object v; return m_parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
 		public void SetInteger(string name, int value) { m_parameters[name] = value; }
-		public void SetTrigger(string name) { m_parameters[name] = true; }
-		public void ResetTrigger(string name) { m_parameters[name] = false; }
+		public void SetTrigger(string name) { m_parameters[name] = true; m_triggers.Add(name); }
+		public void ResetTrigger(string name) { m_parameters[name] = false; m_triggers.Add(name); }
+		public void Play(string stateName) { m_state = Animator.StringToHash(stateName); }
 
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+		// 컨트롤러가 없으니 매개변수는 지금까지 놓인 것들 (no controller: the parameters are those set so far)
+		public AnimatorControllerParameter[] parameters
+		{
+			get
+			{
+				List<AnimatorControllerParameter> list = new List<AnimatorControllerParameter>();
+				foreach (KeyValuePair<string, object> p in m_parameters)
+				{
+					AnimatorControllerParameterType type = p.Value is float ? AnimatorControllerParameterType.Float
+						: p.Value is int ? AnimatorControllerParameterType.Int
+						: m_triggers.Contains(p.Key) ? AnimatorControllerParameterType.Trigger : AnimatorControllerParameterType.Bool;
+					list.Add(new AnimatorControllerParameter { name = p.Key, type = type });
+				}
+				return list.ToArray();
+			}
+		}
+
+		public int parameterCount { get { return m_parameters.Count; } }
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { m_nameHash = m_state }; }
 	}
 
 	public abstract class StateMachineBehaviour : ScriptableObject

@@ -21,6 +21,8 @@ namespace UnityEngine
 		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		public float spatialBlend { get; set; }
+		public float minDistance { get; set; } = 1f;
+		public float dopplerLevel { get; set; } = 1f;
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = clip != null; time = 0f; }

@@ -9,6 +9,8 @@ namespace UnityEngine
 		public int cullingMask { get; set; } = -1;
 		public float depth { get; set; }
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
+		public float[] layerCullDistances { get; set; } = new float[32];
+		public float farClipPlane { get; set; } = 1000f;
 
 		// 씬은 만들어지지 않았다: 주 카메라가 없으면 빈 자리를 둔다 (an unwritten scene has its main camera)
 		public static Camera main

@@ -664,7 +664,7 @@ namespace UnityEngine
 						continue;
 					if (t.Assembly != engine && !field.IsPublic && !field.IsDefined(typeof(SerializeField), false))
 						continue;
-					if (field.IsNotSerialized || field.IsInitOnly || typeof(Delegate).IsAssignableFrom(field.FieldType) || typeof(IDictionary).IsAssignableFrom(field.FieldType))
+					if ((field.Attributes & FieldAttributes.NotSerialized) != 0 || field.IsInitOnly || typeof(Delegate).IsAssignableFrom(field.FieldType) || typeof(IDictionary).IsAssignableFrom(field.FieldType))
 						continue;
 					field.SetValue(target, CopyValue(field.GetValue(source), map));
 				}

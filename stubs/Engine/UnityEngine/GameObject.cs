@@ -110,6 +110,8 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			List<T> list = new List<T>();

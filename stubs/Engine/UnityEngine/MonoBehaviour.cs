@@ -35,6 +35,8 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, c => c.m_methodName == methodName); }
 		public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
+		public static void print(object message) { Debug.Log(message); }
+
 		public void Invoke(string methodName, float time) { EngineHost.Invoke(this, methodName, time); }
 		public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }

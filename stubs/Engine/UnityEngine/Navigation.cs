@@ -8,6 +8,15 @@ namespace UnityEngine
 		PathInvalid = 2
 	}
 
+	public enum ObstacleAvoidanceType
+	{
+		NoObstacleAvoidance = 0,
+		LowQualityObstacleAvoidance = 1,
+		MedQualityObstacleAvoidance = 2,
+		GoodQualityObstacleAvoidance = 3,
+		HighQualityObstacleAvoidance = 4
+	}
+
 	public struct NavMeshHit
 	{
 		public Vector3 position;
@@ -77,6 +86,24 @@ namespace UnityEngine
 		{
 			get { return hasPath ? m_destination : transform.position; }
 			set { SetDestination(value); }
+		}
+
+		public ObstacleAvoidanceType obstacleAvoidanceType { get; set; } = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
+
+		public NavMeshPath path
+		{
+			get
+			{
+				NavMeshPath p = new NavMeshPath();
+				if (hasPath)
+					NavMesh.CalculatePath(transform.position, m_destination, -1, p);
+				return p;
+			}
+		}
+
+		public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
+		{
+			return NavMesh.CalculatePath(transform.position, targetPosition, -1, path);
 		}
 
 		public bool SetDestination(Vector3 target)

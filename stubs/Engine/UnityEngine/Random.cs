@@ -11,6 +11,30 @@ namespace UnityEngine
 			return max > min ? s_random.Next(min, max) : min;
 		}
 
+		public static Vector3 insideUnitSphere
+		{
+			get
+			{
+				Vector3 v;
+				do
+					v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+				while (v.sqrMagnitude > 1f);
+				return v;
+			}
+		}
+
+		public static Vector2 insideUnitCircle
+		{
+			get
+			{
+				Vector2 v;
+				do
+					v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
+				while (v.sqrMagnitude > 1f);
+				return v;
+			}
+		}
+
 		// 실수: max 도 든다 (max inclusive)
 		public static float Range(float min, float max)
 		{

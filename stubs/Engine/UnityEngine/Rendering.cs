@@ -28,6 +28,10 @@ namespace UnityEngine
 			this.width = width;
 			this.height = height;
 		}
+
+		// 그림이 없으니 모든 점이 비었다 (no picture: every pixel is clear)
+		public Color32[] GetPixels32() { return new Color32[width * height]; }
+		public Color GetPixel(int x, int y) { return Color.clear; }
 	}
 
 	public class Sprite : Object
@@ -38,6 +42,11 @@ namespace UnityEngine
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
 			return new Sprite { texture = texture, rect = rect };
+		}
+
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+		{
+			return Create(texture, rect, pivot);
 		}
 	}
 
@@ -56,6 +65,7 @@ namespace UnityEngine
 		}
 
 		public Shader shader { get; set; }
+		public int renderQueue { get; set; } = -1;
 
 		public Color color
 		{
@@ -79,6 +89,7 @@ namespace UnityEngine
 		public Color GetColor(string name) { return m_values.ContainsKey(name) ? GetValue<Color>(name) : Color.white; }
 		public void SetFloat(string name, float value) { m_values[name] = value; }
 		public float GetFloat(string name) { return GetValue<float>(name); }
+		public void SetTextureOffset(string name, Vector2 value) { m_values[name + "_ST"] = value; }
 	}
 
 	public class Renderer : Component
@@ -86,6 +97,7 @@ namespace UnityEngine
 		Material[] m_materials = new Material[0];
 
 		public bool enabled { get; set; } = true;
+		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		public Material material
 		{
@@ -123,6 +135,26 @@ namespace UnityEngine
 
 	public class SkinnedMeshRenderer : Renderer
 	{
+		public Transform[] bones { get; set; } = new Transform[0];
+		public Transform rootBone { get; set; }
+		public Mesh sharedMesh { get; set; }
+		public Bounds localBounds { get; set; }
+	}
+
+	public class Mesh : Object
+	{
+	}
+
+	public struct Bounds
+	{
+		public Vector3 center;
+		public Vector3 extents;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			this.center = center;
+			extents = size * 0.5f;
+		}
 	}
 
 	public class TextMesh : Component
@@ -131,17 +163,62 @@ namespace UnityEngine
 		public Color color { get; set; } = Color.white;
 	}
 
+	public enum ParticleSystemShapeType
+	{
+		Sphere = 0,
+		Cone = 4,
+		Box = 5,
+		Mesh = 6,
+		MeshRenderer = 13,
+		SkinnedMeshRenderer = 14
+	}
+
+	public enum ParticleSystemEmissionType
+	{
+		Time = 0,
+		Distance = 1
+	}
+
+	// 모듈은 계의 값을 바로 읽고 쓴다 (modules read and write their system's values, as in the engine)
 	public class ParticleSystem : Component
 	{
+		public struct MinMaxCurve
+		{
+			public float constant;
+
+			public MinMaxCurve(float constant) { this.constant = constant; }
+		}
+
 		public struct ShapeModule
 		{
+			internal ParticleSystem m_system;
+
+			public bool enabled { get { return m_system.m_shapeEnabled; } set { m_system.m_shapeEnabled = value; } }
+			public ParticleSystemShapeType shapeType { get { return m_system.m_shapeType; } set { m_system.m_shapeType = value; } }
+			public SkinnedMeshRenderer skinnedMeshRenderer { get { return m_system.m_skinnedMeshRenderer; } set { m_system.m_skinnedMeshRenderer = value; } }
 		}
 
 		public struct EmissionModule
 		{
+			internal ParticleSystem m_system;
+
+			public bool enabled { get { return m_system.m_emissionEnabled; } set { m_system.m_emissionEnabled = value; } }
+			public ParticleSystemEmissionType type { get { return m_system.m_emissionType; } set { m_system.m_emissionType = value; } }
+			public MinMaxCurve rate { get { return m_system.m_rate; } set { m_system.m_rate = value; } }
 		}
 
-		public ShapeModule shape { get { return new ShapeModule(); } }
-		public EmissionModule emission { get { return new EmissionModule(); } }
+		internal bool m_shapeEnabled = true;
+		internal ParticleSystemShapeType m_shapeType = ParticleSystemShapeType.Cone;
+		internal SkinnedMeshRenderer m_skinnedMeshRenderer;
+		internal bool m_emissionEnabled = true;
+		internal ParticleSystemEmissionType m_emissionType;
+		internal MinMaxCurve m_rate = new MinMaxCurve(10f);
+
+		public ShapeModule shape { get { return new ShapeModule { m_system = this }; } }
+		public EmissionModule emission { get { return new EmissionModule { m_system = this }; } }
+		public Vector3 startRotation3D { get; set; }
+		public bool isPlaying { get; private set; }
+
+		public void Play() { isPlaying = true; }
 	}
 }

@@ -97,7 +97,7 @@ namespace UnityEngine
 			return new AssetBundleRequest { asset = asset, allAssets = new[] { asset }, m_done = true };
 		}
 
-		public Object[] LoadAllAssets() { return new Object[0]; }
+		public T[] LoadAllAssets<T>() where T : Object { return new T[0]; }
 
 		public AssetBundleRequest LoadAllAssetsAsync<T>() { return new AssetBundleRequest { allAssets = new Object[0], m_done = true }; }
 	}

@@ -36,6 +36,8 @@ namespace UnityEngine
 
 		public void Normalize() { this = normalized; }
 
+		public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
+
 		public static float Magnitude(Vector3 v) { return v.magnitude; }
 		public static float SqrMagnitude(Vector3 v) { return v.sqrMagnitude; }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
