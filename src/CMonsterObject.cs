@@ -1,5 +1,4 @@
 using UnityEngine;
-using Tapjoy;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;

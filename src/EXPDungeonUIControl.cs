@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using ClientCommon;
 using ClientCommon.ServerEventBody;
-using RTL;
 
 /// <summary>
 /// UI driver for the EXP dungeon; every limit and count is read from the first ExpDungeonList entry

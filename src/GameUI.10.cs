@@ -16,7 +16,6 @@ using LitJson;
 using static SkyWebCommon.ServerData;
 using static ClientCommon.Define;
 using MapEditorCommon;
-using Tapjoy;
 
 public partial class GameUI : MonoBehaviour {
 	#region [function & method]

@@ -15,7 +15,6 @@ using WebCommon;
 using WebCommon.RequestForm;
 using WebCommon.ResponseForm;
 #if Tapjoy
-using Tapjoy;
 #endif
 
 public partial class GameUI : MonoBehaviour

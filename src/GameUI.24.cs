@@ -17,7 +17,6 @@ using ClientCommon.PacketAction.Shop;
 using System.Linq;
 
 using Debug = UnityEngine.Debug;
-using RTLTMPro;
 using ClientCommon.PacketAction.Event;
 using ClientCommon.PacketAction.Party;
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using System;
 using System.Collections.Generic;
-using Tapjoy;
 
 public partial class GameUI : MonoBehaviour
 {

@@ -1,11 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Tapjoy;
 using LitJson;
 using System;
 using System.Text;
 using System.Linq;
-using RTL;
 using System.Collections;
 using System.Collections.Generic;
 using ClientCommon;

@@ -1,4 +1,3 @@
-using RTL;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using ClientCommon;
 using ClientCommon.CommandBody;
 using RTLNamespace;
 using DG.Tweening;
-using Tapjoy;
 using RappelzServerCommon;
 using WebCommon.Constants;
 using WebCommon.Data.Service.Package;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Security.Cryptography;
 
-using RTL;
 using WebCommon;
 using ClientCommon;
 using RappelzServerCommon;

@@ -1,5 +1,4 @@
 using ClientCommon;
-using com.tapjoy;
 using DigitalRuby.ThunderAndLightning;
 using DG.Tweening;
 using JetBrains.Annotations;

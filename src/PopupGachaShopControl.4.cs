@@ -1,5 +1,4 @@
 using LitJson;
-using RTL;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

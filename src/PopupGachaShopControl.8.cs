@@ -1,4 +1,3 @@
-using RTL;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -6,7 +5,6 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using uTools;
 
 public partial class PopupGachaShopControl : MonoBehaviour
 {

@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using DarkTonic.MasterAudio;
 using System.Linq;
 using LitJson;
-using Tapjoy;
 
 public partial class PopupReinforceControl : MonoBehaviour {
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using RTLTMPro;
 using RappelzConstants;
 using DG.Tweening;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Tapjoy;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using System;

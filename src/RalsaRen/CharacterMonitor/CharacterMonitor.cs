@@ -1,4 +1,3 @@
-using DarkTonic.MasterAudio;
 using RalsaRen.CharacterMonitor;
 using System;
 using System.Collections;
