@@ -2,7 +2,6 @@ using UnityEngine;
 using ClientCommon;
 using ClientCommon.Protocol;
 using ClientCommon.CommandBody;
-using Rappelz.Common;
 using ExitGames.Client.Photon;
 
 // 8.3.2. 캐릭터 변경 (Change Hero)

@@ -1,7 +1,6 @@
 using LitJson;
 using ClientCommon;
 using ClientCommon.CommandBody;
-using GameData;
 
 /// <summary>
 /// Forwards field boss info on success; failures are dropped silently and nothing is logged.

@@ -5,9 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Body = ClientCommon.Body;
-using Boomlagoon.JSON;
 using ClientCommon;
-using ServerCommon;
 
 /// <summary>
 /// Drives the cursed dock defence dungeon screen: the countdown timer, the protected NPC health,

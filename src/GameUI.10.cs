@@ -6,16 +6,12 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using static SkyWebCommon.Protocol;
-using MapDefine;
 using UnityEngine.EventSystems;
 using DG.Tweening.Core;
 using DG.Tweening.Core.Easing;
 using DG.Tweening.Plugins.Options;
 using LitJson;
-using static SkyWebCommon.ServerData;
 using static ClientCommon.Define;
-using MapEditorCommon;
 
 public partial class GameUI : MonoBehaviour {
 	#region [function & method]

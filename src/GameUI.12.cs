@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using RappelzServerCommon;
 
 
 public partial class GameUI : MonoBehaviour

@@ -7,7 +7,6 @@ using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;
 using DG.Tweening;
-using RappelzCommon;
 
 public partial class GameUI : MonoBehaviour
 {

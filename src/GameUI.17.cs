@@ -1,7 +1,6 @@
 using ClientCommon.PacketData;
 using DG.Tweening;
 using LitJson;
-using RappelzServerCommon;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,8 +11,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using WebCommon;
-using WebCommon.RequestForm;
-using WebCommon.ResponseForm;
 #if Tapjoy
 #endif
 

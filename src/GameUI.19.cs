@@ -4,7 +4,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using ClientCommon;
 using ClientCommon.CommandBody;
-using RappelzHelper;
 using LitJson;
 
 public partial class GameUI : MonoBehaviour

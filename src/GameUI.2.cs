@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using ClientCommon;
-using RappelzAssetBundle;
 
 public partial class GameUI : MonoBehaviour
 {

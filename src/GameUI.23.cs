@@ -2,13 +2,11 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using LitJson;
-using PEC;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using RappelzRemasterSDK;
 
 public partial class GameUI : MonoBehaviour
 {

@@ -4,8 +4,6 @@ using ClientCommon;
 using ClientCommon.PacketAction;
 using ClientCommon.PacketData;
 using LitJson;
-using Rappelz.Account;
-using Rappelz.Game;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
-using RappelzPacket;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using LbsPacket;
-using RTLd;
 
 public partial class GameUI : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
-using Shared.Json;
 using ClientCommon;
 using UnityEngine.Events;
 

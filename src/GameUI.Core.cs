@@ -8,7 +8,6 @@ using UnityEngine.AI;
 using UnityEngine.Advertisements;
 
 using LitJson;
-using JsonFx.Serialization;
 using System;
 using System.Collections.Generic;
 

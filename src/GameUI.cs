@@ -7,7 +7,6 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using ClientCommon;
-using ExtensionMethods;
 using UnityEngine.Networking;
 using ProtocolEnum = ClientCommon.ProtocolEnum;
 

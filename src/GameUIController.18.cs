@@ -3,12 +3,7 @@ using UnityEngine.UI;
 using ExitGames.Client.Photon;
 using ClientCommon;
 using ClientCommon.CommandBody;
-using RTLNamespace;
 using DG.Tweening;
-using RappelzServerCommon;
-using WebCommon.Constants;
-using WebCommon.Data.Service.Package;
-using WebCommon.Data.Service.Package.Option;
 using CommonLitJson = global::LitJson;
 
 // LevelUpPackageEvent

@@ -3,7 +3,6 @@ using System.Security.Cryptography;
 
 using WebCommon;
 using ClientCommon;
-using RappelzServerCommon;
 using ClientCommon.CommandBody;
 
 using CommandNames = ClientCommon.ClientCommandName;

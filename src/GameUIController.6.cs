@@ -5,7 +5,6 @@ using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
 using ClientCommon;
 using ExitGames.Client.Photon;
-using RTL.Demigod.Logic;
 using UnityEngine;
 using Application = UnityEngine.Application;
 using Debug = UnityEngine.Debug;

@@ -3,13 +3,9 @@ using System;
 using ClientCommon.CommandBody;
 using System.Collections.Generic;
 using ClientCommon;
-using ClientScheme;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
-using root.Net;
 using ClientCommon.GameDataEntity;
-using Rappelz;
-using sharplib;
 
 public partial class GameUIController
 {

@@ -8,7 +8,6 @@ using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
 using ExitGames.Client.Photon;
 using UnityEngine;
-using Assets;
 
 /// <summary>
 /// Controller for the gold dungeon scene: registers its command and event handlers, enters the

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocols;
 
 public interface IMapView
 {

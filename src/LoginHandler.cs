@@ -1,7 +1,6 @@
 using UnityEngine;
 using ClientCommon;
 using ClientCommon.Protocol;
-using Rappelz.Common;
 using ExitGames.Client.Photon;
 
 // 8.2. PC 접속

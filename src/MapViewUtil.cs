@@ -1,4 +1,3 @@
-using RappelzPathManager;
 using UnityEngine;
 using UnityEngine.UI;
 

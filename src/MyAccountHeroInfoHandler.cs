@@ -2,7 +2,6 @@ using UnityEngine;
 using ClientCommon;
 using ClientCommon.Protocol;
 using ClientCommon.CommandBody;
-using Rappelz.Common;
 using ExitGames.Client.Photon;
 
 // 8.3.1. 나의 캐릭터 정보 요청 (My Account Hero Information)

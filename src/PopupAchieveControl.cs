@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using GameDBData;
 
 public class PopupAchieveControl : MonoBehaviour
 {
@@ -22,7 +21,7 @@ public class PopupAchieveControl : MonoBehaviour
 	GameUI m_GameUI;
 
 	Transform m_trnfMainAchieveParent;
-	List<GameDBData.Achieve> m_lAchieveList;
+	List<Achieve> m_lAchieveList;
 	int m_nNextAchieveId;
 	int m_nMenu;
 	int m_nMissionIdx;
@@ -55,7 +54,7 @@ public class PopupAchieveControl : MonoBehaviour
 	void InitParameter()
 	{
 		// Only the selected character's achieves are kept; their ids are numbered per character.
-		m_lAchieveList = Config.instance.AchieveList.FindAll((GameDBData.Achieve a) => { return a.CharacterId == Config.instance.SelectedPlayCharacter.CharacterId; });
+		m_lAchieveList = Config.instance.AchieveList.FindAll((Achieve a) => { return a.CharacterId == Config.instance.SelectedPlayCharacter.CharacterId; });
 		// AchieveId 0 means none claimed, so the next id is then 1.
 		m_nNextAchieveId = Config.instance.SelectedPlayCharacter.AchieveId + 1;
 		m_nMenu = -1;
@@ -125,7 +124,7 @@ public class PopupAchieveControl : MonoBehaviour
 			break;
 		case UserAchieveType.SKILL_LEVEL:
 			// Sums the levels of only those skills the hero's TotalLevel has unlocked.
-			foreach(GameDBData.AccountHeroSkill accHeroSkill in Config.instance.SelectedPlayCharacter.AccountHeroSkillList) 
+			foreach(AccountHeroSkill accHeroSkill in Config.instance.SelectedPlayCharacter.AccountHeroSkillList) 
 			{
 				if(accHeroSkill.RequiredHeroLevel <= Config.instance.SelectedPlayCharacter.TotalLevel)
 				{
@@ -267,7 +266,7 @@ public class PopupAchieveControl : MonoBehaviour
 	
 	void GainAchievement()
 	{
-		GameDBData.Achieve nowAchieve = m_lAchieveList.Find((GameDBData.Achieve a) => { return a.AchieveId == m_nNextAchieveId; } );
+		Achieve nowAchieve = m_lAchieveList.Find((Achieve a) => { return a.AchieveId == m_nNextAchieveId; } );
 		// A claim needs enough achieve points for the next achieve, and the next id must lie
 		// within 1..Count. UpdateCurrentAchieve shows the button only while the next id is within
 		// that range.
@@ -289,7 +288,7 @@ public class PopupAchieveControl : MonoBehaviour
 	bool CheckAcquirableAchieve()
 	{
         // AchieveId 0 matches no row, so every achieve is then considered.
-        GameDBData.Achieve AchieveComplete = m_lAchieveList.Find((GameDBData.Achieve achieve) => { return achieve.AchieveId == Config.instance.SelectedPlayCharacter.AchieveId; });
+        Achieve AchieveComplete = m_lAchieveList.Find((Achieve achieve) => { return achieve.AchieveId == Config.instance.SelectedPlayCharacter.AchieveId; });
         bool IsAcquirable = false;
 
         if (AchieveComplete == null)
@@ -331,7 +330,7 @@ public class PopupAchieveControl : MonoBehaviour
 			rect.anchoredPosition3D = new Vector3(0,0,0);
 			rect.localScale = new Vector3(1f,1f,1f);
 			rect.localEulerAngles = new Vector3(0,0,0);
-			GameDBData.AchieveMaster achmaster = Config.instance.AchieveMasterList[i];
+			AchieveMaster achmaster = Config.instance.AchieveMasterList[i];
 			// The icon is named by the two-digit master id, e.g. 3 gives "img_ach_03".
 			rect.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_achievement","img_ach_"+achmaster.AchieveMasterId.ToString("00"));
 			rect.Find("Image/Text").GetComponent<Text>().text = achmaster.Name;
@@ -363,7 +362,7 @@ public class PopupAchieveControl : MonoBehaviour
 		}
 	}
 
-	void InstantiateAchieveMission(GameDBData.AccountHeroAchieveEntry myAccountHeroAchieveEntryList)
+	void InstantiateAchieveMission(AccountHeroAchieveEntry myAccountHeroAchieveEntryList)
 	{
 		GameObject obj = Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_achievement","SubAchieve0"));
 		
@@ -426,7 +425,7 @@ public class PopupAchieveControl : MonoBehaviour
 			
 			// Rows are built in id order by looking up id i+1. This relies on the character's
 			// achieve ids running 1..Count without gaps.
-			GameDBData.Achieve achieve = m_lAchieveList.Find((GameDBData.Achieve a) => { return a.AchieveId == i+1; } );
+			Achieve achieve = m_lAchieveList.Find((Achieve a) => { return a.AchieveId == i+1; } );
 			// This name is the path UpdateCurrentAchieve uses to find the row.
 			rect.name = "Achieve" + achieve.AchieveId;
 			// Ids above 5 show two pattern icons named by the two-digit id, e.g. 7 gives
@@ -555,7 +554,7 @@ public class PopupAchieveControl : MonoBehaviour
 		rect.localEulerAngles = new Vector3(0,0,0);
 	}
 	
-	IEnumerator InstantiateAchieveMissionList(GameDBData.AchieveMaster achMaster)
+	IEnumerator InstantiateAchieveMissionList(AchieveMaster achMaster)
 	{
 		m_trnfTotalAchieveSub.Find("ScrollBar").GetComponent<Scrollbar>().value = 1f;
 		int i = 0;
@@ -636,7 +635,7 @@ public class PopupAchieveControl : MonoBehaviour
 	{
 		// Re-reads the next id after the character's AchieveId has changed.
 		m_nNextAchieveId = Config.instance.SelectedPlayCharacter.AchieveId + 1;
-		GameDBData.Achieve achieve = Config.instance.AchieveList.Find((GameDBData.Achieve a) => { return a.AchieveId == Config.instance.SelectedPlayCharacter.AchieveId && a.CharacterId == Config.instance.SelectedPlayCharacter.CharacterId; } );
+		Achieve achieve = Config.instance.AchieveList.Find((Achieve a) => { return a.AchieveId == Config.instance.SelectedPlayCharacter.AchieveId && a.CharacterId == Config.instance.SelectedPlayCharacter.CharacterId; } );
 		
 		UpdateUserWealth();
 		UpdateCurrentAchieve();
@@ -724,7 +723,7 @@ public class PopupAchieveControl : MonoBehaviour
 		// Past the last achieve, the target, the gauge and the claim button are hidden.
 		if(m_nNextAchieveId <= m_lAchieveList.Count)
 		{
-			GameDBData.Achieve nowAchieve = m_lAchieveList.Find((GameDBData.Achieve a) => { return a.AchieveId == m_nNextAchieveId; } );
+			Achieve nowAchieve = m_lAchieveList.Find((Achieve a) => { return a.AchieveId == m_nNextAchieveId; } );
 			m_trnfCurrentAchieve.Find("ImageCenter").gameObject.SetActive(true);
 			m_trnfCurrentAchieve.Find("ImageGauge").gameObject.SetActive(true);
 			m_trnfCurrentAchieve.Find("Button").gameObject.SetActive(true);

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-using Com.Rappelz.Protocol;
 
 public partial class PopupCharacterControl : MonoBehaviour {
 

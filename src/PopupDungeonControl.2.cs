@@ -1,6 +1,3 @@
-using Common.Command;
-using Common.Constants;
-using Common.Util;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;

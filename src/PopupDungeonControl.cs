@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using DG.Tweening;
-using SeldeTecPacket;
 using ClientCommon.PacketData;
-using GameDB;
 
 public partial class PopupDungeonControl : MonoBehaviour 
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SmartMath;
 using ClientCommon.PacketData;
 
 public partial class PopupExchangeShopControl : MonoBehaviour

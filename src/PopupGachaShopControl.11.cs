@@ -1,8 +1,5 @@
 using ClientCommon;
-using DigitalRuby.ThunderAndLightning;
 using DG.Tweening;
-using JetBrains.Annotations;
-using RappelzLib.BuffCommon;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using RappelzHelper;
 using DG.Tweening;
 using ClientCommon;
 

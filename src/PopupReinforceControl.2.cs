@@ -1,6 +1,3 @@
-using Common;
-using Common.Structure;
-using Photon2Quobject;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

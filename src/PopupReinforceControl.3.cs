@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using RappelzBaseData;
 
 public partial class PopupReinforceControl : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Sw;
 
 public partial class PopupReinforceControl : MonoBehaviour
 {

@@ -1,6 +1,4 @@
 using LitJson;
-using RappelzWeb;
-using RappelzWebCommonLib;
 using System;
 using System.Collections.Generic;
 using DG.Tweening;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using RappelzConstants;
 using DG.Tweening;
 
 public partial class PopupTrainingControl : MonoBehaviour {

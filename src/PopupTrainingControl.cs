@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Cs.Logging;
 using DG.Tweening;
-using RanklistTypes;
-using ReconnectTypes;
-using TrainingTypes;
 using UnityEngine;
 using UnityEngine.UI;
 

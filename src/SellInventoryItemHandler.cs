@@ -1,5 +1,4 @@
 using UnityEngine;
-using Core.Data;
 using DG.Tweening;
 
 /// <summary>

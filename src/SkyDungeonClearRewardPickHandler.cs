@@ -1,6 +1,5 @@
 using ClientCommon;
 using ClientCommon.PacketData;
-using ClientData;
 using ExitGames.Client.Photon;
 using UnityEngine;
 

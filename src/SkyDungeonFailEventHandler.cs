@@ -1,5 +1,4 @@
 using ClientCommon;
-using ClientData;
 using ExitGames.Client.Photon;
 
 /// <summary>
