@@ -16,6 +16,9 @@ namespace UnityEngine
 	{
 		public string name { get; set; }
 		public AnimatorControllerParameterType type { get; set; }
+		public float defaultFloat { get; set; }
+		public int defaultInt { get; set; }
+		public bool defaultBool { get; set; }
 	}
 
 	public class RuntimeAnimatorController : Object
@@ -50,12 +53,11 @@ namespace UnityEngine
 		public Avatar avatar { get; set; }
 		public float speed { get; set; } = 1f;
 
-		public static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
+		internal static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
 
 		public void SetBool(string name, bool value) { m_parameters[name] = value; }
 		public bool GetBool(string name) { object v; return m_parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
 		public void SetFloat(string name, float value) { m_parameters[name] = value; }
-		public float GetFloat(string name) { object v; return m_parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
 		public void SetInteger(string name, int value) { m_parameters[name] = value; }
 		public void SetTrigger(string name) { m_parameters[name] = true; m_triggers.Add(name); }
 		public void ResetTrigger(string name) { m_parameters[name] = false; m_triggers.Add(name); }
@@ -87,7 +89,6 @@ namespace UnityEngine
 	{
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 
 	public class ScriptableObject : Object
@@ -99,8 +100,6 @@ namespace UnityEngine
 	{
 		public float time;
 		public float value;
-
-		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	[Serializable]

@@ -8,17 +8,14 @@ namespace UnityEngine
 
 	public class AudioListener : Behaviour
 	{
-		public static float volume { get; set; } = 1f;
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
 		public float time { get; set; }
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		public float spatialBlend { get; set; }
 		public float minDistance { get; set; } = 1f;

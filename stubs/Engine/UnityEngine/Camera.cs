@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public float fieldOfView { get; set; } = 60f;
 		public float orthographicSize { get; set; } = 5f;
-		public bool orthographic { get; set; }
 		public int cullingMask { get; set; } = -1;
 		public float depth { get; set; }
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
@@ -37,27 +36,14 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			if (orthographic)
-			{
-				float scale = Screen.height * 0.5f / orthographicSize;
-				return new Vector3(Screen.width * 0.5f + p.x * scale, Screen.height * 0.5f + p.y * scale, p.z);
-			}
 			float z = Mathf.Abs(p.z) < 1E-05f ? 1E-05f : p.z;
 			return new Vector3(Screen.width * 0.5f + p.x / z * Focal, Screen.height * 0.5f + p.y / z * Focal, p.z);
 		}
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			Vector3 local = orthographic
-				? Vector3.forward
-				: new Vector3(position.x - Screen.width * 0.5f, position.y - Screen.height * 0.5f, Focal);
-			Vector3 origin = transform.position;
-			if (orthographic)
-			{
-				float scale = orthographicSize / (Screen.height * 0.5f);
-				origin += transform.rotation * new Vector3((position.x - Screen.width * 0.5f) * scale, (position.y - Screen.height * 0.5f) * scale, 0f);
-			}
-			return new Ray(origin, transform.rotation * local);
+			Vector3 local = new Vector3(position.x - Screen.width * 0.5f, position.y - Screen.height * 0.5f, Focal);
+			return new Ray(transform.position, transform.rotation * local);
 		}
 	}
 }

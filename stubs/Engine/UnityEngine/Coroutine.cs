@@ -56,10 +56,7 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool m_done;
-		internal float m_progress;
 
 		public bool isDone { get { return m_done; } }
-		public float progress { get { return m_done ? 1f : m_progress; } }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 }

@@ -24,6 +24,7 @@ namespace UnityEngine
 		public static void Log(object message, Object context) { Write("", message); }
 		public static void LogWarning(object message) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
+		public static void LogError(object message, Object context) { Write("Error: ", message); }
 
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 

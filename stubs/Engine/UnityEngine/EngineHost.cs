@@ -727,9 +727,6 @@ namespace UnityEngine
 		{
 			foreach (PendingLoad load in s_loads.ToArray())
 			{
-				load.m_operation.m_progress = 0.9f;
-				if (!load.m_operation.allowSceneActivation)
-					continue;
 				s_loads.Remove(load);
 				BuildScene(load.m_name, load.m_mode);
 				load.m_operation.m_done = true;

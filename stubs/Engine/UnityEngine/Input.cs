@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 		Keypad5 = 261
 	}
@@ -52,8 +51,7 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		public static int vSyncCount { get; set; } = 1;
-		public static int qualityLevel { get; private set; }
 
-		public static void SetQualityLevel(int index) { qualityLevel = index; }
+		public static void SetQualityLevel(int index) { }
 	}
 }

@@ -11,9 +11,6 @@ namespace UnityEngine
 	public enum ObstacleAvoidanceType
 	{
 		NoObstacleAvoidance = 0,
-		LowQualityObstacleAvoidance = 1,
-		MedQualityObstacleAvoidance = 2,
-		GoodQualityObstacleAvoidance = 3,
 		HighQualityObstacleAvoidance = 4
 	}
 
@@ -73,8 +70,6 @@ namespace UnityEngine
 
 		public float speed { get; set; } = 3.5f;
 		public float stoppingDistance { get; set; }
-		public float angularSpeed { get; set; } = 120f;
-		public float radius { get; set; } = 0.5f;
 		public bool hasPath { get; private set; }
 		public bool pathPending { get { return false; } }
 		public Vector3 velocity { get; set; }

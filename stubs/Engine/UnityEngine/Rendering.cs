@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public class Shader : Object
 	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class ShaderVariantCollection : Object
@@ -23,7 +22,7 @@ namespace UnityEngine
 	{
 		internal Texture2D() : this(8, 8) { }
 
-		public Texture2D(int width, int height)
+		internal Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
@@ -37,11 +36,10 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; internal set; }
-		public Rect rect { get; internal set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect };
+			return new Sprite { texture = texture };
 		}
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
@@ -56,39 +54,11 @@ namespace UnityEngine
 
 		internal Material() { }
 
-		public Material(Shader shader) { this.shader = shader; }
-
-		public Material(Material source)
-		{
-			shader = source.shader;
-			m_values = new Dictionary<string, object>(source.m_values);
-		}
-
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; } = -1;
 
-		public Color color
-		{
-			get { return GetColor("_Color"); }
-			set { SetColor("_Color", value); }
-		}
-
-		public Texture mainTexture
-		{
-			get { return GetValue<Texture>("_MainTex"); }
-			set { m_values["_MainTex"] = value; }
-		}
-
-		T GetValue<T>(string name)
-		{
-			object value;
-			return m_values.TryGetValue(name, out value) && value is T ? (T)value : default(T);
-		}
-
 		public void SetColor(string name, Color value) { m_values[name] = value; }
-		public Color GetColor(string name) { return m_values.ContainsKey(name) ? GetValue<Color>(name) : Color.white; }
 		public void SetFloat(string name, float value) { m_values[name] = value; }
-		public float GetFloat(string name) { return GetValue<float>(name); }
 		public void SetTextureOffset(string name, Vector2 value) { m_values[name + "_ST"] = value; }
 	}
 
@@ -97,23 +67,12 @@ namespace UnityEngine
 		Material[] m_materials = new Material[0];
 
 		public bool enabled { get; set; } = true;
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-
-		public Material material
-		{
-			get
-			{
-				if (m_materials.Length == 0)
-					m_materials = new[] { new Material((Shader)null) };
-				return m_materials[0];
-			}
-			set { m_materials = new[] { value }; }
-		}
+		public Bounds bounds { get { return new Bounds(); } }
 
 		public Material sharedMaterial
 		{
-			get { return material; }
-			set { material = value; }
+			get { return m_materials.Length > 0 ? m_materials[0] : null; }
+			set { m_materials = new[] { value }; }
 		}
 
 		public Material[] materials
@@ -147,36 +106,23 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		public Vector3 center;
 		public Vector3 extents;
-
-		public Bounds(Vector3 center, Vector3 size)
-		{
-			this.center = center;
-			extents = size * 0.5f;
-		}
 	}
 
 	public class TextMesh : Component
 	{
 		public string text { get; set; }
-		public Color color { get; set; } = Color.white;
 	}
 
 	public enum ParticleSystemShapeType
 	{
-		Sphere = 0,
 		Cone = 4,
-		Box = 5,
-		Mesh = 6,
-		MeshRenderer = 13,
 		SkinnedMeshRenderer = 14
 	}
 
 	public enum ParticleSystemEmissionType
 	{
-		Time = 0,
-		Distance = 1
+		Time = 0
 	}
 
 	// 모듈은 계의 값을 바로 읽고 쓴다 (modules read and write their system's values, as in the engine)
@@ -217,8 +163,6 @@ namespace UnityEngine
 		public ShapeModule shape { get { return new ShapeModule { m_system = this }; } }
 		public EmissionModule emission { get { return new EmissionModule { m_system = this }; } }
 		public Vector3 startRotation3D { get; set; }
-		public bool isPlaying { get; private set; }
-
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 	}
 }

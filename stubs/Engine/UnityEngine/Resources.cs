@@ -65,6 +65,7 @@ namespace UnityEngine
 
 		public static Object Load(string path) { return Placeholder(s_assets, path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return (T)Placeholder(s_assets, path, typeof(T)); }
+		public static Object Load(string path, Type systemTypeInstance) { return Placeholder(s_assets, path, systemTypeInstance); }
 
 		public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
 

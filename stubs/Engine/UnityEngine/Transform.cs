@@ -56,7 +56,7 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
 		}
@@ -67,15 +67,14 @@ namespace UnityEngine
 			set { rotation = Quaternion.LookRotation(value); }
 		}
 
-		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
-		public Vector3 TransformPoint(Vector3 position)
+		internal Vector3 TransformPoint(Vector3 position)
 		{
 			return this.position + rotation * Vector3.Scale(lossyScale, position);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 position)
+		internal Vector3 InverseTransformPoint(Vector3 position)
 		{
 			Vector3 local = Quaternion.Inverse(rotation) * (position - this.position);
 			Vector3 s = lossyScale;
@@ -86,15 +85,25 @@ namespace UnityEngine
 
 		public void Translate(Vector3 translation) { position += TransformDirection(translation); }
 
-		public void Rotate(Vector3 eulers) { m_localRotation = m_localRotation * Quaternion.Euler(eulers); }
+		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
+
+		public void Rotate(Vector3 eulers, Space relativeTo)
+		{
+			if (relativeTo == Space.Self)
+				m_localRotation = m_localRotation * Quaternion.Euler(eulers);
+			else
+				rotation = Quaternion.Euler(eulers) * rotation;
+		}
 
 		public void LookAt(Transform target) { LookAt(target.position); }
 
-		public void LookAt(Vector3 worldPosition)
+		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+
+		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
 			Vector3 dir = worldPosition - position;
 			if (dir.sqrMagnitude > 0f)
-				rotation = Quaternion.LookRotation(dir);
+				rotation = Quaternion.LookRotation(dir, worldUp);
 		}
 
 		public Transform parent
@@ -176,16 +185,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string name) { return Find(name); }
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_parent)
-				if (t == parent)
-					return true;
-			return false;
-		}
-
-		public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.m_children.IndexOf(this); }
 
 		public void SetSiblingIndex(int index)
 		{

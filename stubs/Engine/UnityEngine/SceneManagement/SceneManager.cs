@@ -26,7 +26,6 @@ namespace UnityEngine.SceneManagement
 		public string name { get { return m_data == null ? null : m_data.m_name; } }
 		public int buildIndex { get { return m_data == null ? -1 : m_data.m_buildIndex; } }
 		public bool isLoaded { get { return m_data != null && m_data.m_loaded; } }
-		public bool IsValid() { return m_data != null; }
 	}
 
 	public static class SceneManager
