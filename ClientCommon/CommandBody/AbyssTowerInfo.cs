@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class AbyssTowerInfoCommandBody : Body
+	{
+	}
+
+	public class AbyssTowerInfoResponseBody : Body
+	{
+		public int topRankingFloor;
+	}
+}

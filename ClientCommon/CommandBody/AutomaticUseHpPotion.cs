@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AutomaticUseHpPotionCommandBody : Body
+	{
+		public bool isAutomaticUseHpPotion;
+	}
+}
