@@ -1,0 +1,13 @@
+using System;
+
+namespace ClientCommon.CommandBody
+{
+	public class BeadArrangeInventoryCommandBody : Body
+	{
+	}
+
+	public class BeadArrangeInventoryResponseBody : Body
+	{
+		public Guid[] accountHeroBeadIds;
+	}
+}
