@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class CompleteTakeOffCommandBody : Body
+	{
+	}
+
+	public class CompleteTakeOffResponseBody : Body
+	{
+	}
+}

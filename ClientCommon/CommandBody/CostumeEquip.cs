@@ -1,0 +1,12 @@
+namespace ClientCommon.CommandBody
+{
+	public class CostumeEquipCommandBody : Body
+	{
+		public int id;
+	}
+
+	public class CostumeEquipResponseBody : Body
+	{
+		public bool visible;
+	}
+}

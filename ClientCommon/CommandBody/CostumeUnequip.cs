@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class CostumeUnequipCommandBody : Body
+	{
+	}
+
+	public class CostumeUnequipResponseBody : Body
+	{
+	}
+}

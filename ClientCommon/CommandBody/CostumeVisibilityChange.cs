@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class CostumeVisibilityChangeCommandBody : Body
+	{
+		public bool visible;
+	}
+
+	public class CostumeVisibilityChangeResponseBody : Body
+	{
+	}
+}

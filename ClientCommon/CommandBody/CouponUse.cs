@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CouponUseCommandBody : Body
+	{
+		public string couponId;
+	}
+}

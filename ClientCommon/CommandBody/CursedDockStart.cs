@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class CursedDockStartCommandBody : Body
+	{
+	}
+
+	public class CursedDockStartResponseBody : Body
+	{
+	}
+}
