@@ -6,6 +6,6 @@ namespace ClientCommon
 		Map = (short)ClientCommandName.MonsterOwnershipRequestCommand,
 		StoryDungeon = (short)ClientCommandName.CommandBody_StoryDungeonPlay,
 		QuestReward = (short)ClientCommandName.STORY_DUNGEON_CLEAR_REWARD_PICK,
-		Exit = 140,
+		Exit = 159,
 	}
 }

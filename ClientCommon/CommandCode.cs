@@ -8,7 +8,7 @@ namespace ClientCommon
 		DISASSEMBLE_PET_DIA = (short)ClientCommandName.DisassemblePetDia,
 		DIVIDE_INVENTORY_ITEM = (short)ClientCommandName.DivideInventoryItem,
 		DUNGEONKING_EVENT_REWARD_RECEIVE = (short)ClientCommandName.DungeonKingEventRewardReceive,
-		EQUIP_MOUNT = 42,
+		EQUIP_MOUNT = 61,
 		ENCHANT_GEAR = (short)ClientCommandName.EnchantGear,
 		ENCHANT_MOUNT = (short)ClientCommandName.EnchantMount,
 		END_TRAINING = (short)ClientCommandName.EndTraining,

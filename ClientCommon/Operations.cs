@@ -19,7 +19,7 @@ namespace ClientCommon
 		public const byte PartySurroundingPartyList = (byte)ClientCommandName.PartySurroundingPartyList;
 		public const byte PartySurroundingUserList = (byte)ClientCommandName.PartySurroundingUserList;
 		public const byte PetDetailMarketProduct = (byte)ClientCommandName.PetDetailMarketProduct;
-		public const byte PetExtendSlot = 134;
+		public const byte PetExtendSlot = 153;
 		public const byte PickCostume = (byte)ClientCommandName.PickCostume;
 		public const byte PickPet = (byte)ClientCommandName.PickPet;
 		public const byte PickPetWarehouseWithdraw = (byte)ClientCommandName.PickPetWarehouseWithdraw;
