@@ -1,0 +1,13 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class FriendRecommendListCommandBody : Body
+	{
+	}
+
+	public class FriendRecommendListResponseBody : Body
+	{
+		public PDRecommendFriend[] recommendFriends;
+	}
+}

@@ -1,0 +1,15 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class GoldDungeonInfoCommandBody : Body
+	{
+	}
+
+	public class GoldDungeonInfoResponseBody : Body
+	{
+		public PDDungeonBestRecord[] bestRecords;
+		public PDDungeonBestRecord[] myBestRecords;
+		public int playCount;
+	}
+}
