@@ -6,6 +6,8 @@ namespace ClientCommon
 		CursedDockRewardPick = (short)ClientCommandName.CLIENT_COMMAND_CURSEDDOCK_REWARD_PICK,
 		CursedDockRewardPickAll = (short)ClientCommandName.CLIENT_COMMAND_CURSEDDOCK_REWARD_PICK_ALL,
 		StoryDungeonClearRewardPick = (short)ClientCommandName.STORY_DUNGEON_CLEAR_REWARD_PICK,
+		TeleportOther = (short)ClientCommandName._TeleportOtherContinent,
+		TeleportSame = (short)ClientCommandName.TELEPORT_SAME,
 		CompleteLanding = (short)ClientCommandName._CompleteLanding,
 		CompleteTakeOff = (short)ClientCommandName._CompleteTakeOff,
 		DiaInstantRevival = (short)ClientCommandName._DiaInstantRevival,
@@ -26,8 +28,6 @@ namespace ClientCommon
 		StartTakeOff = (short)ClientCommandName._StartTakeOff,
 		StartTakeOffMotion = (short)ClientCommandName._StartTakeOffMotion,
 		StoryDungeonClearRewardPickAll = (short)ClientCommandName.STORY_DUNGEON_CLEAR_REWARD_PICK_ALL,
-		TeleportOther = (short)ClientCommandName._TeleportOtherContinent,
-		TeleportSame = (short)ClientCommandName.TELEPORT_SAME,
 		UnRidePet = (short)ClientCommandName._UnRidePet,
 	}
 }

@@ -73,7 +73,7 @@ namespace ClientCommon
 		UnequipPet = (short)ClientCommandName.UnEquipPet,
 		UnparticipatePet = (short)ClientCommandName.UnParticipatePet,
 		UnequipGear = (short)ClientCommandName.UnequipGear,
-		UnequipMount = 171,
+		UnequipMount = 188,
 		UseAchieveSeal = (short)ClientCommandName.UseAchieveSeal,
 		UseAtonePotion = (short)ClientCommandName.UseAtonePotion,
 		UseBeadPocket = (short)ClientCommandName.UseBeadPocket,

@@ -2,9 +2,7 @@ using UnityEngine;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.ServerEventBody;
-using ClientCommon.ClientRet;
 using ExitGames.Client.Photon;
-using ClientCommon.ReturnCode;
 
 /// <summary>
 /// Sends a successful achievement reward reply on to the game UI controller. Any other return code

@@ -2,9 +2,7 @@ using UnityEngine;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.ServerEventBody;
-using ClientCommon.ClientRet;
 using ExitGames.Client.Photon;
-using ClientCommon.ReturnCode;
 
 /// <summary>
 /// Forwards a constellation reward to the UI and counts it toward the daily activity entry of the

@@ -2,9 +2,7 @@ using UnityEngine;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.ServerEventBody;
-using ClientCommon.ClientRet;
 using ExitGames.Client.Photon;
-using ClientCommon.ReturnCode;
 
 /// <summary>
 /// Passes a successful fame reply to the UI controller. Other return codes only produce the log

@@ -2,9 +2,7 @@ using UnityEngine;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.ServerEventBody;
-using ClientCommon.ClientRet;
 using ExitGames.Client.Photon;
-using ClientCommon.ReturnCode;
 
 /// <summary>
 /// Forwards a tradition reward on success. A CannotProceedRequest code shows a toast, and every

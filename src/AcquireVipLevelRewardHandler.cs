@@ -2,9 +2,7 @@ using UnityEngine;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.ServerEventBody;
-using ClientCommon.ClientRet;
 using ExitGames.Client.Photon;
-using ClientCommon.ReturnCode;
 
 /// <summary>
 /// Forwards a VIP level reward on success. CannotProceedRequest shows the same toast as the other

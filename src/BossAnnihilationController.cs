@@ -8,7 +8,6 @@ using LitJson;
 using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
-using ClientCommon.ErrorCode;
 
 /// <summary>
 /// 보스 섬멸전 컨트롤러

@@ -30,7 +30,7 @@ public class BossSlayerEventRankingDeterminedEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent (ExitGames.Client.Photon.EventData eventData) {
 		UnityEngine.Debug.Log ("BossSlayerEventRankingDeterminedEvent::OnHandleEvent : " + eventData.Code );
-		ClientCommon.ServerEventBody.SEBBossSlayerEventRankingDeterminedEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBBossSlayerEventRankingDeterminedEventBody> ((byte[])eventData.Parameters[(byte)Parameter.Data]);
+		ClientCommon.ServerEventBody.SEBBossSlayerEventRankingDeterminedEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBBossSlayerEventRankingDeterminedEventBody> ((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
 		_controller.EventBossSlayerEventRankingDetermined (body.ranking);
 	}
 }

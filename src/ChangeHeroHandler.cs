@@ -1,6 +1,5 @@
 using UnityEngine;
 using ClientCommon;
-using ClientCommon.Protocol;
 using ClientCommon.CommandBody;
 using Rappelz.Common;
 using ExitGames.Client.Photon;

@@ -30,7 +30,7 @@ public class ChargeMasterEventRankingDeterminedEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent (ExitGames.Client.Photon.EventData eventData) {
 		UnityEngine.Debug.Log ("ChargeMasterEventRankingDeterminedEvent::OnHandleEvent : " + eventData.Code );
-		ClientCommon.ServerEventBody.SEBChargeMasterEventRankingDeterminedEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBChargeMasterEventRankingDeterminedEventBody> ((byte[])eventData.Parameters[(byte)Parameter.Data]);
+		ClientCommon.ServerEventBody.SEBChargeMasterEventRankingDeterminedEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBChargeMasterEventRankingDeterminedEventBody> ((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
 		_controller.EventChargeMasterEventRankingDetermined (body.ranking);
 	}
 }

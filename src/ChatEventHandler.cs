@@ -30,7 +30,7 @@ public class ChatEventHandler : PhotonEventHandler
 		UnityEngine.Debug.Log ("ChatEventHandler::OnHandleEvent : " + eventData.Code );
 		// The data parameter is deserialized without a null check, so the event must always carry
 		// a body.
-		ClientCommon.ServerEventBody.SEBChatEventBody body = ClientCommon.Body.DeserializeRaw<SEBChatEventBody> ((byte[])eventData.Parameters[(byte)Parameter.Data]);
+		ClientCommon.ServerEventBody.SEBChatEventBody body = ClientCommon.Body.DeserializeRaw<SEBChatEventBody> ((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
 
 		_controller.EventChat (new Chat() {
 			ChatType = body.chatType,

@@ -30,7 +30,7 @@ public class ConsumeMasterEventRankingDeterminedEventHandler : PhotonEventHandle
 
 	public override void OnHandleEvent (ExitGames.Client.Photon.EventData eventData) {
 		UnityEngine.Debug.Log ("ConsumeMasterEventRankingDeterminedEvent::OnHandleEvent : " + eventData.Code );
-		ClientCommon.ServerEventBody.SEBConsumeMasterEventRankingDeterminedEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBConsumeMasterEventRankingDeterminedEventBody> ((byte[])eventData.Parameters[(byte)Parameter.Data]);
+		ClientCommon.ServerEventBody.SEBConsumeMasterEventRankingDeterminedEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBConsumeMasterEventRankingDeterminedEventBody> ((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
 		_controller.EventConsumeMasterEventRankingDetermined (body.ranking);
 	}
 }

@@ -31,7 +31,7 @@ public class ContinentBossMonsterDeadEventHandler : PhotonEventHandler
 		if(eventData.Code == (byte)ClientCommon.Event.CONTINENT_BOSS_MONSTER_DEAD_EVENT) {
 			Chat chat = new Chat ();
 
-			ClientCommon.ServerEventBody.SEBContinentBossMonsterDeadEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBContinentBossMonsterDeadEventBody> ((byte[])eventData.Parameters[(byte)Parameter.Data]);
+			ClientCommon.ServerEventBody.SEBContinentBossMonsterDeadEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBContinentBossMonsterDeadEventBody> ((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
 
 			// Find returns null for an unknown continent or monster, and the Name reads that
 			// follow would then throw.

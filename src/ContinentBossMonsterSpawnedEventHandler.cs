@@ -31,7 +31,7 @@ public class ContinentBossMonsterSpawnedEventHandler : PhotonEventHandler
 
 		// Ignores any event code other than boss spawned.
 		if(eventData.Code == (byte)ClientCommon.Event.CONTINENT_BOSS_MONSTER_SPAWNED_EVENT) {
-			ClientCommon.ServerEventBody.SEBContinentBossMonsterSpawnedEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBContinentBossMonsterSpawnedEventBody> ((byte[])eventData.Parameters[(byte)Parameter.Data]);
+			ClientCommon.ServerEventBody.SEBContinentBossMonsterSpawnedEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBContinentBossMonsterSpawnedEventBody> ((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
 			Chat chat = new Chat ();
 
 			// Find returns null for an unknown continent or monster, and the Name reads that

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using ClientCommon.PacketData;
-using ClientCommon.PlayResult;
+using ClientCommon;
 using ClientCommon.ClientCommandBody;
 using ClientCommon.CommandBody;
 using ExitGames.Client.Photon;

@@ -354,7 +354,7 @@ public class EnterDungeonEventHandler : PhotonEventHandler {
         Debug.Log("EnterDungeonEventHandler :: " + eventData.Code);
         DungeonController controller = _controller as DungeonController;
         if(controller != null) {
-            ServerEventBody.SEBHeroEnterEventBody body = Body.DeserializeRaw<ServerEventBody.SEBHeroEnterEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+            ServerEventBody.SEBHeroEnterEventBody body = Body.DeserializeRaw<ServerEventBody.SEBHeroEnterEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             controller.ReceiveEnterUser(body.accountHero);
         }
     }
@@ -517,7 +517,7 @@ public class ExitDungeonEventHandler : PhotonEventHandler {
         Debug.Log("EnterDungeonEventHandler :: " + eventData.Code);
         DungeonController controller = _controller as DungeonController;
         if (controller != null) {
-            ServerEventBody.SEBHeroExitEventBody body = Body.DeserializeRaw<ServerEventBody.SEBHeroExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+            ServerEventBody.SEBHeroExitEventBody body = Body.DeserializeRaw<ServerEventBody.SEBHeroExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             controller.ReceiveExitUser(body.accountHeroId);
         }
     }
@@ -582,7 +582,7 @@ public class StoryDungeonBossBattleStartEventHandler : PhotonEventHandler {
     public override void OnHandleEvent(EventData eventData) {
         DungeonController controller = _controller as DungeonController;
         if(controller != null) {
-            ServerEventBody.SEBStoryDungeonBossBattleStartEventBody body = Body.DeserializeRaw<ServerEventBody.SEBStoryDungeonBossBattleStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+            ServerEventBody.SEBStoryDungeonBossBattleStartEventBody body = Body.DeserializeRaw<ServerEventBody.SEBStoryDungeonBossBattleStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             controller.ReceiveMonstersAddEvent(body.monsters);
         }
     }
@@ -609,7 +609,7 @@ public class StoryDungeonClearEventHandler : PhotonEventHandler {
 
         DungeonController dungeonController = _controller as DungeonController;
         if (dungeonController != null) {
-            ServerEventBody.SEBStoryDungeonClearEventBody dungeonClearEventBody = Body.DeserializeRaw<ServerEventBody.SEBStoryDungeonClearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+            ServerEventBody.SEBStoryDungeonClearEventBody dungeonClearEventBody = Body.DeserializeRaw<ServerEventBody.SEBStoryDungeonClearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             dungeonController.ReceiveClearDungeonEvent(dungeonClearEventBody);
 
@@ -723,7 +723,7 @@ public class StoryDungeonExitEventHandler : PhotonEventHandler {
        
         DungeonController dungeonController = _controller as DungeonController;
         if (dungeonController != null) {
-            ServerEventBody.SEBStoryDungeonExitEventBody dungeonExitEventBody = Body.DeserializeRaw<ServerEventBody.SEBStoryDungeonExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+            ServerEventBody.SEBStoryDungeonExitEventBody dungeonExitEventBody = Body.DeserializeRaw<ServerEventBody.SEBStoryDungeonExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             dungeonController.ReceiveExitDungeonEvent(dungeonExitEventBody);
         }
@@ -751,7 +751,7 @@ public class StoryDungeonFailEventHandler : PhotonEventHandler {
 
         DungeonController dungeonController = _controller as DungeonController;
         if (dungeonController != null) {
-            ServerEventBody.SEBStoryDungeonFailEventBody dungeonFailEventBody = Body.DeserializeRaw<ServerEventBody.SEBStoryDungeonFailEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+            ServerEventBody.SEBStoryDungeonFailEventBody dungeonFailEventBody = Body.DeserializeRaw<ServerEventBody.SEBStoryDungeonFailEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             dungeonController.ReceiveFailDungeonEvent(dungeonFailEventBody);
         }

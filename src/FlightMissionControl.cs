@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ClientCommon.CommonVariable;
 using System;
 using System.Collections.Generic;
 

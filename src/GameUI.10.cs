@@ -14,7 +14,6 @@ using DG.Tweening.Core.Easing;
 using DG.Tweening.Plugins.Options;
 using LitJson;
 using static SkyWebCommon.ServerData;
-using static ClientCommon.Define;
 using MapEditorCommon;
 using Tapjoy;
 

@@ -6,7 +6,7 @@ using ClientCommon;
 using Photon;
 using LitJson;
 using RappelzServerCommon;
-using static ClientCommon.PacketData;
+using ClientCommon.PacketData;
 using DG.Tweening;
 using AssetBundles;
 

@@ -1,7 +1,5 @@
 using ClientCommon;
 using ClientCommon.CommandBody;
-using ClientCommon.Defines;
-using ClientCommon.Protocols.Response;
 using LitJson;
 using System.Collections;
 using System.Collections.Generic;

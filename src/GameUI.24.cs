@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using ClientCommon;
-using ClientCommon.PacketAction;
 using ClientCommon.PacketData;
 using LitJson;
 using Photon.Pun;
@@ -14,13 +13,10 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using System;
 using DG.Tweening;
-using ClientCommon.PacketAction.Shop;
 using System.Linq;
 
 using Debug = UnityEngine.Debug;
 using RTLTMPro;
-using ClientCommon.PacketAction.Event;
-using ClientCommon.PacketAction.Party;
 
 
 public partial class GameUI : MonoBehaviour

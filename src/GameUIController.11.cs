@@ -1,11 +1,6 @@
 using System;
 using ClientCommon;
 using ClientCommon.CommandBody;
-using ClientCommon.Const;
-using ClientCommon.DBData.Character;
-using ClientCommon.DBData.Item;
-using ClientCommon.DBData.Mail;
-using ClientCommon.ExceptionId;
 using ClientCommon.PacketData;
 using RappelzServerCommon.Const;
 using strings;

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ClientCommon;
-using ClientCommon.Archive;
 using ClientCommon.CommandBody;
-using ClientCommon.NetworkData;
 using ClientCommon.PacketData;
 using UnityEngine;
 using UnityEngine.UI;

@@ -235,7 +235,7 @@ public class LuckyBagAcquiredEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent(EventData eventData)
 	{
-		SEBLuckyBagAcquiredEventBody body = Body.DeserializeRaw<SEBLuckyBagAcquiredEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+		SEBLuckyBagAcquiredEventBody body = Body.DeserializeRaw<SEBLuckyBagAcquiredEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
         _controller.ReceiveLuckyBagAcquired(body);
 	}
 }
@@ -506,7 +506,7 @@ public class MainQuestObjectiveCompletedHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		UnityEngine.Debug.Log("MainQuestObjectiveCompletedHandler::OnHandleEvent : " + eventData.Code);
-		SEBMainQuestObjectiveCompletedEventBody body = Body.DeserializeRaw<SEBMainQuestObjectiveCompletedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+		SEBMainQuestObjectiveCompletedEventBody body = Body.DeserializeRaw<SEBMainQuestObjectiveCompletedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 		// Only the quest id is forwarded. The rest of the event body is not passed on.
 		_controller.EventMainQuestObjectiveCompleted(body.mainQuestId);
 	}
@@ -625,7 +625,7 @@ public class MountFPAutoRecoveryEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent(EventData eventData)
 	{
-		SEBMountFPAutoRecoveryEventBody body = Body.DeserializeRaw<SEBMountFPAutoRecoveryEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+		SEBMountFPAutoRecoveryEventBody body = Body.DeserializeRaw<SEBMountFPAutoRecoveryEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 		_controller.EventMountFPAutoRecovery(body);
 	}
 }
@@ -724,7 +724,7 @@ public class ParticipatePetEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent(EventData eventData)
 	{
-		SEBParticipatePetEventBody body = Body.DeserializeRaw<SEBParticipatePetEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+		SEBParticipatePetEventBody body = Body.DeserializeRaw<SEBParticipatePetEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 		_controller.EventParticipatePet(body);
 	}
 }
@@ -823,7 +823,7 @@ public class PartyApplicationAcceptedEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("SEBPartyApplicationAcceptedEventBody::OnHandleEvent : " + eventData.Code); 
-		SEBPartyApplicationAcceptedEventBody body = Body.DeserializeRaw<SEBPartyApplicationAcceptedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+		SEBPartyApplicationAcceptedEventBody body = Body.DeserializeRaw<SEBPartyApplicationAcceptedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 		_controller.EventPartyApplicationAccepted(body);
 	}
 }
@@ -884,7 +884,7 @@ public class PartyApplicationReceivedEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("SEBPartyApplicationReceivedEventBody::OnHandleEvent : " + eventData.Code); 
-		SEBPartyApplicationReceivedEventBody body = Body.DeserializeRaw<SEBPartyApplicationReceivedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+		SEBPartyApplicationReceivedEventBody body = Body.DeserializeRaw<SEBPartyApplicationReceivedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 		_controller.EventPartyApplicationReceived(body);
 	}
 }

@@ -1,16 +1,9 @@
 using System;
 using System.Collections.Generic;
 using ClientCommon;
-using ClientCommon.WorldMapData;
-using ClientCommon.QuestData;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;
 using LitJson;
-using ClientCommon.CommonData;
-using ClientCommon.InventoryData;
-using ClientCommon.BattleData;
-using ClientCommon.ItemData;
-using ClientCommon.MailData;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

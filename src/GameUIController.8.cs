@@ -7,7 +7,6 @@ using ClientScheme;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
 using root.Net;
-using ClientCommon.GameDataEntity;
 using Rappelz;
 using sharplib;
 

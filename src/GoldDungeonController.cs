@@ -304,7 +304,7 @@ public class GoldDungeonClearEventHandler : PhotonEventHandler
 		GoldDungeonController goldController = controller as GoldDungeonController;
 		if (goldController != null)
 		{
-			SEBGoldDungeonClearEventBody body = Body.DeserializeRaw<SEBGoldDungeonClearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			SEBGoldDungeonClearEventBody body = Body.DeserializeRaw<SEBGoldDungeonClearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			// Continent id -5 marks a main quest that targets this dungeon, matching
 			// SetMainQuestComplete(-5) on entry.
@@ -337,7 +337,7 @@ public class GoldDungeonExitEventHandler : PhotonEventHandler
 		GoldDungeonController goldController = controller as GoldDungeonController;
 		if (goldController != null)
 		{
-			SEBGoldDungeonExitEventBody body = Body.DeserializeRaw<SEBGoldDungeonExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			SEBGoldDungeonExitEventBody body = Body.DeserializeRaw<SEBGoldDungeonExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			goldController.ReceiveExitDungeonEvent(body);
 		}
 	}
@@ -362,7 +362,7 @@ public class GoldDungeonFailEventHandler : PhotonEventHandler
 		GoldDungeonController goldController = controller as GoldDungeonController;
 		if (goldController != null)
 		{
-			SEBGoldDungeonFailEventBody body = Body.DeserializeRaw<SEBGoldDungeonFailEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			SEBGoldDungeonFailEventBody body = Body.DeserializeRaw<SEBGoldDungeonFailEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			goldController.ReceiveFailDungeonEvent(body);
 		}
 
@@ -415,7 +415,7 @@ public class GoldDungeonWaveStartEventHandler : PhotonEventHandler
 		GoldDungeonController goldController = controller as GoldDungeonController;
 		if (goldController != null)
 		{
-			SEBGoldDungeonWaveStartEventBody body = Body.DeserializeRaw<SEBGoldDungeonWaveStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			SEBGoldDungeonWaveStartEventBody body = Body.DeserializeRaw<SEBGoldDungeonWaveStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			((InGame)goldController.ControlledView).gameUI.DungeonStart();
 			goldController.ReceiveMonstersAddEvent(body.monsterCount, body.wave);

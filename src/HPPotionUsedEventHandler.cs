@@ -28,7 +28,7 @@ public class HPPotionUsedEventHandler : PhotonEventHandler {
 	/// null check on the controller.
 	/// </summary>
 	public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData){		
-		SEBHPPotionUsedEventBody body = Body.DeserializeRaw<SEBHPPotionUsedEventBody>((byte[])eventData.Parameters[ParameterKey.Body]);
+		SEBHPPotionUsedEventBody body = Body.DeserializeRaw<SEBHPPotionUsedEventBody>((byte[])eventData.Parameters[ParameterKey.DATA]);
 		
 		_controller.EventHPPotionUsed(body);
 	}

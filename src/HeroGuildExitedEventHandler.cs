@@ -34,7 +34,7 @@ public class HeroGuildExitedEventHandler : PhotonEventHandler {
 		
 		// The null check skips deserialization entirely when no controller is attached.
 		if(_controller != null){
-			SEBHeroGuildExitedEventBody body = Body.DeserializeRaw<SEBHeroGuildExitedEventBody>((byte[])eventData.Parameters[ParameterKey.Body]);
+			SEBHeroGuildExitedEventBody body = Body.DeserializeRaw<SEBHeroGuildExitedEventBody>((byte[])eventData.Parameters[ParameterKey.DATA]);
 			
 			_controller.ResponseHeroGuildExitedEvent (body);
 		}

@@ -34,7 +34,7 @@ public class HeroGuildJoinedEventHandler : PhotonEventHandler {
 		
 		// The null check skips deserialization entirely when no controller is attached.
 		if(_controller != null){
-			SEBHeroGuildJoinedEventBody body = Body.DeserializeRaw<SEBHeroGuildJoinedEventBody>((byte[])eventData.Parameters[ParameterKey.Body]);
+			SEBHeroGuildJoinedEventBody body = Body.DeserializeRaw<SEBHeroGuildJoinedEventBody>((byte[])eventData.Parameters[ParameterKey.DATA]);
 			_controller.ResponseHeroGuildJoinedEvent (body);
 		}
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Linq;
 using ClientCommon;
-using ClientCommon.GameData;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
 using DG.Tweening;

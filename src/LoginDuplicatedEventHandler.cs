@@ -1,4 +1,3 @@
-using ClientCommon.PlayResult;
 using ClientCommon;
 using ClientCommon.ClientCommandBody;
 using ClientCommon.ServerEventBody;
@@ -36,7 +35,7 @@ public class LoginDuplicatedEventHandler : PhotonEventHandler
 	{
 		// The body is deserialized but its contents are unused; receiving the event is enough to
 		// trigger the handler.
-		SEBUserLoginDuplicatedEventBody body = Body.DeserializeRaw<SEBUserLoginDuplicatedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+		SEBUserLoginDuplicatedEventBody body = Body.DeserializeRaw<SEBUserLoginDuplicatedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
         _controller.EventLoginDuplicatedEvent();
 	}
 }

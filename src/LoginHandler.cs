@@ -1,6 +1,5 @@
 using UnityEngine;
 using ClientCommon;
-using ClientCommon.Protocol;
 using Rappelz.Common;
 using ExitGames.Client.Photon;
 using ExitGames.Client.Photon.LoadBalancing;

@@ -35,7 +35,7 @@ public class SuperCashbackEventRankingDeterminedEventHandler : PhotonEventHandle
         // The body parameter is cast and decoded without a null check, so this event is expected
         // to always carry a body.
         ClientCommon.ServerEventBody.SEBSuperCashbackEventRankingDeterminedEventBody serverEventBody
-                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBSuperCashbackEventRankingDeterminedEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body]);
+                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBSuperCashbackEventRankingDeterminedEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
         _controller.EventSuperCashbackEventRankingDetermined(serverEventBody.entryId, serverEventBody.ranking, serverEventBody.cashbackBonusUnOwnDia);
     }
 }

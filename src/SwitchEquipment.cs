@@ -1,5 +1,4 @@
 using ClientCommon.PacketData;
-using ClientCommon.Table;
 using System;
 using System.Collections;
 using System.Collections.Generic;

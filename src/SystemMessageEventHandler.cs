@@ -34,7 +34,7 @@ public class SystemMessageEventHandler : PhotonEventHandler
         // There is no null check on the body parameter, so every system message event must include
         // one.
         ClientCommon.ServerEventBody.SEBSystemMessageEventBody serverEventBody
-                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBSystemMessageEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body]);
+                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBSystemMessageEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
         _controller.EventSystemMessage(serverEventBody);
     }
 }

@@ -34,10 +34,10 @@ public class TradeAcceptEventHandler : PhotonEventHandler
 
         // The decoded body is never used. The interface is notified whether or not a body is
         // present.
-        if ((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body] != null )
+        if ((byte[])eventData.Parameters[(byte)ParameterKey.DATA] != null )
         {
             ClientCommon.ServerEventBody.SEBTradeAcceptEventBody serverEventBody
-                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeAcceptEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body]);
+                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeAcceptEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
         }
 
         _controller.EventTradeAccept();

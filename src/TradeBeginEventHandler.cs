@@ -34,7 +34,7 @@ public class TradeBeginEventHandler : PhotonEventHandler
 
         // The body is decoded without a null check, so this event must always carry one.
         ClientCommon.ServerEventBody.SEBTradeBeginEventBody serverEventBody
-                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeBeginEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body]);
+                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeBeginEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
 
         _controller.EventTradeBegin(serverEventBody);
     }

@@ -33,10 +33,10 @@ public class TradeCancelEventHandler : PhotonEventHandler
         Debug.Log("TradeCancelEventHandler::OnHandleEvent : " + eventData.Code +
                     " ParameterCode.Body :: " + ParameterKey.ParameterCode.Body);
 
-        if ((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body] != null)
+        if ((byte[])eventData.Parameters[(byte)ParameterKey.DATA] != null)
         {
             ClientCommon.ServerEventBody.SEBTradeCancelEventBody serverEventBody
-                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeCancelEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body]);
+                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeCancelEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
 
             _controller.EventTradeCancel(serverEventBody);
         }

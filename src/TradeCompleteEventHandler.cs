@@ -34,10 +34,10 @@ public class TradeCompleteEventHandler : PhotonEventHandler
         Debug.Log("TradeAcceptEventHandler::OnHandleEvent : " + eventData.Code +
                     " ParameterCode.Body :: " + ParameterKey.ParameterCode.Body);
 
-        if ((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body] != null)
+        if ((byte[])eventData.Parameters[(byte)ParameterKey.DATA] != null)
         {
             ClientCommon.ServerEventBody.SEBTradeCompleteEventBody serverEventBody
-                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeCompleteEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body]);
+                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeCompleteEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
 
             _controller.EventTradeComplete(serverEventBody);
         }

@@ -33,10 +33,10 @@ public class TradeConfirmCancelEventHandler : PhotonEventHandler
         Debug.Log("TradeConfirmCancelEventHandler::OnHandleEvent : " + eventData.Code +
                     " ParameterCode.Body :: " + ParameterKey.ParameterCode.Body);
 
-        if ((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body] != null)
+        if ((byte[])eventData.Parameters[(byte)ParameterKey.DATA] != null)
         {
             ClientCommon.ServerEventBody.SEBTradeConfirmCancelEventBody serverEventBody
-                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeConfirmCancelEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body]);
+                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeConfirmCancelEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
         }
     }
 }

@@ -33,10 +33,10 @@ public class TradeConfirmEventHandler : PhotonEventHandler
         Debug.Log("TradeConfirmEventHandler::OnHandleEvent : " + eventData.Code +
                     " ParameterCode.Body :: " + ParameterKey.ParameterCode.Body);
 
-        if ((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body] != null)
+        if ((byte[])eventData.Parameters[(byte)ParameterKey.DATA] != null)
         {
             ClientCommon.ServerEventBody.SEBTradeConfirmEventBody serverEventBody
-                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeConfirmEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body]);
+                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeConfirmEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
         }
     }
 }

@@ -34,7 +34,7 @@ public class TradeDeleteInventoryEventHandler : PhotonEventHandler
                     " ParameterCode.Body :: " + ParameterKey.ParameterCode.Body);
 
         ClientCommon.ServerEventBody.SEBTradeDeleteInventoryEventBody serverEventBody
-                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeDeleteInventoryEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body]);
+                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeDeleteInventoryEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
 
         _controller.EventDeleteInventory(serverEventBody);
     }

@@ -32,10 +32,10 @@ public class TradeLockEventHandler : PhotonEventHandler
         Debug.Log("TradeLockEventHandler::OnHandleEvent : " + eventData.Code +
                     " ParameterCode.Body :: " + ParameterKey.ParameterCode.Body);
 
-        if ((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body] != null)
+        if ((byte[])eventData.Parameters[(byte)ParameterKey.DATA] != null)
         {
             ClientCommon.ServerEventBody.SEBTradeLockEventBody serverEventBody
-                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeLockEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body]);
+                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeLockEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
         }
 
         _controller.EventTradeLock();

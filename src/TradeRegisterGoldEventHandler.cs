@@ -34,7 +34,7 @@ public class TradeRegisterGoldEventHandler : PhotonEventHandler
                     " ParameterCode.Body :: " + ParameterKey.ParameterCode.Body);
 
         ClientCommon.ServerEventBody.SEBTradeRegisterGoldEventBody serverEventBody
-                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeRegisterGoldEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body]);
+                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeRegisterGoldEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
 
         _controller.EventTradeRegisterGold(serverEventBody);
     }

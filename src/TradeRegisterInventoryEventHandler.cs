@@ -34,7 +34,7 @@ public class TradeRegisterInventoryEventHandler : PhotonEventHandler
                     " ParameterCode.Body :: " + ParameterKey.ParameterCode.Body);
 
         ClientCommon.ServerEventBody.SEBTradeRegisterInventoryEventBody serverEventBody
-                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeRegisterInventoryEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.ParameterCode.Body]);
+                = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeRegisterInventoryEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.DATA]);
 
         _controller.EventTradeRegisterInventory(serverEventBody);
     }

@@ -39,10 +39,10 @@ public class TradeRejectEventHandler : PhotonEventHandler
 
 		// The body is optional here; the screen is told of the rejection whether or not one
 		// arrived.
-		if( (byte[])eventData.Parameters[ (byte)ParameterCode.Body ] != null )
+		if( (byte[])eventData.Parameters[ (byte)ParameterCode.EventBody ] != null )
 		{
 			// The decoded body is not passed on, since the screen call takes no arguments.
-			ServerEventBody.SEBTradeRejectEventBody body_deserialized_data = ClientCommon.Body.DeserializeRaw<ServerEventBody.SEBTradeRejectEventBody>( (byte[])eventData.Parameters[ (byte)ParameterCode.Body  ] );
+			ServerEventBody.SEBTradeRejectEventBody body_deserialized_data = ClientCommon.Body.DeserializeRaw<ServerEventBody.SEBTradeRejectEventBody>( (byte[])eventData.Parameters[ (byte)ParameterCode.EventBody  ] );
 		}
 		_controller.EventTradeReject();
 	}

@@ -37,7 +37,7 @@ public class TrainingEndEventHandler : PhotonEventHandler
 
 		// The body is decoded without a null check and then unused, so an event missing its body
 		// would throw here.
-		ServerEventBody.SEBTrainingEndEventBody body_deserialized_data = ClientCommon.Body.DeserializeRaw<ServerEventBody.SEBTrainingEndEventBody>( (byte[])eventData.Parameters[ (byte)ParameterCode.Body  ] );
+		ServerEventBody.SEBTrainingEndEventBody body_deserialized_data = ClientCommon.Body.DeserializeRaw<ServerEventBody.SEBTrainingEndEventBody>( (byte[])eventData.Parameters[ (byte)ParameterCode.EventBody  ] );
 
         _controller.EventTrainingEnd();
 	}

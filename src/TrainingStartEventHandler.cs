@@ -37,7 +37,7 @@ public class TrainingStartEventHandler : PhotonEventHandler
 
 		// The body is decoded without a null check and then unused; a missing body would throw
 		// before the screen is told.
-		ServerEventBody.SEBTrainingStartEventBody body_deserialized_data = ClientCommon.Body.DeserializeRaw<ServerEventBody.SEBTrainingStartEventBody>( (byte[])eventData.Parameters[ (byte)ParameterCode.Body  ] );
+		ServerEventBody.SEBTrainingStartEventBody body_deserialized_data = ClientCommon.Body.DeserializeRaw<ServerEventBody.SEBTrainingStartEventBody>( (byte[])eventData.Parameters[ (byte)ParameterCode.EventBody  ] );
 
         _controller.EventTrainingStart();
 	}

@@ -34,7 +34,7 @@ public class UnParticipatePetEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
 	{
 		// No log and no null check; the event must carry a body for this to succeed.
-		ServerEventBody.SEBUnParticipatePetEventBody body_deserialized_data = ClientCommon.Body.DeserializeRaw<ServerEventBody.SEBUnParticipatePetEventBody>( (byte[])eventData.Parameters[ (byte)ParameterCode.Body  ] );
+		ServerEventBody.SEBUnParticipatePetEventBody body_deserialized_data = ClientCommon.Body.DeserializeRaw<ServerEventBody.SEBUnParticipatePetEventBody>( (byte[])eventData.Parameters[ (byte)ParameterCode.EventBody  ] );
 
         _controller.EventUnParticipatePet( body_deserialized_data );
 	}
