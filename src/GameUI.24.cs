@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ClientCommon;
 using ClientCommon.PacketData;
 using LitJson;
-using Photon.Pun;
 using Rappelz.Account;
 using Rappelz.Game;
 using UnityEngine;
