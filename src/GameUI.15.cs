@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using ClientCommon;
 using LitJson;
 using RappelzServerCommon;
-using static ClientCommon.PacketData;
+using ClientCommon.PacketData;
 using DG.Tweening;
 using AssetBundles;
 
