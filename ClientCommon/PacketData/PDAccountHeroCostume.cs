@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAccountHeroCostume
+	{
+		public int id;
+		public int level;
+	}
+}

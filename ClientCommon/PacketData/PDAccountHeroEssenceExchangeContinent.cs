@@ -1,0 +1,10 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAccountHeroEssenceExchangeContinent
+	{
+		public int continentId;
+		public int turn;
+		public float turnRemainingTime;
+		public PDAccountHeroEssenceExchangeRound round;
+	}
+}

@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAccountHeroEssenceExchangeRound
+	{
+		public int no;
+		public bool received;
+		public PDAccountHeroEssenceExchangeRoundEntry[] entries;
+	}
+}

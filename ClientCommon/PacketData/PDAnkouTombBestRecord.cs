@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAnkouTombBestRecord
+	{
+		public int tradition;
+		public string name;
+		public int point;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDArenaBestRecord
+	{
+		public string name;
+		public int point;
+	}
+}

@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDBossAnnihilationBestRecord
+	{
+		public int tradition;
+		public string name;
+		public int damage;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDBossSlayerEventRanking
+	{
+		public int ranking;
+		public string name;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDChargeMasterEventRanking
+	{
+		public int ranking;
+		public string name;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDConsumeMasterEventRanking
+	{
+		public int ranking;
+		public string name;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDDailyExchangeProductBuyCount
+	{
+		public int productId;
+		public int count;
+	}
+}

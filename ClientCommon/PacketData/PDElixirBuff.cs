@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDElixirBuff
+	{
+		public int itemId;
+		public float remainingTime;
+	}
+}

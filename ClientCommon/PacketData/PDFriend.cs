@@ -1,0 +1,11 @@
+namespace ClientCommon.PacketData
+{
+	public class PDFriend
+	{
+		public int accountHeroId;
+		public int heroId;
+		public int level;
+		public string name;
+		public int tradition;
+	}
+}

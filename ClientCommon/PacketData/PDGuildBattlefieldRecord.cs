@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDGuildBattlefieldRecord
+	{
+		public string name;
+		public int point;
+	}
+}

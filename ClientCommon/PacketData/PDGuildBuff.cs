@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDGuildBuff
+	{
+		public int buffId;
+		public int level;
+		public float remainingTime;
+	}
+}

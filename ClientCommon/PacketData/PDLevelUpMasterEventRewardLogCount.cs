@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDLevelUpMasterEventRewardLogCount
+	{
+		public int entryId;
+		public int rewardLogCount;
+	}
+}

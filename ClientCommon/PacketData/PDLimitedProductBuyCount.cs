@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDLimitedProductBuyCount
+	{
+		public int productId;
+		public int count;
+	}
+}

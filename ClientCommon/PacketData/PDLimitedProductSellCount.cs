@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDLimitedProductSellCount
+	{
+		public int productId;
+		public int count;
+	}
+}

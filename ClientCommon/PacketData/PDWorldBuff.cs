@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDWorldBuff
+	{
+		public int heroId;
+		public float rate;
+	}
+}
