@@ -14,9 +14,7 @@ using DG.Tweening.Core.Easing;
 using DG.Tweening.Plugins.Options;
 using LitJson;
 using static SkyWebCommon.ServerData;
-using static ClientCommon.Define;
 using MapEditorCommon;
-using Tapjoy;
 
 public partial class GameUI : MonoBehaviour {
 	#region [function & method]

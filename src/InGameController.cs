@@ -7,7 +7,6 @@ using ExitGames.Client.Photon;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.ClientEventBody;
-using PacketData = ClientCommon.PacketData;
 
 public partial class InGameController : ViewController
 {
@@ -25,11 +24,9 @@ public partial class InGameController : ViewController
 	
 	public event UpdateMonsterCountEvent OnUpdateMonsterCount;
 	
-	public delegate void UpdateMonsterCountEvent(int cnt, int total);
 
 	public event PlayerKillUser OnPlayerKillUser;
 
-	public delegate void PlayerKillUser(wUserKilled[] killed);
 
 	public float MaxHeight { get; private set; }
 
