@@ -5,7 +5,8 @@ namespace UnityEngine
 {
 	public static class Mathf
 	{
-		public const float Deg2Rad = (float)Math.PI / 180f;
+		public const float PI = (float)Math.PI;
+		public const float Deg2Rad = PI / 180f;
 		internal const float Rad2Deg = 180f / (float)Math.PI;
 
 		public static float Abs(float f) { return Math.Abs(f); }

@@ -110,6 +110,23 @@ namespace UnityEngine
 			return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).Normalized();
 		}
 
+		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			float dot = Dot(a, b);
+			if (dot < 0f)
+			{
+				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+				dot = -dot;
+			}
+			if (dot > 0.9995f)
+				return Lerp(a, b, t);
+			float theta = (float)Math.Acos(dot);
+			float sa = (float)Math.Sin((1f - t) * theta) / (float)Math.Sin(theta);
+			float sb = (float)Math.Sin(t * theta) / (float)Math.Sin(theta);
+			return new Quaternion(a.x * sa + b.x * sb, a.y * sa + b.y * sb, a.z * sa + b.z * sb, a.w * sa + b.w * sb);
+		}
+
 		Quaternion Normalized()
 		{
 			float m = (float)Math.Sqrt(x * x + y * y + z * z + w * w);

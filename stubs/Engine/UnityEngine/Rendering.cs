@@ -5,6 +5,7 @@ namespace UnityEngine
 {
 	public class Shader : Object
 	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class ShaderVariantCollection : Object
@@ -36,10 +37,11 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; internal set; }
+		public Rect rect { get; internal set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture };
+			return new Sprite { texture = texture, rect = rect };
 		}
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
@@ -53,6 +55,8 @@ namespace UnityEngine
 		readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
 
 		internal Material() { }
+
+		public Material(Shader shader) { this.shader = shader; }
 
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; } = -1;
