@@ -200,16 +200,27 @@ namespace UnityEngine
 			int slash = trimmed.IndexOf('/');
 			string first = slash < 0 ? trimmed : trimmed.Substring(0, slash);
 			GameObject found = null;
+			bool inactive = false;
 			foreach (GameObject go in s_objects)
 			{
-				if (go.name == first && go.activeInHierarchy && (found == null || go.m_transform.m_parent == null))
+				if (go.name != first || go.m_destroyed)
+					continue;
+				if (!go.activeInHierarchy)
+				{
+					inactive = true;
+					continue;
+				}
+				if (found == null || go.m_transform.m_parent == null)
 				{
 					found = go;
 					if (go.m_transform.m_parent == null)
 						break;
 				}
 			}
-			// 씬은 만들어지지 않았다: 없는 것은 빈 자리로 (an unwritten scene holds what is asked for)
+			// 씬은 만들어지지 않았다: 없는 것은 빈 자리로; 꺼진 것은 엔진처럼 찾지 못한다
+			// (an unwritten scene holds what is asked for; an inactive one is not found, as in the engine)
+			if (found == null && inactive)
+				return null;
 			if (found == null)
 				found = new GameObject(first, true, false, typeof(RectTransform));
 			if (slash < 0)
@@ -607,7 +618,7 @@ namespace UnityEngine
 				root = CloneTree(source, map, pairs);
 				root.name = source.name + "(Clone)";
 				foreach (KeyValuePair<Component, Component> pair in pairs)
-					CopyFields(pair.Key, pair.Value, map);
+					CopyFields(pair.Key, pair.Value, map, 0);
 				if (parent != null)
 					root.m_transform.SetParent(parent, worldPositionStays);
 				if (position.HasValue)
@@ -652,21 +663,21 @@ namespace UnityEngine
 			return go;
 		}
 
-		// 엔진은 직렬화된 값만 복사한다 (the engine copies serialized state: the engine's own types whole, scripts' public and [SerializeField] fields)
-		static void CopyFields(Component source, Component target, Dictionary<Object, Object> map)
+		// 엔진은 직렬화된 값만 복사한다 (the engine copies serialized state: the engine's own components whole, scripts' public and [SerializeField] fields)
+		static void CopyFields(object source, object target, Dictionary<Object, Object> map, int depth)
 		{
 			Assembly engine = typeof(Object).Assembly;
-			for (Type t = source.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			for (Type t = source.GetType(); t != null && t != typeof(object) && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (field.Name == "m_parent" || field.Name == "m_children")
+					if (field.Name == "m_parent" || field.Name == "m_children" || field.IsInitOnly || (field.Attributes & FieldAttributes.NotSerialized) != 0)
 						continue;
 					if (t.Assembly != engine && !field.IsPublic && !field.IsDefined(typeof(SerializeField), false))
 						continue;
-					if ((field.Attributes & FieldAttributes.NotSerialized) != 0 || field.IsInitOnly || typeof(Delegate).IsAssignableFrom(field.FieldType) || typeof(IDictionary).IsAssignableFrom(field.FieldType))
-						continue;
-					field.SetValue(target, CopyValue(field.GetValue(source), map));
+					object copy;
+					if (TryCopyValue(field.GetValue(source), field.FieldType, map, depth, out copy))
+						field.SetValue(target, copy);
 				}
 			}
 			Behaviour b = source as Behaviour;
@@ -674,32 +685,58 @@ namespace UnityEngine
 				((Behaviour)target).m_enabled = b.m_enabled;
 		}
 
-		static object CopyValue(object value, Dictionary<Object, Object> map)
+		// 직렬화되지 않는 값은 복사본에 그 초기값이 남는다 (what is not serialized keeps the copy's own initial value)
+		static bool TryCopyValue(object value, Type type, Dictionary<Object, Object> map, int depth, out object copy)
 		{
+			copy = value;
+			if (typeof(Delegate).IsAssignableFrom(type) || typeof(IDictionary).IsAssignableFrom(type))
+				return false;
+			if (value == null || type.IsValueType || value is string)
+				return true;
 			Object obj = value as Object;
 			if (obj != null)
 			{
 				Object mapped;
-				return map.TryGetValue(obj, out mapped) ? mapped : value;
+				if (map.TryGetValue(obj, out mapped))
+					copy = mapped;
+				return true;
 			}
+			if (depth > 7)
+				return false;
 			Array array = value as Array;
 			if (array != null)
 			{
-				Array copy = (Array)array.Clone();
-				for (int i = 0; i < copy.Length; i++)
-					if (copy.GetValue(i) is Object)
-						copy.SetValue(CopyValue(copy.GetValue(i), map), i);
-				return copy;
+				Array items = Array.CreateInstance(type.GetElementType(), array.Length);
+				for (int i = 0; i < array.Length; i++)
+				{
+					object item;
+					if (!TryCopyValue(array.GetValue(i), type.GetElementType(), map, depth + 1, out item))
+						return false;
+					items.SetValue(item, i);
+				}
+				copy = items;
+				return true;
 			}
-			IList list = value as IList;
-			if (list != null && value.GetType().IsGenericType)
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			{
-				IList copy = (IList)Activator.CreateInstance(value.GetType());
-				foreach (object item in list)
-					copy.Add(CopyValue(item, map));
-				return copy;
+				Type itemType = type.GetGenericArguments()[0];
+				IList items = (IList)Activator.CreateInstance(type);
+				foreach (object item in (IList)value)
+				{
+					object itemCopy;
+					if (!TryCopyValue(item, itemType, map, depth + 1, out itemCopy))
+						return false;
+					items.Add(itemCopy);
+				}
+				copy = items;
+				return true;
 			}
-			return value;
+			Type valueType = value.GetType();
+			if (valueType.Assembly == typeof(Object).Assembly || !valueType.IsSerializable || valueType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+				return false;
+			copy = Activator.CreateInstance(valueType, true);
+			CopyFields(value, copy, map, depth + 1);
+			return true;
 		}
 
 		sealed class ReferenceComparer : IEqualityComparer<Object>
