@@ -33,7 +33,7 @@ namespace UnityEngine
 
 		static readonly List<string> s_sceneNames = new List<string>();
 		static readonly Dictionary<string, Action> s_sceneBuilders = new Dictionary<string, Action>();
-		static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 		static List<GameObject> s_objects = new List<GameObject>();
 		static List<Coroutine> s_coroutines = new List<Coroutine>();
 		static List<Invocation> s_invokes = new List<Invocation>();
@@ -333,7 +333,7 @@ namespace UnityEngine
 
 		internal static MethodInfo FindMethod(Type type, string name)
 		{
-			string key = type.AssemblyQualifiedName + ":" + name;
+			(Type, string) key = (type, name);
 			MethodInfo method;
 			if (s_methods.TryGetValue(key, out method))
 				return method;
