@@ -1,7 +1,6 @@
 using ClientCommon;
 using ExitGames.Client.Photon;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 public class CreatableController : InGameController
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UnityEngine.Rendering;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;

@@ -3,9 +3,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
-using UnityEngine.AI;
 
-using UnityEngine.Advertisements;
 
 using LitJson;
 using JsonFx.Serialization;

@@ -8,7 +8,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ClientCommon;
 using ExtensionMethods;
-using UnityEngine.Networking;
 using ProtocolEnum = ClientCommon.ProtocolEnum;
 
 

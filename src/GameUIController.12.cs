@@ -6,7 +6,6 @@ using ClientCommon.PacketData;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
-using UnityEngine.Networking;
 using DG.Tweening;
 
 public partial class GameUIController

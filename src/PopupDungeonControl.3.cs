@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using UnityEngine.Assertions;
 using ClientCommon;
 using ClientCommon.PacketData;
 using UnityEngine.UI.Extensions;
