@@ -70,5 +70,7 @@ namespace ClientCommon.PacketData
 		public int strength;
 		public int takingOffAndLanding;
 		public int tradition;
+		public PDAccountHeroGearEx[] equippedGearExs;
+		public int gouthanMineMiningMineralInstId;
 	}
 }

@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDAccountHeroCostume
 	{
+		public int id;
+		public int level;
 	}
 }

@@ -2,5 +2,9 @@ namespace ClientCommon.PacketData
 {
 	public class PDAccountHeroEssenceExchangeContinent
 	{
+		public int continentId;
+		public PDAccountHeroEssenceExchangeRound round;
+		public int turn;
+		public float turnRemainingTime;
 	}
 }

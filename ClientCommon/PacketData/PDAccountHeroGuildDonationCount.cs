@@ -3,5 +3,6 @@ namespace ClientCommon.PacketData
 	public class PDAccountHeroGuildDonationCount
 	{
 		public int count;
+		public int entryId;
 	}
 }

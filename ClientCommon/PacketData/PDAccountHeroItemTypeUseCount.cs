@@ -3,5 +3,6 @@ namespace ClientCommon.PacketData
 	public class PDAccountHeroItemTypeUseCount
 	{
 		public int count;
+		public int itemType;
 	}
 }

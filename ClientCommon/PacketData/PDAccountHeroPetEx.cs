@@ -21,5 +21,6 @@ namespace ClientCommon.PacketData
 		public int optPhysicalOffenseAmp;
 		public bool owned;
 		public int petId;
+		public int pickWarehouseSlotNo;
 	}
 }

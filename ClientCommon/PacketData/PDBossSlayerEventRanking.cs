@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDBossSlayerEventRanking
 	{
+		public string name;
+		public int ranking;
 	}
 }

@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDChargeMasterEventRanking
 	{
+		public string name;
+		public int ranking;
 	}
 }

@@ -2,5 +2,6 @@ namespace ClientCommon.PacketData
 {
 	public class PDCursedDockMonsterInstance : PDMonsterInstance
 	{
+		public int monsterType;
 	}
 }

@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDDailyExchangeProductBuyCount
 	{
+		public int count;
+		public int productId;
 	}
 }

@@ -2,5 +2,8 @@ namespace ClientCommon.PacketData
 {
 	public class PDDungeonBestRecord
 	{
+		public float bestPlayTime;
+		public string name;
+		public int tradition;
 	}
 }

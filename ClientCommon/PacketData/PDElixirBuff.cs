@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDElixirBuff
 	{
+		public int itemId;
+		public float remainingTime;
 	}
 }

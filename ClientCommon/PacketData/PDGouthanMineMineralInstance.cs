@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDGouthanMineMineralInstance
 	{
+		public int arrangeId;
+		public long instanceId;
 	}
 }

@@ -3,5 +3,6 @@ namespace ClientCommon.PacketData
 	public class PDGuildOwnBuff
 	{
 		public int level;
+		public int buffId;
 	}
 }

@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDLevelUpMasterEventRewardLogCount
 	{
+		public int entryId;
+		public int rewardLogCount;
 	}
 }

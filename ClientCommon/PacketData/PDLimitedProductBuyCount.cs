@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDLimitedProductBuyCount
 	{
+		public int count;
+		public int productId;
 	}
 }

@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDLimitedProductSellCount
 	{
+		public int count;
+		public int productId;
 	}
 }

@@ -2,5 +2,6 @@ namespace ClientCommon.PacketData
 {
 	public class PDTradeShipMonsterInstance : PDMonsterInstance
 	{
+		public int stepId;
 	}
 }

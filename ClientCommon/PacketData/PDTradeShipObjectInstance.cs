@@ -3,5 +3,6 @@ namespace ClientCommon.PacketData
 	public class PDTradeShipObjectInstance : PDMonsterInstance
 	{
 		public int objectId;
+		public int stepId;
 	}
 }

@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDWorldBuff
 	{
+		public int heroId;
+		public float rate;
 	}
 }
