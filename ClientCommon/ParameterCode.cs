@@ -10,6 +10,7 @@ namespace ClientCommon
 		public const byte CommandBodyData = 2;
 		public const byte CharacterBody = 2;
 		public const byte SerializedResponseBody = 2;
+		public const byte ResponseBody = 2;
 
 		public const byte EventBody = 1;
 		public const byte EventBodyData = 1;

@@ -25,7 +25,7 @@ public class SetMonsterOwnershipHandler : PhotonOperationHandler {
 			if (ctrlr != null) {
                 // The body arrives as raw bytes under the ResponseBody parameter and must
                 // deserialize as SetMonsterOwnershipResponseBody.
-                SetMonsterOwnershipResponseBody responseBody = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.SetMonsterOwnershipResponseBody>((byte[])response.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.ResponseBody]);
+                SetMonsterOwnershipResponseBody responseBody = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.SetMonsterOwnershipResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.ResponseBody]);
                 ctrlr.ReceiveMonsterOwnerShipEvent(responseBody.isSet);
             }
 		}

@@ -26,7 +26,7 @@ public class StartLandingHandler : PhotonOperationHandler {
 		Debug.Log("StartLandingHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Only a successful answer reaches the controller.
 		if (response.ReturnCode == 0) {
-			ClientCommon.CommandBody.StartLandingResponseBody responseBody = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.StartLandingResponseBody>((byte[])response.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.ResponseBody]);
+			ClientCommon.CommandBody.StartLandingResponseBody responseBody = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.StartLandingResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.ResponseBody]);
             _controller.ReceiveStartLanding(responseBody);
 		} else {
 

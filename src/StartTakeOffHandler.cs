@@ -22,7 +22,7 @@ public class StartTakeOffHandler : PhotonOperationHandler {
 		// Logs the return code and the server's debug message for every answer.
 		Debug.Log("StartTakeOffHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		if (response.ReturnCode == 0) {
-			ClientCommon.CommandBody.StartTakeOffResponseBody responseBody = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.StartTakeOffResponseBody>((byte[])response.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.ResponseBody]);
+			ClientCommon.CommandBody.StartTakeOffResponseBody responseBody = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.StartTakeOffResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.ResponseBody]);
             _controller.ReceiveStartTakeOff(responseBody);
 		} else {
             // Only a lack of MP produces a visible toast. Every failure still goes on to

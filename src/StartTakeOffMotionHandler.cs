@@ -22,7 +22,7 @@ public class StartTakeOffMotionHandler : PhotonOperationHandler {
 		// Logs every answer, since a failed return code has no other effect here.
 		Debug.Log("StartTakeOffMotionHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		if (response.ReturnCode == 0) {
-			ClientCommon.CommandBody.StartTakeOffMotionResponseBody responseBody = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.StartTakeOffMotionResponseBody>((byte[])response.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.ResponseBody]);
+			ClientCommon.CommandBody.StartTakeOffMotionResponseBody responseBody = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.StartTakeOffMotionResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.ResponseBody]);
             // The deserialized body is not passed on. Success alone is the signal to the
             // controller.
             _controller.ReceiveStartTakeOffMotion();

@@ -23,7 +23,7 @@ public class UnRidePetHandler : PhotonOperationHandler {
 		// Logs every answer, including failures, which have no other effect here.
 		Debug.Log("UnRidePet::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		if (response.ReturnCode == 0) {
-			ClientCommon.CommandBody.UnRidePetResponseBody responseBody = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.UnRidePetResponseBody>((byte[])response.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.ResponseBody]);
+			ClientCommon.CommandBody.UnRidePetResponseBody responseBody = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.UnRidePetResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.ResponseBody]);
             _controller.ReceiveUnRidePet(responseBody);
 		} else {
 
