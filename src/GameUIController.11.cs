@@ -1,6 +1,8 @@
 using System;
 using ClientCommon;
 using ClientCommon.CommandBody;
+using ClientCommon.Const;
+using ClientCommon.ExceptionId;
 using ClientCommon.PacketData;
 using RappelzServerCommon.Const;
 using strings;

@@ -4,6 +4,7 @@ using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;
 using LitJson;
+using ClientCommon.MailData;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
