@@ -1,0 +1,6 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAccountHeroMonsterBook
+	{
+	}
+}
