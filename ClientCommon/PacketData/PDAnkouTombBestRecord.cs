@@ -2,8 +2,8 @@ namespace ClientCommon.PacketData
 {
 	public class PDAnkouTombBestRecord
 	{
-		public int tradition;
 		public string name;
 		public int point;
+		public int tradition;
 	}
 }

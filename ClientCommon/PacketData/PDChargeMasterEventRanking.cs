@@ -2,7 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDChargeMasterEventRanking
 	{
-		public int ranking;
 		public string name;
+		public int ranking;
 	}
 }

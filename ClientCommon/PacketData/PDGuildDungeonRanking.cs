@@ -2,9 +2,5 @@ namespace ClientCommon.PacketData
 {
 	public class PDGuildDungeonRanking
 	{
-		public int accountHeroId;
-		public int damage;
-		public string name;
-		public int ranking;
 	}
 }

@@ -2,7 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDLimitedProductSellCount
 	{
-		public int productId;
 		public int count;
+		public int productId;
 	}
 }

@@ -2,28 +2,28 @@ namespace ClientCommon.PacketData
 {
 	public class PDMainQuest
 	{
-		public int id;
-		public int mainChapterId;
-		public string nameKey;
-		public int npcId;
-		public int type;
-		public int itemId;
-		public int itemCount;
-		public int monsterId;
-		public int monsterCount;
+		public string completeDialogueKey;
+		public string completeGuideKey;
 		public int completeNpcId;
+		public PDMainQuestDialogue[] dialogues;
 		public long exp;
 		public int gold;
-		public int targetContinentId;
-		public PDVector3 targetPosition;
-		public float radius;
-		public string targetGuideKey;
-		public string completeGuideKey;
-		public string completeDialogueKey;
-		public int nextMainQuestId;
-		public int requiredHeroLevel;
+		public int id;
+		public int itemCount;
+		public int itemId;
+		public int mainChapterId;
+		public int monsterCount;
+		public int monsterId;
 		public int moveType;
-		public PDMainQuestDialogue[] dialogues;
+		public string nameKey;
+		public int nextMainQuestId;
+		public int npcId;
+		public float radius;
+		public int requiredHeroLevel;
 		public PDMainQuestReward[] rewards;
+		public int targetContinentId;
+		public string targetGuideKey;
+		public PDVector3 targetPosition;
+		public int type;
 	}
 }
