@@ -3,10 +3,9 @@ using UnityEngine.UI;
 using UnityEngine.Purchasing;
 using System.Collections.Generic;
 using ClientCommon;
-using Photon;
 using LitJson;
 using RappelzServerCommon;
-using static ClientCommon.PacketData;
+using ClientCommon.PacketData;
 using DG.Tweening;
 using AssetBundles;
 
