@@ -1,0 +1,9 @@
+using System;
+
+namespace ClientCommon.CommandBody
+{
+	public class MailDeleteCommandBody : Body
+	{
+		public Guid[] mailIds;
+	}
+}

@@ -1,0 +1,13 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class MarketProductsCommandBody : Body
+	{
+	}
+
+	public class MarketProductsResponseBody : Body
+	{
+		public PDMarketProductItem[] marketProductItems;
+	}
+}

@@ -1,0 +1,12 @@
+namespace ClientCommon.CommandBody
+{
+	public class MyAccountHeroInfoCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+
+	public class MyAccountHeroInfoResponseBody : Body
+	{
+		public int continentId;
+	}
+}
