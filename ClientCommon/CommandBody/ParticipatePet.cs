@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class ParticipatePetCommandBody : Body
+	{
+		public int placedPetSlotId;
+	}
+
+	public class ParticipatePetResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyAcceptCommandBody : Body
+	{
+		public long appId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyBanishCommandBody : Body
+	{
+		public int targetMemberId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyChangeMasterCommandBody : Body
+	{
+		public int targetMemberId;
+	}
+}

@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyDungeonChangeMasterCommandBody : Body
+	{
+		public int targetMemberId;
+	}
+
+	public class PartyDungeonChangeMasterResponseBody : Body
+	{
+	}
+}

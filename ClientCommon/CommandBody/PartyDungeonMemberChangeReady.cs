@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyDungeonMemberChangeReadyCommandBody : Body
+	{
+	}
+
+	public class PartyDungeonMemberChangeReadyResponseBody : Body
+	{
+		public bool ready;
+	}
+}

@@ -1,0 +1,6 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyExitCommandBody : Body
+	{
+	}
+}

@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyInvitationRejectCommandBody : Body
+	{
+		public long partyInstanceId;
+	}
+
+	public class PartyInvitationRejectResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyRejectCommandBody : Body
+	{
+		public long appId;
+	}
+}

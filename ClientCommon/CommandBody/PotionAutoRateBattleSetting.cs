@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PotionAutoRateBattleSettingCommandBody : Body
+	{
+		public int hpPotionAutoRate;
+	}
+}
