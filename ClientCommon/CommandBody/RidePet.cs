@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class RidePetCommandBody : Body
+	{
+	}
+
+	public class RidePetResponseBody : Body
+	{
+	}
+}
