@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class SecretChamberStartCommandBody : Body
+	{
+	}
+
+	public class SecretChamberStartResponseBody : Body
+	{
+	}
+}

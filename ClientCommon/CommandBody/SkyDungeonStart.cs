@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class SkyDungeonStartCommandBody : Body
+	{
+	}
+
+	public class SkyDungeonStartResponseBody : Body
+	{
+		public int fp;
+	}
+}

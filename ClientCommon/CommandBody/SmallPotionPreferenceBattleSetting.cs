@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SmallPotionPreferenceBattleSettingCommandBody : Body
+	{
+		public bool smallPotionPrefered;
+	}
+}

@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class StartTrainingCommandBody : Body
+	{
+	}
+
+	public class StartTrainingResponseBody : Body
+	{
+	}
+}
