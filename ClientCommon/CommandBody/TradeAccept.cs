@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeAcceptCommandBody : Body
+	{
+	}
+
+	public class TradeAcceptResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeCancelCommandBody : Body
+	{
+	}
+
+	public class TradeCancelResponseBody : Body
+	{
+		public long gold;
+	}
+}

@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeConfirmCommandBody : Body
+	{
+	}
+
+	public class TradeConfirmResponseBody : Body
+	{
+	}
+}

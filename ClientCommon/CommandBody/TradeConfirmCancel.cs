@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeConfirmCancelCommandBody : Body
+	{
+	}
+
+	public class TradeConfirmCancelResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeLockCommandBody : Body
+	{
+	}
+
+	public class TradeLockResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeRejectCommandBody : Body
+	{
+	}
+
+	public class TradeRejectResponseBody : Body
+	{
+	}
+}
