@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class UnRidePetCommandBody : Body
+	{
+	}
+
+	public class UnRidePetResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class UnparticipatePetCommandBody : Body
+	{
+	}
+
+	public class UnparticipatePetResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,13 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseCostumeTicketCommandBody : Body
+	{
+		public int slotNo;
+	}
+
+	public class UseCostumeTicketResponseBody : Body
+	{
+		public int costumeId;
+		public int costumeLevel;
+	}
+}

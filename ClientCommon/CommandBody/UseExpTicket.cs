@@ -1,0 +1,15 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class UseExpTicketCommandBody : Body
+	{
+		public int count;
+		public int slotNo;
+	}
+
+	public class UseExpTicketResponseBody : Body
+	{
+		public PDAccountHero accountHero;
+	}
+}

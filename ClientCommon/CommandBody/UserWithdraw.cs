@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class UserWithdrawCommandBody : Body
+	{
+	}
+
+	public class UserWithdrawResponseBody : Body
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class UserWithdrawalCheckCommandBody : Body
+	{
+	}
+
+	public class UserWithdrawalCheckResponseBody : Body
+	{
+	}
+}
