@@ -15,7 +15,6 @@ using DG.Tweening.Plugins.Options;
 using LitJson;
 using static SkyWebCommon.ServerData;
 using MapEditorCommon;
-using Tapjoy;
 
 public partial class GameUI : MonoBehaviour {
 	#region [function & method]

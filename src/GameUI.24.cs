@@ -15,7 +15,6 @@ using DG.Tweening;
 using System.Linq;
 
 using Debug = UnityEngine.Debug;
-using RTLTMPro;
 
 
 public partial class GameUI : MonoBehaviour
