@@ -54,7 +54,7 @@ public class TradeShipView : InGame
         StartCoroutine(_controller.CalculateMessageInterval());
     }
 
-    public void UpdateTradeShipEnter(TradeShipEnterResponseBody body)
+    public void UpdateTradeShipEnter(CommandBody.TradeShipEnterResponseBody body)
     {
         _gameUI.m_popTrainingCtrl.UpdateTradeShipEnter(body);
     }
