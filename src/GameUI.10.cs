@@ -11,7 +11,6 @@ using DG.Tweening.Core;
 using DG.Tweening.Core.Easing;
 using DG.Tweening.Plugins.Options;
 using LitJson;
-using static ClientCommon.Define;
 
 public partial class GameUI : MonoBehaviour {
 	#region [function & method]

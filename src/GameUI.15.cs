@@ -1,11 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Purchasing;
 using System.Collections.Generic;
 using ClientCommon;
 using LitJson;
 using RappelzServerCommon;
-using static ClientCommon.PacketData;
+using ClientCommon.PacketData;
 using DG.Tweening;
 using AssetBundles;
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using ClientCommon;
-using ClientCommon.PacketAction;
 using ClientCommon.PacketData;
 using LitJson;
 using UnityEngine;
@@ -11,12 +10,9 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using System;
 using DG.Tweening;
-using ClientCommon.PacketAction.Shop;
 using System.Linq;
 
 using Debug = UnityEngine.Debug;
-using ClientCommon.PacketAction.Event;
-using ClientCommon.PacketAction.Party;
 
 
 public partial class GameUI : MonoBehaviour

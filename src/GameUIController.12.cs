@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using ClientCommon;
-using ClientCommon.Archive;
 using ClientCommon.CommandBody;
-using ClientCommon.NetworkData;
 using ClientCommon.PacketData;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
-using UnityEngine.Networking;
 using DG.Tweening;
 
 public partial class GameUIController

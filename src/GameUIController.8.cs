@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
-using ClientCommon.GameDataEntity;
 
 public partial class GameUIController
 {

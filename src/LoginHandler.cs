@@ -1,6 +1,5 @@
 using UnityEngine;
 using ClientCommon;
-using ClientCommon.Protocol;
 using ExitGames.Client.Photon;
 
 // 8.2. PC 접속

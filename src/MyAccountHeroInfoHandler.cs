@@ -1,6 +1,5 @@
 using UnityEngine;
 using ClientCommon;
-using ClientCommon.Protocol;
 using ClientCommon.CommandBody;
 using ExitGames.Client.Photon;
 

@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAccountHeroEssenceExchangeRound
+	{
+		public PDAccountHeroEssenceExchangeRoundEntry[] entries;
+		public int no;
+		public bool received;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDDailyExchangeProductBuyCount
+	{
+		public int count;
+		public int productId;
+	}
+}

@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDPurchaseProductBuyCount
+	{
+		public int count;
+		public int eventCount;
+		public int productId;
+	}
+}
