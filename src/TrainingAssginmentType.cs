@@ -1,0 +1,7 @@
+/// <summary>
+/// Pages of the training popup the daily tasks open.
+/// </summary>
+public enum TrainingAssginmentType
+{
+	BattleField = 2,	// 전장
+}
