@@ -6,7 +6,6 @@ using LitJson;
 using RappelzServerCommon;
 using ClientCommon.PacketData;
 using DG.Tweening;
-using AssetBundles;
 
 public partial class GameUI : MonoBehaviour
 {

@@ -5,7 +5,6 @@ using ClientCommon.Const;
 using ClientCommon.ExceptionId;
 using ClientCommon.PacketData;
 using RappelzServerCommon.Const;
-using strings;
 using ClientCommon.ServerEventBody;
 using UnityEngine;
 

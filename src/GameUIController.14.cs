@@ -8,7 +8,6 @@ using ClientCommon.PacketData;
 
 using Debug = UnityEngine.Debug;
 using ExitGames.Client.Photon;
-using WebCommon.Photon;
 
 using WebCommon;
 
@@ -16,7 +15,6 @@ using UniqueValue = System.Int64;
 using AccountId = System.Int64;
 using PacketType = System.Int16;
 using Result = System.Int32;
-using RappelzServerCommon;
 
 using UnityEngine;
 using System.Text.RegularExpressions;

@@ -9,8 +9,6 @@ using UnityEngine.SceneManagement;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
-using JTUtil;
-using ZenvoTecUtil;
 
 public partial class InGameController : ViewController {
 

@@ -6,9 +6,7 @@ using ClientCommon;
 using ClientCommon.PacketData;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using UsingTutorial;
 using System.Runtime.CompilerServices;
-using UnityTools;
 
 public partial class PopupExchangeShopControl : MonoBehaviour
 {

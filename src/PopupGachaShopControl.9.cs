@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using DG.Tweening;
-using PDBSCommon;
 using ClientCommon.PacketData;
 using ServerCommon;
 

@@ -5,14 +5,11 @@ using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
-using RTLTMAppTwo.Communication.Handler.RappelzServerResponse;
-using RTLTMAppTwo.Communication.Handler.SRPGServerEvent;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
 using System.Linq;
 using Debug = UnityEngine.Debug;
-using RTLTMAppTwo.Communication.Handler.EventInfoServerEvent;
 
 
 /// <summary>

@@ -7,6 +7,7 @@ namespace ContentsCommon.PacketData
 	{
 		StoryMode = 0,
 		Experience = 1,
+		Party = 2,
 		SkyDungeon = 3,
 	}
 }

@@ -8,5 +8,7 @@ namespace ContentsCommon.PacketData
 		ActualTraining = 1,
 		DailyZone = 2,	// battlefields
 		SpecialZone = 3,	// gold mine
+		AbyssTower = 5,
+		FieldOfHonor = 7,
 	}
 }

@@ -1,0 +1,9 @@
+using ClientCommon;
+
+/// <summary>
+/// What an inventory slot holds.
+/// </summary>
+public enum BagTabItemType
+{
+	BTABT_HEROITEM = InventoryItemType.Item,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Equipment slots.
+/// </summary>
+public enum EQUIP_SLOT
+{
+	HERO_WEAPON = EnGearSlot.Weapon,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Gear types: a gear id's thousands.
+/// </summary>
+public enum EquipmentType
+{
+	Shield = EnGearType.Shield,
+}

@@ -1,0 +1,10 @@
+namespace GameDefine
+{
+	/// <summary>
+	/// Grades by their name colour.
+	/// </summary>
+	public enum eGradeColor
+	{
+		White1 = 1,
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Modes of the client (Config.CurrentMode).
+/// </summary>
+public static class GameMode
+{
+	public const int World = (int)Mode.Dev;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Equipment slots by the gear kind that goes in them.
+/// </summary>
+public enum GearTypeDesc
+{
+	Weapon = EnGearSlot.Weapon,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// States of a story dungeon.
+/// </summary>
+public enum InDungeonState
+{
+	Success = 1,
+}

@@ -1,0 +1,18 @@
+/// <summary>
+/// Item types of the usable items, by their item type id.
+/// </summary>
+public enum InGameInventorySlotType
+{
+	SCROLL_HEAL_HP = 1,
+	CASH_EXPERIENCE_POTION = 29,
+	CASH_VIGOR_POTION = 33,
+	CASH_GOLD_POTION = 41,
+	SCROLL_HEAL_HP_SPECIAL = 42,
+	SCROLL_HEAL_MP = 43,
+	CASH_SCROLL_HEAL_HP = 44,
+	CASH_SCROLL_HEAL_MP = 45,
+	CASH_SCROLL_HEAL_HP_SPECIAL = 46,
+	CASH_SCROLL_AUTO_TRADING = 47,
+	CASH_SCROLL_AUTO_RESTART = 48,
+	SCROLL_INSTANT_TOWN_RETURN_STONE = 49,
+}

@@ -1,0 +1,9 @@
+using ClientCommon;
+
+/// <summary>
+/// What an inventory slot holds.
+/// </summary>
+public enum InventorySlotItemType
+{
+	HeroGear = InventoryItemType.Gear,
+}

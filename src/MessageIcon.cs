@@ -1,0 +1,7 @@
+/// <summary>
+/// Toast types by their icon.
+/// </summary>
+public enum MessageIcon
+{
+	Warning = 1,
+}

@@ -1,0 +1,10 @@
+namespace RappelzHelper
+{
+	/// <summary>
+	/// Displays of the pet popup's bead page.
+	/// </summary>
+	public enum BeadDisplayType
+	{
+		BeadEquip = 0,
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Toast types of the loot messages.
+/// </summary>
+public enum UIEffectColor
+{
+	Normal = ToastType.Normal,
+}
