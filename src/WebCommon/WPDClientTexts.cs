@@ -1,0 +1,11 @@
+namespace WebCommon
+{
+	public class WPDClientTexts : WPDPacket
+	{
+		public WPDClientText[] clientTexts;
+	}
+
+	public class WPDClientText
+	{
+	}
+}

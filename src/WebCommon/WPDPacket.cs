@@ -1,0 +1,7 @@
+namespace WebCommon
+{
+	public class WPDPacket
+	{
+		public void DeserializeFromBase64String(string s) { }
+	}
+}

@@ -1,0 +1,11 @@
+namespace WebCommon
+{
+	public class WPDTrackingLocations : WPDPacket
+	{
+		public WPDTrackingLocation[] trackingLocations;
+	}
+
+	public class WPDTrackingLocation
+	{
+	}
+}
