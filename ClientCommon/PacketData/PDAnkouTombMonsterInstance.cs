@@ -1,0 +1,7 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAnkouTombMonsterInstance : PDMonsterInstance
+	{
+		public int monsterType;
+	}
+}
