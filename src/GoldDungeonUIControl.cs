@@ -132,7 +132,7 @@ public class GoldDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonWaveCount
             return;
         }
 
-        InGameController.Inst.ControlledView.PlayBGM("BGM_A_DungeonClear", false);
+        ((InGame)InGameController.Inst.ControlledView).PlayBGM("BGM_A_DungeonClear", false);
 
         m_dungeonUI.InitResultDisplay();
         // The timers were started through this component's StartCoroutine, so this stops them even
@@ -177,7 +177,7 @@ public class GoldDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonWaveCount
     /// </summary>
     public void DisplayDungeonFail(object eventBody)
     {
-        InGameController.Inst.ControlledView.PlayBGM("BGM_A_DungeonFail", false);
+        ((InGame)InGameController.Inst.ControlledView).PlayBGM("BGM_A_DungeonFail", false);
 
         m_dungeonUI.InitResultDisplay();
         StopAllCoroutines();

@@ -151,7 +151,7 @@ public class GuildBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStar
 
         m_nScore = guildBattlefieldInstanceCompletedEventBody.point;
 
-        InGameController.Inst.ControlledView.PlayBGM("BGM_A_DungeonClear", false);
+        ((InGame)InGameController.Inst.ControlledView).PlayBGM("BGM_A_DungeonClear", false);
 
         m_dungeonUI.InitResultDisplay();
         StopAllCoroutines();
@@ -186,7 +186,7 @@ public class GuildBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStar
 
         m_nScore = guildBattlefieldInstanceCompletedEventBody.point;
 
-        InGameController.Inst.ControlledView.PlayBGM("BGM_A_DungeonFail", false);
+        ((InGame)InGameController.Inst.ControlledView).PlayBGM("BGM_A_DungeonFail", false);
 
         m_dungeonUI.InitResultDisplay();
         StopAllCoroutines();

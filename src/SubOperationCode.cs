@@ -1,0 +1,7 @@
+/// <summary>
+/// Sub-operation codes a view's controller is made with.
+/// </summary>
+public enum SubOperationCode : byte
+{
+    Join = 1,
+}
