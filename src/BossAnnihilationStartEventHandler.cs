@@ -19,7 +19,7 @@ public class BossAnnihilationStartEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)PhotonOperationCommon.PhotonEventCode.BodyTypeEvent; }
+        get { return (byte)PhotonEventCode.BodyTypeEvent; }
     }
 
     public override int? SubCode

@@ -11,7 +11,7 @@ public class BossAnnihilationSummonedEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)PhotonOperationCommon.PhotonEventCode.BodyTypeEvent; }
+        get { return (byte)PhotonEventCode.BodyTypeEvent; }
     }
 
     public override int? SubCode

@@ -4,7 +4,7 @@ using ExitGames.Client.Photon;
 /// Base of the handlers for server events. A handler is made with its controller, or with null
 /// when it keeps its own reference to what it updates.
 /// </summary>
-public abstract class PhotonEventHandler
+public abstract class PhotonEventHandler : PhotonOperationCommon
 {
     protected ViewController _controller;
 
@@ -27,6 +27,11 @@ public abstract class PhotonEventHandler
     }
 
     protected ViewController Listener
+    {
+        get { return _controller; }
+    }
+
+    protected ViewController mController
     {
         get { return _controller; }
     }

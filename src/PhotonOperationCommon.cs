@@ -1,8 +1,9 @@
 /// <summary>
-/// Codes shared by the client's Photon side. Handlers report these as their Code; replies and
-/// events are routed by command and event name, not by these codes.
+/// Codes shared by the client's Photon side. The event handlers derive from this class, so they
+/// name its codes directly. Handlers report these as their Code; replies and events are routed
+/// by command and event name, not by these codes.
 /// </summary>
-public static class PhotonOperationCommon
+public abstract class PhotonOperationCommon
 {
     /// <summary>
     /// Which server a view's controller is made for, passed as its sub-operation code.
@@ -29,5 +30,16 @@ public static class PhotonOperationCommon
         BodyTypeEvent = 0,
 
         INVALIDVALUE = 255,
+    }
+
+    /// <summary>
+    /// Parameter keys of a server event.
+    /// </summary>
+    public enum PhotonParameterCode : byte
+    {
+        /// <summary>
+        /// The serialized event body.
+        /// </summary>
+        Data = 1,
     }
 }
