@@ -2,7 +2,5 @@ namespace ClientCommon.PacketData
 {
 	public class PDArenaBestRecord
 	{
-		public string name;
-		public int point;
 	}
 }

@@ -2,8 +2,5 @@ namespace ClientCommon.PacketData
 {
 	public class PDBossAnnihilationBestRecord
 	{
-		public int tradition;
-		public string name;
-		public int damage;
 	}
 }

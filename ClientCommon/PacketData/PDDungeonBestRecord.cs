@@ -2,8 +2,8 @@ namespace ClientCommon.PacketData
 {
 	public class PDDungeonBestRecord
 	{
-		public int tradition;
-		public string name;
 		public float bestPlayTime;
+		public string name;
+		public int tradition;
 	}
 }

@@ -2,10 +2,5 @@ namespace ClientCommon.PacketData
 {
 	public class PDFriend
 	{
-		public int accountHeroId;
-		public int heroId;
-		public int level;
-		public string name;
-		public int tradition;
 	}
 }

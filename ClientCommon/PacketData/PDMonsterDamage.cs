@@ -1,10 +1,12 @@
+using System;
+
 namespace ClientCommon.PacketData
 {
 	public class PDMonsterDamage
 	{
 		public int accountHeroId;
-		public string name;
 		public int damage;
-		public System.DateTime updateTime;
+		public string name;
+		public DateTime updateTime;
 	}
 }

@@ -2,8 +2,8 @@ namespace ClientCommon.PacketData
 {
 	public class PDPurchaseProductBuyCount
 	{
-		public int productId;
-		public int eventCount;
 		public int count;
+		public int eventCount;
+		public int productId;
 	}
 }
