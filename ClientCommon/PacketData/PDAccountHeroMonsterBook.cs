@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDAccountHeroMonsterBook
 	{
+		public int count;
+		public int monsterCharacterId;
 	}
 }

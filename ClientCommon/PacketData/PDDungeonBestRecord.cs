@@ -5,5 +5,6 @@ namespace ClientCommon.PacketData
 		public float bestPlayTime;
 		public string name;
 		public int tradition;
+		public int difficulty;
 	}
 }

@@ -18,5 +18,6 @@ namespace ClientCommon.PacketData
 		public string title;
 		public string[] titleTextArgs;
 		public int titleType;
+		public PDMailAttachment[] mailAttachments;
 	}
 }

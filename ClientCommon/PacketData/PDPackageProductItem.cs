@@ -2,5 +2,9 @@ namespace ClientCommon.PacketData
 {
 	public class PDPackageProductItem
 	{
+		public int count;
+		public int id;
+		public int itemId;
+		public bool owned;
 	}
 }

@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDPickPointExchangeProductBuyCount
 	{
+		public int count;
+		public int productId;
 	}
 }

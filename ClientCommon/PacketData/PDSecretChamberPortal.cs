@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDSecretChamberPortal
 	{
+		public int linkedFloor;
+		public int portalId;
 	}
 }

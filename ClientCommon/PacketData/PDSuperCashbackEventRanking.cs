@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDSuperCashbackEventRanking
 	{
+		public string name;
+		public int ranking;
 	}
 }
