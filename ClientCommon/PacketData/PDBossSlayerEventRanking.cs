@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDBossSlayerEventRanking
+	{
+		public string name;
+		public int ranking;
+	}
+}

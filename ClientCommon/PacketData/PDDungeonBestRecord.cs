@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDDungeonBestRecord
+	{
+		public float bestPlayTime;
+		public string name;
+		public int tradition;
+	}
+}
