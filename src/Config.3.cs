@@ -82,9 +82,13 @@ public partial class Config
 
 	/// <summary>
 	/// The asset of that name and type from the named bundle; null when the bundle is not loaded.
+	/// When the bundle has no such asset, the fallback asset is taken, if one is named.
 	/// </summary>
-	public T LoadBundleAsset<T>(string sBundleName, string sAssetName) where T : Object
+	public T LoadBundleAsset<T>(string sBundleName, string sAssetName, string sFallbackBundleName = null, string sFallbackAssetName = null) where T : Object
 	{
+		if (sFallbackBundleName != null && !ContainsBundleAsset(sBundleName, sAssetName))
+			return LoadBundleAsset<T>(sFallbackBundleName, sFallbackAssetName);
+
 		AssetBundle assetBundle = GetAssetBundleFromDic(sBundleName);
 		if (assetBundle == null)
 			return null;

@@ -1,3 +1,9 @@
-public class EquippedGearGradeSetBuff
+/// <summary>
+/// What a grade set option gives.
+/// </summary>
+public class EquippedGearGradeSetBuff : BaseBuff
 {
+	public EquippedGearGradeSetBuff(int nSetId, int nAttrId, float fValue) : base(nAttrId, fValue, 0f)
+	{
+	}
 }

@@ -1,3 +1,16 @@
+/// <summary>
+/// A clear grade of the experience dungeon: the time it asks for and its experience rate.
+/// </summary>
 public class ExpDungeonClearGrade
 {
+	public ExpDungeonClearGrade(int nExpDungeonClearGradeId, int nPlayTimeLimit, int nExpRewardRate)
+	{
+		ExpDungeonClearGradeId = nExpDungeonClearGradeId;
+		PlayTimeLimit = nPlayTimeLimit;
+		ExpRewardRate = nExpRewardRate;
+	}
+
+	public int ExpDungeonClearGradeId { get; private set; }
+	public int PlayTimeLimit { get; private set; }
+	public int ExpRewardRate { get; private set; }
 }

@@ -1,3 +1,16 @@
+/// <summary>
+/// The magic powder disassembling a gear of a grade gives.
+/// </summary>
 public class GearGradeDisassembleResult
 {
+	public GearGradeDisassembleResult(int nGearId, int nGrade, int nMagicPowder)
+	{
+		GearId = nGearId;
+		Grade = nGrade;
+		MagicPowder = nMagicPowder;
+	}
+
+	public int GearId { get; private set; }
+	public int Grade { get; private set; }
+	public int MagicPowder { get; private set; }
 }

@@ -1,3 +1,80 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A monster of the game data: its stats, element, size and skills.
+/// </summary>
 public class Monster
 {
+	public Monster(int nMonsterId, int nLevel, float fScale, int nMonsterCharacterId, string sName, string sNameKey, int nMaxHp, int nHpRecovery, int nPhysicalOffense, int nMagicalOffense, int nPhysicalDefense, int nMagicalDefense, int nAccuracy, int nDodge, int nCritical, int nBlock, float fAttackSpeed, float fMoveSpeed, float fAttackRange, float fHitRange, int nHpPerHit, int nAddDamage, int nDamageReduction, int nDamageReflex, int nElemental, int nElementalLevel, float fVisibilityDistance, int nMonsterSkillId, bool bKnockBackImmune, float fActivityRange)
+	{
+		MonsterId = nMonsterId;
+		Scale = Vector3.one * fScale;
+		Level = nLevel;
+		MonsterCharacterId = nMonsterCharacterId;
+		Name = Config.instance.Dic[sNameKey];
+		NameKey = sNameKey;
+		MaxHp = nMaxHp;
+		HpRecovery = nHpRecovery;
+		PhysicalOffense = nPhysicalOffense;
+		MagicalOffense = nMagicalOffense;
+		PhysicalDefense = nPhysicalDefense;
+		MagicalDefense = nMagicalDefense;
+		Accuracy = nAccuracy;
+		Dodge = nDodge;
+		Critical = nCritical;
+		Block = nBlock;
+		AttackSpeed = fAttackSpeed;
+		MoveSpeed = fMoveSpeed;
+		AttackRange = fAttackRange;
+		HitRange = fHitRange;
+		HpPerHit = nHpPerHit;
+		AddDamage = nAddDamage;
+		DamageReduction = nDamageReduction;
+		DamageReflex = nDamageReflex;
+		Elemental = nElemental;
+		ElementalLevel = nElementalLevel;
+		VisibilityDistance = fVisibilityDistance;
+		MonsterSkillId = nMonsterSkillId;
+		KnockBackImmune = bKnockBackImmune;
+		ActivityRange = fActivityRange;
+		MonsterSkillList = new List<MonsterSkill>();
+	}
+
+	public int MonsterId { get; private set; }
+	public int Level { get; private set; }
+	public int MonsterCharacterId { get; private set; }
+	public string Name { get; private set; }
+	public string NameKey { get; private set; }
+	public int MaxHp { get; private set; }
+	public int HpRecovery { get; private set; }
+	public int PhysicalOffense { get; private set; }
+	public int MagicalOffense { get; private set; }
+	public int PhysicalDefense { get; private set; }
+	public int MagicalDefense { get; private set; }
+	public int Accuracy { get; private set; }
+	public int Dodge { get; private set; }
+	public int Critical { get; private set; }
+	public int Block { get; private set; }
+	public float AttackSpeed { get; private set; }
+	public float MoveSpeed { get; private set; }
+	public float AttackRange { get; private set; }
+	public float HitRange { get; private set; }
+	public int HpPerHit { get; private set; }
+	public int AddDamage { get; private set; }
+	public int DamageReduction { get; private set; }
+	public int DamageReflex { get; private set; }
+	public int Elemental { get; private set; }
+	public int ElementalLevel { get; private set; }
+	public float VisibilityDistance { get; private set; }
+	public int MonsterSkillId { get; private set; }
+	public bool KnockBackImmune { get; private set; }
+	public float ActivityRange { get; private set; }
+	public List<MonsterSkill> MonsterSkillList { get; private set; }
+	public Vector3 Scale { get; private set; }
+
+	/// <summary>
+	/// The monster's skill, or null when it has none.
+	/// </summary>
+	public MonsterSkill MonsterSkill { get { return MonsterSkillList.Count > 0 ? MonsterSkillList[0] : null; } }
 }

@@ -1,3 +1,12 @@
-public class MonsterBookBuff
+/// <summary>
+/// What a completed monster book entry gives.
+/// </summary>
+public class MonsterBookBuff : BaseBuff
 {
+	public MonsterBookBuff(int nMonsterCharacterId, int nAttrId, float fValue) : base(nAttrId, fValue, 0f)
+	{
+		MonsterCharacterId = nMonsterCharacterId;
+	}
+
+	public int MonsterCharacterId { get; private set; }
 }

@@ -1,3 +1,12 @@
-public class MonsterBookContinentBuff
+/// <summary>
+/// What completing a continent's monster book gives.
+/// </summary>
+public class MonsterBookContinentBuff : BaseBuff
 {
+	public MonsterBookContinentBuff(int nContinentId, int nAttrId, float fValue) : base(nAttrId, fValue, 0f)
+	{
+		ContinentId = nContinentId;
+	}
+
+	public int ContinentId { get; private set; }
 }

@@ -1,3 +1,7 @@
+/// <summary>
+/// A mount bought from the store.
+/// </summary>
 public class Mount
 {
+	public string OrgName { get; set; }
 }

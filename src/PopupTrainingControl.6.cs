@@ -94,7 +94,7 @@ public partial class PopupTrainingControl : MonoBehaviour {
 		// The handler keeps the body it received when the popup opened. memberCount is checked as
 		// it was at that moment and is not refreshed while the popup stays open.
 		m_trnfPopup_Enter.Find ("Button").GetComponent<Button> ().onClick.AddListener (() => {
-			if (body.memberCount >= ClientCommon.Config.instance.BossAnnihilation.MaxMemberCount) {	// 멤버수가 초과 되었는지 체크
+			if (body.memberCount >= Config.instance.BossAnnihilation.MaxMemberCount) {	// 멤버수가 초과 되었는지 체크
 				m_GameUI.DisplayToastMessage(Config.instance.Dic ["A10_TXT_034"], (int)MessageIcon.Warning, ToastPosition.Center);
 			} else {
 				UnityEngine.Debug.Log("Config.instance.BossAnnihilation.isFinished : " + Config.instance.BossAnnihilation.isFinished);
@@ -268,7 +268,7 @@ public partial class PopupTrainingControl : MonoBehaviour {
 
 		m_trnfPopup_Enter.Find ("Button").GetComponent<Button> ().onClick.RemoveAllListeners ();
 		m_trnfPopup_Enter.Find ("Button").GetComponent<Button> ().onClick.AddListener (() => {
-			if (body.memberCount >= ClientCommon.Config.instance.Arena.MaxMemberCount) {	// 멤버수가 초과 되었는지 체크
+			if (body.memberCount >= Config.instance.Arena.MaxMemberCount) {	// 멤버수가 초과 되었는지 체크
 				m_GameUI.DisplayToastMessage(Config.instance.Dic ["A10_TXT_034"], (int)MessageIcon.Warning, ToastPosition.Center);
 			} else if (Config.instance.Arena.IsEnterAdmitted) {				// 입장 가능 상태 인지 체크
 				ArenaEnterEvent.Invoke();
@@ -328,7 +328,7 @@ public partial class PopupTrainingControl : MonoBehaviour {
 		m_trnfPopup_Enter.Find ("Button").GetComponent<Button> ().onClick.AddListener (() => {
 			// For this event, entry also needs the stored play count to be below the maximum.
 			// Running out of plays gives the same message as not being admitted.
-			if (body.memberCount >= ClientCommon.Config.instance.TeamBattlefield.MaxMemberCount) {	// 멤버수가 초과 되었는지 체크
+			if (body.memberCount >= Config.instance.TeamBattlefield.MaxMemberCount) {	// 멤버수가 초과 되었는지 체크
 				m_GameUI.DisplayToastMessage(Config.instance.Dic ["A10_TXT_034"], (int)MessageIcon.Warning, ToastPosition.Center);
 			} else {
 				if (Config.instance.TeamBattlefield.IsEnterAdmitted) {				// 입장 가능 상태 인지 체크

@@ -1,3 +1,32 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A floor of the secret chamber: its scene, start point, monster and portals.
+/// </summary>
 public class SecretChamberFloor
 {
+	public SecretChamberFloor(int nFloor, string sName, string sNameKey, string sSceneName, float fStartXPosition, float fStartYPosition, float fStartZPosition, float fStartRadius, int nMonsterId)
+	{
+		Floor = nFloor;
+		Name = Config.instance.Dic[sNameKey];
+		NameKey = sNameKey;
+		SceneName = sSceneName;
+		StartXPosition = fStartXPosition;
+		StartYPosition = fStartYPosition;
+		StartZPosition = fStartZPosition;
+		StartRadius = fStartRadius;
+		MonsterId = nMonsterId;
+		SecretChamberFloorPortalList = new List<SecretChamberFloorPortal>();
+	}
+
+	public int Floor { get; private set; }
+	public string Name { get; private set; }
+	public string NameKey { get; private set; }
+	public string SceneName { get; private set; }
+	public float StartXPosition { get; private set; }
+	public float StartYPosition { get; private set; }
+	public float StartZPosition { get; private set; }
+	public float StartRadius { get; private set; }
+	public int MonsterId { get; private set; }
+	public List<SecretChamberFloorPortal> SecretChamberFloorPortalList { get; private set; }
 }

@@ -304,7 +304,7 @@ public class StoryDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
                 trnfItem.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + gear.GearId) as Sprite;
                 trnfItem.Find("Text").GetComponent<Text>().text = gear.ItemName;
                 trnfItem.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + gear.Grade.ToString("00")) as Sprite;
-                m_dungeonUI.AssembleItem(trnfItem, gear as Gear);
+                m_dungeonUI.AssembleItem(trnfItem, gear);
             }
             else
             {

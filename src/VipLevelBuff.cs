@@ -1,3 +1,12 @@
-public class VipLevelBuff
+/// <summary>
+/// What a VIP level gives.
+/// </summary>
+public class VipLevelBuff : BaseBuff
 {
+	public VipLevelBuff(int nVipLevel, int nAttrId, float fValue) : base(nAttrId, fValue, 0f)
+	{
+		VipLevel = nVipLevel;
+	}
+
+	public int VipLevel { get; private set; }
 }

@@ -1,5 +1,8 @@
 namespace WebCommon
 {
+	/// <summary>
+	/// The client texts, as ClientTextsASResponse reads them.
+	/// </summary>
 	public class WPDClientTexts : WPDPacket
 	{
 		public WPDClientText[] clientTexts;
@@ -7,5 +10,7 @@ namespace WebCommon
 
 	public class WPDClientText
 	{
+		public string name;
+		public string value;
 	}
 }

@@ -1,5 +1,8 @@
 namespace WebCommon
 {
+	/// <summary>
+	/// The tracking locations, as TrackingLocationsASResponse reads them.
+	/// </summary>
 	public class WPDTrackingLocations : WPDPacket
 	{
 		public WPDTrackingLocation[] trackingLocations;
@@ -7,5 +10,11 @@ namespace WebCommon
 
 	public class WPDTrackingLocation
 	{
+		public string aosTrackingId;
+		public string commonTrackingId;
+		public string iosTrackingId;
+		public string locationId;
+		public bool multipleCalling;
+		public string myCardTrackingId;
 	}
 }

@@ -1,0 +1,10 @@
+/// <summary>
+/// Where the hero plays: the place, the dungeon and its difficulty, and the party instance.
+/// </summary>
+public class InDungeonInfo
+{
+	public PlayerLocation Location { get; set; }
+	public int DungeonId { get; set; }
+	public int DungeonDifficultyLevel { get; set; }
+	public long PartyInstanceId { get; set; }
+}
