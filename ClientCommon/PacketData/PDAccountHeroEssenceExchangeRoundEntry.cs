@@ -4,5 +4,6 @@ namespace ClientCommon.PacketData
 	{
 		public bool received;
 		public int useEssenceCount;
+		public int monsterCharacterId;
 	}
 }

@@ -3,5 +3,6 @@ namespace ClientCommon.PacketData
 	public class PDGuildBattlefieldCamp
 	{
 		public string name;
+		public int id;
 	}
 }

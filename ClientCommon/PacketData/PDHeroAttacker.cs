@@ -1,6 +1,6 @@
 namespace ClientCommon.PacketData
 {
-	public class PDHeroAttacker
+	public class PDHeroAttacker : PDAttacker
 	{
 		public int accountHeroId;
 	}

@@ -1,6 +1,6 @@
 namespace ClientCommon.PacketData
 {
-	public class PDHeroKiller
+	public class PDHeroKiller : PDKiller
 	{
 		public int accountHeroId;
 		public string name;

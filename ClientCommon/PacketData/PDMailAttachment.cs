@@ -69,5 +69,6 @@ namespace ClientCommon.PacketData
 		public int eq_socketCount;
 		public int eq_stamina;
 		public int eq_strength;
+		public int type;
 	}
 }

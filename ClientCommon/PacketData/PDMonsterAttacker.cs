@@ -1,6 +1,6 @@
 namespace ClientCommon.PacketData
 {
-	public class PDMonsterAttacker
+	public class PDMonsterAttacker : PDAttacker
 	{
 		public long monsterInstanceId;
 	}

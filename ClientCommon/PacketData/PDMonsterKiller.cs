@@ -1,6 +1,6 @@
 namespace ClientCommon.PacketData
 {
-	public class PDMonsterKiller
+	public class PDMonsterKiller : PDKiller
 	{
 		public long instanceId;
 	}

@@ -7,5 +7,6 @@ namespace ClientCommon.PacketData
 		public bool cm_owned;
 		public int pickWarehouseItemType;
 		public int slotNo;
+		public int eq_accountHeroGearId;
 	}
 }

@@ -1,0 +1,7 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAttacker
+	{
+		public int type;
+	}
+}

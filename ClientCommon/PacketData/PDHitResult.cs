@@ -1,0 +1,17 @@
+namespace ClientCommon.PacketData
+{
+	public class PDHitResult
+	{
+		public int abnormalStateId;
+		public long abnormalStateInstanceId;
+		public PDAttacker attacker;
+		public int damage;
+		public int hpDamage;
+		public bool isBlocked;
+		public bool isCritical;
+		public bool isDodged;
+		public long[] removedAbnormalStateEffects;
+		public int skillId;
+		public int skillLevel;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.PacketData
+{
+	public class PDReward
+	{
+		public int type;
+	}
+}

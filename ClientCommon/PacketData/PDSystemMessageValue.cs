@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDSystemMessageValue
+	{
+		public int type;
+		public string value;
+	}
+}
