@@ -1,6 +1,9 @@
+using System;
+
 namespace ClientCommon.PacketData
 {
-	public class PDGearReward
+	public class PDGearReward : PDReward
 	{
+		public Guid accountHeroGearId;
 	}
 }

@@ -1,9 +1,6 @@
 namespace ClientCommon.PacketData
 {
-	public class PDGuildBattlefieldStatueEquippedGear
+	public class PDGuildBattlefieldStatueEquippedGear : PDArenaStatueEquippedGear
 	{
-		public int enchantLevel;
-		public int gearId;
-		public int slotId;
 	}
 }

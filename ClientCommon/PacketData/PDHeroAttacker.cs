@@ -3,5 +3,6 @@ namespace ClientCommon.PacketData
 	public class PDHeroAttacker : PDAttacker
 	{
 		public int accountHeroId;
+		public string name;
 	}
 }

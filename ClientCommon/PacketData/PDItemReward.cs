@@ -1,6 +1,8 @@
 namespace ClientCommon.PacketData
 {
-	public class PDItemReward
+	public class PDItemReward : PDReward
 	{
+		public int count;
+		public int itemId;
 	}
 }
