@@ -12,7 +12,7 @@ namespace ClientCommon.PacketData
 		public int level;
 		public int locationId;
 		public string name;
-		public System.DateTime regTime;
+		public DateTime regTime;
 		public int tradition;
 		public int type;
 	}

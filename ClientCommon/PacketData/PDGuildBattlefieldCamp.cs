@@ -1,8 +1,10 @@
+using System;
+
 namespace ClientCommon.PacketData
 {
 	public class PDGuildBattlefieldCamp
 	{
 		public string name;
-		public int id;
+		public Guid id;
 	}
 }

@@ -4,11 +4,11 @@ namespace ClientCommon.PacketData
 {
 	public class PDGuildBattlefieldMember
 	{
-		public System.Guid campId;
+		public Guid campId;
 		public int id;
 		public int killCount;
 		public string name;
 		public int point;
-		public System.DateTimeOffset pointUpdateTime;
+		public DateTimeOffset pointUpdateTime;
 	}
 }

@@ -9,7 +9,7 @@ namespace ClientCommon.PacketData
 		public int guildMemberGrade;
 		public int heroId;
 		public int level;
-		public System.DateTime logoutTime;
+		public DateTime logoutTime;
 		public string name;
 		public int tradition;
 	}

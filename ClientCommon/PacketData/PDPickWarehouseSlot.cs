@@ -1,3 +1,5 @@
+using System;
+
 namespace ClientCommon.PacketData
 {
 	public class PDPickWarehouseSlot
@@ -7,6 +9,6 @@ namespace ClientCommon.PacketData
 		public bool cm_owned;
 		public int pickWarehouseItemType;
 		public int slotNo;
-		public int eq_accountHeroGearId;
+		public Guid eq_accountHeroGearId;
 	}
 }

@@ -8,7 +8,7 @@ namespace ClientCommon.PacketData
 		public int killCount;
 		public string name;
 		public int point;
-		public System.DateTimeOffset pointUpdateTime;
+		public DateTimeOffset pointUpdateTime;
 		public int teamNo;
 	}
 }
