@@ -1,0 +1,6 @@
+namespace ClientCommon.ClientEventBody
+{
+	public class CEBHeartBeatEventBody : Body
+	{
+	}
+}

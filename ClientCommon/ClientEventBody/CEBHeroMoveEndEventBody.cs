@@ -1,0 +1,7 @@
+namespace ClientCommon.ClientEventBody
+{
+	public class CEBHeroMoveEndEventBody : Body
+	{
+		public int accountHeroId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ClientEventBody
+{
+	public class CEBHeroMoveStartEventBody : Body
+	{
+		public int accountHeroId;
+	}
+}

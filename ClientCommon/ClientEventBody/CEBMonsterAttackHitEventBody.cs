@@ -1,0 +1,7 @@
+namespace ClientCommon.ClientEventBody
+{
+	public class CEBMonsterAttackHitEventBody : Body
+	{
+		public long monsterInstanceId;
+	}
+}

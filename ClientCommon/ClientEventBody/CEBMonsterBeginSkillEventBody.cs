@@ -1,0 +1,7 @@
+namespace ClientCommon.ClientEventBody
+{
+	public class CEBMonsterBeginSkillEventBody : Body
+	{
+		public long monsterInstanceId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBAbyssTowerFailEventBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,9 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBAchieveAccomplishedEventBody : Body
+	{
+		public int achievePoint;
+		public int[] entries;
+		public int ownDia;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBActualTrainingExitEventBody : Body
+	{
+		public int continentId;
+	}
+}

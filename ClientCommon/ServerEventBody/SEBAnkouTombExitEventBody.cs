@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBAnkouTombExitEventBody : Body
+	{
+		public int continentId;
+	}
+}

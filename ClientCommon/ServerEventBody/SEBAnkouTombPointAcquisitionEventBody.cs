@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBAnkouTombPointAcquisitionEventBody : Body
+	{
+		public int acquiredPoint;
+	}
+}

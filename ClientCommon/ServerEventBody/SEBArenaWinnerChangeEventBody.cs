@@ -1,0 +1,8 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBArenaWinnerChangeEventBody : Body
+	{
+		public string name;
+		public int winnerId;
+	}
+}

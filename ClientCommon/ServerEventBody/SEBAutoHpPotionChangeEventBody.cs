@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBAutoHpPotionChangeEventBody : Body
+	{
+		public int hpPotionId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBBossAnnihilationExitEventBody : Body
+	{
+		public int continentId;
+	}
+}

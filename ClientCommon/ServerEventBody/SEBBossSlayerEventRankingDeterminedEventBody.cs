@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBBossSlayerEventRankingDeterminedEventBody : Body
+	{
+		public int ranking;
+	}
+}

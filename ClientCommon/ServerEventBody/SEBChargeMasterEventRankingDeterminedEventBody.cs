@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBChargeMasterEventRankingDeterminedEventBody : Body
+	{
+		public int ranking;
+	}
+}

@@ -1,0 +1,6 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBCompleteTakeOffEventBody : Body
+	{
+	}
+}

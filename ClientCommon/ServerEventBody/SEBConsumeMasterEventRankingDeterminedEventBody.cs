@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBConsumeMasterEventRankingDeterminedEventBody : Body
+	{
+		public int ranking;
+	}
+}

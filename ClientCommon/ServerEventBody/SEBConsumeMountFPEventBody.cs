@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBConsumeMountFPEventBody : Body
+	{
+		public int fp;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBContinentBossMonsterSpawnedEventBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBCursedDockExitEventBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBDailyActiveEntryEventBody : Body
+	{
+		public int entryId;
+	}
+}

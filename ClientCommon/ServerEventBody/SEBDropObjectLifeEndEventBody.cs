@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBDropObjectLifeEndEventBody : Body
+	{
+		public long id;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBDungeonKingEventClearCountChangedEventBody : Body
+	{
+		public int clearCount;
+	}
+}

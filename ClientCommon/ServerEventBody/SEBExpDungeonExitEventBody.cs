@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBExpDungeonExitEventBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBFallenCityExitEventBody : Body
+	{
+		public int continentId;
+	}
+}

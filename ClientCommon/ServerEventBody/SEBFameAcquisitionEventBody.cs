@@ -1,0 +1,8 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBFameAcquisitionEventBody : Body
+	{
+		public int accountHeroId;
+		public int fameId;
+	}
+}

@@ -1,0 +1,17 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBFieldOfHonorVictoryEventBody : Body
+	{
+		public long exp;
+		public int famePoint;
+		public int level;
+		public int ranking;
+		public long rewardExp;
+		public int rewardFamePoint;
+		public int statAgility;
+		public int statIntelligence;
+		public int statPoint;
+		public int statStamina;
+		public int statStrength;
+	}
+}

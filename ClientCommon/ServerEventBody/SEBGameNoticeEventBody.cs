@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGameNoticeEventBody : Body
+	{
+		public string[] gameNotices;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGoldDungeonExitEventBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGoldDungeonWaveStartEventBody : Body
+	{
+		public int monsterCount;
+		public int wave;
+	}
+}

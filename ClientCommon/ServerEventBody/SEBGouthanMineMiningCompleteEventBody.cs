@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGouthanMineMiningCompleteEventBody : Body
+	{
+		public int accountHeroId;
+	}
+}

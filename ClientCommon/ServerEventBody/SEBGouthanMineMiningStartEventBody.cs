@@ -1,0 +1,8 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGouthanMineMiningStartEventBody : Body
+	{
+		public int accountHeroId;
+		public long mineralInstanceId;
+	}
+}

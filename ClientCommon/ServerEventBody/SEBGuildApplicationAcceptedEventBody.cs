@@ -1,0 +1,11 @@
+using System;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGuildApplicationAcceptedEventBody : Body
+	{
+		public float guildBattlefieldWinnerBuffRemainingTime;
+		public Guid guildId;
+		public string guildName;
+	}
+}

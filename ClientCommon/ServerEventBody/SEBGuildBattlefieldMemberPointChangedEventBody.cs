@@ -1,0 +1,12 @@
+using System;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGuildBattlefieldMemberPointChangedEventBody : Body
+	{
+		public int id;
+		public int killCount;
+		public int point;
+		public DateTime pointUpdateTime;
+	}
+}

@@ -1,0 +1,10 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGuildBattlefieldStartEventBody : Body
+	{
+		public PDGuildBattlefieldCamp[] camps;
+		public PDGuildBattlefieldMember[] members;
+	}
+}

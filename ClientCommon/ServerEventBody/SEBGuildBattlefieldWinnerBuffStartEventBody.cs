@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGuildBattlefieldWinnerBuffStartEventBody : Body
+	{
+		public float remainingTime;
+	}
+}

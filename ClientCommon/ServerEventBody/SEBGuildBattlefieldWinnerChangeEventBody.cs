@@ -1,0 +1,10 @@
+using System;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGuildBattlefieldWinnerChangeEventBody : Body
+	{
+		public Guid guildId;
+		public string guildName;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGuildDisbandStartEventBody : Body
+	{
+		public float disbandRemainingTime;
+	}
+}

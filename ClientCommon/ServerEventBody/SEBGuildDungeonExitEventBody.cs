@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGuildDungeonExitEventBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGuildDungeonFailEventBody : Body
+	{
+		public int hp;
+	}
+}

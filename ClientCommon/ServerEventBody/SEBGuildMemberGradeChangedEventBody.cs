@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGuildMemberGradeChangedEventBody : Body
+	{
+		public int guildMemberGrade;
+	}
+}

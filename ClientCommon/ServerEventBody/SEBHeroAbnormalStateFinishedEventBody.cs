@@ -1,0 +1,8 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBHeroAbnormalStateFinishedEventBody : Body
+	{
+		public long abnormalStateInstanceId;
+		public int accountHeroId;
+	}
+}

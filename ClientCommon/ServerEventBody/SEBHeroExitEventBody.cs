@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBHeroExitEventBody : Body
+	{
+		public int accountHeroId;
+	}
+}

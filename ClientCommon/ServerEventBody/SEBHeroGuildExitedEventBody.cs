@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBHeroGuildExitedEventBody : Body
+	{
+		public int accountHeroId;
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBHeroGuildJoinedEventBody : Body
+	{
+		public int accountHeroId;
+		public Guid guildId;
+		public string guildName;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBHeroInterestAreaExitEventBody : Body
+	{
+		public int accountHeroId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBHeroMountTierChangeEventBody : Body
+	{
+		public int accountHeroId;
+		public int tier;
+	}
+}

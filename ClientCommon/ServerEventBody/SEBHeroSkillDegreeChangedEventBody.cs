@@ -1,0 +1,8 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBHeroSkillDegreeChangedEventBody : Body
+	{
+		public int skillDegree;
+		public int skillId;
+	}
+}

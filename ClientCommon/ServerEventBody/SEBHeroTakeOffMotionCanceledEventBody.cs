@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBHeroTakeOffMotionCanceledEventBody : Body
+	{
+		public int accountHeroId;
+	}
+}

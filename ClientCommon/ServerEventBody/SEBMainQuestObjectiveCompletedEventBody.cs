@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBMainQuestObjectiveCompletedEventBody : Body
+	{
+		public int mainQuestId;
+	}
+}

@@ -1,0 +1,9 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBMonsterAbnormalStateFinishedEventBody : Body
+	{
+		public long abnormalStateInstanceId;
+		public long monsterInstanceId;
+		public float moveSpeed;
+	}
+}

@@ -1,0 +1,9 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBMonsterBeginAttackEventBody : Body
+	{
+		public int attackMotionNo;
+		public long monsterInstanceId;
+		public float rotationY;
+	}
+}

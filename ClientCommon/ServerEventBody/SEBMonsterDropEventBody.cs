@@ -1,0 +1,10 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBMonsterDropEventBody : Body
+	{
+		public PDDropObject dropObject;
+		public long monsterInstanceId;
+	}
+}

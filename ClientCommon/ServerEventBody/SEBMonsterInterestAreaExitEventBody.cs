@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBMonsterInterestAreaExitEventBody : Body
+	{
+		public long monsterInstanceId;
+	}
+}

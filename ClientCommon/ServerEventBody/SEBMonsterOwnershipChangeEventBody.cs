@@ -1,0 +1,9 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBMonsterOwnershipChangeEventBody : Body
+	{
+		public long monsterInstanceId;
+		public int ownerId;
+		public MonsterOwnerType ownerType;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBPKPointChangeEventBody : Body
+	{
+		public int accountHeroId;
+		public int pkPoint;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBPartyApplicationReceivedEventBody : Body
+	{
+		public long appId;
+	}
+}

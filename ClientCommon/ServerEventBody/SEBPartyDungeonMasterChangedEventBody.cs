@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBPartyDungeonMasterChangedEventBody : Body
+	{
+		public int masterId;
+	}
+}

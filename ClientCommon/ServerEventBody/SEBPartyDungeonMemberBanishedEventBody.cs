@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBPartyDungeonMemberBanishedEventBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBPartyInvitationRejectEventBody : Body
+	{
+		public string accountHeroName;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBPartyMasterChangedEventBody : Body
+	{
+		public int masterId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBPartyMemberExitEventBody : Body
+	{
+		public int memberId;
+	}
+}

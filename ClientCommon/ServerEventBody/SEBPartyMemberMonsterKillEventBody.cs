@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBPartyMemberMonsterKillEventBody : Body
+	{
+		public int monsterid;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBPartyMemberPlaceExitEventBody : Body
+	{
+		public int memberId;
+	}
+}

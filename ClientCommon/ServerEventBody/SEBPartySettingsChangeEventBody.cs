@@ -1,0 +1,8 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBPartySettingsChangeEventBody : Body
+	{
+		public bool autoAccept;
+		public int distributionType;
+	}
+}

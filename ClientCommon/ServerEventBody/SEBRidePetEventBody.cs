@@ -1,0 +1,9 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBRidePetEventBody : Body
+	{
+		public int accountHeroId;
+		public float moveSpeed;
+		public int petId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBSecretChamberExitEventBody : Body
+	{
+		public int continentId;
+	}
+}

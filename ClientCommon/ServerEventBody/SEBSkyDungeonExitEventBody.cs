@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBSkyDungeonExitEventBody : Body
+	{
+		public int continentId;
+	}
+}

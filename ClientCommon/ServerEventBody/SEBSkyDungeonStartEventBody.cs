@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBSkyDungeonStartEventBody : Body
+	{
+		public int fp;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBStartLandingEventBody : Body
+	{
+		public int accountHeroId;
+		public float moveSpeed;
+	}
+}

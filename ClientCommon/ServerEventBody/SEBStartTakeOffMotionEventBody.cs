@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBStartTakeOffMotionEventBody : Body
+	{
+		public int accountHeroId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBStoryDungeonExitEventBody : Body
+	{
+		public int continentId;
+	}
+}

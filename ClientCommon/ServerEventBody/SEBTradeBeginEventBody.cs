@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBTradeBeginEventBody : Body
+	{
+		public string name;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBTradeCancelEventBody : Body
+	{
+		public long gold;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBTradeDeleteInventoryEventBody : Body
+	{
+		public int tradeSlotNo;
+	}
+}

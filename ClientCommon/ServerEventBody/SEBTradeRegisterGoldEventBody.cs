@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBTradeRegisterGoldEventBody : Body
+	{
+		public long gold;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBTradeShipStartEventBody : Body
+	{
+		public const short eventSubCode = 224;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBUnParticipatePetEventBody : Body
+	{
+		public int accountHeroId;
+	}
+}
