@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using ClientCommon.PacketData;
 using ClientCommon;
-using ClientCommon.ClientCommandBody;
 using ClientCommon.CommandBody;
 using ExitGames.Client.Photon;
 using ClientCommon.ServerEventBody;

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using ExitGames.Client.Photon;
 using ClientCommon;
 using ClientCommon.CommandBody;
+using ClientCommon.ServerEventBody;
 using RTLNamespace;
 using DG.Tweening;
 using Tapjoy;

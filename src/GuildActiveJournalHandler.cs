@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using ClientCommon;
-using ClientCommon.ClientOperationBody;
 
 /// <summary>
 /// Relays the guild journal; code 101 is passed to the controller's guild failure path.

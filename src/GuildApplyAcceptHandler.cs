@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using ClientCommon;
-using ClientCommon.ClientOperationBody;
 
 /// <summary>
 /// Relays accepting a guild application; every failure code goes to the controller.

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using ClientCommon;
-using ClientCommon.ClientOperationBody;
 
 /// <summary>
 /// Relays refusing all guild applications on success.

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using ClientCommon;
-using ClientCommon.ClientOperationBody;
 
 /// <summary>
 /// Relays refusing one guild application on success.

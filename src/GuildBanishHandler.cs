@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using ClientCommon;
-using ClientCommon.ClientOperationBody;
 
 /// <summary>
 /// Relays banishing a guild member; code 101 goes to the target character failure path.

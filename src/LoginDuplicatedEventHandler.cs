@@ -1,5 +1,4 @@
 using ClientCommon;
-using ClientCommon.ClientCommandBody;
 using ClientCommon.ServerEventBody;
 
 /// <summary>
