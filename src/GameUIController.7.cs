@@ -245,16 +245,16 @@ public partial class GameUIController {
         {
             // Only the currency used by the pick is refreshed: dia and pick points for a dia pick,
             // the free timer for a free pick, and one key item for a key pick.
-            if (this.m_nPickMethod == (int)PickProductRequestBody.PickMethodEnum.DIA)
+            if (this.m_nPickMethod == (int)PickProductCommandBody.PickMethodEnum.DIA)
             {
                 Config.instance.SelectedPlayCharacter.Dia = product.dia;
                 Config.instance.SelectedPlayCharacter.PickPoint = product.pickPoint;
             }
-            else if (this.m_nPickMethod == (int)PickProductRequestBody.PickMethodEnum.FREE)
+            else if (this.m_nPickMethod == (int)PickProductCommandBody.PickMethodEnum.FREE)
             {
                 Config.instance.SelectedPlayCharacter.SetFreeItemPickDuration(0f);
             }
-            else if (this.m_nPickMethod == (int)PickProductRequestBody.PickMethodEnum.KEY)
+            else if (this.m_nPickMethod == (int)PickProductCommandBody.PickMethodEnum.KEY)
             {
                 // A key pick uses one unit of this item. The stack is removed at a count of 1
                 // rather than being left at zero.
