@@ -1,0 +1,9 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBPartyMemberEnterEventBody : Body
+	{
+		public PDAccountHeroSimple member;
+	}
+}
