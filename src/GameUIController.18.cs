@@ -6,7 +6,6 @@ using ClientCommon.CommandBody;
 using ClientCommon.ServerEventBody;
 using RTLNamespace;
 using DG.Tweening;
-using Tapjoy;
 using RappelzServerCommon;
 using WebCommon.Constants;
 using WebCommon.Data.Service.Package;
