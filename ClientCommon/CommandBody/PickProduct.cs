@@ -4,6 +4,13 @@ namespace ClientCommon.CommandBody
 {
 	public class PickProductCommandBody : Body
 	{
+		public enum PickMethodEnum
+		{
+			DIA = 1,
+			FREE = 2,
+			KEY = 3,
+		}
+
 		public int pickCategoryId;
 		public int pickMethod;
 	}
