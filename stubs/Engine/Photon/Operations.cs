@@ -26,10 +26,4 @@ namespace ExitGames.Client.Photon
 	public class Hashtable : Dictionary<object, object>
 	{
 	}
-
-	/// <summary>Parameter keys named by the handlers; the reply body is at key 2.</summary>
-	public class ParameterCode
-	{
-		public const byte ResponseBody = 2;
-	}
 }
