@@ -1,0 +1,14 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBHeroReflectionDamageHitEventBody : Body
+	{
+		public int accountHeroId;
+		public PDAttacker attacker;
+		public int damage;
+		public int hp;
+		public int hpDamage;
+		public PDKiller killer;
+	}
+}

@@ -1,0 +1,14 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBMonsterReflectionDamageHitEventBody : Body
+	{
+		public PDAttacker attacker;
+		public int damage;
+		public int hp;
+		public int hpDamage;
+		public PDHeroKiller killer;
+		public long monsterInstanceId;
+	}
+}
