@@ -1,3 +1,4 @@
+using ClientCommon;
 using UnityEngine;
 using ExitGames.Client.Photon;
 
