@@ -1,3 +1,5 @@
+using System;
+
 namespace ClientCommon.PacketData
 {
 	public class PDPickWarehouseSlot
@@ -7,5 +9,6 @@ namespace ClientCommon.PacketData
 		public bool cm_owned;
 		public int pickWarehouseItemType;
 		public int slotNo;
+		public Guid eq_accountHeroGearId;
 	}
 }
