@@ -256,7 +256,7 @@ public class AccountHeroInfoGSResponse : GameServerResponse
                 }
             }
 
-            this.Character.UpdateCharacterStat(Config.instance.SelectedPlayCharacter.EquippedHeroGearList);
+            this.Character.UpdateCharacterStat(this.Character.EquippedHeroGearList);
 
             // Inventory Info.
             WebCommon.WPDInventory[] wpdInventories = m_accountHeroInfo.inventories;

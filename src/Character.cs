@@ -102,8 +102,22 @@ public partial class Character
 	public int FaceId { get; set; }
 	public string Name { get; set; }
 	public int Tradition { get; set; }
-	public int Level { get; set; }
-	public int OldLevel { get; set; }
+	private int m_nLevel;
+
+	/// <summary>
+	/// Setting the level keeps the level counted before as OldLevel.
+	/// </summary>
+	public int Level
+	{
+		get { return m_nLevel; }
+		set
+		{
+			OldLevel = TotalLevel;
+			m_nLevel = value;
+		}
+	}
+
+	public int OldLevel { get; private set; }
 
 	/// <summary>
 	/// The level counted across traditions: tradition 2 at level 35 is 235.
@@ -284,7 +298,6 @@ public partial class Character
 		CharacterId = nCharacterId;
 		FaceId = nFaceId;
 		Name = sName;
-		OldLevel = TotalLevel;
 		Level = nLevel;
 		Experience = lnExp;
 		AchievePoint = nAchievePoint;

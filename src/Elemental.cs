@@ -7,10 +7,8 @@ public class Elemental
 	{
 		ElementalId = nElementalId;
 		Name = Config.instance.Dic[sNameKey];
-		NameKey = sNameKey;
 	}
 
 	public int ElementalId { get; private set; }
 	public string Name { get; private set; }
-	public string NameKey { get; private set; }
 }

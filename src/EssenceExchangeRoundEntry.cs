@@ -6,7 +6,6 @@ public class EssenceExchangeRoundEntry
 	public EssenceExchangeRoundEntry(int nContinentId, int nRound, int nMonsterCharacterId, int nEssenceItemId, int nEssenceCount, int nItemId, int nCount, bool bOwned, string sNameKey)
 	{
 		ContinentId = nContinentId;
-		Round = nRound;
 		MonsterCharacterId = nMonsterCharacterId;
 		EssenceItemId = nEssenceItemId;
 		EssenceCount = nEssenceCount;
@@ -17,7 +16,6 @@ public class EssenceExchangeRoundEntry
 	}
 
 	public int ContinentId { get; private set; }
-	public int Round { get; private set; }
 	public int MonsterCharacterId { get; private set; }
 	public int EssenceItemId { get; private set; }
 	public int EssenceCount { get; private set; }

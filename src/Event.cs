@@ -7,10 +7,8 @@ public class Event
 	{
 		EventId = nEventId;
 		SortNo = nSortNo;
-		EventNameKey = sEventNameKey;
 	}
 
 	public int EventId { get; private set; }
 	public int SortNo { get; private set; }
-	public string EventNameKey { get; private set; }
 }

@@ -12,12 +12,8 @@ public class ExpDungeon
 		EnterCount = nEnterCount;
 		WaveCount = nWaveCount;
 		LimitTime = nLimitTime;
-		StartXPosition = fStartXPosition;
-		StartYPosition = fStartYPosition;
-		StartZPosition = fStartZPosition;
 		RewardDuration = nRewardDuration;
 		StartDelayTime = nStartDelayTime;
-		LocationId = nLocationId;
 		RewardPick2UnOwnDia = nRewardPick2UnOwnDia;
 		RewardPick3UnOwnDia = nRewardPick3UnOwnDia;
 		RewardPick4UnOwnDia = nRewardPick4UnOwnDia;
@@ -30,12 +26,8 @@ public class ExpDungeon
 	public int EnterCount { get; private set; }
 	public int WaveCount { get; private set; }
 	public int LimitTime { get; private set; }
-	public float StartXPosition { get; private set; }
-	public float StartYPosition { get; private set; }
-	public float StartZPosition { get; private set; }
 	public int RewardDuration { get; private set; }
 	public int StartDelayTime { get; private set; }
-	public int LocationId { get; private set; }
 	public int RewardPick2UnOwnDia { get; private set; }
 	public int RewardPick3UnOwnDia { get; private set; }
 	public int RewardPick4UnOwnDia { get; private set; }

@@ -5,14 +5,10 @@ public class ExpDungeonAvailableReward
 {
 	public ExpDungeonAvailableReward(int nExpDungeonId, int nTradition, int nRewardNo, int nItemId)
 	{
-		ExpDungeonId = nExpDungeonId;
 		Tradition = nTradition;
-		RewardNo = nRewardNo;
 		ItemId = nItemId;
 	}
 
-	public int ExpDungeonId { get; private set; }
 	public int Tradition { get; private set; }
-	public int RewardNo { get; private set; }
 	public int ItemId { get; private set; }
 }

@@ -5,12 +5,5 @@ public class ExpDungeonClearGrade
 {
 	public ExpDungeonClearGrade(int nExpDungeonClearGradeId, int nPlayTimeLimit, int nExpRewardRate)
 	{
-		ExpDungeonClearGradeId = nExpDungeonClearGradeId;
-		PlayTimeLimit = nPlayTimeLimit;
-		ExpRewardRate = nExpRewardRate;
 	}
-
-	public int ExpDungeonClearGradeId { get; private set; }
-	public int PlayTimeLimit { get; private set; }
-	public int ExpRewardRate { get; private set; }
 }

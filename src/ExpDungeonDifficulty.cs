@@ -7,14 +7,12 @@ public class ExpDungeonDifficulty
 {
 	public ExpDungeonDifficulty(int nExpDungeonId, int nTradition, int nExp, int nRecommandPower)
 	{
-		ExpDungeonId = nExpDungeonId;
 		Tradition = nTradition;
 		Exp = nExp;
 		RecommandPower = nRecommandPower;
 		ExpDungeonAvailableRewardList = new List<ExpDungeonAvailableReward>();
 	}
 
-	public int ExpDungeonId { get; private set; }
 	public int Tradition { get; private set; }
 	public int Exp { get; private set; }
 	public int RecommandPower { get; private set; }

@@ -10,19 +10,11 @@ public class FallenCity
 	{
 		RequiredMainQuestId = nRequiredMainQuestId;
 		EnterCount = nEnterCount;
-		MaxMemberCount = nMaxMemberCount;
 		StartDelayTime = nStartDelayTime;
 		LimitTime = nLimitTime;
 		RewardDuration = nRewardDuration;
 		Exp = nExp;
-		OwnGold = nOwnGold;
-		FailRewardFactor = fFailRewardFactor;
-		StartXPosition = fStartXPosition;
-		StartYPosition = fStartYPosition;
-		StartZPosition = fStartZPosition;
-		StartRadius = fStartRadius;
 		SceneName = sSceneName;
-		LocationId = nLocationId;
 		BossMonsterId = nBossMonsterId;
 		RequiredMountTier = nRequiredMountTier;
 		RewardPick2UnOwnDia = nRewardPick2UnOwnDia;
@@ -37,19 +29,11 @@ public class FallenCity
 
 	public int RequiredMainQuestId { get; private set; }
 	public int EnterCount { get; private set; }
-	public int MaxMemberCount { get; private set; }
 	public int StartDelayTime { get; private set; }
 	public int LimitTime { get; private set; }
 	public int RewardDuration { get; private set; }
 	public int Exp { get; private set; }
-	public int OwnGold { get; private set; }
-	public float FailRewardFactor { get; private set; }
-	public float StartXPosition { get; private set; }
-	public float StartYPosition { get; private set; }
-	public float StartZPosition { get; private set; }
-	public float StartRadius { get; private set; }
 	public string SceneName { get; private set; }
-	public int LocationId { get; private set; }
 	public int BossMonsterId { get; private set; }
 	public int RequiredMountTier { get; private set; }
 	public int RewardPick2UnOwnDia { get; private set; }

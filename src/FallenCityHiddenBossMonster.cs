@@ -5,13 +5,11 @@ public class FallenCityHiddenBossMonster
 {
 	public FallenCityHiddenBossMonster(int nArrangeId, int nMonsterId, int nRequiredMonsterId, int nRequiredMonsterCount)
 	{
-		ArrangeId = nArrangeId;
 		MonsterId = nMonsterId;
 		RequiredMonsterId = nRequiredMonsterId;
 		RequiredMonsterCount = nRequiredMonsterCount;
 	}
 
-	public int ArrangeId { get; private set; }
 	public int MonsterId { get; private set; }
 	public int RequiredMonsterId { get; private set; }
 	public int RequiredMonsterCount { get; private set; }

@@ -7,43 +7,25 @@ public class FieldOfHonor
 {
 	public FieldOfHonor(int nRequiredMainQuestId, int nFreeChallengeCount, int nAdditionalChallengeUnOwnDia, int nWaitingTimeResetUnOwnDia, float fWaitingTime, int nStartDelayTime, int nLimitTime, int nRewardDuration, float fRankingRewardInterval, string sSceneName, float fStartXPosition, float fStartYPosition, float fStartZPosition, float fTargetXPosition, float fTargetYPosition, float fTargetZPosition, int nLocationId)
 	{
-		RequiredMainQuestId = nRequiredMainQuestId;
 		FreeChallengeCount = nFreeChallengeCount;
 		AdditionalChallengeUnOwnDia = nAdditionalChallengeUnOwnDia;
-		WaitingTimeResetUnOwnDia = nWaitingTimeResetUnOwnDia;
 		WaitingTime = fWaitingTime;
 		StartDelayTime = nStartDelayTime;
 		LimitTime = nLimitTime;
 		RewardDuration = nRewardDuration;
 		RankingRewardInterval = fRankingRewardInterval;
 		SceneName = sSceneName;
-		StartXPosition = fStartXPosition;
-		StartYPosition = fStartYPosition;
-		StartZPosition = fStartZPosition;
-		TargetXPosition = fTargetXPosition;
-		TargetYPosition = fTargetYPosition;
-		TargetZPosition = fTargetZPosition;
-		LocationId = nLocationId;
 		FieldOfHonorRankingRewardList = new List<FieldOfHonorRankingReward>();
 	}
 
-	public int RequiredMainQuestId { get; private set; }
 	public int FreeChallengeCount { get; private set; }
 	public int AdditionalChallengeUnOwnDia { get; private set; }
-	public int WaitingTimeResetUnOwnDia { get; private set; }
 	public float WaitingTime { get; private set; }
 	public int StartDelayTime { get; private set; }
 	public int LimitTime { get; private set; }
 	public int RewardDuration { get; private set; }
 	public float RankingRewardInterval { get; private set; }
 	public string SceneName { get; private set; }
-	public float StartXPosition { get; private set; }
-	public float StartYPosition { get; private set; }
-	public float StartZPosition { get; private set; }
-	public float TargetXPosition { get; private set; }
-	public float TargetYPosition { get; private set; }
-	public float TargetZPosition { get; private set; }
-	public int LocationId { get; private set; }
 	public List<FieldOfHonorRankingReward> FieldOfHonorRankingRewardList { get; private set; }
 	public int FreePlayCount { get; private set; }
 	public int VipPlayCount { get; private set; }

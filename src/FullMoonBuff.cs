@@ -7,9 +7,7 @@ public class FullMoonBuff
 	{
 		BuffId = nBuffId;
 		Name = Config.instance.Dic[sNameKey];
-		NameKey = sNameKey;
 		Description = Config.instance.Dic[sDescriptionKey];
-		DescriptionKey = sDescriptionKey;
 		Color = sColor;
 		AttrId = nAttrId;
 		Value = fValue;
@@ -17,9 +15,7 @@ public class FullMoonBuff
 
 	public int BuffId { get; private set; }
 	public string Name { get; private set; }
-	public string NameKey { get; private set; }
 	public string Description { get; private set; }
-	public string DescriptionKey { get; private set; }
 	public string Color { get; private set; }
 	public int AttrId { get; private set; }
 	public float Value { get; private set; }

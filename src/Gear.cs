@@ -10,17 +10,13 @@ public class Gear
 	{
 		GearId = nGearId;
 		Name = Config.instance.Dic[sNameKey];
-		NameKey = sNameKey;
 		Description = Config.instance.Dic[sDescriptionKey];
-		DescriptionKey = sDescriptionKey;
 		GearType = nGearType;
 		CharacterId = nCharacterId;
 		Tier = nTier;
 		RequiredHeroLevel = nRequiredHeroLevel;
 		TwoHand = bTwoHand;
-		AttackMotionCount = nAttackMotionCount;
 		AttackRange = fAttackRange;
-		MinSocketCount = nMinSocketCount;
 		MaxSocketCount = nMaxSocketCount;
 		NextTierGearId = nNextTierGearId;
 		RequiredStrength = nRequiredStrength;
@@ -34,17 +30,13 @@ public class Gear
 
 	public int GearId { get; private set; }
 	public string Name { get; private set; }
-	public string NameKey { get; private set; }
 	public string Description { get; private set; }
-	public string DescriptionKey { get; private set; }
 	public int GearType { get; private set; }
 	public int CharacterId { get; private set; }
 	public int Tier { get; private set; }
 	public int RequiredHeroLevel { get; private set; }
 	public bool TwoHand { get; private set; }
-	public int AttackMotionCount { get; private set; }
 	public float AttackRange { get; private set; }
-	public int MinSocketCount { get; private set; }
 	public int MaxSocketCount { get; private set; }
 	public int NextTierGearId { get; private set; }
 	public int RequiredStrength { get; private set; }

@@ -5,13 +5,11 @@ public class GearAttrEnchantLevelAttr
 {
 	public GearAttrEnchantLevelAttr(int nGearId, int nAttrEnchantLevel, int nAttrId, float fValue)
 	{
-		GearId = nGearId;
 		AttrEnchantLevel = nAttrEnchantLevel;
 		AttrId = nAttrId;
 		Value = fValue;
 	}
 
-	public int GearId { get; private set; }
 	public int AttrEnchantLevel { get; private set; }
 	public int AttrId { get; private set; }
 	public float Value { get; private set; }

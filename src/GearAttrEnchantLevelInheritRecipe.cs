@@ -5,14 +5,8 @@ public class GearAttrEnchantLevelInheritRecipe
 {
 	public GearAttrEnchantLevelInheritRecipe(int nAttrEnchantLevel, long lnGold, int nGoldRate, int nUnOwnDia)
 	{
-		AttrEnchantLevel = nAttrEnchantLevel;
 		Gold = lnGold;
-		GoldRate = nGoldRate;
-		UnOwnDia = nUnOwnDia;
 	}
 
-	public int AttrEnchantLevel { get; private set; }
 	public long Gold { get; private set; }
-	public int GoldRate { get; private set; }
-	public int UnOwnDia { get; private set; }
 }

@@ -5,12 +5,10 @@ public class GearGradeDisassembleResult
 {
 	public GearGradeDisassembleResult(int nGearId, int nGrade, int nMagicPowder)
 	{
-		GearId = nGearId;
 		Grade = nGrade;
 		MagicPowder = nMagicPowder;
 	}
 
-	public int GearId { get; private set; }
 	public int Grade { get; private set; }
 	public int MagicPowder { get; private set; }
 }

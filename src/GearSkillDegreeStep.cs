@@ -5,15 +5,11 @@ public class GearSkillDegreeStep
 {
 	public GearSkillDegreeStep(int nGearId, int nGrade, int nStep, int nRequiredSkillDegree, float fOffenseFactor)
 	{
-		GearId = nGearId;
-		Grade = nGrade;
 		Step = nStep;
 		RequiredSkillDegree = nRequiredSkillDegree;
 		OffenseFactor = fOffenseFactor;
 	}
 
-	public int GearId { get; private set; }
-	public int Grade { get; private set; }
 	public int Step { get; private set; }
 	public int RequiredSkillDegree { get; private set; }
 	public float OffenseFactor { get; private set; }

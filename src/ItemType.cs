@@ -6,6 +6,14 @@ using UnityEngine;
 /// </summary>
 public class ItemType
 {
+	/// <summary>
+	/// What an inventory slot or a reward holds (SlotItemType, a product's or reward's Type).
+	/// </summary>
+	public const int Gear = 1;
+	public const int Item = 2;
+	public const int Mount = 3;
+	public const int Pet = 4;
+
 	#region Properties
 
 	public int ItemTypeId { get; set; }

@@ -13,9 +13,7 @@ public class Monster
 		Level = nLevel;
 		MonsterCharacterId = nMonsterCharacterId;
 		Name = Config.instance.Dic[sNameKey];
-		NameKey = sNameKey;
 		MaxHp = nMaxHp;
-		HpRecovery = nHpRecovery;
 		PhysicalOffense = nPhysicalOffense;
 		MagicalOffense = nMagicalOffense;
 		PhysicalDefense = nPhysicalDefense;
@@ -23,18 +21,12 @@ public class Monster
 		Accuracy = nAccuracy;
 		Dodge = nDodge;
 		Critical = nCritical;
-		Block = nBlock;
-		AttackSpeed = fAttackSpeed;
 		MoveSpeed = fMoveSpeed;
 		AttackRange = fAttackRange;
-		HitRange = fHitRange;
 		HpPerHit = nHpPerHit;
 		AddDamage = nAddDamage;
 		DamageReduction = nDamageReduction;
 		DamageReflex = nDamageReflex;
-		Elemental = nElemental;
-		ElementalLevel = nElementalLevel;
-		VisibilityDistance = fVisibilityDistance;
 		MonsterSkillId = nMonsterSkillId;
 		KnockBackImmune = bKnockBackImmune;
 		ActivityRange = fActivityRange;
@@ -45,9 +37,7 @@ public class Monster
 	public int Level { get; private set; }
 	public int MonsterCharacterId { get; private set; }
 	public string Name { get; private set; }
-	public string NameKey { get; private set; }
 	public int MaxHp { get; private set; }
-	public int HpRecovery { get; private set; }
 	public int PhysicalOffense { get; private set; }
 	public int MagicalOffense { get; private set; }
 	public int PhysicalDefense { get; private set; }
@@ -55,18 +45,12 @@ public class Monster
 	public int Accuracy { get; private set; }
 	public int Dodge { get; private set; }
 	public int Critical { get; private set; }
-	public int Block { get; private set; }
-	public float AttackSpeed { get; private set; }
 	public float MoveSpeed { get; private set; }
 	public float AttackRange { get; private set; }
-	public float HitRange { get; private set; }
 	public int HpPerHit { get; private set; }
 	public int AddDamage { get; private set; }
 	public int DamageReduction { get; private set; }
 	public int DamageReflex { get; private set; }
-	public int Elemental { get; private set; }
-	public int ElementalLevel { get; private set; }
-	public float VisibilityDistance { get; private set; }
 	public int MonsterSkillId { get; private set; }
 	public bool KnockBackImmune { get; private set; }
 	public float ActivityRange { get; private set; }

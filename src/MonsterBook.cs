@@ -21,7 +21,6 @@ public class MonsterBook
 		EssenceCount = nEssenceCount;
 		Count = nCount;
 		Name = Config.instance.Dic[sNameKey];
-		NameKey = sNameKey;
 	}
 
 	public int MonsterCharacterId { get; private set; }
@@ -30,7 +29,6 @@ public class MonsterBook
 	public int EssenceCount { get; private set; }
 	public int Count { get; private set; }
 	public string Name { get; private set; }
-	public string NameKey { get; private set; }
 
 	/// <summary>
 	/// The essence item the book asks for.

@@ -5,8 +5,5 @@ public class MonsterBookBuff : BaseBuff
 {
 	public MonsterBookBuff(int nMonsterCharacterId, int nAttrId, float fValue) : base(nAttrId, fValue, 0f)
 	{
-		MonsterCharacterId = nMonsterCharacterId;
 	}
-
-	public int MonsterCharacterId { get; private set; }
 }

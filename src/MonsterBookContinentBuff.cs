@@ -5,8 +5,5 @@ public class MonsterBookContinentBuff : BaseBuff
 {
 	public MonsterBookContinentBuff(int nContinentId, int nAttrId, float fValue) : base(nAttrId, fValue, 0f)
 	{
-		ContinentId = nContinentId;
 	}
-
-	public int ContinentId { get; private set; }
 }

@@ -8,7 +8,6 @@ public class MonsterSkill
 		MonsterSkillId = nMonsterSkillId;
 		Description = sDescription;
 		Range = fRange;
-		CastRange = fCastRange;
 		CoolTime = fCoolTime;
 		SkillType = nSkillType;
 		AnchorType = nAnchorType;
@@ -18,26 +17,16 @@ public class MonsterSkill
 		Angle = nAngle;
 		Width = fWidth;
 		Height = fHeight;
-		Factor = fFactor;
 		Duration = fDuration;
 		HitCount = nHitCount;
 		HitDelay = fHitDelay;
-		ProjectileEffect = sProjectileEffect;
 		ProjectileRange = fProjectileRange;
-		ProjectileSpeed = fProjectileSpeed;
-		CastEffect = sCastEffect;
-		SkillEffect = sSkillEffect;
-		HitEffect = sHitEffect;
-		HitEffectHeight = nHitEffectHeight;
-		CastSound = sCastSound;
-		HitSound = sHitSound;
 		AreaDistance = fAreaDistance;
 	}
 
 	public int MonsterSkillId { get; private set; }
 	public string Description { get; private set; }
 	public float Range { get; private set; }
-	public float CastRange { get; private set; }
 	public float CoolTime { get; private set; }
 	public int SkillType { get; private set; }
 	public int AnchorType { get; private set; }
@@ -47,19 +36,10 @@ public class MonsterSkill
 	public int Angle { get; private set; }
 	public float Width { get; private set; }
 	public float Height { get; private set; }
-	public float Factor { get; private set; }
 	public float Duration { get; private set; }
 	public int HitCount { get; private set; }
 	public float HitDelay { get; private set; }
-	public string ProjectileEffect { get; private set; }
 	public float ProjectileRange { get; private set; }
-	public float ProjectileSpeed { get; private set; }
-	public string CastEffect { get; private set; }
-	public string SkillEffect { get; private set; }
-	public string HitEffect { get; private set; }
-	public int HitEffectHeight { get; private set; }
-	public string CastSound { get; private set; }
-	public string HitSound { get; private set; }
 	public float AreaDistance { get; private set; }
 
 	/// <summary>

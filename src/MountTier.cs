@@ -9,7 +9,6 @@ public class MountTier
 	{
 		Tier = nTier;
 		Name = Config.instance.Dic[sNameKey];
-		NameKey = sNameKey;
 		EnchantLevelUpRequiredExp = nEnchantLevelUpRequiredExp;
 		EnchantMaterialItemId = nEnchantMaterialItemId;
 		EnchantMaterialItemCount = nEnchantMaterialItemCount;
@@ -18,14 +17,12 @@ public class MountTier
 		EvolutionTierUpRequiredExp = nEvolutionTierUpRequiredExp;
 		EvolutionMaterialItemId = nEvolutionMaterialItemId;
 		EvolutionMaterialItemCount = nEvolutionMaterialItemCount;
-		EvolutionExp = nEvolutionExp;
 		FreeFlyEnabled = bFreeFlyEnabled;
 		MountTierLevelList = new List<MountTierLevel>();
 	}
 
 	public int Tier { get; private set; }
 	public string Name { get; private set; }
-	public string NameKey { get; private set; }
 	public int EnchantLevelUpRequiredExp { get; private set; }
 	public int EnchantMaterialItemId { get; private set; }
 	public int EnchantMaterialItemCount { get; private set; }
@@ -34,7 +31,6 @@ public class MountTier
 	public int EvolutionTierUpRequiredExp { get; private set; }
 	public int EvolutionMaterialItemId { get; private set; }
 	public int EvolutionMaterialItemCount { get; private set; }
-	public int EvolutionExp { get; private set; }
 	public bool FreeFlyEnabled { get; private set; }
 	public List<MountTierLevel> MountTierLevelList { get; private set; }
 

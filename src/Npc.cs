@@ -7,9 +7,7 @@ public class Npc
 	{
 		NpcId = nNpcId;
 		Name = Config.instance.Dic[sNameKey];
-		NameKey = sNameKey;
 		Description = Config.instance.Dic[sDescriptionKey];
-		DescriptionKey = sDescriptionKey;
 		ContinentId = nContinentId;
 		XPosition = fXPosition;
 		YPosition = fYPosition;
@@ -19,9 +17,7 @@ public class Npc
 
 	public int NpcId { get; private set; }
 	public string Name { get; private set; }
-	public string NameKey { get; private set; }
 	public string Description { get; private set; }
-	public string DescriptionKey { get; private set; }
 	public int ContinentId { get; private set; }
 	public float XPosition { get; private set; }
 	public float YPosition { get; private set; }

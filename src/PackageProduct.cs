@@ -12,7 +12,6 @@ public class PackageProduct
 		BuyLimitCount = nBuyLimitCount;
 		ImageName = sImageName;
 		InAppProductId = nInAppProductId;
-		InAppProductKey = sInAppProductKey;
 		PriceString = sPriceString;
 		PackageProductItemList = new List<PackageProductItem>();
 	}
@@ -22,7 +21,6 @@ public class PackageProduct
 	public int BuyLimitCount { get; private set; }
 	public string ImageName { get; private set; }
 	public int InAppProductId { get; private set; }
-	public string InAppProductKey { get; private set; }
 	public string PriceString { get; private set; }
 	public List<PackageProductItem> PackageProductItemList { get; private set; }
 

@@ -5,14 +5,8 @@ public class PackageProductItem
 {
 	public PackageProductItem(int nProductId, int nItemId, int nCount, bool bOwned)
 	{
-		ProductId = nProductId;
-		ItemId = nItemId;
 		Count = nCount;
-		Owned = bOwned;
 	}
 
-	public int ProductId { get; private set; }
-	public int ItemId { get; private set; }
 	public int Count { get; private set; }
-	public bool Owned { get; private set; }
 }

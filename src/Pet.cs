@@ -9,9 +9,7 @@ public class Pet
 	{
 		PetId = nPetId;
 		Name = Config.instance.Dic[sNameKey];
-		NameKey = sNameKey;
 		PhaseId = nPhaseId;
-		HeroId = nHeroId;
 		RequiredHeroLevel = nRequiredHeroLevel;
 		Ridable = bRidable;
 		ViewScale = fViewScale;
@@ -20,9 +18,7 @@ public class Pet
 
 	public int PetId { get; private set; }
 	public string Name { get; private set; }
-	public string NameKey { get; private set; }
 	public int PhaseId { get; private set; }
-	public int HeroId { get; private set; }
 	public int RequiredHeroLevel { get; private set; }
 	public bool Ridable { get; private set; }
 	public float ViewScale { get; private set; }

@@ -5,23 +5,15 @@ public class PickAvailableProduct
 {
 	public PickAvailableProduct(int nStoreId, int nCategoryId, int nItemId, int nSortNo, int nProductNo, int nType, int nGearId, int nGearGrade)
 	{
-		StoreId = nStoreId;
-		CategoryId = nCategoryId;
 		ItemId = nItemId;
 		SortNo = nSortNo;
 		ProductNo = nProductNo;
 		Type = nType;
-		GearId = nGearId;
-		GearGrade = nGearGrade;
 	}
 
-	public int StoreId { get; private set; }
-	public int CategoryId { get; private set; }
 	public int ItemId { get; private set; }
 	public int SortNo { get; private set; }
 	public int ProductNo { get; private set; }
 	public int Type { get; private set; }
-	public int GearId { get; private set; }
-	public int GearGrade { get; private set; }
 	public HeroGear HeroGear { get; set; }
 }

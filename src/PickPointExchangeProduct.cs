@@ -6,8 +6,6 @@ public class PickPointExchangeProduct
 	public PickPointExchangeProduct(int nProductId, int nStoreId, int nCategoryId, int nDivision, int nPickPoint, int nType, int nGearId, int nItemId, int nItemCount, int nLimitCount, int nSortNo, int nExchangedCount)
 	{
 		ProductId = nProductId;
-		StoreId = nStoreId;
-		CategoryId = nCategoryId;
 		Division = nDivision;
 		PickPoint = nPickPoint;
 		Type = nType;
@@ -15,13 +13,10 @@ public class PickPointExchangeProduct
 		ItemId = nItemId;
 		ItemCount = nItemCount;
 		LimitCount = nLimitCount;
-		SortNo = nSortNo;
 		ExchangedCount = nExchangedCount;
 	}
 
 	public int ProductId { get; private set; }
-	public int StoreId { get; private set; }
-	public int CategoryId { get; private set; }
 	public int Division { get; private set; }
 	public int PickPoint { get; private set; }
 	public int Type { get; private set; }
@@ -29,7 +24,6 @@ public class PickPointExchangeProduct
 	public int ItemId { get; private set; }
 	public int ItemCount { get; private set; }
 	public int LimitCount { get; private set; }
-	public int SortNo { get; private set; }
 	public int ExchangedCount { get; private set; }
 
 	public void SetExchangedCount(int nCount)

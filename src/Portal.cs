@@ -7,7 +7,6 @@ public class Portal
 	{
 		PotalId = nPotalId;
 		Name = Config.instance.Dic[sNameKey];
-		NameKey = sNameKey;
 		ContinentId = nContinentId;
 		StartXPosition = fStartXPosition;
 		StartYPosition = fStartYPosition;
@@ -17,7 +16,6 @@ public class Portal
 
 	public int PotalId { get; private set; }
 	public string Name { get; private set; }
-	public string NameKey { get; private set; }
 	public int ContinentId { get; private set; }
 	public float StartXPosition { get; private set; }
 	public float StartYPosition { get; private set; }

@@ -25,7 +25,6 @@ public class PurchaseProduct
 		AddOwnDia = nAddOwnDia;
 		AddUnOwnDia = nAddUnOwnDia;
 		DiscountRate = nDiscountRate;
-		EventLimitCount = nEventLimitCount;
 		TagType = nTagType;
 		SortNo = nSortNo;
 		StartTime = startTime;
@@ -44,7 +43,6 @@ public class PurchaseProduct
 	public int AddOwnDia { get; private set; }
 	public int AddUnOwnDia { get; private set; }
 	public int DiscountRate { get; private set; }
-	public int EventLimitCount { get; private set; }
 	public int TagType { get; private set; }
 	public int SortNo { get; private set; }
 	public DateTime StartTime { get; private set; }

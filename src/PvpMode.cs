@@ -7,14 +7,10 @@ public class PvpMode
 	{
 		PvpModeId = nPvpModeId;
 		Name = Config.instance.Dic[sNameKey];
-		NameKey = sNameKey;
 		Description = Config.instance.Dic[sDescriptionKey];
-		DescriptionKey = sDescriptionKey;
 	}
 
 	public int PvpModeId { get; private set; }
 	public string Name { get; private set; }
-	public string NameKey { get; private set; }
 	public string Description { get; private set; }
-	public string DescriptionKey { get; private set; }
 }

@@ -9,16 +9,10 @@ public class SecretChamber
 	{
 		RequiredMainQuestId = nRequiredMainQuestId;
 		EnterCount = nEnterCount;
-		MaxMemberCount = nMaxMemberCount;
 		StartDelayTime = nStartDelayTime;
 		LimitTime = nLimitTime;
 		RewardDuration = nRewardDuration;
-		BeadPowder = nBeadPowder;
 		Exp = nExp;
-		OwnGold = nOwnGold;
-		ClearCrackRewardFactor = fClearCrackRewardFactor;
-		FailRewardFactor = fFailRewardFactor;
-		LocationId = nLocationId;
 		RequiredMountTier = nRequiredMountTier;
 		SecretChamberAvailableRewardList = new List<SecretChamberAvailableReward>();
 		SecretChamberFloorList = new List<SecretChamberFloor>();
@@ -27,16 +21,10 @@ public class SecretChamber
 
 	public int RequiredMainQuestId { get; private set; }
 	public int EnterCount { get; private set; }
-	public int MaxMemberCount { get; private set; }
 	public int StartDelayTime { get; private set; }
 	public int LimitTime { get; private set; }
 	public int RewardDuration { get; private set; }
-	public int BeadPowder { get; private set; }
 	public int Exp { get; private set; }
-	public int OwnGold { get; private set; }
-	public float ClearCrackRewardFactor { get; private set; }
-	public float FailRewardFactor { get; private set; }
-	public int LocationId { get; private set; }
 	public int RequiredMountTier { get; private set; }
 	public List<SecretChamberAvailableReward> SecretChamberAvailableRewardList { get; private set; }
 	public List<SecretChamberFloor> SecretChamberFloorList { get; private set; }

@@ -5,10 +5,8 @@ public class SecretChamberAvailableReward
 {
 	public SecretChamberAvailableReward(int nRewardNo, int nItemId)
 	{
-		RewardNo = nRewardNo;
 		ItemId = nItemId;
 	}
 
-	public int RewardNo { get; private set; }
 	public int ItemId { get; private set; }
 }

@@ -9,24 +9,14 @@ public class SecretChamberFloor
 	{
 		Floor = nFloor;
 		Name = Config.instance.Dic[sNameKey];
-		NameKey = sNameKey;
 		SceneName = sSceneName;
-		StartXPosition = fStartXPosition;
-		StartYPosition = fStartYPosition;
-		StartZPosition = fStartZPosition;
-		StartRadius = fStartRadius;
 		MonsterId = nMonsterId;
 		SecretChamberFloorPortalList = new List<SecretChamberFloorPortal>();
 	}
 
 	public int Floor { get; private set; }
 	public string Name { get; private set; }
-	public string NameKey { get; private set; }
 	public string SceneName { get; private set; }
-	public float StartXPosition { get; private set; }
-	public float StartYPosition { get; private set; }
-	public float StartZPosition { get; private set; }
-	public float StartRadius { get; private set; }
 	public int MonsterId { get; private set; }
 	public List<SecretChamberFloorPortal> SecretChamberFloorPortalList { get; private set; }
 }

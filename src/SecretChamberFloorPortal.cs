@@ -5,14 +5,12 @@ public class SecretChamberFloorPortal
 {
 	public SecretChamberFloorPortal(int nFloor, int nPortalId, float fXPosition, float fYPosition, float fZPosition)
 	{
-		Floor = nFloor;
 		PortalId = nPortalId;
 		XPosition = fXPosition;
 		YPosition = fYPosition;
 		ZPosition = fZPosition;
 	}
 
-	public int Floor { get; private set; }
 	public int PortalId { get; private set; }
 	public float XPosition { get; private set; }
 	public float YPosition { get; private set; }

@@ -10,18 +10,11 @@ public class SkyDungeon
 		DungeonId = nDungeonId;
 		ContinentId = nContinentId;
 		Name = Config.instance.Dic[sNameKey];
-		NameKey = sNameKey;
 		RequiredMainQuestId = nRequiredMainQuestId;
-		MaxMemberCount = nMaxMemberCount;
 		SceneName = sSceneName;
 		StartDelayTime = nStartDelayTime;
 		LimitTime = nLimitTime;
 		RewardDuration = nRewardDuration;
-		StartXPosition = fStartXPosition;
-		StartYPosition = fStartYPosition;
-		StartZPosition = fStartZPosition;
-		StartRadius = fStartRadius;
-		LocationId = nLocationId;
 		RequiredConsumeFp = nRequiredConsumeFp;
 		RequiredMountTier = nRequiredMountTier;
 		RewardPick2UnOwnDia = nRewardPick2UnOwnDia;
@@ -36,18 +29,11 @@ public class SkyDungeon
 	public int DungeonId { get; private set; }
 	public int ContinentId { get; private set; }
 	public string Name { get; private set; }
-	public string NameKey { get; private set; }
 	public int RequiredMainQuestId { get; private set; }
-	public int MaxMemberCount { get; private set; }
 	public string SceneName { get; private set; }
 	public int StartDelayTime { get; private set; }
 	public int LimitTime { get; private set; }
 	public int RewardDuration { get; private set; }
-	public float StartXPosition { get; private set; }
-	public float StartYPosition { get; private set; }
-	public float StartZPosition { get; private set; }
-	public float StartRadius { get; private set; }
-	public int LocationId { get; private set; }
 	public int RequiredConsumeFp { get; private set; }
 	public int RequiredMountTier { get; private set; }
 	public int RewardPick2UnOwnDia { get; private set; }

@@ -5,14 +5,5 @@ public class SkyDungeonClearGrade
 {
 	public SkyDungeonClearGrade(int nClearGradeId, int nPlayTimeLimit, float fGoldRewardFactor, float fExpRewardFactor)
 	{
-		ClearGradeId = nClearGradeId;
-		PlayTimeLimit = nPlayTimeLimit;
-		GoldRewardFactor = fGoldRewardFactor;
-		ExpRewardFactor = fExpRewardFactor;
 	}
-
-	public int ClearGradeId { get; private set; }
-	public int PlayTimeLimit { get; private set; }
-	public float GoldRewardFactor { get; private set; }
-	public float ExpRewardFactor { get; private set; }
 }

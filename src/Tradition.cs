@@ -19,9 +19,6 @@ public class Tradition
 		TrainingRewardStarEssenseInterval = nTrainingRewardStarEssenseInterval;
 		TrainingRewardStarEssense = nTrainingRewardStarEssense;
 		PetEquipSlotCount = nPetEquipSlotCount;
-		ArenaRewardExp = nArenaRewardExp;
-		ArenaRewardAchievePoint = nArenaRewardAchievePoint;
-		GouthanMineMineralExp = nGouthanMineMineralExp;
 		BeadSocketCount = nBeadSocketCount;
 		TraditionBuffList = new List<TraditionBuff>();
 	}
@@ -38,9 +35,6 @@ public class Tradition
 	public int TrainingRewardStarEssenseInterval { get; private set; }
 	public int TrainingRewardStarEssense { get; private set; }
 	public int PetEquipSlotCount { get; private set; }
-	public int ArenaRewardExp { get; private set; }
-	public int ArenaRewardAchievePoint { get; private set; }
-	public int GouthanMineMineralExp { get; private set; }
 	public int BeadSocketCount { get; private set; }
 	public List<TraditionBuff> TraditionBuffList { get; private set; }
 

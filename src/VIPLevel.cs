@@ -13,7 +13,6 @@ public class VIPLevel
 		TeleportEnabled = bTeleportEnabled;
 		RemoteWarehouseEnabled = bRemoteWarehouseEnabled;
 		DailyQuestCompleteEnabled = bDailyQuestCompleteEnabled;
-		FieldOfHonorWaitingTimeRemoved = bFieldOfHonorWaitingTimeRemoved;
 		AdditionalEnchantSuccessRate = nAdditionalEnchantSuccessRate;
 		ResurrectionCount = nResurrectionCount;
 		AdditionalUseGoldCount = nAdditionalUseGoldCount;
@@ -23,12 +22,9 @@ public class VIPLevel
 		Training4xExpEnabled = bTraining4xExpEnabled;
 		AdditionalTombEnterCount = nAdditionalTombEnterCount;
 		AdditionalTradeShipEnterCount = nAdditionalTradeShipEnterCount;
-		AdditionalExchangeGoldCount = nAdditionalExchangeGoldCount;
 		AdditionalExchangeOwnGoldCount = nAdditionalExchangeOwnGoldCount;
 		AdditionalExchangeDiaCount = nAdditionalExchangeDiaCount;
 		AdditionalExchangeOwnDiaCount = nAdditionalExchangeOwnDiaCount;
-		VipBossDungeonEnabled = bVipBossDungeonEnabled;
-		VipGoldDungeonEnabled = bVipGoldDungeonEnabled;
 		Rewardable = bRewardable;
 		RewardStarEssence = nRewardStarEssence;
 		RemotePotionShopEnabled = bRemotePotionShopEnabled;
@@ -42,7 +38,6 @@ public class VIPLevel
 	public bool TeleportEnabled { get; private set; }
 	public bool RemoteWarehouseEnabled { get; private set; }
 	public bool DailyQuestCompleteEnabled { get; private set; }
-	public bool FieldOfHonorWaitingTimeRemoved { get; private set; }
 	public int AdditionalEnchantSuccessRate { get; private set; }
 	public int ResurrectionCount { get; private set; }
 	public int AdditionalUseGoldCount { get; private set; }
@@ -52,12 +47,9 @@ public class VIPLevel
 	public bool Training4xExpEnabled { get; private set; }
 	public int AdditionalTombEnterCount { get; private set; }
 	public int AdditionalTradeShipEnterCount { get; private set; }
-	public int AdditionalExchangeGoldCount { get; private set; }
 	public int AdditionalExchangeOwnGoldCount { get; private set; }
 	public int AdditionalExchangeDiaCount { get; private set; }
 	public int AdditionalExchangeOwnDiaCount { get; private set; }
-	public bool VipBossDungeonEnabled { get; private set; }
-	public bool VipGoldDungeonEnabled { get; private set; }
 	public bool Rewardable { get; set; }
 	public int RewardStarEssence { get; private set; }
 	public bool RemotePotionShopEnabled { get; private set; }

@@ -5,8 +5,5 @@ public class VipLevelBuff : BaseBuff
 {
 	public VipLevelBuff(int nVipLevel, int nAttrId, float fValue) : base(nAttrId, fValue, 0f)
 	{
-		VipLevel = nVipLevel;
 	}
-
-	public int VipLevel { get; private set; }
 }

@@ -5,8 +5,6 @@ public class VipLevelReward
 {
 	public VipLevelReward(int nVipLevel, int nRewardNo, int nType, int nItemId, int nCount, int nPetId, int nPetInstanceId)
 	{
-		VipLevel = nVipLevel;
-		RewardNo = nRewardNo;
 		Type = nType;
 		ItemId = nItemId;
 		Count = nCount;
@@ -14,8 +12,6 @@ public class VipLevelReward
 		PetInstanceId = nPetInstanceId;
 	}
 
-	public int VipLevel { get; private set; }
-	public int RewardNo { get; private set; }
 	public int Type { get; private set; }
 	public int ItemId { get; private set; }
 	public int Count { get; private set; }
