@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -15,7 +14,6 @@ using WebCommon;
 using WebCommon.RequestForm;
 using WebCommon.ResponseForm;
 #if Tapjoy
-using Tapjoy;
 #endif
 
 public partial class GameUI : MonoBehaviour

@@ -1,16 +1,13 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Tapjoy;
 using LitJson;
 using System;
 using System.Text;
 using System.Linq;
-using RTL;
 using System.Collections;
 using System.Collections.Generic;
 using ClientCommon;
 using ExtensionMethods;
-using UnityEngine.Networking;
 using ProtocolEnum = ClientCommon.ProtocolEnum;
 
 
