@@ -230,7 +230,7 @@ public partial class Character
 
 		Fame fame = CurrentFame;
 		if (fame != null)
-			fValue += SumBuffs(fame.FameBuffList.ConvertAll(a => (BaseBuff)a), nAttrId);
+			fValue += SumBuffs(fame.FameBuffList, nAttrId);
 
 		Achieve achieve = CurrentAchieve;
 		if (achieve != null)
@@ -238,7 +238,7 @@ public partial class Character
 
 		VIPLevel vipLevel = GetMyVIPLevel();
 		if (vipLevel != null)
-			fValue += SumBuffs(vipLevel.VipLevelBuffList.ConvertAll(a => (BaseBuff)a), nAttrId);
+			fValue += SumBuffs(vipLevel.VipLevelBuffList, nAttrId);
 
 		Tradition tradition = Config.instance.TraditionList.Find(a => a.TraditionId == Tradition);
 		if (tradition != null)

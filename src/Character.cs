@@ -183,10 +183,10 @@ public partial class Character
 	public int OwnDia { get; set; }
 	public long WarehouseGold { get; set; }
 	public long WarehouseOwnGold { get; set; }
-	public int MagicPowder { get; set; }
-	public int StarEssense { get; set; }
-	public int BeadPowder { get; set; }
-	public int Heart { get; set; }
+	public long MagicPowder { get; set; }
+	public long StarEssense { get; set; }
+	public long BeadPowder { get; set; }
+	public long Heart { get; set; }
 	public int PickPoint { get; set; }
 	public int PkPoint { get; set; }
 

@@ -11,12 +11,12 @@ public class Fame
 		Point = nPoint;
 		Title = Config.instance.Dic[sTitleKey];
 		TitleKey = sTitleKey;
-		FameBuffList = new List<FameBuff>();
+		FameBuffList = new List<BaseBuff>();
 	}
 
 	public int FameId { get; private set; }
 	public int Point { get; private set; }
 	public string Title { get; private set; }
 	public string TitleKey { get; private set; }
-	public List<FameBuff> FameBuffList { get; private set; }
+	public List<BaseBuff> FameBuffList { get; private set; }
 }

@@ -4,7 +4,7 @@
 public class InDungeonInfo
 {
 	public PlayerLocation Location { get; set; }
-	public int DungeonId { get; set; }
+	public long DungeonId { get; set; }
 	public int DungeonDifficultyLevel { get; set; }
 	public long PartyInstanceId { get; set; }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// A monster of the game data: its stats, element, size and skills.
@@ -9,7 +8,7 @@ public class Monster
 	public Monster(int nMonsterId, int nLevel, float fScale, int nMonsterCharacterId, string sName, string sNameKey, int nMaxHp, int nHpRecovery, int nPhysicalOffense, int nMagicalOffense, int nPhysicalDefense, int nMagicalDefense, int nAccuracy, int nDodge, int nCritical, int nBlock, float fAttackSpeed, float fMoveSpeed, float fAttackRange, float fHitRange, int nHpPerHit, int nAddDamage, int nDamageReduction, int nDamageReflex, int nElemental, int nElementalLevel, float fVisibilityDistance, int nMonsterSkillId, bool bKnockBackImmune, float fActivityRange)
 	{
 		MonsterId = nMonsterId;
-		Scale = Vector3.one * fScale;
+		Scale = fScale;
 		Level = nLevel;
 		MonsterCharacterId = nMonsterCharacterId;
 		Name = Config.instance.Dic[sNameKey];
@@ -55,7 +54,7 @@ public class Monster
 	public bool KnockBackImmune { get; private set; }
 	public float ActivityRange { get; private set; }
 	public List<MonsterSkill> MonsterSkillList { get; private set; }
-	public Vector3 Scale { get; private set; }
+	public float Scale { get; private set; }
 
 	/// <summary>
 	/// The monster's skill, or null when it has none.

@@ -5,13 +5,13 @@ using System.Collections.Generic;
 /// </summary>
 public class PackageProduct
 {
-	public PackageProduct(int nProductId, int nBuyCount, int nBuyLimitCount, string sImageName, int nInAppProductId, string sInAppProductKey, string sPriceString)
+	public PackageProduct(int nProductId, int nBuyCount, int nBuyLimitCount, string sImageName, string sInAppProductId, string sInAppProductKey, string sPriceString)
 	{
 		ProductId = nProductId;
 		BuyCount = nBuyCount;
 		BuyLimitCount = nBuyLimitCount;
 		ImageName = sImageName;
-		InAppProductId = nInAppProductId;
+		InAppProductId = int.Parse(sInAppProductId);
 		PriceString = sPriceString;
 		PackageProductItemList = new List<PackageProductItem>();
 	}

@@ -28,7 +28,7 @@ public class VIPLevel
 		Rewardable = bRewardable;
 		RewardStarEssence = nRewardStarEssence;
 		RemotePotionShopEnabled = bRemotePotionShopEnabled;
-		VipLevelBuffList = new List<VipLevelBuff>();
+		VipLevelBuffList = new List<BaseBuff>();
 		VipLevelRewardList = new List<VipLevelReward>();
 	}
 
@@ -53,7 +53,7 @@ public class VIPLevel
 	public bool Rewardable { get; set; }
 	public int RewardStarEssence { get; private set; }
 	public bool RemotePotionShopEnabled { get; private set; }
-	public List<VipLevelBuff> VipLevelBuffList { get; private set; }
+	public List<BaseBuff> VipLevelBuffList { get; private set; }
 	public List<VipLevelReward> VipLevelRewardList { get; private set; }
 
 	public void SetRewardable(bool bRewardable)
