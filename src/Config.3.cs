@@ -128,24 +128,33 @@ public partial class Config
 			text.font = m_font;
 	}
 
+	/// <summary>
+	/// Gives every text of the scene (the game UI's, the character monitor's) the current
+	/// language's font.
+	/// </summary>
 	public void SetGameUIFont()
 	{
-		GameUI gameUI = Object.FindObjectOfType<GameUI>();
-		if (gameUI != null)
-			SetObjectFont(gameUI.gameObject);
+		SetSceneFont();
+	}
+
+	public void SetCharacterMonitorFont()
+	{
+		SetSceneFont();
+	}
+
+	private void SetSceneFont()
+	{
+		if (m_font == null)
+			return;
+
+		foreach (Text text in Object.FindObjectsOfType<Text>())
+			text.font = m_font;
 	}
 
 	public void SetGUIPoolFont()
 	{
 		foreach (GameObject go in GuiPoolList.Values)
 			SetObjectFont(go);
-	}
-
-	public void SetCharacterMonitorFont()
-	{
-		RalsaRen.CharacterMonitor.CharacterMonitor characterMonitor = Object.FindObjectOfType<RalsaRen.CharacterMonitor.CharacterMonitor>();
-		if (characterMonitor != null)
-			SetObjectFont(characterMonitor.gameObject);
 	}
 
 	#endregion

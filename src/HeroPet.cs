@@ -168,17 +168,17 @@ public class HeroPet
 		get 
 		{ 
 			return 
-				(int)Mathf.Floor(TotalMaxHp * (1+ TotalHpAmp/10000) * GetAttrWeightingFactor((int)ECalculationAttr.MaxHp))
-				+ (int)Mathf.Floor(TotalAccuracy * GetAttrWeightingFactor((int)ECalculationAttr.Accuracy))
-				+ (int)Mathf.Floor(TotalDodge * GetAttrWeightingFactor((int)ECalculationAttr.Dodge))
-				+ (int)Mathf.Floor(MagicalOffense * (1 + OptMagicalOffenseAmp/10000f) * GetAttrWeightingFactor((int)ECalculationAttr.MagicalOffense))
-				+ (int)Mathf.Floor(PhysicalOffense * (1 + OptPhysicalOffenseAmp/10000f) * GetAttrWeightingFactor((int)ECalculationAttr.PhysicalOffense))
-				+ (int)Mathf.Floor(PhysicalDefense * (1 + OptPhysicalDefenseAmp/10000f) * GetAttrWeightingFactor((int)ECalculationAttr.PhysicalDefense))
-				+ (int)Mathf.Floor(MagicalDefense * (1 + OptMagicalDefenseAmp/10000f) * GetAttrWeightingFactor((int)ECalculationAttr.MagicalDefense))
-				+ (int)Mathf.Floor(TotalHpPerHit * GetAttrWeightingFactor((int)ECalculationAttr.HpPerHit))
-				+ (int)Mathf.Floor(TotalAddDamage * GetAttrWeightingFactor((int)ECalculationAttr.AddDamage))
-				+ (int)Mathf.Floor(OptDamageReduction * GetAttrWeightingFactor((int)ECalculationAttr.DamageReduction))
-				+ (int)Mathf.Floor(OptDamageReflex * GetAttrWeightingFactor((int)ECalculationAttr.DamageReflex))
+				(int)Mathf.Floor(TotalMaxHp * (1+ TotalHpAmp/10000) * GetAttrWeightingFactor((int)Attribute.MaxHp))
+				+ (int)Mathf.Floor(TotalAccuracy * GetAttrWeightingFactor((int)Attribute.Accuracy))
+				+ (int)Mathf.Floor(TotalDodge * GetAttrWeightingFactor((int)Attribute.Dodge))
+				+ (int)Mathf.Floor(MagicalOffense * (1 + OptMagicalOffenseAmp/10000f) * GetAttrWeightingFactor((int)Attribute.MagicalOffense))
+				+ (int)Mathf.Floor(PhysicalOffense * (1 + OptPhysicalOffenseAmp/10000f) * GetAttrWeightingFactor((int)Attribute.PhysicalOffense))
+				+ (int)Mathf.Floor(PhysicalDefense * (1 + OptPhysicalDefenseAmp/10000f) * GetAttrWeightingFactor((int)Attribute.PhysicalDefense))
+				+ (int)Mathf.Floor(MagicalDefense * (1 + OptMagicalDefenseAmp/10000f) * GetAttrWeightingFactor((int)Attribute.MagicalDefense))
+				+ (int)Mathf.Floor(TotalHpPerHit * GetAttrWeightingFactor((int)Attribute.HpPerHit))
+				+ (int)Mathf.Floor(TotalAddDamage * GetAttrWeightingFactor((int)Attribute.AddDamage))
+				+ (int)Mathf.Floor(OptDamageReduction * GetAttrWeightingFactor((int)Attribute.DamageReduction))
+				+ (int)Mathf.Floor(OptDamageReflex * GetAttrWeightingFactor((int)Attribute.DamageReflex))
 				;
 		}
 	}
@@ -254,43 +254,43 @@ public class HeroPet
 		// and ids not listed are ignored.
 		for(int i = 0; i < instancePet.PetInstanceAttrList.Count; ++i) {
 			switch (instancePet.PetInstanceAttrList[i].AttrId) {
-				case (int)ECalculationAttr.Dodge:
+				case (int)Attribute.Dodge:
 					OptDodge = (int)instancePet.PetInstanceAttrList[i].Value;
 					break;
-				case (int)ECalculationAttr.Critical:
+				case (int)Attribute.Critical:
 					OptCritical = (int)instancePet.PetInstanceAttrList[i].Value;
 					break;
-				case (int)ECalculationAttr.DamageReflex:
+				case (int)Attribute.DamageReflex:
 					OptDamageReflex = (int)instancePet.PetInstanceAttrList[i].Value;
 					break;
-				case (int)ECalculationAttr.HpAmp:
+				case (int)Attribute.HpAmp:
 					OptHpAmp = (int)instancePet.PetInstanceAttrList[i].Value;
 					break;
-				case (int)ECalculationAttr.HpPerHit:
+				case (int)Attribute.HpPerHit:
 					OptHpPerHit = (int)instancePet.PetInstanceAttrList[i].Value;
 					break;
-				case (int)ECalculationAttr.AddDamage:
+				case (int)Attribute.AddDamage:
 					OptAddDamage = (int)instancePet.PetInstanceAttrList[i].Value;
 					break;
-				case (int)ECalculationAttr.DamageReduction:
+				case (int)Attribute.DamageReduction:
 					OptDamageReduction = (int)instancePet.PetInstanceAttrList[i].Value;
 					break;
-				case (int)ECalculationAttr.MaxHp:
+				case (int)Attribute.MaxHp:
 					OptMaxHp = (int)instancePet.PetInstanceAttrList[i].Value;
 					break;
-				case (int)ECalculationAttr.Accuracy:
+				case (int)Attribute.Accuracy:
 					OptAccuracy = (int)instancePet.PetInstanceAttrList[i].Value;
 					break;
-				case (int)ECalculationAttr.PhysicalOffenseAmp:
+				case (int)Attribute.PhysicalOffenseAmp:
 					OptPhysicalOffenseAmp = (int)instancePet.PetInstanceAttrList[i].Value;
 					break;
-				case (int)ECalculationAttr.MagicalOffenseAmp:
+				case (int)Attribute.MagicalOffenseAmp:
 					OptMagicalOffenseAmp = (int)instancePet.PetInstanceAttrList[i].Value;
 					break;
-				case (int)ECalculationAttr.PhysicalDefenseAmp:
+				case (int)Attribute.PhysicalDefenseAmp:
 					OptPhysicalDefenseAmp = (int)instancePet.PetInstanceAttrList[i].Value;
 					break;
-				case (int)ECalculationAttr.MagicalDefenseAmp:
+				case (int)Attribute.MagicalDefenseAmp:
 					OptMagicalDefenseAmp = (int)instancePet.PetInstanceAttrList[i].Value;
 					break;
 			}

@@ -19,10 +19,10 @@ public class InventorySlot
 		{
 			// The casts throw InvalidCastException if SlotItem's real type disagrees with
 			// SlotItemType. Any other type yields 0.
-			switch ((EItemType)SlotItemType) {
-				case EItemType.Gear:
+			switch (SlotItemType) {
+				case ItemType.Gear:
 					return ((HeroGear)SlotItem).GearId;
-				case EItemType.NonGear:
+				case ItemType.Item:
 					return ((HeroItem)SlotItem).ItemId;
 				default:
 					return 0;
