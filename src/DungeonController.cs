@@ -387,12 +387,12 @@ public class EnterDungeonHandler : PhotonOperationHandler {
                 StoryDungeon storyDungeon = null;
                 ClientCommon.PacketData.PDInventorySlot material = body.changedInventorySlot;
                 if (material != null) {
-                    if (material.inventoryItemType == (int)InventorySlot.InvenCategory.Gear) {
+                    if (material.inventoryItemType == ItemType.Gear) {
                         // A gear slot in the response means the item was consumed, so every local
                         // entry with that slot number is dropped.
                         Config.instance.SelectedPlayCharacter.InventoryList.RemoveAll(a => { return a.SlotNo == material.slotNo; });
                     }
-                    else if (material.inventoryItemType == (int)InventorySlot.InvenCategory.Material) {
+                    else if (material.inventoryItemType == ItemType.Item) {
                         InventorySlot changeSlot = Config.instance.SelectedPlayCharacter.InventoryList.Find(a => { return a.SlotNo == material.slotNo; });
                         int itemCount = -1;
                         if (changeSlot != null) {

@@ -105,7 +105,7 @@ public class PopupQuestRewardControl : MonoBehaviour
 			// Looked up for every reward type, but only the gear branch below reads it; the gear
 			// branch looks the gear up again itself.
 			Gear gearInfo = Config.instance.GearList.Find (a => a.GearId == m_character.MainQuest.MainQuestRewardList [i].GearId);
-			if (m_character.MainQuest.MainQuestRewardList [i].ItemType == ItemType.ITEM_TYPE_GEAR) 
+			if (m_character.MainQuest.MainQuestRewardList [i].ItemType == ItemType.Gear) 
 			{
 				// Gear shows only when it belongs to this character or has CharacterId 0, which
 				// counts as usable by any character; other gear is skipped and uses no slot.
@@ -136,7 +136,7 @@ public class PopupQuestRewardControl : MonoBehaviour
 				}
 
 			} 
-			else if (m_character.MainQuest.MainQuestRewardList [i].ItemType == ItemType.ITEM_TYPE_ITEM) 
+			else if (m_character.MainQuest.MainQuestRewardList [i].ItemType == ItemType.Item) 
 			{
 				m_trnfBg.Find ("ImageQuestReward/ImageItemList/List/QuestItem" + questRewardSlotOffset + "/ImageItem").gameObject.SetActive(true);
 				m_trnfBg.Find ("ImageQuestReward/ImageItemList/List/QuestItem" + questRewardSlotOffset + "/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items",string.Format("item_{0}",m_character.MainQuest.MainQuestRewardList[i].ItemId));
@@ -155,7 +155,7 @@ public class PopupQuestRewardControl : MonoBehaviour
 				m_trnfBg.Find("ImageQuestReward/ImageItemList/List/QuestItem" + questRewardSlotOffset +  "/ImageBelong").gameObject.SetActive(true);
 				questRewardSlotOffset++;
 			} 
-			else if(m_character.MainQuest.MainQuestRewardList[i].ItemType == ItemType.ITEM_TYPE_MOUNT)
+			else if(m_character.MainQuest.MainQuestRewardList[i].ItemType == ItemType.Mount)
 			{
 				m_trnfBg.Find ("ImageQuestReward/ImageItemList/List/QuestItem" + questRewardSlotOffset + "/ImageItem").gameObject.SetActive(true);
 				m_trnfBg.Find ("ImageQuestReward/ImageItemList/List/QuestItem" + questRewardSlotOffset + "/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments",string.Format("mount_01"));
@@ -171,7 +171,7 @@ public class PopupQuestRewardControl : MonoBehaviour
 				m_trnfBg.Find ("ImageQuestReward/ImageItemList/List/QuestItem" + questRewardSlotOffset + "/ImageBelong").gameObject.SetActive(true);			
 				questRewardSlotOffset++;
 			}
-			else if(m_character.MainQuest.MainQuestRewardList[i].ItemType == ItemType.ITEM_TYPE_PET)
+			else if(m_character.MainQuest.MainQuestRewardList[i].ItemType == ItemType.Pet)
 			{
 				m_trnfBg.Find ("ImageQuestReward/ImageItemList/List/QuestItem" + questRewardSlotOffset + "/ImageItem").gameObject.SetActive(true);
 				m_trnfBg.Find ("ImageQuestReward/ImageItemList/List/QuestItem" + questRewardSlotOffset + "/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_pet","img_pet_"+m_character.MainQuest.MainQuestRewardList[i].PetId);
@@ -228,7 +228,7 @@ public class PopupQuestRewardControl : MonoBehaviour
 		// as the display; the names are not used after this.
 		for(int i=0;i<m_character.MainQuest.MainQuestRewardList.Count;i++)
 		{
-			if(m_character.MainQuest.MainQuestRewardList[i].ItemType == ItemType.ITEM_TYPE_GEAR)
+			if(m_character.MainQuest.MainQuestRewardList[i].ItemType == ItemType.Gear)
 			{
 				if(Config.instance.GearList.Find(a => a.GearId == m_character.MainQuest.MainQuestRewardList[i].GearId).CharacterId == m_character.CharacterId 
 				   || Config.instance.GearList.Find(a => a.GearId == m_character.MainQuest.MainQuestRewardList[i].GearId).CharacterId == 0)
@@ -237,12 +237,12 @@ public class PopupQuestRewardControl : MonoBehaviour
 					string gearName = Config.instance.GearList.Find(a=>a.GearId == targetGearId).Name;
 				}
 			}
-			else if(m_character.MainQuest.MainQuestRewardList[i].ItemType == ItemType.ITEM_TYPE_ITEM)
+			else if(m_character.MainQuest.MainQuestRewardList[i].ItemType == ItemType.Item)
 			{
 				int targetItemId = m_character.MainQuest.MainQuestRewardList [i].ItemId;
 				string itemName = Config.instance.ItemList.Find (a => a.ItemId == targetItemId).Name;
 			}
-			else if(m_character.MainQuest.MainQuestRewardList[i].ItemType == ItemType.ITEM_TYPE_MOUNT)
+			else if(m_character.MainQuest.MainQuestRewardList[i].ItemType == ItemType.Mount)
 			{
 				string mountName = Config.instance.MountTierList.Find(a=>a.Tier==1).Name;
 			}
