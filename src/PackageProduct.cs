@@ -5,14 +5,13 @@ using System.Collections.Generic;
 /// </summary>
 public class PackageProduct
 {
-	public PackageProduct(int nProductId, int nBuyCount, int nBuyLimitCount, string sImageName, int nInAppProductId, string sInAppProductKey, string sPriceString)
+	public PackageProduct(int nProductId, int nBuyCount, int nBuyLimitCount, string sImageName, string sInAppProductId, string sInAppProductKey, string sPriceString)
 	{
 		ProductId = nProductId;
 		BuyCount = nBuyCount;
 		BuyLimitCount = nBuyLimitCount;
 		ImageName = sImageName;
-		InAppProductId = nInAppProductId;
-		InAppProductKey = sInAppProductKey;
+		InAppProductId = int.Parse(sInAppProductId);
 		PriceString = sPriceString;
 		PackageProductItemList = new List<PackageProductItem>();
 	}
@@ -22,7 +21,6 @@ public class PackageProduct
 	public int BuyLimitCount { get; private set; }
 	public string ImageName { get; private set; }
 	public int InAppProductId { get; private set; }
-	public string InAppProductKey { get; private set; }
 	public string PriceString { get; private set; }
 	public List<PackageProductItem> PackageProductItemList { get; private set; }
 
