@@ -1,7 +1,10 @@
+using System;
+
 namespace ClientCommon.PacketData
 {
 	public class PDGuildBattlefieldCamp
 	{
 		public string name;
+		public Guid id;
 	}
 }

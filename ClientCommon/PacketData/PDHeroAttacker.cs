@@ -1,7 +1,8 @@
 namespace ClientCommon.PacketData
 {
-	public class PDHeroAttacker
+	public class PDHeroAttacker : PDAttacker
 	{
 		public int accountHeroId;
+		public string name;
 	}
 }
