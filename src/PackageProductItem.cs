@@ -1,0 +1,12 @@
+/// <summary>
+/// An item of a package product.
+/// </summary>
+public class PackageProductItem
+{
+	public PackageProductItem(int nProductId, int nItemId, int nCount, bool bOwned)
+	{
+		Count = nCount;
+	}
+
+	public int Count { get; private set; }
+}

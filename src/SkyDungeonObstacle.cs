@@ -1,0 +1,9 @@
+/// <summary>
+/// An obstacle of a sky dungeon.
+/// </summary>
+public class SkyDungeonObstacle
+{
+	public SkyDungeonObstacle(int nDungeonId, int nObstacleId)
+	{
+	}
+}
