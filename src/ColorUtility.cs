@@ -8,6 +8,12 @@ using UnityEngine;
 /// </summary>
 public class ColorUtility : MonoBehaviour
 {
+    public static class ColorOrder
+    {
+        public const int White = 1;
+        public const int Yellow = 5;
+    }
+
     private static Dictionary<string, int> colorCodes;
 
     /// <summary>

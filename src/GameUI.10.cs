@@ -827,7 +827,7 @@ public partial class GameUI : MonoBehaviour {
 			// The get-way popup opens only in Town or Region. Anywhere else the player gets a
 			// centered toast instead.
 			if ((InGameController.Inst.Location == PlayerLocation.Town) || (InGameController.Inst.Location == PlayerLocation.Region)) {
-				OpenGetWayPopup(ShortageItem.Dia, null);
+				OpenGetWayPopup(ShortageItem.Dia);
 			}
 			else {
 				DisplayToastMessage(Config.instance.Dic["A31_TXT_082"], 0, ToastPosition.Center);
@@ -852,7 +852,7 @@ public partial class GameUI : MonoBehaviour {
 		   && (Config.instance.SelectedPlayCharacter.Dia < Config.instance.BeadSocketExtendRecipeList.Find(a => a.SocketId == nSocketId).UnOwnDia)
 		) {
 			if ((InGameController.Inst.Location == PlayerLocation.Town) || (InGameController.Inst.Location == PlayerLocation.Region)) {
-				OpenGetWayPopup(ShortageItem.Dia, null);
+				OpenGetWayPopup(ShortageItem.Dia);
 			}
 			else {
 				DisplayToastMessage(Config.instance.Dic["A31_TXT_082"], 0, ToastPosition.Center);

@@ -196,7 +196,7 @@ public partial class GameUI : MonoBehaviour
 
             if (InGameController.Inst.Location == PlayerLocation.Region)
                 TeleportTownDelay();
-            else if (InGameController.Inst.Location != PlayerLocation.Town && InGameController.Inst.Location != PlayerLocation.NONE && InGameController.Inst.Location != PlayerLocation.PartyDungeon)
+            else if (InGameController.Inst.Location != PlayerLocation.Town && InGameController.Inst.Location != PlayerLocation.None && InGameController.Inst.Location != PlayerLocation.PartyDungeon)
             {
                 m_DungeonUI.DungeonExit();
             }

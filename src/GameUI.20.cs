@@ -31,7 +31,7 @@ public partial class GameUI : MonoBehaviour
                         if (InGameController.Inst.Location == PlayerLocation.Town || InGameController.Inst.Location == PlayerLocation.Region)
                         {
                             ////<Presentation>
-                            OpenGetWayPopup(ShortageItem.Dia, null);
+                            OpenGetWayPopup(ShortageItem.Dia);
                             ////</Presentation>
                         }
                         else
@@ -56,7 +56,7 @@ public partial class GameUI : MonoBehaviour
                         if (InGameController.Inst.Location == PlayerLocation.Town || InGameController.Inst.Location == PlayerLocation.Region)
                         {
                             ////<Presentation>
-                            OpenGetWayPopup(ShortageItem.Dia, null);
+                            OpenGetWayPopup(ShortageItem.Dia);
                             //////</Presentation>
                         }
                         else
@@ -81,7 +81,7 @@ public partial class GameUI : MonoBehaviour
                         if (InGameController.Inst.Location == PlayerLocation.Town || InGameController.Inst.Location == PlayerLocation.Region)
                         {
                             ////<Presentation>
-                            OpenGetWayPopup(ShortageItem.Dia, null);
+                            OpenGetWayPopup(ShortageItem.Dia);
                             //////</Presentation>
                         }
                         else
@@ -104,7 +104,7 @@ public partial class GameUI : MonoBehaviour
                         if (InGameController.Inst.Location == PlayerLocation.Town || InGameController.Inst.Location == PlayerLocation.Region)
                         {
                             ////<Presentation>
-                            OpenGetWayPopup(ShortageItem.Dia, null);
+                            OpenGetWayPopup(ShortageItem.Dia);
                             //////</Presentation>
                         }
                         else
@@ -129,7 +129,7 @@ public partial class GameUI : MonoBehaviour
                         if (InGameController.Inst.Location == PlayerLocation.Town || InGameController.Inst.Location == PlayerLocation.Region)
                         {
                             ////<Presentation>
-                            OpenGetWayPopup(ShortageItem.Dia, null);
+                            OpenGetWayPopup(ShortageItem.Dia);
                             //////</Presentation>
                         }
                         else
@@ -152,7 +152,7 @@ public partial class GameUI : MonoBehaviour
                         if (InGameController.Inst.Location == PlayerLocation.Town || InGameController.Inst.Location == PlayerLocation.Region)
                         {
                             ////<Presentation>
-                            OpenGetWayPopup(ShortageItem.Dia, null);
+                            OpenGetWayPopup(ShortageItem.Dia);
                             //////</Presentation>
                         }
                         else
@@ -179,7 +179,7 @@ public partial class GameUI : MonoBehaviour
                         if (InGameController.Inst.Location == PlayerLocation.Town || InGameController.Inst.Location == PlayerLocation.Region)
                         {
                             ////<Presentation>
-                            OpenGetWayPopup(ShortageItem.Dia, null);
+                            OpenGetWayPopup(ShortageItem.Dia);
                             //////</Presentation>
                         }
                         else
@@ -202,7 +202,7 @@ public partial class GameUI : MonoBehaviour
                         if (InGameController.Inst.Location == PlayerLocation.Town || InGameController.Inst.Location == PlayerLocation.Region)
                         {
                             ////<Presentation>
-                            OpenGetWayPopup(ShortageItem.Dia, null);
+                            OpenGetWayPopup(ShortageItem.Dia);
                             //////</Presentation>
                         }
                         else
@@ -228,7 +228,7 @@ public partial class GameUI : MonoBehaviour
                         if (InGameController.Inst.Location == PlayerLocation.Town || InGameController.Inst.Location == PlayerLocation.Region)
                         {
                             ////<Presentation>
-                            OpenGetWayPopup(ShortageItem.Dia, null);
+                            OpenGetWayPopup(ShortageItem.Dia);
                             //////</Presentation>
                         }
                         else
@@ -251,7 +251,7 @@ public partial class GameUI : MonoBehaviour
                         if (InGameController.Inst.Location == PlayerLocation.Town || InGameController.Inst.Location == PlayerLocation.Region)
                         {
                             ////<Presentation>
-                            OpenGetWayPopup(ShortageItem.Dia, null);
+                            OpenGetWayPopup(ShortageItem.Dia);
                             //////</Presentation>
                         }
                         else

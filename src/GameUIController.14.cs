@@ -608,7 +608,7 @@ public partial class GameUIController
 	}
 
 
-	public void SendGenericCommand(ClientCommon.Body body, ClientCommon.ClientCommandName Name, bool bReliable, bool bEncrypt)
+	public void SendGenericCommand(ClientCommon.Body body, ClientCommon.ClientCommandName Name, bool bReliable = true, bool bEncrypt = false)
 	{
 		// Command layout is: key 0 holds the command name as a short, key 1 holds a long 0, and
 		// key 2 holds the serialized body. The server side must read the same keys.
@@ -629,7 +629,7 @@ public partial class GameUIController
 	}
 
 
-	public void SendGenericEvent(ClientCommon.Body body, ClientCommon.ClientEventName Name, bool bReliable, bool bEncrypt)
+	public void SendGenericEvent(ClientCommon.Body body, ClientCommon.ClientEventName Name, bool bReliable = true, bool bEncrypt = false)
 	{
 		// Events use a different layout from commands: the name is at key 0 and the body at key 1,
 		// with no long entry.

@@ -190,7 +190,7 @@ public partial class InGameController : ViewController
 	/// Commands go out as operation code 0. Parameter 0 holds the command name as a short,
 	/// parameter 1 is always 0L, and parameter 2 holds the serialized body.
 	/// </summary>
-	public void SendGenericCommand(Body body, ClientCommandName Name, bool bReliable, bool bEncrypt)
+	public void SendGenericCommand<T>(T body, ClientCommandName Name, bool bReliable = true, bool bEncrypt = false) where T : Body
 	{
 		Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
 		dictionary.Add(1, 0L);
@@ -208,7 +208,7 @@ public partial class InGameController : ViewController
 	/// Events go out as operation code 1, with parameter 0 holding the event name and parameter 1
 	/// the serialized body. Unlike commands, there is no 0L parameter.
 	/// </summary>
-	public void SendGenericEvent(Body body, ClientEventName Name, bool bReliable, bool bEncrypt)
+	public void SendGenericEvent(Body body, ClientEventName Name, bool bReliable = true, bool bEncrypt = false)
 	{
 		Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
 		dictionary.Add(0, (short)Name);

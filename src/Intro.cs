@@ -1561,7 +1561,7 @@ public class Intro : View {
         Config.instance.InitializeFont();
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
-            if (Config.CountryType == EnCountryType.Kor)
+            if (Config.CountryType == EnCountryType.Korea)
             {
                 Alert(Config.instance.Dic["A01_TXT_080"], Config.instance.Dic["A01_BTN_019"], Application.Quit);
             }

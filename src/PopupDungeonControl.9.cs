@@ -221,6 +221,7 @@ public partial class PopupDungeonControl : MonoBehaviour
 		EXIT,
 		INFO,
 		SKY,
+		Single = ToastType.Normal,
 	}
 	#endregion
 	#region Party

@@ -95,7 +95,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour {
 				break;
 			}
 
-			case (int)ProductType.Disposit: {
+			case (int)ProductType.Gold: {
 				trnfProduct.Find("ImageItemBg/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_25001");
 				trnfProduct.Find("ImageItemBg/ImageItem").gameObject.SetActive(true);
 				trnfProduct.Find("ImageItemBg/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");

@@ -13,6 +13,16 @@ using ClientCommon.PacketData;
 
 public class PopupGuildControl : MonoBehaviour
 {
+    /// <summary>
+    /// Pages of the guild window (see OpenGuild): info, house and buffs, dungeon.
+    /// </summary>
+    public static class State
+    {
+        public const int Info = 10;
+        public const int Buff = 20;
+        public const int Raid = 30;
+    }
+
     #region Delegate
     public delegate void GuildCreateDelegate(string sGuildName, bool bAutoAcceptApplication);
     public delegate void GuildMessageRegisterDelegate(string sMessage);

@@ -1,9 +1,12 @@
 /// <summary>
-/// Values skip 1 and 3, so casting those numbers yields unnamed members.
+/// 1 is the warning; 3 is skipped, so casting it yields an unnamed member.
 /// </summary>
 public enum ToastType : int
 {
 	Normal = 0,
+	TT_COMMON = Normal,
+	DEFAULT = Normal,
+	WARNING_MESSAGE = 1,
 	Skill = 2,
 	Exp = 4,
 	BattlePower = 5,
