@@ -575,7 +575,7 @@ public partial class GameUI : MonoBehaviour
     // send gacha pick costume
     public void SendPickCostume()
     {
-        (InGameController.Inst.FindPlayer()).GetComponent<PlayerControl>().StopAuto(notify: false);
+        (InGameController.Inst.FindPlayer()).GetComponent<PlayerControl>().StopAuto(false);
 
         // Auto play was stopped just above, without notification, before the draw is requested.
         _controller.SendPickCostume();
@@ -594,7 +594,7 @@ public partial class GameUI : MonoBehaviour
     // send gacha pick ten costume
     public void SendPickTenCostume()
     {
-        (InGameController.Inst.FindPlayer()).GetComponent<PlayerControl>().StopAuto(notify: false);
+        (InGameController.Inst.FindPlayer()).GetComponent<PlayerControl>().StopAuto(false);
 
         _controller.SendPickTenCostume();
     }

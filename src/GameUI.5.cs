@@ -691,7 +691,7 @@ public partial class GameUI : MonoBehaviour
     /// Both buttons go to the shared modal panel. A null action leaves that button with nothing to
     /// do.
     /// </summary>
-    public void Confirm(string message, string buttonText1, string buttonText2, UnityAction unityAction1, UnityAction unityAction2)
+    public void Confirm(string message, string buttonText1, string buttonText2, UnityAction unityAction1, UnityAction unityAction2 = null)
     {
         ModalPanelDetails details = new ModalPanelDetails
         {
@@ -704,7 +704,7 @@ public partial class GameUI : MonoBehaviour
         ModalPanel.Instance().NewChoice(details);
     }
 
-    public void Alert(string message, string buttonText, UnityAction unityAction)
+    public void Alert(string message, string buttonText, UnityAction unityAction = null)
     {
         ModalPanelDetails details = new ModalPanelDetails
         {

@@ -45,7 +45,7 @@ public class LevelUpMasterEventEntryRewardReceiveHandler : PhotonOperationHandle
 				// An already-claimed reward refreshes the event info instead of closing the popup.
 				_controller.SendLevelUpMasterEventInfo();
 			}
-			else if(response.ReturnCode == ReturnValue.Error_InventoryIsFull)
+			else if(response.ReturnCode == (short)ReturnValue.Error_InventoryIsFull)
 			{
 				// The inventory-full code is stored in Config before the refresh request is sent,
 				// so later code can see why the claim failed.

@@ -308,7 +308,7 @@ public partial class PopupPetControl : MonoBehaviour
 	/// 버튼이나 토글에 타입에 따른 사운드 출력을 설정해주는 함수
 	/// </summary>
 	/// <param name="nType">1 = button, 2 = toggle</param>
-	private void InsertSoundEvent(Transform trnf, int nType)
+	private void InsertSoundEvent(Transform trnf, int nType = TEAM_SOUND.BUTTON)
 	{
 		// An existing EventTrigger is reused so repeated calls do not add components.
 		EventTrigger trigger = trnf.GetComponent<EventTrigger>() != null ? trnf.GetComponent<EventTrigger>() : trnf.gameObject.AddComponent<EventTrigger>();

@@ -12,7 +12,7 @@ public partial class PopupPetControl : MonoBehaviour
     /// matching public Update* method is called back with the result and applies it to the local
     /// lists and UI.
     /// </summary>
-    public delegate void ToastingDelegate(string Msg, int type, ToastPosition position);
+    public delegate void ToastingDelegate(string Msg, int type = 0, ToastPosition position = ToastPosition.Center);
     public delegate void OpenGachaPopupDelegate();
     public delegate void OpenGetWayPopupDelegate(ShortageItem shortage, Transform trnfClose);
     public delegate void EquipPetDelegate(string sAccountHeroPetId);
