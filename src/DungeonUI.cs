@@ -2122,14 +2122,6 @@ public class DungeonUI : MonoBehaviour
 	/// A new popup is made on every call. The isDead flag hides team name and rank. After a
 	/// 10-second timer, the exit request is sent.
 	/// </summary>
-	/// <summary>
-	/// The form the team battlefield screen calls; no mail note is shown.
-	/// </summary>
-	public void OpenTeamBattleFieldResult(bool isCleared, string titleMessage, long rewardExperience, int score, long achievementPoint, int ranking, long magicPowder, bool isMailSent)
-	{
-		OpenTeamBattleFieldResult(isCleared, titleMessage, rewardExperience, score, achievementPoint, ranking, magicPowder);
-	}
-
 	public void OpenTeamBattleFieldResult(bool isWin, string sTeamName, long nExp, int nScore, long nAchieve, int nRank, long nMagicPowder, bool isDead = false)
 	{
 		CreateTeamBattleFieldResultPopup(isWin);
@@ -2217,14 +2209,6 @@ public class DungeonUI : MonoBehaviour
 	/// Exit and auto-exit always use the guild battlefield controller, even when isGuild is false.
 	/// Item0's label is set only for guilds.
 	/// </summary>
-	/// <summary>
-	/// The form the guild battlefield screen calls: a guild result, closed by its own buttons.
-	/// </summary>
-	public void OpenBattleFieldResult(bool isWin, string teamName, long expPoint, int dungeonPoint, long famePoint, int rank, long magicPowder, bool needOk, bool autoClose)
-	{
-		OpenBattleFieldResult(isWin, teamName, expPoint, dungeonPoint, famePoint, rank, magicPowder, true);
-	}
-
 	public void OpenBattleFieldResult(bool isWin, string sTeamName, long nExp, int nScore, long nFame, int nRank, long nMagicPowder, bool isGuild, bool isDead = false)
 	{
 		CreateBattleFieldResultPopup(isWin);

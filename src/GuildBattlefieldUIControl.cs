@@ -159,15 +159,15 @@ public class GuildBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStar
         m_bIsFinish = true;
 
         m_dungeonUI.OpenBattleFieldResult(
-            isWin: true,
-            teamName: guildBattlefieldInstanceCompletedEventBody.winnerGuildName,
-            expPoint: guildBattlefieldInstanceCompletedEventBody.rewardExp,
-            dungeonPoint: guildBattlefieldInstanceCompletedEventBody.point,
-            famePoint: guildBattlefieldInstanceCompletedEventBody.rewardFamePoint,
-            rank: guildBattlefieldInstanceCompletedEventBody.ranking,
-            magicPowder: guildBattlefieldInstanceCompletedEventBody.rewardMagicPowder,
-            needOk: true,
-            autoClose: false
+            true,
+            guildBattlefieldInstanceCompletedEventBody.winnerGuildName,
+            guildBattlefieldInstanceCompletedEventBody.rewardExp,
+            guildBattlefieldInstanceCompletedEventBody.point,
+            guildBattlefieldInstanceCompletedEventBody.rewardFamePoint,
+            guildBattlefieldInstanceCompletedEventBody.ranking,
+            guildBattlefieldInstanceCompletedEventBody.rewardMagicPowder,
+            true,
+            false
         );
     }
     public void DisplayDungeonFail(object eventBody)
@@ -195,15 +195,15 @@ public class GuildBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStar
 
         // This is empty if no update ever gave a team a positive total.
         m_dungeonUI.OpenBattleFieldResult(
-            isWin: false,
-            teamName: m_teamWinner.Key,
-            expPoint: guildBattlefieldInstanceCompletedEventBody.rewardExp,
-            dungeonPoint: guildBattlefieldInstanceCompletedEventBody.point,
-            famePoint: guildBattlefieldInstanceCompletedEventBody.rewardFamePoint,
-            rank: guildBattlefieldInstanceCompletedEventBody.ranking,
-            magicPowder: guildBattlefieldInstanceCompletedEventBody.rewardMagicPowder,
-            needOk: true,
-            autoClose: false
+            false,
+            m_teamWinner.Key,
+            guildBattlefieldInstanceCompletedEventBody.rewardExp,
+            guildBattlefieldInstanceCompletedEventBody.point,
+            guildBattlefieldInstanceCompletedEventBody.rewardFamePoint,
+            guildBattlefieldInstanceCompletedEventBody.ranking,
+            guildBattlefieldInstanceCompletedEventBody.rewardMagicPowder,
+            true,
+            false
         );
     }
 

@@ -151,26 +151,26 @@ public class TeamBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStart
         if (clearEventBody.winnerTeamNo == 1)
         {
             m_dungeonUI.OpenTeamBattleFieldResult(
-            isCleared: true,
-            titleMessage: Config.instance.Dic["A28_TXT_156"],
-            rewardExperience: clearEventBody.rewardExp,
-            score: clearEventBody.point,
-            achievementPoint: clearEventBody.rewardAchievePoint,
-            ranking: clearEventBody.ranking,
-            magicPowder: clearEventBody.rewardMagicPowder,
-            isMailSent: false);
+            true,
+            Config.instance.Dic["A28_TXT_156"],
+            clearEventBody.rewardExp,
+            clearEventBody.point,
+            clearEventBody.rewardAchievePoint,
+            clearEventBody.ranking,
+            clearEventBody.rewardMagicPowder,
+            false);
         }
         else
         {
             m_dungeonUI.OpenTeamBattleFieldResult(
-            isCleared: true,
-            titleMessage: Config.instance.Dic["A28_TXT_157"],
-            rewardExperience: clearEventBody.rewardExp,
-            score: clearEventBody.point,
-            achievementPoint: clearEventBody.rewardAchievePoint,
-            ranking: clearEventBody.ranking,
-            magicPowder: clearEventBody.rewardMagicPowder,
-            isMailSent: false);
+            true,
+            Config.instance.Dic["A28_TXT_157"],
+            clearEventBody.rewardExp,
+            clearEventBody.point,
+            clearEventBody.rewardAchievePoint,
+            clearEventBody.ranking,
+            clearEventBody.rewardMagicPowder,
+            false);
         }
     }
 
@@ -193,26 +193,26 @@ public class TeamBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStart
         if (clearEventBody.winnerTeamNo == 1)
         {
             m_dungeonUI.OpenTeamBattleFieldResult(
-            isCleared: false,
-            titleMessage: Config.instance.Dic["A28_TXT_156"],
-            rewardExperience: clearEventBody.rewardExp,
-            score: clearEventBody.point,
-            achievementPoint: clearEventBody.rewardAchievePoint,
-            ranking: clearEventBody.ranking,
-            magicPowder: clearEventBody.rewardMagicPowder,
-            isMailSent: false);
+            false,
+            Config.instance.Dic["A28_TXT_156"],
+            clearEventBody.rewardExp,
+            clearEventBody.point,
+            clearEventBody.rewardAchievePoint,
+            clearEventBody.ranking,
+            clearEventBody.rewardMagicPowder,
+            false);
         }
         else
         {
             m_dungeonUI.OpenTeamBattleFieldResult(
-            isCleared: false,
-            titleMessage: Config.instance.Dic["A28_TXT_157"],
-            rewardExperience: clearEventBody.rewardExp,
-            score: clearEventBody.point,
-            achievementPoint: clearEventBody.rewardAchievePoint,
-            ranking: clearEventBody.ranking,
-            magicPowder: clearEventBody.rewardMagicPowder,
-            isMailSent: false);
+            false,
+            Config.instance.Dic["A28_TXT_157"],
+            clearEventBody.rewardExp,
+            clearEventBody.point,
+            clearEventBody.rewardAchievePoint,
+            clearEventBody.ranking,
+            clearEventBody.rewardMagicPowder,
+            false);
         }
     }
 
