@@ -20,10 +20,10 @@ public class GuildProductBuyHandler : PhotonOperationHandler {
 
 		// Only OK carries a body that gets deserialized; the no-guild case shows a toast and every
 		// other code is passed to GuildProductBuyFail.
-		if (response.ReturnCode == ReturnValue.OK) {
+		if (response.ReturnCode == (short)ReturnValue.OK) {
 			GuildProductBuyResponseBody body = Body.DeserializeRaw<GuildProductBuyResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseGuildProductBuy(body);
-		} else if (response.ReturnCode == ReturnValue.Error_NoBelongGuild) {
+		} else if (response.ReturnCode == (short)ReturnValue.Error_NoBelongGuild) {
 			// A no-guild reply shows a fixed toast instead of reaching GuildProductBuyFail, so
 			// that method never sees this code.
 			_controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);

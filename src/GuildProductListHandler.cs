@@ -19,10 +19,10 @@ public class GuildProductListHandler : PhotonOperationHandler {
 		Debug.Log("GuildProductListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
 		// The body is read only on OK; any other reply may have no Body parameter.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			GuildProductListResponseBody body = Body.DeserializeRaw<GuildProductListResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseGuildProductList (body);
-		}else if(response.ReturnCode == ReturnValue.Error_NoBelongGuild) {
+		}else if(response.ReturnCode == (short)ReturnValue.Error_NoBelongGuild) {
 			_controller.GuildException ();
 		}
 	}

@@ -20,7 +20,7 @@ public class GuildRequestApplyUserListHandler : PhotonOperationHandler {
 		
 		// The body is deserialized only on OK; failure codes are logged above and otherwise have
 		// no effect.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			GuildRequestApplyUserListResponseBody body = Body.DeserializeRaw<GuildRequestApplyUserListResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseGuildRequestApplyUserList (body);
 		}else{

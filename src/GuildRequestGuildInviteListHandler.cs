@@ -20,7 +20,7 @@ public class GuildRequestGuildInviteListHandler : PhotonOperationHandler {
 		
 		// Only OK replies are deserialized and forwarded; a failure leaves the invite list as it
 		// was, with just the log line.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			GuildRequestGuildInviteListResponseBody body = Body.DeserializeRaw<GuildRequestGuildInviteListResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseGuildRequestGuildinviteList (body);
 		}else{

@@ -19,7 +19,7 @@ public class GuildRequestGuildListHandler : PhotonOperationHandler {
 		Debug.Log("GuildRequestGuildListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
 		// Only OK replies are deserialized and forwarded; a failure produces only the log line.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			GuildRequestGuildListResponseBody body = Body.DeserializeRaw<GuildRequestGuildListResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseGuildRequestGuildList (body);
 		}else{

@@ -20,10 +20,10 @@ public class GuildRequestGuildMemberListHandler : PhotonOperationHandler {
 		
 		// The body is read only on OK, so a failure reply without a Body parameter cannot throw
 		// here.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			GuildRequestGuildMemberListResponseBody body = Body.DeserializeRaw<GuildRequestGuildMemberListResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseGuildRequestGuildMemberList (body);
-		}else if(response.ReturnCode == ReturnValue.Error_NoBelongGuild) {
+		}else if(response.ReturnCode == (short)ReturnValue.Error_NoBelongGuild) {
 			_controller.GuildException();
 		}
 	}

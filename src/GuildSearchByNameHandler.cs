@@ -20,7 +20,7 @@ public class GuildSearchByNameHandler : PhotonOperationHandler {
 		
 		// Only OK replies are deserialized and forwarded; a failed search changes nothing beyond
 		// the log line.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			GuildSearchByNameResponseBody body = Body.DeserializeRaw<GuildSearchByNameResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 
 			_controller.ResponseGuildSearchByName (body);

@@ -20,7 +20,7 @@ public class HpPotionSettingHandler : PhotonOperationHandler {
 		
 		// The body is deserialized on OK, but ResponsePotionSetting takes no arguments, so nothing
 		// from it is used.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			HpPotionSettingResponseBody body = Body.DeserializeRaw<HpPotionSettingResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponsePotionSetting();
 		}

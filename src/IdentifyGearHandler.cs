@@ -22,9 +22,9 @@ public class IdentifyGearHandler : PhotonOperationHandler {
 		// carry a Body parameter.
 		IdentifyGearResponseBody body = Body.DeserializeRaw<IdentifyGearResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 		
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			_controller.ResponseIdentifyGear(body);
-		}else if(response.ReturnCode == ReturnValue.Error_NoBelongGuild) {
+		}else if(response.ReturnCode == (short)ReturnValue.Error_NoBelongGuild) {
 			// Same toast text key as the guild shop uses for a no-guild reply.
 			_controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0 ,ToastPosition.Center);
 		}else {

@@ -22,10 +22,10 @@ public class InheritGearAttrEnchantLevelbyDiaHandler : PhotonOperationHandler {
 		
 		// The diamond variant shares ResponseInheritGearAttrEnchantLevel with the plain one but
 		// passes its own body type.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			InheritGearAttrEnchantLevelbyDiaResponseBody body = Body.DeserializeRaw<InheritGearAttrEnchantLevelbyDiaResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseInheritGearAttrEnchantLevel(body);
-		}else if(response.ReturnCode == ReturnValue.Error_NoRequiredItem) {
+		}else if(response.ReturnCode == (short)ReturnValue.Error_NoRequiredItem) {
 			_controller.TradeExceptionMessage(99);
 		}
 	}

@@ -22,10 +22,10 @@ public class InheritGearEnchantLevelHandler : PhotonOperationHandler {
 		
 		// Only Error_NoRequiredItem is reported, through TradeExceptionMessage(99); other failures
 		// give no feedback.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			InheritGearEnchantLevelResponseBody body = Body.DeserializeRaw<InheritGearEnchantLevelResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseInheritGearEnchantLevel(body);
-		}else if(response.ReturnCode == ReturnValue.Error_NoRequiredItem) {
+		}else if(response.ReturnCode == (short)ReturnValue.Error_NoRequiredItem) {
 			_controller.TradeExceptionMessage(99);
 		}
 	}

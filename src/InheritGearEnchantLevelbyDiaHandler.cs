@@ -22,10 +22,10 @@ public class InheritGearEnchantLevelbyDiaHandler : PhotonOperationHandler {
 		
 		// The diamond variant shares ResponseInheritGearEnchantLevel with the plain one but passes
 		// its own body type.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			InheritGearEnchantLevelbyDiaResponseBody body = Body.DeserializeRaw<InheritGearEnchantLevelbyDiaResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseInheritGearEnchantLevel(body);
-		}else if(response.ReturnCode == ReturnValue.Error_NoRequiredItem) {
+		}else if(response.ReturnCode == (short)ReturnValue.Error_NoRequiredItem) {
 			_controller.TradeExceptionMessage(99);
 		}
 	}

@@ -20,10 +20,10 @@ public class InheritGearRuneHandler : PhotonOperationHandler {
 		
 		
 		
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			InheritGearRuneResponseBody body = Body.DeserializeRaw<InheritGearRuneResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseInheritGearRune(body);
-		}else if(response.ReturnCode == ReturnValue.Failure_HasNoMoney) {
+		}else if(response.ReturnCode == (short)ReturnValue.Failure_HasNoMoney) {
 			_controller.TradeExceptionMessage(99);
 		}
 	}

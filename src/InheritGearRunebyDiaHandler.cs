@@ -22,10 +22,10 @@ public class InheritGearRunebyDiaHandler : PhotonOperationHandler {
 		
 		// The diamond variant shares ResponseInheritGearRune and the no-money handling with the
 		// plain rune handler.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			InheritGearRunebyDiaResponseBody body = Body.DeserializeRaw<InheritGearRunebyDiaResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseInheritGearRune(body);
-		}else if(response.ReturnCode == ReturnValue.Failure_HasNoMoney) {
+		}else if(response.ReturnCode == (short)ReturnValue.Failure_HasNoMoney) {
 			_controller.TradeExceptionMessage(99);
 		}
 	}

@@ -22,7 +22,7 @@ public class InitStatHandler : PhotonOperationHandler {
 		// Body parameter.
 		InitStatResponseBody body = Body.DeserializeRaw<InitStatResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 		
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			// The reply supplies all four stats, the remaining stat points and the diamond
 			// balance, and all are applied together.
 			_controller.UpdateCharacterStats(body.statStrength, body.statAgility, body.statStamina, body.statIntelligence, body.statPoint,body.dia);

@@ -19,7 +19,7 @@ public class LastTaskInfoHandler : PhotonOperationHandler {
 		Debug.Log("LastTaskInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
 		// Only OK replies are deserialized and forwarded; failures produce only the log line.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			LastTaskInfoResponseBody body = Body.DeserializeRaw<LastTaskInfoResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseLastTaskInfo (body);
 		}else{

@@ -19,7 +19,7 @@ public class LastTaskRewardDiaAccomplishedHandler : PhotonOperationHandler {
 		Debug.Log("LastTaskRewardDiaAccomplishedComplete::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
 		// Only OK is handled; a failed diamond reward gives no feedback beyond the log line.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			LastTaskRewardDiaAccomplishedResponseBody body = Body.DeserializeRaw<LastTaskRewardDiaAccomplishedResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseLastTaskRewardDiaAccomplished(body);
 		}

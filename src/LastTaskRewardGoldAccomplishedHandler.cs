@@ -18,10 +18,10 @@ public class LastTaskRewardGoldAccomplishedHandler : PhotonOperationHandler {
 	public override void OnHandleResponse(OperationResponse response){
 		Debug.Log("LastTaskRewardGoldAccomplishedComplete::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			LastTaskRewardGoldAccomplishedResponseBody body = Body.DeserializeRaw<LastTaskRewardGoldAccomplishedResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseLastTaskRewardGoldAccomplished(body);
-		} else if (response.ReturnCode == ReturnValue.Error_NoBelongGuild) {
+		} else if (response.ReturnCode == (short)ReturnValue.Error_NoBelongGuild) {
 			_controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0 ,ToastPosition.Center);
 		} 
 	}

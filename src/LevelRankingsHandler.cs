@@ -22,7 +22,7 @@ public class LevelRankingsHandler : PhotonOperationHandler {
 		// parameter.
 		LevelRankingsResponseBody body = Body.DeserializeRaw<LevelRankingsResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 		
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			_controller.ResponseLevelRankings (body);
 		}else{
 

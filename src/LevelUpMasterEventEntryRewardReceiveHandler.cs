@@ -21,24 +21,24 @@ public class LevelUpMasterEventEntryRewardReceiveHandler : PhotonOperationHandle
 		
 		// On success the body is forwarded; every failure path ends by forwarding null so the
 		// controller can reset its state.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			LevelUpMasterEventEntryRewardReceiveResponseBody body = Body.DeserializeRaw<LevelUpMasterEventEntryRewardReceiveResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ReceiveLevelUpMasterEventEntryRewardReceive(body);
 		} else {
 
 			// Codes that are not listed get no message but still reach the null call below.
-			if(response.ReturnCode == ReturnValue.Error_NotconditionReward)
+			if(response.ReturnCode == (short)ReturnValue.Error_NotconditionReward)
 			{
 				_controller._view.DisplayToastMessage(Config.instance.Dic["A34_TXT_025"], 0, ToastPosition.Center);
 				// Both the unmet-condition and no-guild branches close the popup after the toast.
 				_controller._view.CloseNewServerPopup();
 			}
-			else if(response.ReturnCode == ReturnValue.Error_NoBelongGuild)
+			else if(response.ReturnCode == (short)ReturnValue.Error_NoBelongGuild)
 			{
 				_controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
 				_controller._view.CloseNewServerPopup();
 			}
-			else if(response.ReturnCode == ReturnValue.Error_DoneReward)
+			else if(response.ReturnCode == (short)ReturnValue.Error_DoneReward)
 			{
 				_controller._view.DisplayToastMessage(Config.instance.Dic["A34_TXT_024"], 0, ToastPosition.Center);
 				

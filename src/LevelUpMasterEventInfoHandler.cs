@@ -20,7 +20,7 @@ public class LevelUpMasterEventInfoHandler : PhotonOperationHandler {
 		Debug.Log("LevelUpMasterEventInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
 		// Only OK is handled; a failure leaves the event info as it was.
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			LevelUpMasterEventInfoResponseBody body = Body.DeserializeRaw<LevelUpMasterEventInfoResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ReceiveLevelUpMasterEventInfo(body);
 		}

@@ -19,29 +19,29 @@ public class LevelUpPackageEvent2RewardReceiveHandler : PhotonOperationHandler {
 		
 		Debug.Log("LevelUpPackageEvent2RewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
-		if(response.ReturnCode == ReturnValue.OK){
+		if(response.ReturnCode == (short)ReturnValue.OK){
 			LevelUpPackageEvent2RewardReceiveResponseBody body = Body.DeserializeRaw<LevelUpPackageEvent2RewardReceiveResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ReceiveLevelUpPackageEvent2RewardReceive(body);
 		} else {
 
 			// An unmet condition closes the popup without an alert; the other listed codes alert
 			// first.
-			if(response.ReturnCode == ReturnValue.Error_NotconditionReward)
+			if(response.ReturnCode == (short)ReturnValue.Error_NotconditionReward)
 			{
 				_controller._view.CloseSpecialEventPopup();
 			}
-			else if(response.ReturnCode == ReturnValue.Error_DoneReward)
+			else if(response.ReturnCode == (short)ReturnValue.Error_DoneReward)
 			{
 				_controller._view.Alert(Config.instance.Dic["A35_TXT_051"], Config.instance.Dic["A03_BTN_011"]);
 				_controller._view.CloseSpecialEventPopup();
 			}
-			else if(response.ReturnCode == ReturnValue.Error_ThisIsNotEventPeriod)
+			else if(response.ReturnCode == (short)ReturnValue.Error_ThisIsNotEventPeriod)
 			{
 				// Out-of-period and empty-condition replies show the same text key.
 				_controller._view.Alert(Config.instance.Dic["A35_TXT_050"], Config.instance.Dic["A03_BTN_011"]);
 				_controller._view.CloseSpecialEventPopup();
 			}
-			else if(response.ReturnCode == ReturnValue.Error_EventConditionEmpty)
+			else if(response.ReturnCode == (short)ReturnValue.Error_EventConditionEmpty)
 			{
 				_controller._view.Alert(Config.instance.Dic["A35_TXT_050"], Config.instance.Dic["A03_BTN_011"]);
 				_controller._view.CloseSpecialEventPopup();
