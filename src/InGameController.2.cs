@@ -214,7 +214,7 @@ public partial class InGameController : ViewController
 		SendGenericEvent(body, ClientEventName._MonsterSkillHit, true);	
 	}
 	
-	public virtual void ReceiveEnterPlayer(PDAccountHero myAccountHero, PDAccountHero[] accountHeroes, PDMonsterInstance[] monsters = null, PDDropObject[] dropObjects = null) 
+	public virtual void ReceiveEnterPlayer(PDAccountHero myAccountHero, PDAccountHero[] accountHeroes = null, PDMonsterInstance[] monsters = null, PDDropObject[] dropObjects = null) 
 	{
 		List<Npc> npcList = null;
 		if (Location == PlayerLocation.Town || Location == PlayerLocation.Region)

@@ -468,7 +468,7 @@ public partial class InGameController : ViewController
         }
     }
 
-    public void UpdatePlayerParticipatePet(string sActivateAccountHeroPetId)
+    public void UpdatePlayerParticipatePet(string sActivateAccountHeroPetId = null)
     {
         Config.instance.SelectedPlayCharacter.ActivatedAccountHeroPetId = sActivateAccountHeroPetId;
 

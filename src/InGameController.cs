@@ -311,7 +311,7 @@ public partial class InGameController : ViewController
 		if(Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.Region || Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.Town)
 		{
 
-			int nCullDistance = _view.GetCullDistance(2);
+			int nCullDistance = (int)_view.GetCullDistance(2);
 			// Distances are compared squared to avoid square roots. A cull distance of 30 gives
 			// 900. The +5f margin used below is also on the squared value, so 905 is about 30.08
 			// units.

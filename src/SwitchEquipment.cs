@@ -240,7 +240,7 @@ public class SwitchEquipment : MonoBehaviour
     /// worn, only a different id replaces it. When none is worn, slots 8 to 11 are unbound and
     /// hidden first.
     /// </summary>
-    public void SetCostume(int nCostumeId, List<EquippedHeroGear> gears)
+    public void SetCostume(int nCostumeId, List<EquippedHeroGear> gears = null)
     {
         if (gears != null)
         {
