@@ -1,0 +1,259 @@
+// Stand-in for the game server's Photon side: answers every command with OK and a response body of the type its handler reads, and pushes server events when asked.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using ClientCommon;
+using ClientCommon.CommandBody;
+using ExitGames.Client.Photon;
+using LitJson;
+
+namespace Servers
+{
+	/// <summary>
+	/// Commands and replies travel as WIRE.md lays them out. A reply body is the command's
+	/// "…ResponseBody" with empty strings, arrays and packet data in place of nulls, the command
+	/// body's values where the field names match, and the current hero in myAccountHero.
+	/// </summary>
+	internal class PhotonStandIn
+	{
+		public const string Host = "127.0.0.1";
+
+		/// <summary>How deep nested packet data is filled in.</summary>
+		const int kMaxDepth = 4;
+
+		static readonly Dictionary<string, Type> s_bodies = new Dictionary<string, Type>();
+
+		readonly GameAccount m_account;
+		readonly JsonData m_bodyNames;
+		readonly List<TcpClient> m_clients = new List<TcpClient>();
+		TcpListener m_listener;
+
+		static PhotonStandIn()
+		{
+			foreach (Type type in typeof(Body).Assembly.GetTypes())
+			{
+				if (type.IsSubclassOf(typeof(Body)))
+					s_bodies[Key(type.Name)] = type;
+			}
+		}
+
+		/// <param name="photon">The data file's "photon" part: "bodyNames" names the body of each command whose names don't match its body's.</param>
+		public PhotonStandIn(GameAccount account, JsonData photon)
+		{
+			m_account = account;
+			m_bodyNames = photon["bodyNames"];
+		}
+
+		public int Port { get; private set; }
+
+		public void Start()
+		{
+			m_listener = new TcpListener(IPAddress.Loopback, 0);
+			m_listener.Start();
+			Port = ((IPEndPoint)m_listener.LocalEndpoint).Port;
+			new Thread(Listen) { IsBackground = true, Name = "Photon stand-in" }.Start();
+		}
+
+		public void Stop()
+		{
+			m_listener.Stop();
+			lock (m_clients)
+			{
+				foreach (TcpClient client in m_clients)
+					client.Close();
+			}
+		}
+
+		public void Push(ServerEventName name, Body body)
+		{
+			EventData eventData = new EventData
+			{
+				Code = 0,
+				Parameters = new Dictionary<byte, object> { { 0, (short)name }, { 1, Body.SerializeRaw(body) } }
+			};
+			lock (m_clients)
+			{
+				foreach (TcpClient client in m_clients)
+					MessageCodec.WriteEvent(client.GetStream(), eventData);
+			}
+		}
+
+		void Listen()
+		{
+			while (true)
+			{
+				TcpClient client;
+				try
+				{
+					client = m_listener.AcceptTcpClient();
+				}
+				catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
+				{
+					return;
+				}
+				lock (m_clients)
+					m_clients.Add(client);
+				new Thread(() => Serve(client)) { IsBackground = true, Name = "Photon stand-in client" }.Start();
+			}
+		}
+
+		void Serve(TcpClient client)
+		{
+			try
+			{
+				Stream stream = client.GetStream();
+				object message;
+				while ((message = MessageCodec.Read(stream)) != null)
+				{
+					// Client events (operation code 1) get no reply.
+					OperationRequest request = message as OperationRequest;
+					if (request != null && request.OperationCode == 0)
+						MessageCodec.WriteResponse(stream, Answer(request));
+				}
+			}
+			catch (Exception e) when (e is IOException || e is ObjectDisposedException)
+			{
+			}
+			finally
+			{
+				lock (m_clients)
+					m_clients.Remove(client);
+				client.Close();
+			}
+		}
+
+		OperationResponse Answer(OperationRequest request)
+		{
+			short nName = Convert.ToInt16(request.Parameters[0]);
+			object command = null;
+			Type commandType = BodyType(nName, "CommandBody");
+			byte[] rawCommand = request.Parameters.ContainsKey(2) ? request.Parameters[2] as byte[] : null;
+			try
+			{
+				if (commandType != null && rawCommand != null)
+					command = JsonMapper.ToObject(Encoding.UTF8.GetString(rawCommand), commandType);
+			}
+			catch (JsonException)
+			{
+				// A body of another shape under one of the command's names: nothing is copied.
+			}
+
+			ChangeHeroCommandBody changeHero = command as ChangeHeroCommandBody;
+			if (changeHero != null)
+				m_account.ChangeHero(changeHero.targetAccountHeroId);
+
+			byte[] response = Encoding.UTF8.GetBytes("{}");
+			Type responseType = BodyType(nName, "ResponseBody");
+			if (responseType != null)
+			{
+				Body body = (Body)New(responseType, 0);
+				if (command != null)
+					CopyFields(command, body);
+
+				FieldInfo myAccountHero = responseType.GetField("myAccountHero");
+				JsonData hero = m_account.CurrentHero;
+				if (myAccountHero != null && hero != null)
+					SetFields(myAccountHero.GetValue(body), hero);
+
+				response = Body.SerializeRaw(body);
+			}
+
+			return new OperationResponse
+			{
+				OperationCode = 0,
+				ReturnCode = ResultCode.OK,
+				DebugMessage = string.Empty,
+				Parameters = new Dictionary<byte, object> { { 0, nName }, { 1, request.Parameters[1] }, { 2, response } }
+			};
+		}
+
+		/// <summary>The body class named like one of the command's names, or as the data file's bodyNames says.</summary>
+		Type BodyType(short nName, string sSuffix)
+		{
+			foreach (FieldInfo field in typeof(ClientCommandName).GetFields(BindingFlags.Public | BindingFlags.Static))
+			{
+				if ((short)field.GetRawConstantValue() != nName)
+					continue;
+
+				string sBody = m_bodyNames.ContainsKey(field.Name) ? (string)m_bodyNames[field.Name] : field.Name;
+				Type type;
+				if (s_bodies.TryGetValue(Key(sBody + sSuffix), out type))
+					return type;
+			}
+			return null;
+		}
+
+		/// <summary>A name compared without case or underscores.</summary>
+		static string Key(string sName)
+		{
+			return sName.Replace("_", string.Empty).ToLowerInvariant();
+		}
+
+		/// <summary>A value of the type with no nulls: empty strings and arrays, nested objects filled in.</summary>
+		static object New(Type type, int nDepth)
+		{
+			if (type == typeof(string))
+				return string.Empty;
+			if (type.IsArray)
+				return Array.CreateInstance(type.GetElementType(), 0);
+			if (type == typeof(DateTime))
+				return DateTime.Now;
+			if (type == typeof(DateTimeOffset))
+				return DateTimeOffset.Now;
+			if (type.IsValueType || type.IsAbstract || nDepth > kMaxDepth || type.GetConstructor(Type.EmptyTypes) == null)
+				return null;
+
+			object value = Activator.CreateInstance(type);
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
+			{
+				object fieldValue = New(field.FieldType, nDepth + 1);
+				if (fieldValue != null)
+					field.SetValue(value, fieldValue);
+			}
+			return value;
+		}
+
+		static void CopyFields(object source, object target)
+		{
+			foreach (FieldInfo field in target.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+			{
+				FieldInfo sourceField = source.GetType().GetField(field.Name);
+				object value = sourceField == null ? null : sourceField.GetValue(source);
+				if (value != null && field.FieldType.IsAssignableFrom(sourceField.FieldType))
+					field.SetValue(target, value);
+			}
+		}
+
+		/// <summary>Sets the target's plain fields from the JSON object's values whose keys match, case aside.</summary>
+		static void SetFields(object target, JsonData values)
+		{
+			foreach (string sKey in values.Keys)
+			{
+				FieldInfo field = target.GetType().GetField(sKey, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+				JsonData value = values[sKey];
+				if (field == null || value == null || !(field.FieldType.IsPrimitive || field.FieldType == typeof(string)))
+					continue;
+
+				object plain = null;
+				if (value.IsString)
+					plain = (string)value;
+				else if (value.IsBoolean)
+					plain = (bool)value;
+				else if (value.IsInt)
+					plain = (int)value;
+				else if (value.IsLong)
+					plain = (long)value;
+				else if (value.IsDouble)
+					plain = (double)value;
+				if (plain != null)
+					field.SetValue(target, Convert.ChangeType(plain, field.FieldType, CultureInfo.InvariantCulture));
+			}
+		}
+	}
+}
