@@ -13,6 +13,13 @@ public class MenuActivation
 	public const int kSupressQuestActivationNo	    = 16;
 	public const int kFlyingActivationNo	        = 32;
 	public const int kPetRidingActivationNo	        = 35;
+	public const int Pet							= 6;
+	public const int DailyExchange					= 7;
+	public const int Illustrated					= 10;
+	public const int Marble						= 19;
+	public const int Dragon						= 34;
+	public const int Costume						= 36;
+	public const int Defil						= 38;
 
 	public MenuActivation(int nActivationNo, int nRequiredMainQuestId, int nIconId, int nMenuType, string sDescription, string sDescriptionKey, int nDisplayType, string sTitle, string sTitleKey)
 	{

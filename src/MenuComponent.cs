@@ -5,7 +5,7 @@ public enum MenuComponent
 {
 	StoryDungeon = 1,
 	FieldOfHonour = 8,
-	Illustrate = 10,
+	Illustrate = MenuActivation.Illustrated,
 	EssenceExchange = 11,
 	AnkouMission = 13,
 	TradeShipMission = 14,
