@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDArenaBestRecord
 	{
+		public string name;
+		public int point;
 	}
 }

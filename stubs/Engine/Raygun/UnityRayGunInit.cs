@@ -1,9 +1,7 @@
+// Stand-in for the crash-reporting plug-in's start-up script: it keeps the user it is given and
+// whether reporting is on; no report is sent anywhere.
 using UnityEngine;
 
-/// <summary>
-/// Stand-in for the crash-reporting plug-in's start-up script: it keeps the user it is given and
-/// whether reporting is on; no report is sent anywhere.
-/// </summary>
 public class UnityRayGunInit : MonoBehaviour
 {
 	private bool m_bUseRaygun;
