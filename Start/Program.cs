@@ -1,8 +1,171 @@
 // The start: what the engine would do with the built game (see ../shared/DESIGN.md, "The start").
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
 public static class Program
 {
+	/// <summary>dotnet run --project Start -- [frames]: the servers' stand-ins, the scenes, the intro, and frames until Application.Quit or the count.</summary>
 	public static int Main(string[] args)
 	{
+		int nFrames = args.Length > 0 ? int.Parse(args[0]) : int.MaxValue;
+
+		Servers.StandIns servers = new Servers.StandIns();
+		servers.Start();
+		StageFarmVersionGateServerCommand.apiUrl = servers.GateUrl;
+		NativeApiCommand.apiUrl = servers.NativeUrl;
+
+		// 실행 사이에 남는 폴더: 두 번째 실행은 저장된 계정과 게임 데이터를 읽는다 (kept between runs)
+		Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "PersistentData");
+		Directory.CreateDirectory(Application.persistentDataPath);
+
+		RegisterScenes(servers.PhotonAddress);
+		SceneManager.LoadScene("Intro");
+		GameObject touch = new GameObject("Touch");
+		touch.AddComponent<Touch>();
+		UnityEngine.Object.DontDestroyOnLoad(touch);
+
+		EngineHost.Run(nFrames);
+		servers.Stop();
 		return 0;
+	}
+
+	/// <summary>Each scene the code loads: its root object and the view it holds, with the inspector fields the code reads.</summary>
+	static void RegisterScenes(string sPhotonAddress)
+	{
+		EngineHost.RegisterScene("Intro", () =>
+		{
+			GameObject go = new GameObject("Intro");
+			Intro intro = go.AddComponent<Intro>();
+			intro.ServerAddress = sPhotonAddress;
+			intro.ApplicationName = "Game";
+			intro.mShaderVariantCollection = new ShaderVariantCollection();
+			go.AddComponent<LogOn>();
+			// 로딩 화면의 배너 18장: IntroBaner 가 그 수를 센다 (the loading screen's 18 banners, which the slideshow counts on)
+			new GameObject("Canvas").transform.Find("MainLoding/BanerList").GetChild(17);
+			AddModalPanel();
+		});
+		// 영상 화면들은 MovieCanvas 의 자식들, 마지막 자식이 넘기기 단추를 가진 CutSceneController
+		EngineHost.RegisterScene("IntroMovie", () =>
+		{
+			GameObject canvas = new GameObject("MovieCanvas");
+			GameObject cutScene = new GameObject("CutScene");
+			cutScene.transform.SetParent(canvas.transform);
+			cutScene.AddComponent<CutSceneController>();
+		});
+		EngineHost.RegisterScene("GameUI", () =>
+		{
+			new GameObject("GameUI").AddComponent<GameUI>();
+			new GameObject("Loading").AddComponent<LoadingControl>();
+			// GameUI 가 이름으로 찾는 이 씬의 뿌리들 (the roots of this scene that GameUI finds by name)
+			foreach (string sRoot in new[] { "Canvas", "UI Camera", "UI Camera2", "PanelTouch", "PanelChapterOpen", "PanelMenuActivation" })
+				new GameObject(sRoot);
+			AddModalPanel();
+			RegisterGameScenes();
+		});
+	}
+
+	/// <summary>The scene's alert window (Canvas2/Modal Panel), which ModalPanel.Instance looks for.</summary>
+	static void AddModalPanel()
+	{
+		new GameObject("Canvas2").transform.Find("Modal Panel").gameObject.AddComponent<ModalPanel>();
+	}
+
+	/// <summary>The town, the regions and the dungeons, by the names in the game data, loaded by then.</summary>
+	static void RegisterGameScenes()
+	{
+		Register<Town>("Town", true);
+		foreach (Continent continent in Config.instance.ContinentList)
+			if (continent.ContinentId != 0)
+				Register<Region>("Region_" + continent.ContinentId.ToString("0#"), true);
+	}
+
+	/// <summary>A scene of that name holding the view; a field (town, region) also holds a portal, tagged as the code finds it.</summary>
+	static void Register<T>(string sName, bool bPortal = false) where T : View
+	{
+		if (string.IsNullOrEmpty(sName))
+			return;
+		EngineHost.RegisterScene(sName, () =>
+		{
+			new GameObject(sName).AddComponent<T>();
+			if (bPortal)
+				new GameObject("Portal").tag = "Portal";
+		});
+	}
+}
+
+/// <summary>The intro turns the log off in its Awake; the host turns it on again, as a development build shows it.</summary>
+sealed class LogOn : MonoBehaviour
+{
+	void Awake()
+	{
+		Debug.logger.logEnabled = true;
+	}
+}
+
+/// <summary>
+/// The player at the screen: on each intro screen, once, presses what a new player presses there
+/// (agree, guest, game start, a name and create, game start), while the screen takes input.
+/// </summary>
+sealed class Touch : MonoBehaviour
+{
+	const string HeroName = "Newhero";
+
+	static readonly FieldInfo s_operation = typeof(Intro).GetField("CurrentOperation", BindingFlags.Instance | BindingFlags.NonPublic);
+
+	string m_sDone;
+
+	void Update()
+	{
+		Intro intro = FindObjectOfType<Intro>();
+		if (intro == null || EventSystem.current == null)
+			return;
+
+		string sScreen = s_operation.GetValue(intro).ToString();
+		if (sScreen == "Loding" && ((IntroController)intro.Controller).SelectedServer != null)
+			sScreen = "MainLobby";
+		if (sScreen == m_sDone)
+			return;
+
+		Transform canvas = GameObject.Find("Canvas").transform;
+		bool bPressed = false;
+		switch (sScreen)
+		{
+		case "Agreement":
+			canvas.Find("Agreement/Background/Agreement1/Toggle").GetComponent<Toggle>().isOn = true;
+			canvas.Find("Agreement/Background/Agreement2/Toggle").GetComponent<Toggle>().isOn = true;
+			bPressed = Press(canvas.Find("Agreement/Background/Button"));
+			break;
+		case "Login":
+			bPressed = Press(canvas.Find("Login/Group/ButtonGuest"));
+			break;
+		case "MainLobby":
+			bPressed = Press(canvas.Find("MainLobby/GameStart"));
+			break;
+		case "CharacterCreate":
+			canvas.Find("CharacterCreate/TextNickname").GetComponent<InputField>().text = HeroName;
+			bPressed = Press(canvas.Find("CharacterCreate/CreateButton"));
+			break;
+		case "CharacterSelect":
+			bPressed = Press(canvas.Find("CharacterSelect/GameStartButton"));
+			break;
+		}
+		if (bPressed)
+			m_sDone = sScreen;
+	}
+
+	static bool Press(Transform t)
+	{
+		Button button = t.GetComponent<Button>();
+		if (!button.gameObject.activeInHierarchy || !button.interactable)
+			return false;
+		Debug.Log("[Touch] " + t.name);
+		button.Select();
+		button.onClick.Invoke();
+		return true;
 	}
 }

@@ -355,7 +355,7 @@ public partial class IntroController : ViewController
         _view.CloseLoginPanel();
         _view.UpdateAccountLinkButton();
 
-        GetGameAssetBundleList();
+        GetServerList(2);
     }
 
     private void LoadUserCredential()
@@ -391,7 +391,8 @@ public partial class IntroController : ViewController
     }
 
     /// <summary>
-    /// nState 0 opens the lobby with the chosen server; 1 opens the server list.
+    /// nState 0 opens the lobby with the chosen server; 1 opens the server list; 2, after the
+    /// sign-in, goes on to the asset bundles, as the loading screen lists the servers.
     /// </summary>
     public void GetServerList(int nState)
     {
@@ -428,6 +429,10 @@ public partial class IntroController : ViewController
             Config.instance.SelectedServerName = server.ServerName;
 
             _view.MainLobby_Open(SelectedServer);
+        }
+        else if ((int)command.stateData == 2)
+        {
+            GetGameAssetBundleList();
         }
         else
         {

@@ -90,7 +90,9 @@ namespace Servers
 			string sReply;
 			try
 			{
-				sReply = Answer(context.Request.Url.AbsolutePath.Trim('/'), JsonMapper.ToObject(sRequest));
+				// 에셋 번들: 그림은 여기 없다, 빈 번들 (the asset bundles: the art is not here, each is empty)
+				string sPath = context.Request.Url.AbsolutePath.Trim('/');
+				sReply = sPath.StartsWith("bundles/") ? "" : Answer(sPath, JsonMapper.ToObject(sRequest));
 			}
 			catch (Exception e)
 			{
@@ -147,6 +149,7 @@ namespace Servers
 			return sJson
 				.Replace("{authUrl}", Url + "auth")
 				.Replace("{gameUrl}", Url + "game")
+				.Replace("{bundleUrl}", Url + "bundles/")
 				.Replace("{photonHost}", PhotonStandIn.Host)
 				.Replace("{photonPort}", m_nPhotonPort.ToString(CultureInfo.InvariantCulture))
 				.Replace("{now}", DateTimeOffset.Now.ToString("yyyy-MM-dd HH:mm:ss zzz", CultureInfo.InvariantCulture));

@@ -210,12 +210,9 @@ namespace UnityEngine
 					inactive = true;
 					continue;
 				}
-				if (found == null || go.m_transform.m_parent == null)
-				{
+				// 이름이 같은 뿌리가 여러 씬에 있으면 나중에 올라온 씬의 것 (of roots in several scenes, the one of the scene loaded last)
+				if (found == null || go.m_transform.m_parent == null && (found.m_transform.m_parent != null || LoadedScenes.IndexOf(go.m_scene) > LoadedScenes.IndexOf(found.m_scene)))
 					found = go;
-					if (go.m_transform.m_parent == null)
-						break;
-				}
 			}
 			// 씬은 만들어지지 않았다: 없는 것은 빈 자리로; 꺼진 것은 엔진처럼 찾지 못한다
 			// (an unwritten scene holds what is asked for; an inactive one is not found, as in the engine)
