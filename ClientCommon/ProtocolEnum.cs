@@ -14,9 +14,9 @@ namespace ClientCommon
 			CHAT_TYPE_SYSTEM = 7,
 		}
 
-		public enum CurrentMode
+		public static class CurrentMode
 		{
-			CHARACTERINFO = 1,
+			public const int CHARACTERINFO = 1;
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace ClientCommon.PacketData
 		public int battlePower;
 		public int costumeId;
 		public bool costumeVisible;
-		public PDRankingEquippedGear[] equippedGears;
+		public PDAccountHeroGear[] equippedGears;
 		public int faceId;
 		public int heroId;
 		public int level;

@@ -1,6 +1,6 @@
 namespace ClientCommon.PacketData
 {
-	public class PDHeroHitTarget
+	public class PDHeroHitTarget : PDHitTarget
 	{
 		public int accountHeroId;
 		public PDVector3 position;

@@ -10,6 +10,7 @@ namespace ClientCommon.PacketData
 		public bool isBlocked;
 		public bool isCritical;
 		public bool isDodged;
+		public PDVector3 position;
 		public long[] removedAbnormalStateEffects;
 		public int skillId;
 		public int skillLevel;

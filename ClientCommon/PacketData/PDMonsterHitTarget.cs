@@ -1,6 +1,6 @@
 namespace ClientCommon.PacketData
 {
-	public class PDMonsterHitTarget
+	public class PDMonsterHitTarget : PDHitTarget
 	{
 		public long monsterInstanceId;
 		public PDVector3 position;

@@ -2,5 +2,7 @@ namespace ClientCommon.PacketData
 {
 	public class PDTeamBattlefieldBestRecord
 	{
+		public string name;
+		public int point;
 	}
 }
