@@ -28,4 +28,12 @@ public class DailyActiveEntry
 	/// </summary>
 	public int CurrentObjectCount { get; set; }
 	public int ObjectCount { get; private set; }
+
+	/// <summary>
+	/// What an entry counts (ObjectType); 4 are dungeon plays, clears and sweeps.
+	/// </summary>
+	public enum ObjectTypeIndex
+	{
+		Dungeon = 4,
+	}
 }

@@ -55,6 +55,14 @@ public class Item
 	public string ItemTypeName { get; private set; }
 
 	/// <summary>
+	/// Inventory item types of items.
+	/// </summary>
+	public enum ItemEnum
+	{
+		ITEM = 2,
+	}
+
+	/// <summary>
 	/// Returns an RGB hex string with no leading '#'. Grades 0 and 1 share white, and any grade
 	/// outside 0 to 5 returns an empty string.
 	/// </summary>

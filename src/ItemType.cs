@@ -14,6 +14,38 @@ public class ItemType
 	public const int Mount = 3;
 	public const int Pet = 4;
 
+	/// <summary>
+	/// Item type ids (Item.ItemType) as the item use switch numbers them: 1 HP potion, 2 job change
+	/// potion, 13 collection book, 14 quest item, 18 marble, 22 the graded materials whose id ends
+	/// in their grade, 38 bead pocket, 39 atone potion. Kinds the game data has none of are 0.
+	/// </summary>
+	public const int HpPotion = 1;
+	public const int Potion = HpPotion;
+	public const int JobChangePotion = 2;
+	public const int MonsterCollectBook = 13;
+	public const int QuestItem = 14;
+	public const int TransfigurationMarble = 18;
+	public const int Material = 22;
+	public const int Quest_Item = Material;
+	public const int WIND_FEATHER = Material;
+	public const int BEAD_POCKET = 38;
+	public const int ATONE_POTION = 39;
+	public const int PetSkillSlot = 0;
+	public const int MonsterCardBox = 0;
+	public const int MonsterCollectProve = 0;
+	public const int PetSticker = 0;
+	public const int Glider = 0;
+	public const int GlyphSlot = 0;
+	public const int Emoticon = 0;
+	public const int EmoticonBox = 0;
+	public const int VipCard = 0;
+
+	/// <summary>
+	/// Item ids (not types) of the two items whose arrival refreshes the character button.
+	/// </summary>
+	public const int IT_ExpPotion1 = 27001;
+	public const int IT_ExpPotion2 = 27002;
+
 	#region Properties
 
 	public int ItemTypeId { get; set; }

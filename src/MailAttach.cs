@@ -13,4 +13,13 @@ public class MailAttach
     public int ItemType { get; private set; }
     public CItem AttachItem { get; private set; }
     public int Count { get; private set; }
+
+    /// <summary>
+    /// What the attachment holds (ItemType), as the mail's attachment type.
+    /// </summary>
+    public enum AttachItemType
+    {
+        GEAR_ITEM = ClientCommon.MailData.MailAttachmentType.HeroGear,
+        ITEM = ClientCommon.MailData.MailAttachmentType.HeroItem,
+    }
 }

@@ -17,4 +17,26 @@ public class MarketCategory
 	public string Name { get; private set; }
 	public string NameKey { get; private set; }
 	public int SubCategoryGroup { get; private set; }
+
+	/// <summary>
+	/// Category groups (Group, SubCategoryGroup) by number.
+	/// </summary>
+	public enum GROUP_ID
+	{
+		GROUP_1 = 1,
+		GROUP_2 = 2,
+		GROUP_3 = 3,
+		GROUP_4 = 4,
+		GROUP_5 = 5,
+		GROUP_8 = 8,
+	}
+
+	/// <summary>
+	/// Categories the exchange shop hides; the game data names neither, so they match no category (0 is "all").
+	/// </summary>
+	public enum CATEGORY_ID
+	{
+		BEADSTONE = 0,
+		OTHER_ACCESSORY = 0,
+	}
 }

@@ -65,4 +65,20 @@ public class StoryDungeon
     {
         PlayCount = nCount;
     }
+
+    /// <summary>
+    /// Dungeon states the story dungeon UI shows (UpdateDungeonState); monsters added open the play.
+    /// </summary>
+    public enum State
+    {
+        OPEN = 1,
+    }
+
+    /// <summary>
+    /// Difficulties (StoryDungeonDifficultyLevel), labelled 1 to 3.
+    /// </summary>
+    public enum Difficulty
+    {
+        DIFFICULTY_1 = 1,
+    }
 }
