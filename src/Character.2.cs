@@ -83,6 +83,22 @@ public partial class Character
 	}
 
 	/// <summary>
+	/// How many of the item the inventory holds in slots whose owned (bound) flag is bOwned.
+	/// </summary>
+	public int GetItemCount(int nItemId, bool bOwned)
+	{
+		int nCount = 0;
+		foreach (InventorySlot slot in InventoryList)
+		{
+			HeroItem heroItem = slot.SlotItem as HeroItem;
+			if (heroItem != null && heroItem.ItemId == nItemId && heroItem.Owned == bOwned)
+				nCount += slot.Count;
+		}
+
+		return nCount;
+	}
+
+	/// <summary>
 	/// Whether the hero may wear the gear: gear of its hero or of every hero, and the level and
 	/// base stats the gear asks for.
 	/// </summary>

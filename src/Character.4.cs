@@ -59,7 +59,7 @@ public partial class Character
 
 	public bool partyDungeonReady { get; private set; }
 	public DateTime PartyDungeonAdvertiseTime { get; set; }
-	public int PartyInvitationInstanceId { get; set; }
+	public long PartyInvitationInstanceId { get; set; }
 	public int PartyInvitationMasterId { get; set; }
 	public string PartyInvitationMasterName { get; set; }
 

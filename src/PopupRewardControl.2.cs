@@ -352,7 +352,7 @@ public partial class PopupRewardControl : MonoBehaviour
 				// stat it lowers. The sign of fTemp picks between them inside MakeTextOptRare.
 				var strColor3 = "74E521";	//up
 				var strColor4 = "FF0000";	//down
-				var fTemp = heroGear.TotalStrength - heroGearEquipped.TotalStrength;
+				float fTemp = heroGear.TotalStrength - heroGearEquipped.TotalStrength;
 				// Only nonzero differences get a row, so identical gear adds nothing under the
 				// header. This is an exact float comparison, so a tiny rounding difference still
 				// produces a row.

@@ -20,7 +20,7 @@ public class StoryDungeonDifficulty
     public int RecommandPower { get; private set; }
     public int OwnGold { get; private set; }
     public int Exp { get; private set; }
-    public int BestPlayTime { get; set; }
+    public float BestPlayTime { get; set; }
     /// <summary>
     /// Stays 0 until SetDungeonClearGradeId is called.
     /// </summary>
