@@ -56,7 +56,7 @@ public class CJoyStick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     public Vector3 GetDirection()
     {
         // 방향(0, 0, 0)을 구합니다.
-        Vector3 vcResultDir = (m_rtrnfThis.anchoredPosition - m_vcStartPos);
+        Vector3 vcResultDir = ((Vector3)m_rtrnfThis.anchoredPosition - m_vcStartPos);
 
         // 0,0,0을 제외한, 방향 값을 구합니다.
         vcResultDir = vcResultDir.normalized;
@@ -89,7 +89,7 @@ public class CJoyStick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     public float GetAngle()
     {
         // 방향(0, 0, 0)을 구합니다.
-        Vector3 vcResultDir = (m_rtrnfThis.anchoredPosition - m_vcStartPos);
+        Vector3 vcResultDir = ((Vector3)m_rtrnfThis.anchoredPosition - m_vcStartPos);
 
         // 0,0,0을 제외한, 방향 값을 구합니다.
         vcResultDir = vcResultDir.normalized;
