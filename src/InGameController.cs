@@ -187,6 +187,14 @@ public partial class InGameController : ViewController
 	}
 
 	/// <summary>
+	/// Whether the Photon peer is connected to the game server.
+	/// </summary>
+	public bool IsConnected
+	{
+		get { return PhotonEngine.Instance.State == PeerStateValue.Connected; }
+	}
+
+	/// <summary>
 	/// Commands go out as operation code 0. Parameter 0 holds the command name as a short,
 	/// parameter 1 is always 0L, and parameter 2 holds the serialized body.
 	/// </summary>
@@ -511,7 +519,7 @@ public partial class InGameController : ViewController
 		// With no known target, nothing is built or sent.
 		if (nTargetCount == 0)
 			return;
-		eventBody.targets = new PDHitTarget[nTargetCount];
+		eventBody.targets = new PacketData.PDHitTarget[nTargetCount];
 
 		// The attacker must be present in heroManager, or this lookup throws.
 		CPlayerObject player = heroManager[nAttackerId];

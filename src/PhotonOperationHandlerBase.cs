@@ -32,6 +32,11 @@ public abstract class PhotonOperationHandler
         get { return _controller; }
     }
 
+    protected ViewController protocolProxy
+    {
+        get { return _controller; }
+    }
+
     /// <summary>
     /// The Photon operation code of the replies this handler takes.
     /// </summary>

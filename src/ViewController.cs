@@ -47,6 +47,15 @@ public class ViewController : IViewController
         get { return m_eventSubCodeHandlers; }
     }
 
+    /// <summary>
+    /// The engine's Instantiate and Destroy, which the controllers call as their own.
+    /// </summary>
+    protected static UnityEngine.Object Instantiate(UnityEngine.Object original, Vector3 position, Quaternion rotation) { return UnityEngine.Object.Instantiate(original, position, rotation); }
+
+    protected static T Instantiate<T>(T original) where T : UnityEngine.Object { return UnityEngine.Object.Instantiate(original); }
+
+    protected static void Destroy(UnityEngine.Object obj) { UnityEngine.Object.Destroy(obj); }
+
     public void AddOperationHandler(ClientCommandName name, PhotonOperationHandler handler)
     {
         m_operationHandlers[(short)name] = handler;
