@@ -83,19 +83,11 @@ public partial class Character
 	}
 
 	/// <summary>
-	/// How many of the item the inventory holds in slots whose owned (bound) flag is bOwned.
+	/// With bInventoryOnly, how many of the item the inventory alone holds.
 	/// </summary>
-	public int GetItemCount(int nItemId, bool bOwned)
+	public int GetItemCount(int nItemId, bool bInventoryOnly)
 	{
-		int nCount = 0;
-		foreach (InventorySlot slot in InventoryList)
-		{
-			HeroItem heroItem = slot.SlotItem as HeroItem;
-			if (heroItem != null && heroItem.ItemId == nItemId && heroItem.Owned == bOwned)
-				nCount += slot.Count;
-		}
-
-		return nCount;
+		return bInventoryOnly ? GetInventoryItemCount(nItemId) : GetItemCount(nItemId);
 	}
 
 	/// <summary>

@@ -959,8 +959,8 @@ public partial class GameUI : MonoBehaviour
         }
 
         CostumeLevel costumeLevel = Config.instance.SelectedPlayCharacter.HeroCostume.GetCostumeLevel(Config.instance.SelectedPlayCharacter.HeroCostume.Level + 1);
-        // This count takes every stack of the material. The next step counts only the owned
-        // (bound) ones, and the confirm is shown only when those alone are short.
+        // This count includes all sources. The overload with true on the next step counts only the
+        // inventory, and the confirm is shown only when that inventory count is short.
         int nMaterialCount = Config.instance.SelectedPlayCharacter.GetItemCount(Config.instance.SelectedPlayCharacter.HeroCostume.Costume.CostumeType.MaterialItemId);
         int nCostMaterialCount = costumeLevel.MaterialItemCount;
 
