@@ -83,6 +83,14 @@ public partial class Character
 	}
 
 	/// <summary>
+	/// With bInventoryOnly, how many of the item the inventory alone holds.
+	/// </summary>
+	public int GetItemCount(int nItemId, bool bInventoryOnly)
+	{
+		return bInventoryOnly ? GetInventoryItemCount(nItemId) : GetItemCount(nItemId);
+	}
+
+	/// <summary>
 	/// Whether the hero may wear the gear: gear of its hero or of every hero, and the level and
 	/// base stats the gear asks for.
 	/// </summary>
