@@ -1,5 +1,6 @@
 // The start: what the engine would do with the built game (see ../shared/DESIGN.md, "The start").
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -75,13 +76,43 @@ public static class Program
 		new GameObject("Canvas2").transform.Find("Modal Panel").gameObject.AddComponent<ModalPanel>();
 	}
 
-	/// <summary>The town, the regions and the dungeons, by the names in the game data, loaded by then.</summary>
+	/// <summary>The town, the regions and the dungeons, by the names in the game data (loaded by then) and the names the code loads.</summary>
 	static void RegisterGameScenes()
 	{
+		Config config = Config.instance;
 		Register<Town>("Town", true);
-		foreach (Continent continent in Config.instance.ContinentList)
+		foreach (Continent continent in config.ContinentList)
+		{
 			if (continent.ContinentId != 0)
 				Register<Region>("Region_" + continent.ContinentId.ToString("0#"), true);
+			foreach (StoryDungeon dungeon in continent.StoryDungeonList)
+				Register<Dungeon>(dungeon.SceneName);
+		}
+		foreach (AbyssTowerFloor floor in config.AbyssTower?.AbyssTowerFloorList ?? new List<AbyssTowerFloor>())
+		{
+			Register<AbyssTowerView>(floor.SceneName);
+			Register<AbyssTowerView>("Abyss" + (floor.Floor / 20 + 1).ToString("D2"));
+		}
+		foreach (SecretChamberFloor floor in config.SecretChamber?.SecretChamberFloorList ?? new List<SecretChamberFloor>())
+			Register<SecretChamberView>(floor.SceneName);
+		foreach (GuildDungeon dungeon in config.GuildDungeonList)
+			Register<GuildDungeonView>(dungeon.SceneName);
+		foreach (SkyDungeon dungeon in config.SkyDungeonList)
+			Register<SkyDungeonView>(dungeon.SceneName);
+		Register<FieldOfHonorView>(config.FOH?.SceneName);
+		Register<FieldOfHonorView>("FieldOfHonor");
+		Register<ArenaView>(config.Arena?.SceneName);
+		Register<TeamBattlefieldView>(config.TeamBattlefield?.SceneName);
+		Register<GuildBattlefieldView>(config.GuildBattlefield?.SceneName);
+		Register<ActualTrainingView>(config.ActualTraining?.SceneName);
+		Register<FallenCityView>(config.FallenCity?.SceneName);
+		Register<AnkouTombView>(config.AnkouTomb?.SceneName);
+		Register<BossAnnihilationView>(config.BossAnnihilation?.SceneName);
+		Register<TradeShipView>(config.TradeShip?.SceneName);
+		Register<CursedDockView>("CursedDock");
+		Register<GoldDungeonView>("GoldDungeon");
+		Register<ExpDungeonView>("a01_pvp_01");
+		Register<GouthanMineView>("Madrigal");
 	}
 
 	/// <summary>A scene of that name holding the view; a field (town, region) also holds a portal, tagged as the code finds it.</summary>
