@@ -50,7 +50,7 @@ public static class Program
 			new GameObject("Canvas").transform.Find("MainLoding/BanerList").GetChild(17);
 			AddModalPanel();
 		});
-		// 영상 화면들은 MovieCanvas 의 자식들, 마지막 자식이 넘기기 단추를 가진 CutSceneController
+		// 영상 화면들은 MovieCanvas 의 자식들, 마지막 자식이 넘기기 단추를 가진 CutSceneController (the movie's pictures are MovieCanvas's children, the last one the controller with its skip button)
 		EngineHost.RegisterScene("IntroMovie", () =>
 		{
 			GameObject canvas = new GameObject("MovieCanvas");

@@ -62,6 +62,7 @@ public class IntroJobTests
         finally
         {
             servers.Stop();
+            Directory.Delete(Application.persistentDataPath, true);
         }
     }
 
