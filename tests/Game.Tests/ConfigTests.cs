@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Reflection;
 using System.Text;
 using LitJson;
@@ -119,6 +118,23 @@ public class ConfigTests
         Assert.Equal(100, heroGear.PhysicalOffense);
         heroGear.SkillDegree = 5;
         Assert.Equal(150, heroGear.PhysicalOffense);
+    }
+
+    [Fact]
+    public void ItemUsesCountPerServerDay()
+    {
+        WPDGameDatas data = SmallPackage();
+        data.itemTypes = new[] { new WPDItemType { itemType = ItemType.ATONE_POTION, nameKey = "KEY", dailyUseMaxCount = 3 } };
+
+        Parse(data);
+
+        // The potion's reply carries the server's date: uses add up within a day and start again
+        // on the next; the screens offer what is left of today's limit.
+        Config config = Config.instance;
+        Assert.Equal(2, config.AddItemTypeUseCount(new DateTime(2024, 5, 1), ItemType.ATONE_POTION, 2));
+        Assert.Equal(1, config.GetItemTypeRemainCount(ItemType.ATONE_POTION));
+        Assert.Equal(1, config.AddItemTypeUseCount(new DateTime(2024, 5, 2), ItemType.ATONE_POTION, 1));
+        Assert.Equal(3, config.GetItemTypeRemainCount(ItemType.ATONE_POTION));
     }
 
     [Fact]

@@ -85,6 +85,12 @@ public class SpineTests
         };
         engine.OnOperationResponse(response);
         engine.OnEvent(eventData);
+        // A reply to a command no handler of this scene is registered for is passed over.
+        engine.OnOperationResponse(new OperationResponse
+        {
+            OperationCode = 0,
+            Parameters = new Dictionary<byte, object> { { 0, (short)ClientCommandName.MailList }, { 1, 0L }, { 2, new byte[0] } },
+        });
 
         Assert.Same(response, info.Received);
         Assert.Null(exit.Received);
