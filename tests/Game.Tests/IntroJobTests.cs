@@ -8,13 +8,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Tests that drive the engine's world, which is static: they run alone, after the others.</summary>
-[CollectionDefinition("EngineHost", DisableParallelization = true)]
-public class EngineHostCollection
-{
-}
-
-[Collection("EngineHost")]
 public class IntroJobTests
 {
     static readonly FieldInfo s_operation = typeof(Intro).GetField("CurrentOperation", BindingFlags.Instance | BindingFlags.NonPublic);
