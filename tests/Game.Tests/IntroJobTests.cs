@@ -18,6 +18,8 @@ public class IntroJobTests
         if (PhotonEngine.Instance != null)
             UnityEngine.Object.DestroyImmediate(PhotonEngine.Instance.gameObject);
         EngineHost.Reset();
+        // Config.instance is static: the optional table this run loads is put back as it was for the tests after.
+        TeamBattlefield teamBattlefield = Config.instance.TeamBattlefield;
         Servers.StandIns servers = new Servers.StandIns();
         servers.Start();
         try
@@ -55,6 +57,7 @@ public class IntroJobTests
         finally
         {
             servers.Stop();
+            Config.instance.TeamBattlefield = teamBattlefield;
             Directory.Delete(Application.persistentDataPath, true);
         }
     }
