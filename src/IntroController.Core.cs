@@ -327,7 +327,8 @@ public partial class IntroController : ViewController
     }
 
     /// <summary>
-    /// The account that signed in is kept, on this device too, and the asset bundles come next.
+    /// The account that signed in is kept, on this device too, and the server list and the asset
+    /// bundles come next.
     /// </summary>
     private void LoginASCommand_Finished(object sender, EventArgs e)
     {
