@@ -1,37 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-
-using LitJson;
-using UnityEngine;
-
 /// <summary>
-/// Base for auth-server web commands. Run posts the request content as JSON to
-/// Config.instance.authServerApiUrl, and raises Finished on the main thread once the reply is
-/// parsed into the response from CreateResponse.
+/// Base for auth-server web commands: they post to Config.instance.authServerApiUrl.
 /// </summary>
-public abstract class AuthServerCommand
+public abstract class AuthServerCommand : GameServerCommand
 {
-    private const int kResult_OK = 0;
-
-    private const int kResult_Error = 1;
-
-    private string m_sName;
-
-    private int m_nResult;
-
-    private Exception m_error;
-
-    private AuthServerResponse m_response;
-
-    private JsonData m_joRequestContent;
-
-    public event EventHandler Finished;
-
     protected AuthServerCommand(string sName)
+        : base(sName)
     {
-        m_sName = sName;
     }
 
     /// <summary>
@@ -39,99 +13,8 @@ public abstract class AuthServerCommand
     /// </summary>
     public object stateData { get; set; }
 
-    /// <summary>
-    /// The transport result: 0 when a reply came back and was parsed, whatever that reply says.
-    /// </summary>
-    public int result
+    protected override string url
     {
-        get { return m_nResult; }
-    }
-
-    /// <summary>
-    /// Why the command or its reply failed: the transport or parse error, else the reply's message.
-    /// </summary>
-    public Exception error
-    {
-        get { return m_error; }
-    }
-
-    public AuthServerResponse response
-    {
-        get { return m_response; }
-    }
-
-    public bool isAllOK
-    {
-        get { return m_nResult == kResult_OK && m_response != null && m_response.isOK; }
-    }
-
-    protected abstract AuthServerResponse CreateResponse();
-
-    /// <summary>
-    /// The request body. The base holds the command name under "cmd"; subclasses add their fields.
-    /// </summary>
-    protected virtual JsonData MakeRequestContent()
-    {
-        JsonData joContent = new JsonData();
-        joContent["cmd"] = m_sName;
-        return joContent;
-    }
-
-    public void Run()
-    {
-        m_joRequestContent = MakeRequestContent();
-        PhotonEngine.Instance.StartCoroutine(Post(Config.instance.authServerApiUrl, m_joRequestContent.ToJson()));
-    }
-
-    private IEnumerator Post(string sUrl, string sContent)
-    {
-        Dictionary<string, string> headers = new Dictionary<string, string>();
-        headers["Content-Type"] = "application/json";
-        WWW www = new WWW(sUrl, Encoding.UTF8.GetBytes(sContent), headers);
-        yield return www;
-
-        if (!string.IsNullOrEmpty(www.error))
-        {
-            m_nResult = kResult_Error;
-            m_error = new Exception(www.error);
-        }
-        else
-        {
-            try
-            {
-                m_response = CreateResponse();
-                m_response.Handle(www.text);
-                m_nResult = kResult_OK;
-
-                if (!m_response.isOK)
-                    m_error = new Exception(m_response.errorMessage);
-            }
-            catch (Exception ex)
-            {
-                m_nResult = kResult_Error;
-                m_error = ex;
-            }
-        }
-
-        www.Dispose();
-
-        if (Finished != null)
-            Finished(this, EventArgs.Empty);
-    }
-
-    public string Trace()
-    {
-        StringBuilder sbLog = new StringBuilder();
-        sbLog.Append("[" + this.GetType().Name + "]");
-        sbLog.Append(System.Environment.NewLine);
-        sbLog.Append("# Command.result: " + m_nResult);
-        sbLog.Append(System.Environment.NewLine);
-        sbLog.Append("# Command.error: " + (m_error == null ? "null" : m_error.Message));
-        sbLog.Append(System.Environment.NewLine);
-        sbLog.Append("# Command.request : " + (m_joRequestContent == null ? "null" : m_joRequestContent.ToJson()));
-        sbLog.Append(System.Environment.NewLine);
-        sbLog.Append(m_response == null ? "# Response : null" : m_response.Trace());
-
-        return sbLog.ToString();
+        get { return Config.instance.authServerApiUrl; }
     }
 }

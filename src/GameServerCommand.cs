@@ -7,8 +7,8 @@ using LitJson;
 using UnityEngine;
 
 /// <summary>
-/// Base for game-server web commands. Run posts the request content as JSON to
-/// Config.instance.GameServerApiUrl, and raises Finished on the main thread once the reply is
+/// Base for web commands. Run posts the request content as JSON to url (here
+/// Config.instance.GameServerApiUrl), and raises Finished on the main thread once the reply is
 /// parsed into the response from CreateResponse.
 /// </summary>
 public abstract class GameServerCommand
@@ -55,12 +55,28 @@ public abstract class GameServerCommand
         get { return m_response; }
     }
 
+    /// <summary>
+    /// True when a reply came back and was parsed, whatever it says.
+    /// </summary>
+    public bool isOK
+    {
+        get { return m_nResult == kResult_OK; }
+    }
+
     public bool isAllOK
     {
         get { return m_nResult == kResult_OK && m_response != null && m_response.isOK; }
     }
 
     protected abstract GameServerResponse CreateResponse();
+
+    /// <summary>
+    /// Where the request is posted.
+    /// </summary>
+    protected virtual string url
+    {
+        get { return Config.instance.GameServerApiUrl; }
+    }
 
     /// <summary>
     /// The request body. The base holds the command name under "cmd"; subclasses add their fields.
@@ -75,7 +91,7 @@ public abstract class GameServerCommand
     public void Run()
     {
         m_joRequestContent = MakeRequestContent();
-        PhotonEngine.Instance.StartCoroutine(Post(Config.instance.GameServerApiUrl, m_joRequestContent.ToJson()));
+        PhotonEngine.Instance.StartCoroutine(Post(url, m_joRequestContent.ToJson()));
     }
 
     private IEnumerator Post(string sUrl, string sContent)
