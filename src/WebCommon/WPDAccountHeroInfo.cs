@@ -452,77 +452,9 @@ namespace WebCommon
 		public int tradition;
 	}
 
-	public class WPDEquipedGear
+	public class WPDEquipedGear : WPDAccountHeroGear
 	{
-		public string accountHeroGearId;
-		public int accuracy;
-		public int agility;
-		public float attackSpeed;
-		public int attrEnchantLevel;
-		public int bless_agility;
-		public int bless_critical;
-		public int bless_intelligence;
-		public int bless_stamina;
-		public int bless_strength;
-		public int block;
-		public int critical;
-		public int dodge;
-		public int elemental;
-		public int elementalLevel;
-		public int enchantLevel;
-		public bool equipRequirementIgnored;
-		public int gearId;
-		public int grade;
-		public int hpAmp;
-		public bool identified;
-		public int intelligence;
-		public int magicalDefense;
-		public int magicalDefenseAmp;
-		public int magicalOffense;
-		public int magicalOffenseAmp;
-		public int maxHp;
-		public int maxMp;
-		public float moveSpeed;
-		public int opt_accuracy;
-		public int opt_addDamage;
-		public int opt_agility;
-		public int opt_allStat;
-		public float opt_attackSpeed;
-		public int opt_block;
-		public int opt_critical;
-		public int opt_damageReduction;
-		public int opt_damageReflex;
-		public int opt_dodge;
-		public int opt_hpAmp;
-		public int opt_hpPerHit;
-		public int opt_hpPerSecond;
-		public int opt_intelligence;
-		public int opt_magicalDefense;
-		public int opt_magicalDefenseAmp;
-		public int opt_magicalOffense;
-		public int opt_magicalOffenseAmp;
-		public int opt_maxHp;
-		public int opt_maxMp;
-		public float opt_moveSpeed;
-		public int opt_mpAmp;
-		public int opt_mpPerHit;
-		public int opt_mpPerSecond;
-		public int opt_physicalDefense;
-		public int opt_physicalDefenseAmp;
-		public int opt_physicalOffense;
-		public int opt_physicalOffenseAmp;
-		public int opt_stamina;
-		public int opt_strength;
-		public bool owned;
-		public int physicalDefense;
-		public int physicalDefenseAmp;
-		public int physicalOffense;
-		public int physicalOffenseAmp;
-		public int skillDegree;
 		public int slotId;
-		public int socketCount;
-		public int stamina;
-		public int strength;
 	}
 
 	public class WPDEquippedGearRune
