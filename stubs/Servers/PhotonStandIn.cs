@@ -16,7 +16,7 @@ using LitJson;
 namespace Servers
 {
 	/// <summary>
-	/// Commands and replies travel as WIRE.md lays them out. A reply body is the command's
+	/// A command is {0: name, 1: 0L, 2: body}; its reply {0: name, 1: the request's key 1, 2: body}. A reply body is the command's
 	/// "…ResponseBody" with empty strings, arrays and packet data in place of nulls, the command
 	/// body's values where the field names match, and the current hero in myAccountHero.
 	/// </summary>
