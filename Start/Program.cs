@@ -36,7 +36,7 @@ public static class Program
 	}
 
 	/// <summary>Each scene the code loads: its root object and the view it holds, with the inspector fields the code reads.</summary>
-	static void RegisterScenes(string sPhotonAddress)
+	internal static void RegisterScenes(string sPhotonAddress)
 	{
 		EngineHost.RegisterScene("Intro", () =>
 		{
