@@ -3329,6 +3329,11 @@ public class Intro : View {
 		Application.OpenURL(Config.instance.SystemSettingList["updateUrl"]);
 	}
 
+	/// <summary>
+	/// The OK of the game server's refusals: tries the game server connection again as the lobby's
+	/// game start does.
+	/// </summary>
 	public void TryServerConn () {
+		MainLobby_GameStart();
 	}
 }
