@@ -38,6 +38,12 @@ namespace Servers
 		/// <summary>Where the phone's native layer answers.</summary>
 		public string NativeUrl { get { return m_web.Url + "native"; } }
 
+		/// <summary>The reply a web stand-in answers a command from (the gate's: name null), for a test to change.</summary>
+		public JsonData WebReply(string sServer, string sName)
+		{
+			return m_web.Reply(sServer, sName);
+		}
+
 		/// <summary>The Photon game server, "host:port"; the server list's proxy address.</summary>
 		public string PhotonAddress { get { return PhotonStandIn.Host + ":" + m_photon.Port; } }
 

@@ -143,6 +143,12 @@ namespace Servers
 			return Fill(reply.ToJson());
 		}
 
+		/// <summary>The data this server answers a command from (the gate's: no name); a test may change it before the client asks.</summary>
+		internal JsonData Reply(string sServer, string sName)
+		{
+			return sName == null ? m_data[sServer] : m_data[sServer][sName];
+		}
+
 		/// <summary>The data file's addresses and clock, known once the stand-ins listen.</summary>
 		string Fill(string sJson)
 		{

@@ -17,14 +17,20 @@ public sealed class GameRun : IDisposable
 
     GameRun(bool bPlayIntro)
     {
-        if (PhotonEngine.Instance != null)
-            UnityEngine.Object.DestroyImmediate(PhotonEngine.Instance.gameObject);
-        EngineHost.Reset();
         Servers.Start();
         StageFarmVersionGateServerCommand.apiUrl = Servers.GateUrl;
         NativeApiCommand.apiUrl = Servers.NativeUrl;
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "GameRun-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Application.persistentDataPath);
+        Restart(bPlayIntro);
+    }
+
+    /// <summary>The app started again, on the same stand-ins and data folder; played by the start's player or not.</summary>
+    public void Restart(bool bPlayIntro)
+    {
+        if (PhotonEngine.Instance != null)
+            UnityEngine.Object.DestroyImmediate(PhotonEngine.Instance.gameObject);
+        EngineHost.Reset();
         Program.RegisterScenes(Servers.PhotonAddress);
         SceneManager.LoadScene("Intro");
         if (bPlayIntro)
@@ -39,6 +45,12 @@ public sealed class GameRun : IDisposable
     public static GameRun AtIntro()
     {
         return new GameRun(false);
+    }
+
+    /// <summary>The intro loaded and the start's player on, no frame run.</summary>
+    public static GameRun Played()
+    {
+        return new GameRun(true);
     }
 
     /// <summary>A new player in the town: signed in as guest, a hero created, the town entered.</summary>

@@ -1,8 +1,13 @@
+using System.Reflection;
+using LitJson;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class IntroJobTests
 {
+    const string Alert = "Modal Panel/Model Dialogue Panel/";
+
     [Fact]
     public void ANewPlayerSignsInAsGuestCreatesAHeroAndEntersTheTown()
     {
@@ -25,5 +30,157 @@ public class IntroJobTests
         {
             Config.instance.TeamBattlefield = teamBattlefield;
         }
+    }
+
+    [Theory]
+    [InlineData(null, "Client Version Error")] // the version gate's newer version
+    [InlineData("clientVersion", "A01_TXT_041")]
+    [InlineData("isMaintenance", "A01_TXT_040")]
+    public void TheStartStopsAtAnAlertWhenTheServersSayANewerVersionOrMaintenance(string sSetting, string sAlert)
+    {
+        using (GameRun run = GameRun.AtIntro())
+        {
+            JsonData settings = run.Servers.WebReply("auth", "SystemSettings")["systemSettings"];
+            for (int i = 0; i < settings.Count; i++)
+            {
+                if ((string)settings[i]["name"] == sSetting)
+                    settings[i]["value"] = sSetting == "isMaintenance" ? "Y" : "9.9.9";
+            }
+            if (sSetting == null)
+                run.Servers.WebReply("gate", null)["result"] = 101;
+
+            run.StepUntil(() => AlertShown(sAlert));
+            Press("Canvas2", Alert + "Button Panel/Button1");
+            run.Steps(300);
+            Assert.Equal("None", Screen());
+        }
+    }
+
+    [Theory]
+    [InlineData("ButtonGoogle", "LoginWithGoogle")]
+    [InlineData("ButtonFacebook", "LoginWithFacebook")]
+    public void ARefusedSignInOffersRetryAndGuestLoginStillReachesTheLobby(string sButton, string sCommand)
+    {
+        using (GameRun run = GameRun.AtIntro())
+        {
+            Agree(run);
+            Press("Canvas", "Login/Group/" + sButton);
+            run.StepUntil(() => AlertShown((string)run.Servers.WebReply("native", sCommand)["errMsg"]));
+            Assert.Equal("Retry", At("Canvas2", Alert + "Button Panel/Button1/Text").GetComponent<Text>().text);
+
+            Press("Canvas2", Alert + "Button Panel/Button1");
+            Agree(run);
+            Press("Canvas", "Login/Group/ButtonGuest");
+            run.StepUntil(() => ((IntroController)GameObject.FindObjectOfType<Intro>().Controller).SelectedServer != null);
+        }
+    }
+
+    [Fact]
+    public void TheGameServersMaintenanceAlertTriesTheConnectionAgain()
+    {
+        using (GameRun run = GameRun.Played())
+        {
+            JsonData login = run.Servers.WebReply("game", "GameLogin");
+            login["isMaintenance"] = true;
+            run.StepUntil(() => AlertShown("A01_TXT_043"));
+
+            login["isMaintenance"] = false;
+            Press("Canvas2", Alert + "Button Panel/Button1");
+            run.StepUntil(() => GameObject.FindObjectOfType<Town>() != null);
+        }
+    }
+
+    [Fact]
+    public void ASecondStartLoadsTheGameDataFromTheCache()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            // 내려받기는 이제 실패한다 (a download would now fail)
+            run.Servers.WebReply("game", "GamePacketDatas")["result"] = 1;
+            run.Restart(true);
+            run.StepUntil(() => GameObject.FindObjectOfType<Town>() != null);
+        }
+    }
+
+    [Fact]
+    public void LogOutGoesBackToTheHeroList()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            LogOutToTheHeroList(run);
+            Assert.Equal("Newhero", Assert.Single(Config.instance.CharacterList).Name);
+            Assert.Equal("Newhero", Config.instance.SelectedPlayCharacter.Name);
+        }
+    }
+
+    [Fact]
+    public void AHeroNameTheCodeRefusesCreatesNoHeroAndAHeroIsDeleted()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            LogOutToTheHeroList(run);
+            Press("Canvas", "CharacterSelect/RightPanel/Slot/Empty2");
+            run.StepUntil(() => Screen() == "CharacterCreate");
+            foreach (string sName in new[] { "ab cd", "Toolonghero" })
+            {
+                At("Canvas", "CharacterCreate/TextNickname").GetComponent<InputField>().text = sName;
+                Press("Canvas", "CharacterCreate/CreateButton");
+                Assert.Equal("MessageLog", Screen());
+                Press("Canvas", "MessageLog/Popup/ButtonConfirm");
+            }
+            run.Steps(100);
+            Assert.Equal("CharacterCreate", Screen());
+            Assert.Single(Config.instance.CharacterList);
+
+            Press("Canvas", "CharacterCreate/BackButton");
+            run.StepUntil(() => Screen() == "CharacterSelect");
+            Press("Canvas", "CharacterSelect/RightPanel/Character/Character1/DeleteButton");
+            At("Canvas", "CharacterSelect/DeletePanel/Popup/InputField").GetComponent<InputField>().text = Config.instance.Dic["A01_TXT_035"];
+            Press("Canvas", "CharacterSelect/DeletePanel/Popup/ButtonConfirm");
+            run.StepUntil(() => Config.instance.CharacterList.Count == 0);
+        }
+    }
+
+    /// <summary>The town's log out (GameUI.GotoLogin, as the settings' button calls it), then the lobby's game start.</summary>
+    static void LogOutToTheHeroList(GameRun run)
+    {
+        GameObject.FindObjectOfType<Touch>().enabled = false;
+        GameObject.FindObjectOfType<GameUI>().GotoLogin();
+        run.StepUntil(() => GameObject.FindObjectOfType<Intro>() != null && ((IntroController)GameObject.FindObjectOfType<Intro>().Controller).SelectedServer != null);
+        run.Steps(30);
+        Press("Canvas", "MainLobby/GameStart");
+        run.StepUntil(() => Screen() == "CharacterSelect");
+    }
+
+    /// <summary>The terms agreed, as far as the sign-in choice.</summary>
+    static void Agree(GameRun run)
+    {
+        run.StepUntil(() => Screen() == "Agreement");
+        At("Canvas", "Agreement/Background/Agreement1/Toggle").GetComponent<Toggle>().isOn = true;
+        At("Canvas", "Agreement/Background/Agreement2/Toggle").GetComponent<Toggle>().isOn = true;
+        Press("Canvas", "Agreement/Background/Button");
+        run.StepUntil(() => Screen() == "Login");
+    }
+
+    static bool AlertShown(string sText)
+    {
+        return At("Canvas2", "Modal Panel").gameObject.activeSelf && At("Canvas2", Alert + "Question Panel/Text").GetComponent<Text>().text.StartsWith(sText);
+    }
+
+    /// <summary>The intro's screen, as the start's player reads it.</summary>
+    static string Screen()
+    {
+        Intro intro = GameObject.FindObjectOfType<Intro>();
+        return intro == null ? null : typeof(Intro).GetField("CurrentOperation", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(intro).ToString();
+    }
+
+    static Transform At(string sRoot, string sPath)
+    {
+        return GameObject.Find(sRoot).transform.Find(sPath);
+    }
+
+    static void Press(string sRoot, string sPath)
+    {
+        At(sRoot, sPath).GetComponent<Button>().onClick.Invoke();
     }
 }

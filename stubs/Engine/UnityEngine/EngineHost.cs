@@ -66,6 +66,13 @@ namespace UnityEngine
 		{
 			s_sceneNames.Clear();
 			s_sceneBuilders.Clear();
+			// 앞 세계의 것들은 없어진 것으로 읽힌다, 그것을 쥔 static 들에게도 (the last world's objects read as destroyed, to the statics that hold them too)
+			foreach (GameObject go in s_objects)
+			{
+				go.m_destroyed = true;
+				foreach (Component c in go.m_components)
+					c.m_destroyed = true;
+			}
 			s_objects = new List<GameObject>();
 			s_coroutines = new List<Coroutine>();
 			s_invokes = new List<Invocation>();
