@@ -1,4 +1,8 @@
 // Stand-in for the game server's Photon side: answers every command with OK and a response body of the type its handler reads, and pushes server events when asked.
+// Reply values from StandInData.json: "photon": {"replies": {KEY: {field: value, …}, …}}, KEY a command's name (any of its
+// names in ClientCommandName) or its reply body's name less "ResponseBody" ("HeroLogin"). A value sets the reply's field of that
+// name (case aside): a number, string or bool a plain field (dates and Guids as strings, enums as numbers), an object nested packet
+// data (fields not given keep their defaults; "$type" names a derived packet data class), an array an array of them, null a null.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,6 +14,7 @@ using System.Text;
 using System.Threading;
 using ClientCommon;
 using ClientCommon.CommandBody;
+using ClientCommon.PacketData;
 using ExitGames.Client.Photon;
 using LitJson;
 
@@ -17,8 +22,9 @@ namespace Servers
 {
 	/// <summary>
 	/// A command is {0: name, 1: 0L, 2: body}; its reply {0: name, 1: the request's key 1, 2: body}. A reply body is the command's
-	/// "…ResponseBody" with empty strings, arrays and packet data in place of nulls, the command
-	/// body's values where the field names match, and the current hero in myAccountHero.
+	/// "…ResponseBody" with empty strings, arrays and packet data in place of nulls, a date ("date") of the server's day and other
+	/// times now; over these the current hero's values, in its own fields (gold, dia, hp…) and in each hero packet data
+	/// (myAccountHero, accountHero…); the command body's values where the field names match; and the data file's reply values.
 	/// </summary>
 	internal class PhotonStandIn
 	{
@@ -31,6 +37,7 @@ namespace Servers
 
 		readonly GameAccount m_account;
 		readonly JsonData m_bodyNames;
+		readonly JsonData m_replies;
 		readonly List<TcpClient> m_clients = new List<TcpClient>();
 		TcpListener m_listener;
 
@@ -43,11 +50,12 @@ namespace Servers
 			}
 		}
 
-		/// <param name="photon">The data file's "photon" part: "bodyNames" names the body of each command whose names don't match its body's.</param>
+		/// <param name="photon">The data file's "photon" part: "bodyNames" names the body of each command whose names don't match its body's; "replies" the reply values.</param>
 		public PhotonStandIn(GameAccount account, JsonData photon)
 		{
 			m_account = account;
 			m_bodyNames = photon["bodyNames"];
+			m_replies = photon["replies"];
 		}
 
 		public int Port { get; private set; }
@@ -153,13 +161,25 @@ namespace Servers
 			if (responseType != null)
 			{
 				Body body = (Body)New(responseType, 0);
+				JsonData hero = m_account.CurrentHero;
+				if (hero != null)
+				{
+					SetFields(body, hero);
+					foreach (FieldInfo field in responseType.GetFields())
+					{
+						if (field.FieldType == typeof(PDAccountHero))
+							SetFields(field.GetValue(body), hero);
+					}
+				}
 				if (command != null)
 					CopyFields(command, body);
 
-				FieldInfo myAccountHero = responseType.GetField("myAccountHero");
-				JsonData hero = m_account.CurrentHero;
-				if (myAccountHero != null && hero != null)
-					SetFields(myAccountHero.GetValue(body), hero);
+				string sBody = responseType.Name.Substring(0, responseType.Name.Length - "ResponseBody".Length);
+				foreach (string sKey in m_replies.Keys)
+				{
+					if (Key(sKey) == Key(sBody) || Enum.TryParse(sKey, out ClientCommandName name) && (short)name == nName)
+						SetFields(body, m_replies[sKey]);
+				}
 
 				response = Body.SerializeRaw(body);
 			}
@@ -212,7 +232,8 @@ namespace Servers
 			object value = Activator.CreateInstance(type);
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
-				object fieldValue = New(field.FieldType, nDepth + 1);
+				// 서버의 날짜: 핸들러가 오늘 날짜와 비교한다 (the server's day, which the handlers compare with today's)
+				object fieldValue = field.Name == "date" && field.FieldType == typeof(DateTime) ? DateTime.Today : New(field.FieldType, nDepth + 1);
 				if (fieldValue != null)
 					field.SetValue(value, fieldValue);
 			}
@@ -230,30 +251,68 @@ namespace Servers
 			}
 		}
 
-		/// <summary>Sets the target's plain fields from the JSON object's values whose keys match, case aside.</summary>
+		/// <summary>Sets the target's fields from the JSON object's values whose keys match, case aside; a value of another kind than its field is passed over.</summary>
 		static void SetFields(object target, JsonData values)
 		{
 			foreach (string sKey in values.Keys)
 			{
 				FieldInfo field = target.GetType().GetField(sKey, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-				JsonData value = values[sKey];
-				if (field == null || value == null || !(field.FieldType.IsPrimitive || field.FieldType == typeof(string)))
-					continue;
-
-				object plain = null;
-				if (value.IsString)
-					plain = (string)value;
-				else if (value.IsBoolean)
-					plain = (bool)value;
-				else if (value.IsInt)
-					plain = (int)value;
-				else if (value.IsLong)
-					plain = (long)value;
-				else if (value.IsDouble)
-					plain = (double)value;
-				if (plain != null)
-					field.SetValue(target, Convert.ChangeType(plain, field.FieldType, CultureInfo.InvariantCulture));
+				object value;
+				if (field != null && TryValue(field.FieldType, values[sKey], field.GetValue(target), out value))
+					field.SetValue(target, value);
 			}
+		}
+
+		/// <summary>The JSON value as the type: nested packet data filled in over the current value, or a new one.</summary>
+		static bool TryValue(Type type, JsonData json, object current, out object value)
+		{
+			Type plain = Nullable.GetUnderlyingType(type) ?? type;
+			value = null;
+			if (json == null)
+				return !type.IsValueType || plain != type;
+			if (json.IsArray)
+			{
+				if (!type.IsArray)
+					return false;
+				Array array = Array.CreateInstance(type.GetElementType(), json.Count);
+				for (int i = 0; i < json.Count; i++)
+				{
+					object element;
+					if (TryValue(type.GetElementType(), json[i], null, out element))
+						array.SetValue(element, i);
+				}
+				value = array;
+				return true;
+			}
+			if (json.IsObject)
+			{
+				if (json.ContainsKey("$type"))
+				{
+					plain = typeof(Body).Assembly.GetType("ClientCommon.PacketData." + (string)json["$type"]);
+					current = null;
+				}
+				value = current ?? New(plain, 0);
+				if (value == null || plain.IsPrimitive || plain == typeof(string))
+					return false;
+				SetFields(value, json);
+				return true;
+			}
+
+			object jsonValue = json.IsString ? (string)json : json.IsBoolean ? (bool)json : json.IsInt ? (int)json : json.IsLong ? (long)json : (object)(double)json;
+			if (plain == typeof(DateTime) || plain == typeof(DateTimeOffset) || plain == typeof(Guid))
+			{
+				if (!json.IsString)
+					return false;
+				value = plain == typeof(Guid) ? Guid.Parse((string)json) : plain == typeof(DateTime) ? DateTime.Parse((string)json, CultureInfo.InvariantCulture) : (object)DateTimeOffset.Parse((string)json, CultureInfo.InvariantCulture);
+				return true;
+			}
+			Type number = plain.IsEnum ? Enum.GetUnderlyingType(plain) : plain;
+			if (!(number.IsPrimitive || number == typeof(string)) || json.IsString != (number == typeof(string)))
+				return false;
+			value = Convert.ChangeType(jsonValue, number, CultureInfo.InvariantCulture);
+			if (plain.IsEnum)
+				value = Enum.ToObject(plain, value);
+			return true;
 		}
 	}
 }
