@@ -1,8 +1,4 @@
 // Stand-in for the game server's Photon side: answers every command with OK and a response body of the type its handler reads, and pushes server events when asked.
-// Reply values from StandInData.json: "photon": {"replies": {KEY: {field: value, …}, …}}, KEY a command's name (any of its
-// names in ClientCommandName) or its reply body's name less "ResponseBody" ("HeroLogin"). A value sets the reply's field of that
-// name (case aside): a number, string or bool a plain field (dates and Guids as strings, enums as numbers), an object nested packet
-// data (fields not given keep their defaults; "$type" names a derived packet data class), an array an array of them, null a null.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,7 +10,6 @@ using System.Text;
 using System.Threading;
 using ClientCommon;
 using ClientCommon.CommandBody;
-using ClientCommon.PacketData;
 using ExitGames.Client.Photon;
 using LitJson;
 
@@ -24,7 +19,11 @@ namespace Servers
 	/// A command is {0: name, 1: 0L, 2: body}; its reply {0: name, 1: the request's key 1, 2: body}. A reply body is the command's
 	/// "…ResponseBody" with empty strings, arrays and packet data in place of nulls, a date ("date") of the server's day and other
 	/// times now; over these the current hero's values, in its own fields (gold, dia, hp…) and in each hero packet data
-	/// (myAccountHero, accountHero…); the command body's values where the field names match; and the data file's reply values.
+	/// (myAccountHero, accountHero…); the command body's values where the field names match; and the data file's reply values:
+	/// "photon": {"replies": {KEY: {field: value, …}, …}}, KEY a command's name (any of its names in ClientCommandName) or its
+	/// reply body's name, "ResponseBody" optional ("HeroLogin"). A value sets the reply's field of that name (case aside): a
+	/// number, string or bool a plain field (dates and Guids as strings, enums as numbers), an object nested packet data (fields
+	/// not given keep their defaults; "$type" names a derived packet data class), an array an array of them, null a null.
 	/// </summary>
 	internal class PhotonStandIn
 	{
@@ -167,17 +166,16 @@ namespace Servers
 					SetFields(body, hero);
 					foreach (FieldInfo field in responseType.GetFields())
 					{
-						if (field.FieldType == typeof(PDAccountHero))
+						if (field.FieldType == typeof(ClientCommon.PacketData.PDAccountHero))
 							SetFields(field.GetValue(body), hero);
 					}
 				}
 				if (command != null)
 					CopyFields(command, body);
 
-				string sBody = responseType.Name.Substring(0, responseType.Name.Length - "ResponseBody".Length);
 				foreach (string sKey in m_replies.Keys)
 				{
-					if (Key(sKey) == Key(sBody) || Enum.TryParse(sKey, out ClientCommandName name) && (short)name == nName)
+					if (Key(sKey + "ResponseBody") == Key(responseType.Name) || Key(sKey) == Key(responseType.Name) || Enum.TryParse(sKey, out ClientCommandName name) && (short)name == nName)
 						SetFields(body, m_replies[sKey]);
 				}
 
