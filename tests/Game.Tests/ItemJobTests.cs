@@ -1,0 +1,239 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The item jobs from the town, as a player presses through them: slots and the buttons the code wires are pressed,
+/// the handlers the screens' inspectors wire (page toggles, info buttons) are called. The hero is the data's new hero.
+/// </summary>
+public class ItemJobTests
+{
+    const string Bag = "Canvas/PanelPopupCharacter/PopupBackground/Display1/";
+    const string Refinery = "Canvas/PanelPopupRefinery/PopupBackground/";
+    const string AlertApply = "Canvas/PanelPopupRefinery/PopupAlert/PopupBackground/ButtonApply";
+    const string Warehouse = "Canvas/PanelPopupWarehouse/";
+
+    static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
+
+    static InventorySlot Slot(int nSlotNo) { return Hero.InventoryList.Find(a => a.SlotNo == nSlotNo); }
+
+    [Fact]
+    public void TheBagUsesDividesSellsExtendsEquipsSwapsDisassemblesAndArranges()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            OpenBag(run);
+            Press(Bag + "ImageInventory/List/Grid0/InvenItem000");
+            Info().OnUseHeroItem();
+            run.StepUntil(() => Slot(0).Count == 19);
+
+            run.StepUntil(() => Object.FindObjectOfType<PopupCharacterControl>().HpCoolTime <= 0);
+            Press(Bag + "ImageInventory/List/Grid0/InvenItem000");
+            Stepper().text = "2";
+            Info().OnSplitHeroItem();
+            run.StepUntil(() => Slot(12) != null);
+            Assert.Equal(new[] { 17, 2 }, new[] { Slot(0).Count, Slot(12).Count });
+
+            Press(Bag + "ImageInventory/List/Grid0/InvenItem005");
+            Stepper().text = "3";
+            Info().OnSellHeroItem();
+            run.StepUntil(() => Hero.OwnGold == 30);
+            Assert.Equal(2, Slot(5).Count);
+
+            // 슬롯 39 까지는 가진 다이아보다 비싸다 (up to slot 39 costs more diamonds than the hero has)
+            Press(Bag + "ImageInventory/List/Grid1/InvenItem039");
+            Info().OnExtendSlots();
+            Press(Bag + "ImageInventory/List/Grid1/InvenItem030");
+            Info().OnExtendSlots();
+            run.StepUntil(() => Hero.Dia == 800);
+            Assert.Equal(31, Hero.InventorySlotCount);
+
+            Press(Bag + "ImageInventory/List/Grid0/InvenItem002");
+            Info().OnPutOnGear();
+            run.StepUntil(() => Hero.GetEquippedHeroGear(9) != null && Slot(2) == null);
+            Press(Bag + "ImageCenterBackground/Inventory/Equipments/Eqmt09/InvenItem");
+            Info().OnTakeOffGear();
+            run.StepUntil(() => Hero.GetEquippedHeroGear(9) == null && Slot(2) != null);
+
+            Press(Bag + "ImageInventory/List/Grid0/InvenItem001");
+            Info().OnPutOnGear();
+            run.StepUntil(() => Hero.GetEquippedHeroGear(6).AccountHeroGearId.EndsWith("2301"));
+            Assert.Equal(101, ((HeroGear)Slot(1).SlotItem).GearId);
+
+            // 등급 1 을 고르면 옷이 든다; 칼 하나를 더한다 (grade 1 picks the suit; a blade is added)
+            Press(Bag + "Inventory/ButtonDisassemble");
+            Press(Bag + "ImageInventory/List/Grid0/InvenItem003");
+            Press(Bag + "ImageCenterBackground/Disassemble/ButtonDisassemble");
+            run.StepUntil(() => Hero.MagicPowder == 1005);
+            Assert.Null(Slot(2));
+            Assert.Null(Slot(3));
+
+            Press(Bag + "Disassemble/ButtonArrange");
+            run.StepUntil(() => Hero.InventoryList.Count == 10);
+            Assert.Equal(19, Slot(2).Count);
+            Assert.Equal(101, ((HeroGear)Slot(0).SlotItem).GearId);
+        }
+    }
+
+    [Fact]
+    public void GearIsReinforcedEnchantedRunedInheritedAndComposedButNotPastTheGold()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            HeroGear blade = (HeroGear)Slot(1).SlotItem;
+            GoRefinery(run, "ImageCenterBackground/Inventory/Equipments/Eqmt06/InvenItem", 11);
+            Press(Refinery + "ReinforcementRefinery(Clone)/LeftDisplay/Display0/ButtonApply");
+            run.Steps(20);
+            Assert.Equal(2, Hero.GetEquippedHeroGear(6).EnchantLevel);
+            Assert.Equal(100000, Hero.Gold);
+
+            GoRefinery(run, "ImageInventory/List/Grid0/InvenItem001", 11);
+            Press(Refinery + "ReinforcementRefinery(Clone)/LeftDisplay/Display0/ButtonApply");
+            Press(AlertApply);
+            run.StepUntil(() => blade.EnchantLevel == 1);
+            Assert.Equal(99900, Hero.Gold);
+
+            GoRefinery(run, "ImageInventory/List/Grid0/InvenItem001", 12);
+            Press(Refinery + "ReinforcementRefinery(Clone)/LeftDisplay/Display1/ButtonApply");
+            run.StepUntil(() => blade.AttrEnchantLevel == 1);
+
+            GoRefinery(run, "ImageInventory/List/Grid0/InvenItem001", 13);
+            Press(Refinery + "ReinforcementRefinery(Clone)/LeftDisplay/Display2/ButtonApply");
+            run.StepUntil(() => blade.HeroGearRuneList.Count == 1);
+
+            // 장착한 +2 칼에서 칼날로 (from the equipped +2 sword into the blade)
+            GoRefinery(run, "ImageInventory/List/Grid0/InvenItem001", 11);
+            Press(Refinery + "ReinforcementRefinery(Clone)/Toggles/Button1");
+            Press(Refinery + "InheritRefinery(Clone)/RightDisplay/Equipped/Mask/Board/RefineryItem(Clone)/Slot");
+            Press(Refinery + "InheritRefinery(Clone)/RightDisplay/Inventory/Mask/Board/RefineryItem(Clone)/Slot");
+            Press(Refinery + "InheritRefinery(Clone)/ButtonApply");
+            run.StepUntil(() => blade.EnchantLevel == 2);
+
+            // 같은 칼날 둘이 재료로 골라진다 (the two blades alike are picked to compose with)
+            GoRefinery(run, "ImageInventory/List/Grid0/InvenItem001", 21);
+            Press(Refinery + "EnchantRefinery(Clone)/LeftDisplay/Display0/ButtonApply");
+            run.StepUntil(() => blade.GearId == 2302);
+            Assert.Equal(990, Hero.MagicPowder);
+            Assert.Null(Slot(3));
+        }
+    }
+
+    [Fact]
+    public void AMarbleAndABeadAreMadeButNotTenBeadsWithoutThePowder()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            GameUI ui = Object.FindObjectOfType<GameUI>();
+            ui.OpenRefineryPopup();
+            run.Steps(10);
+            Press(Refinery + "ReinforcementRefinery(Clone)/Toggles/Button2");
+            run.Steps(10);
+            Press(Refinery + "MakingRefinery(Clone)/RightDisplay/MarbleMakingList/Slots/Slot0/Tab");
+            Press(Refinery + "MakingRefinery(Clone)/LeftDisplay/Display3/ButtonApply");
+            Press(AlertApply);
+            run.StepUntil(() => Slot(12) != null);
+            Assert.Equal(new[] { 2305, 2, 1 }, new[] { Slot(12).SlotItemId, Slot(8).Count, Slot(9).Count });
+            Press(Refinery + "ButtonClose");
+
+            ui.OpenPetPopup(1);
+            run.Steps(20);
+            Press("Canvas/PanelPopupPet/PopupBackground/Display1/BeadFabricating/Button1Fabricating");
+            run.StepUntil(() => Hero.BeadPowder == 40);
+            Assert.Single(Hero.BeadInventoryList);
+            run.Steps(150);
+            Press("Canvas/PanelPopupPet/PopupBackground/Display1/BeadFabricating/Button10Fabricating");
+            run.Steps(20);
+            Assert.Single(Hero.BeadInventoryList);
+        }
+    }
+
+    [Fact]
+    public void TheWarehouseTakesAndGivesBackAnItemAndGoldIsExtendedAndArranged()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            Object.FindObjectOfType<GameUI>().OpenWarehousePopup();
+            run.StepUntil(() => At(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem000") != null);
+            Press(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem000");
+            run.StepUntil(() => Hero.WarehouseList[0].Count == 23);
+            Assert.Null(Slot(0));
+            Press(Warehouse + "PopupBackground/ImageWarehouse/List/Grid0/WarehouseItem000");
+            run.StepUntil(() => Hero.WarehouseList.Count == 0);
+            Assert.Equal(23, Slot(0).Count);
+
+            PopupWarehouseControl warehouse = Object.FindObjectOfType<PopupWarehouseControl>();
+            KeyGold(warehouse, "100");
+            Press(Warehouse + "PopupGoldManagement/PopupBackground/ButtonStorage");
+            run.StepUntil(() => Hero.WarehouseGold == 1100);
+            Assert.Equal(99900, Hero.Gold);
+            KeyGold(warehouse, "100");
+            Press(Warehouse + "PopupGoldManagement/PopupBackground/ButtonGetBack");
+            run.StepUntil(() => Hero.WarehouseGold == 1000);
+
+            Press(Warehouse + "PopupBackground/ImageWarehouse/List/Grid0/WarehouseItem020");
+            Press(Warehouse + "PopupExtendSlot/PopupBackground/ButtonExtend");
+            run.StepUntil(() => Hero.WarehouseSlotCount == 21);
+
+            warehouse.OnArrangeWarehouse();
+            run.StepUntil(() => Hero.WarehouseList.Count == 1);
+        }
+    }
+
+    /// <summary>The character popup at its bag page, as its left menu toggle's handler (inspector-wired) opens it.</summary>
+    static void OpenBag(GameRun run)
+    {
+        Object.FindObjectOfType<GameUI>().OpenCharacterPopup(1);
+        run.Steps(5);
+        Object.FindObjectOfType<PopupCharacterControl>().OnValueChangedLeftLeftMenu(At("Canvas/PanelPopupCharacter/PopupBackground/Toggles/Toggle1").GetComponent<Toggle>());
+        run.StepUntil(() => At(Bag + "ImageInventory/List/Grid0/InvenItem000") != null);
+    }
+
+    /// <summary>The gear's info, from its slot in the bag page, and the info's enchant button for the workshop of that code.</summary>
+    static void GoRefinery(GameRun run, string sSlot, int nCode)
+    {
+        if (Object.FindObjectOfType<PopupRefineryControl>() != null)
+        {
+            Press(Refinery + "ButtonClose");
+            run.Steps(10);
+        }
+        OpenBag(run);
+        Press(Bag + sSlot);
+        Info().OnGoRefinery(nCode);
+        run.Steps(20);
+    }
+
+    /// <summary>The gold popup (its button's handler), the amount keyed on its dial and the gold toggle on.</summary>
+    static void KeyGold(PopupWarehouseControl warehouse, string sGold)
+    {
+        warehouse.DisplayGoldManagement();
+        Press(Warehouse + "PopupGoldManagement/PopupBackground/GoldQuantity/ButtonInputGoldQuantity");
+        foreach (char c in sGold)
+            Press(Warehouse + "PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/Button" + c);
+        Press(Warehouse + "PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/ButtonOk");
+        At(Warehouse + "PopupGoldManagement/PopupBackground/ImageGoldManagement/Toggles/ToggleGold").GetComponent<Toggle>().isOn = true;
+    }
+
+    static PopupCharacterPopupControl Info()
+    {
+        return Object.FindObjectOfType<PopupCharacterPopupControl>();
+    }
+
+    static Text Stepper()
+    {
+        return Info().transform.Find("EquipmentInfo/ImageItemInfo/SellDiv/TextCount/Stepper/Text").GetComponent<Text>();
+    }
+
+    static Transform At(string sPath)
+    {
+        int nRoot = sPath.IndexOf('/');
+        GameObject root = GameObject.Find(sPath.Substring(0, nRoot));
+        return root == null ? null : root.transform.Find(sPath.Substring(nRoot + 1));
+    }
+
+    static void Press(string sPath)
+    {
+        Button button = At(sPath).GetComponent<Button>();
+        button.Select();
+        button.onClick.Invoke();
+    }
+}
