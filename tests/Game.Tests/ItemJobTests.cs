@@ -143,7 +143,7 @@ public class ItemJobTests
             run.Steps(150);
             Press("Canvas/PanelPopupPet/PopupBackground/Display1/BeadFabricating/Button10Fabricating");
             run.Steps(20);
-            Assert.Single(Hero.BeadInventoryList);
+            Assert.Equal(40, Hero.BeadPowder);
         }
     }
 
