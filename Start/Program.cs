@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public static class Program
+public static partial class Program
 {
 	/// <summary>dotnet run --project Start -- [frames]: the servers' stand-ins, the scenes, the intro, and frames until Application.Quit or the count.</summary>
 	public static int Main(string[] args)
@@ -38,6 +38,7 @@ public static class Program
 	/// <summary>Each scene the code loads: its root object and the view it holds, with the inspector fields the code reads.</summary>
 	internal static void RegisterScenes(string sPhotonAddress)
 	{
+		DeclarePlaceholders();
 		EngineHost.RegisterScene("Intro", () =>
 		{
 			GameObject go = new GameObject("Intro");
@@ -65,6 +66,11 @@ public static class Program
 			// GameUI 가 이름으로 찾는 이 씬의 뿌리들 (the roots of this scene that GameUI finds by name)
 			foreach (string sRoot in new[] { "Canvas", "UI Camera", "UI Camera2", "PanelTouch", "PanelChapterOpen", "PanelMenuActivation" })
 				new GameObject(sRoot);
+			// UI 씬의 EventSystem: 누름과 씬 바꾸기가 쓴다 (the UI scene's event system, which presses and scene changes use)
+			new GameObject("EventSystem").AddComponent<EventSystem>();
+			// 씬이 정한 인스펙터 값: 부 퀘스트 넘기기의 내용 (the inspector field the scene sets: the sub-quest swipe's content)
+			Transform questScroll = GameObject.Find("Canvas/PanelQuest/ImageQuestScroll").transform;
+			questScroll.gameObject.AddComponent<SlowSwipeCircularScroll>().content = (RectTransform)questScroll.Find("List");
 			AddModalPanel();
 			RegisterGameScenes();
 		});

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine.SceneManagement;
 
@@ -34,6 +35,11 @@ namespace UnityEngine
 		static readonly List<string> s_sceneNames = new List<string>();
 		static readonly Dictionary<string, Action> s_sceneBuilders = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<string, Action<Object>> s_assetBuilders = new Dictionary<string, Action<Object>>();
+		static readonly List<Regex> s_notHeld = new List<Regex>();
+		internal static readonly List<Type> s_notHeldScripts = new List<Type>();
+		static KeyCode s_key;
+		static int s_keyFrame = -1;
 		static List<GameObject> s_objects = new List<GameObject>();
 		static List<Coroutine> s_coroutines = new List<Coroutine>();
 		static List<Invocation> s_invokes = new List<Invocation>();
@@ -61,11 +67,45 @@ namespace UnityEngine
 			s_sceneBuilders[name] = build;
 		}
 
+		/// <summary>What an asset of that name (a prefab, or a bundle and the assets it holds) holds, built by the start when the asset is first loaded.</summary>
+		public static void RegisterAsset(string name, Action<Object> build)
+		{
+			s_assetBuilders[name] = build;
+		}
+
+		/// <summary>
+		/// What the placeholders don't hold, as the real scenes and prefabs don't: the children and roots, as
+		/// path tails (regular expressions), that the code builds itself or another scene holds. A lookup of
+		/// one answers null until it is there.
+		/// </summary>
+		public static void NotHeld(params string[] paths)
+		{
+			foreach (string path in paths)
+				s_notHeld.Add(new Regex("(^|/)(" + path + ")$"));
+		}
+
+		/// <summary>A script that no placeholder holds but the registered assets that add it.</summary>
+		public static void NotHeld(Type script)
+		{
+			s_notHeldScripts.Add(script);
+		}
+
+		/// <summary>The key is down during the next frame.</summary>
+		public static void PressKey(KeyCode key)
+		{
+			s_key = key;
+			s_keyFrame = s_frame + 1;
+		}
+
 		/// <summary>An empty world: no objects, scenes, builders, pending work; time at zero.</summary>
 		public static void Reset()
 		{
 			s_sceneNames.Clear();
 			s_sceneBuilders.Clear();
+			s_assetBuilders.Clear();
+			s_notHeld.Clear();
+			s_notHeldScripts.Clear();
+			s_keyFrame = -1;
 			s_objects = new List<GameObject>();
 			s_coroutines = new List<Coroutine>();
 			s_invokes = new List<Invocation>();
@@ -172,6 +212,27 @@ namespace UnityEngine
 			return new GameObject(name, true, true, typeof(RectTransform));
 		}
 
+		internal static void BuildAsset(string name, Object asset)
+		{
+			Action<Object> build;
+			if (s_assetBuilders.TryGetValue(name, out build))
+				build(asset);
+		}
+
+		// 빈 자리가 그 이름을 가지는가: parent 가 null 이면 뿌리 (whether a placeholder holds that child; a root when parent is null)
+		internal static bool Holds(Transform parent, string name)
+		{
+			string path = name;
+			for (Transform t = parent; t != null; t = t.m_parent)
+				path = t.name + "/" + path;
+			return !s_notHeld.Exists(r => r.IsMatch(path));
+		}
+
+		internal static bool KeyDown(KeyCode key)
+		{
+			return key == s_key && s_keyFrame == s_frame;
+		}
+
 		internal static Transform CreatePlaceholderChild(Transform parent, string name)
 		{
 			GameObject go = new GameObject(name, true, parent.m_gameObject.m_asset, typeof(RectTransform));
@@ -214,9 +275,9 @@ namespace UnityEngine
 				if (found == null || go.m_transform.m_parent == null && (found.m_transform.m_parent != null || LoadedScenes.IndexOf(go.m_scene) > LoadedScenes.IndexOf(found.m_scene)))
 					found = go;
 			}
-			// 씬은 만들어지지 않았다: 없는 것은 빈 자리로; 꺼진 것은 엔진처럼 찾지 못한다
-			// (an unwritten scene holds what is asked for; an inactive one is not found, as in the engine)
-			if (found == null && inactive)
+			// 씬은 만들어지지 않았다: 없는 것은 빈 자리로; 꺼진 것과 빈 자리에 없는 것은 엔진처럼 찾지 못한다
+			// (an unwritten scene holds what is asked for; an inactive one, or one no placeholder holds, is not found, as in the engine)
+			if (found == null && (inactive || !Holds(null, first)))
 				return null;
 			if (found == null)
 				found = new GameObject(first, true, false, typeof(RectTransform));

@@ -81,7 +81,7 @@ namespace UnityEngine
 			foreach (Component c in m_components)
 				if (type.IsInstanceOfType(c) && !c.m_destroyed)
 					return c;
-			if (m_placeholder)
+			if (m_placeholder && !EngineHost.s_notHeldScripts.Contains(type))
 				return EngineHost.AddBlank(this, type);
 			return null;
 		}

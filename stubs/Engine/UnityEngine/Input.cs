@@ -1,4 +1,4 @@
-// Stand-in for the engine's input (UnityEngine.Input, Touch, KeyCode...): there is no screen, so nothing is pressed or touched.
+// Stand-in for the engine's input (UnityEngine.Input, Touch, KeyCode...): there is no screen, so nothing is touched, and a key is down only for the frame the host presses it (EngineHost.PressKey).
 namespace UnityEngine
 {
 	public enum KeyCode
@@ -23,7 +23,7 @@ namespace UnityEngine
 
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetKey(KeyCode key) { return false; }
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return EngineHost.KeyDown(key); }
 		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static float GetAxis(string axisName) { return 0f; }

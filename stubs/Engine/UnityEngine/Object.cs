@@ -107,9 +107,13 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
+		// 그 형의 배열 (an array of that type, as the engine's)
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			return new List<Object>(EngineHost.FindObjects(type)).ToArray();
+			List<Object> list = new List<Object>(EngineHost.FindObjects(type));
+			Object[] found = (Object[])Array.CreateInstance(type, list.Count);
+			list.CopyTo(found);
+			return found;
 		}
 	}
 }

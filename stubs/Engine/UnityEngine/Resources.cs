@@ -1,4 +1,4 @@
-// Stand-in for the engine's assets (Resources, AssetBundle, TextAsset, Font...): the art is not here, so every asset asked for is a blank placeholder.
+// Stand-in for the engine's assets (Resources, AssetBundle, TextAsset, Font...): the art is not here, so every asset asked for is a blank placeholder, holding what the start says it holds (EngineHost.RegisterAsset); a bundle loaded whole gives the assets asked of it by name.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -60,6 +60,7 @@ namespace UnityEngine
 				return null;
 			asset.name = name;
 			cache[key] = asset;
+			EngineHost.BuildAsset(path, asset);
 			return asset;
 		}
 
@@ -98,9 +99,19 @@ namespace UnityEngine
 			return new AssetBundleRequest { asset = asset, allAssets = new[] { asset }, m_done = true };
 		}
 
-		public T[] LoadAllAssets<T>() where T : Object { return new T[0]; }
+		// 통째로 읽으면 이름으로 물어 본 것들 (loaded whole, a bundle gives the assets asked of it by name, the start's among them)
+		public T[] LoadAllAssets<T>() where T : Object { return Array.ConvertAll(LoadAll(typeof(T)), asset => (T)asset); }
 
-		public AssetBundleRequest LoadAllAssetsAsync<T>() { return new AssetBundleRequest { allAssets = new Object[0], m_done = true }; }
+		public AssetBundleRequest LoadAllAssetsAsync<T>() { return new AssetBundleRequest { allAssets = LoadAll(typeof(T)), m_done = true }; }
+
+		Object[] LoadAll(Type type)
+		{
+			List<Object> list = new List<Object>();
+			foreach (Object asset in m_assets.Values)
+				if (type.IsInstanceOfType(asset) && asset)
+					list.Add(asset);
+			return list.ToArray();
+		}
 	}
 
 	public static class Caching

@@ -175,7 +175,7 @@ namespace UnityEngine
 				}
 				if (next == null)
 				{
-					if (!t.m_gameObject.m_placeholder)
+					if (!t.m_gameObject.m_placeholder || !EngineHost.Holds(t, part))
 						return null;
 					next = EngineHost.CreatePlaceholderChild(t, part);
 				}

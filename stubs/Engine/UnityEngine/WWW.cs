@@ -132,7 +132,10 @@ namespace UnityEngine
 			get
 			{
 				if (m_assetBundle == null && m_done && m_error == null)
+				{
 					m_assetBundle = new AssetBundle { name = m_url.Substring(m_url.LastIndexOf('/') + 1) };
+					EngineHost.BuildAsset(m_assetBundle.name, m_assetBundle);
+				}
 				return m_assetBundle;
 			}
 		}

@@ -1,4 +1,5 @@
-// Stand-in for the engine's UnityEngine.Events: listener lists that run their listeners when invoked.
+// Stand-in for the engine's UnityEngine.Events: listener lists that run their listeners when invoked,
+// but those whose target object has been destroyed.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -6,6 +7,16 @@ namespace UnityEngine.Events
 	public delegate void UnityAction();
 
 	public delegate void UnityAction<T0>(T0 arg0);
+
+	static class Listener
+	{
+		// 대상이 부서진 리스너는 불리지 않는다 (a listener whose target is a destroyed object is skipped)
+		internal static bool Alive(System.Delegate call)
+		{
+			Object target = call.Target as Object;
+			return (object)target == null || target;
+		}
+	}
 
 	public class UnityEvent
 	{
@@ -30,7 +41,8 @@ namespace UnityEngine.Events
 		public void Invoke()
 		{
 			foreach (UnityAction call in m_calls.ToArray())
-				call();
+				if (Listener.Alive(call))
+					call();
 		}
 	}
 
@@ -56,7 +68,8 @@ namespace UnityEngine.Events
 		public void Invoke(T0 arg0)
 		{
 			foreach (UnityAction<T0> call in m_calls.ToArray())
-				call(arg0);
+				if (Listener.Alive(call))
+					call(arg0);
 		}
 	}
 }

@@ -1,0 +1,46 @@
+// The start's part of what the unwritten scenes and prefabs hold (see ../shared/DESIGN.md, "The engine
+// stand-in"): what their blank placeholders don't hold, and what some assets hold, where the code relies on it.
+using System;
+using UnityEngine;
+
+public static partial class Program
+{
+	/// <summary>What the placeholders hold where the code's lookups and counts rely on it.</summary>
+	static void DeclarePlaceholders()
+	{
+		// 코드가 스스로 만들고 나서 찾는 자식과 뿌리, 다른 씬의 뿌리: 만들어지기 전에는 없다
+		// (children and roots the code builds itself and then looks for, and another scene's root: not there before)
+		EngineHost.NotHeld(
+			"GameUI",
+			"npcHUD_\\d+",
+			"ImageQuestScroll/List/ImageQuest\\d",
+			"PanelPopupCharacter/PopupBackground/Display\\d+",
+			"PanelPopup(Growth|Quest|GachaShop|DailyExchangeShop|Vip|Reward)/PopupBackground/Displays/Display\\d+",
+			"PanelPopupLuxuryShop/PopupBackground/Displays/Display(0|[2-9]|\\d\\d+)",
+			"PanelPopupVarietyShop/PopupBackground/Displays/Display[1-9]\\d*",
+			"(InvenItem|WarehouseItem)\\d\\d\\d",
+			"PanelPopupWarehouse[^/]*/(PopupGoldManagement|PopupGoldInput|PopupEquipmentInfo|PopupExtendSlot)",
+			"PanelPopupDeal[^/]*/(PopupDealRequested|PopupDealRequest|PopupDealInventory|PopupEquipmentInfo|PopupGoldInput)");
+
+		// 자기 영웅의 모델만 PlayerControl 을, 영웅 모델들만 CPlayerObject 를 가진다: 인트로의 영웅들은 둘 다 없다
+		// (only the player's own models hold a PlayerControl, and only the heroes' models a CPlayerObject; the intro's heroes hold neither)
+		EngineHost.NotHeld(typeof(PlayerControl));
+		EngineHost.NotHeld(typeof(CPlayerObject));
+		for (int i = 1; i <= 3; i++)
+		{
+			EngineHost.RegisterAsset("Avatar/Player0" + i, model => ((GameObject)model).AddComponent<PlayerControl>().gameObject.AddComponent<CPlayerObject>());
+			EngineHost.RegisterAsset("Avatar/Player1" + i, model => ((GameObject)model).AddComponent<CPlayerObject>());
+		}
+
+		// 토스트 번들은 토스트 종류마다 하나씩 (the toast bundle holds a toast of each kind)
+		EngineHost.RegisterAsset("gui_toast", bundle =>
+		{
+			foreach (int nType in Enum.GetValues(typeof(ToastType)))
+				((AssetBundle)bundle).LoadAsset<GameObject>("Toast" + nType.ToString("00"));
+		});
+
+		// 친구 창의 쪽들: 다섯 명씩, 최대 친구 수만큼 (the friend popup's pages, five cards each, for the most friends a hero may have)
+		EngineHost.RegisterAsset(Config.BUNDLE_ASSET_NAME.PanelPopupFriend, popup =>
+			((GameObject)popup).transform.Find("PopupBackground/Display/ScrollView/Viewport/Content").GetChild(Config.instance.GameConfig.MaxFriendCount / 5 - 1));
+	}
+}
