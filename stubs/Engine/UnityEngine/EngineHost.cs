@@ -1,4 +1,4 @@
-// Stand-in for the engine's own player loop (stand-in only): scene builders, frames, the live objects.
+// Stand-in for the engine's own player loop (stand-in only): scene and asset builders, what placeholders hold, frames, key presses, the live objects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
