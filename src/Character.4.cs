@@ -31,7 +31,7 @@ public partial class Character
 	public bool AutoQuest { get; set; }
 	public bool AutoDailyQuest { get; set; }
 	public bool AutoSuppressionQuest { get; set; }
-	public int AutomoveContinentId { get; set; }
+	public int AutomoveContinentId { get; set; } = -1;
 	public Vector3 AutomovePosition { get; set; }
 	public float AutoMoveStoppingDistance { get; set; }
 	public bool AutoMoveEndFly { get; set; }
