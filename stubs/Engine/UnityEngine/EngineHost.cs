@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-	public static class EngineHost
+	public static partial class EngineHost
 	{
 		sealed class Invocation
 		{
@@ -118,6 +118,7 @@ namespace UnityEngine
 			foreach (Object agent in FindObjects(typeof(NavMeshAgent)))
 				if (((NavMeshAgent)agent).enabled)
 					((NavMeshAgent)agent).Tick(Time.deltaTime);
+			StepModels();
 			RunInvokes();
 			ResumeCoroutines(null);
 			SendToStarted("LateUpdate");

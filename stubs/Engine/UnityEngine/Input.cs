@@ -16,8 +16,50 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		public static Touch[] touches { get { return new Touch[0]; } }
-		public static int touchCount { get { return 0; } }
+		static Touch[] s_touches = new Touch[0];
+		static GameObject s_pressed;
+
+		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
+		public static int touchCount { get { return s_touches.Length; } }
+
+		// 호스트의 손가락: 객체를 누르고, 끌고, 뗀다 (stand-in only: the host's finger presses the object, is dragged and lifted; the
+		// object's scripts get the pointer events and Input.touches holds the finger meanwhile)
+		public static void Press(GameObject target, float x, float y)
+		{
+			s_pressed = target;
+			s_touches = new[] { new Touch { fingerId = 0, position = new Vector2(x, y) } };
+			foreach (EventSystems.IPointerDownHandler handler in Handlers<EventSystems.IPointerDownHandler>())
+				handler.OnPointerDown(PointerEvent());
+		}
+
+		public static void Drag(float x, float y)
+		{
+			Vector2 position = new Vector2(x, y);
+			s_touches = new[] { new Touch { fingerId = 0, position = position, deltaPosition = position - s_touches[0].position } };
+		}
+
+		public static void Release()
+		{
+			foreach (EventSystems.IPointerUpHandler handler in Handlers<EventSystems.IPointerUpHandler>())
+				handler.OnPointerUp(PointerEvent());
+			s_touches = new Touch[0];
+			s_pressed = null;
+		}
+
+		static System.Collections.Generic.List<T> Handlers<T>()
+		{
+			System.Collections.Generic.List<T> list = new System.Collections.Generic.List<T>();
+			foreach (Component c in s_pressed.m_components)
+				if (c is T && !c.m_destroyed)
+					list.Add((T)(object)c);
+			return list;
+		}
+
+		static EventSystems.PointerEventData PointerEvent()
+		{
+			return new EventSystems.PointerEventData(EventSystems.EventSystem.current) { position = s_touches[0].position };
+		}
+
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static bool anyKeyDown { get { return false; } }
 

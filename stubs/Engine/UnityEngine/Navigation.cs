@@ -1,4 +1,5 @@
-// Stand-in for the engine's navigation (NavMeshAgent, NavMesh): the whole ground is walkable; an agent moves straight toward its destination at its speed.
+// Stand-in for the engine's navigation (NavMeshAgent, NavMesh): the whole ground is walkable; an agent moves straight toward its destination at its speed,
+// or, without a path, by the velocity the code gives it for the frame.
 namespace UnityEngine
 {
 	public enum NavMeshPathStatus
@@ -116,11 +117,16 @@ namespace UnityEngine
 
 		public void Move(Vector3 offset) { transform.position += offset; }
 
-		// 한 프레임 이동: 목적지까지 곧게 (called by the player loop each frame)
+		// 한 프레임 이동: 목적지까지 곧게, 길이 없으면 주어진 속도로 그 프레임만 (called by the player loop each frame: straight to the
+		// destination; without a path, by the velocity given, for that frame)
 		internal void Tick(float deltaTime)
 		{
 			if (!hasPath)
+			{
+				transform.position += velocity * deltaTime;
+				velocity = Vector3.zero;
 				return;
+			}
 			Vector3 position = transform.position;
 			Vector3 toTarget = m_destination - position;
 			float distance = toTarget.magnitude;

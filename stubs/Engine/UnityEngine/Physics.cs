@@ -1,5 +1,8 @@
-// Stand-in for the engine's physics (colliders, rays, layers): shapes held as values; no collision is simulated.
+// Stand-in for the engine's physics (colliders, rays, layers): shapes held as values; no collision is simulated, but a trigger
+// reached (boxes around the colliders meet, one of the two with a Rigidbody) calls OnTriggerEnter and OnTriggerExit on both sides.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -54,17 +57,24 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
+
+		// 월드 축에 나란한 상자의 반 크기 (the half size of the box around it, along the world's axes)
+		internal virtual Vector3 Extents { get { return Vector3.zero; } }
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 size { get; set; } = Vector3.one;
+
+		internal override Vector3 Extents { get { return Vector3.Scale(size, transform.lossyScale) * 0.5f; } }
 	}
 
 	public class CapsuleCollider : Collider
 	{
 		public float radius { get; set; } = 0.5f;
 		public float height { get; set; } = 2f;
+
+		internal override Vector3 Extents { get { return Vector3.Scale(new Vector3(radius, Mathf.Max(height * 0.5f, radius), radius), transform.lossyScale); } }
 	}
 
 	public class Rigidbody : Component
@@ -74,6 +84,80 @@ namespace UnityEngine
 
 	public static class Physics
 	{
+		static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
+
+		// 한 프레임: 만난 트리거와 떠난 트리거를 알린다 (one frame, called by the player loop: the pairs with a trigger that began or
+		// ceased to meet are told)
+		internal static void Tick()
+		{
+			List<Collider> colliders = new List<Collider>();
+			foreach (Object o in EngineHost.FindObjects(typeof(Collider)))
+				if (((Collider)o).enabled)
+					colliders.Add((Collider)o);
+			HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+			for (int i = 0; i < colliders.Count; i++)
+			{
+				for (int j = i + 1; j < colliders.Count; j++)
+				{
+					Collider a = colliders[i], b = colliders[j];
+					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && (HasBody(a) || HasBody(b)) && Meet(a, b))
+						touching.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
+				}
+			}
+			HashSet<(Collider, Collider)> before = s_touching;
+			s_touching = touching;
+			foreach ((Collider, Collider) pair in touching)
+				if (!before.Contains(pair))
+					Tell(pair, "OnTriggerEnter");
+			foreach ((Collider, Collider) pair in before)
+				if (!touching.Contains(pair) && colliders.Contains(pair.Item1) && colliders.Contains(pair.Item2))
+					Tell(pair, "OnTriggerExit");
+		}
+
+		static bool HasBody(Collider c)
+		{
+			for (Transform t = c.transform; t != null; t = t.parent)
+				foreach (Component component in t.gameObject.m_components)
+					if (component is Rigidbody && !component.m_destroyed)
+						return true;
+			return false;
+		}
+
+		static bool Meet(Collider a, Collider b)
+		{
+			Vector3 d = a.transform.position - b.transform.position, ea = a.Extents, eb = b.Extents;
+			return Mathf.Abs(d.x) <= ea.x + eb.x && Mathf.Abs(d.y) <= ea.y + eb.y && Mathf.Abs(d.z) <= ea.z + eb.z;
+		}
+
+		static void Tell((Collider, Collider) pair, string message)
+		{
+			SendToScripts(pair.Item1.gameObject, message, type => pair.Item2);
+			if (pair.Item1 && pair.Item2)
+				SendToScripts(pair.Item2.gameObject, message, type => pair.Item1);
+		}
+
+		// 객체의 스크립트마다 그 이름의 메서드를, 그 인자 형에 맞는 값으로 (each script of the object that has the method, given the value
+		// for the type of its parameter, if it takes one)
+		internal static void SendToScripts(GameObject go, string methodName, Func<Type, object> argument)
+		{
+			foreach (Component c in go.m_components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				MethodInfo method = mb == null || mb.m_destroyed ? null : EngineHost.FindMethod(mb.GetType(), methodName);
+				if (method == null)
+					continue;
+				ParameterInfo[] ps = method.GetParameters();
+				try
+				{
+					method.Invoke(mb, ps.Length == 0 ? null : new[] { argument(ps[0].ParameterType) });
+				}
+				catch (TargetInvocationException e)
+				{
+					Debug.Exception(e.InnerException);
+				}
+			}
+		}
+
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = new RaycastHit();

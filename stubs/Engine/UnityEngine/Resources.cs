@@ -59,6 +59,7 @@ namespace UnityEngine
 			if (asset == null)
 				return null;
 			asset.name = name;
+			EngineHost.BuildAsset(path, asset);
 			cache[key] = asset;
 			return asset;
 		}
