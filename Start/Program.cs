@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public static class Program
+public static partial class Program
 {
 	/// <summary>dotnet run --project Start -- [frames]: the servers' stand-ins, the scenes, the intro, and frames until Application.Quit or the count.</summary>
 	public static int Main(string[] args)
@@ -80,6 +80,7 @@ public static class Program
 	static void RegisterGameScenes()
 	{
 		Config config = Config.instance;
+		RegisterModels();
 		Register<Town>("Town", true);
 		foreach (Continent continent in config.ContinentList)
 		{
@@ -109,13 +110,13 @@ public static class Program
 		Register<AnkouTombView>(config.AnkouTomb?.SceneName);
 		Register<BossAnnihilationView>(config.BossAnnihilation?.SceneName);
 		Register<TradeShipView>(config.TradeShip?.SceneName);
-		Register<CursedDockView>("CursedDock");
+		RegisterCursedDock();
 		Register<GoldDungeonView>("GoldDungeon");
 		Register<ExpDungeonView>("a01_pvp_01");
 		Register<GouthanMineView>("Madrigal");
 	}
 
-	/// <summary>A scene of that name holding the view; a field (town, region) also holds a portal, tagged as the code finds it.</summary>
+	/// <summary>A scene of that name holding the view; a field (town, region) also holds its portals.</summary>
 	static void Register<T>(string sName, bool bPortal = false) where T : View
 	{
 		if (string.IsNullOrEmpty(sName))
@@ -124,7 +125,7 @@ public static class Program
 		{
 			new GameObject(sName).AddComponent<T>();
 			if (bPortal)
-				new GameObject("Portal").tag = "Portal";
+				AddPortals(sName);
 		});
 	}
 }

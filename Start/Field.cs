@@ -1,0 +1,118 @@
+// The start's part for moving, fighting and portals (see ../shared/DESIGN.md, "The start"): what the heroes' and the monsters'
+// models hold (the animator states that the code names, with their behaviours, tags and animation events; a monster's collider,
+// tag and layer), the portals of the town and the regions as the code reads them, and the cursed dock's NPC and monsters.
+using UnityEngine;
+
+public static partial class Program
+{
+	const float AttackLength = 0.6f;
+	const float SkillLength = 1f;
+
+	/// <summary>The models of the heroes and of the game data's monsters (loaded by then), declared before they are first loaded.</summary>
+	static void RegisterModels()
+	{
+		foreach (DefaultCharacter character in Config.instance.DefaultCharacterList)
+		{
+			int nCharacterId = character.CharacterId;
+			string sController = "Animation/" + nCharacterId + "/HeroController_Default";
+			EngineHost.RegisterAsset(sController, asset => DeclareHeroStates((RuntimeAnimatorController)asset, nCharacterId));
+			// 자기 영웅의 모델과 다른 영웅들의 모델, 둘 다 트리거에 닿는 몸 (the hero's own model and the other heroes', bodies that reach triggers)
+			foreach (string sModel in new[] { "Avatar/Player0" + nCharacterId, "Avatar/Player1" + nCharacterId })
+			{
+				EngineHost.RegisterAsset(sModel, asset =>
+				{
+					GameObject model = (GameObject)asset;
+					model.AddComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>(sController);
+					model.AddComponent<CapsuleCollider>();
+					model.AddComponent<Rigidbody>().useGravity = false;
+				});
+			}
+		}
+		RuntimeAnimatorController monsterController = MonsterStates();
+		foreach (Monster monster in Config.instance.MonsterList)
+		{
+			EngineHost.RegisterAsset("mon_" + monster.MonsterCharacterId.ToString("000#"), asset =>
+			{
+				GameObject model = (GameObject)asset;
+				model.tag = "Mob";
+				model.layer = LayerMask.NameToLayer("Mob");
+				model.AddComponent<CapsuleCollider>();
+				model.AddComponent<Animator>().runtimeAnimatorController = monsterController;
+				model.AddComponent<MonsterModel>();
+			});
+		}
+	}
+
+	/// <summary>
+	/// A hero's states: dead and riding while their bools hold, the four attacks (attack1–4 lead to attack0–3) and the five
+	/// skills, each sending its hit event halfway, running, and idle. The skill state of trigger n sends the id of the
+	/// character's skill that fires it (HeroSkillId mod 5, 0 read as 5).
+	/// </summary>
+	static void DeclareHeroStates(RuntimeAnimatorController controller, int nCharacterId)
+	{
+		controller.AddState("dead", "Dead", "dead", AnimatorControllerParameterType.Bool, 0f);
+		controller.AddState("ride", "Ride", "ride", AnimatorControllerParameterType.Bool, 0f, typeof(CVehicleState));
+		for (int i = 0; i < 4; i++)
+		{
+			controller.AddState("attack" + i, "attack", "attack" + (i + 1), AnimatorControllerParameterType.Trigger, AttackLength, typeof(CAttackState))
+				.events.Add(new AnimationEvent { time = AttackLength / 2, functionName = "AttackEvent", intParameter = i });
+		}
+		for (int n = 1; n <= 5; n++)
+		{
+			AnimatorState skill = controller.AddState("skill" + n, "attack", "skill" + n, AnimatorControllerParameterType.Trigger, SkillLength, typeof(CSkillState));
+			foreach (HeroSkill heroSkill in Config.instance.HeroSkillList)
+				if (heroSkill.HeroId == nCharacterId && (heroSkill.HeroSkillId + 4) % 5 + 1 == n)
+					skill.events.Add(new AnimationEvent { time = SkillLength / 2, functionName = "SkillEvent", intParameter = heroSkill.HeroSkillId });
+		}
+		controller.AddState("run", "Move", "run", AnimatorControllerParameterType.Bool, 0f);
+		controller.AddState("idle", "Idle", null, 0, 0f);
+	}
+
+	/// <summary>A monster's states: dead for good, its attack and its skill, each sending its hit event halfway, running, and idle.</summary>
+	static RuntimeAnimatorController MonsterStates()
+	{
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.AddState("dead", "Dead", "dead", AnimatorControllerParameterType.Trigger, 0f);
+		controller.AddState("attack", "attack", "attack1", AnimatorControllerParameterType.Trigger, 1f, typeof(CMonsterAttackState))
+			.events.Add(new AnimationEvent { time = 0.5f, functionName = "AttackEvent" });
+		controller.AddState("skill", "attack", "skill1", AnimatorControllerParameterType.Trigger, SkillLength, typeof(CMonsterSkillState))
+			.events.Add(new AnimationEvent { time = SkillLength / 2, functionName = "SkillEffectEvent" });
+		controller.AddState("run", "Move", "run", AnimatorControllerParameterType.Bool, 0f);
+		controller.AddState("idle", "Idle", null, 0, 0f);
+		return controller;
+	}
+
+	/// <summary>A field scene's portals, where the game data puts them: triggers tagged "Portal", named "Portal:id" as the code parses them.</summary>
+	static void AddPortals(string sSceneName)
+	{
+		int nContinentId = sSceneName == "Town" ? 0 : int.Parse(sSceneName.Split('_')[1]);
+		foreach (Portal portal in Config.instance.ContinentList.Find(a => a.ContinentId == nContinentId).PortalList)
+		{
+			GameObject go = new GameObject("Portal:" + portal.PotalId);
+			go.tag = "Portal";
+			go.transform.position = new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition);
+			BoxCollider trigger = go.AddComponent<BoxCollider>();
+			trigger.isTrigger = true;
+			trigger.size = new Vector3(6f, 4f, 6f);
+		}
+	}
+
+	/// <summary>The cursed dock: its view, and the NPC that its monsters chase.</summary>
+	static void RegisterCursedDock()
+	{
+		EngineHost.RegisterScene("CursedDock", () =>
+		{
+			new GameObject("CursedDock").AddComponent<CursedDockView>();
+			new GameObject("CursedDockNpc").AddComponent<CCursedDockNpcControl>();
+		});
+	}
+}
+
+/// <summary>A monster model's script, as the scene it is made in has it: the cursed dock's monsters chase its NPC, the others are the field's.</summary>
+sealed class MonsterModel : MonoBehaviour
+{
+	void Awake()
+	{
+		gameObject.AddComponent(FindObjectOfType<CursedDockView>() != null ? typeof(CCursedDockMonsterObject) : typeof(CMonsterObject));
+	}
+}
