@@ -21,14 +21,16 @@ public class FieldJobTests
             CPlayerObject hero = controller.FindPlayer();
             Animator animator = hero.GetComponent<Animator>();
 
+            // The server's killing hit waits for the hero's attack: its hit event deals it, before the view's own delayed removal.
+            run.Servers.Push((ServerEventName)(1 + (short)GameSE.MonsterHit), new SEBMonsterHitEventBody { monsterInstanceId = 1001, maxHP = 100, hitResult = new PDHitResult { attacker = new PDHeroAttacker { accountHeroId = hero.AccountHeroData.AccountHeroId }, damage = 100, hpDamage = 100, position = position, removedAbnormalStateEffects = new long[0] } });
+            run.StepUntil(() => hero.AttackReceiveBody != null);
+            Assert.True(monster.CompareTag("Mob"));
+
             // The attack button: the nearest mob becomes the target and the attack state plays.
             GameObject.Find("Canvas").transform.Find("PanelMenuRightBottom2/ButtonAction").GetComponent<Button>().onClick.Invoke();
             run.StepUntil(() => animator.GetCurrentAnimatorStateInfo(0).IsTag("attack"), 10);
             Assert.Same(monster, hero.playerControl.Target);
             Assert.True(hero.playerControl.Attack);
-
-            // The server's killing hit is dealt by the attack's hit event, before the view's own delayed removal.
-            run.Servers.Push((ServerEventName)(1 + (short)GameSE.MonsterHit), new SEBMonsterHitEventBody { monsterInstanceId = 1001, maxHP = 100, hitResult = new PDHitResult { attacker = new PDHeroAttacker { accountHeroId = hero.AccountHeroData.AccountHeroId }, damage = 100, hpDamage = 100, position = position, removedAbnormalStateEffects = new long[0] } });
             run.StepUntil(() => monster.CompareTag("Dead"), 30);
             Assert.Null(controller.FindMonsterData(1001));
             run.StepUntil(() => !hero.playerControl.m_bAttackButton && !hero.playerControl.Attack, 30);
