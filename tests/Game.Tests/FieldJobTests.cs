@@ -1,3 +1,4 @@
+using System;
 using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
@@ -5,8 +6,16 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class FieldJobTests
+public class FieldJobTests : IDisposable
 {
+    // Config.instance is static: the optional table a run loads is put back as it was for the tests after, as IntroJobTests does.
+    readonly TeamBattlefield m_teamBattlefield = Config.instance.TeamBattlefield;
+
+    public void Dispose()
+    {
+        Config.instance.TeamBattlefield = m_teamBattlefield;
+    }
+
     [Fact]
     public void TheHeroAttacksAMonsterUntilItsHitAndKillAreHandled()
     {
