@@ -23,14 +23,9 @@ public static partial class Program
 			"PanelPopupDeal[^/]*/(PopupDealRequested|PopupDealRequest|PopupDealInventory|PopupEquipmentInfo|PopupGoldInput)");
 
 		// 자기 영웅의 모델만 PlayerControl 을, 영웅 모델들만 CPlayerObject 를 가진다: 인트로의 영웅들은 둘 다 없다
-		// (only the player's own models hold a PlayerControl, and only the heroes' models a CPlayerObject; the intro's heroes hold neither)
+		// (only the player's own models hold a PlayerControl, and only the heroes' models a CPlayerObject; the intro's heroes hold neither; Field.cs declares the models)
 		EngineHost.NotHeld(typeof(PlayerControl));
 		EngineHost.NotHeld(typeof(CPlayerObject));
-		for (int i = 1; i <= 3; i++)
-		{
-			EngineHost.RegisterAsset("Avatar/Player0" + i, model => ((GameObject)model).AddComponent<PlayerControl>().gameObject.AddComponent<CPlayerObject>());
-			EngineHost.RegisterAsset("Avatar/Player1" + i, model => ((GameObject)model).AddComponent<CPlayerObject>());
-		}
 
 		// 토스트 번들은 토스트 종류마다 하나씩 (the toast bundle holds a toast of each kind)
 		EngineHost.RegisterAsset("gui_toast", bundle =>

@@ -86,6 +86,7 @@ public static partial class Program
 	static void RegisterGameScenes()
 	{
 		Config config = Config.instance;
+		RegisterModels();
 		Register<Town>("Town", true);
 		foreach (Continent continent in config.ContinentList)
 		{
@@ -115,13 +116,13 @@ public static partial class Program
 		Register<AnkouTombView>(config.AnkouTomb?.SceneName);
 		Register<BossAnnihilationView>(config.BossAnnihilation?.SceneName);
 		Register<TradeShipView>(config.TradeShip?.SceneName);
-		Register<CursedDockView>("CursedDock");
+		RegisterCursedDock();
 		Register<GoldDungeonView>("GoldDungeon");
 		Register<ExpDungeonView>("a01_pvp_01");
 		Register<GouthanMineView>("Madrigal");
 	}
 
-	/// <summary>A scene of that name holding the view; a field (town, region) also holds a portal, tagged as the code finds it.</summary>
+	/// <summary>A scene of that name holding the view; a field (town, region) also holds its portals.</summary>
 	static void Register<T>(string sName, bool bPortal = false) where T : View
 	{
 		if (string.IsNullOrEmpty(sName))
@@ -130,7 +131,7 @@ public static partial class Program
 		{
 			new GameObject(sName).AddComponent<T>();
 			if (bPortal)
-				new GameObject("Portal").tag = "Portal";
+				AddPortals(sName);
 		});
 	}
 }

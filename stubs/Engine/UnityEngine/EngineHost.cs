@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-	public static class EngineHost
+	public static partial class EngineHost
 	{
 		sealed class Invocation
 		{
@@ -165,6 +165,7 @@ namespace UnityEngine
 			foreach (Object agent in FindObjects(typeof(NavMeshAgent)))
 				if (((NavMeshAgent)agent).enabled)
 					((NavMeshAgent)agent).Tick(Time.deltaTime);
+			StepModels();
 			RunInvokes();
 			ResumeCoroutines(null);
 			SendToStarted("LateUpdate");
@@ -223,7 +224,7 @@ namespace UnityEngine
 		{
 			Action<Object> build;
 			if (s_assetBuilders.TryGetValue(name, out build))
-				build(asset);
+				build(asset is Component ? ((Component)asset).gameObject : asset);
 		}
 
 		// 빈 자리가 그 이름을 가지는가: parent 가 null 이면 뿌리 (whether a placeholder holds that child; a root when parent is null)
