@@ -8,9 +8,9 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public static class Program
+public static partial class Program
 {
-	/// <summary>dotnet run --project Start -- [frames]: the servers' stand-ins, the scenes, the intro, and frames until Application.Quit or the count.</summary>
+	/// <summary>dotnet run --project Start -- [frames] [scene]: the servers' stand-ins, the scenes, the intro (or the scene named), and frames until Application.Quit or the count.</summary>
 	public static int Main(string[] args)
 	{
 		int nFrames = args.Length > 0 ? int.Parse(args[0]) : int.MaxValue;
@@ -19,13 +19,15 @@ public static class Program
 		servers.Start();
 		StageFarmVersionGateServerCommand.apiUrl = servers.GateUrl;
 		NativeApiCommand.apiUrl = servers.NativeUrl;
+		// 버전 게이트를 거치지 않는 캐릭터 모니터의 인증 서버 (the auth server of the character monitor, which asks no version gate)
+		Config.instance.authServerApiUrl = servers.AuthUrl;
 
 		// 실행 사이에 남는 폴더: 두 번째 실행은 저장된 계정과 게임 데이터를 읽는다 (kept between runs)
 		Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "PersistentData");
 		Directory.CreateDirectory(Application.persistentDataPath);
 
 		RegisterScenes(servers.PhotonAddress);
-		SceneManager.LoadScene("Intro");
+		SceneManager.LoadScene(args.Length > 1 ? args[1] : "Intro");
 		GameObject touch = new GameObject("Touch");
 		touch.AddComponent<Touch>();
 		UnityEngine.Object.DontDestroyOnLoad(touch);
@@ -68,6 +70,7 @@ public static class Program
 			AddModalPanel();
 			RegisterGameScenes();
 		});
+		RegisterCharacterMonitor();
 	}
 
 	/// <summary>The scene's alert window (Canvas2/Modal Panel), which ModalPanel.Instance looks for.</summary>
