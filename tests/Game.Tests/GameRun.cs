@@ -15,6 +15,9 @@ public sealed class GameRun : IDisposable
 {
     public readonly Servers.StandIns Servers = new Servers.StandIns();
 
+    // Config.instance is static: the optional table a run loads is put back as it was for the tests after.
+    readonly TeamBattlefield m_teamBattlefield = Config.instance.TeamBattlefield;
+
     GameRun(bool bPlayIntro)
     {
         Servers.Start();
@@ -84,6 +87,7 @@ public sealed class GameRun : IDisposable
     public void Dispose()
     {
         Servers.Stop();
+        Config.instance.TeamBattlefield = m_teamBattlefield;
         Directory.Delete(Application.persistentDataPath, true);
     }
 }
