@@ -32,11 +32,7 @@ public static partial class Program
 			canvas.Find("TouchPanel").gameObject.AddComponent<CharacterMonitorTouchPanel>();
 			Transform panel = canvas.Find("LeftTopPanel");
 			foreach (int nId in s_monitorHeroIds)
-			{
-				// 영웅 모델은 Player 태그를 단다: 미리보기가 그 태그로 찾는다 (the hero models are tagged Player; the skill preview finds the hero by it)
-				Resources.Load<GameObject>("Avatar/Player1" + nId).tag = "Player";
 				AddListener(panel.Find("SetPlayerGroup/CreateHeroButton" + nId), () => monitor.CreateHero(nId));
-			}
 			foreach (string sPanel in new[] { "SetPlayerGroup/SetHeroGearSlotPanel", "CreateMonsterGroup/CreateMonsterPanel", "CreateMonsterGroup/CreateMonsterByCharacterIdPanel" })
 			{
 				InputField field = panel.Find(sPanel + "/InputField").gameObject.AddComponent<InputField>();
@@ -54,11 +50,39 @@ public static partial class Program
 			AddListener(panel.Find("MonsterCreationSectorTitle"), () => monitor.OnClickFoldout("CreateMonsterGroup"));
 			AddListener(panel.Find("SettingsSectorTitle"), () => monitor.OnClickFoldout("SettingsGroup"));
 			AddListener(canvas.Find("AnimatorParameterPanel/Title/Button"), () => monitor.OnClickFoldout("Parameters"));
+			new GameObject("Models").AddComponent<MonitorModels>().m_panel = panel;
+			// 매개변수 줄의 프리팹은 제 컨트롤을 가진다: 만들어질 때 깨어난다 (the parameter row's prefab holds its control, awake when a row is made)
+			EngineHost.RegisterAsset("CharacterMonitor/ParameterAttribute", row => ((GameObject)row).AddComponent<CharacterMonitorParameterControl>());
 		});
+	}
+
+	/// <summary>The models, declared from the game data as in the game's scenes; the heroes' models are tagged Player, by which the skill preview finds the hero.</summary>
+	internal static void DeclareMonitorModels()
+	{
+		RegisterModels();
+		foreach (int nId in s_monitorHeroIds)
+			Resources.Load<GameObject>("Avatar/Player1" + nId).tag = "Player";
 	}
 
 	static void AddListener(Transform button, UnityEngine.Events.UnityAction call)
 	{
 		button.gameObject.AddComponent<Button>().onClick.AddListener(call);
+	}
+}
+
+/// <summary>
+/// The monitor loads the game data itself, after its scene is built: the host declares the models in the frame
+/// the monitor shows its panels (Initialize), before a press can ask for a model.
+/// </summary>
+sealed class MonitorModels : MonoBehaviour
+{
+	internal Transform m_panel;
+
+	void LateUpdate()
+	{
+		if (!m_panel.gameObject.activeSelf)
+			return;
+		Program.DeclareMonitorModels();
+		enabled = false;
 	}
 }
