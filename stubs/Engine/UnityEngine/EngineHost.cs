@@ -236,9 +236,10 @@ namespace UnityEngine
 			return !s_notHeld.Exists(r => r.IsMatch(path));
 		}
 
-		internal static bool KeyDown(KeyCode key)
+		// null: any key (Input.anyKeyDown)
+		internal static bool KeyDown(KeyCode? key)
 		{
-			return key == s_key && s_keyFrame == s_frame;
+			return (key == null || key == s_key) && s_keyFrame == s_frame;
 		}
 
 		internal static Transform CreatePlaceholderChild(Transform parent, string name)

@@ -61,7 +61,7 @@ namespace UnityEngine
 		}
 
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static bool anyKeyDown { get { return false; } }
+		public static bool anyKeyDown { get { return EngineHost.KeyDown(null); } }
 
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetKey(KeyCode key) { return false; }
