@@ -34,9 +34,9 @@ public partial class GameUI : MonoBehaviour
         switch (tHeroItem.Item.ItemType)
         {
             case 1: //Hp물약
-                // The manual HP potion cooldown is measured in real seconds since startup. The
-                // request count is ignored, and only the slot is sent.
-                if (Time.realtimeSinceStartup - _controller.HpPotionTimer >= Config.instance.GameConfig.ManualHpPotionCoolTime)
+                // The manual HP potion's cool time is the seconds left, counted down to -1 once it
+                // has passed. The request count is ignored, and only the slot is sent.
+                if (_controller.HpPotionTimer < 0)
                 {
                     _controller.SendUseHPPotion(nSlotNo);
                 }
