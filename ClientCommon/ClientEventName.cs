@@ -93,6 +93,8 @@ namespace ClientCommon
 		_MonsterAttackHit = 217,
 		_MonsterBeginSkill = 218,
 		_MonsterSkillHit = 219,
+		SoldMarketProduct = 220,
+		WorldBuffUpdated = 221,
 
 		CEBExpDungeonAbandon = ExpDungeonAbandon,
 		CEBExpDungeonExit = ExpDungeonExit,

@@ -72,6 +72,7 @@ public partial class GameUIController
         controller.AddOperationHandler(CommandNames.LimitedProductMasterInfo, new LimitedProductMasterInfoHandler(this));
         controller.AddOperationHandler(CommandNames.BuyProduct, new BuyProductHandler(this));
         controller.AddOperationHandler(CommandNames.BuyLimitedProduct, new BuyLimitedProductHandler(this));
+        controller.AddOperationHandler(CommandNames.BUY_EQUIPMENT_PRODUCT, new BuyEquipmentProductHandler(this));
         // The purchase steps begin, complete, cancel and fail each have their own reply handler. A
         // purchase flow can therefore end on any of the last three.
         controller.AddOperationHandler(CommandNames.PurchaseProductBegin, new PurchaseProductBeginHandler(this));
@@ -83,6 +84,7 @@ public partial class GameUIController
         controller.AddOperationHandler(CommandNames.MagicPowderExchangeProductBuyCountList, new MagicPowderExchangeProductBuyCountListHandler(this));
         controller.AddOperationHandler(CommandNames.MagicPowderExchangeProductBuy, new MagicPowderExchangeProductBuyHandler(this));       
         controller.AddOperationHandler(CommandNames.PickPointExchangeProductBuy, new PickPointExchangeProductBuyHandler(this));
+        controller.AddOperationHandler(CommandNames.PICK_POINT_EXCHANGE_PRODUCT_BUY_COUNT_LIST, new PickPointExchangeProductBuyCountListHandler(this));
         controller.AddOperationHandler(CommandNames.PickCostume, new PickCostumeHandler(this));
         controller.AddOperationHandler(CommandNames.PickTenCostume, new PickTenCostumeHandler(this));
         controller.AddOperationHandler(CommandNames.PickProduct, new PickProductHandler(this));
@@ -201,6 +203,8 @@ public partial class GameUIController
         controller.AddOperationHandler(CommandNames.UseFPPotion, new UseFPPotionHandler(this));
         controller.AddOperationHandler(CommandNames.EnchantMount, new EnchantMountHandler(this));
         controller.AddOperationHandler(CommandNames.EvolveMount, new EvolveMountHandler(this));
+        controller.AddOperationHandler(CommandNames.EQUIP_MOUNT, new EquipMountHandler(this));
+        controller.AddOperationHandler(CommandNames.UnequipMount, new UnEquipMountHandler(this));
         controller.AddOperationHandler(CommandNames.AcquireConstellation, new AcquireConstellationHandler(this));
         controller.AddOperationHandler(CommandNames.AcquireConstellationStep, new AcquireConstellationStepHandler(this));
         controller.AddOperationHandler(CommandNames.FieldOfHonorMatchingRankerList, new FieldOfHonorMatchingRankerListHandler(this));
@@ -402,6 +406,8 @@ public partial class GameUIController
         controller.AddEventSubCodeHandler(EventCodes.HeroGuildJoined, new HeroGuildJoinedEventHandler(this));
         controller.AddEventSubCodeHandler(EventCodes.HeroGuildExited, new HeroGuildExitedEventHandler(this));
         controller.AddEventSubCodeHandler(EventCodes.GameNotice, new GameNoticeEventHandler(this));
+        controller.AddEventSubCodeHandler(EventCodes.WorldBuffUpdated, new WorldBuffUpdatedEventHandler(this));
+        controller.AddEventSubCodeHandler(EventCodes.SoldMarketProduct, new SoldMarketProductEventHandler(this));
 
         // ParticipatePet and UnParticipatePet are also registered as commands above. This
         // registration covers the server-pushed event under the same name and does not replace the
