@@ -1,6 +1,7 @@
 // The start's part for moving, fighting and portals (see ../shared/DESIGN.md, "The start"): what the heroes' and the monsters'
 // models hold (the animator states that the code names, with their behaviours, tags and animation events; a monster's collider,
-// tag and layer), the portals of the town and the regions as the code reads them, and the cursed dock's NPC and monsters.
+// tag and layer), the portals of the town and the regions as the code reads them, the UI scene's field panels and joystick, and the
+// cursed dock's NPC and monsters.
 using UnityEngine;
 
 public static partial class Program
@@ -98,6 +99,18 @@ public static partial class Program
 			trigger.isTrigger = true;
 			trigger.size = new Vector3(6f, 4f, 6f);
 		}
+	}
+
+	/// <summary>
+	/// The UI scene's field controls as it holds them: the skill swap and buff panels hidden until the code opens them, and the
+	/// joystick's background, a quarter of whose width is the stick's reach.
+	/// </summary>
+	static void DeclareFieldPanels()
+	{
+		Transform canvas = GameObject.Find("Canvas").transform;
+		foreach (string sPanel in new[] { "PanelSkill", "PanelBuff" })
+			canvas.Find(sPanel).gameObject.SetActive(false);
+		((RectTransform)canvas.Find("JoystickImg")).sizeDelta = new Vector2(280f, 280f);
 	}
 
 	/// <summary>The cursed dock: its view, and the NPC that its monsters chase.</summary>

@@ -73,6 +73,7 @@ public static partial class Program
 			// 씬이 정한 인스펙터 값: 부 퀘스트 넘기기의 내용 (the inspector field the scene sets: the sub-quest swipe's content)
 			Transform questScroll = GameObject.Find("Canvas/PanelQuest/ImageQuestScroll").transform;
 			questScroll.gameObject.AddComponent<SlowSwipeCircularScroll>().content = (RectTransform)questScroll.Find("List");
+			DeclareFieldPanels();
 			AddModalPanel();
 			RegisterGameScenes();
 		});
