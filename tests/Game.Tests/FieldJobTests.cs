@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
@@ -9,7 +10,7 @@ using Xunit;
 public class FieldJobTests
 {
     [Fact]
-    public void TheHeroAttacksAMonsterUntilItsHitAndKillAreHandled()
+    public void TheHeroAttacksAMonsterWithASkillByAutoBattleAndWithTheAttackButtonUntilItsHitAndKillAreHandled()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -21,6 +22,21 @@ public class FieldJobTests
             CMonsterObject monster = controller.FindMonster(1001);
             CPlayerObject hero = controller.FindPlayer();
             Animator animator = hero.GetComponent<Animator>();
+            Transform canvas = GameObject.Find("Canvas").transform;
+
+            // Skill 0: the skill in slot 0 is cast, and its cool time starts.
+            canvas.Find("PanelMenuRightBottom2/ButtonSkill0").GetComponent<Button>().onClick.Invoke();
+            run.StepUntil(() => animator.GetCurrentAnimatorStateInfo(0).IsName("skill1"), 10);
+            Assert.True(Config.instance.SelectedPlayCharacter.GetAccountHeroSkillBySlotId(0).RemainCoolTime > 0);
+            run.StepUntil(() => !hero.playerControl.Attack && !hero.playerControl.m_bAttackButton, 60);
+
+            // Auto battle: the hero takes the monster for its target and attacks it by itself, until auto is turned off.
+            Toggle auto = canvas.Find("PanelMenuRight/ToggleAuto").GetComponent<Toggle>();
+            auto.isOn = true;
+            run.StepUntil(() => hero.playerControl.Target == monster && animator.GetCurrentAnimatorStateInfo(0).IsTag("attack"), 10);
+            auto.isOn = false;
+            Assert.False(hero.playerControl.m_bAuto);
+            run.StepUntil(() => !hero.playerControl.Attack, 60);
 
             // The server's killing hit waits for the hero's attack: its hit event deals it, before the view's own delayed removal.
             run.Servers.Push((ServerEventName)(1 + (short)GameSE.MonsterHit), new SEBMonsterHitEventBody { monsterInstanceId = 1001, maxHP = 100, hitResult = new PDHitResult { attacker = new PDHeroAttacker { accountHeroId = hero.AccountHeroData.AccountHeroId }, damage = 100, hpDamage = 100, position = position, removedAbnormalStateEffects = new long[0] } });
@@ -28,7 +44,7 @@ public class FieldJobTests
             Assert.True(monster.CompareTag("Mob"));
 
             // The attack button: the nearest mob becomes the target and the attack state plays.
-            GameObject.Find("Canvas").transform.Find("PanelMenuRightBottom2/ButtonAction").GetComponent<Button>().onClick.Invoke();
+            canvas.Find("PanelMenuRightBottom2/ButtonAction").GetComponent<Button>().onClick.Invoke();
             run.StepUntil(() => animator.GetCurrentAnimatorStateInfo(0).IsTag("attack"), 10);
             Assert.Same(monster, hero.playerControl.Target);
             Assert.True(hero.playerControl.Attack);
@@ -43,17 +59,94 @@ public class FieldJobTests
     }
 
     [Fact]
-    public void WalkingIntoThePortalEntersTheRegionItLinksTo()
+    public void TheJoystickMovesTheHeroThenWalkingIntoThePortalEntersTheRegionItLinksTo()
     {
         using (GameRun run = GameRun.InTown())
         {
             run.Steps(30);
+            CPlayerObject hero = TownController.Inst.FindPlayer();
+
+            // The joystick held up and right of its centre: the hero runs that way until it is let go.
+            Input.Press(GameObject.Find("JoystickImg"), 40, 30);
+            run.Steps(30);
+            Assert.True(Vector3.Distance(new Vector3(4, 0, 3), hero.transform.position) < 0.1f);
+            Input.Release();
+            run.StepUntil(() => !hero.Running, 2);
+
             Portal portal = Config.instance.ContinentList.Find(a => a.ContinentId == 0).PortalList[0];
-            TownController.Inst.FindPlayer().playerControl.AutoMoveTarget(0, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
+            hero.playerControl.AutoMoveTarget(0, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
 
             run.StepUntil(() => InGameController.Inst is RegionController && InGameController.Inst.FindPlayer() != null && !GameObject.FindObjectOfType<GameUI>().IsSceneChanging);
             Assert.Equal("Region_01", GameObject.FindObjectOfType<Region>().gameObject.scene.name);
             Assert.Equal(1, Config.instance.SelectedPlayCharacter.ContinentId);
         }
+    }
+
+    [Fact]
+    public void APotionPickedIsUsedOnceInItsCoolTime()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            run.Steps(30);
+            Character hero = Config.instance.SelectedPlayCharacter;
+            GameUI gameUI = GameObject.FindObjectOfType<GameUI>();
+            Transform canvas = GameObject.Find("Canvas").transform;
+
+            // The potion slot held down opens the picker, which lists the stack of potions; the one picked is the manual potion.
+            gameUI.OnPotionPointerDown();
+            gameUI.OpenPotionPopup(1);
+            canvas.Find("PanelPotion/Background/ScrollView/Viewport/Content/Potion1").GetComponent<Button>().onClick.Invoke();
+            run.StepUntil(() => hero.ManualHpPotionId == 1);
+
+            // The potion button uses one; pressed again within the cool time it is refused with a toast.
+            Button potion = canvas.Find("PanelMenuRight/ButtonPotion").GetComponent<Button>();
+            potion.onClick.Invoke();
+            run.StepUntil(() => hero.GetInventoryItemCount(1) == 19);
+            potion.onClick.Invoke();
+            run.StepUntil(() => Toasted("A03_TXT_270"));
+            run.Steps(3);
+            Assert.Equal(19, hero.GetInventoryItemCount(1));
+        }
+    }
+
+    [Fact]
+    public void TheHeroKilledInARegionIsRevivedInPlaceThenInTheTown()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            run.Steps(30);
+            GameUI gameUI = GameObject.FindObjectOfType<GameUI>();
+            TownController.Inst.Teleport(1, Vector3.zero, 0f);
+            run.StepUntil(() => InGameController.Inst is RegionController && InGameController.Inst.FindPlayer() != null && !gameUI.IsSceneChanging);
+            Transform dead = GameObject.Find("Canvas").transform.Find("PanelDeadPopup");
+
+            Action kill = () =>
+            {
+                CPlayerObject hero = InGameController.Inst.FindPlayer();
+                run.Servers.Push((ServerEventName)(1 + (short)GameSE.HeroHit), new SEBHeroHitEventBody { accountHeroId = hero.AccountHeroData.AccountHeroId, hp = 0, maxHP = 200, hitResult = new PDHitResult { attacker = new PDMonsterAttacker { monsterInstanceId = 1001 }, damage = 200, hpDamage = 200, position = new PDVector3(), removedAbnormalStateEffects = new long[0] }, killer = new PDMonsterKiller { type = 2, instanceId = 1001 } });
+                run.StepUntil(() => hero.playerControl.Dead && dead.gameObject.activeSelf);
+            };
+
+            // The dead popup's buttons: revive here (for diamonds: the new hero has no VIP revivals and no revival stone)…
+            kill();
+            gameUI.GoToRevive();
+            run.StepUntil(() => !InGameController.Inst.FindPlayer().playerControl.Dead);
+            Assert.False(dead.gameObject.activeSelf);
+            Assert.True(InGameController.Inst is RegionController);
+            Assert.Equal(200, Config.instance.SelectedPlayCharacter.Hp);
+
+            // …and go to the town, revived there.
+            kill();
+            gameUI.GoToTown();
+            run.StepUntil(() => InGameController.Inst is TownController && InGameController.Inst.FindPlayer() != null && !gameUI.IsSceneChanging);
+            Assert.False(InGameController.Inst.FindPlayer().playerControl.Dead);
+            Assert.Equal(0, Config.instance.SelectedPlayCharacter.ContinentId);
+        }
+    }
+
+    /// <summary>A toast with the client text of that key is up.</summary>
+    static bool Toasted(string sKey)
+    {
+        return GameObject.FindObjectOfType<ToastControl>().GetComponentsInChildren<Text>().Any(t => t.text == Config.instance.Dic[sKey]);
     }
 }
