@@ -19,6 +19,8 @@ public static partial class Program
 			"PanelPopupLuxuryShop/PopupBackground/Displays/Display(0|[2-9]|\\d\\d+)",
 			"PanelPopupVarietyShop/PopupBackground/Displays/Display[1-9]\\d*",
 			"(InvenItem|WarehouseItem)\\d\\d\\d",
+			"PanelPopupCharacter/PopupBackground/Display6/ImageCenterBackground/Constel/(Constel|Steps)",
+			"PanelPopupAssignment/PopupBackground/Display1/Display0/Scroll View/List/\\d+",
 			"PanelPopupWarehouse[^/]*/(PopupGoldManagement|PopupGoldInput|PopupEquipmentInfo|PopupExtendSlot)",
 			"PanelPopupDeal[^/]*/(PopupDealRequested|PopupDealRequest|PopupDealInventory|PopupEquipmentInfo|PopupGoldInput)");
 
