@@ -1,0 +1,225 @@
+using System;
+using ClientCommon;
+using ClientCommon.ServerEventBody;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The hero jobs from the town, as a player presses through them: the buttons the code wires are pressed, the
+/// handlers the scene's menu buttons and the prefabs' page toggles are wired to are called. The hero is the data's new hero.
+/// </summary>
+public class HeroJobTests
+{
+    const string Character = "Canvas/PanelPopupCharacter/PopupBackground/";
+    const string Pet = "Canvas/PanelPopupPet/";
+    const string Quest = "Canvas/PanelPopupQuest/PopupBackground/Displays/";
+    const string Training = "Canvas/PanelPopupTraining/PopupBackground/Display0/ImageBottom/Buttons/";
+    const string Assignment = "Canvas/PanelPopupAssignment/";
+
+    static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
+
+    static GameUI UI { get { return UnityEngine.Object.FindObjectOfType<GameUI>(); } }
+
+    [Fact]
+    public void TheCharacterPagesSpendStatPointsLevelASkillWearACostumeAndTakeAConstellationStepAFameAndAnAchievement()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            Page(run, 0);
+            At(Character + "Display0/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+            StepperControl strength = At(Character + "Display0/DisplayStat/ImageBackground/ImageStrength/Stepper").GetComponent<StepperControl>();
+            // 남은 점수보다 더 줄 수 없다 (no more than the free points can be given)
+            for (int i = 0; i < 6; i++)
+                strength.OnAddValue();
+                        Assert.Equal(Hero.StatPoint, strength.Value);
+            for (int i = 0; i < 4; i++)
+                strength.OnSubstractValue();
+            At(Character + "Display0/DisplayStat/ImageBackground/ImageAgility/Stepper").GetComponent<StepperControl>().OnAddValue();
+            Press(Character + "Display0/DisplayStat/ButtonConfirm");
+            run.StepUntil(() => Hero.StatPoint == 3 && Hero.StatStrength == 1);
+            At(Character + "Display0/DisplayStat/ImageBackground/ImageRemainStat/Toggle").GetComponent<Toggle>().isOn = true;
+            run.StepUntil(() => Hero.StatAutoDistribution);
+
+            Page(run, 3);
+            At(Character + "Display3/ImageCenterBackground/Skills/ToggleSkillItem1").GetComponent<Toggle>().isOn = true;
+            Press(Character + "Display3/ButtonSkillLevelUp");
+            run.StepUntil(() => Hero.AccountHeroSkillList[1].Level == 2);
+
+            Page(run, 2);
+            At(Character + "Display2/ImageBackground/ImageCostumeList/Scroll View/Viewport/Content/ToggleCostume:2401").GetComponent<Toggle>().isOn = true;
+            run.StepUntil(() => Hero.CostumeId == 2401 && Hero.CostumeVisible);
+
+            Page(run, 6);
+            Press(Character + "Display6/ImageCenterBackground/ImageMain/Constels/ButtonConstel01");
+            Press(Character + "Display6/ImageCenterBackground/Constel/ImageCnd/Button");
+            run.StepUntil(() => Config.instance.ConstellationList[0].ConstellationStepList[0].MaxEntryId == 1);
+
+            UI.OnCloseCharacterPopup();
+            UI.OpenHonorPopup();
+            Press("Canvas/PanelPopupHonor/PopupBackground/Section3/ButtonHonor");
+            run.StepUntil(() => Hero.FameId == 1);
+            UI.OnCloseHonorPopup();
+            UI.OpenAchievePopup(0);
+            run.Steps(5);
+            Press("Canvas/PanelPopupAchieve/PopupBackground/Display0/Button");
+            run.StepUntil(() => Hero.AchieveId == 1);
+        }
+    }
+
+    [Fact]
+    public void APetIsEquippedAndLevelledButNotPastItsHeartsOrItsSlotsAndIsRiddenAndUnridden()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            UI.OpenPetPopup();
+            run.Steps(10);
+            string sInventory = Pet + "PopupBackground/Display0/PetInventory/Inventory/Viewport/Content/GameObject/";
+            Press(sInventory + "0");
+            Press(Pet + "PopupPetInfo/BasicOption/Sections/ButtonSection/ButtonEquip");
+            run.StepUntil(() => Hero.EquippedPetList.Count == 1 && Hero.ActivatedAccountHeroPetId == "00000000-0000-0000-0000-000000000301");
+            // 풀린 자리는 하나뿐이다 (one slot is unlocked)
+            Press(sInventory + "1");
+            Press(Pet + "PopupPetInfo/BasicOption/Sections/ButtonSection/ButtonEquip");
+            Press(Pet + "PopupPetInfo/BasicOption/ButtonClose");
+
+            Press(Pet + "PopupBackground/Display0/PetEquipe/ButtonLevelUp");
+            run.StepUntil(() => Hero.EquippedPetList[0].HeroPet.Level == 2 && Hero.Heart == 90);
+            // 다음 단계는 하트 200 (the next level needs 200 hearts)
+            Press(Pet + "PopupBackground/Display0/PetEquipe/ButtonLevelUp");
+            run.Steps(30);
+            Assert.Equal(2, Hero.EquippedPetList[0].HeroPet.Level);
+            Assert.Single(Hero.EquippedPetList);
+
+            UI.OnClosePetPopup();
+            UI.TogglePetRideButton();
+            run.StepUntil(() => Hero.IsRiding);
+            run.Steps(10);
+            UI.TogglePetRideButton();
+            run.StepUntil(() => !Hero.IsRiding);
+        }
+    }
+
+    [Fact]
+    public void TheDailyAndSuppressionRoundsAreClaimedAfterTheirKillsAndTheMainQuestIsTalkedThroughAndCompleted()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            for (int i = 0; i < 10; i++)
+                run.Servers.Push((ServerEventName)(1 + (short)GameSE.MonsterKill), new SEBMonsterKillEventBody { monsterId = 1, date = DateTime.Today });
+            run.StepUntil(() => Hero.SuppressionQuest.CurrentRound.MonsterKillCount == 10);
+            UI.OpenQuestPopup(1);
+            run.Steps(10);
+            Press(Quest + "Display1/ImageRightBottomBg/ImageCompensations/ButtonNormal");
+            run.StepUntil(() => Hero.DailyQuest.CurrentRound.No == 2);
+            UI.OnCloseQuestPopup();
+            UI.OpenQuestPopup(2);
+            run.Steps(10);
+            Press(Quest + "Display2/ImageRightBottomBg/ButtonCompleteImmediately");
+            run.StepUntil(() => Hero.SuppressionQuest.CurrentRound.No == 2 && Hero.OwnDia == 105);
+            UI.OnCloseQuestPopup();
+
+            UI.OpenNpcTalkPopup();
+            PopupNpcTalkControl talk = UnityEngine.Object.FindObjectOfType<PopupNpcTalkControl>();
+            Button next = At("Canvas/PanelPopupNpcTalk/PopupBackground/ButtonNext").GetComponent<Button>();
+            for (int i = 0; i < Hero.MainQuest.MainQuestDialogueList.Count; i++)
+            {
+                run.StepUntil(() => next.interactable);
+                talk.OnNextScript();
+            }
+            run.Steps(5);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<PopupNpcTalkControl>());
+
+            // 퀘스트 창에서 NPC 에게 간다; 닿으면 보상 창이 열린다 (the quest page takes the hero to the NPC, whose touch opens the reward)
+            UI.OpenQuestPopup(0);
+            run.Steps(10);
+            Press(Quest + "Display0/ImageRightBottomBg/ButtonMoveImmediately");
+            run.StepUntil(() => UnityEngine.Object.FindObjectOfType<PopupQuestRewardControl>() != null);
+            UnityEngine.Object.FindObjectOfType<PopupQuestRewardControl>().OnGetQuestReward();
+            run.StepUntil(() => Hero.MainQuest.MainQuestId == 2);
+            Assert.Equal(4, Hero.MainQuest.Type);
+        }
+    }
+
+    [Fact]
+    public void TrainingIsStartedItsExpTakenAndEnded()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            UI.OpenTrainingPopup();
+            run.Steps(10);
+            Toggle start = At(Training + "Button3").GetComponent<Toggle>();
+            start.isOn = true;
+            run.StepUntil(() => Hero.IsTraining);
+            // 쌓인 수련 시간의 보상은 1 초마다 다시 센다 (the reward of the time trained is counted again each second)
+            run.Steps(40);
+            Press(Training + "Button1");
+            run.StepUntil(() => Hero.Experience == 20 && Hero.CurrentTrainingTime < 600);
+            start.isOn = false;
+            run.StepUntil(() => !Hero.IsTraining);
+        }
+    }
+
+    [Fact]
+    public void AnEssenceGoesInTheBookGrowthIsShownAndYesterdaysTaskRewardIsTakenInGold()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            UI.OpenIllustedPopup();
+            run.Steps(10);
+            Press("Canvas/PanelPopupIllustrated/PopupBackground/Display0/Scroll View/List/Grid0/Continent1/Image");
+            run.Steps(20);
+            Press("Canvas/PanelPopupIllustrated/PopupBackground/Display1/Button");
+            run.StepUntil(() => Config.instance.ContinentList[1].MonsterBookList[0].Count == 3 && Hero.GetInventoryItemCount(2401) == 0);
+            UI.OnCloseIllustratedPopup();
+
+            UI.OpenGrowthPopup();
+            run.Steps(10);
+            string sGrowth = "Canvas/PanelPopupGrowth/PopupBackground/Displays/Display0/ImageBackground/Display0Bottom/Viewport/Content/";
+            Assert.Equal("Growth 9: Squire", At(sGrowth + "Display0Item9/TextGoal").GetComponent<Text>().text);
+            Press(sGrowth + "Display0Item10/ButtonImmediatelyMove");
+            run.StepUntil(() => UnityEngine.Object.FindObjectOfType<PopupAchieveControl>() != null);
+            UI.OnCloseAchievePopup();
+
+            UI.OpenAssignmentPopup();
+            run.Steps(20);
+            At(Assignment + "PopupBackground/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+            // 지난 임무 쪽은 서버의 답이 만든다 (the server's reply builds the past tasks' page)
+            run.Steps(30);
+            At(Assignment + "PopupBackground/Display1/Display0/Scroll View/List/2").GetComponent<Toggle>().isOn = true;
+            Press(Assignment + "PopupBackground/Display1/Buttons/Button0");
+            Press(Assignment + "SmallPopup/PopupMessage/PopupBackground/Buttons/Button0");
+            // 가진 골드가 모자라 한 번 더 묻는다 (the owned gold falls short, so it asks once more)
+            Press(Assignment + "SmallPopup/PopupAlarm/PopupBackground/Buttons/Button0");
+            run.StepUntil(() => Config.instance.TaskEntryList[0].ReceivedEntryId == 1);
+        }
+    }
+
+    /// <summary>The character popup on a page, through the handler its page toggles are wired to in the prefab.</summary>
+    static void Page(GameRun run, int nPage)
+    {
+        if (UnityEngine.Object.FindObjectOfType<PopupCharacterControl>() != null)
+        {
+            UI.OnCloseCharacterPopup();
+            run.Steps(5);
+        }
+        UI.OpenCharacterPopup(nPage);
+        run.Steps(5);
+        UnityEngine.Object.FindObjectOfType<PopupCharacterControl>().OnValueChangedLeftLeftMenu(At(Character + "Toggles/Toggle" + nPage).GetComponent<Toggle>());
+        run.Steps(10);
+    }
+
+    static Transform At(string sPath)
+    {
+        int nRoot = sPath.IndexOf('/');
+        GameObject root = GameObject.Find(sPath.Substring(0, nRoot));
+        return root == null ? null : root.transform.Find(sPath.Substring(nRoot + 1));
+    }
+
+    static void Press(string sPath)
+    {
+        Button button = At(sPath).GetComponent<Button>();
+        button.Select();
+        button.onClick.Invoke();
+    }
+}
