@@ -3,6 +3,6 @@
 /// </summary>
 public enum GuildDonationType
 {
-	UN_OWN_GOLD = 1,
-	WATER_OF_LIFE = 2,	// 생명의 물
+	WATER_OF_LIFE = 1,	// 생명의 물
+	UN_OWN_GOLD = 2,
 }
