@@ -1,4 +1,4 @@
-// Stand-in for the game server's Photon side: answers every command with OK and a response body of the type its handler reads, and pushes server events when asked.
+// Stand-in for the game server's Photon side: answers every command with OK and a response body of the type its handler reads, sends the hero's chat back out as a chat server does, and pushes server events when asked.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,7 +9,9 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using ClientCommon;
+using ClientCommon.ClientEventBody;
 using ClientCommon.CommandBody;
+using ClientCommon.ServerEventBody;
 using ExitGames.Client.Photon;
 using LitJson;
 
@@ -115,6 +117,8 @@ namespace Servers
 					OperationRequest request = message as OperationRequest;
 					if (request != null && request.OperationCode == 0)
 						MessageCodec.WriteResponse(stream, Answer(request));
+					if (request != null)
+						Chat(request);
 				}
 			}
 			catch (Exception e) when (e is IOException || e is ObjectDisposedException)
@@ -171,6 +175,33 @@ namespace Servers
 				DebugMessage = string.Empty,
 				Parameters = new Dictionary<byte, object> { { 0, nName }, { 1, request.Parameters[1] }, { 2, response } }
 			};
+		}
+
+		/// <summary>As a chat server does: the hero's chat (a client event) or whisper (a command) goes out to the connected clients as the chat event, the hero its sender.</summary>
+		void Chat(OperationRequest request)
+		{
+			short nName = Convert.ToInt16(request.Parameters[0]);
+			JsonData hero = m_account.CurrentHero;
+			SEBChatEventBody chat;
+			if (hero == null)
+				return;
+			if (request.OperationCode == 1 && nName == (short)ClientEventName.Chat)
+			{
+				CEBChatEventBody sent = Body.DeserializeRaw<CEBChatEventBody>((byte[])request.Parameters[1]);
+				chat = new SEBChatEventBody { chatType = sent.chatType, message = sent.message, chatItemList = sent.chatItemList, targetNicName = string.Empty };
+			}
+			else if (request.OperationCode == 0 && nName == (short)ClientCommandName.WhisperChat)
+			{
+				WhisperChatCommandBody sent = Body.DeserializeRaw<WhisperChatCommandBody>((byte[])request.Parameters[2]);
+				chat = new SEBChatEventBody { chatType = (byte)ProtocolEnum.ChatType.CHAT_TYPE_WHISPER, message = sent.message, chatItemList = sent.chatItemList,
+					targetAccountHeroId = sent.targetAccountHeroId, targetNicName = sent.targetNicName };
+			}
+			else
+				return;
+
+			chat.senderAccountHeroId = (int)hero["accountHeroId"];
+			chat.senderNicName = (string)hero["name"];
+			Push((ServerEventName)ClientEventName.Chat, chat);
 		}
 
 		/// <summary>The body class named like one of the command's names, or as the data file's bodyNames says.</summary>
