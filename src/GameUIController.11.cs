@@ -471,8 +471,12 @@ public partial class GameUIController
 		_view.UpdatePartyInvite();
 	}
 
+	// The party accepted, kept for its reply: the view clears the stored invitation as it sends.
+	long m_lAcceptedPartyInstanceId;
+
 	public void SendPartyInvitationAccept(long lPartyInstanceId)
 	{
+		m_lAcceptedPartyInstanceId = lPartyInstanceId;
 		PartyInvitationAcceptCommandBody partyInvitationAcceptCommandBody = new PartyInvitationAcceptCommandBody();
 		partyInvitationAcceptCommandBody.partyInstanceId = lPartyInstanceId;
 		SendGenericCommand(partyInvitationAcceptCommandBody, ClientCommandName.PARTY_INVITATION_ACCEPT, true, false);
@@ -480,9 +484,8 @@ public partial class GameUIController
 
 	public void ResponsePartyInvitationAccept(PartyInvitationAcceptResponseBody partyInvitationAcceptResponseBody)
 	{
-		// The party id comes from the invitation stored by EventPartyInvite, not from the reply.
-		// It is set there only when the player had no party at invite time.
-		Config.instance.SelectedPlayCharacter.MyParty = new Party(Config.instance.SelectedPlayCharacter.PartyInvitationInstanceId);
+		// The party id comes from the invitation accepted, not from the reply.
+		Config.instance.SelectedPlayCharacter.MyParty = new Party(m_lAcceptedPartyInstanceId);
 		Config.instance.SelectedPlayCharacter.MyParty.LeaderId = partyInvitationAcceptResponseBody.masterId;
 		Config.instance.SelectedPlayCharacter.MyParty.AutoAccept = partyInvitationAcceptResponseBody.autoAccept;
 		Config.instance.SelectedPlayCharacter.MyParty.DistributeType = partyInvitationAcceptResponseBody.distributionType;
