@@ -45,6 +45,108 @@ public class SocialJobTests
         }
     }
 
+    [Fact]
+    public void AMailIsReadItsAttachmentTakenAndItIsDeleted()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            GameUI ui = GameObject.FindObjectOfType<GameUI>();
+            run.Steps(30);
+            ui.OpenPostPopup();
+            PopupPostControl post = Field<PopupPostControl>(ui, "m_popPostCtrl");
+            string sPopup = "Canvas/PanelPopupPost/PopupBackground/";
+            run.StepUntil(() => Field<List<PostMail>>(post, "m_lMailList").Count == 1);
+            run.Steps(2);
+            Choose(sPopup + "Display0/ImageView/List/Mail0/ImagePost");
+            run.StepUntil(() => Field<PostMail>(post, "m_nMail").lMailAttachments.Count == 1);
+
+            Press(sPopup + "Button");
+            run.StepUntil(() => Config.instance.SelectedPlayCharacter.OwnGold == 1000);
+            Assert.True(Field<PostMail>(post, "m_nMail").bReceived);
+            Assert.Equal(5, Config.instance.SelectedPlayCharacter.InventoryList.Find(slot => slot.SlotNo == 2).Count);
+
+            Choose(sPopup + "Display0/ImageView/List/Mail0/Toggle");
+            Press(sPopup + "Buttons/Button1");
+            run.StepUntil(() => Field<PostMail>(post, "m_nMail") == null);
+        }
+    }
+
+    [Fact]
+    public void APartyIsCreatedAndLeftAHeroInvitedAndAnInvitationAccepted()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            GameUI ui = GameObject.FindObjectOfType<GameUI>();
+            Character hero = Config.instance.SelectedPlayCharacter;
+            ui.OpenPartyPopup();
+            run.Steps(5);
+            PopupPartyControl party = Field<PopupPartyControl>(ui, "m_popPartyCtrl");
+            string sPopup = "Canvas/PanelPopupParty/PopupBackground/";
+            Press(sPopup + "Display0(Clone)/ButtonCreate");
+            run.StepUntil(() => hero.MyParty != null);
+            Assert.Equal(2501, hero.MyParty.InstanceId);
+            Assert.Equal(hero.CharacterAccountId, hero.MyParty.LeaderId);
+            Assert.Equal(hero.CharacterAccountId, hero.MyParty.PartyMemberList.Single().AccountHeroId);
+
+            Press(sPopup + "Display0(Clone)/ButtonExit");
+            run.StepUntil(() => hero.MyParty == null);
+
+            Choose(sPopup + "Toggles/Toggle2");
+            run.StepUntil(() => Field<System.Collections.IList>(party, "m_surroundingUserList")?.Count == 1);
+            run.Steps(5);
+            Press(sPopup + "Display2(Clone)/ImageBg/ScrollView/Viewport/Content/grid0(Clone)/77");
+            Press(sPopup + "Display2(Clone)/Buttons/Button3");
+            run.StepUntil(() => hero.MyParty != null);
+            Assert.Equal(2502, hero.MyParty.InstanceId);
+
+            Choose(sPopup + "Toggles/Toggle0");
+            Press(sPopup + "Display0(Clone)/ButtonExit");
+            run.StepUntil(() => hero.MyParty == null);
+
+            run.Servers.Push((ClientCommon.ServerEventName)ClientCommon.ClientEventName.PartyInvite,
+                new ClientCommon.ServerEventBody.SEBPartyInviteEventBody { partyInstanceId = 4242, masterId = 77, masterName = "Otherhero" });
+            run.StepUntil(() => hero.PartyInvitationInstanceId == 4242);
+            Press("Canvas/PanelPopupParty/PopupAlert/PopupBackground/ButtonApply");
+            run.StepUntil(() => hero.MyParty != null);
+            Assert.Equal(4242, hero.MyParty.InstanceId);
+            Assert.Equal(77, hero.MyParty.LeaderId);
+            Assert.Equal(2, hero.MyParty.MemberCount);
+        }
+    }
+
+    [Fact]
+    public void EachRankingTabListsItsRankersAndAnotherRankerIsCheeredAndInquiredButNotOneself()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            GameUI ui = GameObject.FindObjectOfType<GameUI>();
+            ui.OpenRankingPopup();
+            PopupRankingControl ranking = Field<PopupRankingControl>(ui, "m_popRankingCtrl");
+            System.Collections.IList rankers = Field<System.Collections.IList>(ranking, "m_rankingInfoList");
+            string sPopup = "Canvas/PanelPopupRanking/PopupBackground/";
+            long[] firstValues = { 9000, 40, 900000, 9000, 10 };
+            for (int i = 0; i < firstValues.Length; i++)
+            {
+                if (i > 0)
+                    Choose(sPopup + "Toggles/Toggle" + i);
+                run.StepUntil(() => rankers.Count == 2 && Field<long>(rankers[0], "Value") == firstValues[i]);
+            }
+            Choose(sPopup + "Toggles/Toggle0");
+            run.StepUntil(() => rankers.Count == 2 && Field<long>(rankers[0], "Value") == 9000);
+
+            Press(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard1");
+            Press(sPopup + "Section1/ButtonInquiry");
+            run.Steps(10);
+            Assert.Null(Field<PopupDetailControl>(ui, "m_popDetailCtrl"));
+
+            Press(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard0");
+            Press(sPopup + "ButtonCheer");
+            run.StepUntil(() => Config.instance.SelectedPlayCharacter.CheerAccountHeroList.Contains(77));
+            Press(sPopup + "Section1/ButtonInquiry");
+            run.StepUntil(() => Field<PopupDetailControl>(ui, "m_popDetailCtrl") != null);
+        }
+    }
+
     static Transform Find(string sPath)
     {
         string[] parts = sPath.Split(new[] { '/' }, 2);
