@@ -72,6 +72,43 @@ public class SocialJobTests
     }
 
     [Fact]
+    public void AFriendIsAddedFromTheRecommendedListAndByNameAKnownNameIsRefusedAndAFriendDeleted()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            GameUI ui = GameObject.FindObjectOfType<GameUI>();
+            ui.OpenFriendsPopup();
+            PopupFriendControl friends = Field<PopupFriendControl>(ui, "m_popFriendCtrl");
+            System.Func<IEnumerable<string>> names = () => Field<List<Friend>>(friends, "m_FriendList").Select(f => f.Name);
+            string sPopup = "Canvas/PanelPopupFriend/";
+            run.StepUntil(() => names().SequenceEqual(new[] { "Friendone" }));
+
+            Press(sPopup + "PopupBackground/Buttons/ButtonRecommend");
+            run.StepUntil(() => Field<System.Collections.IList>(friends, "m_recommendFriendList")?.Count == 1);
+            run.Steps(2);
+            Choose(sPopup + "PopupRecommendFriend/PopupBackground/Display/Viewport/Content/RecommendFriendItem0/Toggle");
+            Press(sPopup + "PopupRecommendFriend/PopupBackground/ButtonAdd");
+            run.StepUntil(() => names().Contains("Recommended"));
+
+            foreach (string sName in new[] { "Otherhero", "Otherhero" })
+            {
+                Press(sPopup + "PopupBackground/Buttons/ButtonAdd");
+                Find(sPopup + "PopupAddFriend/PopupBackground/Display/TextUserName/InputField").GetComponent<InputField>().text = sName;
+                Press(sPopup + "PopupAddFriend/PopupBackground/ButtonAdd");
+                run.StepUntil(() => names().Contains(sName));
+            }
+            Assert.Contains("A16_TXT_036", Toasts());
+            Assert.Equal(new[] { "Friendone", "Recommended", "Otherhero" }, names());
+
+            string sFirstPage = sPopup + "PopupBackground/Display/ScrollView/Viewport/Content/GameObject/";
+            Press(sFirstPage + "NameCard0");
+            Press(sFirstPage + "FriendMenu/ButtonMenuItem1");
+            Press(sPopup + "PopupAlert/PopupBackground/ButtonApply");
+            run.StepUntil(() => !names().Contains("Friendone"));
+        }
+    }
+
+    [Fact]
     public void APartyIsCreatedAndLeftAHeroInvitedAndAnInvitationAccepted()
     {
         using (GameRun run = GameRun.InTown())
@@ -147,15 +184,89 @@ public class SocialJobTests
         }
     }
 
+    [Fact]
+    public void AGuildIsAppliedToAndCreatedAfterBadNamesAMemberGradedAndBanishedGoldDonatedAndAProductBought()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            GameUI ui = GameObject.FindObjectOfType<GameUI>();
+            Character hero = Config.instance.SelectedPlayCharacter;
+            GameObject.FindObjectOfType<ToastControl>().enabled = false;
+            ui.OpenGuildPopup();
+            run.Steps(10);
+            PopupGuildControl guild = Field<PopupGuildControl>(ui, "m_popGuildCtrl");
+            string sNonGuild = "Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)/";
+            Choose(sNonGuild + "Toggles/Toggle1");
+            run.StepUntil(() => Field<System.Collections.IList>(Field<object>(guild, "m_popNonGuildManagementCtrl"), "m_guildCardList").Count == 1);
+            Press(sNonGuild + "DisplayGuildList(Clone)/Display/Viewport/Content/99999999-0000-0000-0000-000000000002");
+            Press(sNonGuild + "DisplayGuildList(Clone)/ButtonApplication");
+            run.StepUntil(() => Toasts().Contains("A27_TXT_215"));
+
+            Choose(sNonGuild + "Toggles/Toggle0");
+            int nToasts = Toasts().Count();
+            string sEstablish = sNonGuild + "DisplayGuildEstablish(Clone)/";
+            foreach (string sName in new[] { "", "Bad name", "X", "Knights" })
+            {
+                Find(sEstablish + "Display/ImageBg/InputField").GetComponent<InputField>().text = sName;
+                Press(sEstablish + "ButtonEstablish");
+            }
+            Assert.Equal(new[] { "A27_TXT_009", "A27_TXT_227", "A27_TXT_013" }, Toasts().Skip(nToasts));
+            run.StepUntil(() => hero.Guild != null && hero.Guild.Name == "Knights");
+            Assert.Equal(hero.CharacterAccountId, hero.Guild.MasterId);
+
+            string sGuild = "Canvas/PanelPopupGuild/PopupBackground/GuildManagement(Clone)/";
+            string sMembers = sGuild + "DisplayGuildMember(Clone)/Display/Viewport/Content/";
+            Choose(sGuild + "Toggles/Toggle1");
+            run.StepUntil(() => hero.Guild.GuildMemberList?.Count == 3);
+            run.Steps(5);
+            Press(sMembers + "77");
+            Press(sMembers + "ImageMenuBg/ButtonAssign");
+            Press("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/Display/Position/GameObject");
+            Press("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/ButtonApply");
+            run.StepUntil(() => hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 77).Grade == 3);
+            run.Steps(5);
+            Press(sMembers + "78");
+            Press(sMembers + "ImageMenuBg/ButtonBanish");
+            Press("Canvas/PanelPopupGuild/PopupAlert/PopupBackground/ButtonApply");
+            run.StepUntil(() => hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 78) == null);
+
+            Press(sGuild + "Toggles/Button0");
+            run.StepUntil(() => hero.Guild.Gold == 5000);
+            string sGold = "Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/DisplayGuildDonation(Clone)/Section1/ImageGoldDonationBg/";
+            Press(sGold + "ButtonQuantity/ButtonPlus");
+            Press(sGold + "ButtonDonation");
+            run.StepUntil(() => hero.Guild.Gold == 6000);
+            Assert.Equal(99000, hero.Gold);
+            Assert.Equal(5, hero.Guild.GuildPoint);
+
+            Press("Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/Toggles/Button5");
+            run.StepUntil(() => Field<System.Collections.IList>(Field<object>(guild, "m_popGuildShopCtrl"), "m_guildProductList")?.Count == 1);
+            run.Steps(2);
+            Press("Canvas/PanelPopupGuild/PopupBackground/GuildShop(Clone)/DisplayGuildShop(Clone)/Section1/Viewport/Content/1/ButtonExchange");
+            run.StepUntil(() => hero.Guild.GuildPoint == 0);
+            Assert.Equal(1, hero.InventoryList.Find(slot => slot.SlotNo == 3).Count);
+        }
+    }
+
+    /// <summary>The toasts waiting to be shown in the middle of the screen.</summary>
+    static IEnumerable<string> Toasts()
+    {
+        System.Collections.IDictionary queues = Field<System.Collections.IDictionary>(GameObject.FindObjectOfType<ToastControl>(), "m_dicQToastPositionDic");
+        return ((System.Collections.IEnumerable)queues[ToastPosition.Center]).Cast<object>().Select(toast => Field<string>(toast, "message")).ToList();
+    }
+
     static Transform Find(string sPath)
     {
         string[] parts = sPath.Split(new[] { '/' }, 2);
         return GameObject.Find(parts[0]).transform.Find(parts[1]);
     }
 
+    /// <summary>A press: the button becomes the event system's selection, then it clicks.</summary>
     static void Press(string sPath)
     {
-        Find(sPath).GetComponent<Button>().onClick.Invoke();
+        Button button = Find(sPath).GetComponent<Button>();
+        button.Select();
+        button.onClick.Invoke();
     }
 
     /// <summary>A toggle turned on by the player; off first, as one still on from before would be.</summary>
