@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -30,10 +31,10 @@ public class SocialJobTests
                 Choose(sPopup + "DropDown/Items/Item" + nChannel);
                 if (nChannel == 4)
                 {
-                    Find("Canvas/PanelPopupChat/PopupWhisper/PopupBackground/Display/InputNameField").GetComponent<InputField>().text = "Otherhero";
+                    Type("Canvas/PanelPopupChat/PopupWhisper/PopupBackground/Display/InputNameField", "Otherhero");
                     Press("Canvas/PanelPopupChat/PopupWhisper/PopupBackground/ButtonApply");
                 }
-                Find(sPopup + "InputChat").GetComponent<InputField>().text = "hello " + nChannel;
+                Type(sPopup + "InputChat", "hello " + nChannel);
                 Press(sPopup + "ButtonSending");
             }
             run.StepUntil(() => chats.Count == 5);
@@ -84,7 +85,7 @@ public class SocialJobTests
             run.StepUntil(() => names().SequenceEqual(new[] { "Friendone" }));
 
             Press(sPopup + "PopupBackground/Buttons/ButtonRecommend");
-            run.StepUntil(() => Field<System.Collections.IList>(friends, "m_recommendFriendList")?.Count == 1);
+            run.StepUntil(() => Field<IList>(friends, "m_recommendFriendList")?.Count == 1);
             run.Steps(2);
             Choose(sPopup + "PopupRecommendFriend/PopupBackground/Display/Viewport/Content/RecommendFriendItem0/Toggle");
             Press(sPopup + "PopupRecommendFriend/PopupBackground/ButtonAdd");
@@ -93,7 +94,7 @@ public class SocialJobTests
             foreach (string sName in new[] { "Otherhero", "Otherhero" })
             {
                 Press(sPopup + "PopupBackground/Buttons/ButtonAdd");
-                Find(sPopup + "PopupAddFriend/PopupBackground/Display/TextUserName/InputField").GetComponent<InputField>().text = sName;
+                Type(sPopup + "PopupAddFriend/PopupBackground/Display/TextUserName/InputField", sName);
                 Press(sPopup + "PopupAddFriend/PopupBackground/ButtonAdd");
                 run.StepUntil(() => names().Contains(sName));
             }
@@ -129,7 +130,7 @@ public class SocialJobTests
             run.StepUntil(() => hero.MyParty == null);
 
             Choose(sPopup + "Toggles/Toggle2");
-            run.StepUntil(() => Field<System.Collections.IList>(party, "m_surroundingUserList")?.Count == 1);
+            run.StepUntil(() => Field<IList>(party, "m_surroundingUserList")?.Count == 1);
             run.Steps(5);
             Press(sPopup + "Display2(Clone)/ImageBg/ScrollView/Viewport/Content/grid0(Clone)/77");
             Press(sPopup + "Display2(Clone)/Buttons/Button3");
@@ -159,7 +160,7 @@ public class SocialJobTests
             GameUI ui = GameObject.FindObjectOfType<GameUI>();
             ui.OpenRankingPopup();
             PopupRankingControl ranking = Field<PopupRankingControl>(ui, "m_popRankingCtrl");
-            System.Collections.IList rankers = Field<System.Collections.IList>(ranking, "m_rankingInfoList");
+            IList rankers = Field<IList>(ranking, "m_rankingInfoList");
             string sPopup = "Canvas/PanelPopupRanking/PopupBackground/";
             long[] firstValues = { 9000, 40, 900000, 9000, 10 };
             for (int i = 0; i < firstValues.Length; i++)
@@ -197,7 +198,7 @@ public class SocialJobTests
             PopupGuildControl guild = Field<PopupGuildControl>(ui, "m_popGuildCtrl");
             string sNonGuild = "Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)/";
             Choose(sNonGuild + "Toggles/Toggle1");
-            run.StepUntil(() => Field<System.Collections.IList>(Field<object>(guild, "m_popNonGuildManagementCtrl"), "m_guildCardList").Count == 1);
+            run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popNonGuildManagementCtrl"), "m_guildCardList").Count == 1);
             Press(sNonGuild + "DisplayGuildList(Clone)/Display/Viewport/Content/99999999-0000-0000-0000-000000000002");
             Press(sNonGuild + "DisplayGuildList(Clone)/ButtonApplication");
             run.StepUntil(() => Toasts().Contains("A27_TXT_215"));
@@ -207,7 +208,7 @@ public class SocialJobTests
             string sEstablish = sNonGuild + "DisplayGuildEstablish(Clone)/";
             foreach (string sName in new[] { "", "Bad name", "X", "Knights" })
             {
-                Find(sEstablish + "Display/ImageBg/InputField").GetComponent<InputField>().text = sName;
+                Type(sEstablish + "Display/ImageBg/InputField", sName);
                 Press(sEstablish + "ButtonEstablish");
             }
             Assert.Equal(new[] { "A27_TXT_009", "A27_TXT_227", "A27_TXT_013" }, Toasts().Skip(nToasts));
@@ -240,7 +241,7 @@ public class SocialJobTests
             Assert.Equal(5, hero.Guild.GuildPoint);
 
             Press("Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/Toggles/Button5");
-            run.StepUntil(() => Field<System.Collections.IList>(Field<object>(guild, "m_popGuildShopCtrl"), "m_guildProductList")?.Count == 1);
+            run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popGuildShopCtrl"), "m_guildProductList")?.Count == 1);
             run.Steps(2);
             Press("Canvas/PanelPopupGuild/PopupBackground/GuildShop(Clone)/DisplayGuildShop(Clone)/Section1/Viewport/Content/1/ButtonExchange");
             run.StepUntil(() => hero.Guild.GuildPoint == 0);
@@ -251,8 +252,8 @@ public class SocialJobTests
     /// <summary>The toasts waiting to be shown in the middle of the screen.</summary>
     static IEnumerable<string> Toasts()
     {
-        System.Collections.IDictionary queues = Field<System.Collections.IDictionary>(GameObject.FindObjectOfType<ToastControl>(), "m_dicQToastPositionDic");
-        return ((System.Collections.IEnumerable)queues[ToastPosition.Center]).Cast<object>().Select(toast => Field<string>(toast, "message")).ToList();
+        IDictionary queues = Field<IDictionary>(GameObject.FindObjectOfType<ToastControl>(), "m_dicQToastPositionDic");
+        return ((IEnumerable)queues[ToastPosition.Center]).Cast<object>().Select(toast => Field<string>(toast, "message")).ToList();
     }
 
     static Transform Find(string sPath)
@@ -267,6 +268,11 @@ public class SocialJobTests
         Button button = Find(sPath).GetComponent<Button>();
         button.Select();
         button.onClick.Invoke();
+    }
+
+    static void Type(string sPath, string sText)
+    {
+        Find(sPath).GetComponent<InputField>().text = sText;
     }
 
     /// <summary>A toggle turned on by the player; off first, as one still on from before would be.</summary>
