@@ -39,6 +39,7 @@ public static partial class Program
 	internal static void RegisterScenes(string sPhotonAddress)
 	{
 		DeclarePlaceholders();
+		DeclareDungeonEffects();
 		EngineHost.RegisterScene("Intro", () =>
 		{
 			GameObject go = new GameObject("Intro");
@@ -100,13 +101,7 @@ public static partial class Program
 			Register<AbyssTowerView>(floor.SceneName);
 			Register<AbyssTowerView>("Abyss" + (floor.Floor / 20 + 1).ToString("D2"));
 		}
-		// 비밀방 각 층의 씬은 그 종류의 뷰를 담는다 (each floor's scene holds the view of its kind): floor 1 darkness, the base view's own controller;
-		// floor 6 the hidden zone, whose monster the UI reads as the hidden boss; floors 2-5 the other kinds, which nothing in the code tells apart, in name order.
-		List<SecretChamberFloor> floors = config.SecretChamber?.SecretChamberFloorList ?? new List<SecretChamberFloor>();
-		Action<string>[] floorViews = { s => Register<SecretDarknessView>(s), s => Register<SecretIceView>(s), s => Register<SecretLavaView>(s),
-			s => Register<SecretLightView>(s), s => Register<SecretPoisonView>(s), s => Register<SecretHiddenView>(s) };
-		for (int i = 0; i < floors.Count && i < floorViews.Length; i++)
-			floorViews[i](floors[i].SceneName);
+		RegisterSecretChamberFloors(config.SecretChamber?.SecretChamberFloorList ?? new List<SecretChamberFloor>());
 		foreach (GuildDungeon dungeon in config.GuildDungeonList)
 			Register<GuildDungeonView>(dungeon.SceneName);
 		foreach (SkyDungeon dungeon in config.SkyDungeonList)
