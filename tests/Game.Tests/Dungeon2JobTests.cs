@@ -1,0 +1,328 @@
+using System;
+using System.Linq;
+
+using ClientCommon;
+using ClientCommon.PacketData;
+using ClientCommon.ServerEventBody;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The dungeons of the second half, each from the town: entered through its popup, its pushed start, progress and end,
+/// its result, and back to the town; and a mistake its code checks for (no guild, no party, too few diamonds).
+/// </summary>
+public class Dungeon2JobTests : IDisposable
+{
+    // Config.instance is static: the optional table a run loads is put back as it was for the tests after, as IntroJobTests does.
+    readonly TeamBattlefield m_teamBattlefield = Config.instance.TeamBattlefield;
+
+    const string Training = "Canvas/PanelPopupTraining/";
+    const string Missions = "/ImageBg/Scroll View/Viewport/List/Grid0/";
+    const string Party = "Canvas/PanelPopupDungeon/PopupBackground/Display{0}/Party/Buttons/";
+    const string Out = "Canvas/PanelInDungeon/PanelBackground/ImageTimeBg/ButtonOut";
+
+    [Fact]
+    public void TeamBattlefieldIsEnteredFoughtWonAndLeft()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            EnterMission(run, "Display7" + Missions + "TeamBattleField");
+            Entered<TeamBattlefieldController>(run);
+
+            int nId = Hero().accountHeroId;
+            run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_START, new SEBTeamBattlefieldStartEventBody { members = new[] { new PDTeamBattlefieldMember { id = nId, name = "Newhero", teamNo = 1 } } });
+            run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_MEMBER_POINT_CHANGED, new SEBTeamBattlefieldMemberPointChangedEventBody { id = nId, killCount = 1, point = 10 });
+            run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_COMPLETE, new SEBTeamBattlefieldCompletedEventBody { winnerTeamNo = 1, point = 10, hp = 200, level = 1 });
+            Shows(run, "DisplayTeamBattleFieldWin");
+            Press(Out);
+            BackInTown(run);
+        }
+    }
+
+    [Fact]
+    public void GuildBattlefieldIsRefusedWithoutAGuildThenEnteredWonAndLeft()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            EnterMission(run, "Display7" + Missions + "GuildBattleField");
+            run.StepUntil(() => Toasted("A10_TXT_197"));
+            UI.OnCloseTrainingPopup();
+            Guild guild = MakeGuild(run);
+            EnterMission(run, "Display7" + Missions + "GuildBattleField");
+            Entered<GuildBattlefieldController>(run);
+
+            run.Servers.Push(ServerEventName.GuildBattlefieldStartEvent, new SEBGuildBattlefieldStartEventBody
+            {
+                camps = new[] { new PDGuildBattlefieldCamp { id = new Guid(guild.GuildId), name = guild.Name } },
+                members = new[] { new PDGuildBattlefieldMember { id = Hero().accountHeroId, campId = new Guid(guild.GuildId), name = "Newhero" } }
+            });
+            run.Servers.Push(ServerEventName.GuildBattlefieldCompletedEvent, new SEBGuildBattlefieldCompletedEventBody { winnerGuildId = new Guid(guild.GuildId), winnerGuildName = guild.Name, hp = 200, level = 1 });
+            Shows(run, "DisplayBattleFieldWin");
+            Press(Out);
+            BackInTown(run);
+        }
+    }
+
+    [Fact]
+    public void GuildDungeonIsRefusedWithoutAGuildThenEnteredClearedAndLeft()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            const string Page = "Canvas/PanelPopupGuild/PopupBackground/GuildDungeon(Clone)/DisplayGuildDungeon(Clone)/";
+            UI.OpenGuildPopup();
+            Guilds.OpenGuild(30);
+            run.StepUntil(() => Toasted("A27_TXT_014"));
+            UI.OnCloseGuildPopup();
+            run.Steps(1);
+            MakeGuild(run);
+            UI.OpenGuildPopup();
+            Guilds.OpenGuild(30);
+            run.StepUntil(() => !Find(Page + "ButtonEntrance").gameObject.activeSelf); // the list, its current boss the data's
+            Press(Page + "Section3/Scroll View/Viewport/Content/Grid0/GuildBossCard0/ButtonChallenge");
+            run.StepUntil(() => Find(Page + "ButtonEntrance").gameObject.activeSelf);
+            Press(Page + "ButtonEntrance");
+            Entered<GuildDungeonController>(run);
+
+            run.Servers.Push(ServerEventName.GuildDungeonClearEvent, new SEBGuildDungeonClearEventBody { hp = 200, level = 1 });
+            Shows(run, "DisplayGuildDungeonWin");
+            Press(Out);
+            BackInTown(run);
+        }
+    }
+
+    [Fact]
+    public void PartyDungeonRoomIsRefusedWithoutAPartyThenMadeJoinedReadiedHandedOverAndLeft()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            string sButtons = string.Format(Party, 2);
+            MakeParty(run, 2, "SecretChamber");
+            Assert.Equal(2801, Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId);
+
+            PDAccountHero mate = Hero();
+            mate.accountHeroId = 2;
+            mate.name = "Mate";
+            run.Servers.Push(ServerEventName.HeroEnter, new SEBHeroEnterEventBody { accountHero = mate });
+            DungeonParty party = Config.instance.SecretChamber.DungeonPartyList[0];
+            run.StepUntil(() => party.MemberList.Count == 2);
+            run.Servers.Push(ServerEventName.PartyDungeonMemberReadyChanged, new SEBPartyDungeonMemberReadyChangedEventBody { memberId = 2, ready = true });
+            run.StepUntil(() => party.MemberList[1].partyDungeonReady);
+            run.Servers.Push(ServerEventName.PartyDungeonMasterChanged, new SEBPartyDungeonMasterChangedEventBody { masterId = 2 });
+            run.StepUntil(() => party.MasterId == 2);
+
+            Press(sButtons + "Button1"); // leave
+            run.StepUntil(() => Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId == 0);
+            BackInTown(run);
+            Assert.False(Config.instance.SelectedPlayCharacter.IsDungeonParty);
+            Assert.Equal(PlayerLocation.Town, Config.instance.SelectedPlayCharacter.InDungeonInfo.Location);
+        }
+    }
+
+    [Fact]
+    public void SecretChamberIsStartedOnItsDarkFloorGoesUpToTheIceFloorIsClearedAndLeft()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            MakeParty(run, 2, "SecretChamber");
+            Press(string.Format(Party, 2) + "Button0");
+            Entered<SecretDarknessController>(run);
+            Assert.IsType<SecretDarknessView>(InGameController.Inst.ControlledView);
+
+            run.Servers.Push(ServerEventName.SecretChamberPlayStartEvent, new SEBSecretChamberPlayStartEventBody());
+            run.Steps(10);
+            ((SecretChamberController)InGameController.Inst).SendSecretChamberPortalEnter(0); // the portal to the floor above
+            Entered<SecretIceController>(run);
+            Assert.Equal(1, Config.instance.SelectedPlayCharacter.SecretChamberFloor);
+            run.Servers.Push(ServerEventName.SecretChamberClearEvent, new SEBSecretChamberClearEventBody { accountHero = Hero(), rewardExp = 10, rewardOwnGold = 10 });
+            Shows(run, "DisplayGuildDungeonWin");
+            Press(Out);
+            BackInTown(run);
+        }
+    }
+
+    [Fact]
+    public void SkyDungeonIsMadeStartedItsBossFoughtClearedAndLeft()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            MakeParty(run, 3, null);
+            Press(string.Format(Party, 3) + "Button0");
+            Entered<SkyDungeonController>(run);
+
+            run.Servers.Push(ServerEventName.SkyDungeonPlayStart, new SEBSkyDungeonPlayStartEventBody { monsters = new PDSkyDungeonMonsterInstance[0] });
+            PDSkyDungeonMonsterInstance boss = new PDSkyDungeonMonsterInstance { instanceId = 1001, monsterId = 1, monsterCharacterId = 1, nameKey = "MONSTER_NAME_0001", level = 1, hp = 100, maxHP = 100, moveSpeed = 1, scale = 1, position = new PDVector3(1, 0, 1), spawnedPosition = new PDVector3(1, 0, 1) };
+            run.Servers.Push(ServerEventName.SkyDungeonBossBattleStart, new SEBSkyDungeonBossBattleStartEventBody { monsters = new[] { boss } });
+            run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
+            PDPickEntry pick = new PDPickEntry { type = 2, itemId = 1 };
+            run.Servers.Push(ServerEventName.SkyDungeonClear, new SEBSkyDungeonClearEventBody { accountHero = Hero(), clearGrade = 1, rewardRunePiece = new PDItemReward { itemId = 1, count = 1 }, pickEntries = new[] { pick, pick, pick, pick } });
+            Shows(run, "NewDisplayDungeonWin");
+            Press(Out);
+            BackInTown(run);
+        }
+    }
+
+    [Fact]
+    public void TradeShipIsEnteredItsStepPlayedClearedAndLeft()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            EnterMission(run, "Display2" + Missions + "TradeShip");
+            Entered<TradeShipController>(run);
+
+            run.Servers.Push(ServerEventName.TradeShipStartEvent, new SEBTradeShipStartEventBody());
+            run.Servers.Push(ServerEventName.TradeShipStepStartEvent, new SEBTradeShipStepStartEventBody { stepId = 1 });
+            run.Servers.Push(ServerEventName.TradeShipPointAcquisitionEvent, new SEBTradeShipPointAcquisitionEventBody { acquiredPoint = 5 });
+            run.Servers.Push(ServerEventName.TradeShipClearEvent, new SEBTradeShipClearEventBody { accountHero = Hero(), point = 5, randomRewardItemId = 1, randomRewardItemCount = 1 });
+            Shows(run, "DisplayTrainingWin");
+            Assert.Equal(1, Config.instance.DailyActiveEntryList.Single(e => e.ObjectType == (int)DailyActiveEntryObjectType.TRADESHIP).CurrentObjectCount);
+            Press(Out);
+            BackInTown(run);
+        }
+    }
+
+    [Fact]
+    public void ActualTrainingIsEnteredWithTheDaysTimeEndedByTheServerThenRefusedAPaidTurnForTooFewDiamonds()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            UI.OpenTrainingPopup(1);
+            Press(Training + "PopupBackground/Display1/Button");
+            Entered<ActualTrainingController>(run);
+
+            run.Servers.Push(ServerEventName.ACTUAL_TRAINING_DATE_CHANGE, new SEBActualTrainingDateChangeEventBody { remainingTime = 300, turn = 1 });
+            run.StepUntil(() => Config.instance.ActualTraining.RemainTime == 300);
+            run.Servers.Push(ServerEventName.ACTUAL_TRAINING_EXIT, new SEBActualTrainingExitEventBody());
+            BackInTown(run);
+            Assert.Equal(0, Config.instance.ActualTraining.RemainTime);
+
+            // the day's time used up, a paid turn costs more diamonds than a new hero has
+            UI.OpenTrainingPopup(1);
+            Press(Training + "PopupBackground/Display1/Button");
+            Press("Canvas2/Modal Panel/Model Dialogue Panel/Button Panel/Button1");
+            run.StepUntil(() => Toasted("A10_TXT_186"));
+            run.Steps(30);
+            Assert.IsType<TownController>(InGameController.Inst);
+        }
+    }
+
+    [Fact]
+    public void GouthanMineIsEnteredAMineralMinedToItsEndAndLeft()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            UI.OpenTrainingPopup(3);
+            Press(Training + "PopupBackground/Display3/Button");
+            Entered<GouthanMineController>(run);
+
+            run.Servers.Push(ServerEventName.GouthanMineMineralAdd, new SEBGouthanMineMineralAddEventBody { mineralInsts = new[] { new PDGouthanMineMineralInstance { arrangeId = 1, instanceId = 5 } } });
+            Transform crater = null;
+            run.StepUntil(() => (crater = GameObject.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == "Crater_0001_5")) != null);
+            int nCount = Config.instance.GameConfig.GouthanMineMiningCount;
+            InGameController.Inst.FindPlayer().CollectSmoke(crater, 1, 5); // the hero taps the mineral, near enough to mine
+            run.StepUntil(() => Config.instance.GameConfig.GouthanMineMiningCount == nCount - 1);
+            Assert.Equal(10, Config.instance.SelectedPlayCharacter.OwnGold);
+            Assert.False(crater.GetChild(0).gameObject.activeSelf);
+            Press(Out);
+            BackInTown(run);
+        }
+    }
+
+    public void Dispose()
+    {
+        Config.instance.TeamBattlefield = m_teamBattlefield;
+    }
+
+    // -- the shared steps --
+
+    static GameUI UI
+    {
+        get { return GameObject.FindObjectOfType<GameUI>(); }
+    }
+
+    static PopupGuildControl Guilds
+    {
+        get { return GameObject.FindObjectOfType<PopupGuildControl>(); }
+    }
+
+    static Transform Find(string sPath)
+    {
+        string[] parts = sPath.Split(new[] { '/' }, 2);
+        Transform root = GameObject.Find(parts[0]).transform;
+        return parts.Length > 1 ? root.Find(parts[1]) : root;
+    }
+
+    static void Press(string sPath)
+    {
+        Find(sPath).GetComponent<Button>().onClick.Invoke();
+    }
+
+    /// <summary>A toast with the client text of that key is up.</summary>
+    static bool Toasted(string sKey)
+    {
+        return GameObject.FindObjectOfType<ToastControl>().GetComponentsInChildren<Text>().Any(t => t.text == Config.instance.Dic[sKey]);
+    }
+
+    /// <summary>The training popup's page, the mission's card, its enter popup (when its info has come) and its enter button.</summary>
+    static void EnterMission(GameRun run, string sCard)
+    {
+        UI.OpenTrainingPopup(int.Parse(sCard.Substring("Display".Length, 1)));
+        Press(Training + "PopupBackground/" + sCard + "/ImagePrev");
+        run.StepUntil(() => Find(Training + "Popup").Cast<Transform>().Any(t => t.name == "EnterPopup"));
+        Press(Training + "Popup/EnterPopup/Button");
+    }
+
+    /// <summary>A guild of the hero's own, made on the guild popup's page for those without one.</summary>
+    static Guild MakeGuild(GameRun run)
+    {
+        UI.OpenGuildPopup();
+        Guilds.OpenGuild(10);
+        UI.SendGuildCreate("Guild One", true);
+        run.StepUntil(() => Config.instance.SelectedPlayCharacter.Guild != null);
+        run.Steps(30);
+        UI.OnCloseGuildPopup();
+        run.Steps(1); // the popup gone
+        return Config.instance.SelectedPlayCharacter.Guild;
+    }
+
+    /// <summary>The dungeon popup's party page (of that kind): joined while no party is open (refused), then a party made.</summary>
+    static void MakeParty(GameRun run, int nPage, string sKind)
+    {
+        string sButtons = string.Format(Party, nPage);
+        UI.OpenDungeonPopup();
+        Find("Canvas/PanelPopupDungeon/PopupBackground/Toggles/Toggle" + nPage).GetComponent<Toggle>().isOn = true;
+        if (sKind != null)
+            Find("Canvas/PanelPopupDungeon/PopupBackground/Display2/Dungeon/Scroll View/List/" + sKind).GetComponent<Toggle>().isOn = true;
+        run.Steps(30); // the party list
+        Press(sButtons + "Button0");
+        run.StepUntil(() => Toasted("A07_TXT_085"));
+        Press(sButtons + "Button1");
+        Press("Canvas/PanelPopupDungeon/Popup/PopupParty/PopupBackground/Button");
+        run.StepUntil(() => Config.instance.SelectedPlayCharacter.IsDungeonParty);
+    }
+
+    static void Entered<TController>(GameRun run) where TController : InGameController
+    {
+        run.StepUntil(() => InGameController.Inst is TController && !UI.IsSceneChanging && InGameController.Inst.FindPlayer() != null);
+        run.Steps(10);
+    }
+
+    /// <summary>The result panel holds the named result.</summary>
+    static void Shows(GameRun run, string sResult)
+    {
+        Transform result = Find("Canvas/PanelInDungeon/PanelResult");
+        run.StepUntil(() => result.Cast<Transform>().Any(t => t.name == sResult));
+    }
+
+    static void BackInTown(GameRun run)
+    {
+        run.StepUntil(() => InGameController.Inst is TownController && !UI.IsSceneChanging && TownController.Inst.FindPlayer() != null);
+    }
+
+    /// <summary>The hero as an event carries it: the client's own.</summary>
+    static PDAccountHero Hero()
+    {
+        Character hero = Config.instance.SelectedPlayCharacter;
+        return new PDAccountHero { accountHeroId = hero.CharacterAccountId, heroId = hero.CharacterId, name = hero.Name, level = hero.Level, hp = 200, maxHP = 200, position = new PDVector3(), equippedGears = new PDAccountHeroGear[0], abnormalStateEffects = new PDAbnormalStateEffect[0] };
+    }
+}
