@@ -19,7 +19,8 @@ public static partial class Program
 
 	/// <summary>
 	/// Each secret chamber floor's scene: the view of its kind and the floor's portals, each in its plain, secret (green) and
-	/// explored (red) forms, which the controller finds by name. Floor 1 is darkness, the base view's own controller; floor 6 the
+	/// explored (red) forms, which the controller finds by name and places: triggers tagged "Portal", named "…:0index" as the hero's
+	/// code parses them. Floor 1 is darkness, the base view's own controller; floor 6 the
 	/// hidden zone, whose monster the UI reads as the hidden boss; floors 2-5 the other kinds, which nothing in the code tells
 	/// apart, in name order.
 	/// </summary>
@@ -36,7 +37,15 @@ public static partial class Program
 				for (int nPortal = 0; nPortal < floor.SecretChamberFloorPortalList.Count; nPortal++)
 				{
 					foreach (string sPortal in new[] { "tr_portal_01", "tr_portal_01_Green", "tr_portal_01_Red" })
-						new GameObject(sPortal + ":0" + nPortal);
+					{
+						// 트리거, 컨트롤러가 놓을 때까지 비켜 서 있다 (a trigger, parked aside until the controller places it)
+						GameObject portal = new GameObject(sPortal + ":0" + nPortal);
+						portal.tag = "Portal";
+						portal.transform.position = new Vector3(100f, 0f, 0f);
+						BoxCollider trigger = portal.AddComponent<BoxCollider>();
+						trigger.isTrigger = true;
+						trigger.size = new Vector3(6f, 4f, 6f);
+					}
 				}
 			});
 		}

@@ -131,7 +131,8 @@ public class Dungeon2JobTests : IDisposable
 
             run.Servers.Push(ServerEventName.SecretChamberPlayStartEvent, new SEBSecretChamberPlayStartEventBody());
             run.Steps(10);
-            ((SecretChamberController)InGameController.Inst).SendSecretChamberPortalEnter(0); // the portal to the floor above
+            SecretChamberFloorPortal portal = Config.instance.SecretChamber.SecretChamberFloorList[0].SecretChamberFloorPortalList[0];
+            InGameController.Inst.FindPlayer().playerControl.AutoMoveTarget(0, new Vector3(portal.XPosition, portal.YPosition, portal.ZPosition)); // into the portal to the floor above
             Entered<SecretIceController>(run);
             Assert.Equal(1, Config.instance.SelectedPlayCharacter.SecretChamberFloor);
             run.Servers.Push(ServerEventName.SecretChamberClearEvent, new SEBSecretChamberClearEventBody { accountHero = Hero(), rewardExp = 10, rewardOwnGold = 10 });
