@@ -96,7 +96,6 @@ public class Dungeon2JobTests : IDisposable
     {
         using (GameRun run = GameRun.InTown())
         {
-            string sButtons = string.Format(Party, 2);
             MakeParty(run, 2, "SecretChamber");
             Assert.Equal(2801, Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId);
 
@@ -111,7 +110,7 @@ public class Dungeon2JobTests : IDisposable
             run.Servers.Push(ServerEventName.PartyDungeonMasterChanged, new SEBPartyDungeonMasterChangedEventBody { masterId = 2 });
             run.StepUntil(() => party.MasterId == 2);
 
-            Press(sButtons + "Button1"); // leave
+            Press(string.Format(Party, 2) + "Button1"); // leave
             run.StepUntil(() => Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId == 0);
             BackInTown(run);
             Assert.False(Config.instance.SelectedPlayCharacter.IsDungeonParty);
