@@ -12,11 +12,8 @@ using Xunit;
 /// The dungeons of the second half, each from the town: entered through its popup, its pushed start, progress and end,
 /// its result, and back to the town; and a mistake its code checks for (no guild, no party, too few diamonds).
 /// </summary>
-public class Dungeon2JobTests : IDisposable
+public class Dungeon2JobTests
 {
-    // Config.instance is static: the optional table a run loads is put back as it was for the tests after, as IntroJobTests does.
-    readonly TeamBattlefield m_teamBattlefield = Config.instance.TeamBattlefield;
-
     const string Training = "Canvas/PanelPopupTraining/";
     const string Missions = "/ImageBg/Scroll View/Viewport/List/Grid0/";
     const string Party = "Canvas/PanelPopupDungeon/PopupBackground/Display{0}/Party/Buttons/";
@@ -226,11 +223,6 @@ public class Dungeon2JobTests : IDisposable
             Press(Out);
             BackInTown(run);
         }
-    }
-
-    public void Dispose()
-    {
-        Config.instance.TeamBattlefield = m_teamBattlefield;
     }
 
     // -- the shared steps --
