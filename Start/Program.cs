@@ -41,6 +41,7 @@ public static partial class Program
 	internal static void RegisterScenes(string sPhotonAddress)
 	{
 		DeclarePlaceholders();
+		DeclareDungeonEffects();
 		EngineHost.RegisterScene("Intro", () =>
 		{
 			GameObject go = new GameObject("Intro");
@@ -104,8 +105,7 @@ public static partial class Program
 			Register<AbyssTowerView>(floor.SceneName);
 			Register<AbyssTowerView>("Abyss" + (floor.Floor / 20 + 1).ToString("D2"));
 		}
-		foreach (SecretChamberFloor floor in config.SecretChamber?.SecretChamberFloorList ?? new List<SecretChamberFloor>())
-			Register<SecretChamberView>(floor.SceneName);
+		RegisterSecretChamberFloors(config.SecretChamber?.SecretChamberFloorList ?? new List<SecretChamberFloor>());
 		foreach (GuildDungeon dungeon in config.GuildDungeonList)
 			Register<GuildDungeonView>(dungeon.SceneName);
 		foreach (SkyDungeon dungeon in config.SkyDungeonList)

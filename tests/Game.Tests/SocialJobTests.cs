@@ -1,0 +1,290 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The social jobs from the town, the screens driven as the player does: chat, mail, friends, party, guild, ranking.</summary>
+public class SocialJobTests
+{
+    [Fact]
+    public void AChatOnEachChannelAndAWhisperComeBackToThePlayerAndAnEmptyOneIsNotSent()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            GameUI ui = GameObject.FindObjectOfType<GameUI>();
+            ui.OpenChatPopup();
+            run.Steps(5);
+            List<Chat> chats = Field<List<Chat>>(Field<PopupChatControl>(ui, "m_popChatCtrl"), "m_chatMessageList");
+            string sPopup = "Canvas/PanelPopupChat/PopupBackground/";
+            Press(sPopup + "ButtonSending");
+            run.Steps(10);
+            Assert.Empty(chats);
+
+            Config.instance.SelectedPlayCharacter.Level = 30;
+            foreach (int nChannel in new[] { 5, 1, 2, 3, 4 })
+            {
+                Press(sPopup + "ButtonChatTarget");
+                Choose(sPopup + "DropDown/Items/Item" + nChannel);
+                if (nChannel == 4)
+                {
+                    Type("Canvas/PanelPopupChat/PopupWhisper/PopupBackground/Display/InputNameField", "Otherhero");
+                    Press("Canvas/PanelPopupChat/PopupWhisper/PopupBackground/ButtonApply");
+                }
+                Type(sPopup + "InputChat", "hello " + nChannel);
+                Press(sPopup + "ButtonSending");
+            }
+            run.StepUntil(() => chats.Count == 5);
+
+            Assert.Equal(new byte[] { 5, 1, 2, 3, 4 }, chats.Select(c => c.ChatType));
+            Assert.All(chats, c => Assert.Equal("Newhero", c.SenderNicName));
+            Assert.Equal("hello 4", chats[4].Message);
+            Assert.Equal("Otherhero", chats[4].TargetNicName);
+        }
+    }
+
+    [Fact]
+    public void AMailIsReadItsAttachmentTakenAndItIsDeleted()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            GameUI ui = GameObject.FindObjectOfType<GameUI>();
+            run.Steps(30);
+            ui.OpenPostPopup();
+            PopupPostControl post = Field<PopupPostControl>(ui, "m_popPostCtrl");
+            string sPopup = "Canvas/PanelPopupPost/PopupBackground/";
+            run.StepUntil(() => Field<List<PostMail>>(post, "m_lMailList").Count == 1);
+            run.Steps(2);
+            Choose(sPopup + "Display0/ImageView/List/Mail0/ImagePost");
+            run.StepUntil(() => Field<PostMail>(post, "m_nMail").lMailAttachments.Count == 1);
+
+            Press(sPopup + "Button");
+            run.StepUntil(() => Config.instance.SelectedPlayCharacter.OwnGold == 1000);
+            Assert.True(Field<PostMail>(post, "m_nMail").bReceived);
+            Assert.Equal(5, Config.instance.SelectedPlayCharacter.InventoryList.Find(slot => slot.SlotNo == 2).Count);
+
+            Choose(sPopup + "Display0/ImageView/List/Mail0/Toggle");
+            Press(sPopup + "Buttons/Button1");
+            run.StepUntil(() => Field<PostMail>(post, "m_nMail") == null);
+        }
+    }
+
+    [Fact]
+    public void AFriendIsAddedFromTheRecommendedListAndByNameAKnownNameIsRefusedAndAFriendDeleted()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            GameUI ui = GameObject.FindObjectOfType<GameUI>();
+            ui.OpenFriendsPopup();
+            PopupFriendControl friends = Field<PopupFriendControl>(ui, "m_popFriendCtrl");
+            System.Func<IEnumerable<string>> names = () => Field<List<Friend>>(friends, "m_FriendList").Select(f => f.Name);
+            string sPopup = "Canvas/PanelPopupFriend/";
+            run.StepUntil(() => names().SequenceEqual(new[] { "Friendone" }));
+
+            Press(sPopup + "PopupBackground/Buttons/ButtonRecommend");
+            run.StepUntil(() => Field<IList>(friends, "m_recommendFriendList")?.Count == 1);
+            run.Steps(2);
+            Choose(sPopup + "PopupRecommendFriend/PopupBackground/Display/Viewport/Content/RecommendFriendItem0/Toggle");
+            Press(sPopup + "PopupRecommendFriend/PopupBackground/ButtonAdd");
+            run.StepUntil(() => names().Contains("Recommended"));
+
+            foreach (string sName in new[] { "Otherhero", "Otherhero" })
+            {
+                Press(sPopup + "PopupBackground/Buttons/ButtonAdd");
+                Type(sPopup + "PopupAddFriend/PopupBackground/Display/TextUserName/InputField", sName);
+                Press(sPopup + "PopupAddFriend/PopupBackground/ButtonAdd");
+                run.StepUntil(() => names().Contains(sName));
+            }
+            Assert.Contains("A16_TXT_036", Toasts());
+            Assert.Equal(new[] { "Friendone", "Recommended", "Otherhero" }, names());
+
+            string sFirstPage = sPopup + "PopupBackground/Display/ScrollView/Viewport/Content/GameObject/";
+            Press(sFirstPage + "NameCard0");
+            Press(sFirstPage + "FriendMenu/ButtonMenuItem1");
+            Press(sPopup + "PopupAlert/PopupBackground/ButtonApply");
+            run.StepUntil(() => !names().Contains("Friendone"));
+        }
+    }
+
+    [Fact]
+    public void APartyIsCreatedAndLeftAHeroInvitedAndAnInvitationAccepted()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            GameUI ui = GameObject.FindObjectOfType<GameUI>();
+            Character hero = Config.instance.SelectedPlayCharacter;
+            ui.OpenPartyPopup();
+            run.Steps(5);
+            PopupPartyControl party = Field<PopupPartyControl>(ui, "m_popPartyCtrl");
+            string sPopup = "Canvas/PanelPopupParty/PopupBackground/";
+            Press(sPopup + "Display0(Clone)/ButtonCreate");
+            run.StepUntil(() => hero.MyParty != null);
+            Assert.Equal(2501, hero.MyParty.InstanceId);
+            Assert.Equal(hero.CharacterAccountId, hero.MyParty.LeaderId);
+            Assert.Equal(hero.CharacterAccountId, hero.MyParty.PartyMemberList.Single().AccountHeroId);
+
+            Press(sPopup + "Display0(Clone)/ButtonExit");
+            run.StepUntil(() => hero.MyParty == null);
+
+            Choose(sPopup + "Toggles/Toggle2");
+            run.StepUntil(() => Field<IList>(party, "m_surroundingUserList")?.Count == 1);
+            run.Steps(5);
+            Press(sPopup + "Display2(Clone)/ImageBg/ScrollView/Viewport/Content/grid0(Clone)/77");
+            Press(sPopup + "Display2(Clone)/Buttons/Button3");
+            run.StepUntil(() => hero.MyParty != null);
+            Assert.Equal(2502, hero.MyParty.InstanceId);
+
+            Choose(sPopup + "Toggles/Toggle0");
+            Press(sPopup + "Display0(Clone)/ButtonExit");
+            run.StepUntil(() => hero.MyParty == null);
+
+            run.Servers.Push((ClientCommon.ServerEventName)ClientCommon.ClientEventName.PartyInvite,
+                new ClientCommon.ServerEventBody.SEBPartyInviteEventBody { partyInstanceId = 4242, masterId = 77, masterName = "Otherhero" });
+            run.StepUntil(() => hero.PartyInvitationInstanceId == 4242);
+            Press("Canvas/PanelPopupParty/PopupAlert/PopupBackground/ButtonApply");
+            run.StepUntil(() => hero.MyParty != null);
+            Assert.Equal(4242, hero.MyParty.InstanceId);
+            Assert.Equal(77, hero.MyParty.LeaderId);
+            Assert.Equal(2, hero.MyParty.MemberCount);
+        }
+    }
+
+    [Fact]
+    public void EachRankingTabListsItsRankersAndAnotherRankerIsCheeredAndInquiredButNotOneself()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            GameUI ui = GameObject.FindObjectOfType<GameUI>();
+            ui.OpenRankingPopup();
+            PopupRankingControl ranking = Field<PopupRankingControl>(ui, "m_popRankingCtrl");
+            IList rankers = Field<IList>(ranking, "m_rankingInfoList");
+            string sPopup = "Canvas/PanelPopupRanking/PopupBackground/";
+            long[] firstValues = { 9000, 40, 900000, 9000, 10 };
+            for (int i = 0; i < firstValues.Length; i++)
+            {
+                if (i > 0)
+                    Choose(sPopup + "Toggles/Toggle" + i);
+                run.StepUntil(() => rankers.Count == 2 && Field<long>(rankers[0], "Value") == firstValues[i]);
+            }
+            Choose(sPopup + "Toggles/Toggle0");
+            run.StepUntil(() => rankers.Count == 2 && Field<long>(rankers[0], "Value") == 9000);
+
+            Press(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard1");
+            Press(sPopup + "Section1/ButtonInquiry");
+            run.Steps(10);
+            Assert.Null(Field<PopupDetailControl>(ui, "m_popDetailCtrl"));
+
+            Press(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard0");
+            Press(sPopup + "ButtonCheer");
+            run.StepUntil(() => Config.instance.SelectedPlayCharacter.CheerAccountHeroList.Contains(77));
+            Press(sPopup + "Section1/ButtonInquiry");
+            run.StepUntil(() => Field<PopupDetailControl>(ui, "m_popDetailCtrl") != null);
+        }
+    }
+
+    [Fact]
+    public void AGuildIsAppliedToAndCreatedAfterBadNamesAMemberGradedAndBanishedGoldDonatedAndAProductBought()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            GameUI ui = GameObject.FindObjectOfType<GameUI>();
+            Character hero = Config.instance.SelectedPlayCharacter;
+            GameObject.FindObjectOfType<ToastControl>().enabled = false;
+            ui.OpenGuildPopup();
+            run.Steps(10);
+            PopupGuildControl guild = Field<PopupGuildControl>(ui, "m_popGuildCtrl");
+            string sNonGuild = "Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)/";
+            Choose(sNonGuild + "Toggles/Toggle1");
+            run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popNonGuildManagementCtrl"), "m_guildCardList").Count == 1);
+            Press(sNonGuild + "DisplayGuildList(Clone)/Display/Viewport/Content/99999999-0000-0000-0000-000000000002");
+            Press(sNonGuild + "DisplayGuildList(Clone)/ButtonApplication");
+            run.StepUntil(() => Toasts().Contains("A27_TXT_215"));
+
+            Choose(sNonGuild + "Toggles/Toggle0");
+            int nToasts = Toasts().Count();
+            string sEstablish = sNonGuild + "DisplayGuildEstablish(Clone)/";
+            foreach (string sName in new[] { "", "Bad name", "X", "Knights" })
+            {
+                Type(sEstablish + "Display/ImageBg/InputField", sName);
+                Press(sEstablish + "ButtonEstablish");
+            }
+            Assert.Equal(new[] { "A27_TXT_009", "A27_TXT_227", "A27_TXT_013" }, Toasts().Skip(nToasts));
+            run.StepUntil(() => hero.Guild != null && hero.Guild.Name == "Knights");
+            Assert.Equal(hero.CharacterAccountId, hero.Guild.MasterId);
+
+            string sGuild = "Canvas/PanelPopupGuild/PopupBackground/GuildManagement(Clone)/";
+            string sMembers = sGuild + "DisplayGuildMember(Clone)/Display/Viewport/Content/";
+            Choose(sGuild + "Toggles/Toggle1");
+            run.StepUntil(() => hero.Guild.GuildMemberList?.Count == 3);
+            run.Steps(5);
+            Press(sMembers + "77");
+            Press(sMembers + "ImageMenuBg/ButtonAssign");
+            Press("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/Display/Position/GameObject");
+            Press("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/ButtonApply");
+            run.StepUntil(() => hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 77).Grade == 3);
+            run.Steps(5);
+            Press(sMembers + "78");
+            Press(sMembers + "ImageMenuBg/ButtonBanish");
+            Press("Canvas/PanelPopupGuild/PopupAlert/PopupBackground/ButtonApply");
+            run.StepUntil(() => hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 78) == null);
+
+            Press(sGuild + "Toggles/Button0");
+            run.StepUntil(() => hero.Guild.Gold == 5000);
+            string sGold = "Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/DisplayGuildDonation(Clone)/Section1/ImageGoldDonationBg/";
+            Press(sGold + "ButtonQuantity/ButtonPlus");
+            Press(sGold + "ButtonDonation");
+            run.StepUntil(() => hero.Guild.Gold == 6000);
+            Assert.Equal(99000, hero.Gold);
+            Assert.Equal(5, hero.Guild.GuildPoint);
+
+            Press("Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/Toggles/Button5");
+            run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popGuildShopCtrl"), "m_guildProductList")?.Count == 1);
+            run.Steps(2);
+            Press("Canvas/PanelPopupGuild/PopupBackground/GuildShop(Clone)/DisplayGuildShop(Clone)/Section1/Viewport/Content/1/ButtonExchange");
+            run.StepUntil(() => hero.Guild.GuildPoint == 0);
+            Assert.Equal(1, hero.InventoryList.Find(slot => slot.SlotNo == 3).Count);
+        }
+    }
+
+    /// <summary>The toasts waiting to be shown in the middle of the screen.</summary>
+    static IEnumerable<string> Toasts()
+    {
+        IDictionary queues = Field<IDictionary>(GameObject.FindObjectOfType<ToastControl>(), "m_dicQToastPositionDic");
+        return ((IEnumerable)queues[ToastPosition.Center]).Cast<object>().Select(toast => Field<string>(toast, "message")).ToList();
+    }
+
+    static Transform Find(string sPath)
+    {
+        string[] parts = sPath.Split(new[] { '/' }, 2);
+        return GameObject.Find(parts[0]).transform.Find(parts[1]);
+    }
+
+    /// <summary>A press: the button becomes the event system's selection, then it clicks.</summary>
+    static void Press(string sPath)
+    {
+        Button button = Find(sPath).GetComponent<Button>();
+        button.Select();
+        button.onClick.Invoke();
+    }
+
+    static void Type(string sPath, string sText)
+    {
+        Find(sPath).GetComponent<InputField>().text = sText;
+    }
+
+    /// <summary>A toggle turned on by the player; off first, as one still on from before would be.</summary>
+    static void Choose(string sPath)
+    {
+        Toggle toggle = Find(sPath).GetComponent<Toggle>();
+        toggle.isOn = false;
+        toggle.isOn = true;
+    }
+
+    static T Field<T>(object target, string sName)
+    {
+        return (T)target.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+    }
+}
