@@ -93,8 +93,8 @@ namespace ClientCommon
 		_MonsterAttackHit = 217,
 		_MonsterBeginSkill = 218,
 		_MonsterSkillHit = 219,
-		SoldMarketProduct = 220,
-		WorldBuffUpdated = 221,
+		SoldMarketProduct = 2201,
+		WorldBuffUpdated = 2202,
 
 		CEBExpDungeonAbandon = ExpDungeonAbandon,
 		CEBExpDungeonExit = ExpDungeonExit,
