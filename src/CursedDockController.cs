@@ -30,6 +30,8 @@ public class CursedDockController : PartyDungeonController
         OperationHandlers.Add((short)ClientCommandName.CursedDockAbandon, new CursedDockAbandonHandler(this));
         OperationHandlers.Add((short)ClientCommandName.CursedDockStart, new CursedDockStartHandler(this));
         OperationHandlers.Add((short)ClientCommandName.SetMonsterCursedDockOwnership, new SetMonsterCursedDockOwnershipHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.CLIENT_COMMAND_HERO_ENTER, new EnterCursedDockHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.CLIENT_COMMAND_HERO_EXIT, new ExitCursedDockHandler(this));
         EventSubCodeHandlers.Add((short)ServerEventName.CursedDockNpcMoveEvent, new CursedDockNpcMoveEventHandler(this));        
         EventSubCodeHandlers.Add((short)ServerEventName.CursedDockBattleStartEvent, new CursedDockBattleStartEventHandler(this));
         EventSubCodeHandlers.Add((short)ServerEventName.CursedDockNpcHitEvent, new CursedDockNpcHitEventHandler(this));

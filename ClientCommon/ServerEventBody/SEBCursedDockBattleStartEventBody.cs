@@ -4,6 +4,6 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBCursedDockBattleStartEventBody : Body
 	{
-		public PDMonsterInstance[] monsters;
+		public PDCursedDockMonsterInstance[] monsters;
 	}
 }
