@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 
 using ClientCommon;
@@ -12,11 +11,8 @@ using Xunit;
 /// The dungeons of the first half, each from the town: entered through its popup, its pushed start, waves and
 /// clear (or victory), its result, and back to the town; and a mistake its code checks for.
 /// </summary>
-public class DungeonJobTests : IDisposable
+public class DungeonJobTests
 {
-    // Config.instance is static: the optional table a run loads is put back as it was for the tests after, as IntroJobTests does.
-    readonly TeamBattlefield m_teamBattlefield = Config.instance.TeamBattlefield;
-
     const string Dungeon = "Canvas/PanelPopupDungeon/";
     const string Training = "Canvas/PanelPopupTraining/";
     const string Out = "Canvas/PanelInDungeon/PanelBackground/ImageTimeBg/ButtonOut";
@@ -220,11 +216,6 @@ public class DungeonJobTests : IDisposable
             Press("Canvas/PanelInDungeon/PanelResult/DisplayArenaVictory/ButtonClose");
             BackInTown(run);
         }
-    }
-
-    public void Dispose()
-    {
-        Config.instance.TeamBattlefield = m_teamBattlefield;
     }
 
     // -- the shared steps --
