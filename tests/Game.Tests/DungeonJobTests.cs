@@ -1,8 +1,10 @@
 using System.Linq;
+using System.Text;
 
 using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -170,10 +172,11 @@ public class DungeonJobTests
             Entered<CursedDockController>(run);
 
             run.Servers.Push(ServerEventName.CursedDockPlayStartEvent, new SEBCursedDockPlayStartEventBody());
-            PDCursedDockMonsterInstance monster = Monster<PDCursedDockMonsterInstance>();
-            monster.monsterType = 2;
-            run.Servers.Push(ServerEventName.CursedDockBattleStartEvent, new SEBCursedDockBattleStartEventBody { monsters = new[] { monster } });
+            // read as the server writes it, without class names: the body's own row type keeps the monster's type (a boss)
+            string sMonster = JsonMapper.ToJson(Monster<PDMonsterInstance>()).TrimEnd('}') + ", \"monsterType\": 2}";
+            run.Servers.Push(ServerEventName.CursedDockBattleStartEvent, Body.DeserializeRaw<SEBCursedDockBattleStartEventBody>(Encoding.UTF8.GetBytes("{\"monsters\": [" + sMonster + "]}")));
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
+            Assert.True(InGameController.Inst.FindMonster(1001).isBoss);
             run.Servers.Push(ServerEventName.CursedDockClearEvent, new SEBCursedDockClearEventBody { accountHero = Hero(), clearGradeId = 1, pickEntries = Picks() });
             Shows(run, "NewDisplayDungeonWin");
             Press(Out);
