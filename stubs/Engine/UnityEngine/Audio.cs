@@ -3,7 +3,8 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		public float length { get; internal set; }
+		// 빈 자리 음악: 1분의 침묵 (a blank clip: a minute of silence, so a track doesn't end the frame it starts)
+		public float length { get; internal set; } = 60f;
 	}
 
 	public class AudioListener : Behaviour
