@@ -568,7 +568,7 @@ public partial class GameUI : MonoBehaviour
 
     public void UpdatePurchaseProductComplete(int productId)
     {
-        m_popChargeDiaCtrl.UpdatePurchaseProductComplete(productId);
+        m_popLuxuryShopCtrl.UpdatePurchaseProductComplete(productId);
         CheckRewardNotice();
 
         SetVIPLevel();
