@@ -547,7 +547,7 @@ public partial class GameUI : MonoBehaviour {
         buttonClose.onClick.RemoveAllListeners();
         buttonClose.onClick.AddListener(OnCloseHelpPopup);
 
-        PopupClear += CloseConfigPopup;
+        PopupClear += CloseHelpPopup;
     }
 
     /// <summary>
@@ -567,7 +567,7 @@ public partial class GameUI : MonoBehaviour {
     private void CloseHelpPopup() {
         m_popHelpCtrl.HelpConfirm -= new PopupHelpControl.HelpConfirmDelegate(OnCloseHelpPopup);
 
-        PopupClear -= CloseConfigPopup;
+        PopupClear -= CloseHelpPopup;
 
         m_popHelpCtrl.transform.SetParent(null);
         GameObject.Destroy(m_popHelpCtrl.transform.gameObject);
