@@ -315,7 +315,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour {
 
 				if (invenSlot != null) {
 					switch (invenSlot.SlotItemType) {
-						case (int)ProductType.Gear: {
+						case ItemType.Gear: {
 							AssembleGear((HeroGear)invenSlot.SlotItem, rtfInven);
 							// Owned entries are only dimmed and get no click handler, so they
 							// can't be opened for listing.
@@ -348,7 +348,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour {
 							break;
 						}
 
-						case (int)ProductType.Item: {
+						case ItemType.Item: {
 							AssembleItem((HeroItem)invenSlot.SlotItem, rtfInven, invenSlot.Count);
 							if (((HeroItem)invenSlot.SlotItem).Owned) {
 								rtfInven.Find("ImageDim").gameObject.SetActive(true);
