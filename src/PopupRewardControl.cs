@@ -153,6 +153,9 @@ public partial class PopupRewardControl : MonoBehaviour
         {
             Toggle toggle = m_trnfBg.Find("Toggles/Toggle" + i).GetComponent<Toggle>();
             InsertSoundEvent(toggle.transform, 1);
+            // A tab turned on shows its display, building it the first time.
+            toggle.onValueChanged.RemoveAllListeners();
+            toggle.onValueChanged.AddListener(value => OnValueChangedLeftMenu(toggle));
         }
     }
 
