@@ -1,13 +1,13 @@
 namespace GameDefine
 {
 	/// <summary>
-	/// Kinds of market product, numbered as the exchange shop's own ProductType (Gear 0, Item 1, Gold 2, Pet 4).
+	/// Kinds of market product, numbered as item types (ItemType).
 	/// </summary>
 	public enum MarketProductType
 	{
-		Eq_gear = 0,
-		Cm_item = 1,
-		Cm_gold = 2,
-		Cm_pet = 4,
+		Eq_gear = ItemType.Gear,
+		Cm_item = ItemType.Item,
+		Cm_gold = ItemType.Mount,
+		Cm_pet = ItemType.Pet,
 	}
 }
