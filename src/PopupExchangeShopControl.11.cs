@@ -706,7 +706,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 
             switch (searchMarketProducts[i].type)
             {
-                case (int)ProductType.Gear:
+                case (int)BridgeConst.MarketProductType.Gear:
 
                     data.ProductId = searchMarketProducts[i].productId.ToString();
                     data.Type = searchMarketProducts[i].type;
@@ -730,7 +730,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                     m_marketProductDic.Add(searchMarketProducts[i].productId.ToString(), data);
                     break;
 
-                case (int)ProductType.Item:
+                case (int)BridgeConst.MarketProductType.CommonItem:
 
                     data.ProductId = searchMarketProducts[i].productId.ToString();
                     data.Type = searchMarketProducts[i].type;
@@ -743,7 +743,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                     m_marketProductDic.Add(searchMarketProducts[i].productId.ToString(), data);
                     break;
 
-                case (int)ProductType.Gold:
+                case (int)BridgeConst.MarketProductType.Gold:
 
                     data.ProductId = searchMarketProducts[i].productId.ToString();
                     data.Type = searchMarketProducts[i].type;
@@ -757,7 +757,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                     m_marketProductDic.Add(searchMarketProducts[i].productId.ToString(), data);
                     break;
 
-                case (int)ProductType.Pet:
+                case (int)BridgeConst.MarketProductType.Pet:
 
                     data.ProductId = searchMarketProducts[i].productId.ToString();
                     data.Type = searchMarketProducts[i].type;

@@ -16,7 +16,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour {
 		trnfProduct.name = marketProduct.productId.ToString();
 
 		switch (marketProduct.type) {
-			case (int)ProductType.Gear: {
+			case (int)BridgeConst.MarketProductType.Gear: {
 				trnfProduct.Find("ImageItemBg/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + marketProduct.eq_GearId);
 				trnfProduct.Find("ImageItemBg/ImageItem").gameObject.SetActive(true);
 
@@ -72,7 +72,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour {
 				break;
 			}
 
-			case (int)ProductType.Item: {
+			case (int)BridgeConst.MarketProductType.CommonItem: {
 				Item item = Config.instance.ItemList.Find((Item a) => { return a.ItemId == marketProduct.cm_ItemId; });
 
 				// Returns from the whole method, so an unknown item id also skips the price,
@@ -95,7 +95,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour {
 				break;
 			}
 
-			case (int)ProductType.Gold: {
+			case (int)BridgeConst.MarketProductType.Gold: {
 				trnfProduct.Find("ImageItemBg/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_25001");
 				trnfProduct.Find("ImageItemBg/ImageItem").gameObject.SetActive(true);
 				trnfProduct.Find("ImageItemBg/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
@@ -111,7 +111,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour {
 				break;
 			}
 
-			case (int)ProductType.Pet: {
+			case (int)BridgeConst.MarketProductType.Pet: {
 				Pet pet = Config.instance.PetList.Find((Pet p) => { return p.PetId == marketProduct.petId; });
 
 				trnfProduct.Find("ImageItemBg/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_pet", "img_pet_" + marketProduct.petId);
