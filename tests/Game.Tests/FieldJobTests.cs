@@ -144,6 +144,54 @@ public class FieldJobTests
         }
     }
 
+    [Fact]
+    public void TheMapTeleportsAVipHeroInTheTownAndToTheRegionWhereItsBuffShowsAndThePortalLeadsBack()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            run.Steps(30);
+            GameUI gameUI = GameObject.FindObjectOfType<GameUI>();
+            Transform canvas = GameObject.Find("Canvas").transform;
+            // A hero of the first VIP level that may teleport (the new hero has no VIP level).
+            Config.instance.SelectedPlayCharacter.VIPLevel = Config.instance.VIPLevelList.Find(a => a.TeleportEnabled).VipLevel;
+
+            // The local map's NPC list (its tab and list toggles call the popup as the prefab wires them): the Guide's row teleports the hero beside him.
+            gameUI.OpenMapPopup();
+            run.Steps(2);
+            PopupMapControl map = GameObject.FindObjectOfType<PopupMapControl>();
+            map.OnValueChangedTab(canvas.Find("PanelPopupMap/PopupBackground/Toggles/Toggle1").GetComponent<Toggle>());
+            map.OnValueChangedToggleMap(canvas.Find("PanelPopupMap/PopupBackground/Display1/ImageToggles/Toggles/ToggleMap0").GetComponent<Toggle>());
+            Button guide = canvas.Find("PanelPopupMap/PopupBackground/Display1/ImageToggles/Scroll View/Viewport/Content/ImageMapItem:1/Text").GetComponent<Button>();
+            guide.Select();
+            guide.onClick.Invoke();
+            CPlayerObject hero = TownController.Inst.FindPlayer();
+            run.StepUntil(() => Vector3.Distance(new Vector3(5, 0, 3), hero.transform.position) < 0.1f, 30);
+            Assert.Null(GameObject.FindObjectOfType<PopupMapControl>());
+
+            // The world map's Region 1 button: the hero is teleported into the region.
+            gameUI.OpenMapPopup();
+            run.Steps(2);
+            map = GameObject.FindObjectOfType<PopupMapControl>();
+            map.OnValueChangedTab(canvas.Find("PanelPopupMap/PopupBackground/Toggles/Toggle0").GetComponent<Toggle>());
+            map.DisplayContinentInfo(1);
+            run.StepUntil(() => InGameController.Inst is RegionController && InGameController.Inst.FindPlayer() != null && !gameUI.IsSceneChanging);
+            Assert.Equal(1, Config.instance.SelectedPlayCharacter.ContinentId);
+            run.Steps(10);
+
+            // The buff button shows the VIP level's buff.
+            gameUI.OpenBuffPopup();
+            Assert.True(canvas.Find("PanelBuff").gameObject.activeSelf);
+            Assert.Equal(new[] { "BuffItem:3" }, canvas.Find("PanelBuff/ImageBuffList/Grid").Cast<Transform>().Select(a => a.name));
+            Assert.Equal(Config.instance.Dic["BUFF_TXT_03_01"], canvas.Find("PanelBuff/ImageBuffInfo/TextBuffName").GetComponent<Text>().text);
+
+            // The region's portal leads back to the town.
+            Portal portal = Config.instance.ContinentList.Find(a => a.ContinentId == 1).PortalList[0];
+            InGameController.Inst.FindPlayer().playerControl.AutoMoveTarget(1, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
+            run.StepUntil(() => InGameController.Inst is TownController && InGameController.Inst.FindPlayer() != null && !gameUI.IsSceneChanging);
+            Assert.Equal(0, Config.instance.SelectedPlayCharacter.ContinentId);
+        }
+    }
+
     /// <summary>A toast with the client text of that key is up.</summary>
     static bool Toasted(string sKey)
     {
