@@ -74,9 +74,9 @@ namespace Servers
 				{
 					Serve(context);
 				}
-				catch (Exception e) when (e is HttpListenerException || e is IOException)
+				catch (Exception e) when (e is HttpListenerException || e is IOException || e is ObjectDisposedException)
 				{
-					// The client went away before its reply.
+					// The client went away before its reply, or the stand-in stopped under it.
 				}
 			}
 		}
