@@ -1,15 +1,19 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 
+using ClientCommon.PacketData;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
 /// The job tests' shared set-up: the start's own steps (Start/Program.cs) on an empty world with a
 /// fresh data folder, the intro played by the start's player up to the town. Dispose stops the stand-ins.
+/// After Dispose, the steps the job tests share (its static ones through `using static GameRun;`).
 /// </summary>
 public sealed class GameRun : IDisposable
 {
@@ -60,7 +64,7 @@ public sealed class GameRun : IDisposable
     public static GameRun InTown()
     {
         GameRun run = new GameRun(true);
-        run.StepUntil(() => GameObject.FindObjectOfType<Town>() != null && TownController.Inst.FindPlayer() != null && !GameObject.FindObjectOfType<GameUI>().IsSceneChanging);
+        run.StepUntil(() => GameObject.FindObjectOfType<Town>() != null && TownController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
         return run;
     }
 
@@ -89,5 +93,107 @@ public sealed class GameRun : IDisposable
         Servers.Stop();
         Config.instance.TeamBattlefield = m_teamBattlefield;
         Directory.Delete(Application.persistentDataPath, true);
+    }
+
+    // -- the steps the job tests share --
+
+    /// <summary>Frames until the code has built the path: each part a child it holds (no placeholder is made for it); that child.</summary>
+    public Transform Built(string sPath)
+    {
+        string[] names = sPath.Split('/');
+        Transform built = null;
+        StepUntil(() =>
+        {
+            GameObject root = GameObject.Find(names[0]);
+            built = root == null ? null : root.transform;
+            for (int i = 1; i < names.Length && built != null; i++)
+                built = Child(built, names[i]);
+            return built != null;
+        });
+        return built;
+    }
+
+    /// <summary>Frames until the hero is in the scene of that controller, then ten more.</summary>
+    public void Entered<TController>() where TController : InGameController
+    {
+        StepUntil(() => InGameController.Inst is TController && !UI.IsSceneChanging && InGameController.Inst.FindPlayer() != null);
+        Steps(10);
+    }
+
+    public void BackInTown()
+    {
+        StepUntil(() => InGameController.Inst is TownController && !UI.IsSceneChanging && TownController.Inst.FindPlayer() != null);
+    }
+
+    /// <summary>Frames until the dungeon's result panel holds the named result.</summary>
+    public void Shows(string sResult)
+    {
+        Built("Canvas/PanelInDungeon/PanelResult/" + sResult);
+    }
+
+    public static GameUI UI
+    {
+        get { return GameObject.FindObjectOfType<GameUI>(); }
+    }
+
+    public static Character Hero
+    {
+        get { return Config.instance.SelectedPlayCharacter; }
+    }
+
+    /// <summary>The hero as an event carries it: the client's own.</summary>
+    public static PDAccountHero AccountHero()
+    {
+        return new PDAccountHero { accountHeroId = Hero.CharacterAccountId, heroId = Hero.CharacterId, name = Hero.Name, level = Hero.Level, hp = 200, maxHP = 200, position = new PDVector3(), equippedGears = new PDAccountHeroGear[0], abnormalStateEffects = new PDAbnormalStateEffect[0] };
+    }
+
+    /// <summary>The transform at a path that starts with its root object's name ("Canvas/PanelPopupPet/…"), or null.</summary>
+    public static Transform Find(string sPath)
+    {
+        string[] parts = sPath.Split(new[] { '/' }, 2);
+        GameObject root = GameObject.Find(parts[0]);
+        if (root == null)
+            return null;
+        return parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
+    }
+
+    /// <summary>The child of that name the code has built, or null: unlike a lookup, it asks no placeholder for a child.</summary>
+    public static Transform Child(Transform parent, string sName)
+    {
+        return parent.Cast<Transform>().FirstOrDefault(t => t.name == sName);
+    }
+
+    public static void Press(string sPath)
+    {
+        Press(Find(sPath));
+    }
+
+    /// <summary>A press: the button becomes the event system's selection, then it clicks.</summary>
+    public static void Press(Transform button)
+    {
+        Button pressed = button.GetComponent<Button>();
+        pressed.Select();
+        pressed.onClick.Invoke();
+    }
+
+    /// <summary>A toggle turned on by the player; off first, as one still on from before would be (a tabs' group turns the one before it off).</summary>
+    public static void Choose(string sPath)
+    {
+        Toggle toggle = Find(sPath).GetComponent<Toggle>();
+        toggle.isOn = false;
+        toggle.isOn = true;
+    }
+
+    /// <summary>A toast with the client text of that key is up.</summary>
+    public static bool Toasted(string sKey)
+    {
+        return GameObject.FindObjectOfType<ToastControl>().GetComponentsInChildren<Text>().Any(t => t.text == Config.instance.Dic[sKey]);
+    }
+
+    /// <summary>The modal alert is up, its text starting with that one.</summary>
+    public static bool AlertShown(string sText)
+    {
+        Transform modal = Find("Canvas2/Modal Panel");
+        return modal.gameObject.activeSelf && modal.Find("Model Dialogue Panel/Question Panel/Text").GetComponent<Text>().text.StartsWith(sText);
     }
 }

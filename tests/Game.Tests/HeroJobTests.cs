@@ -4,6 +4,7 @@ using ClientCommon.ServerEventBody;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The hero jobs from the town, as a player presses through them: the buttons the code wires are pressed, the
@@ -17,37 +18,33 @@ public class HeroJobTests
     const string Training = "Canvas/PanelPopupTraining/PopupBackground/Display0/ImageBottom/Buttons/";
     const string Assignment = "Canvas/PanelPopupAssignment/";
 
-    static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
-
-    static GameUI UI { get { return UnityEngine.Object.FindObjectOfType<GameUI>(); } }
-
     [Fact]
     public void TheCharacterPagesSpendStatPointsLevelASkillWearACostumeAndTakeAConstellationStepAFameAndAnAchievement()
     {
         using (GameRun run = GameRun.InTown())
         {
             Page(run, 0);
-            At(Character + "Display0/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
-            StepperControl strength = At(Character + "Display0/DisplayStat/ImageBackground/ImageStrength/Stepper").GetComponent<StepperControl>();
+            Find(Character + "Display0/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+            StepperControl strength = Find(Character + "Display0/DisplayStat/ImageBackground/ImageStrength/Stepper").GetComponent<StepperControl>();
             // 남은 점수보다 더 줄 수 없다 (no more than the free points can be given)
             for (int i = 0; i < 6; i++)
                 strength.OnAddValue();
-                        Assert.Equal(Hero.StatPoint, strength.Value);
+            Assert.Equal(Hero.StatPoint, strength.Value);
             for (int i = 0; i < 4; i++)
                 strength.OnSubstractValue();
-            At(Character + "Display0/DisplayStat/ImageBackground/ImageAgility/Stepper").GetComponent<StepperControl>().OnAddValue();
+            Find(Character + "Display0/DisplayStat/ImageBackground/ImageAgility/Stepper").GetComponent<StepperControl>().OnAddValue();
             Press(Character + "Display0/DisplayStat/ButtonConfirm");
             run.StepUntil(() => Hero.StatPoint == 3 && Hero.StatStrength == 1);
-            At(Character + "Display0/DisplayStat/ImageBackground/ImageRemainStat/Toggle").GetComponent<Toggle>().isOn = true;
+            Find(Character + "Display0/DisplayStat/ImageBackground/ImageRemainStat/Toggle").GetComponent<Toggle>().isOn = true;
             run.StepUntil(() => Hero.StatAutoDistribution);
 
             Page(run, 3);
-            At(Character + "Display3/ImageCenterBackground/Skills/ToggleSkillItem1").GetComponent<Toggle>().isOn = true;
+            Find(Character + "Display3/ImageCenterBackground/Skills/ToggleSkillItem1").GetComponent<Toggle>().isOn = true;
             Press(Character + "Display3/ButtonSkillLevelUp");
             run.StepUntil(() => Hero.AccountHeroSkillList[1].Level == 2);
 
             Page(run, 2);
-            At(Character + "Display2/ImageBackground/ImageCostumeList/Scroll View/Viewport/Content/ToggleCostume:2401").GetComponent<Toggle>().isOn = true;
+            Find(Character + "Display2/ImageBackground/ImageCostumeList/Scroll View/Viewport/Content/ToggleCostume:2401").GetComponent<Toggle>().isOn = true;
             run.StepUntil(() => Hero.CostumeId == 2401 && Hero.CostumeVisible);
 
             Page(run, 6);
@@ -121,7 +118,7 @@ public class HeroJobTests
 
             UI.OpenNpcTalkPopup();
             PopupNpcTalkControl talk = UnityEngine.Object.FindObjectOfType<PopupNpcTalkControl>();
-            Button next = At("Canvas/PanelPopupNpcTalk/PopupBackground/ButtonNext").GetComponent<Button>();
+            Button next = Find("Canvas/PanelPopupNpcTalk/PopupBackground/ButtonNext").GetComponent<Button>();
             for (int i = 0; i < Hero.MainQuest.MainQuestDialogueList.Count; i++)
             {
                 run.StepUntil(() => next.interactable);
@@ -148,7 +145,7 @@ public class HeroJobTests
         {
             UI.OpenTrainingPopup();
             run.Steps(10);
-            Toggle start = At(Training + "Button3").GetComponent<Toggle>();
+            Toggle start = Find(Training + "Button3").GetComponent<Toggle>();
             start.isOn = true;
             run.StepUntil(() => Hero.IsTraining);
             // 쌓인 수련 시간의 보상은 1 초마다 다시 센다 (the reward of the time trained is counted again each second)
@@ -176,17 +173,17 @@ public class HeroJobTests
             UI.OpenGrowthPopup();
             run.Steps(10);
             string sGrowth = "Canvas/PanelPopupGrowth/PopupBackground/Displays/Display0/ImageBackground/Display0Bottom/Viewport/Content/";
-            Assert.Equal("Growth 9: Squire", At(sGrowth + "Display0Item9/TextGoal").GetComponent<Text>().text);
+            Assert.Equal("Growth 9: Squire", Find(sGrowth + "Display0Item9/TextGoal").GetComponent<Text>().text);
             Press(sGrowth + "Display0Item10/ButtonImmediatelyMove");
             run.StepUntil(() => UnityEngine.Object.FindObjectOfType<PopupAchieveControl>() != null);
             UI.OnCloseAchievePopup();
 
             UI.OpenAssignmentPopup();
             run.Steps(20);
-            At(Assignment + "PopupBackground/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+            Find(Assignment + "PopupBackground/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
             // 지난 임무 쪽은 서버의 답이 만든다 (the server's reply builds the past tasks' page)
             run.Steps(30);
-            At(Assignment + "PopupBackground/Display1/Display0/Scroll View/List/2").GetComponent<Toggle>().isOn = true;
+            Find(Assignment + "PopupBackground/Display1/Display0/Scroll View/List/2").GetComponent<Toggle>().isOn = true;
             Press(Assignment + "PopupBackground/Display1/Buttons/Button0");
             Press(Assignment + "SmallPopup/PopupMessage/PopupBackground/Buttons/Button0");
             // 가진 골드가 모자라 한 번 더 묻는다 (the owned gold falls short, so it asks once more)
@@ -205,21 +202,7 @@ public class HeroJobTests
         }
         UI.OpenCharacterPopup(nPage);
         run.Steps(5);
-        UnityEngine.Object.FindObjectOfType<PopupCharacterControl>().OnValueChangedLeftLeftMenu(At(Character + "Toggles/Toggle" + nPage).GetComponent<Toggle>());
+        UnityEngine.Object.FindObjectOfType<PopupCharacterControl>().OnValueChangedLeftLeftMenu(Find(Character + "Toggles/Toggle" + nPage).GetComponent<Toggle>());
         run.Steps(10);
-    }
-
-    static Transform At(string sPath)
-    {
-        int nRoot = sPath.IndexOf('/');
-        GameObject root = GameObject.Find(sPath.Substring(0, nRoot));
-        return root == null ? null : root.transform.Find(sPath.Substring(nRoot + 1));
-    }
-
-    static void Press(string sPath)
-    {
-        Button button = At(sPath).GetComponent<Button>();
-        button.Select();
-        button.onClick.Invoke();
     }
 }

@@ -3,10 +3,11 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 public class IntroJobTests
 {
-    const string Alert = "Modal Panel/Model Dialogue Panel/";
+    const string Alert = "Canvas2/Modal Panel/Model Dialogue Panel/";
 
     [Fact]
     public void ANewPlayerSignsInAsGuestCreatesAHeroAndEntersTheTown()
@@ -15,11 +16,11 @@ public class IntroJobTests
         {
             Town town = GameObject.FindObjectOfType<Town>();
             Assert.Null(GameObject.FindObjectOfType<Intro>());
-            Assert.NotNull(GameObject.FindObjectOfType<GameUI>());
+            Assert.NotNull(UI);
             Assert.Same(TownController.Inst, town.Controller);
             Assert.Same(TownController.Inst, PhotonEngine.Instance.Controller);
-            Assert.Equal("Newhero", Config.instance.SelectedPlayCharacter.Name);
-            Assert.Equal(Config.instance.SelectedPlayCharacter.CharacterAccountId, TownController.Inst.PlayerId);
+            Assert.Equal("Newhero", Hero.Name);
+            Assert.Equal(Hero.CharacterAccountId, TownController.Inst.PlayerId);
         }
     }
 
@@ -41,7 +42,7 @@ public class IntroJobTests
                 run.Servers.WebReply("gate", null)["result"] = 101;
 
             run.StepUntil(() => AlertShown(sAlert));
-            Press("Canvas2", Alert + "Button Panel/Button1");
+            Press(Alert + "Button Panel/Button1");
             run.Steps(300);
             Assert.Equal("None", Screen());
         }
@@ -55,13 +56,13 @@ public class IntroJobTests
         using (GameRun run = GameRun.AtIntro())
         {
             Agree(run);
-            Press("Canvas", "Login/Group/" + sButton);
+            Press("Canvas/Login/Group/" + sButton);
             run.StepUntil(() => AlertShown((string)run.Servers.WebReply("native", sCommand)["errMsg"]));
-            Assert.Equal("Retry", At("Canvas2", Alert + "Button Panel/Button1/Text").GetComponent<Text>().text);
+            Assert.Equal("Retry", Find(Alert + "Button Panel/Button1/Text").GetComponent<Text>().text);
 
-            Press("Canvas2", Alert + "Button Panel/Button1");
+            Press(Alert + "Button Panel/Button1");
             Agree(run);
-            Press("Canvas", "Login/Group/ButtonGuest");
+            Press("Canvas/Login/Group/ButtonGuest");
             run.StepUntil(() => ((IntroController)GameObject.FindObjectOfType<Intro>().Controller).SelectedServer != null);
         }
     }
@@ -76,7 +77,7 @@ public class IntroJobTests
             run.StepUntil(() => AlertShown("A01_TXT_043"));
 
             login["isMaintenance"] = false;
-            Press("Canvas2", Alert + "Button Panel/Button1");
+            Press(Alert + "Button Panel/Button1");
             run.StepUntil(() => GameObject.FindObjectOfType<Town>() != null);
         }
     }
@@ -100,7 +101,7 @@ public class IntroJobTests
         {
             LogOutToTheHeroList(run);
             Assert.Equal("Newhero", Assert.Single(Config.instance.CharacterList).Name);
-            Assert.Equal("Newhero", Config.instance.SelectedPlayCharacter.Name);
+            Assert.Equal("Newhero", Hero.Name);
         }
     }
 
@@ -110,24 +111,24 @@ public class IntroJobTests
         using (GameRun run = GameRun.InTown())
         {
             LogOutToTheHeroList(run);
-            Press("Canvas", "CharacterSelect/RightPanel/Slot/Empty2");
+            Press("Canvas/CharacterSelect/RightPanel/Slot/Empty2");
             run.StepUntil(() => Screen() == "CharacterCreate");
             foreach (string sName in new[] { "ab cd", "Toolonghero" })
             {
-                At("Canvas", "CharacterCreate/TextNickname").GetComponent<InputField>().text = sName;
-                Press("Canvas", "CharacterCreate/CreateButton");
+                Find("Canvas/CharacterCreate/TextNickname").GetComponent<InputField>().text = sName;
+                Press("Canvas/CharacterCreate/CreateButton");
                 Assert.Equal("MessageLog", Screen());
-                Press("Canvas", "MessageLog/Popup/ButtonConfirm");
+                Press("Canvas/MessageLog/Popup/ButtonConfirm");
             }
             run.Steps(100);
             Assert.Equal("CharacterCreate", Screen());
             Assert.Single(Config.instance.CharacterList);
 
-            Press("Canvas", "CharacterCreate/BackButton");
+            Press("Canvas/CharacterCreate/BackButton");
             run.StepUntil(() => Screen() == "CharacterSelect");
-            Press("Canvas", "CharacterSelect/RightPanel/Character/Character1/DeleteButton");
-            At("Canvas", "CharacterSelect/DeletePanel/Popup/InputField").GetComponent<InputField>().text = Config.instance.Dic["A01_TXT_035"];
-            Press("Canvas", "CharacterSelect/DeletePanel/Popup/ButtonConfirm");
+            Press("Canvas/CharacterSelect/RightPanel/Character/Character1/DeleteButton");
+            Find("Canvas/CharacterSelect/DeletePanel/Popup/InputField").GetComponent<InputField>().text = Config.instance.Dic["A01_TXT_035"];
+            Press("Canvas/CharacterSelect/DeletePanel/Popup/ButtonConfirm");
             run.StepUntil(() => Config.instance.CharacterList.Count == 0);
         }
     }
@@ -136,10 +137,10 @@ public class IntroJobTests
     static void LogOutToTheHeroList(GameRun run)
     {
         GameObject.FindObjectOfType<Touch>().enabled = false;
-        GameObject.FindObjectOfType<GameUI>().GotoLogin();
+        UI.GotoLogin();
         run.StepUntil(() => GameObject.FindObjectOfType<Intro>() != null && ((IntroController)GameObject.FindObjectOfType<Intro>().Controller).SelectedServer != null);
         run.Steps(30);
-        Press("Canvas", "MainLobby/GameStart");
+        Press("Canvas/MainLobby/GameStart");
         run.StepUntil(() => Screen() == "CharacterSelect");
     }
 
@@ -147,15 +148,10 @@ public class IntroJobTests
     static void Agree(GameRun run)
     {
         run.StepUntil(() => Screen() == "Agreement");
-        At("Canvas", "Agreement/Background/Agreement1/Toggle").GetComponent<Toggle>().isOn = true;
-        At("Canvas", "Agreement/Background/Agreement2/Toggle").GetComponent<Toggle>().isOn = true;
-        Press("Canvas", "Agreement/Background/Button");
+        Find("Canvas/Agreement/Background/Agreement1/Toggle").GetComponent<Toggle>().isOn = true;
+        Find("Canvas/Agreement/Background/Agreement2/Toggle").GetComponent<Toggle>().isOn = true;
+        Press("Canvas/Agreement/Background/Button");
         run.StepUntil(() => Screen() == "Login");
-    }
-
-    static bool AlertShown(string sText)
-    {
-        return At("Canvas2", "Modal Panel").gameObject.activeSelf && At("Canvas2", Alert + "Question Panel/Text").GetComponent<Text>().text.StartsWith(sText);
     }
 
     /// <summary>The intro's screen, as the start's player reads it.</summary>
@@ -163,15 +159,5 @@ public class IntroJobTests
     {
         Intro intro = GameObject.FindObjectOfType<Intro>();
         return intro == null ? null : typeof(Intro).GetField("CurrentOperation", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(intro).ToString();
-    }
-
-    static Transform At(string sRoot, string sPath)
-    {
-        return GameObject.Find(sRoot).transform.Find(sPath);
-    }
-
-    static void Press(string sRoot, string sPath)
-    {
-        At(sRoot, sPath).GetComponent<Button>().onClick.Invoke();
     }
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The item jobs from the town, as a player presses through them: slots and the buttons the code wires are pressed,
@@ -12,8 +13,6 @@ public class ItemJobTests
     const string Refinery = "Canvas/PanelPopupRefinery/PopupBackground/";
     const string AlertApply = "Canvas/PanelPopupRefinery/PopupAlert/PopupBackground/ButtonApply";
     const string Warehouse = "Canvas/PanelPopupWarehouse/";
-
-    static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
 
     static InventorySlot Slot(int nSlotNo) { return Hero.InventoryList.Find(a => a.SlotNo == nSlotNo); }
 
@@ -123,8 +122,7 @@ public class ItemJobTests
     {
         using (GameRun run = GameRun.InTown())
         {
-            GameUI ui = Object.FindObjectOfType<GameUI>();
-            ui.OpenRefineryPopup();
+            UI.OpenRefineryPopup();
             run.Steps(10);
             Press(Refinery + "ReinforcementRefinery(Clone)/Toggles/Button2");
             run.Steps(10);
@@ -135,7 +133,7 @@ public class ItemJobTests
             Assert.Equal(new[] { 2305, 2, 1 }, new[] { Slot(12).SlotItemId, Slot(8).Count, Slot(9).Count });
             Press(Refinery + "ButtonClose");
 
-            ui.OpenPetPopup(1);
+            UI.OpenPetPopup(1);
             run.Steps(20);
             Press("Canvas/PanelPopupPet/PopupBackground/Display1/BeadFabricating/Button1Fabricating");
             run.StepUntil(() => Hero.BeadPowder == 40);
@@ -152,8 +150,8 @@ public class ItemJobTests
     {
         using (GameRun run = GameRun.InTown())
         {
-            Object.FindObjectOfType<GameUI>().OpenWarehousePopup();
-            run.StepUntil(() => At(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem000") != null);
+            UI.OpenWarehousePopup();
+            run.StepUntil(() => Find(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem000") != null);
             Press(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem000");
             run.StepUntil(() => Hero.WarehouseList[0].Count == 23);
             Assert.Null(Slot(0));
@@ -182,10 +180,10 @@ public class ItemJobTests
     /// <summary>The character popup at its bag page, as its left menu toggle's handler (inspector-wired) opens it.</summary>
     static void OpenBag(GameRun run)
     {
-        Object.FindObjectOfType<GameUI>().OpenCharacterPopup(1);
+        UI.OpenCharacterPopup(1);
         run.Steps(5);
-        Object.FindObjectOfType<PopupCharacterControl>().OnValueChangedLeftLeftMenu(At("Canvas/PanelPopupCharacter/PopupBackground/Toggles/Toggle1").GetComponent<Toggle>());
-        run.StepUntil(() => At(Bag + "ImageInventory/List/Grid0/InvenItem000") != null);
+        Object.FindObjectOfType<PopupCharacterControl>().OnValueChangedLeftLeftMenu(Find("Canvas/PanelPopupCharacter/PopupBackground/Toggles/Toggle1").GetComponent<Toggle>());
+        run.StepUntil(() => Find(Bag + "ImageInventory/List/Grid0/InvenItem000") != null);
     }
 
     /// <summary>The gear's info, from its slot in the bag page, and the info's enchant button for the workshop of that code.</summary>
@@ -210,7 +208,7 @@ public class ItemJobTests
         foreach (char c in sGold)
             Press(Warehouse + "PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/Button" + c);
         Press(Warehouse + "PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/ButtonOk");
-        At(Warehouse + "PopupGoldManagement/PopupBackground/ImageGoldManagement/Toggles/ToggleGold").GetComponent<Toggle>().isOn = true;
+        Find(Warehouse + "PopupGoldManagement/PopupBackground/ImageGoldManagement/Toggles/ToggleGold").GetComponent<Toggle>().isOn = true;
     }
 
     static PopupCharacterPopupControl Info()
@@ -221,19 +219,5 @@ public class ItemJobTests
     static Text Stepper()
     {
         return Info().transform.Find("EquipmentInfo/ImageItemInfo/SellDiv/TextCount/Stepper/Text").GetComponent<Text>();
-    }
-
-    static Transform At(string sPath)
-    {
-        int nRoot = sPath.IndexOf('/');
-        GameObject root = GameObject.Find(sPath.Substring(0, nRoot));
-        return root == null ? null : root.transform.Find(sPath.Substring(nRoot + 1));
-    }
-
-    static void Press(string sPath)
-    {
-        Button button = At(sPath).GetComponent<Button>();
-        button.Select();
-        button.onClick.Invoke();
     }
 }
