@@ -6,6 +6,7 @@ using ClientCommon.ServerEventBody;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 public class FieldJobTests
 {
@@ -27,7 +28,7 @@ public class FieldJobTests
             // Skill 0: the skill in slot 0 is cast, and its cool time starts.
             canvas.Find("PanelMenuRightBottom2/ButtonSkill0").GetComponent<Button>().onClick.Invoke();
             run.StepUntil(() => animator.GetCurrentAnimatorStateInfo(0).IsName("skill1"), 10);
-            Assert.True(Config.instance.SelectedPlayCharacter.GetAccountHeroSkillBySlotId(0).RemainCoolTime > 0);
+            Assert.True(Hero.GetAccountHeroSkillBySlotId(0).RemainCoolTime > 0);
             run.StepUntil(() => !hero.playerControl.Attack && !hero.playerControl.m_bAttackButton, 60);
 
             // Auto battle: the hero takes the monster for its target and attacks it by itself, until auto is turned off.
@@ -53,7 +54,7 @@ public class FieldJobTests
             run.StepUntil(() => !hero.playerControl.m_bAttackButton && !hero.playerControl.Attack, 30);
 
             run.Servers.Push((ServerEventName)(1 + (short)GameSE.MonsterKill), new SEBMonsterKillEventBody { monsterId = 1 });
-            run.StepUntil(() => Config.instance.SelectedPlayCharacter.MonsterKillCount == 1);
+            run.StepUntil(() => Hero.MonsterKillCount == 1);
             run.StepUntil(() => monster == null && controller.FindMonster(1001) == null);
         }
     }
@@ -76,9 +77,9 @@ public class FieldJobTests
             Portal portal = Config.instance.ContinentList.Find(a => a.ContinentId == 0).PortalList[0];
             hero.playerControl.AutoMoveTarget(0, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
 
-            run.StepUntil(() => InGameController.Inst is RegionController && InGameController.Inst.FindPlayer() != null && !GameObject.FindObjectOfType<GameUI>().IsSceneChanging);
+            run.StepUntil(() => InGameController.Inst is RegionController && InGameController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
             Assert.Equal("Region_01", GameObject.FindObjectOfType<Region>().gameObject.scene.name);
-            Assert.Equal(1, Config.instance.SelectedPlayCharacter.ContinentId);
+            Assert.Equal(1, Hero.ContinentId);
         }
     }
 
@@ -88,24 +89,22 @@ public class FieldJobTests
         using (GameRun run = GameRun.InTown())
         {
             run.Steps(30);
-            Character hero = Config.instance.SelectedPlayCharacter;
-            GameUI gameUI = GameObject.FindObjectOfType<GameUI>();
             Transform canvas = GameObject.Find("Canvas").transform;
 
             // The potion slot held down opens the picker, which lists the stack of potions; the one picked is the manual potion.
-            gameUI.OnPotionPointerDown();
-            gameUI.OpenPotionPopup(1);
+            UI.OnPotionPointerDown();
+            UI.OpenPotionPopup(1);
             canvas.Find("PanelPotion/Background/ScrollView/Viewport/Content/Potion1").GetComponent<Button>().onClick.Invoke();
-            run.StepUntil(() => hero.ManualHpPotionId == 1);
+            run.StepUntil(() => Hero.ManualHpPotionId == 1);
 
             // The potion button uses one; pressed again within the cool time it is refused with a toast.
             Button potion = canvas.Find("PanelMenuRight/ButtonPotion").GetComponent<Button>();
             potion.onClick.Invoke();
-            run.StepUntil(() => hero.GetInventoryItemCount(1) == 19);
+            run.StepUntil(() => Hero.GetInventoryItemCount(1) == 19);
             potion.onClick.Invoke();
             run.StepUntil(() => Toasted("A03_TXT_270"));
             run.Steps(3);
-            Assert.Equal(19, hero.GetInventoryItemCount(1));
+            Assert.Equal(19, Hero.GetInventoryItemCount(1));
         }
     }
 
@@ -115,9 +114,8 @@ public class FieldJobTests
         using (GameRun run = GameRun.InTown())
         {
             run.Steps(30);
-            GameUI gameUI = GameObject.FindObjectOfType<GameUI>();
             TownController.Inst.Teleport(1, Vector3.zero, 0f);
-            run.StepUntil(() => InGameController.Inst is RegionController && InGameController.Inst.FindPlayer() != null && !gameUI.IsSceneChanging);
+            run.StepUntil(() => InGameController.Inst is RegionController && InGameController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
             Transform dead = GameObject.Find("Canvas").transform.Find("PanelDeadPopup");
 
             Action kill = () =>
@@ -129,18 +127,18 @@ public class FieldJobTests
 
             // The dead popup's buttons: revive here (for diamonds: the new hero has no VIP revivals and no revival stone)…
             kill();
-            gameUI.GoToRevive();
+            UI.GoToRevive();
             run.StepUntil(() => !InGameController.Inst.FindPlayer().playerControl.Dead);
             Assert.False(dead.gameObject.activeSelf);
             Assert.True(InGameController.Inst is RegionController);
-            Assert.Equal(200, Config.instance.SelectedPlayCharacter.Hp);
+            Assert.Equal(200, Hero.Hp);
 
             // …and go to the town, revived there.
             kill();
-            gameUI.GoToTown();
-            run.StepUntil(() => InGameController.Inst is TownController && InGameController.Inst.FindPlayer() != null && !gameUI.IsSceneChanging);
+            UI.GoToTown();
+            run.StepUntil(() => InGameController.Inst is TownController && InGameController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
             Assert.False(InGameController.Inst.FindPlayer().playerControl.Dead);
-            Assert.Equal(0, Config.instance.SelectedPlayCharacter.ContinentId);
+            Assert.Equal(0, Hero.ContinentId);
         }
     }
 
@@ -150,36 +148,33 @@ public class FieldJobTests
         using (GameRun run = GameRun.InTown())
         {
             run.Steps(30);
-            GameUI gameUI = GameObject.FindObjectOfType<GameUI>();
             Transform canvas = GameObject.Find("Canvas").transform;
             // A hero of the first VIP level that may teleport (the new hero has no VIP level).
-            Config.instance.SelectedPlayCharacter.VIPLevel = Config.instance.VIPLevelList.Find(a => a.TeleportEnabled).VipLevel;
+            Hero.VIPLevel = Config.instance.VIPLevelList.Find(a => a.TeleportEnabled).VipLevel;
 
             // The local map's NPC list (its tab and list toggles call the popup as the prefab wires them): the Guide's row teleports the hero beside him.
-            gameUI.OpenMapPopup();
+            UI.OpenMapPopup();
             run.Steps(2);
             PopupMapControl map = GameObject.FindObjectOfType<PopupMapControl>();
             map.OnValueChangedTab(canvas.Find("PanelPopupMap/PopupBackground/Toggles/Toggle1").GetComponent<Toggle>());
             map.OnValueChangedToggleMap(canvas.Find("PanelPopupMap/PopupBackground/Display1/ImageToggles/Toggles/ToggleMap0").GetComponent<Toggle>());
-            Button guide = canvas.Find("PanelPopupMap/PopupBackground/Display1/ImageToggles/Scroll View/Viewport/Content/ImageMapItem:1/Text").GetComponent<Button>();
-            guide.Select();
-            guide.onClick.Invoke();
+            Press(canvas.Find("PanelPopupMap/PopupBackground/Display1/ImageToggles/Scroll View/Viewport/Content/ImageMapItem:1/Text"));
             CPlayerObject hero = TownController.Inst.FindPlayer();
             run.StepUntil(() => Vector3.Distance(new Vector3(5, 0, 3), hero.transform.position) < 0.1f, 30);
             Assert.Null(GameObject.FindObjectOfType<PopupMapControl>());
 
             // The world map's Region 1 button: the hero is teleported into the region.
-            gameUI.OpenMapPopup();
+            UI.OpenMapPopup();
             run.Steps(2);
             map = GameObject.FindObjectOfType<PopupMapControl>();
             map.OnValueChangedTab(canvas.Find("PanelPopupMap/PopupBackground/Toggles/Toggle0").GetComponent<Toggle>());
             map.DisplayContinentInfo(1);
-            run.StepUntil(() => InGameController.Inst is RegionController && InGameController.Inst.FindPlayer() != null && !gameUI.IsSceneChanging);
-            Assert.Equal(1, Config.instance.SelectedPlayCharacter.ContinentId);
+            run.StepUntil(() => InGameController.Inst is RegionController && InGameController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
+            Assert.Equal(1, Hero.ContinentId);
             run.Steps(10);
 
             // The buff button shows the VIP level's buff.
-            gameUI.OpenBuffPopup();
+            UI.OpenBuffPopup();
             Assert.True(canvas.Find("PanelBuff").gameObject.activeSelf);
             Assert.Equal(new[] { "BuffItem:3" }, canvas.Find("PanelBuff/ImageBuffList/Grid").Cast<Transform>().Select(a => a.name));
             Assert.Equal(Config.instance.Dic["BUFF_TXT_03_01"], canvas.Find("PanelBuff/ImageBuffInfo/TextBuffName").GetComponent<Text>().text);
@@ -187,14 +182,8 @@ public class FieldJobTests
             // The region's portal leads back to the town.
             Portal portal = Config.instance.ContinentList.Find(a => a.ContinentId == 1).PortalList[0];
             InGameController.Inst.FindPlayer().playerControl.AutoMoveTarget(1, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
-            run.StepUntil(() => InGameController.Inst is TownController && InGameController.Inst.FindPlayer() != null && !gameUI.IsSceneChanging);
-            Assert.Equal(0, Config.instance.SelectedPlayCharacter.ContinentId);
+            run.StepUntil(() => InGameController.Inst is TownController && InGameController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
+            Assert.Equal(0, Hero.ContinentId);
         }
-    }
-
-    /// <summary>A toast with the client text of that key is up.</summary>
-    static bool Toasted(string sKey)
-    {
-        return GameObject.FindObjectOfType<ToastControl>().GetComponentsInChildren<Text>().Any(t => t.text == Config.instance.Dic[sKey]);
     }
 }

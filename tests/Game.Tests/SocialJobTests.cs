@@ -6,6 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>The social jobs from the town, the screens driven as the player does: chat, mail, friends, party, guild, ranking.</summary>
 public class SocialJobTests
@@ -15,16 +16,15 @@ public class SocialJobTests
     {
         using (GameRun run = GameRun.InTown())
         {
-            GameUI ui = GameObject.FindObjectOfType<GameUI>();
-            ui.OpenChatPopup();
+            UI.OpenChatPopup();
             run.Steps(5);
-            List<Chat> chats = Field<List<Chat>>(Field<PopupChatControl>(ui, "m_popChatCtrl"), "m_chatMessageList");
+            List<Chat> chats = Field<List<Chat>>(Field<PopupChatControl>(UI, "m_popChatCtrl"), "m_chatMessageList");
             string sPopup = "Canvas/PanelPopupChat/PopupBackground/";
             Press(sPopup + "ButtonSending");
             run.Steps(10);
             Assert.Empty(chats);
 
-            Config.instance.SelectedPlayCharacter.Level = 30;
+            Hero.Level = 30;
             foreach (int nChannel in new[] { 5, 1, 2, 3, 4 })
             {
                 Press(sPopup + "ButtonChatTarget");
@@ -51,10 +51,9 @@ public class SocialJobTests
     {
         using (GameRun run = GameRun.InTown())
         {
-            GameUI ui = GameObject.FindObjectOfType<GameUI>();
             run.Steps(30);
-            ui.OpenPostPopup();
-            PopupPostControl post = Field<PopupPostControl>(ui, "m_popPostCtrl");
+            UI.OpenPostPopup();
+            PopupPostControl post = Field<PopupPostControl>(UI, "m_popPostCtrl");
             string sPopup = "Canvas/PanelPopupPost/PopupBackground/";
             run.StepUntil(() => Field<List<PostMail>>(post, "m_lMailList").Count == 1);
             run.Steps(2);
@@ -62,9 +61,9 @@ public class SocialJobTests
             run.StepUntil(() => Field<PostMail>(post, "m_nMail").lMailAttachments.Count == 1);
 
             Press(sPopup + "Button");
-            run.StepUntil(() => Config.instance.SelectedPlayCharacter.OwnGold == 1000);
+            run.StepUntil(() => Hero.OwnGold == 1000);
             Assert.True(Field<PostMail>(post, "m_nMail").bReceived);
-            Assert.Equal(5, Config.instance.SelectedPlayCharacter.InventoryList.Find(slot => slot.SlotNo == 2).Count);
+            Assert.Equal(5, Hero.InventoryList.Find(slot => slot.SlotNo == 2).Count);
 
             Choose(sPopup + "Display0/ImageView/List/Mail0/Toggle");
             Press(sPopup + "Buttons/Button1");
@@ -77,9 +76,8 @@ public class SocialJobTests
     {
         using (GameRun run = GameRun.InTown())
         {
-            GameUI ui = GameObject.FindObjectOfType<GameUI>();
-            ui.OpenFriendsPopup();
-            PopupFriendControl friends = Field<PopupFriendControl>(ui, "m_popFriendCtrl");
+            UI.OpenFriendsPopup();
+            PopupFriendControl friends = Field<PopupFriendControl>(UI, "m_popFriendCtrl");
             System.Func<IEnumerable<string>> names = () => Field<List<Friend>>(friends, "m_FriendList").Select(f => f.Name);
             string sPopup = "Canvas/PanelPopupFriend/";
             run.StepUntil(() => names().SequenceEqual(new[] { "Friendone" }));
@@ -114,41 +112,39 @@ public class SocialJobTests
     {
         using (GameRun run = GameRun.InTown())
         {
-            GameUI ui = GameObject.FindObjectOfType<GameUI>();
-            Character hero = Config.instance.SelectedPlayCharacter;
-            ui.OpenPartyPopup();
+            UI.OpenPartyPopup();
             run.Steps(5);
-            PopupPartyControl party = Field<PopupPartyControl>(ui, "m_popPartyCtrl");
+            PopupPartyControl party = Field<PopupPartyControl>(UI, "m_popPartyCtrl");
             string sPopup = "Canvas/PanelPopupParty/PopupBackground/";
             Press(sPopup + "Display0(Clone)/ButtonCreate");
-            run.StepUntil(() => hero.MyParty != null);
-            Assert.Equal(2501, hero.MyParty.InstanceId);
-            Assert.Equal(hero.CharacterAccountId, hero.MyParty.LeaderId);
-            Assert.Equal(hero.CharacterAccountId, hero.MyParty.PartyMemberList.Single().AccountHeroId);
+            run.StepUntil(() => Hero.MyParty != null);
+            Assert.Equal(2501, Hero.MyParty.InstanceId);
+            Assert.Equal(Hero.CharacterAccountId, Hero.MyParty.LeaderId);
+            Assert.Equal(Hero.CharacterAccountId, Hero.MyParty.PartyMemberList.Single().AccountHeroId);
 
             Press(sPopup + "Display0(Clone)/ButtonExit");
-            run.StepUntil(() => hero.MyParty == null);
+            run.StepUntil(() => Hero.MyParty == null);
 
             Choose(sPopup + "Toggles/Toggle2");
             run.StepUntil(() => Field<IList>(party, "m_surroundingUserList")?.Count == 1);
             run.Steps(5);
             Press(sPopup + "Display2(Clone)/ImageBg/ScrollView/Viewport/Content/grid0(Clone)/77");
             Press(sPopup + "Display2(Clone)/Buttons/Button3");
-            run.StepUntil(() => hero.MyParty != null);
-            Assert.Equal(2502, hero.MyParty.InstanceId);
+            run.StepUntil(() => Hero.MyParty != null);
+            Assert.Equal(2502, Hero.MyParty.InstanceId);
 
             Choose(sPopup + "Toggles/Toggle0");
             Press(sPopup + "Display0(Clone)/ButtonExit");
-            run.StepUntil(() => hero.MyParty == null);
+            run.StepUntil(() => Hero.MyParty == null);
 
             run.Servers.Push((ClientCommon.ServerEventName)ClientCommon.ClientEventName.PartyInvite,
                 new ClientCommon.ServerEventBody.SEBPartyInviteEventBody { partyInstanceId = 4242, masterId = 77, masterName = "Otherhero" });
-            run.StepUntil(() => hero.PartyInvitationInstanceId == 4242);
+            run.StepUntil(() => Hero.PartyInvitationInstanceId == 4242);
             Press("Canvas/PanelPopupParty/PopupAlert/PopupBackground/ButtonApply");
-            run.StepUntil(() => hero.MyParty != null);
-            Assert.Equal(4242, hero.MyParty.InstanceId);
-            Assert.Equal(77, hero.MyParty.LeaderId);
-            Assert.Equal(2, hero.MyParty.MemberCount);
+            run.StepUntil(() => Hero.MyParty != null);
+            Assert.Equal(4242, Hero.MyParty.InstanceId);
+            Assert.Equal(77, Hero.MyParty.LeaderId);
+            Assert.Equal(2, Hero.MyParty.MemberCount);
         }
     }
 
@@ -157,9 +153,8 @@ public class SocialJobTests
     {
         using (GameRun run = GameRun.InTown())
         {
-            GameUI ui = GameObject.FindObjectOfType<GameUI>();
-            ui.OpenRankingPopup();
-            PopupRankingControl ranking = Field<PopupRankingControl>(ui, "m_popRankingCtrl");
+            UI.OpenRankingPopup();
+            PopupRankingControl ranking = Field<PopupRankingControl>(UI, "m_popRankingCtrl");
             IList rankers = Field<IList>(ranking, "m_rankingInfoList");
             string sPopup = "Canvas/PanelPopupRanking/PopupBackground/";
             long[] firstValues = { 9000, 40, 900000, 9000, 10 };
@@ -175,13 +170,13 @@ public class SocialJobTests
             Press(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard1");
             Press(sPopup + "Section1/ButtonInquiry");
             run.Steps(10);
-            Assert.Null(Field<PopupDetailControl>(ui, "m_popDetailCtrl"));
+            Assert.Null(Field<PopupDetailControl>(UI, "m_popDetailCtrl"));
 
             Press(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard0");
             Press(sPopup + "ButtonCheer");
-            run.StepUntil(() => Config.instance.SelectedPlayCharacter.CheerAccountHeroList.Contains(77));
+            run.StepUntil(() => Hero.CheerAccountHeroList.Contains(77));
             Press(sPopup + "Section1/ButtonInquiry");
-            run.StepUntil(() => Field<PopupDetailControl>(ui, "m_popDetailCtrl") != null);
+            run.StepUntil(() => Field<PopupDetailControl>(UI, "m_popDetailCtrl") != null);
         }
     }
 
@@ -190,12 +185,10 @@ public class SocialJobTests
     {
         using (GameRun run = GameRun.InTown())
         {
-            GameUI ui = GameObject.FindObjectOfType<GameUI>();
-            Character hero = Config.instance.SelectedPlayCharacter;
             GameObject.FindObjectOfType<ToastControl>().enabled = false;
-            ui.OpenGuildPopup();
+            UI.OpenGuildPopup();
             run.Steps(10);
-            PopupGuildControl guild = Field<PopupGuildControl>(ui, "m_popGuildCtrl");
+            PopupGuildControl guild = Field<PopupGuildControl>(UI, "m_popGuildCtrl");
             string sNonGuild = "Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)/";
             Choose(sNonGuild + "Toggles/Toggle1");
             run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popNonGuildManagementCtrl"), "m_guildCardList").Count == 1);
@@ -212,40 +205,40 @@ public class SocialJobTests
                 Press(sEstablish + "ButtonEstablish");
             }
             Assert.Equal(new[] { "A27_TXT_009", "A27_TXT_227", "A27_TXT_013" }, Toasts().Skip(nToasts));
-            run.StepUntil(() => hero.Guild != null && hero.Guild.Name == "Knights");
-            Assert.Equal(hero.CharacterAccountId, hero.Guild.MasterId);
+            run.StepUntil(() => Hero.Guild != null && Hero.Guild.Name == "Knights");
+            Assert.Equal(Hero.CharacterAccountId, Hero.Guild.MasterId);
 
             string sGuild = "Canvas/PanelPopupGuild/PopupBackground/GuildManagement(Clone)/";
             string sMembers = sGuild + "DisplayGuildMember(Clone)/Display/Viewport/Content/";
             Choose(sGuild + "Toggles/Toggle1");
-            run.StepUntil(() => hero.Guild.GuildMemberList?.Count == 3);
+            run.StepUntil(() => Hero.Guild.GuildMemberList?.Count == 3);
             run.Steps(5);
             Press(sMembers + "77");
             Press(sMembers + "ImageMenuBg/ButtonAssign");
             Press("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/Display/Position/GameObject");
             Press("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/ButtonApply");
-            run.StepUntil(() => hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 77).Grade == 3);
+            run.StepUntil(() => Hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 77).Grade == 3);
             run.Steps(5);
             Press(sMembers + "78");
             Press(sMembers + "ImageMenuBg/ButtonBanish");
             Press("Canvas/PanelPopupGuild/PopupAlert/PopupBackground/ButtonApply");
-            run.StepUntil(() => hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 78) == null);
+            run.StepUntil(() => Hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 78) == null);
 
             Press(sGuild + "Toggles/Button0");
-            run.StepUntil(() => hero.Guild.Gold == 5000);
+            run.StepUntil(() => Hero.Guild.Gold == 5000);
             string sGold = "Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/DisplayGuildDonation(Clone)/Section1/ImageGoldDonationBg/";
             Press(sGold + "ButtonQuantity/ButtonPlus");
             Press(sGold + "ButtonDonation");
-            run.StepUntil(() => hero.Guild.Gold == 6000);
-            Assert.Equal(99000, hero.Gold);
-            Assert.Equal(5, hero.Guild.GuildPoint);
+            run.StepUntil(() => Hero.Guild.Gold == 6000);
+            Assert.Equal(99000, Hero.Gold);
+            Assert.Equal(5, Hero.Guild.GuildPoint);
 
             Press("Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/Toggles/Button5");
             run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popGuildShopCtrl"), "m_guildProductList")?.Count == 1);
             run.Steps(2);
             Press("Canvas/PanelPopupGuild/PopupBackground/GuildShop(Clone)/DisplayGuildShop(Clone)/Section1/Viewport/Content/1/ButtonExchange");
-            run.StepUntil(() => hero.Guild.GuildPoint == 0);
-            Assert.Equal(1, hero.InventoryList.Find(slot => slot.SlotNo == 3).Count);
+            run.StepUntil(() => Hero.Guild.GuildPoint == 0);
+            Assert.Equal(1, Hero.InventoryList.Find(slot => slot.SlotNo == 3).Count);
         }
     }
 
@@ -256,31 +249,9 @@ public class SocialJobTests
         return ((IEnumerable)queues[ToastPosition.Center]).Cast<object>().Select(toast => Field<string>(toast, "message")).ToList();
     }
 
-    static Transform Find(string sPath)
-    {
-        string[] parts = sPath.Split(new[] { '/' }, 2);
-        return GameObject.Find(parts[0]).transform.Find(parts[1]);
-    }
-
-    /// <summary>A press: the button becomes the event system's selection, then it clicks.</summary>
-    static void Press(string sPath)
-    {
-        Button button = Find(sPath).GetComponent<Button>();
-        button.Select();
-        button.onClick.Invoke();
-    }
-
     static void Type(string sPath, string sText)
     {
         Find(sPath).GetComponent<InputField>().text = sText;
-    }
-
-    /// <summary>A toggle turned on by the player; off first, as one still on from before would be.</summary>
-    static void Choose(string sPath)
-    {
-        Toggle toggle = Find(sPath).GetComponent<Toggle>();
-        toggle.isOn = false;
-        toggle.isOn = true;
     }
 
     static T Field<T>(object target, string sName)
