@@ -7,6 +7,7 @@ using ClientCommon.ServerEventBody;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The dungeons of the second half, each from the town: entered through its popup, its pushed start, progress and end,
@@ -25,15 +26,15 @@ public class Dungeon2JobTests
         using (GameRun run = GameRun.InTown())
         {
             EnterMission(run, "Display7" + Missions + "TeamBattleField");
-            Entered<TeamBattlefieldController>(run);
+            run.Entered<TeamBattlefieldController>();
 
-            int nId = Hero().accountHeroId;
+            int nId = AccountHero().accountHeroId;
             run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_START, new SEBTeamBattlefieldStartEventBody { members = new[] { new PDTeamBattlefieldMember { id = nId, name = "Newhero", teamNo = 1 } } });
             run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_MEMBER_POINT_CHANGED, new SEBTeamBattlefieldMemberPointChangedEventBody { id = nId, killCount = 1, point = 10 });
             run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_COMPLETE, new SEBTeamBattlefieldCompletedEventBody { winnerTeamNo = 1, point = 10, hp = 200, level = 1 });
-            Shows(run, "DisplayTeamBattleFieldWin");
+            run.Shows("DisplayTeamBattleFieldWin");
             Press(Out);
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -47,17 +48,17 @@ public class Dungeon2JobTests
             UI.OnCloseTrainingPopup();
             Guild guild = MakeGuild(run);
             EnterMission(run, "Display7" + Missions + "GuildBattleField");
-            Entered<GuildBattlefieldController>(run);
+            run.Entered<GuildBattlefieldController>();
 
             run.Servers.Push(ServerEventName.GuildBattlefieldStartEvent, new SEBGuildBattlefieldStartEventBody
             {
                 camps = new[] { new PDGuildBattlefieldCamp { id = new Guid(guild.GuildId), name = guild.Name } },
-                members = new[] { new PDGuildBattlefieldMember { id = Hero().accountHeroId, campId = new Guid(guild.GuildId), name = "Newhero" } }
+                members = new[] { new PDGuildBattlefieldMember { id = AccountHero().accountHeroId, campId = new Guid(guild.GuildId), name = "Newhero" } }
             });
             run.Servers.Push(ServerEventName.GuildBattlefieldCompletedEvent, new SEBGuildBattlefieldCompletedEventBody { winnerGuildId = new Guid(guild.GuildId), winnerGuildName = guild.Name, hp = 200, level = 1 });
-            Shows(run, "DisplayBattleFieldWin");
+            run.Shows("DisplayBattleFieldWin");
             Press(Out);
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -79,12 +80,12 @@ public class Dungeon2JobTests
             Press(Page + "Section3/Scroll View/Viewport/Content/Grid0/GuildBossCard0/ButtonChallenge");
             run.StepUntil(() => Find(Page + "ButtonEntrance").gameObject.activeSelf);
             Press(Page + "ButtonEntrance");
-            Entered<GuildDungeonController>(run);
+            run.Entered<GuildDungeonController>();
 
             run.Servers.Push(ServerEventName.GuildDungeonClearEvent, new SEBGuildDungeonClearEventBody { hp = 200, level = 1 });
-            Shows(run, "DisplayGuildDungeonWin");
+            run.Shows("DisplayGuildDungeonWin");
             Press(Out);
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -94,9 +95,9 @@ public class Dungeon2JobTests
         using (GameRun run = GameRun.InTown())
         {
             MakeParty(run, 2, "SecretChamber");
-            Assert.Equal(2801, Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId);
+            Assert.Equal(2801, Hero.InDungeonInfo.PartyInstanceId);
 
-            PDAccountHero mate = Hero();
+            PDAccountHero mate = AccountHero();
             mate.accountHeroId = 2;
             mate.name = "Mate";
             run.Servers.Push(ServerEventName.HeroEnter, new SEBHeroEnterEventBody { accountHero = mate });
@@ -108,10 +109,10 @@ public class Dungeon2JobTests
             run.StepUntil(() => party.MasterId == 2);
 
             Press(string.Format(Party, 2) + "Button1"); // leave
-            run.StepUntil(() => Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId == 0);
-            BackInTown(run);
-            Assert.False(Config.instance.SelectedPlayCharacter.IsDungeonParty);
-            Assert.Equal(PlayerLocation.Town, Config.instance.SelectedPlayCharacter.InDungeonInfo.Location);
+            run.StepUntil(() => Hero.InDungeonInfo.PartyInstanceId == 0);
+            run.BackInTown();
+            Assert.False(Hero.IsDungeonParty);
+            Assert.Equal(PlayerLocation.Town, Hero.InDungeonInfo.Location);
         }
     }
 
@@ -122,19 +123,19 @@ public class Dungeon2JobTests
         {
             MakeParty(run, 2, "SecretChamber");
             Press(string.Format(Party, 2) + "Button0");
-            Entered<SecretDarknessController>(run);
+            run.Entered<SecretDarknessController>();
             Assert.IsType<SecretDarknessView>(InGameController.Inst.ControlledView);
 
             run.Servers.Push(ServerEventName.SecretChamberPlayStartEvent, new SEBSecretChamberPlayStartEventBody());
             run.Steps(10);
             SecretChamberFloorPortal portal = Config.instance.SecretChamber.SecretChamberFloorList[0].SecretChamberFloorPortalList[0];
             InGameController.Inst.FindPlayer().playerControl.AutoMoveTarget(0, new Vector3(portal.XPosition, portal.YPosition, portal.ZPosition)); // into the portal to the floor above
-            Entered<SecretIceController>(run);
-            Assert.Equal(1, Config.instance.SelectedPlayCharacter.SecretChamberFloor);
-            run.Servers.Push(ServerEventName.SecretChamberClearEvent, new SEBSecretChamberClearEventBody { accountHero = Hero(), rewardExp = 10, rewardOwnGold = 10 });
-            Shows(run, "DisplayGuildDungeonWin");
+            run.Entered<SecretIceController>();
+            Assert.Equal(1, Hero.SecretChamberFloor);
+            run.Servers.Push(ServerEventName.SecretChamberClearEvent, new SEBSecretChamberClearEventBody { accountHero = AccountHero(), rewardExp = 10, rewardOwnGold = 10 });
+            run.Shows("DisplayGuildDungeonWin");
             Press(Out);
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -145,17 +146,17 @@ public class Dungeon2JobTests
         {
             MakeParty(run, 3, null);
             Press(string.Format(Party, 3) + "Button0");
-            Entered<SkyDungeonController>(run);
+            run.Entered<SkyDungeonController>();
 
             run.Servers.Push(ServerEventName.SkyDungeonPlayStart, new SEBSkyDungeonPlayStartEventBody { monsters = new PDSkyDungeonMonsterInstance[0] });
             PDSkyDungeonMonsterInstance boss = new PDSkyDungeonMonsterInstance { instanceId = 1001, monsterId = 1, monsterCharacterId = 1, nameKey = "MONSTER_NAME_0001", level = 1, hp = 100, maxHP = 100, moveSpeed = 1, scale = 1, position = new PDVector3(1, 0, 1), spawnedPosition = new PDVector3(1, 0, 1) };
             run.Servers.Push(ServerEventName.SkyDungeonBossBattleStart, new SEBSkyDungeonBossBattleStartEventBody { monsters = new[] { boss } });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             PDPickEntry pick = new PDPickEntry { type = 2, itemId = 1 };
-            run.Servers.Push(ServerEventName.SkyDungeonClear, new SEBSkyDungeonClearEventBody { accountHero = Hero(), clearGrade = 1, rewardRunePiece = new PDItemReward { itemId = 1, count = 1 }, pickEntries = new[] { pick, pick, pick, pick } });
-            Shows(run, "NewDisplayDungeonWin");
+            run.Servers.Push(ServerEventName.SkyDungeonClear, new SEBSkyDungeonClearEventBody { accountHero = AccountHero(), clearGrade = 1, rewardRunePiece = new PDItemReward { itemId = 1, count = 1 }, pickEntries = new[] { pick, pick, pick, pick } });
+            run.Shows("NewDisplayDungeonWin");
             Press(Out);
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -165,16 +166,16 @@ public class Dungeon2JobTests
         using (GameRun run = GameRun.InTown())
         {
             EnterMission(run, "Display2" + Missions + "TradeShip");
-            Entered<TradeShipController>(run);
+            run.Entered<TradeShipController>();
 
             run.Servers.Push(ServerEventName.TradeShipStartEvent, new SEBTradeShipStartEventBody());
             run.Servers.Push(ServerEventName.TradeShipStepStartEvent, new SEBTradeShipStepStartEventBody { stepId = 1 });
             run.Servers.Push(ServerEventName.TradeShipPointAcquisitionEvent, new SEBTradeShipPointAcquisitionEventBody { acquiredPoint = 5 });
-            run.Servers.Push(ServerEventName.TradeShipClearEvent, new SEBTradeShipClearEventBody { accountHero = Hero(), point = 5, randomRewardItemId = 1, randomRewardItemCount = 1 });
-            Shows(run, "DisplayTrainingWin");
+            run.Servers.Push(ServerEventName.TradeShipClearEvent, new SEBTradeShipClearEventBody { accountHero = AccountHero(), point = 5, randomRewardItemId = 1, randomRewardItemCount = 1 });
+            run.Shows("DisplayTrainingWin");
             Assert.Equal(1, Config.instance.DailyActiveEntryList.Single(e => e.ObjectType == (int)DailyActiveEntryObjectType.TRADESHIP).CurrentObjectCount);
             Press(Out);
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -185,12 +186,12 @@ public class Dungeon2JobTests
         {
             UI.OpenTrainingPopup(1);
             Press(Training + "PopupBackground/Display1/Button");
-            Entered<ActualTrainingController>(run);
+            run.Entered<ActualTrainingController>();
 
             run.Servers.Push(ServerEventName.ACTUAL_TRAINING_DATE_CHANGE, new SEBActualTrainingDateChangeEventBody { remainingTime = 300, turn = 1 });
             run.StepUntil(() => Config.instance.ActualTraining.RemainTime == 300);
             run.Servers.Push(ServerEventName.ACTUAL_TRAINING_EXIT, new SEBActualTrainingExitEventBody());
-            BackInTown(run);
+            run.BackInTown();
             Assert.Equal(0, Config.instance.ActualTraining.RemainTime);
 
             // the day's time used up, a paid turn costs more diamonds than a new hero has
@@ -210,7 +211,7 @@ public class Dungeon2JobTests
         {
             UI.OpenTrainingPopup(3);
             Press(Training + "PopupBackground/Display3/Button");
-            Entered<GouthanMineController>(run);
+            run.Entered<GouthanMineController>();
 
             run.Servers.Push(ServerEventName.GouthanMineMineralAdd, new SEBGouthanMineMineralAddEventBody { mineralInsts = new[] { new PDGouthanMineMineralInstance { arrangeId = 1, instanceId = 5 } } });
             Transform crater = null;
@@ -218,41 +219,18 @@ public class Dungeon2JobTests
             int nCount = Config.instance.GameConfig.GouthanMineMiningCount;
             InGameController.Inst.FindPlayer().CollectSmoke(crater, 1, 5); // the hero taps the mineral, near enough to mine
             run.StepUntil(() => Config.instance.GameConfig.GouthanMineMiningCount == nCount - 1);
-            Assert.Equal(10, Config.instance.SelectedPlayCharacter.OwnGold);
+            Assert.Equal(10, Hero.OwnGold);
             Assert.False(crater.GetChild(0).gameObject.activeSelf);
             Press(Out);
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
     // -- the shared steps --
 
-    static GameUI UI
-    {
-        get { return GameObject.FindObjectOfType<GameUI>(); }
-    }
-
     static PopupGuildControl Guilds
     {
         get { return GameObject.FindObjectOfType<PopupGuildControl>(); }
-    }
-
-    static Transform Find(string sPath)
-    {
-        string[] parts = sPath.Split(new[] { '/' }, 2);
-        Transform root = GameObject.Find(parts[0]).transform;
-        return parts.Length > 1 ? root.Find(parts[1]) : root;
-    }
-
-    static void Press(string sPath)
-    {
-        Find(sPath).GetComponent<Button>().onClick.Invoke();
-    }
-
-    /// <summary>A toast with the client text of that key is up.</summary>
-    static bool Toasted(string sKey)
-    {
-        return GameObject.FindObjectOfType<ToastControl>().GetComponentsInChildren<Text>().Any(t => t.text == Config.instance.Dic[sKey]);
     }
 
     /// <summary>The training popup's page, the mission's card, its enter popup (when its info has come) and its enter button.</summary>
@@ -260,7 +238,7 @@ public class Dungeon2JobTests
     {
         UI.OpenTrainingPopup(int.Parse(sCard.Substring("Display".Length, 1)));
         Press(Training + "PopupBackground/" + sCard + "/ImagePrev");
-        run.StepUntil(() => Find(Training + "Popup").Cast<Transform>().Any(t => t.name == "EnterPopup"));
+        run.Built(Training + "Popup/EnterPopup");
         Press(Training + "Popup/EnterPopup/Button");
     }
 
@@ -270,11 +248,11 @@ public class Dungeon2JobTests
         UI.OpenGuildPopup();
         Guilds.OpenGuild(10);
         UI.SendGuildCreate("Guild One", true);
-        run.StepUntil(() => Config.instance.SelectedPlayCharacter.Guild != null);
+        run.StepUntil(() => Hero.Guild != null);
         run.Steps(30);
         UI.OnCloseGuildPopup();
         run.Steps(1); // the popup gone
-        return Config.instance.SelectedPlayCharacter.Guild;
+        return Hero.Guild;
     }
 
     /// <summary>The dungeon popup's party page (of that kind): joined while no party is open (refused), then a party made.</summary>
@@ -290,31 +268,6 @@ public class Dungeon2JobTests
         run.StepUntil(() => Toasted("A07_TXT_085"));
         Press(sButtons + "Button1");
         Press("Canvas/PanelPopupDungeon/Popup/PopupParty/PopupBackground/Button");
-        run.StepUntil(() => Config.instance.SelectedPlayCharacter.IsDungeonParty);
-    }
-
-    static void Entered<TController>(GameRun run) where TController : InGameController
-    {
-        run.StepUntil(() => InGameController.Inst is TController && !UI.IsSceneChanging && InGameController.Inst.FindPlayer() != null);
-        run.Steps(10);
-    }
-
-    /// <summary>The result panel holds the named result.</summary>
-    static void Shows(GameRun run, string sResult)
-    {
-        Transform result = Find("Canvas/PanelInDungeon/PanelResult");
-        run.StepUntil(() => result.Cast<Transform>().Any(t => t.name == sResult));
-    }
-
-    static void BackInTown(GameRun run)
-    {
-        run.StepUntil(() => InGameController.Inst is TownController && !UI.IsSceneChanging && TownController.Inst.FindPlayer() != null);
-    }
-
-    /// <summary>The hero as an event carries it: the client's own.</summary>
-    static PDAccountHero Hero()
-    {
-        Character hero = Config.instance.SelectedPlayCharacter;
-        return new PDAccountHero { accountHeroId = hero.CharacterAccountId, heroId = hero.CharacterId, name = hero.Name, level = hero.Level, hp = 200, maxHP = 200, position = new PDVector3(), equippedGears = new PDAccountHeroGear[0], abnormalStateEffects = new PDAbnormalStateEffect[0] };
+        run.StepUntil(() => Hero.IsDungeonParty);
     }
 }

@@ -8,6 +8,7 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The dungeons of the first half, each from the town: entered through its popup, its pushed start, waves and
@@ -27,20 +28,20 @@ public class DungeonJobTests
         {
             UI.OpenDungeonPopup();
             Press(Dungeon + "PopupBackground/Display0/Dungeon/Scroll View/List/Grid0/Card1/ImagePrev");
-            Transform popup = Built(run, Dungeon + "Popup", "PopupStory");
+            Transform popup = run.Built(Dungeon + "Popup/PopupStory");
             run.Steps(30); // the difficulty the reply selects asks again
             Press(popup.Find("Buttons/Button1"));
-            Entered<DungeonController>(run);
+            run.Entered<DungeonController>();
 
             AsksBeforeLeaving();
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonBossBattleStart, new SEBStoryDungeonBossBattleStartEventBody { monsters = new[] { Monster<PDStoryDungeonMonsterInstance>() } });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             run.StepUntil(() => UI.IsMovable); // the boss's entrance played
-            run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonClear, new SEBStoryDungeonClearEventBody { accountHero = Hero(), clearGradeId = 1, pickEntries = Picks() });
-            Shows(run, "NewDisplayDungeonWin");
+            run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonClear, new SEBStoryDungeonClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
+            run.Shows("NewDisplayDungeonWin");
             Press(Out);
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonExit, new SEBStoryDungeonExitEventBody());
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -50,16 +51,16 @@ public class DungeonJobTests
         using (GameRun run = GameRun.InTown())
         {
             EnterDaily(run, "CardExp", "A07_NAME_030");
-            Entered<ExpDungeonController>(run);
+            run.Entered<ExpDungeonController>();
 
             run.Servers.Push(ServerEventName.ExpDungeonWaveStart, new SEBExpDungeonWaveStartEventBody { wave = 1, monsters = new[] { Monster<PDExpDungeonMonsterInstance>() } });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             AsksBeforeLeaving();
-            run.Servers.Push(ServerEventName.ExpDungeonClear, new SEBExpDungeonClearEventBody { accountHero = Hero(), clearGradeId = 1, pickEntries = Picks() });
-            Shows(run, "NewDisplayDungeonWin");
+            run.Servers.Push(ServerEventName.ExpDungeonClear, new SEBExpDungeonClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
+            run.Shows("NewDisplayDungeonWin");
             Press(Out);
             run.Servers.Push(ServerEventName.ExpDungeonExit, new SEBExpDungeonExitEventBody());
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -69,7 +70,7 @@ public class DungeonJobTests
         using (GameRun run = GameRun.InTown())
         {
             EnterDaily(run, "CardGold", "A07_NAME_031");
-            Entered<GoldDungeonController>(run);
+            run.Entered<GoldDungeonController>();
 
             run.Servers.Push(ServerEventName.GoldDungeonWaveStartEvent, new SEBGoldDungeonWaveStartEventBody { wave = 1, monsterCount = 1 });
             run.Servers.Push((ServerEventName)(1 + GameSE.MonsterEnter), new SEBMonsterAddEventBody { monster = Monster<PDMonsterInstance>() });
@@ -81,7 +82,7 @@ public class DungeonJobTests
             Press(Out);
             Assert.False(Find("Canvas/PanelInDungeon/PopupAlert").gameObject.activeSelf);
             run.Servers.Push(ServerEventName.GoldDungeonExitEvent, new SEBGoldDungeonExitEventBody());
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -96,15 +97,15 @@ public class DungeonJobTests
             // nothing cleared yet: nothing to sweep
             Assert.False(Find(Training + "PopupBackground/Display5/ButtonClear").GetComponent<Button>().interactable);
             Press(Training + "PopupBackground/Display5/ButtonChallenge");
-            Entered<AbyssTowerController>(run);
+            run.Entered<AbyssTowerController>();
 
             run.Servers.Push((ServerEventName)ServerEventSubCode.ABYSS_TOWER_START, new SEBAbyssTowerStartEventBody { monsters = new[] { Monster<PDMonsterInstance>() } });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             run.Servers.Push((ServerEventName)ServerEventSubCode.ABYSS_TOWER_CLEAR, new SEBAbyssTowerClearEventBody { ownGold = 10, starEssense = 1 });
-            Shows(run, "DisplayTowerClear");
-            Assert.Equal(1, Config.instance.SelectedPlayCharacter.AbyssTowerFloor);
+            run.Shows("DisplayTowerClear");
+            Assert.Equal(1, Hero.AbyssTowerFloor);
             Press(Out);
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -114,17 +115,17 @@ public class DungeonJobTests
         using (GameRun run = GameRun.InTown())
         {
             EnterMission(run, "AnkouTomb", "A10_NAME_003");
-            Entered<AnkouTombController>(run);
+            run.Entered<AnkouTombController>();
 
             run.Servers.Push((ServerEventName)ServerEventSubCode.ANKOU_TOMB_START, new SEBAnkouTombStartEventBody());
             run.Servers.Push((ServerEventName)ServerEventSubCode.ANKOU_TOMB_WAVE_START, new SEBAnkouTombWaveStartEventBody { wave = 1, monsters = new[] { Monster<PDAnkouTombMonsterInstance>() } });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             Assert.Equal(1, Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == 8).CurrentObjectCount);
             AsksBeforeLeaving();
-            run.Servers.Push((ServerEventName)ServerEventSubCode.ANKOU_TOMB_CLEAR, new SEBAnkouTombClearEventBody { accountHero = Hero(), point = 10, randomRewardItemId = 2701, randomRewardItemCount = 1 });
-            Shows(run, "DisplayTrainingWin");
+            run.Servers.Push((ServerEventName)ServerEventSubCode.ANKOU_TOMB_CLEAR, new SEBAnkouTombClearEventBody { accountHero = AccountHero(), point = 10, randomRewardItemId = 2701, randomRewardItemCount = 1 });
+            run.Shows("DisplayTrainingWin");
             Press(Out);
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -134,15 +135,15 @@ public class DungeonJobTests
         using (GameRun run = GameRun.InTown())
         {
             EnterMission(run, "Arena", "A10_NAME_005");
-            Entered<ArenaController>(run);
+            run.Entered<ArenaController>();
 
             run.Servers.Push((ServerEventName)ServerEventBodyName.SEB_ARENA_START, new SEBArenaStartEventBody());
             run.StepUntil(() => Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == 14).CurrentObjectCount == 1);
             AsksBeforeLeaving();
             run.Servers.Push((ServerEventName)ServerEventBodyName.SEB_ARENA_VICTORY, new SEBArenaVictoryEventBody { hp = 200, level = 1, point = 5, winnerBuffRemainingTime = 60 });
-            Shows(run, "PopupArenaResult");
+            run.Shows("PopupArenaResult");
             Press(Out);
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -152,14 +153,14 @@ public class DungeonJobTests
         using (GameRun run = GameRun.InTown())
         {
             EnterMission(run, "BossAnnihilation", "A10_NAME_004");
-            Entered<BossAnnihilationController>(run);
+            run.Entered<BossAnnihilationController>();
 
             run.Servers.Push((ServerEventName)SEBTypeCode.BossAnnihilationStart, new SEBBossAnnihilationStartEventBody { monster = Monster<PDMonsterInstance>() });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             run.Servers.Push((ServerEventName)SEBTypeCode.BossAnnihilationClear, new SEBBossAnnihilationClearEventBody { rank = 1, rewardFamePoint = 1, rewardOwnGold = 10, rewards = new PDReward[0] });
-            Shows(run, "DisplayBossWin");
+            run.Shows("DisplayBossWin");
             Press(Out);
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -169,7 +170,7 @@ public class DungeonJobTests
         using (GameRun run = GameRun.InTown())
         {
             EnterParty(run, "CursedDock");
-            Entered<CursedDockController>(run);
+            run.Entered<CursedDockController>();
 
             run.Servers.Push(ServerEventName.CursedDockPlayStartEvent, new SEBCursedDockPlayStartEventBody());
             // read as the server writes it, without class names: the body's own row type keeps the monster's type (a boss)
@@ -177,10 +178,10 @@ public class DungeonJobTests
             run.Servers.Push(ServerEventName.CursedDockBattleStartEvent, Body.DeserializeRaw<SEBCursedDockBattleStartEventBody>(Encoding.UTF8.GetBytes("{\"monsters\": [" + sMonster + "]}")));
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             Assert.True(InGameController.Inst.FindMonster(1001).isBoss);
-            run.Servers.Push(ServerEventName.CursedDockClearEvent, new SEBCursedDockClearEventBody { accountHero = Hero(), clearGradeId = 1, pickEntries = Picks() });
-            Shows(run, "NewDisplayDungeonWin");
+            run.Servers.Push(ServerEventName.CursedDockClearEvent, new SEBCursedDockClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
+            run.Shows("NewDisplayDungeonWin");
             Press(Out);
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -190,13 +191,13 @@ public class DungeonJobTests
         using (GameRun run = GameRun.InTown())
         {
             EnterParty(run, "FallenCity");
-            Entered<FallenCityController>(run);
+            run.Entered<FallenCityController>();
 
             run.Servers.Push((ServerEventName)ClientEvent.CLIENT_EVENT_SERVER_EVENTCODE_FALLENCITY_PLAY_START, new SEBFallenCityPlayStartEventBody());
-            run.Servers.Push((ServerEventName)ClientEvent.CLIENT_EVENT_SERVER_EVENTCODE_FALLENCITY_CLEAR, new SEBFallenCityClearEventBody { accountHero = Hero(), pickEntries = Picks() });
-            Shows(run, "NewDisplayDungeonWin");
+            run.Servers.Push((ServerEventName)ClientEvent.CLIENT_EVENT_SERVER_EVENTCODE_FALLENCITY_CLEAR, new SEBFallenCityClearEventBody { accountHero = AccountHero(), pickEntries = Picks() });
+            run.Shows("NewDisplayDungeonWin");
             Press(Out);
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
@@ -212,56 +213,20 @@ public class DungeonJobTests
             Press(Ranker + "5/ButtonChallenge");
             run.StepUntil(() => Toasted("A09_TXT_075"));
             Press(Ranker + "4/ButtonChallenge");
-            Entered<FieldOfHonorController>(run);
+            run.Entered<FieldOfHonorController>();
 
             run.Servers.Push(ServerEventName.FIELD_OF_HONOR_VICTORY, new SEBFieldOfHonorVictoryEventBody { level = 1, ranking = 9, famePoint = 1, rewardFamePoint = 1 });
-            Shows(run, "DisplayArenaVictory");
+            run.Shows("DisplayArenaVictory");
             Press("Canvas/PanelInDungeon/PanelResult/DisplayArenaVictory/ButtonClose");
-            BackInTown(run);
+            run.BackInTown();
         }
     }
 
     // -- the shared steps --
 
-    static GameUI UI
-    {
-        get { return GameObject.FindObjectOfType<GameUI>(); }
-    }
-
-    static Transform Find(string sPath)
-    {
-        string[] parts = sPath.Split(new[] { '/' }, 2);
-        Transform root = GameObject.Find(parts[0]).transform;
-        return parts.Length > 1 ? root.Find(parts[1]) : root;
-    }
-
-    static void Press(string sPath)
-    {
-        Press(Find(sPath));
-    }
-
-    static void Press(Transform button)
-    {
-        button.GetComponent<Button>().onClick.Invoke();
-    }
-
-    /// <summary>Frames until the code has built that child under the parent: the reply it shows has come.</summary>
-    static Transform Built(GameRun run, string sParent, string sChild)
-    {
-        Transform built = null;
-        run.StepUntil(() => (built = Find(sParent).Cast<Transform>().FirstOrDefault(t => t.name == sChild)) != null);
-        return built;
-    }
-
     static void TurnOn(string sPath)
     {
         Find(sPath).GetComponent<Toggle>().isOn = true;
-    }
-
-    /// <summary>A toast with the client text of that key is up.</summary>
-    static bool Toasted(string sKey)
-    {
-        return GameObject.FindObjectOfType<ToastControl>().GetComponentsInChildren<Text>().Any(t => t.text == Config.instance.Dic[sKey]);
     }
 
     /// <summary>The daily dungeon's card, its popup (titled with that key) and its enter button.</summary>
@@ -270,7 +235,7 @@ public class DungeonJobTests
         UI.OpenDungeonPopup();
         TurnOn(Dungeon + "PopupBackground/Toggles/Toggle1");
         Press(Dungeon + "PopupBackground/Display1/Dungeon/Scroll View/List/Grid0/" + sCard + "/ImagePrev");
-        Transform popup = Built(run, Dungeon + "Popup", "PopupDaily");
+        Transform popup = run.Built(Dungeon + "Popup/PopupDaily");
         Assert.Equal(Config.instance.Dic[sTitleKey], popup.Find("PopupBackground/ImageTitle/Text").GetComponent<Text>().text);
         Press(popup.Find("Buttons/Button0"));
     }
@@ -281,7 +246,7 @@ public class DungeonJobTests
         UI.OpenTrainingPopup();
         TurnOn(Training + "PopupBackground/Toggles/Toggle2");
         Press(sMission + "/ImagePrev");
-        Transform popup = Built(run, Training + "Popup", "EnterPopup");
+        Transform popup = run.Built(Training + "Popup/EnterPopup");
         Assert.Equal(Config.instance.Dic[sTitleKey], popup.Find("PopupBackground/ImageTitle/Text").GetComponent<Text>().text);
         Press(popup.Find("Button"));
     }
@@ -298,14 +263,8 @@ public class DungeonJobTests
         run.StepUntil(() => Toasted("A07_TXT_085"));
         Press(Buttons + "Button1");
         Press(Dungeon + "Popup/PopupParty/PopupBackground/Button");
-        run.StepUntil(() => Config.instance.SelectedPlayCharacter.IsDungeonParty);
+        run.StepUntil(() => Hero.IsDungeonParty);
         Press(Buttons + "Button0");
-    }
-
-    static void Entered<TController>(GameRun run) where TController : InGameController
-    {
-        run.StepUntil(() => InGameController.Inst is TController && !UI.IsSceneChanging && InGameController.Inst.FindPlayer() != null);
-        run.Steps(10);
     }
 
     /// <summary>Out pressed mid-run asks first whether to abandon; cancelled, the run goes on.</summary>
@@ -318,28 +277,9 @@ public class DungeonJobTests
         Assert.False(Find("Canvas/PanelInDungeon/PopupAlert").gameObject.activeSelf);
     }
 
-    /// <summary>The result panel holds the named result.</summary>
-    static void Shows(GameRun run, string sResult)
-    {
-        Transform result = Find("Canvas/PanelInDungeon/PanelResult");
-        run.StepUntil(() => result.Cast<Transform>().Any(t => t.name == sResult));
-    }
-
-    static void BackInTown(GameRun run)
-    {
-        run.StepUntil(() => InGameController.Inst is TownController && !UI.IsSceneChanging && TownController.Inst.FindPlayer() != null);
-    }
-
     static T Monster<T>() where T : PDMonsterInstance, new()
     {
         return new T { instanceId = 1001, monsterId = 1, monsterCharacterId = 1, nameKey = "MONSTER_NAME_0001", level = 1, hp = 100, maxHP = 100, position = new PDVector3(1, 0, 1), spawnedPosition = new PDVector3(1, 0, 1), moveSpeed = 1, scale = 1, attackRange = 1, hitRange = 1, attackSpeed = 1, visibilityDistance = 10 };
-    }
-
-    /// <summary>The hero as a clear event carries it: the client's own.</summary>
-    static PDAccountHero Hero()
-    {
-        Character hero = Config.instance.SelectedPlayCharacter;
-        return new PDAccountHero { accountHeroId = hero.CharacterAccountId, heroId = hero.CharacterId, name = hero.Name, level = hero.Level, hp = 200, maxHP = 200, position = new PDVector3(), equippedGears = new PDAccountHeroGear[0], abnormalStateEffects = new PDAbnormalStateEffect[0] };
     }
 
     /// <summary>The clear popup's four picks: the data's reward items.</summary>
