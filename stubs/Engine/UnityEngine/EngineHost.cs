@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-	public static partial class EngineHost
+	public static class EngineHost
 	{
 		sealed class Invocation
 		{
@@ -165,7 +165,11 @@ namespace UnityEngine
 			foreach (Object agent in FindObjects(typeof(NavMeshAgent)))
 				if (((NavMeshAgent)agent).enabled)
 					((NavMeshAgent)agent).Tick(Time.deltaTime);
-			StepModels();
+			// 모델들: 애니메이터와 그들이 닿는 트리거 (the models: their animators and the triggers they reach)
+			foreach (Object o in FindObjects(typeof(Animator)))
+				if (((Animator)o).enabled)
+					((Animator)o).Tick(Time.deltaTime);
+			Physics.Tick();
 			RunInvokes();
 			ResumeCoroutines(null);
 			SendToStarted("LateUpdate");
