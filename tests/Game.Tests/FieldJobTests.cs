@@ -77,7 +77,7 @@ public class FieldJobTests
             Portal portal = Config.instance.ContinentList.Find(a => a.ContinentId == 0).PortalList[0];
             hero.playerControl.AutoMoveTarget(0, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
 
-            run.StepUntil(() => InGameController.Inst is RegionController && InGameController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
+            run.Entered<RegionController>();
             Assert.Equal("Region_01", GameObject.FindObjectOfType<Region>().gameObject.scene.name);
             Assert.Equal(1, Hero.ContinentId);
         }
@@ -115,7 +115,7 @@ public class FieldJobTests
         {
             run.Steps(30);
             TownController.Inst.Teleport(1, Vector3.zero, 0f);
-            run.StepUntil(() => InGameController.Inst is RegionController && InGameController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
+            run.Entered<RegionController>();
             Transform dead = GameObject.Find("Canvas").transform.Find("PanelDeadPopup");
 
             Action kill = () =>
@@ -136,7 +136,7 @@ public class FieldJobTests
             // …and go to the town, revived there.
             kill();
             UI.GoToTown();
-            run.StepUntil(() => InGameController.Inst is TownController && InGameController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
+            run.Entered<TownController>();
             Assert.False(InGameController.Inst.FindPlayer().playerControl.Dead);
             Assert.Equal(0, Hero.ContinentId);
         }
@@ -169,7 +169,7 @@ public class FieldJobTests
             map = GameObject.FindObjectOfType<PopupMapControl>();
             map.OnValueChangedTab(canvas.Find("PanelPopupMap/PopupBackground/Toggles/Toggle0").GetComponent<Toggle>());
             map.DisplayContinentInfo(1);
-            run.StepUntil(() => InGameController.Inst is RegionController && InGameController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
+            run.Entered<RegionController>();
             Assert.Equal(1, Hero.ContinentId);
             run.Steps(10);
 
@@ -182,7 +182,7 @@ public class FieldJobTests
             // The region's portal leads back to the town.
             Portal portal = Config.instance.ContinentList.Find(a => a.ContinentId == 1).PortalList[0];
             InGameController.Inst.FindPlayer().playerControl.AutoMoveTarget(1, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
-            run.StepUntil(() => InGameController.Inst is TownController && InGameController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
+            run.Entered<TownController>();
             Assert.Equal(0, Hero.ContinentId);
         }
     }
