@@ -238,7 +238,7 @@ namespace UnityEngine
 		// parameter their method takes)
 		void Send(AnimationEvent e)
 		{
-			Physics.SendToScripts(gameObject, e.functionName, type => type == typeof(int) ? e.intParameter
+			EngineHost.SendToScripts(gameObject, e.functionName, type => type == typeof(int) ? e.intParameter
 				: type == typeof(float) ? e.floatParameter : type == typeof(string) ? (object)e.stringParameter : null);
 		}
 

@@ -422,14 +422,16 @@ namespace UnityEngine
 			return method;
 		}
 
-		static void SendMessage(MonoBehaviour mb, string message)
+		// argument: the value for the type of the method's parameter, if it takes one; without it, only a method without one is called
+		static void SendMessage(MonoBehaviour mb, string message, Func<Type, object> argument = null)
 		{
 			MethodInfo method = FindMethod(mb.GetType(), message);
-			if (method == null || method.GetParameters().Length != 0)
+			ParameterInfo[] ps = method == null ? null : method.GetParameters();
+			if (method == null || ps.Length != 0 && argument == null)
 				return;
 			try
 			{
-				IEnumerator routine = method.Invoke(mb, null) as IEnumerator;
+				IEnumerator routine = method.Invoke(mb, ps.Length == 0 ? null : new[] { argument(ps[0].ParameterType) }) as IEnumerator;
 				if (routine != null)
 					StartCoroutine(mb, routine, null);
 			}
@@ -437,6 +439,14 @@ namespace UnityEngine
 			{
 				Debug.Exception(e.InnerException);
 			}
+		}
+
+		// 객체의 스크립트마다 그 이름의 메서드를 (each script of the object that has the method: animation events, triggers)
+		internal static void SendToScripts(GameObject go, string methodName, Func<Type, object> argument)
+		{
+			foreach (Component c in go.m_components.ToArray())
+				if (c is MonoBehaviour && !c.m_destroyed)
+					SendMessage((MonoBehaviour)c, methodName, argument);
 		}
 
 		// ---- coroutines ----

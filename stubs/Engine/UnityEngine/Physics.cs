@@ -1,8 +1,6 @@
 // Stand-in for the engine's physics (colliders, rays, layers): shapes held as values; no collision is simulated, but a trigger
 // reached (boxes around the colliders meet, one of the two with a Rigidbody) calls OnTriggerEnter and OnTriggerExit on both sides.
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -131,31 +129,9 @@ namespace UnityEngine
 
 		static void Tell((Collider, Collider) pair, string message)
 		{
-			SendToScripts(pair.Item1.gameObject, message, type => pair.Item2);
+			EngineHost.SendToScripts(pair.Item1.gameObject, message, type => pair.Item2);
 			if (pair.Item1 && pair.Item2)
-				SendToScripts(pair.Item2.gameObject, message, type => pair.Item1);
-		}
-
-		// 객체의 스크립트마다 그 이름의 메서드를, 그 인자 형에 맞는 값으로 (each script of the object that has the method, given the value
-		// for the type of its parameter, if it takes one)
-		internal static void SendToScripts(GameObject go, string methodName, Func<Type, object> argument)
-		{
-			foreach (Component c in go.m_components.ToArray())
-			{
-				MonoBehaviour mb = c as MonoBehaviour;
-				MethodInfo method = mb == null || mb.m_destroyed ? null : EngineHost.FindMethod(mb.GetType(), methodName);
-				if (method == null)
-					continue;
-				ParameterInfo[] ps = method.GetParameters();
-				try
-				{
-					method.Invoke(mb, ps.Length == 0 ? null : new[] { argument(ps[0].ParameterType) });
-				}
-				catch (TargetInvocationException e)
-				{
-					Debug.Exception(e.InnerException);
-				}
-			}
+				EngineHost.SendToScripts(pair.Item2.gameObject, message, type => pair.Item1);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
