@@ -1,4 +1,4 @@
-// The start's part for the second half of the dungeons (see ../shared/DESIGN.md, "The start"): the effects the gouthan mine plays
+// The start's part for the second half of the dungeons (see ../shared/DESIGN.md, "The start"): the effects the code plays
 // from the common effects' pool, and the secret chamber floors' scenes, each holding the view of its kind and its portals.
 using System;
 using System.Collections.Generic;
@@ -6,14 +6,31 @@ using UnityEngine;
 
 public static partial class Program
 {
-	/// <summary>What the common effects' bundle holds that the mine plays: the intro pools the bundle whole, by its assets' names.</summary>
+	/// <summary>
+	/// What the common effects' bundle holds that the code plays from its pool: the intro pools the bundle whole, by its
+	/// assets' names. A skill's own debuff effect ("mflyff_debuff_1_Skill01") is not held: the code falls back to the plain one.
+	/// </summary>
 	static void DeclareDungeonEffects()
 	{
+		List<string> effects = new List<string>
+		{
+			// hits, level up, flight, revival, mining
+			"mflyff_PlayerHitDefault", "mflyff_SkillHitDefault", "mflyff_PlayerHit_mon0086", "mflyff_PlayerHit_mon0105",
+			"mflyff_levelUP", "Fly_cast01", "Fly_cast02", "mflyff_UpperFX", "mflyff_buff_rivive01", "mflyff_buff_rivive02",
+			"Collector_cast01", "Collector_cast02",
+			// abnormal states: slow, stun, knock back, suppress, attract
+			"mflyff_debuff_1", "mflyff_debuff_4", "mflyff_debuff_5", "mflyff_debuff_6", "mflyff_debuff_7"
+		};
+		// the weapon enchant glows of levels 11, 13 and 15 (12 and 14 play 11 and 13)
+		foreach (string sType in new[] { "swd", "axi", "bow", "shield" })
+		{
+			foreach (int nLevel in new[] { 11, 13, 15 })
+				effects.Add("wfx_" + sType + "_" + nLevel);
+		}
 		EngineHost.RegisterAsset("effect_common", bundle =>
 		{
-			// 채굴 중과 채굴 끝의 효과 (the effects of mining and of a mining's end)
-			((AssetBundle)bundle).LoadAsset<GameObject>("Collector_cast01");
-			((AssetBundle)bundle).LoadAsset<GameObject>("Collector_cast02");
+			foreach (string sEffect in effects)
+				((AssetBundle)bundle).LoadAsset<GameObject>(sEffect);
 		});
 	}
 
