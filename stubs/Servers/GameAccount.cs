@@ -1,4 +1,4 @@
-// Stand-in for the game server's account store: the one account's heroes, the ones created and not deleted in this run, held in memory.
+// Stand-in for the game server's account store: the one account's heroes, the ones created and not deleted in this run, held in memory, and the other players' heroes of the data.
 using System.Collections.Generic;
 using LitJson;
 
@@ -6,12 +6,14 @@ namespace Servers
 {
 	/// <summary>
 	/// Each hero is a JSON object with the game server's hero keys (accountHeroId, heroId, faceId,
-	/// name, level…), built from the data file's "newHero". The web and Photon stand-ins share it.
+	/// name, level…), built from the data file's "newHero"; the other players' heroes are the data file's "otherHeroes". The web
+	/// and Photon stand-ins share it.
 	/// </summary>
 	internal class GameAccount
 	{
 		readonly string m_sAccountId;
 		readonly JsonData m_newHero;
+		readonly JsonData m_otherHeroes;
 		readonly List<JsonData> m_heroes = new List<JsonData>();
 		int m_nLastAccountHeroId;
 		JsonData m_currentHero;
@@ -20,6 +22,7 @@ namespace Servers
 		{
 			m_sAccountId = (string)account["accountId"];
 			m_newHero = account["newHero"];
+			m_otherHeroes = account["otherHeroes"];
 		}
 
 		/// <summary>The hero the Photon client changed to last; null before any.</summary>
@@ -35,6 +38,21 @@ namespace Servers
 				JsonData hero = Find(nAccountHeroId);
 				if (hero != null)
 					m_currentHero = hero;
+			}
+		}
+
+		/// <summary>The hero of that id: one of the account's, or another player's from the data; null when none is.</summary>
+		public JsonData Hero(int nAccountHeroId)
+		{
+			lock (m_heroes)
+			{
+				JsonData hero = Find(nAccountHeroId);
+				for (int i = 0; hero == null && i < m_otherHeroes.Count; i++)
+				{
+					if ((int)m_otherHeroes[i]["accountHeroId"] == nAccountHeroId)
+						hero = m_otherHeroes[i];
+				}
+				return hero;
 			}
 		}
 

@@ -20,12 +20,14 @@ namespace Servers
 	/// <summary>
 	/// A command is {0: name, 1: 0L, 2: body}; its reply {0: name, 1: the request's key 1, 2: body}. A reply body is the command's
 	/// "…ResponseBody" with empty strings, arrays and packet data in place of nulls, a date ("date") of the server's day and other
-	/// times now; over these the current hero's values, in its own fields (gold, dia, hp…) and in each hero packet data
-	/// (myAccountHero, accountHero…); the command body's values where the field names match; and the data file's reply values:
-	/// "photon": {"replies": {KEY: {field: value, …}, …}}, KEY a command's name (any of its names in ClientCommandName) or its
-	/// reply body's name, "ResponseBody" optional ("HeroLogin"). A value sets the reply's field of that name (case aside): a
-	/// number, string or bool a plain field (dates and Guids as strings, enums as numbers), an object nested packet data (fields
-	/// not given keep their defaults; "$type" names a derived packet data class), an array an array of them, null a null.
+	/// times now; over these the current hero's values, in its own fields (gold, dia, hp…) and in its own hero packet data
+	/// (myAccountHero, accountHero), and in another hero packet data (accountHeroInfo, targetAccountHero) the hero the command
+	/// names by id, from the account or the data's other heroes; the command body's values where the field names match; and the
+	/// data file's reply values: "photon": {"replies": {KEY: {field: value, …}, …}}, KEY a command's name (any of its names in
+	/// ClientCommandName) or its reply body's name, "ResponseBody" optional ("HeroLogin"). A value sets the reply's field of that
+	/// name (case aside): a number, string or bool a plain field (dates and Guids as strings, enums as numbers), an object nested
+	/// packet data (fields not given keep their defaults; "$type" names a derived packet data class), an array an array of them,
+	/// null a null.
 	/// </summary>
 	internal class PhotonStandIn
 	{
@@ -166,13 +168,15 @@ namespace Servers
 				Body body = (Body)New(responseType, 0);
 				JsonData hero = m_account.CurrentHero;
 				if (hero != null)
-				{
 					SetFields(body, hero);
-					foreach (FieldInfo field in responseType.GetFields())
-					{
-						if (field.FieldType == typeof(ClientCommon.PacketData.PDAccountHero))
-							SetFields(field.GetValue(body), hero);
-					}
+				foreach (FieldInfo field in responseType.GetFields())
+				{
+					if (field.FieldType != typeof(ClientCommon.PacketData.PDAccountHero))
+						continue;
+					// The reply's own hero is the current one; another is the hero the command asks for by id.
+					JsonData values = field.Name == "accountHero" || field.Name == "myAccountHero" ? hero : m_account.Hero(AskedHeroId(command));
+					if (values != null)
+						SetFields(field.GetValue(body), values);
 				}
 				if (command != null)
 					CopyFields(command, body);
@@ -220,6 +224,17 @@ namespace Servers
 			chat.senderAccountHeroId = (int)hero["accountHeroId"];
 			chat.senderNicName = (string)hero["name"];
 			Push((ServerEventName)ClientEventName.Chat, chat);
+		}
+
+		/// <summary>The hero id the command names (accountHeroId, targetAccountHeroId…); 0 when none.</summary>
+		static int AskedHeroId(object command)
+		{
+			foreach (FieldInfo field in command == null ? new FieldInfo[0] : command.GetType().GetFields())
+			{
+				if (field.FieldType == typeof(int) && field.Name.EndsWith("ccountHeroId"))
+					return (int)field.GetValue(command);
+			}
+			return 0;
 		}
 
 		/// <summary>The body class named like one of the command's names, or as the data file's bodyNames says.</summary>
