@@ -1,28 +1,44 @@
-// Stand-in for the game server's account store: the one account's heroes, the ones created and not deleted in this run, held in memory, and the other players' heroes of the data.
+// Stand-in for the game server's account store: the one account's heroes, the ones created and not deleted in this run, held in
+// memory with the bag and the guild each has in the run, and the other players' heroes of the data.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using ClientCommon.CommandBody;
+using ClientCommon.PacketData;
+using ClientCommon.ServerEventBody;
 using LitJson;
 
 namespace Servers
 {
 	/// <summary>
 	/// Each hero is a JSON object with the game server's hero keys (accountHeroId, heroId, faceId,
-	/// name, level…), built from the data file's "newHero"; the other players' heroes are the data file's "otherHeroes". The web
-	/// and Photon stand-ins share it.
+	/// name, level…), built from the data file's "newHero"; the other players' heroes are the data file's "otherHeroes". A hero's
+	/// bag starts as the data's hero info holds it, and a guild it founds or joins as the data's guild info and other members. The
+	/// web and Photon stand-ins share it.
 	/// </summary>
 	internal class GameAccount
 	{
 		readonly string m_sAccountId;
 		readonly JsonData m_newHero;
 		readonly JsonData m_otherHeroes;
+		readonly JsonData m_heroInfo;
+		readonly JsonData m_replies;
 		readonly List<JsonData> m_heroes = new List<JsonData>();
+		readonly Dictionary<JsonData, Bag> m_bags = new Dictionary<JsonData, Bag>();
+		readonly Dictionary<JsonData, JsonData> m_guilds = new Dictionary<JsonData, JsonData>();
+		readonly Dictionary<Guid, string> m_invitations = new Dictionary<Guid, string>();
 		int m_nLastAccountHeroId;
 		JsonData m_currentHero;
 
-		public GameAccount(JsonData account)
+		/// <param name="data">The data file: its "account", the web hero info (the bag) and the Photon reply values (the guild's).</param>
+		public GameAccount(JsonData data)
 		{
+			JsonData account = data["account"];
 			m_sAccountId = (string)account["accountId"];
 			m_newHero = account["newHero"];
 			m_otherHeroes = account["otherHeroes"];
+			m_heroInfo = data["game"]["AccountHeroPacketInfo"]["accountHeroInfo"];
+			m_replies = data["photon"]["replies"];
 		}
 
 		/// <summary>The hero the Photon client changed to last; null before any.</summary>
@@ -53,6 +69,348 @@ namespace Servers
 						hero = m_otherHeroes[i];
 				}
 				return hero;
+			}
+		}
+
+		/// <summary>The hero of that name, the account's or another player's; null when none is.</summary>
+		public JsonData HeroNamed(string sName)
+		{
+			lock (m_heroes)
+			{
+				JsonData hero = m_heroes.Find(a => (string)a["name"] == sName);
+				for (int i = 0; hero == null && i < m_otherHeroes.Count; i++)
+				{
+					if ((string)m_otherHeroes[i]["name"] == sName)
+						hero = m_otherHeroes[i];
+				}
+				return hero;
+			}
+		}
+
+		/// <summary>
+		/// Keeps what the current hero's command changes of its bag and guild, and answers the reply from them: a slot the reply
+		/// fills goes to a free one unless it holds that item already; the slots a command takes from, divides, sorts or moves a
+		/// gear to are the bag's. Returns the values to set over the reply (the kept guild, for its info and members), or null.
+		/// </summary>
+		public JsonData Keep(object command, object reply)
+		{
+			lock (m_heroes)
+			{
+				if (m_currentHero == null || reply == null)
+					return null;
+
+				Bag bag = BagOf(m_currentHero);
+				switch (command)
+				{
+				case UseHPPotionCommandBody use:
+					bag.Take(use.useItemInventorySlotNo, 1);
+					break;
+				case SellInventoryItemCommandBody sell:
+					bag.Take(sell.targetItemSlotNo, sell.sellCount);
+					break;
+				case WarehouseDepositItemCommandBody deposit:
+					bag.Take(deposit.depositInventorySlotNo, deposit.depositCount);
+					break;
+				case AddMarketProductCommandBody sale when sale.type != 3:
+					// 3 is a pet, not in the bag
+					((AddMarketProductResponseBody)reply).changedInventorySlots = new[] { bag.Take(sale.InventorySlotNo, sale.cm_Count) };
+					break;
+				case DivideInventoryItemCommandBody divide:
+					PDInventorySlot part = bag.Slots.ContainsKey(divide.inventorySlotNo) ? Copy(bag.Slots[divide.inventorySlotNo]) : null;
+					bag.Take(divide.inventorySlotNo, divide.divideCount);
+					((DivideInventoryItemResponseBody)reply).newInventorySlotNo = part == null ? bag.Free(-1) : bag.Put(part, divide.divideCount);
+					break;
+				case DisassembleGearCommandBody disassemble:
+					foreach (Guid gear in disassemble.accountHeroGears ?? new Guid[0])
+						bag.TakeGear(gear);
+					break;
+				case EquipGearCommandBody equip:
+					// The gear worn before goes where the new one was.
+					int nFrom = bag.TakeGear(equip.accountHeroGearId);
+					Guid worn;
+					if (bag.Worn.TryGetValue(equip.gearSlotId, out worn))
+						nFrom = bag.Put(Gear(worn, nFrom), 1);
+					bag.Worn[equip.gearSlotId] = equip.accountHeroGearId;
+					nFrom = nFrom < 0 ? bag.Free(-1) : nFrom;
+					((EquipGearResponseBody)reply).placedInventorySlots = new[] { nFrom, bag.Free(nFrom) };
+					break;
+				case UnequipGearCommandBody unequip:
+					Guid taken;
+					int nTo = bag.Free(-1);
+					if (bag.Worn.TryGetValue(unequip.gearSlotId, out taken) && bag.Worn.Remove(unequip.gearSlotId))
+						nTo = bag.Put(Gear(taken, nTo), 1);
+					((UnequipGearResponseBody)reply).inventorySlotNo = nTo;
+					break;
+				case ArrangeInventoryCommandBody _:
+					List<PDInventorySlot> held = new List<PDInventorySlot>(bag.Slots.Values);
+					bag.Slots.Clear();
+					for (int i = 0; i < held.Count; i++)
+					{
+						held[i].slotNo = i;
+						bag.Slots[i] = held[i];
+					}
+					((ArrangeInventoryResponseBody)reply).inventorySlots = held.ConvertAll(Copy).ToArray();
+					return null;
+				}
+
+				foreach (FieldInfo field in reply.GetType().GetFields())
+				{
+					if (field.FieldType == typeof(PDInventorySlot) && field.GetValue(reply) != null)
+						bag.Place((PDInventorySlot)field.GetValue(reply));
+					if (field.FieldType == typeof(PDInventorySlot[]))
+						Array.ForEach((PDInventorySlot[])field.GetValue(reply) ?? new PDInventorySlot[0], bag.Place);
+				}
+
+				return KeepGuild(command, reply);
+			}
+		}
+
+		/// <summary>A guild's invitation or a join the server tells the client of, as the Photon stand-in pushes it.</summary>
+		public void Pushed(object body)
+		{
+			SEBGuildApplicationAcceptedEventBody accepted = body as SEBGuildApplicationAcceptedEventBody;
+			SEBGuildInvitedEventBody invited = body as SEBGuildInvitedEventBody;
+			lock (m_heroes)
+			{
+				if (invited != null)
+					m_invitations[invited.guildId] = invited.guildName;
+				if (m_currentHero != null && accepted != null)
+					m_guilds[m_currentHero] = JoinedGuild(accepted.guildId, accepted.guildName, 3);
+				if (m_currentHero != null && invited != null && invited.isMember)
+					m_guilds[m_currentHero] = JoinedGuild(invited.guildId, invited.guildName, 3);
+			}
+		}
+
+		/// <summary>The guild the current hero founds, joins, manages or leaves; returns it for its info and member list.</summary>
+		JsonData KeepGuild(object command, object reply)
+		{
+			JsonData guild;
+			m_guilds.TryGetValue(m_currentHero, out guild);
+			GuildApplyResponseBody applied = reply as GuildApplyResponseBody;
+			switch (command)
+			{
+			case GuildCreateCommandBody create:
+				guild = NewGuild((string)m_replies["GuildCreate"]["guildId"], create.guildName, m_currentHero, 1);
+				break;
+			case GuildInviteAcceptCommandBody accept:
+				string sInvited;
+				m_invitations.TryGetValue(accept.guildId, out sInvited);
+				guild = JoinedGuild(accept.guildId, sInvited, 3);
+				break;
+			case GuildApplyCommandBody _ when applied != null && applied.isMember:
+				guild = JoinedGuild(applied.guildId, applied.guildName, applied.guildMemberGrade);
+				break;
+			case GuildChangeMemberGradeCommandBody grade when guild != null:
+				Member(guild, grade.accountHeroId)["guildMemberGrade"] = grade.guildMemberGrade;
+				break;
+			case GuildMandateCommandBody mandate when guild != null:
+				// As the client does: the new master's grade 1, the old one's 3.
+				JsonData master = Member(guild, mandate.accountHeroId);
+				master["guildMemberGrade"] = 1;
+				Member(guild, (int)m_currentHero["accountHeroId"])["guildMemberGrade"] = 3;
+				guild["masterId"] = master["accountHeroId"];
+				guild["masterName"] = master["name"];
+				break;
+			case GuildBanishCommandBody banish when guild != null:
+				guild["guildMembers"] = Members(guild["guildMembers"], m => (int)m["accountHeroId"] != banish.accountHeroId);
+				guild["memberCount"] = guild["guildMembers"].Count;
+				break;
+			case GuildExitCommandBody _:
+				guild = null;
+				break;
+			}
+
+			if (guild == null)
+				m_guilds.Remove(m_currentHero);
+			else
+				m_guilds[m_currentHero] = guild;
+			return command is GuildInfoCommandBody || command is GuildRequestGuildMemberListCommandBody || command is GuildDonationInfoCommandBody ? guild : null;
+		}
+
+		/// <summary>The data's guild info with its id, name and master; its members the current hero at its grade, the master and the data's others.</summary>
+		JsonData NewGuild(string sId, string sName, JsonData master, int nGrade)
+		{
+			JsonData guild = WebStandIn.Copy(m_replies["GuildInfo"]);
+			int nMasterId = master == null ? 0 : (int)master["accountHeroId"];
+			guild["id"] = sId;
+			guild["name"] = sName ?? string.Empty;
+			guild["masterId"] = nMasterId;
+			guild["masterName"] = master == null ? string.Empty : (string)master["name"];
+			JsonData members = new JsonData();
+			members.SetJsonType(JsonType.Array);
+			members.Add(MemberOf(m_currentHero, nGrade));
+			if (master != null && master != m_currentHero)
+				members.Add(MemberOf(master, 1));
+			JsonData others = m_replies["GuildRequestGuildMemberList"]["guildMembers"];
+			for (int i = 0; i < others.Count; i++)
+			{
+				int nId = (int)others[i]["accountHeroId"];
+				if (nId != (int)m_currentHero["accountHeroId"] && nId != nMasterId)
+					members.Add(WebStandIn.Copy(others[i]));
+			}
+			guild["guildMembers"] = members;
+			guild["memberCount"] = members.Count;
+			return guild;
+		}
+
+		/// <summary>A guild the hero joins at the grade: as the data's guild list holds it (name, level, master), or of that name.</summary>
+		JsonData JoinedGuild(Guid guildId, string sName, int nGrade)
+		{
+			JsonData guilds = m_replies["GuildRequestGuildList"]["guilds"];
+			for (int i = 0; i < guilds.Count; i++)
+			{
+				if ((string)guilds[i]["id"] != guildId.ToString())
+					continue;
+				JsonData master = Hero((int)guilds[i]["masterId"]);
+				JsonData guild = NewGuild(guildId.ToString(), (string)guilds[i]["name"], master, nGrade);
+				guild["level"] = guilds[i]["level"];
+				return guild;
+			}
+			return NewGuild(guildId.ToString(), sName, null, nGrade);
+		}
+
+		static JsonData MemberOf(JsonData hero, int nGrade)
+		{
+			JsonData member = new JsonData();
+			foreach (string sKey in new[] { "accountHeroId", "name", "heroId", "level", "battlePower" })
+			{
+				if (hero.ContainsKey(sKey))
+					member[sKey] = hero[sKey];
+			}
+			member["guildMemberGrade"] = nGrade;
+			return member;
+		}
+
+		/// <summary>The guild's member of that id; a blank one (not in the guild) when none is.</summary>
+		static JsonData Member(JsonData guild, int nAccountHeroId)
+		{
+			JsonData members = guild["guildMembers"];
+			for (int i = 0; i < members.Count; i++)
+			{
+				if ((int)members[i]["accountHeroId"] == nAccountHeroId)
+					return members[i];
+			}
+			return new JsonData();
+		}
+
+		/// <summary>A new array of the members that match.</summary>
+		static JsonData Members(JsonData members, Predicate<JsonData> match)
+		{
+			JsonData kept = new JsonData();
+			kept.SetJsonType(JsonType.Array);
+			for (int i = 0; i < members.Count; i++)
+			{
+				if (match(members[i]))
+					kept.Add(WebStandIn.Copy(members[i]));
+			}
+			return kept;
+		}
+
+		/// <summary>The hero's bag, as the data's hero info holds it until the hero's first command.</summary>
+		Bag BagOf(JsonData hero)
+		{
+			Bag bag;
+			if (m_bags.TryGetValue(hero, out bag))
+				return bag;
+
+			bag = new Bag { Size = (int)hero["inventorySlotCount"] };
+			JsonData slots = m_heroInfo["inventories"];
+			for (int i = 0; i < slots.Count; i++)
+			{
+				JsonData slot = slots[i];
+				bag.Slots[(int)slot["slotNo"]] = new PDInventorySlot { slotNo = (int)slot["slotNo"], inventoryItemType = (int)slot["inventoryType"],
+					cm_itemId = (int)slot["cm_ItemId"], cm_count = (int)slot["cm_Count"], cm_owned = (bool)slot["cm_Owned"] };
+			}
+			JsonData gears = m_heroInfo["accountHeroGears"];
+			for (int i = 0; i < gears.Count; i++)
+			{
+				if ((int)gears[i]["slotNo"] >= 0)
+					bag.Slots[(int)gears[i]["slotNo"]] = Gear(Guid.Parse((string)gears[i]["accountHeroGearId"]), (int)gears[i]["slotNo"]);
+			}
+			JsonData worn = m_heroInfo["equipedGears"];
+			for (int i = 0; i < worn.Count; i++)
+				bag.Worn[(int)worn[i]["slotId"]] = Guid.Parse((string)worn[i]["accountHeroGearId"]);
+			m_bags[hero] = bag;
+			return bag;
+		}
+
+		static PDInventorySlot Gear(Guid gear, int nSlotNo)
+		{
+			return new PDInventorySlot { slotNo = nSlotNo, inventoryItemType = 1, eq_accountHeroGearId = gear, cm_count = 1 };
+		}
+
+		static PDInventorySlot Copy(PDInventorySlot slot)
+		{
+			return new PDInventorySlot { slotNo = slot.slotNo, inventoryItemType = slot.inventoryItemType, cm_itemId = slot.cm_itemId, cm_count = slot.cm_count,
+				cm_owned = slot.cm_owned, eq_accountHeroGearId = slot.eq_accountHeroGearId };
+		}
+
+		/// <summary>A hero's bag: its slots by number (item type 1 a gear, 2 a stack of items), and the gears it wears by gear slot.</summary>
+		class Bag
+		{
+			public readonly SortedDictionary<int, PDInventorySlot> Slots = new SortedDictionary<int, PDInventorySlot>();
+			public readonly Dictionary<int, Guid> Worn = new Dictionary<int, Guid>();
+			public int Size;
+
+			/// <summary>The first free slot but the one given; -1 when none is.</summary>
+			public int Free(int nBut)
+			{
+				for (int i = 0; i < Size; i++)
+				{
+					if (i != nBut && !Slots.ContainsKey(i))
+						return i;
+				}
+				return -1;
+			}
+
+			/// <summary>Takes the count from the slot (a gear whole); returns the slot as it is now, empty (item type 0) or not.</summary>
+			public PDInventorySlot Take(int nSlotNo, int nCount)
+			{
+				PDInventorySlot slot;
+				if (Slots.TryGetValue(nSlotNo, out slot) && (slot.inventoryItemType != 2 || (slot.cm_count -= nCount) <= 0))
+					Slots.Remove(nSlotNo);
+				return Slots.TryGetValue(nSlotNo, out slot) ? Copy(slot) : new PDInventorySlot { slotNo = nSlotNo };
+			}
+
+			/// <summary>Takes the gear out; returns the slot it was in, -1 when it was not.</summary>
+			public int TakeGear(Guid gear)
+			{
+				foreach (PDInventorySlot slot in Slots.Values)
+				{
+					if (slot.inventoryItemType == 1 && slot.eq_accountHeroGearId == gear)
+					{
+						Slots.Remove(slot.slotNo);
+						return slot.slotNo;
+					}
+				}
+				return -1;
+			}
+
+			/// <summary>Puts the count of the slot's content in its slot if free, else in the first free one; returns the slot.</summary>
+			public int Put(PDInventorySlot slot, int nCount)
+			{
+				PDInventorySlot put = Copy(slot);
+				put.cm_count = nCount;
+				put.slotNo = slot.slotNo >= 0 && !Slots.ContainsKey(slot.slotNo) ? slot.slotNo : Free(-1);
+				Slots[put.slotNo] = put;
+				return put.slotNo;
+			}
+
+			/// <summary>
+			/// A reply's slot: one that holds something else moves to a free slot (as the reply says); one that holds that item
+			/// already, or is free, takes it; an empty one (item type 0) empties it.
+			/// </summary>
+			public void Place(PDInventorySlot slot)
+			{
+				PDInventorySlot held;
+				if (slot.inventoryItemType == 0)
+				{
+					Slots.Remove(slot.slotNo);
+					return;
+				}
+				if (Slots.TryGetValue(slot.slotNo, out held) && (held.inventoryItemType != slot.inventoryItemType || held.cm_itemId != slot.cm_itemId || held.eq_accountHeroGearId != slot.eq_accountHeroGearId))
+					slot.slotNo = Free(-1) < 0 ? slot.slotNo : Free(-1);
+				Slots[slot.slotNo] = Copy(slot);
 			}
 		}
 
@@ -92,6 +450,8 @@ namespace Servers
 						break;
 					}
 					m_heroes.Remove(deleted);
+					m_bags.Remove(deleted);
+					m_guilds.Remove(deleted);
 					if (m_currentHero == deleted)
 						m_currentHero = null;
 					reply["deletedAccountHeroId"] = deleted["accountHeroId"];

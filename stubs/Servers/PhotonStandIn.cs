@@ -1,4 +1,4 @@
-// Stand-in for the game server's Photon side: answers every command with OK and a response body of the type its handler reads, sends the hero's chat back out as a chat server does, and pushes server events when asked.
+// Stand-in for the game server's Photon side: answers every command with OK (but a friend's name no hero has: not found) and a response body of the type its handler reads, sends the hero's chat back out as a chat server does, and pushes server events when asked.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -27,7 +27,9 @@ namespace Servers
 	/// ClientCommandName) or its reply body's name, "ResponseBody" optional ("HeroLogin"). A value sets the reply's field of that
 	/// name (case aside): a number, string or bool a plain field (dates and Guids as strings, enums as numbers), an object nested
 	/// packet data (fields not given keep their defaults; "$type" names a derived packet data class), an array an array of them,
-	/// null a null.
+	/// null a null. Over these what the run keeps (GameAccount): the bag's slots (a slot the reply fills is a free one) and the
+	/// guild the hero founds or joins; a secret chamber portal leads to the floor its explored event (pushed) named; a friend's
+	/// name no hero has is answered 101, the client's not found.
 	/// </summary>
 	internal class PhotonStandIn
 	{
@@ -42,6 +44,8 @@ namespace Servers
 		readonly JsonData m_bodyNames;
 		readonly JsonData m_replies;
 		readonly List<TcpClient> m_clients = new List<TcpClient>();
+		/// <summary>The floor each secret chamber portal leads to, as its explored event told the client.</summary>
+		readonly Dictionary<int, int> m_portalFloors = new Dictionary<int, int>();
 		TcpListener m_listener;
 
 		static PhotonStandIn()
@@ -83,6 +87,13 @@ namespace Servers
 
 		public void Push(ServerEventName name, Body body)
 		{
+			SEBSecretChamberPortalExploredEventBody explored = body as SEBSecretChamberPortalExploredEventBody;
+			lock (m_portalFloors)
+			{
+				if (explored != null)
+					m_portalFloors[explored.portalId] = explored.linkedFloor;
+			}
+			m_account.Pushed(body);
 			EventData eventData = new EventData
 			{
 				Code = 0,
@@ -162,6 +173,7 @@ namespace Servers
 				m_account.ChangeHero(changeHero.targetAccountHeroId);
 
 			byte[] response = Encoding.UTF8.GetBytes("{}");
+			short nReturnCode = ResultCode.OK;
 			Type responseType = BodyType(nName, "ResponseBody");
 			if (responseType != null)
 			{
@@ -187,13 +199,27 @@ namespace Servers
 						SetFields(body, m_replies[sKey]);
 				}
 
+				JsonData kept = m_account.Keep(command, body);
+				if (kept != null)
+					SetFields(body, kept);
+				SecretChamberPortalEnterCommandBody portal = command as SecretChamberPortalEnterCommandBody;
+				SecretChamberPortalEnterResponseBody floor = body as SecretChamberPortalEnterResponseBody;
+				lock (m_portalFloors)
+				{
+					if (portal != null && floor != null && m_portalFloors.ContainsKey(portal.portalId))
+						floor.floor = m_portalFloors[portal.portalId];
+				}
+				FriendAddToNameCommandBody friend = command as FriendAddToNameCommandBody;
+				if (friend != null && m_account.HeroNamed(friend.name) == null)
+					nReturnCode = 101;
+
 				response = Body.SerializeRaw(body);
 			}
 
 			return new OperationResponse
 			{
 				OperationCode = 0,
-				ReturnCode = ResultCode.OK,
+				ReturnCode = nReturnCode,
 				DebugMessage = string.Empty,
 				Parameters = new Dictionary<byte, object> { { 0, nName }, { 1, request.Parameters[1] }, { 2, response } }
 			};

@@ -18,7 +18,7 @@ namespace Servers
 		public StandIns()
 		{
 			JsonData data = JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "StandInData.json")));
-			GameAccount account = new GameAccount(data["account"]);
+			GameAccount account = new GameAccount(data);
 			Store = new Store();
 			m_photon = new PhotonStandIn(account, data["photon"]);
 			m_web = new WebStandIn(data, account, Store);

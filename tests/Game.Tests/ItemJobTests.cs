@@ -68,9 +68,10 @@ public class ItemJobTests
             Assert.Null(Slot(3));
 
             Press(Bag + "Disassemble/ButtonArrange");
-            run.StepUntil(() => Hero.InventoryList.Count == 10);
-            Assert.Equal(19, Slot(2).Count);
-            Assert.Equal(101, ((HeroGear)Slot(0).SlotItem).GearId);
+            run.StepUntil(() => Slot(20) == null);
+            Assert.Equal(12, Hero.InventoryList.Count);
+            Assert.Equal(17, Slot(0).Count);
+            Assert.Equal(101, ((HeroGear)Slot(1).SlotItem).GearId);
         }
     }
 

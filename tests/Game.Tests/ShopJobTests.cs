@@ -173,7 +173,7 @@ public class ShopJobTests
             foreach (string sKey in new[] { "5", "Ok" })
                 Press(Exchange + "PopupCalculator/PopupBackground/NumberList/Button" + sKey);
             Press(Exchange + "PopupProduct/PopupBackground/ButtonSection/ButtonRegister");
-            run.StepUntil(() => !Hero.InventoryList.Exists(a => a.SlotNo == 5));
+            run.StepUntil(() => Hero.InventoryList.Find(a => a.SlotNo == 5).Count == 4);
         }
     }
 

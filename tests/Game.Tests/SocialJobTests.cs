@@ -63,7 +63,7 @@ public class SocialJobTests
             Press(sPopup + "Button");
             run.StepUntil(() => Hero.OwnGold == 1000);
             Assert.True(Field<PostMail>(post, "m_nMail").bReceived);
-            Assert.Equal(5, Hero.InventoryList.Find(slot => slot.SlotNo == 2).Count);
+            Assert.Equal(5, Hero.InventoryList.Find(slot => slot.SlotNo == 12).Count);
 
             Choose(sPopup + "Display0/ImageView/List/Mail0/Toggle");
             Press(sPopup + "Buttons/Button1");
@@ -238,7 +238,7 @@ public class SocialJobTests
             run.Steps(2);
             Press("Canvas/PanelPopupGuild/PopupBackground/GuildShop(Clone)/DisplayGuildShop(Clone)/Section1/Viewport/Content/1/ButtonExchange");
             run.StepUntil(() => Hero.Guild.GuildPoint == 0);
-            Assert.Equal(1, Hero.InventoryList.Find(slot => slot.SlotNo == 3).Count);
+            Assert.Equal(1, Hero.InventoryList.Find(slot => slot.SlotNo == 12).Count);
         }
     }
 
