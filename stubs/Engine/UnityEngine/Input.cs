@@ -1,4 +1,5 @@
-// Stand-in for the engine's input (UnityEngine.Input, Touch, KeyCode...): there is no screen, so nothing is touched, and a key is down only for the frame the host presses it (EngineHost.PressKey).
+// Stand-in for the engine's input (UnityEngine.Input, Touch, KeyCode...): there is no screen; the host's finger (Input.Press) is the one touch and mouse button 0,
+// down from the next frame, and a key is down only for the frame the host presses it (EngineHost.PressKey).
 namespace UnityEngine
 {
 	public enum KeyCode
@@ -18,16 +19,20 @@ namespace UnityEngine
 	{
 		static Touch[] s_touches = new Touch[0];
 		static GameObject s_pressed;
+		static Vector3 s_mouse;
+		static int s_downFrame = -1;
 
 		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
 		public static int touchCount { get { return s_touches.Length; } }
 
 		// 호스트의 손가락: 객체를 누르고, 끌고, 뗀다 (stand-in only: the host's finger presses the object, is dragged and lifted; the
-		// object's scripts get the pointer events and Input.touches holds the finger meanwhile)
+		// object's scripts get the pointer events; Input.touches and mouse button 0 hold the finger meanwhile, at (x, y) on the screen)
 		public static void Press(GameObject target, float x, float y)
 		{
 			s_pressed = target;
 			s_touches = new[] { new Touch { fingerId = 0, position = new Vector2(x, y) } };
+			s_mouse = new Vector3(x, y, 0f);
+			s_downFrame = EngineHost.s_frame + 1;
 			foreach (EventSystems.IPointerDownHandler handler in Handlers<EventSystems.IPointerDownHandler>())
 				handler.OnPointerDown(PointerEvent());
 		}
@@ -36,6 +41,7 @@ namespace UnityEngine
 		{
 			Vector2 position = new Vector2(x, y);
 			s_touches = new[] { new Touch { fingerId = 0, position = position, deltaPosition = position - s_touches[0].position } };
+			s_mouse = new Vector3(x, y, 0f);
 		}
 
 		public static void Release()
@@ -60,14 +66,15 @@ namespace UnityEngine
 			return new EventSystems.PointerEventData(EventSystems.EventSystem.current) { position = s_touches[0].position };
 		}
 
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		// 마지막 손가락 자리 (where the finger last was)
+		public static Vector3 mousePosition { get { return s_mouse; } }
 		public static bool anyKeyDown { get { return EngineHost.KeyDown(null); } }
 
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return EngineHost.KeyDown(key); }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButton(int button) { return button == 0 && s_pressed != null; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_downFrame == EngineHost.s_frame; }
 		public static float GetAxis(string axisName) { return 0f; }
 	}
 

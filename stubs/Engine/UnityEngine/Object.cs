@@ -41,12 +41,12 @@ namespace UnityEngine
 
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
 
+		// 엔진처럼: 없어진 객체도 자기 자신과는 같다 (as the engine's: a destroyed object still equals itself; equal to null once destroyed)
 		public override bool Equals(object other)
 		{
-			Object o = other as Object;
-			if (o == null && other != null)
-				return false;
-			return this == o;
+			if (other == null)
+				return m_destroyed;
+			return ReferenceEquals(this, other);
 		}
 
 		public override int GetHashCode() { return m_instanceId; }

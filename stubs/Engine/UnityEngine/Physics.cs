@@ -1,5 +1,6 @@
 // Stand-in for the engine's physics (colliders, rays, layers): shapes held as values; no collision is simulated, but a trigger
-// reached (boxes around the colliders meet, one of the two with a Rigidbody) calls OnTriggerEnter and OnTriggerExit on both sides.
+// reached (boxes around the colliders meet, one of the two with a Rigidbody) calls OnTriggerEnter and OnTriggerExit on both sides,
+// and a ray hits the boxes around the colliders on its mask's layers, nearest first.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -25,6 +26,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
+		public float distance;
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
@@ -136,11 +138,42 @@ namespace UnityEngine
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
-			hitInfo = new RaycastHit();
-			return false;
+			RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
+			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
+			return hits.Length > 0;
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return new RaycastHit[0]; }
+		// 광선이 닿는 상자들, 가까운 것부터; 광선이 안에서 시작하는 것은 닿지 않는다 (the boxes the ray enters, nearest first; not one it starts inside)
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+		{
+			List<RaycastHit> hits = new List<RaycastHit>();
+			foreach (Object o in EngineHost.FindObjects(typeof(Collider)))
+			{
+				Collider c = (Collider)o;
+				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0)
+					continue;
+				Vector3 from = ray.origin - c.transform.position, extents = c.Extents;
+				float[] origins = { from.x, from.y, from.z }, directions = { ray.direction.x, ray.direction.y, ray.direction.z }, halves = { extents.x, extents.y, extents.z };
+				float near = float.NegativeInfinity, far = float.PositiveInfinity;
+				for (int axis = 0; axis < 3; axis++)
+				{
+					float origin = origins[axis], direction = directions[axis];
+					if (Mathf.Abs(direction) < 1E-06f)
+					{
+						if (Mathf.Abs(origin) > halves[axis])
+							far = float.NegativeInfinity;
+						continue;
+					}
+					float t1 = (-halves[axis] - origin) / direction, t2 = (halves[axis] - origin) / direction;
+					near = Mathf.Max(near, Mathf.Min(t1, t2));
+					far = Mathf.Min(far, Mathf.Max(t1, t2));
+				}
+				if (near >= 0f && near <= far && near <= maxDistance)
+					hits.Add(new RaycastHit { point = ray.origin + ray.direction * near, distance = near, collider = c });
+			}
+			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+			return hits.ToArray();
+		}
 
 		// 중심이 구 안에 있는 콜라이더 (colliders whose object stands within the sphere)
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
