@@ -1,7 +1,8 @@
 // The start's part for moving, fighting and portals (see ../shared/DESIGN.md, "The start"): what the heroes' and the monsters'
 // models hold (the animator states that the code names, with their behaviours, tags and animation events; a monster's collider,
-// tag and layer), the portals of the town and the regions as the code reads them, the UI scene's field panels and joystick, and the
-// cursed dock's NPC and monsters.
+// tag and layer), the bodies a tap in the world finds (the NPCs, the heroes' model the statues keep, the mine's craters), the
+// portals of the town and the regions as the code reads them, the UI scene's field panels and joystick, and the cursed dock's NPC
+// and monsters.
 using UnityEngine;
 
 public static partial class Program
@@ -18,6 +19,7 @@ public static partial class Program
 			string sController = "Animation/" + nCharacterId + "/HeroController_Default";
 			EngineHost.RegisterAsset(sController, asset => DeclareHeroStates((RuntimeAnimatorController)asset, nCharacterId));
 			// 자기 영웅의 모델과 다른 영웅들의 모델, 둘 다 트리거에 닿는 몸; PlayerControl 은 자기 영웅의 것만 (the hero's own model and the other heroes', bodies that reach triggers; only the own one runs a PlayerControl)
+			// 다른 영웅의 모델은 맵 물체 층에: 코드는 영웅에게 층을 주고, 그것으로 만든 동상은 이 층을 지닌다 (the other heroes' model is on the map objects' layer: the code gives a hero its own layer, the statues made of it keep this one)
 			foreach (string sModel in new[] { "Avatar/Player0" + nCharacterId, "Avatar/Player1" + nCharacterId })
 			{
 				EngineHost.RegisterAsset(sModel, asset =>
@@ -28,6 +30,8 @@ public static partial class Program
 					model.AddComponent<Rigidbody>().useGravity = false;
 					if (sModel.StartsWith("Avatar/Player0"))
 						model.AddComponent<PlayerControl>();
+					else
+						model.layer = LayerMask.NameToLayer("MapObject");
 					model.AddComponent<CPlayerObject>();
 				});
 			}
@@ -43,6 +47,32 @@ public static partial class Program
 				model.AddComponent<CapsuleCollider>();
 				model.AddComponent<Animator>().runtimeAnimatorController = monsterController;
 				model.AddComponent<MonsterModel>();
+			});
+		}
+		// NPC 들과 광산의 구덩이: 누르면 닿는 몸 (the NPCs and the mine's craters: bodies a tap reaches, on the layers and with the tag it asks)
+		foreach (Continent continent in Config.instance.ContinentList)
+		{
+			foreach (Npc npc in continent.NpcList)
+			{
+				// 같은 이름의 대화 그림은 그대로 (the talk picture of that name is left as it is)
+				EngineHost.RegisterAsset("npc_" + npc.NpcId.ToString("000#"), asset =>
+				{
+					GameObject model = asset as GameObject;
+					if (model == null)
+						return;
+					model.tag = "Npc";
+					model.layer = LayerMask.NameToLayer("Npc");
+					model.AddComponent<CapsuleCollider>();
+					model.AddComponent<NPCControl>();
+				});
+			}
+		}
+		foreach (GouthanMineMineralArrange arrange in Config.instance.GouthanMine?.GouthanMineMineralArrangeList ?? new System.Collections.Generic.List<GouthanMineMineralArrange>())
+		{
+			EngineHost.RegisterAsset("MapObject/Crater_" + arrange.MineralId.ToString("D4"), asset =>
+			{
+				((GameObject)asset).layer = LayerMask.NameToLayer("MapObject");
+				((GameObject)asset).AddComponent<BoxCollider>();
 			});
 		}
 	}

@@ -12,6 +12,7 @@ public static partial class Program
 		// (children and roots the code builds itself and then looks for, and another scene's root: not there before)
 		EngineHost.NotHeld(
 			"GameUI",
+			"npc_\\d+",
 			"npcHUD_\\d+",
 			"ImageQuestScroll/List/ImageQuest\\d",
 			"PanelPopupCharacter[^/]*/PopupBackground/Display\\d+",
