@@ -90,29 +90,30 @@ public class Dungeon2JobTests
     }
 
     [Fact]
-    public void PartyDungeonRoomIsRefusedWithoutAPartyThenMadeJoinedReadiedHandedOverAndLeft()
+    public void PartyDungeonRoomIsMadeJoinedByTwoMatesRefusedToStartTillBothAreReadyThenStarted()
     {
         using (GameRun run = GameRun.InTown())
         {
             MakeParty(run, 2, "SecretChamber");
             Assert.Equal(2801, Hero.InDungeonInfo.PartyInstanceId);
 
-            PDAccountHero mate = AccountHero();
-            mate.accountHeroId = 2;
-            mate.name = "Mate";
-            run.Servers.Push(ServerEventName.HeroEnter, new SEBHeroEnterEventBody { accountHero = mate });
             DungeonParty party = Config.instance.SecretChamber.DungeonPartyList[0];
-            run.StepUntil(() => party.MemberList.Count == 2);
+            for (int nId = 2; nId <= 3; nId++)
+            {
+                PDAccountHero mate = AccountHero();
+                mate.accountHeroId = nId;
+                mate.name = "Mate" + nId;
+                run.Servers.Push(ServerEventName.HeroEnter, new SEBHeroEnterEventBody { accountHero = mate });
+                run.StepUntil(() => party.MemberList.Count == nId);
+            }
             run.Servers.Push(ServerEventName.PartyDungeonMemberReadyChanged, new SEBPartyDungeonMemberReadyChangedEventBody { memberId = 2, ready = true });
             run.StepUntil(() => party.MemberList[1].partyDungeonReady);
-            run.Servers.Push(ServerEventName.PartyDungeonMasterChanged, new SEBPartyDungeonMasterChangedEventBody { masterId = 2 });
-            run.StepUntil(() => party.MasterId == 2);
-
-            Press(string.Format(Party, 2) + "Button1"); // leave
-            run.StepUntil(() => Hero.InDungeonInfo.PartyInstanceId == 0);
-            run.BackInTown();
-            Assert.False(Hero.IsDungeonParty);
-            Assert.Equal(PlayerLocation.Town, Hero.InDungeonInfo.Location);
+            Press(string.Format(Party, 2) + "Button0"); // start, a mate not ready
+            run.StepUntil(() => Toasted("A07_TXT_091"));
+            run.Servers.Push(ServerEventName.PartyDungeonMemberReadyChanged, new SEBPartyDungeonMemberReadyChangedEventBody { memberId = 3, ready = true });
+            run.StepUntil(() => party.MemberList[2].partyDungeonReady);
+            Press(string.Format(Party, 2) + "Button0");
+            run.Entered<SecretDarknessController>();
         }
     }
 
@@ -205,7 +206,7 @@ public class Dungeon2JobTests
     }
 
     [Fact]
-    public void GouthanMineIsEnteredAMineralMinedToItsEndAndLeft()
+    public void GouthanMineIsEnteredItsMineralsTappedAndMinedUntilTheDaysCountIsUsedUpAndLeft()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -213,14 +214,22 @@ public class Dungeon2JobTests
             Press(Training + "PopupBackground/Display3/Button");
             run.Entered<GouthanMineController>();
 
-            run.Servers.Push(ServerEventName.GouthanMineMineralAdd, new SEBGouthanMineMineralAddEventBody { mineralInsts = new[] { new PDGouthanMineMineralInstance { arrangeId = 1, instanceId = 5 } } });
-            Transform crater = null;
-            run.StepUntil(() => (crater = GameObject.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == "Crater_0001_5")) != null);
+            // 광물마다 구덩이를 눌러 캔다, 그날의 수를 다 쓰면 거절된다 (each mineral's crater tapped and mined; once the day's count is used up, refused)
             int nCount = Config.instance.GameConfig.GouthanMineMiningCount;
-            InGameController.Inst.FindPlayer().CollectSmoke(crater, 1, 5); // the hero taps the mineral, near enough to mine
-            run.StepUntil(() => Config.instance.GameConfig.GouthanMineMiningCount == nCount - 1);
-            Assert.Equal(10, Hero.OwnGold);
-            Assert.False(crater.GetChild(0).gameObject.activeSelf);
+            Transform crater = null;
+            for (int i = 0; i <= nCount; i++)
+            {
+                string sName = "Crater_0001_" + (5 + i);
+                run.Servers.Push(ServerEventName.GouthanMineMineralAdd, new SEBGouthanMineMineralAddEventBody { mineralInsts = new[] { new PDGouthanMineMineralInstance { arrangeId = 1, instanceId = 5 + i } } });
+                run.StepUntil(() => (crater = GameObject.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == sName)) != null);
+                run.Tap(crater.position); // near enough to mine
+                if (i < nCount)
+                    run.StepUntil(() => !crater.GetChild(0).gameObject.activeSelf);
+            }
+            run.StepUntil(() => Toasted("A10_TXT_146"));
+            Assert.Equal(0, Config.instance.GameConfig.GouthanMineMiningCount);
+            Assert.Equal(10 * nCount, Hero.OwnGold);
+            Assert.True(crater.GetChild(0).gameObject.activeSelf);
             Press(Out);
             run.BackInTown();
         }
@@ -255,7 +264,7 @@ public class Dungeon2JobTests
         return Hero.Guild;
     }
 
-    /// <summary>The dungeon popup's party page (of that kind): joined while no party is open (refused), then a party made.</summary>
+    /// <summary>The dungeon popup's party page (of that kind): its join button off while no party is open, then a party made.</summary>
     static void MakeParty(GameRun run, int nPage, string sKind)
     {
         string sButtons = string.Format(Party, nPage);
@@ -264,8 +273,7 @@ public class Dungeon2JobTests
         if (sKind != null)
             Find("Canvas/PanelPopupDungeon/PopupBackground/Display2/Dungeon/Scroll View/List/" + sKind).GetComponent<Toggle>().isOn = true;
         run.Steps(30); // the party list
-        Press(sButtons + "Button0");
-        run.StepUntil(() => Toasted("A07_TXT_085"));
+        Assert.False(Find(sButtons + "Button0").GetComponent<Button>().enabled);
         Press(sButtons + "Button1");
         Press("Canvas/PanelPopupDungeon/Popup/PopupParty/PopupBackground/Button");
         run.StepUntil(() => Hero.IsDungeonParty);

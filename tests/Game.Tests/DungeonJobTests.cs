@@ -251,7 +251,7 @@ public class DungeonJobTests
         Press(popup.Find("Button"));
     }
 
-    /// <summary>The party dungeon's tab: joined while no party is open (refused), a party made, and started.</summary>
+    /// <summary>The party dungeon's tab: its join button off while no party is open, a party made, and started.</summary>
     static void EnterParty(GameRun run, string sDungeon)
     {
         const string Buttons = Dungeon + "PopupBackground/Display2/Party/Buttons/";
@@ -259,8 +259,7 @@ public class DungeonJobTests
         TurnOn(Dungeon + "PopupBackground/Toggles/Toggle2");
         TurnOn(sDungeon);
         run.Steps(30); // the party list
-        Press(Buttons + "Button0");
-        run.StepUntil(() => Toasted("A07_TXT_085"));
+        Assert.False(Find(Buttons + "Button0").GetComponent<Button>().enabled);
         Press(Buttons + "Button1");
         Press(Dungeon + "Popup/PopupParty/PopupBackground/Button");
         run.StepUntil(() => Hero.IsDungeonParty);

@@ -176,6 +176,15 @@ public sealed class GameRun : IDisposable
         pressed.onClick.Invoke();
     }
 
+    /// <summary>A tap in the world: the finger down for a frame on the touch panel, where the point shows on the screen.</summary>
+    public void Tap(Vector3 position)
+    {
+        Vector3 screen = Camera.main.WorldToScreenPoint(position);
+        Input.Press(GameObject.Find("PanelTouch"), screen.x, screen.y);
+        Steps(1);
+        Input.Release();
+    }
+
     /// <summary>A toggle turned on by the player; off first, as one still on from before would be (a tabs' group turns the one before it off).</summary>
     public static void Choose(string sPath)
     {

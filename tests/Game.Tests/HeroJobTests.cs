@@ -127,10 +127,8 @@ public class HeroJobTests
             run.Steps(5);
             Assert.Null(UnityEngine.Object.FindObjectOfType<PopupNpcTalkControl>());
 
-            // 퀘스트 창에서 NPC 에게 간다; 닿으면 보상 창이 열린다 (the quest page takes the hero to the NPC, whose touch opens the reward)
-            UI.OpenQuestPopup(0);
-            run.Steps(10);
-            Press(Quest + "Display0/ImageRightBottomBg/ButtonMoveImmediately");
+            // 마을의 NPC 를 누르면 그의 말, 퀘스트의 보상 창이 열린다 (the NPC tapped in the town opens its talk, the quest's reward)
+            run.Tap(UnityEngine.Object.FindObjectOfType<NPCControl>().transform.position);
             run.StepUntil(() => UnityEngine.Object.FindObjectOfType<PopupQuestRewardControl>() != null);
             UnityEngine.Object.FindObjectOfType<PopupQuestRewardControl>().OnGetQuestReward();
             run.StepUntil(() => Hero.MainQuest.MainQuestId == 2);
@@ -189,6 +187,10 @@ public class HeroJobTests
             // 가진 골드가 모자라 한 번 더 묻는다 (the owned gold falls short, so it asks once more)
             Press(Assignment + "SmallPopup/PopupAlarm/PopupBackground/Buttons/Button0");
             run.StepUntil(() => Config.instance.TaskEntryList[0].ReceivedEntryId == 1);
+            // 받은 임무의 줄은 빠지고 지난 임무가 없다고 보인다 (the claimed task's row goes and "no past tasks" shows)
+            Text none = Find(Assignment + "PopupBackground/Display1/Display0/Text").GetComponent<Text>();
+            run.StepUntil(() => none.text == Config.instance.Dic["A25_TXT_037"] && none.gameObject.activeInHierarchy);
+            Assert.Equal(0, Find(Assignment + "PopupBackground/Display1/Display0/Scroll View/List").childCount);
         }
     }
 
