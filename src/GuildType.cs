@@ -1,8 +1,8 @@
 /// <summary>
-/// Pages of the guild popup (tens digit, see PopupGuildControl.OpenGuild): the master's house
-/// management.
+/// Pages of the guild popup (tens digit, see PopupGuildControl.OpenGuild): the guild management
+/// page, whose tabs the leader's buttons on the house page open.
 /// </summary>
 public enum GuildType
 {
-	GMASTER = 20,
+	GMASTER = 10,
 }
