@@ -11,28 +11,42 @@ using static GameRun;
 public class FieldJobTests
 {
     [Fact]
-    public void TheHeroAttacksAMonsterWithASkillByAutoBattleAndWithTheAttackButtonUntilItsHitAndKillAreHandled()
+    public void InARegionTheHeroAttacksAMonsterWithASkillRefusedInItsCoolTimeByAutoBattleAndWithTheAttackButtonUntilItsHitAndKillAreHandled()
     {
         using (GameRun run = GameRun.InTown())
         {
             run.Steps(30);
+            // Into Region_01 through the town's portal, as the move test walks there.
+            Portal portal = Config.instance.ContinentList.Find(a => a.ContinentId == 0).PortalList[0];
+            TownController.Inst.FindPlayer().playerControl.AutoMoveTarget(0, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
+            run.Entered<RegionController>();
             InGameController controller = InGameController.Inst;
-            PDVector3 position = new PDVector3 { x = 1, z = 1 };
+            CPlayerObject hero = controller.FindPlayer();
+            Vector3 near = hero.transform.position + new Vector3(1, 0, 1);
+            PDVector3 position = new PDVector3 { x = near.x, y = near.y, z = near.z };
             run.Servers.Push((ServerEventName)(1 + (short)GameSE.MonsterEnter), new SEBMonsterAddEventBody { monster = new PDMonsterInstance { instanceId = 1001, monsterId = 1, monsterCharacterId = 1, nameKey = "MONSTER_NAME_0001", hp = 100, maxHP = 100, position = position, spawnedPosition = position } });
             run.StepUntil(() => controller.FindMonster(1001) != null);
             CMonsterObject monster = controller.FindMonster(1001);
-            CPlayerObject hero = controller.FindPlayer();
             Animator animator = hero.GetComponent<Animator>();
-            Transform canvas = GameObject.Find("Canvas").transform;
+            const string Skill0 = "Canvas/PanelMenuRightBottom2/ButtonSkill0";
 
             // Skill 0: the skill in slot 0 is cast, and its cool time starts.
-            canvas.Find("PanelMenuRightBottom2/ButtonSkill0").GetComponent<Button>().onClick.Invoke();
+            Tap(Skill0);
             run.StepUntil(() => animator.GetCurrentAnimatorStateInfo(0).IsName("skill1"), 10);
-            Assert.True(Hero.GetAccountHeroSkillBySlotId(0).RemainCoolTime > 0);
+            AccountHeroSkill skill = Hero.GetAccountHeroSkillBySlotId(0);
+            Assert.True(skill.RemainCoolTime > 0);
             run.StepUntil(() => !hero.playerControl.Attack && !hero.playerControl.m_bAttackButton, 60);
 
+            // Pressed again in its cool time: not cast, its cool time runs on under the button's cover.
+            float fRemain = skill.RemainCoolTime;
+            Tap(Skill0);
+            run.Steps(10);
+            Assert.False(animator.GetCurrentAnimatorStateInfo(0).IsName("skill1"));
+            Assert.True(skill.RemainCoolTime < fRemain && skill.RemainCoolTime > 0);
+            Assert.True(Find(Skill0 + "/ImageCover").gameObject.activeSelf);
+
             // Auto battle: the hero takes the monster for its target and attacks it by itself, until auto is turned off.
-            Toggle auto = canvas.Find("PanelMenuRight/ToggleAuto").GetComponent<Toggle>();
+            Toggle auto = Shown<Toggle>("Canvas/PanelMenuRight/ToggleAuto");
             auto.isOn = true;
             run.StepUntil(() => hero.playerControl.Target == monster && animator.GetCurrentAnimatorStateInfo(0).IsTag("attack"), 10);
             auto.isOn = false;
@@ -45,7 +59,7 @@ public class FieldJobTests
             Assert.True(monster.CompareTag("Mob"));
 
             // The attack button: the nearest mob becomes the target and the attack state plays.
-            canvas.Find("PanelMenuRightBottom2/ButtonAction").GetComponent<Button>().onClick.Invoke();
+            Tap("Canvas/PanelMenuRightBottom2/ButtonAction");
             run.StepUntil(() => animator.GetCurrentAnimatorStateInfo(0).IsTag("attack"), 10);
             Assert.Same(monster, hero.playerControl.Target);
             Assert.True(hero.playerControl.Attack);
@@ -94,17 +108,22 @@ public class FieldJobTests
             // The potion slot held down opens the picker, which lists the stack of potions; the one picked is the manual potion.
             UI.OnPotionPointerDown();
             UI.OpenPotionPopup(1);
-            canvas.Find("PanelPotion/Background/ScrollView/Viewport/Content/Potion1").GetComponent<Button>().onClick.Invoke();
+            Tap("Canvas/PanelPotion/Background/ScrollView/Viewport/Content/Potion1");
             run.StepUntil(() => Hero.ManualHpPotionId == 1);
 
-            // The potion button uses one; pressed again within the cool time it is refused with a toast.
-            Button potion = canvas.Find("PanelMenuRight/ButtonPotion").GetComponent<Button>();
-            potion.onClick.Invoke();
+            // The potion button uses one; pressed again while its cool time shows, it is refused with a toast; once it has run out, used again.
+            const string Potion = "Canvas/PanelMenuRight/ButtonPotion";
+            Tap(Potion);
             run.StepUntil(() => Hero.GetInventoryItemCount(1) == 19);
-            potion.onClick.Invoke();
+            run.Steps(1);
+            Assert.True(Find(Potion + "/CoolTime").gameObject.activeSelf);
+            Tap(Potion);
             run.StepUntil(() => Toasted("A03_TXT_270"));
             run.Steps(3);
             Assert.Equal(19, Hero.GetInventoryItemCount(1));
+            run.StepUntil(() => !Find(Potion + "/CoolTime").gameObject.activeSelf, 60);
+            Tap(Potion);
+            run.StepUntil(() => Hero.GetInventoryItemCount(1) == 18);
         }
     }
 
@@ -158,7 +177,7 @@ public class FieldJobTests
             PopupMapControl map = GameObject.FindObjectOfType<PopupMapControl>();
             map.OnValueChangedTab(canvas.Find("PanelPopupMap/PopupBackground/Toggles/Toggle1").GetComponent<Toggle>());
             map.OnValueChangedToggleMap(canvas.Find("PanelPopupMap/PopupBackground/Display1/ImageToggles/Toggles/ToggleMap0").GetComponent<Toggle>());
-            Press(canvas.Find("PanelPopupMap/PopupBackground/Display1/ImageToggles/Scroll View/Viewport/Content/ImageMapItem:1/Text"));
+            Tap(canvas.Find("PanelPopupMap/PopupBackground/Display1/ImageToggles/Scroll View/Viewport/Content/ImageMapItem:1/Text"));
             CPlayerObject hero = TownController.Inst.FindPlayer();
             run.StepUntil(() => Vector3.Distance(new Vector3(5, 0, 3), hero.transform.position) < 0.1f, 30);
             Assert.Null(GameObject.FindObjectOfType<PopupMapControl>());

@@ -176,6 +176,33 @@ public sealed class GameRun : IDisposable
         pressed.onClick.Invoke();
     }
 
+    /// <summary>The control at the path as the player sees it: shown and enabled, or the test fails.</summary>
+    public static T Shown<T>(string sPath) where T : Selectable
+    {
+        Transform shown = Find(sPath);
+        Assert.True(shown != null, sPath + " is not there");
+        return Shown<T>(shown);
+    }
+
+    public static T Shown<T>(Transform shown) where T : Selectable
+    {
+        Assert.True(shown.gameObject.activeInHierarchy, shown.name + " is hidden");
+        T control = shown.GetComponent<T>();
+        Assert.True(control.interactable, shown.name + " is disabled");
+        return control;
+    }
+
+    /// <summary>A press of a button the player sees and may press.</summary>
+    public static void Tap(string sPath)
+    {
+        Press(Shown<Button>(sPath).transform);
+    }
+
+    public static void Tap(Transform button)
+    {
+        Press(Shown<Button>(button).transform);
+    }
+
     /// <summary>A toggle turned on by the player; off first, as one still on from before would be (a tabs' group turns the one before it off).</summary>
     public static void Choose(string sPath)
     {
