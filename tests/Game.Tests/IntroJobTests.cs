@@ -42,7 +42,7 @@ public class IntroJobTests
                 run.Servers.WebReply("gate", null)["result"] = 101;
 
             run.StepUntil(() => AlertShown(sAlert));
-            Press(Alert + "Button Panel/Button1");
+            Tap(Alert + "Button Panel/Button1");
             run.Steps(300);
             Assert.Equal("None", Screen());
         }
@@ -56,13 +56,13 @@ public class IntroJobTests
         using (GameRun run = GameRun.AtIntro())
         {
             Agree(run);
-            Press("Canvas/Login/Group/" + sButton);
+            Tap("Canvas/Login/Group/" + sButton);
             run.StepUntil(() => AlertShown((string)run.Servers.WebReply("native", sCommand)["errMsg"]));
             Assert.Equal("Retry", Find(Alert + "Button Panel/Button1/Text").GetComponent<Text>().text);
 
-            Press(Alert + "Button Panel/Button1");
+            Tap(Alert + "Button Panel/Button1");
             Agree(run);
-            Press("Canvas/Login/Group/ButtonGuest");
+            Tap("Canvas/Login/Group/ButtonGuest");
             run.StepUntil(() => ((IntroController)GameObject.FindObjectOfType<Intro>().Controller).SelectedServer != null);
         }
     }
@@ -77,7 +77,7 @@ public class IntroJobTests
             run.StepUntil(() => AlertShown("A01_TXT_043"));
 
             login["isMaintenance"] = false;
-            Press(Alert + "Button Panel/Button1");
+            Tap(Alert + "Button Panel/Button1");
             run.StepUntil(() => GameObject.FindObjectOfType<Town>() != null);
         }
     }
@@ -111,24 +111,32 @@ public class IntroJobTests
         using (GameRun run = GameRun.InTown())
         {
             LogOutToTheHeroList(run);
-            Press("Canvas/CharacterSelect/RightPanel/Slot/Empty2");
+            Tap("Canvas/CharacterSelect/RightPanel/Slot/Empty2");
             run.StepUntil(() => Screen() == "CharacterCreate");
             foreach (string sName in new[] { "ab cd", "Toolonghero" })
             {
-                Find("Canvas/CharacterCreate/TextNickname").GetComponent<InputField>().text = sName;
-                Press("Canvas/CharacterCreate/CreateButton");
+                Shown<InputField>("Canvas/CharacterCreate/TextNickname").text = sName;
+                Tap("Canvas/CharacterCreate/CreateButton");
                 Assert.Equal("MessageLog", Screen());
-                Press("Canvas/MessageLog/Popup/ButtonConfirm");
+                Tap("Canvas/MessageLog/Popup/ButtonConfirm");
             }
             run.Steps(100);
             Assert.Equal("CharacterCreate", Screen());
             Assert.Single(Config.instance.CharacterList);
 
-            Press("Canvas/CharacterCreate/BackButton");
+            Tap("Canvas/CharacterCreate/BackButton");
             run.StepUntil(() => Screen() == "CharacterSelect");
-            Press("Canvas/CharacterSelect/RightPanel/Character/Character1/DeleteButton");
-            Find("Canvas/CharacterSelect/DeletePanel/Popup/InputField").GetComponent<InputField>().text = Config.instance.Dic["A01_TXT_035"];
-            Press("Canvas/CharacterSelect/DeletePanel/Popup/ButtonConfirm");
+            Tap("Canvas/CharacterSelect/RightPanel/Character/Character1/DeleteButton");
+            // The hero's name typed in place of the delete word: the message says so and the hero stays.
+            InputField word = Shown<InputField>("Canvas/CharacterSelect/DeletePanel/Popup/InputField");
+            word.text = "Newhero";
+            Tap("Canvas/CharacterSelect/DeletePanel/Popup/ButtonConfirm");
+            Assert.Equal(Config.instance.Dic["A01_TXT_034"], Find("Canvas/MessageLog/Popup/Text").GetComponent<Text>().text);
+            Tap("Canvas/MessageLog/Popup/ButtonConfirm");
+            run.Steps(100);
+            Assert.Single(Config.instance.CharacterList);
+            word.text = Config.instance.Dic["A01_TXT_035"];
+            Tap("Canvas/CharacterSelect/DeletePanel/Popup/ButtonConfirm");
             run.StepUntil(() => Config.instance.CharacterList.Count == 0);
         }
     }
@@ -140,7 +148,7 @@ public class IntroJobTests
         UI.GotoLogin();
         run.StepUntil(() => GameObject.FindObjectOfType<Intro>() != null && ((IntroController)GameObject.FindObjectOfType<Intro>().Controller).SelectedServer != null);
         run.Steps(30);
-        Press("Canvas/MainLobby/GameStart");
+        Tap("Canvas/MainLobby/GameStart");
         run.StepUntil(() => Screen() == "CharacterSelect");
     }
 
@@ -148,9 +156,9 @@ public class IntroJobTests
     static void Agree(GameRun run)
     {
         run.StepUntil(() => Screen() == "Agreement");
-        Find("Canvas/Agreement/Background/Agreement1/Toggle").GetComponent<Toggle>().isOn = true;
-        Find("Canvas/Agreement/Background/Agreement2/Toggle").GetComponent<Toggle>().isOn = true;
-        Press("Canvas/Agreement/Background/Button");
+        Shown<Toggle>("Canvas/Agreement/Background/Agreement1/Toggle").isOn = true;
+        Shown<Toggle>("Canvas/Agreement/Background/Agreement2/Toggle").isOn = true;
+        Tap("Canvas/Agreement/Background/Button");
         run.StepUntil(() => Screen() == "Login");
     }
 
