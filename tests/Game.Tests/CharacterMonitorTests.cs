@@ -42,8 +42,13 @@ public class CharacterMonitorTests
             Assert.Empty(GameObject.FindObjectsOfType<CharacterMonitorHeroObject>());
             Submit(run, monitor, panel.Find("CreateMonsterGroup/CreateMonsterPanel"), "1");
             Assert.NotSame(monster, Assert.Single(GameObject.FindObjectsOfType<CharacterMonitorMonsterObject>()));
+            // A monster id the data lacks: the console says so in red, and the monster shown before is cleared.
+            Submit(run, monitor, panel.Find("CreateMonsterGroup/CreateMonsterPanel"), "999");
+            Assert.Equal("Monster 999 is Null!", console.text);
+            Assert.Equal(Color.red, console.color);
+            Assert.Empty(GameObject.FindObjectsOfType<CharacterMonitorMonsterObject>());
 
-            Toggle toggle = panel.Find("SettingsGroup/IsPlayHitEventToggle/ToggleBackground/Toggle").GetComponent<Toggle>();
+            Toggle toggle = GameRun.Shown<Toggle>(panel.Find("SettingsGroup/IsPlayHitEventToggle/ToggleBackground/Toggle"));
             toggle.isOn = false;
             Assert.False(CharacterMonitorSettings.IsPlayHitEvent);
             toggle.isOn = true;
@@ -51,10 +56,10 @@ public class CharacterMonitorTests
         }
     }
 
-    /// <summary>A press inside a frame, as the event system makes it, and the frames after.</summary>
+    /// <summary>A press of a button shown and enabled, inside a frame, as the event system makes it, and the frames after.</summary>
     static void Press(GameRun run, MonoBehaviour view, Transform button)
     {
-        view.StartCoroutine(InFrame(button.GetComponent<Button>().onClick.Invoke));
+        view.StartCoroutine(InFrame(GameRun.Shown<Button>(button).onClick.Invoke));
         run.Steps(3);
     }
 
@@ -66,7 +71,7 @@ public class CharacterMonitorTests
 
     static void Submit(GameRun run, MonoBehaviour view, Transform control, string sText)
     {
-        control.Find("InputField").GetComponent<InputField>().text = sText;
+        GameRun.Shown<InputField>(control.Find("InputField")).text = sText;
         Press(run, view, control.Find("Button"));
     }
 }
