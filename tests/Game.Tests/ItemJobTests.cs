@@ -13,6 +13,8 @@ public class ItemJobTests
     const string Refinery = "Canvas/PanelPopupRefinery/PopupBackground/";
     const string AlertApply = "Canvas/PanelPopupRefinery/PopupAlert/PopupBackground/ButtonApply";
     const string Warehouse = "Canvas/PanelPopupWarehouse/";
+    const string Item = "EquipmentInfo/ImageItemInfo/";
+    const string Gear = "EquipmentInfo/ImageEquipmentInfo/Buttons/";
 
     static InventorySlot Slot(int nSlotNo) { return Hero.InventoryList.Find(a => a.SlotNo == nSlotNo); }
 
@@ -22,52 +24,60 @@ public class ItemJobTests
         using (GameRun run = GameRun.InTown())
         {
             OpenBag(run);
-            Press(Bag + "ImageInventory/List/Grid0/InvenItem000");
+            Tap(Bag + "ImageInventory/List/Grid0/InvenItem000");
             Info().OnUseHeroItem();
             run.StepUntil(() => Slot(0).Count == 19);
 
+            // 나누기: 스테퍼는 묶음 전체에서 시작하고, 전체는 나뉘지 않는다 (the stepper starts at the whole stack, which is not divided)
             run.StepUntil(() => Object.FindObjectOfType<PopupCharacterControl>().HpCoolTime <= 0);
-            Press(Bag + "ImageInventory/List/Grid0/InvenItem000");
-            Stepper().text = "2";
-            Info().OnSplitHeroItem();
+            Tap(Bag + "ImageInventory/List/Grid0/InvenItem000");
+            Assert.Equal("19", Stepper().text);
+            Info(Item + "Buttons/ButtonDiv").OnSplitHeroItem();
+            run.Steps(10);
+            Assert.Null(Slot(12));
+            Assert.Equal(19, Slot(0).Count);
+            Tap(Bag + "ImageInventory/List/Grid0/InvenItem000");
+            StepDownTo("2");
+            Info(Item + "Buttons/ButtonDiv").OnSplitHeroItem();
             run.StepUntil(() => Slot(12) != null);
             Assert.Equal(new[] { 17, 2 }, new[] { Slot(0).Count, Slot(12).Count });
 
-            Press(Bag + "ImageInventory/List/Grid0/InvenItem005");
-            Stepper().text = "3";
-            Info().OnSellHeroItem();
+            Tap(Bag + "ImageInventory/List/Grid0/InvenItem005");
+            StepDownTo("3");
+            Info(Item + "Buttons/ButtonSell").OnSellHeroItem();
             run.StepUntil(() => Hero.OwnGold == 30);
             Assert.Equal(2, Slot(5).Count);
 
             // 슬롯 39 까지는 가진 다이아보다 비싸다 (up to slot 39 costs more diamonds than the hero has)
-            Press(Bag + "ImageInventory/List/Grid1/InvenItem039");
-            Info().OnExtendSlots();
-            Press(Bag + "ImageInventory/List/Grid1/InvenItem030");
-            Info().OnExtendSlots();
+            Tap(Bag + "ImageInventory/List/Grid1/InvenItem039");
+            Info("ImageExtendSlot/ButtonExtend").OnExtendSlots();
+            Tap(Bag + "ImageInventory/List/Grid1/InvenItem030");
+            Info("ImageExtendSlot/ButtonExtend").OnExtendSlots();
             run.StepUntil(() => Hero.Dia == 800);
             Assert.Equal(31, Hero.InventorySlotCount);
 
-            Press(Bag + "ImageInventory/List/Grid0/InvenItem002");
-            Info().OnPutOnGear();
+            Tap(Bag + "ImageInventory/List/Grid0/InvenItem002");
+            Info(Gear + "ButtonWear").OnPutOnGear();
             run.StepUntil(() => Hero.GetEquippedHeroGear(9) != null && Slot(2) == null);
-            Press(Bag + "ImageCenterBackground/Inventory/Equipments/Eqmt09/InvenItem");
-            Info().OnTakeOffGear();
+            Tap(Bag + "ImageCenterBackground/Inventory/Equipments/Eqmt09/InvenItem");
+            Info(Gear + "ButtonOff").OnTakeOffGear();
             run.StepUntil(() => Hero.GetEquippedHeroGear(9) == null && Slot(2) != null);
 
-            Press(Bag + "ImageInventory/List/Grid0/InvenItem001");
-            Info().OnPutOnGear();
+            Tap(Bag + "ImageInventory/List/Grid0/InvenItem001");
+            Info(Gear + "ButtonWear").OnPutOnGear();
             run.StepUntil(() => Hero.GetEquippedHeroGear(6).AccountHeroGearId.EndsWith("2301"));
             Assert.Equal(101, ((HeroGear)Slot(1).SlotItem).GearId);
 
             // 등급 1 을 고르면 옷이 든다; 칼 하나를 더한다 (grade 1 picks the suit; a blade is added)
-            Press(Bag + "Inventory/ButtonDisassemble");
-            Press(Bag + "ImageInventory/List/Grid0/InvenItem003");
-            Press(Bag + "ImageCenterBackground/Disassemble/ButtonDisassemble");
+            Tap(Bag + "Inventory/ButtonDisassemble");
+            Tap(Bag + "ImageInventory/List/Grid0/InvenItem003");
+            Tap(Bag + "ImageCenterBackground/Disassemble/ButtonDisassemble");
             run.StepUntil(() => Hero.MagicPowder == 1005);
             Assert.Null(Slot(2));
             Assert.Null(Slot(3));
 
-            Press(Bag + "Disassemble/ButtonArrange");
+            Tap(Info().transform.Find("ImageDisassembleAcqList/ButtonConfirm"));
+            Tap(Bag + "Inventory/ButtonArrange");
             run.StepUntil(() => Hero.InventoryList.Count == 10);
             Assert.Equal(19, Slot(2).Count);
             Assert.Equal(101, ((HeroGear)Slot(0).SlotItem).GearId);
@@ -81,36 +91,39 @@ public class ItemJobTests
         {
             HeroGear blade = (HeroGear)Slot(1).SlotItem;
             GoRefinery(run, "ImageCenterBackground/Inventory/Equipments/Eqmt06/InvenItem", 11);
-            Press(Refinery + "ReinforcementRefinery(Clone)/LeftDisplay/Display0/ButtonApply");
+            Tap(Refinery + "ReinforcementRefinery(Clone)/LeftDisplay/Display0/ButtonApply");
             run.Steps(20);
             Assert.Equal(2, Hero.GetEquippedHeroGear(6).EnchantLevel);
             Assert.Equal(100000, Hero.Gold);
 
             GoRefinery(run, "ImageInventory/List/Grid0/InvenItem001", 11);
-            Press(Refinery + "ReinforcementRefinery(Clone)/LeftDisplay/Display0/ButtonApply");
-            Press(AlertApply);
+            Tap(Refinery + "ReinforcementRefinery(Clone)/LeftDisplay/Display0/ButtonApply");
+            Tap(AlertApply);
             run.StepUntil(() => blade.EnchantLevel == 1);
             Assert.Equal(99900, Hero.Gold);
 
+            // 원소 선택 팝업이 먼저 뜬다: 그 적용, 그리고 화면의 적용 (the element picker comes up first: its apply, then the page's)
             GoRefinery(run, "ImageInventory/List/Grid0/InvenItem001", 12);
-            Press(Refinery + "ReinforcementRefinery(Clone)/LeftDisplay/Display1/ButtonApply");
+            Tap("Canvas/PanelPopupRefinery/PopupSelectElement/PopupBackground/ButtonApply");
+            Assert.False(Find("Canvas/PanelPopupRefinery/PopupSelectElement").gameObject.activeSelf);
+            Tap(Refinery + "ReinforcementRefinery(Clone)/LeftDisplay/Display1/ButtonApply");
             run.StepUntil(() => blade.AttrEnchantLevel == 1);
 
             GoRefinery(run, "ImageInventory/List/Grid0/InvenItem001", 13);
-            Press(Refinery + "ReinforcementRefinery(Clone)/LeftDisplay/Display2/ButtonApply");
+            Tap(Refinery + "ReinforcementRefinery(Clone)/LeftDisplay/Display2/ButtonApply");
             run.StepUntil(() => blade.HeroGearRuneList.Count == 1);
 
             // 장착한 +2 칼에서 칼날로 (from the equipped +2 sword into the blade)
             GoRefinery(run, "ImageInventory/List/Grid0/InvenItem001", 11);
-            Press(Refinery + "ReinforcementRefinery(Clone)/Toggles/Button1");
-            Press(Refinery + "InheritRefinery(Clone)/RightDisplay/Equipped/Mask/Board/RefineryItem(Clone)/Slot");
-            Press(Refinery + "InheritRefinery(Clone)/RightDisplay/Inventory/Mask/Board/RefineryItem(Clone)/Slot");
-            Press(Refinery + "InheritRefinery(Clone)/ButtonApply");
+            Tap(Refinery + "ReinforcementRefinery(Clone)/Toggles/Button1");
+            Tap(Refinery + "InheritRefinery(Clone)/RightDisplay/Equipped/Mask/Board/RefineryItem(Clone)/Slot");
+            Tap(Refinery + "InheritRefinery(Clone)/RightDisplay/Inventory/Mask/Board/RefineryItem(Clone)/Slot");
+            Tap(Refinery + "InheritRefinery(Clone)/ButtonApply");
             run.StepUntil(() => blade.EnchantLevel == 2);
 
             // 같은 칼날 둘이 재료로 골라진다 (the two blades alike are picked to compose with)
             GoRefinery(run, "ImageInventory/List/Grid0/InvenItem001", 21);
-            Press(Refinery + "EnchantRefinery(Clone)/LeftDisplay/Display0/ButtonApply");
+            Tap(Refinery + "EnchantRefinery(Clone)/LeftDisplay/Display0/ButtonApply");
             run.StepUntil(() => blade.GearId == 2302);
             Assert.Equal(990, Hero.MagicPowder);
             Assert.Null(Slot(3));
@@ -124,22 +137,22 @@ public class ItemJobTests
         {
             UI.OpenRefineryPopup();
             run.Steps(10);
-            Press(Refinery + "ReinforcementRefinery(Clone)/Toggles/Button2");
+            Tap(Refinery + "ReinforcementRefinery(Clone)/Toggles/Button2");
             run.Steps(10);
-            Press(Refinery + "MakingRefinery(Clone)/RightDisplay/MarbleMakingList/Slots/Slot0/Tab");
-            Press(Refinery + "MakingRefinery(Clone)/LeftDisplay/Display3/ButtonApply");
-            Press(AlertApply);
+            Tap(Refinery + "MakingRefinery(Clone)/RightDisplay/MarbleMakingList/Slots/Slot0/Tab");
+            Tap(Refinery + "MakingRefinery(Clone)/LeftDisplay/Display3/ButtonApply");
+            Tap(AlertApply);
             run.StepUntil(() => Slot(12) != null);
             Assert.Equal(new[] { 2305, 2, 1 }, new[] { Slot(12).SlotItemId, Slot(8).Count, Slot(9).Count });
-            Press(Refinery + "ButtonClose");
+            Tap(Refinery + "ButtonClose");
 
             UI.OpenPetPopup(1);
             run.Steps(20);
-            Press("Canvas/PanelPopupPet/PopupBackground/Display1/BeadFabricating/Button1Fabricating");
+            Tap("Canvas/PanelPopupPet/PopupBackground/Display1/BeadFabricating/Button1Fabricating");
             run.StepUntil(() => Hero.BeadPowder == 40);
             Assert.Single(Hero.BeadInventoryList);
             run.Steps(150);
-            Press("Canvas/PanelPopupPet/PopupBackground/Display1/BeadFabricating/Button10Fabricating");
+            Tap("Canvas/PanelPopupPet/PopupBackground/Display1/BeadFabricating/Button10Fabricating");
             run.Steps(20);
             Assert.Equal(40, Hero.BeadPowder);
         }
@@ -152,26 +165,27 @@ public class ItemJobTests
         {
             UI.OpenWarehousePopup();
             run.StepUntil(() => Find(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem000") != null);
-            Press(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem000");
+            Tap(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem000");
             run.StepUntil(() => Hero.WarehouseList[0].Count == 23);
             Assert.Null(Slot(0));
-            Press(Warehouse + "PopupBackground/ImageWarehouse/List/Grid0/WarehouseItem000");
+            Tap(Warehouse + "PopupBackground/ImageWarehouse/List/Grid0/WarehouseItem000");
             run.StepUntil(() => Hero.WarehouseList.Count == 0);
             Assert.Equal(23, Slot(0).Count);
 
             PopupWarehouseControl warehouse = Object.FindObjectOfType<PopupWarehouseControl>();
             KeyGold(warehouse, "100");
-            Press(Warehouse + "PopupGoldManagement/PopupBackground/ButtonStorage");
+            Tap(Warehouse + "PopupGoldManagement/PopupBackground/ButtonStorage");
             run.StepUntil(() => Hero.WarehouseGold == 1100);
             Assert.Equal(99900, Hero.Gold);
             KeyGold(warehouse, "100");
-            Press(Warehouse + "PopupGoldManagement/PopupBackground/ButtonGetBack");
+            Tap(Warehouse + "PopupGoldManagement/PopupBackground/ButtonGetBack");
             run.StepUntil(() => Hero.WarehouseGold == 1000);
 
-            Press(Warehouse + "PopupBackground/ImageWarehouse/List/Grid0/WarehouseItem020");
-            Press(Warehouse + "PopupExtendSlot/PopupBackground/ButtonExtend");
+            Tap(Warehouse + "PopupBackground/ImageWarehouse/List/Grid0/WarehouseItem020");
+            Tap(Warehouse + "PopupExtendSlot/PopupBackground/ButtonExtend");
             run.StepUntil(() => Hero.WarehouseSlotCount == 21);
 
+            Shown<Button>(Warehouse + "PopupBackground/Warehouse/ButtonArrange");
             warehouse.OnArrangeWarehouse();
             run.StepUntil(() => Hero.WarehouseList.Count == 1);
         }
@@ -191,29 +205,45 @@ public class ItemJobTests
     {
         if (Object.FindObjectOfType<PopupRefineryControl>() != null)
         {
-            Press(Refinery + "ButtonClose");
+            Tap(Refinery + "ButtonClose");
             run.Steps(10);
         }
         OpenBag(run);
-        Press(Bag + sSlot);
-        Info().OnGoRefinery(nCode);
+        Tap(Bag + sSlot);
+        Info(Gear + "ButtonEnch").OnGoRefinery(nCode);
         run.Steps(20);
     }
 
     /// <summary>The gold popup (its button's handler), the amount keyed on its dial and the gold toggle on.</summary>
     static void KeyGold(PopupWarehouseControl warehouse, string sGold)
     {
+        Shown<Button>(Warehouse + "PopupBackground/Warehouse/ButtonGoldManagement");
         warehouse.DisplayGoldManagement();
-        Press(Warehouse + "PopupGoldManagement/PopupBackground/GoldQuantity/ButtonInputGoldQuantity");
+        Tap(Warehouse + "PopupGoldManagement/PopupBackground/GoldQuantity/ButtonInputGoldQuantity");
         foreach (char c in sGold)
-            Press(Warehouse + "PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/Button" + c);
-        Press(Warehouse + "PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/ButtonOk");
-        Find(Warehouse + "PopupGoldManagement/PopupBackground/ImageGoldManagement/Toggles/ToggleGold").GetComponent<Toggle>().isOn = true;
+            Tap(Warehouse + "PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/Button" + c);
+        Tap(Warehouse + "PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/ButtonOk");
+        Shown<Toggle>(Warehouse + "PopupGoldManagement/PopupBackground/ImageGoldManagement/Toggles/ToggleGold").isOn = true;
     }
 
     static PopupCharacterPopupControl Info()
     {
         return Object.FindObjectOfType<PopupCharacterPopupControl>();
+    }
+
+    /// <summary>The info, once its button at that path is seen shown and enabled: the handler its inspector wires is called next.</summary>
+    static PopupCharacterPopupControl Info(string sButton)
+    {
+        Shown<Button>(Info().transform.Find(sButton));
+        return Info();
+    }
+
+    /// <summary>The info's stepper pressed down to that count.</summary>
+    static void StepDownTo(string sCount)
+    {
+        for (int i = 0; i < 30 && Stepper().text != sCount; i++)
+            Info(Item + "SellDiv/TextCount/Stepper/ButtonMinus").StepperMinus(Stepper());
+        Assert.Equal(sCount, Stepper().text);
     }
 
     static Text Stepper()
