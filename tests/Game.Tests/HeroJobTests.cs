@@ -71,24 +71,26 @@ public class HeroJobTests
         {
             UI.OpenPetPopup();
             run.Steps(10);
+            // The pets' bag opens from its menu button.
+            Tap(Pet + "PopupBackground/Display0/PetEquipe/Menu/ButtonBag");
             string sInventory = Pet + "PopupBackground/Display0/PetInventory/Inventory/Viewport/Content/GameObject/";
-            Press(sInventory + "0");
-            Press(Pet + "PopupPetInfo/BasicOption/Sections/ButtonSection/ButtonEquip");
+            Tap(sInventory + "0");
+            Tap(Pet + "PopupPetInfo/BasicOption/Sections/ButtonSection/ButtonEquip");
             run.StepUntil(() => Hero.EquippedPetList.Count == 1 && Hero.ActivatedAccountHeroPetId == "00000000-0000-0000-0000-000000000301");
             // 풀린 자리는 하나뿐이다 (one slot is unlocked)
-            Press(sInventory + "1");
-            Press(Pet + "PopupPetInfo/BasicOption/Sections/ButtonSection/ButtonEquip");
-            Press(Pet + "PopupPetInfo/BasicOption/ButtonClose");
+            Tap(sInventory + "1");
+            Tap(Pet + "PopupPetInfo/BasicOption/Sections/ButtonSection/ButtonEquip");
+            Tap(Pet + "PopupPetInfo/BasicOption/ButtonClose");
 
-            Press(Pet + "PopupBackground/Display0/PetEquipe/ButtonLevelUp");
+            Tap(Pet + "PopupBackground/Display0/PetEquipe/ButtonLevelUp");
             run.StepUntil(() => Hero.EquippedPetList[0].HeroPet.Level == 2 && Hero.Heart == 90);
             // 다음 단계는 하트 200 (the next level needs 200 hearts)
-            Press(Pet + "PopupBackground/Display0/PetEquipe/ButtonLevelUp");
+            Tap(Pet + "PopupBackground/Display0/PetEquipe/ButtonLevelUp");
             run.Steps(30);
             Assert.Equal(2, Hero.EquippedPetList[0].HeroPet.Level);
             Assert.Single(Hero.EquippedPetList);
 
-            UI.OnClosePetPopup();
+            Tap(Pet + "PopupBackground/ButtonClose");
             UI.TogglePetRideButton();
             run.StepUntil(() => Hero.IsRiding);
             run.Steps(10);
