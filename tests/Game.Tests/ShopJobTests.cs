@@ -14,39 +14,39 @@ public class ShopJobTests
         {
 
             UI.OpenMarketPopup();
-            Press("Canvas/PanelPopupShop/PopupBackground/ImageFrontMenu/ButtonNpc0");
+            Tap("Canvas/PanelPopupShop/PopupBackground/ImageFrontMenu/ButtonNpc0");
             Press("Canvas/PanelPopupVarietyShop/PopupBackground/Displays/Display1/ImageItems/Scroll View/Viewport/Content/item0");
-            Press("Canvas/PanelPopupVarietyShop/" + Buy);
+            Tap("Canvas/PanelPopupVarietyShop/" + Buy);
             run.StepUntil(() => Hero.Gold == 99900 && Hero.InventoryList.Find(a => a.SlotNo == 0).Count == 21);
             Press("Canvas/PanelPopupVarietyShop/PopupBackground/Displays/Display1/ImageItems/Scroll View/Viewport/Content/item1");
-            Press("Canvas/PanelPopupVarietyShop/" + Buy);
+            Tap("Canvas/PanelPopupVarietyShop/" + Buy);
             Assert.NotNull(GameObject.FindObjectOfType<PopupGetWayControl>());
             Assert.Equal(99900, Hero.Gold);
-            Press("Canvas/PanelPopupGetWay/PopupBackground/ButtonClose");
-            Press("Canvas/PanelPopupVarietyShop/PopupBackground/ButtonClose");
+            Tap("Canvas/PanelPopupGetWay/PopupBackground/ButtonClose");
+            Tap("Canvas/PanelPopupVarietyShop/PopupBackground/ButtonClose");
 
             // 판매의 응답이 금화를 정한다 (the sale's reply sets the gold: set apart, it shows the luxury shop's sale answered)
             Hero.Gold = 0;
             UI.OpenLuxuryMarketPopup();
             run.StepUntil(() => Find("Canvas/PanelPopupLuxuryShop/PopupBackground/Displays/Display0") != null);
-            Choose("Canvas/PanelPopupLuxuryShop/PopupBackground/Toggles/Toggle2");
-            Press("Canvas/PanelPopupLuxuryShop/PopupBackground/Displays/Display2/ImageItems/Scroll View/Viewport/Content/item0");
-            Press("Canvas/PanelPopupLuxuryShop/" + Buy);
+            Shown<Toggle>("Canvas/PanelPopupLuxuryShop/PopupBackground/Toggles/Toggle2").isOn = true;
+            Tap("Canvas/PanelPopupLuxuryShop/PopupBackground/Displays/Display2/ImageItems/Scroll View/Viewport/Content/item0");
+            Tap("Canvas/PanelPopupLuxuryShop/" + Buy);
             run.StepUntil(() => Hero.Gold == 99900);
-            Press("Canvas/PanelPopupLuxuryShop/PopupBackground/ButtonClose");
+            Tap("Canvas/PanelPopupLuxuryShop/PopupBackground/ButtonClose");
 
             Hero.OwnGold = 1000;
             DailyExchangeProduct exchange = Config.instance.DailyExchangeProductList[0];
             UI.OpenDailyExchangeMarketPopup();
             run.StepUntil(() => Find("Canvas/PanelPopupDailyExchangeShop/PopupBackground/Displays/Display0") != null);
-            Press("Canvas/PanelPopupDailyExchangeShop/PopupBackground/Displays/Display0/ImageBackground/ButtonChange");
+            Tap("Canvas/PanelPopupDailyExchangeShop/PopupBackground/Displays/Display0/ImageBackground/ButtonChange");
             run.StepUntil(() => exchange.ExchangedCount == 1);
-            Press("Canvas/PanelPopupDailyExchangeShop/PopupBackground/ButtonClose");
+            Tap("Canvas/PanelPopupDailyExchangeShop/PopupBackground/ButtonClose");
 
             UI.OpenGachaMarketPopup();
             run.StepUntil(() => Find("Canvas/PanelPopupGachaShop/PopupBackground/Displays/Display0") != null);
-            Press("Canvas/PanelPopupGachaShop/PopupBackground/Displays/Display0/Scroll View/Viewport/Content/item1/ButtonPick");
-            Press("Canvas/PanelPopupGachaShop/PopupGachaDetail/Background/Button1");
+            Tap("Canvas/PanelPopupGachaShop/PopupBackground/Displays/Display0/Scroll View/Viewport/Content/item1/ButtonPick");
+            Tap("Canvas/PanelPopupGachaShop/PopupGachaDetail/Background/Button1");
             run.StepUntil(() => Hero.Dia == 900 && Hero.PickProductList.Count == 1);
         }
     }
@@ -59,15 +59,15 @@ public class ShopJobTests
 
             UI.OpenLuxuryMarketPopup();
             run.StepUntil(() => Find("Canvas/PanelPopupLuxuryShop/PopupBackground/Displays/Display0/ImageBottomBackground/ImageItems/Scroll View/Viewport/Content/item9001/Button") != null);
-            Press("Canvas/PanelPopupLuxuryShop/PopupBackground/Displays/Display0/ImageBottomBackground/ImageItems/Scroll View/Viewport/Content/item9001/Button");
-            Press("Canvas/PanelPopupLuxuryShop/PopupBuyDia/PopupBackground/ImageInnerDetail/ButtonOk");
+            Tap("Canvas/PanelPopupLuxuryShop/PopupBackground/Displays/Display0/ImageBottomBackground/ImageItems/Scroll View/Viewport/Content/item9001/Button");
+            Tap("Canvas/PanelPopupLuxuryShop/PopupBuyDia/PopupBackground/ImageInnerDetail/ButtonOk");
             run.StepUntil(() => AlertShown("A21_TXT_075"));
-            Press("Canvas2/Modal Panel/Model Dialogue Panel/Button Panel/Button1");
-            Press("Canvas/PanelPopupLuxuryShop/PopupBackground/ButtonClose");
+            Tap("Canvas2/Modal Panel/Model Dialogue Panel/Button Panel/Button1");
+            Tap("Canvas/PanelPopupLuxuryShop/PopupBackground/ButtonClose");
 
             UI.OpenPackagePopup();
             run.StepUntil(() => Find("Canvas/PanelPackage/ButtonBuy/Text").GetComponent<Text>().text == "$1.99");
-            Press("Canvas/PanelPackage/ButtonBuy");
+            Tap("Canvas/PanelPackage/ButtonBuy");
             run.StepUntil(() => AlertShown("A21_TXT_075"));
             Assert.Equal(1000, Hero.Dia);
             Assert.Equal(0, Hero.TotalPurchasedDia);
@@ -83,26 +83,26 @@ public class ShopJobTests
             // VIP 1 에 이른 영웅 (a hero at VIP level 1, whose gift pack may be claimed)
             Hero.VIPLevel = 1;
             UI.OpenVIPPopup();
-            Press("Canvas/PanelPopupVip/PopupBackground/Displays/Display0/ImageBottomRight/ImageVipGiftPack/ButtonGetItem");
+            Tap("Canvas/PanelPopupVip/PopupBackground/Displays/Display0/ImageBottomRight/ImageVipGiftPack/ButtonGetItem");
             run.StepUntil(() => !Config.instance.VIPLevelList[0].Rewardable);
-            Press("Canvas/PanelPopupVip/PopupBackground/ButtonClose");
+            Tap("Canvas/PanelPopupVip/PopupBackground/ButtonClose");
 
             UI.OpenSpecialEventPopup();
             run.Built("Canvas/PanelPopupSpecialEvent/PopupBackground/LevelUpPackage_Display");
-            Press("Canvas/PanelPopupSpecialEvent/PopupBackground/LevelUpPackage_Display/Background/Frame/Scroll View/Viewport/Content/Item0/Description/Item/Buttons/Button_Receive");
+            Tap("Canvas/PanelPopupSpecialEvent/PopupBackground/LevelUpPackage_Display/Background/Frame/Scroll View/Viewport/Content/Item0/Description/Item/Buttons/Button_Receive");
             run.StepUntil(() => Config.instance.LevelUpPackageEvent.LevelUpPackageEventEntryList[0].IsRewarded);
             Assert.False(Find("Canvas/PanelPopupSpecialEvent/PopupBackground/LevelUpPackage_Display/Background/Frame/Scroll View/Viewport/Content/Item1/Description/Item/Buttons/Button_Receive").gameObject.activeSelf);
-            Press("Canvas/PanelPopupSpecialEvent/PopupBackground/ButtonClose");
+            Tap("Canvas/PanelPopupSpecialEvent/PopupBackground/ButtonClose");
 
             // 30일 카드를 산 영웅 (a hero who has the 30-day card; the store leaves a purchase unpaid)
             Config.instance.Day30RewardEvent.StartDate = Config.instance.GameConfig.GetCurrentServerTime().Date;
             Config.instance.Day30RewardEvent.EndDate = Config.instance.Day30RewardEvent.StartDate.Value.AddDays(29);
             UI.OpenRewardsPopup(1);
             run.StepUntil(() => Find("Canvas/PanelPopupReward/PopupBackground/Displays/Display1/ImageReward/ButtonGetReward") != null);
-            Press("Canvas/PanelPopupReward/PopupBackground/Displays/Display1/ImageReward/ButtonGetReward");
+            Tap("Canvas/PanelPopupReward/PopupBackground/Displays/Display1/ImageReward/ButtonGetReward");
             run.StepUntil(() => Config.instance.Day30RewardEvent.Day30RewardList[0].IsRewarded);
-            Choose("Canvas/PanelPopupReward/PopupBackground/Toggles/Toggle5");
-            Press("Canvas/PanelPopupReward/PopupBackground/Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/ButtonGetItem");
+            Shown<Toggle>("Canvas/PanelPopupReward/PopupBackground/Toggles/Toggle5").isOn = true;
+            Tap("Canvas/PanelPopupReward/PopupBackground/Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/ButtonGetItem");
             run.StepUntil(() => Config.instance.AccumulateLoginRewardList[0].ReceivedLoginCount == 1);
         }
     }
@@ -116,27 +116,27 @@ public class ShopJobTests
             UI.OpenGameSettingPopup();
             run.Steps(1);
             PopupGameSettingControl setting = GameObject.FindObjectOfType<PopupGameSettingControl>();
-            Scrollbar hpRate = Find("Canvas/PanelPopupGameSetting/PopupBackground/Display0/Image0/Scroll Bar").GetComponent<Scrollbar>();
+            Scrollbar hpRate = Shown<Scrollbar>("Canvas/PanelPopupGameSetting/PopupBackground/Display0/Image0/Scroll Bar");
             hpRate.value = 0.45f;
             setting.OnValueChangedHPScroll(hpRate);
             setting.OnHpSettingPointerUp();
             Assert.Equal(45, Hero.HpPotionAutoRate);
-            Press("Canvas/PanelPopupGameSetting/PopupBackground/Buttons/Button0");
+            Tap("Canvas/PanelPopupGameSetting/PopupBackground/Buttons/Button0");
             bool bLootPotion = !Hero.IsLootPotion;
-            Find("Canvas/PanelPopupGameSetting/Popup/RootPopup/PopupBackground/ImageBg/Toggles/Toggle6").GetComponent<Toggle>().isOn = bLootPotion;
+            Shown<Toggle>("Canvas/PanelPopupGameSetting/Popup/RootPopup/PopupBackground/ImageBg/Toggles/Toggle6").isOn = bLootPotion;
             run.StepUntil(() => Hero.IsLootPotion == bLootPotion);
-            Press("Canvas/PanelPopupGameSetting/PopupBackground/ButtonClose");
+            Tap("Canvas/PanelPopupGameSetting/PopupBackground/ButtonClose");
 
             UI.OpenConfigPopup();
             run.Steps(1);
-            Find("Canvas/PanelPopupConfig/PopupBackground/ImageGame/Items/GameItem1").GetComponent<Toggle>().isOn = false;
+            Shown<Toggle>("Canvas/PanelPopupConfig/PopupBackground/ImageGame/Items/GameItem1").isOn = false;
             run.StepUntil(() => Hero.WhisperRefused);
 
             // 도움말: 레벨 1 의 도움말이 뜨고, 그 위에 연 팝업이 도움말을 닫는다 (the level's help message opens the help; a popup opened over it closes it)
             UI.StartHelpMessage(1);
-            Press("Canvas/PanelGame/HelpMessage");
+            Tap("Canvas/PanelGame/HelpMessage");
             Assert.NotNull(GameObject.FindObjectOfType<PopupHelpControl>());
-            Press("Canvas/PanelPopupConfig/PopupBackground/ButtonClose");
+            Tap("Canvas/PanelPopupConfig/PopupBackground/ButtonClose");
             UI.OpenConfigPopup();
             run.Steps(1);
             Assert.Null(GameObject.FindObjectOfType<PopupHelpControl>());
@@ -145,7 +145,7 @@ public class ShopJobTests
     }
 
     [Fact]
-    public void AMarketListingIsAddedBoughtAndCancelled()
+    public void AMarketListingIsBoughtAndCancelledAndOneAddedButNotWithoutAPrice()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -153,50 +153,63 @@ public class ShopJobTests
 
             UI.OpenExchangeShopPopup();
             run.StepUntil(() => Find(Exchange + "PopupBackground/Display0/ScrollView/Viewport/Content").childCount == 2);
-            Press(Exchange + "PopupBackground/Display0/ScrollView/Viewport/Content/11111111-1111-1111-1111-111111111111");
-            Press(Exchange + "PopupInfo/ImageItemInfo/ButtonSection/ButtonPurchase");
+            Tap(Exchange + "PopupBackground/Display0/ScrollView/Viewport/Content/11111111-1111-1111-1111-111111111111");
+            Tap(Exchange + "PopupInfo/ImageItemInfo/ButtonSection/ButtonPurchase");
             run.StepUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 12));
 
-            Choose(Exchange + "PopupBackground/Toggles/Toggle1");
+            Shown<Toggle>(Exchange + "PopupBackground/Toggles/Toggle1").isOn = true;
             run.StepUntil(() => Find(Exchange + "PopupBackground/Display1/SellBoard/Viewport/Content").childCount == 1);
-            Press(Exchange + "PopupBackground/Display1/SellBoard/Viewport/Content/33333333-3333-3333-3333-333333333333");
+            Tap(Exchange + "PopupBackground/Display1/SellBoard/Viewport/Content/33333333-3333-3333-3333-333333333333");
             run.Built(Exchange + "PopupProduct");
-            Press(Exchange + "PopupProduct/PopupBackground/ButtonSection/ButtonCancel");
+            Tap(Exchange + "PopupProduct/PopupBackground/ButtonSection/ButtonCancel");
             run.StepUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 13));
 
             // 인벤토리의 재료 묶음을 다이아 5 에 판다 (the stack of materials in slot 5 put up for 5 diamonds)
             Transform inventory = Find(Exchange + "PopupBackground/Display1/Inventory/Viewport/Content");
             run.StepUntil(() => Child(inventory.GetChild(4), "Slot99") != null);
-            Press(Child(inventory.GetChild(0), "Slot5"));
-            Press(Exchange + "PopupInfo/ImageItemInfo/ButtonSection/ButtonRegister");
-            Press(Exchange + "PopupProduct/PopupBackground/PriceSection/ButtonInput");
+            // 가격 없이는 올리지 못한다 (with no price keyed, the sale is refused and the stack stays)
+            Tap(Child(inventory.GetChild(0), "Slot5"));
+            Tap(Exchange + "PopupInfo/ImageItemInfo/ButtonSection/ButtonRegister");
+            Tap(Exchange + "PopupProduct/PopupBackground/ButtonSection/ButtonRegister");
+            run.StepUntil(() => Toasted("A24_TXT_047"));
+            run.Steps(10);
+            Assert.True(Hero.InventoryList.Exists(a => a.SlotNo == 5));
+            Tap(Child(inventory.GetChild(0), "Slot5"));
+            Tap(Exchange + "PopupInfo/ImageItemInfo/ButtonSection/ButtonRegister");
+            Tap(Exchange + "PopupProduct/PopupBackground/PriceSection/ButtonInput");
             foreach (string sKey in new[] { "5", "Ok" })
-                Press(Exchange + "PopupCalculator/PopupBackground/NumberList/Button" + sKey);
-            Press(Exchange + "PopupProduct/PopupBackground/ButtonSection/ButtonRegister");
+                Tap(Exchange + "PopupCalculator/PopupBackground/NumberList/Button" + sKey);
+            Tap(Exchange + "PopupProduct/PopupBackground/ButtonSection/ButtonRegister");
             run.StepUntil(() => !Hero.InventoryList.Exists(a => a.SlotNo == 5));
         }
     }
 
     [Fact]
-    public void ATradeBegunByAnotherHeroIsAcceptedGivenGoldLockedConfirmedAndCancelled()
+    public void ATradeBegunByAnotherHeroIsAcceptedNotConfirmedBeforeTheLockThenGivenGoldLockedConfirmedAndCancelled()
     {
         using (GameRun run = GameRun.InTown())
         {
             const string Deal = "Canvas/PanelPopupDeal/PopupDealInventory/";
             run.Servers.Push((ClientCommon.ServerEventName)ClientCommon.ClientEventName.TradeBegin, new ClientCommon.ServerEventBody.SEBTradeBeginEventBody { name = "Otherhero" });
             run.StepUntil(() => GameObject.FindObjectOfType<PopupDealControl>() != null && Find("Canvas/PanelPopupDeal/PopupDealRequested/ButtonOk") != null);
-            Press("Canvas/PanelPopupDeal/PopupDealRequested/ButtonOk");
+            Tap("Canvas/PanelPopupDeal/PopupDealRequested/ButtonOk");
             run.StepUntil(() => Find(Deal + "ImageLeft/ImageBottom/ButtonLock") != null);
 
-            Press(Deal + "ImageLeft/ImageMyInven/ImageGold");
+            // 잠그기 전의 확인은 거절된다 (confirming before the lock is refused)
+            Tap(Deal + "ImageLeft/ImageBottom/ButtonDeal");
+            run.StepUntil(() => Toasted("A22_TXT_016"));
+            run.Steps(10);
+            Assert.True(Find(Deal + "ImageLeft/ImageBottom/ButtonDeal").gameObject.activeSelf);
+
+            Tap(Deal + "ImageLeft/ImageMyInven/ImageGold");
             foreach (string sKey in new[] { "1", "0", "0", "0", "Ok" })
-                Press("Canvas/PanelPopupDeal/PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/Button" + sKey);
+                Tap("Canvas/PanelPopupDeal/PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/Button" + sKey);
             run.StepUntil(() => Find(Deal + "ImageLeft/ImageMyInven/ImageGold/Text").GetComponent<Text>().text == "1,000");
-            Press(Deal + "ImageLeft/ImageBottom/ButtonLock");
+            Tap(Deal + "ImageLeft/ImageBottom/ButtonLock");
             run.StepUntil(() => !Find(Deal + "ImageLeft/ImageBottom/ButtonLock").GetComponent<Button>().interactable);
-            Press(Deal + "ImageLeft/ImageBottom/ButtonDeal");
-            run.StepUntil(() => Find(Deal + "ImageLeft/ImageBottom/ButtonDealCancel").gameObject.activeSelf);
-            Press(Deal + "ButtonClose");
+            Tap(Deal + "ImageLeft/ImageBottom/ButtonDeal");
+            run.StepUntil(() => !Find(Deal + "ImageLeft/ImageBottom/ButtonDeal").gameObject.activeSelf);
+            Tap(Deal + "ButtonClose");
             run.StepUntil(() => GameObject.FindObjectOfType<PopupDealControl>() == null);
         }
     }
