@@ -25,7 +25,7 @@ public class ItemJobTests
         {
             OpenBag(run);
             Tap(Bag + "ImageInventory/List/Grid0/InvenItem000");
-            Info().OnUseHeroItem();
+            Info(Item + "Buttons/ButtonUse").OnUseHeroItem();
             run.StepUntil(() => Slot(0).Count == 19);
 
             // 나누기: 스테퍼는 묶음 전체에서 시작하고, 전체는 나뉘지 않는다 (the stepper starts at the whole stack, which is not divided)

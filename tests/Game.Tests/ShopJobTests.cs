@@ -15,10 +15,12 @@ public class ShopJobTests
 
             UI.OpenMarketPopup();
             Tap("Canvas/PanelPopupShop/PopupBackground/ImageFrontMenu/ButtonNpc0");
-            Press("Canvas/PanelPopupVarietyShop/PopupBackground/Displays/Display1/ImageItems/Scroll View/Viewport/Content/item0");
+            // 상점은 두 번째 분류에서 열린다; 첫 분류의 탭 (the shop opens on its second category: the first one's tab)
+            Shown<Toggle>("Canvas/PanelPopupVarietyShop/PopupBackground/Toggles/Toggle1").isOn = true;
+            Tap("Canvas/PanelPopupVarietyShop/PopupBackground/Displays/Display1/ImageItems/Scroll View/Viewport/Content/item0");
             Tap("Canvas/PanelPopupVarietyShop/" + Buy);
             run.StepUntil(() => Hero.Gold == 99900 && Hero.InventoryList.Find(a => a.SlotNo == 0).Count == 21);
-            Press("Canvas/PanelPopupVarietyShop/PopupBackground/Displays/Display1/ImageItems/Scroll View/Viewport/Content/item1");
+            Tap("Canvas/PanelPopupVarietyShop/PopupBackground/Displays/Display1/ImageItems/Scroll View/Viewport/Content/item1");
             Tap("Canvas/PanelPopupVarietyShop/" + Buy);
             Assert.NotNull(GameObject.FindObjectOfType<PopupGetWayControl>());
             Assert.Equal(99900, Hero.Gold);
