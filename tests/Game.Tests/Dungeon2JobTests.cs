@@ -108,11 +108,11 @@ public class Dungeon2JobTests
             }
             run.Servers.Push(ServerEventName.PartyDungeonMemberReadyChanged, new SEBPartyDungeonMemberReadyChangedEventBody { memberId = 2, ready = true });
             run.StepUntil(() => party.MemberList[1].partyDungeonReady);
-            Press(string.Format(Party, 2) + "Button0"); // start, a mate not ready
+            Tap(string.Format(Party, 2) + "Button0"); // start, a mate not ready
             run.StepUntil(() => Toasted("A07_TXT_091"));
             run.Servers.Push(ServerEventName.PartyDungeonMemberReadyChanged, new SEBPartyDungeonMemberReadyChangedEventBody { memberId = 3, ready = true });
             run.StepUntil(() => party.MemberList[2].partyDungeonReady);
-            Press(string.Format(Party, 2) + "Button0");
+            Tap(string.Format(Party, 2) + "Button0");
             run.Entered<SecretDarknessController>();
         }
     }
@@ -222,7 +222,7 @@ public class Dungeon2JobTests
                 string sName = "Crater_0001_" + (5 + i);
                 run.Servers.Push(ServerEventName.GouthanMineMineralAdd, new SEBGouthanMineMineralAddEventBody { mineralInsts = new[] { new PDGouthanMineMineralInstance { arrangeId = 1, instanceId = 5 + i } } });
                 run.StepUntil(() => (crater = GameObject.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == sName)) != null);
-                run.Tap(crater.position); // near enough to mine
+                run.TapInWorld(crater.position); // near enough to mine
                 if (i < nCount)
                     run.StepUntil(() => !crater.GetChild(0).gameObject.activeSelf);
             }

@@ -177,12 +177,39 @@ public sealed class GameRun : IDisposable
     }
 
     /// <summary>A tap in the world: the finger down for a frame on the touch panel, where the point shows on the screen.</summary>
-    public void Tap(Vector3 position)
+    public void TapInWorld(Vector3 position)
     {
         Vector3 screen = Camera.main.WorldToScreenPoint(position);
         Input.Press(GameObject.Find("PanelTouch"), screen.x, screen.y);
         Steps(1);
         Input.Release();
+    }
+
+    /// <summary>The control at the path as the player sees it: shown and enabled, or the test fails.</summary>
+    public static T Shown<T>(string sPath) where T : Selectable
+    {
+        Transform shown = Find(sPath);
+        Assert.True(shown != null, sPath + " is not there");
+        return Shown<T>(shown);
+    }
+
+    public static T Shown<T>(Transform shown) where T : Selectable
+    {
+        Assert.True(shown.gameObject.activeInHierarchy, shown.name + " is hidden");
+        T control = shown.GetComponent<T>();
+        Assert.True(control.interactable, shown.name + " is disabled");
+        return control;
+    }
+
+    /// <summary>A press of a button the player sees and may press.</summary>
+    public static void Tap(string sPath)
+    {
+        Press(Shown<Button>(sPath).transform);
+    }
+
+    public static void Tap(Transform button)
+    {
+        Press(Shown<Button>(button).transform);
     }
 
     /// <summary>A toggle turned on by the player; off first, as one still on from before would be (a tabs' group turns the one before it off).</summary>
