@@ -45,8 +45,11 @@ public class Dungeon2JobTests
         {
             EnterMission(run, "Display7" + Missions + "GuildBattleField");
             run.StepUntil(() => Toasted("A10_TXT_197"));
-            UI.OnCloseTrainingPopup();
+            Press(Training + "PopupBackground/ButtonClose");
+            UI.OpenGuildPopup();
             Guild guild = MakeGuild(run);
+            Press("Canvas/PanelPopupGuild/PopupBackground/ButtonClose");
+            run.Steps(1); // the popup gone
             EnterMission(run, "Display7" + Missions + "GuildBattleField");
             run.Entered<GuildBattlefieldController>();
 
@@ -69,13 +72,10 @@ public class Dungeon2JobTests
         {
             const string Page = "Canvas/PanelPopupGuild/PopupBackground/GuildDungeon(Clone)/DisplayGuildDungeon(Clone)/";
             UI.OpenGuildPopup();
-            Guilds.OpenGuild(30);
+            Press(run.Built("Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)").Find("Toggles/Button2")); // the raid
             run.StepUntil(() => Toasted("A27_TXT_014"));
-            UI.OnCloseGuildPopup();
-            run.Steps(1);
             MakeGuild(run);
-            UI.OpenGuildPopup();
-            Guilds.OpenGuild(30);
+            Press(run.Built("Canvas/PanelPopupGuild/PopupBackground/GuildManagement(Clone)").Find("Toggles/Button2"));
             run.StepUntil(() => !Find(Page + "ButtonEntrance").gameObject.activeSelf); // the list, its current boss the data's
             Press(Page + "Section3/Scroll View/Viewport/Content/Grid0/GuildBossCard0/ButtonChallenge");
             run.StepUntil(() => Find(Page + "ButtonEntrance").gameObject.activeSelf);
@@ -228,11 +228,6 @@ public class Dungeon2JobTests
 
     // -- the shared steps --
 
-    static PopupGuildControl Guilds
-    {
-        get { return GameObject.FindObjectOfType<PopupGuildControl>(); }
-    }
-
     /// <summary>The training popup's page, the mission's card, its enter popup (when its info has come) and its enter button.</summary>
     static void EnterMission(GameRun run, string sCard)
     {
@@ -242,16 +237,14 @@ public class Dungeon2JobTests
         Press(Training + "Popup/EnterPopup/Button");
     }
 
-    /// <summary>A guild of the hero's own, made on the guild popup's page for those without one.</summary>
+    /// <summary>A guild of the hero's own, its name typed and established on the open guild popup's page for those without one.</summary>
     static Guild MakeGuild(GameRun run)
     {
-        UI.OpenGuildPopup();
-        Guilds.OpenGuild(10);
-        UI.SendGuildCreate("Guild One", true);
+        Transform page = run.Built("Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)/DisplayGuildEstablish(Clone)");
+        page.Find("Display/ImageBg/InputField").GetComponent<InputField>().text = "Falcons";
+        Press(page.Find("ButtonEstablish"));
         run.StepUntil(() => Hero.Guild != null);
         run.Steps(30);
-        UI.OnCloseGuildPopup();
-        run.Steps(1); // the popup gone
         return Hero.Guild;
     }
 
