@@ -37,6 +37,7 @@ public class DungeonJobTests
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonBossBattleStart, new SEBStoryDungeonBossBattleStartEventBody { monsters = new[] { Monster<PDStoryDungeonMonsterInstance>() } });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             run.StepUntil(() => UI.IsMovable); // the boss's entrance played
+            run.Kill(1001);
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonClear, new SEBStoryDungeonClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
             Press(Out);
@@ -56,6 +57,7 @@ public class DungeonJobTests
             run.Servers.Push(ServerEventName.ExpDungeonWaveStart, new SEBExpDungeonWaveStartEventBody { wave = 1, monsters = new[] { Monster<PDExpDungeonMonsterInstance>() } });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             AsksBeforeLeaving();
+            run.Kill(1001);
             run.Servers.Push(ServerEventName.ExpDungeonClear, new SEBExpDungeonClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
             Press(Out);
@@ -76,6 +78,7 @@ public class DungeonJobTests
             run.Servers.Push((ServerEventName)(1 + GameSE.MonsterEnter), new SEBMonsterAddEventBody { monster = Monster<PDMonsterInstance>() });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             AsksBeforeLeaving();
+            run.Kill(1001);
             run.Servers.Push(ServerEventName.GoldDungeonClearEvent, new SEBGoldDungeonClearEventBody());
             // its clear plays the clear's music and closes its own popup; Out then leaves without asking
             run.StepUntil(() => SoundController.Instance.PlayingBGMKey == "BGM_A_DungeonClear");
@@ -101,6 +104,7 @@ public class DungeonJobTests
 
             run.Servers.Push((ServerEventName)ServerEventSubCode.ABYSS_TOWER_START, new SEBAbyssTowerStartEventBody { monsters = new[] { Monster<PDMonsterInstance>() } });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
+            run.Kill(1001);
             run.Servers.Push((ServerEventName)ServerEventSubCode.ABYSS_TOWER_CLEAR, new SEBAbyssTowerClearEventBody { ownGold = 10, starEssense = 1 });
             run.Shows("DisplayTowerClear");
             Assert.Equal(1, Hero.AbyssTowerFloor);
@@ -122,6 +126,7 @@ public class DungeonJobTests
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             Assert.Equal(1, Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == 8).CurrentObjectCount);
             AsksBeforeLeaving();
+            run.Kill(1001);
             run.Servers.Push((ServerEventName)ServerEventSubCode.ANKOU_TOMB_CLEAR, new SEBAnkouTombClearEventBody { accountHero = AccountHero(), point = 10, randomRewardItemId = 2701, randomRewardItemCount = 1 });
             run.Shows("DisplayTrainingWin");
             Press(Out);
@@ -157,6 +162,7 @@ public class DungeonJobTests
 
             run.Servers.Push((ServerEventName)SEBTypeCode.BossAnnihilationStart, new SEBBossAnnihilationStartEventBody { monster = Monster<PDMonsterInstance>() });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
+            run.Kill(1001);
             run.Servers.Push((ServerEventName)SEBTypeCode.BossAnnihilationClear, new SEBBossAnnihilationClearEventBody { rank = 1, rewardFamePoint = 1, rewardOwnGold = 10, rewards = new PDReward[0] });
             run.Shows("DisplayBossWin");
             Press(Out);
@@ -178,6 +184,8 @@ public class DungeonJobTests
             run.Servers.Push(ServerEventName.CursedDockBattleStartEvent, Body.DeserializeRaw<SEBCursedDockBattleStartEventBody>(Encoding.UTF8.GetBytes("{\"monsters\": [" + sMonster + "]}")));
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             Assert.True(InGameController.Inst.FindMonster(1001).isBoss);
+            run.Kill(1001);
+            Assert.Equal(1, Hero.BossMonsterKillCount);
             run.Servers.Push(ServerEventName.CursedDockClearEvent, new SEBCursedDockClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
             Press(Out);
