@@ -133,7 +133,7 @@ public sealed class GameRun : IDisposable
         Built("Canvas/PanelInDungeon/PanelResult/" + sResult);
     }
 
-    /// <summary>The monster killed, as the server tells it after the hero's hits: the last hit (no hp left) and the kill; frames until the monster is gone and the kill counted.</summary>
+    /// <summary>The monster killed, as the server tells it after the hero's hits: the last hit (no hp left) and the kill; frames until the monster and its data are gone and the kill counted.</summary>
     public void Kill(long lnInstanceId)
     {
         int nDailyKills = Hero.dailyMonsterKillCount;
@@ -141,7 +141,7 @@ public sealed class GameRun : IDisposable
         Mob mob = monster.MobData;
         Servers.Push((ServerEventName)(1 + GameSE.MonsterHit), new SEBMonsterHitEventBody { monsterInstanceId = lnInstanceId, hp = 0, maxHP = mob.MaxHP, hitResult = new PDHitResult { attacker = new PDHeroAttacker { type = 1, accountHeroId = Hero.CharacterAccountId }, damage = mob.Hp, hpDamage = mob.Hp, position = new PDVector3(), removedAbnormalStateEffects = new long[0] } });
         Servers.Push((ServerEventName)(1 + GameSE.MonsterKill), new SEBMonsterKillEventBody { monsterId = mob.MonsterId, isBoss = monster.isBoss });
-        StepUntil(() => InGameController.Inst.FindMonster(lnInstanceId) == null && Hero.dailyMonsterKillCount == nDailyKills + 1);
+        StepUntil(() => InGameController.Inst.FindMonster(lnInstanceId) == null && InGameController.Inst.FindMonsterData(lnInstanceId) == null && Hero.dailyMonsterKillCount == nDailyKills + 1);
     }
 
     public static GameUI UI
