@@ -152,6 +152,7 @@ public class Dungeon2JobTests
             PDSkyDungeonMonsterInstance boss = new PDSkyDungeonMonsterInstance { instanceId = 1001, monsterId = 1, monsterCharacterId = 1, nameKey = "MONSTER_NAME_0001", level = 1, hp = 100, maxHP = 100, moveSpeed = 1, scale = 1, position = new PDVector3(1, 0, 1), spawnedPosition = new PDVector3(1, 0, 1) };
             run.Servers.Push(ServerEventName.SkyDungeonBossBattleStart, new SEBSkyDungeonBossBattleStartEventBody { monsters = new[] { boss } });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
+            run.StepUntil(() => UI.IsMovable); // the boss's entrance played
             run.Kill(1001);
             PDPickEntry pick = new PDPickEntry { type = 2, itemId = 1 };
             run.Servers.Push(ServerEventName.SkyDungeonClear, new SEBSkyDungeonClearEventBody { accountHero = AccountHero(), clearGrade = 1, rewardRunePiece = new PDItemReward { itemId = 1, count = 1 }, pickEntries = new[] { pick, pick, pick, pick } });

@@ -38,8 +38,13 @@ public class DungeonJobTests
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             run.StepUntil(() => UI.IsMovable); // the boss's entrance played
             run.Kill(1001);
-            run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonClear, new SEBStoryDungeonClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
+            // the clear levels the hero up
+            PDAccountHero hero = AccountHero();
+            hero.level++;
+            run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonClear, new SEBStoryDungeonClearEventBody { accountHero = hero, clearGradeId = 1, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
+            Assert.Equal(hero.level, Hero.Level);
+            Assert.Equal(1, Config.instance.ContinentList[1].StoryDungeonList[0].StoryDungeonDifficultyList.Find(d => d.Difficulty == Hero.StoryDungeonDifficultyLevel).StoryDungeonClearGradeId);
             Press(Out);
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonExit, new SEBStoryDungeonExitEventBody());
             run.BackInTown();
