@@ -154,9 +154,9 @@ public class Dungeon2JobTests
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             run.StepUntil(() => UI.IsMovable); // the boss's entrance played
             run.Kill(1001);
-            PDPickEntry pick = new PDPickEntry { type = 2, itemId = 1 };
-            run.Servers.Push(ServerEventName.SkyDungeonClear, new SEBSkyDungeonClearEventBody { accountHero = AccountHero(), clearGrade = 1, rewardRunePiece = new PDItemReward { itemId = 1, count = 1 }, pickEntries = new[] { pick, pick, pick, pick } });
+            run.Servers.Push(ServerEventName.SkyDungeonClear, new SEBSkyDungeonClearEventBody { accountHero = AccountHero(), clearGrade = 1, rewardRunePiece = new PDItemReward { itemId = 1, count = 1 }, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
+            run.Pick(1);
             Press(Out);
             run.BackInTown();
         }

@@ -45,6 +45,7 @@ public class DungeonJobTests
             run.Shows("NewDisplayDungeonWin");
             Assert.Equal(hero.level, Hero.Level);
             Assert.Equal(1, Config.instance.ContinentList[1].StoryDungeonList[0].StoryDungeonDifficultyList.Find(d => d.Difficulty == Hero.StoryDungeonDifficultyLevel).StoryDungeonClearGradeId);
+            run.Pick(1);
             Press(Out);
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonExit, new SEBStoryDungeonExitEventBody());
             run.BackInTown();
@@ -65,6 +66,7 @@ public class DungeonJobTests
             run.Kill(1001);
             run.Servers.Push(ServerEventName.ExpDungeonClear, new SEBExpDungeonClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
+            run.Pick(0);
             Press(Out);
             run.Servers.Push(ServerEventName.ExpDungeonExit, new SEBExpDungeonExitEventBody());
             run.BackInTown();
@@ -193,13 +195,14 @@ public class DungeonJobTests
             Assert.Equal(1, Hero.BossMonsterKillCount);
             run.Servers.Push(ServerEventName.CursedDockClearEvent, new SEBCursedDockClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
+            run.Pick(2);
             Press(Out);
             run.BackInTown();
         }
     }
 
     [Fact]
-    public void FallenCityIsRefusedWithoutAPartyThenEnteredClearedAndLeft()
+    public void FallenCityIsRefusedWithoutAPartyThenEnteredFoughtClearedAndLeft()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -207,8 +210,12 @@ public class DungeonJobTests
             run.Entered<FallenCityController>();
 
             run.Servers.Push((ServerEventName)ClientEvent.CLIENT_EVENT_SERVER_EVENTCODE_FALLENCITY_PLAY_START, new SEBFallenCityPlayStartEventBody());
+            run.Servers.Push((ServerEventName)(1 + GameSE.MonsterEnter), new SEBMonsterAddEventBody { monster = Monster<PDMonsterInstance>() });
+            run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
+            run.Kill(1001);
             run.Servers.Push((ServerEventName)ClientEvent.CLIENT_EVENT_SERVER_EVENTCODE_FALLENCITY_CLEAR, new SEBFallenCityClearEventBody { accountHero = AccountHero(), pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
+            run.Pick(3);
             Press(Out);
             run.BackInTown();
         }
@@ -293,11 +300,5 @@ public class DungeonJobTests
     static T Monster<T>() where T : PDMonsterInstance, new()
     {
         return new T { instanceId = 1001, monsterId = 1, monsterCharacterId = 1, nameKey = "MONSTER_NAME_0001", level = 1, hp = 100, maxHP = 100, position = new PDVector3(1, 0, 1), spawnedPosition = new PDVector3(1, 0, 1), moveSpeed = 1, scale = 1, attackRange = 1, hitRange = 1, attackSpeed = 1, visibilityDistance = 10 };
-    }
-
-    /// <summary>The clear popup's four picks: the data's reward items.</summary>
-    static PDPickEntry[] Picks()
-    {
-        return new[] { 2701, 2702, 2703, 2704 }.Select(n => new PDPickEntry { itemId = n }).ToArray();
     }
 }

@@ -144,6 +144,25 @@ public sealed class GameRun : IDisposable
         StepUntil(() => InGameController.Inst.FindMonster(lnInstanceId) == null && InGameController.Inst.FindMonsterData(lnInstanceId) == null && Hero.dailyMonsterKillCount == nDailyKills + 1);
     }
 
+    /// <summary>A clear's four reward cards: the data's reward items, which a new hero lacks.</summary>
+    public static PDPickEntry[] Picks()
+    {
+        return new[] { 2701, 2702, 2703, 2704 }.Select(n => new PDPickEntry { itemId = n }).ToArray();
+    }
+
+    /// <summary>A card of the clear's popup picked once the cards may be: frames until it has turned to one of the items offered, now in the bag.</summary>
+    public void Pick(int nCard)
+    {
+        Transform card = Find("Canvas/PanelInDungeon/PanelResult/NewDisplayDungeonWin/PopupBackground/Toggles/Toggle" + nCard + "/Toggle");
+        Toggle toggle = card.GetComponent<Toggle>();
+        StepUntil(() => toggle.interactable && card.gameObject.activeInHierarchy);
+        Shown<Toggle>(card).isOn = true;
+        StepUntil(() => !toggle.interactable && card.Find("ImageOpen").gameObject.activeSelf);
+        Item item = Config.instance.ItemList.Find(i => i.Name == card.Find("ImageItem/Text").GetComponent<Text>().text);
+        Assert.Contains(item.ItemId, Picks().Select(p => p.itemId));
+        Assert.True(Hero.GetItemCount(item.ItemId) > 0);
+    }
+
     public static GameUI UI
     {
         get { return GameObject.FindObjectOfType<GameUI>(); }
