@@ -29,7 +29,11 @@ public class Dungeon2JobTests
             run.Entered<TeamBattlefieldController>();
 
             int nId = AccountHero().accountHeroId;
-            run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_START, new SEBTeamBattlefieldStartEventBody { members = new[] { new PDTeamBattlefieldMember { id = nId, name = "Newhero", teamNo = 1 } } });
+            run.Enters(77, "Rival");
+            run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_START, new SEBTeamBattlefieldStartEventBody { members = new[] { new PDTeamBattlefieldMember { id = nId, name = "Newhero", teamNo = 1 }, new PDTeamBattlefieldMember { id = 77, name = "Rival", teamNo = 2 } } });
+            run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_BATTLESTART, new SEBTeamBattlefieldBattleStartEventBody());
+            run.StepUntil(() => InGameController.Inst.FindHero(77).CompareTag("Mob")); // the other team's hero a target
+            run.KillHero(77);
             run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_MEMBER_POINT_CHANGED, new SEBTeamBattlefieldMemberPointChangedEventBody { id = nId, killCount = 1, point = 10 });
             run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_COMPLETE, new SEBTeamBattlefieldCompletedEventBody { winnerTeamNo = 1, point = 10, hp = 200, level = 1 });
             run.Shows("DisplayTeamBattleFieldWin");

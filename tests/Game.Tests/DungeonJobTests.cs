@@ -149,9 +149,13 @@ public class DungeonJobTests
             EnterMission(run, "Arena", "A10_NAME_005");
             run.Entered<ArenaController>();
 
+            run.Enters(77, "Rival");
             run.Servers.Push((ServerEventName)ServerEventBodyName.SEB_ARENA_START, new SEBArenaStartEventBody());
             run.StepUntil(() => Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == 14).CurrentObjectCount == 1);
+            Assert.True(InGameController.Inst.FindHero(77).CompareTag("Mob")); // the rival a target
             AsksBeforeLeaving();
+            run.KillHero(77);
+            Assert.Equal(1, InGameController.Inst.FindPlayer().ContinuousKillCount);
             run.Servers.Push((ServerEventName)ServerEventBodyName.SEB_ARENA_VICTORY, new SEBArenaVictoryEventBody { hp = 200, level = 1, point = 5, winnerBuffRemainingTime = 60 });
             run.Shows("PopupArenaResult");
             Press(Out);
@@ -167,6 +171,7 @@ public class DungeonJobTests
             EnterMission(run, "BossAnnihilation", "A10_NAME_004");
             run.Entered<BossAnnihilationController>();
 
+            run.Enters(77, "Rival");
             run.Servers.Push((ServerEventName)SEBTypeCode.BossAnnihilationStart, new SEBBossAnnihilationStartEventBody { monster = Monster<PDMonsterInstance>() });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             run.Kill(1001);

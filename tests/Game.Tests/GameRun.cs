@@ -144,6 +144,25 @@ public sealed class GameRun : IDisposable
         StepUntil(() => InGameController.Inst.FindMonster(lnInstanceId) == null && InGameController.Inst.FindMonsterData(lnInstanceId) == null && Hero.dailyMonsterKillCount == nDailyKills + 1);
     }
 
+    /// <summary>Another hero comes where the hero is, as the server tells it: frames until it is made.</summary>
+    public void Enters(int nAccountHeroId, string sName)
+    {
+        PDAccountHero other = AccountHero();
+        other.accountHeroId = nAccountHeroId;
+        other.name = sName;
+        other.position = new PDVector3(2, 0, 2);
+        Servers.Push(ServerEventName.HeroEnter, new SEBHeroEnterEventBody { accountHero = other });
+        StepUntil(() => InGameController.Inst.FindHero(nAccountHeroId) != null);
+    }
+
+    /// <summary>Another hero killed by the hero, as the server tells it after the hero's hits: frames until it lies dead.</summary>
+    public void KillHero(int nAccountHeroId)
+    {
+        PDHitResult hit = new PDHitResult { attacker = new PDHeroAttacker { type = 1, accountHeroId = Hero.CharacterAccountId }, damage = 200, hpDamage = 200, position = new PDVector3(), removedAbnormalStateEffects = new long[0] };
+        Servers.Push((ServerEventName)(1 + GameSE.HeroHit), new SEBHeroHitEventBody { accountHeroId = nAccountHeroId, hp = 0, maxHP = 200, hitResult = hit, killer = new PDHeroKiller { type = 1, accountHeroId = Hero.CharacterAccountId, name = Hero.Name } });
+        StepUntil(() => InGameController.Inst.FindHero(nAccountHeroId).Dead);
+    }
+
     /// <summary>A clear's four reward cards: the data's reward items, which a new hero lacks.</summary>
     public static PDPickEntry[] Picks()
     {
