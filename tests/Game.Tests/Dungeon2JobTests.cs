@@ -37,7 +37,7 @@ public class Dungeon2JobTests
             run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_MEMBER_POINT_CHANGED, new SEBTeamBattlefieldMemberPointChangedEventBody { id = nId, killCount = 1, point = 10 });
             run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_COMPLETE, new SEBTeamBattlefieldCompletedEventBody { winnerTeamNo = 1, point = 10, hp = 200, level = 1 });
             run.Shows("DisplayTeamBattleFieldWin");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -49,10 +49,10 @@ public class Dungeon2JobTests
         {
             EnterMission(run, "Display7" + Missions + "GuildBattleField");
             run.StepUntil(() => Toasted("A10_TXT_197"));
-            Press(Training + "PopupBackground/ButtonClose");
+            Tap(Training + "PopupBackground/ButtonClose");
             UI.OpenGuildPopup();
             Guild guild = MakeGuild(run);
-            Press("Canvas/PanelPopupGuild/PopupBackground/ButtonClose");
+            Tap("Canvas/PanelPopupGuild/PopupBackground/ButtonClose");
             run.Steps(1); // the popup gone
             EnterMission(run, "Display7" + Missions + "GuildBattleField");
             run.Entered<GuildBattlefieldController>();
@@ -64,7 +64,7 @@ public class Dungeon2JobTests
             });
             run.Servers.Push(ServerEventName.GuildBattlefieldCompletedEvent, new SEBGuildBattlefieldCompletedEventBody { winnerGuildId = new Guid(guild.GuildId), winnerGuildName = guild.Name, hp = 200, level = 1 });
             run.Shows("DisplayBattleFieldWin");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -76,19 +76,19 @@ public class Dungeon2JobTests
         {
             const string Page = "Canvas/PanelPopupGuild/PopupBackground/GuildDungeon(Clone)/DisplayGuildDungeon(Clone)/";
             UI.OpenGuildPopup();
-            Press(run.Built("Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)").Find("Toggles/Button2")); // the raid
+            Tap(run.Built("Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)").Find("Toggles/Button2")); // the raid
             run.StepUntil(() => Toasted("A27_TXT_014"));
             MakeGuild(run);
-            Press(run.Built("Canvas/PanelPopupGuild/PopupBackground/GuildManagement(Clone)").Find("Toggles/Button2"));
+            Tap(run.Built("Canvas/PanelPopupGuild/PopupBackground/GuildManagement(Clone)").Find("Toggles/Button2"));
             run.StepUntil(() => !Find(Page + "ButtonEntrance").gameObject.activeSelf); // the list, its current boss the data's
-            Press(Page + "Section3/Scroll View/Viewport/Content/Grid0/GuildBossCard0/ButtonChallenge");
+            Tap(Page + "Section3/Scroll View/Viewport/Content/Grid0/GuildBossCard0/ButtonChallenge");
             run.StepUntil(() => Find(Page + "ButtonEntrance").gameObject.activeSelf);
-            Press(Page + "ButtonEntrance");
+            Tap(Page + "ButtonEntrance");
             run.Entered<GuildDungeonController>();
 
             run.Servers.Push(ServerEventName.GuildDungeonClearEvent, new SEBGuildDungeonClearEventBody { hp = 200, level = 1 });
             run.Shows("DisplayGuildDungeonWin");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -126,7 +126,7 @@ public class Dungeon2JobTests
         using (GameRun run = GameRun.InTown())
         {
             MakeParty(run, 2, "SecretChamber");
-            Press(string.Format(Party, 2) + "Button0");
+            Tap(string.Format(Party, 2) + "Button0");
             run.Entered<SecretDarknessController>();
             Assert.IsType<SecretDarknessView>(InGameController.Inst.ControlledView);
 
@@ -138,7 +138,7 @@ public class Dungeon2JobTests
             Assert.Equal(1, Hero.SecretChamberFloor);
             run.Servers.Push(ServerEventName.SecretChamberClearEvent, new SEBSecretChamberClearEventBody { accountHero = AccountHero(), rewardExp = 10, rewardOwnGold = 10 });
             run.Shows("DisplayGuildDungeonWin");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -149,7 +149,7 @@ public class Dungeon2JobTests
         using (GameRun run = GameRun.InTown())
         {
             MakeParty(run, 3, null);
-            Press(string.Format(Party, 3) + "Button0");
+            Tap(string.Format(Party, 3) + "Button0");
             run.Entered<SkyDungeonController>();
 
             run.Servers.Push(ServerEventName.SkyDungeonPlayStart, new SEBSkyDungeonPlayStartEventBody { monsters = new PDSkyDungeonMonsterInstance[0] });
@@ -161,7 +161,7 @@ public class Dungeon2JobTests
             run.Servers.Push(ServerEventName.SkyDungeonClear, new SEBSkyDungeonClearEventBody { accountHero = AccountHero(), clearGrade = 1, rewardRunePiece = new PDItemReward { itemId = 1, count = 1 }, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
             run.Pick(1);
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -180,7 +180,7 @@ public class Dungeon2JobTests
             run.Servers.Push(ServerEventName.TradeShipClearEvent, new SEBTradeShipClearEventBody { accountHero = AccountHero(), point = 5, randomRewardItemId = 1, randomRewardItemCount = 1 });
             run.Shows("DisplayTrainingWin");
             Assert.Equal(1, Config.instance.DailyActiveEntryList.Single(e => e.ObjectType == (int)DailyActiveEntryObjectType.TRADESHIP).CurrentObjectCount);
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -191,7 +191,7 @@ public class Dungeon2JobTests
         using (GameRun run = GameRun.InTown())
         {
             UI.OpenTrainingPopup(1);
-            Press(Training + "PopupBackground/Display1/Button");
+            Tap(Training + "PopupBackground/Display1/Button");
             run.Entered<ActualTrainingController>();
 
             run.Servers.Push(ServerEventName.ACTUAL_TRAINING_DATE_CHANGE, new SEBActualTrainingDateChangeEventBody { remainingTime = 300, turn = 1 });
@@ -202,8 +202,8 @@ public class Dungeon2JobTests
 
             // the day's time used up, a paid turn costs more diamonds than a new hero has
             UI.OpenTrainingPopup(1);
-            Press(Training + "PopupBackground/Display1/Button");
-            Press("Canvas2/Modal Panel/Model Dialogue Panel/Button Panel/Button1");
+            Tap(Training + "PopupBackground/Display1/Button");
+            Tap("Canvas2/Modal Panel/Model Dialogue Panel/Button Panel/Button1");
             run.StepUntil(() => Toasted("A10_TXT_186"));
             run.Steps(30);
             Assert.IsType<TownController>(InGameController.Inst);
@@ -238,17 +238,17 @@ public class Dungeon2JobTests
     static void EnterMission(GameRun run, string sCard)
     {
         UI.OpenTrainingPopup(int.Parse(sCard.Substring("Display".Length, 1)));
-        Press(Training + "PopupBackground/" + sCard + "/ImagePrev");
+        Tap(Training + "PopupBackground/" + sCard + "/ImagePrev");
         run.Built(Training + "Popup/EnterPopup");
-        Press(Training + "Popup/EnterPopup/Button");
+        Tap(Training + "Popup/EnterPopup/Button");
     }
 
     /// <summary>A guild of the hero's own, its name typed and established on the open guild popup's page for those without one.</summary>
     static Guild MakeGuild(GameRun run)
     {
         Transform page = run.Built("Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)/DisplayGuildEstablish(Clone)");
-        page.Find("Display/ImageBg/InputField").GetComponent<InputField>().text = "Falcons";
-        Press(page.Find("ButtonEstablish"));
+        Shown<InputField>(page.Find("Display/ImageBg/InputField")).text = "Falcons";
+        Tap(page.Find("ButtonEstablish"));
         run.StepUntil(() => Hero.Guild != null);
         run.Steps(30);
         return Hero.Guild;

@@ -27,10 +27,10 @@ public class DungeonJobTests
         using (GameRun run = GameRun.InTown())
         {
             UI.OpenDungeonPopup();
-            Press(Dungeon + "PopupBackground/Display0/Dungeon/Scroll View/List/Grid0/Card1/ImagePrev");
+            Tap(Dungeon + "PopupBackground/Display0/Dungeon/Scroll View/List/Grid0/Card1/ImagePrev");
             Transform popup = run.Built(Dungeon + "Popup/PopupStory");
             run.Steps(30); // the difficulty the reply selects asks again
-            Press(popup.Find("Buttons/Button1"));
+            Tap(popup.Find("Buttons/Button1"));
             run.Entered<DungeonController>();
 
             AsksBeforeLeaving();
@@ -46,7 +46,7 @@ public class DungeonJobTests
             Assert.Equal(hero.level, Hero.Level);
             Assert.Equal(1, Config.instance.ContinentList[1].StoryDungeonList[0].StoryDungeonDifficultyList.Find(d => d.Difficulty == Hero.StoryDungeonDifficultyLevel).StoryDungeonClearGradeId);
             run.Pick(1);
-            Press(Out);
+            Tap(Out);
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonExit, new SEBStoryDungeonExitEventBody());
             run.BackInTown();
         }
@@ -67,7 +67,7 @@ public class DungeonJobTests
             run.Servers.Push(ServerEventName.ExpDungeonClear, new SEBExpDungeonClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
             run.Pick(0);
-            Press(Out);
+            Tap(Out);
             run.Servers.Push(ServerEventName.ExpDungeonExit, new SEBExpDungeonExitEventBody());
             run.BackInTown();
         }
@@ -89,7 +89,7 @@ public class DungeonJobTests
             run.Servers.Push(ServerEventName.GoldDungeonClearEvent, new SEBGoldDungeonClearEventBody());
             // its clear plays the clear's music and closes its own popup; Out then leaves without asking
             run.StepUntil(() => SoundController.Instance.PlayingBGMKey == "BGM_A_DungeonClear");
-            Press(Out);
+            Tap(Out);
             Assert.False(Find("Canvas/PanelInDungeon/PopupAlert").gameObject.activeSelf);
             run.Servers.Push(ServerEventName.GoldDungeonExitEvent, new SEBGoldDungeonExitEventBody());
             run.BackInTown();
@@ -106,7 +106,7 @@ public class DungeonJobTests
             run.StepUntil(() => Find(Training + "PopupBackground/Display5/Section0/ImageBanner/TextTopRecord/TextFloor").GetComponent<Text>().text == "0");
             // nothing cleared yet: nothing to sweep
             Assert.False(Find(Training + "PopupBackground/Display5/ButtonClear").GetComponent<Button>().interactable);
-            Press(Training + "PopupBackground/Display5/ButtonChallenge");
+            Tap(Training + "PopupBackground/Display5/ButtonChallenge");
             run.Entered<AbyssTowerController>();
 
             run.Servers.Push((ServerEventName)ServerEventSubCode.ABYSS_TOWER_START, new SEBAbyssTowerStartEventBody { monsters = new[] { Monster<PDMonsterInstance>() } });
@@ -115,7 +115,7 @@ public class DungeonJobTests
             run.Servers.Push((ServerEventName)ServerEventSubCode.ABYSS_TOWER_CLEAR, new SEBAbyssTowerClearEventBody { ownGold = 10, starEssense = 1 });
             run.Shows("DisplayTowerClear");
             Assert.Equal(1, Hero.AbyssTowerFloor);
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -136,7 +136,7 @@ public class DungeonJobTests
             run.Kill(1001);
             run.Servers.Push((ServerEventName)ServerEventSubCode.ANKOU_TOMB_CLEAR, new SEBAnkouTombClearEventBody { accountHero = AccountHero(), point = 10, randomRewardItemId = 2701, randomRewardItemCount = 1 });
             run.Shows("DisplayTrainingWin");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -158,7 +158,7 @@ public class DungeonJobTests
             Assert.Equal(1, InGameController.Inst.FindPlayer().ContinuousKillCount);
             run.Servers.Push((ServerEventName)ServerEventBodyName.SEB_ARENA_VICTORY, new SEBArenaVictoryEventBody { hp = 200, level = 1, point = 5, winnerBuffRemainingTime = 60 });
             run.Shows("PopupArenaResult");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -177,7 +177,7 @@ public class DungeonJobTests
             run.Kill(1001);
             run.Servers.Push((ServerEventName)SEBTypeCode.BossAnnihilationClear, new SEBBossAnnihilationClearEventBody { rank = 1, rewardFamePoint = 1, rewardOwnGold = 10, rewards = new PDReward[0] });
             run.Shows("DisplayBossWin");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -201,7 +201,7 @@ public class DungeonJobTests
             run.Servers.Push(ServerEventName.CursedDockClearEvent, new SEBCursedDockClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
             run.Pick(2);
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -221,7 +221,7 @@ public class DungeonJobTests
             run.Servers.Push((ServerEventName)ClientEvent.CLIENT_EVENT_SERVER_EVENTCODE_FALLENCITY_CLEAR, new SEBFallenCityClearEventBody { accountHero = AccountHero(), pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
             run.Pick(3);
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -235,14 +235,14 @@ public class DungeonJobTests
             UI.OpenTrainingPopup();
             TurnOn(Training + "PopupBackground/Toggles/Toggle4");
             run.StepUntil(() => Find(Ranker + "4/ImageInfoBg/TextName").GetComponent<Text>().text == "Rival");
-            Press(Ranker + "5/ButtonChallenge");
+            Tap(Ranker + "5/ButtonChallenge");
             run.StepUntil(() => Toasted("A09_TXT_075"));
-            Press(Ranker + "4/ButtonChallenge");
+            Tap(Ranker + "4/ButtonChallenge");
             run.Entered<FieldOfHonorController>();
 
             run.Servers.Push(ServerEventName.FIELD_OF_HONOR_VICTORY, new SEBFieldOfHonorVictoryEventBody { level = 1, ranking = 9, famePoint = 1, rewardFamePoint = 1 });
             run.Shows("DisplayArenaVictory");
-            Press("Canvas/PanelInDungeon/PanelResult/DisplayArenaVictory/ButtonClose");
+            Tap("Canvas/PanelInDungeon/PanelResult/DisplayArenaVictory/ButtonClose");
             run.BackInTown();
         }
     }
@@ -251,7 +251,7 @@ public class DungeonJobTests
 
     static void TurnOn(string sPath)
     {
-        Find(sPath).GetComponent<Toggle>().isOn = true;
+        Shown<Toggle>(sPath).isOn = true;
     }
 
     /// <summary>The daily dungeon's card, its popup (titled with that key) and its enter button.</summary>
@@ -259,10 +259,10 @@ public class DungeonJobTests
     {
         UI.OpenDungeonPopup();
         TurnOn(Dungeon + "PopupBackground/Toggles/Toggle1");
-        Press(Dungeon + "PopupBackground/Display1/Dungeon/Scroll View/List/Grid0/" + sCard + "/ImagePrev");
+        Tap(Dungeon + "PopupBackground/Display1/Dungeon/Scroll View/List/Grid0/" + sCard + "/ImagePrev");
         Transform popup = run.Built(Dungeon + "Popup/PopupDaily");
         Assert.Equal(Config.instance.Dic[sTitleKey], popup.Find("PopupBackground/ImageTitle/Text").GetComponent<Text>().text);
-        Press(popup.Find("Buttons/Button0"));
+        Tap(popup.Find("Buttons/Button0"));
     }
 
     /// <summary>The training popup's mission, its enter popup (titled with that key) and its enter button.</summary>
@@ -270,10 +270,10 @@ public class DungeonJobTests
     {
         UI.OpenTrainingPopup();
         TurnOn(Training + "PopupBackground/Toggles/Toggle2");
-        Press(sMission + "/ImagePrev");
+        Tap(sMission + "/ImagePrev");
         Transform popup = run.Built(Training + "Popup/EnterPopup");
         Assert.Equal(Config.instance.Dic[sTitleKey], popup.Find("PopupBackground/ImageTitle/Text").GetComponent<Text>().text);
-        Press(popup.Find("Button"));
+        Tap(popup.Find("Button"));
     }
 
     /// <summary>The party dungeon's tab: joined while no party is open (refused), a party made, and started.</summary>
@@ -295,10 +295,10 @@ public class DungeonJobTests
     /// <summary>Out pressed mid-run asks first whether to abandon; cancelled, the run goes on.</summary>
     static void AsksBeforeLeaving()
     {
-        Press(Out);
+        Tap(Out);
         Assert.True(Find("Canvas/PanelInDungeon/PopupAlert").gameObject.activeSelf);
         Assert.Equal(Config.instance.Dic["A28_TXT_086"], Find(Alert + "Display/Text").GetComponent<Text>().text);
-        Press(Alert + "ButtonCancel");
+        Tap(Alert + "ButtonCancel");
         Assert.False(Find("Canvas/PanelInDungeon/PopupAlert").gameObject.activeSelf);
     }
 
