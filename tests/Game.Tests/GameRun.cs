@@ -4,7 +4,9 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 
+using ClientCommon;
 using ClientCommon.PacketData;
+using ClientCommon.ServerEventBody;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -129,6 +131,55 @@ public sealed class GameRun : IDisposable
     public void Shows(string sResult)
     {
         Built("Canvas/PanelInDungeon/PanelResult/" + sResult);
+    }
+
+    /// <summary>The monster killed, as the server tells it after the hero's hits: the last hit (no hp left) and the kill; frames until the monster and its data are gone and the kill counted.</summary>
+    public void Kill(long lnInstanceId)
+    {
+        int nDailyKills = Hero.dailyMonsterKillCount;
+        CMonsterObject monster = InGameController.Inst.FindMonster(lnInstanceId);
+        Mob mob = monster.MobData;
+        Servers.Push((ServerEventName)(1 + GameSE.MonsterHit), new SEBMonsterHitEventBody { monsterInstanceId = lnInstanceId, hp = 0, maxHP = mob.MaxHP, hitResult = new PDHitResult { attacker = new PDHeroAttacker { type = 1, accountHeroId = Hero.CharacterAccountId }, damage = mob.Hp, hpDamage = mob.Hp, position = new PDVector3(), removedAbnormalStateEffects = new long[0] } });
+        Servers.Push((ServerEventName)(1 + GameSE.MonsterKill), new SEBMonsterKillEventBody { monsterId = mob.MonsterId, isBoss = monster.isBoss });
+        StepUntil(() => InGameController.Inst.FindMonster(lnInstanceId) == null && InGameController.Inst.FindMonsterData(lnInstanceId) == null && Hero.dailyMonsterKillCount == nDailyKills + 1);
+    }
+
+    /// <summary>Another hero comes where the hero is, as the server tells it: frames until it is made.</summary>
+    public void Enters(int nAccountHeroId, string sName)
+    {
+        PDAccountHero other = AccountHero();
+        other.accountHeroId = nAccountHeroId;
+        other.name = sName;
+        other.position = new PDVector3(2, 0, 2);
+        Servers.Push(ServerEventName.HeroEnter, new SEBHeroEnterEventBody { accountHero = other });
+        StepUntil(() => InGameController.Inst.FindHero(nAccountHeroId) != null);
+    }
+
+    /// <summary>Another hero killed by the hero, as the server tells it after the hero's hits: frames until it lies dead.</summary>
+    public void KillHero(int nAccountHeroId)
+    {
+        PDHitResult hit = new PDHitResult { attacker = new PDHeroAttacker { type = 1, accountHeroId = Hero.CharacterAccountId }, damage = 200, hpDamage = 200, position = new PDVector3(), removedAbnormalStateEffects = new long[0] };
+        Servers.Push((ServerEventName)(1 + GameSE.HeroHit), new SEBHeroHitEventBody { accountHeroId = nAccountHeroId, hp = 0, maxHP = 200, hitResult = hit, killer = new PDHeroKiller { type = 1, accountHeroId = Hero.CharacterAccountId, name = Hero.Name } });
+        StepUntil(() => InGameController.Inst.FindHero(nAccountHeroId).Dead);
+    }
+
+    /// <summary>A clear's four reward cards: the data's reward items, which a new hero lacks.</summary>
+    public static PDPickEntry[] Picks()
+    {
+        return new[] { 2701, 2702, 2703, 2704 }.Select(n => new PDPickEntry { itemId = n }).ToArray();
+    }
+
+    /// <summary>A card of the clear's popup picked once the cards may be: frames until it has turned to one of the items offered, now in the bag.</summary>
+    public void Pick(int nCard)
+    {
+        Transform card = Find("Canvas/PanelInDungeon/PanelResult/NewDisplayDungeonWin/PopupBackground/Toggles/Toggle" + nCard + "/Toggle");
+        Toggle toggle = card.GetComponent<Toggle>();
+        StepUntil(() => toggle.interactable && card.gameObject.activeInHierarchy);
+        Shown<Toggle>(card).isOn = true;
+        StepUntil(() => !toggle.interactable && card.Find("ImageOpen").gameObject.activeSelf);
+        Item item = Config.instance.ItemList.Find(i => i.Name == card.Find("ImageItem/Text").GetComponent<Text>().text);
+        Assert.Contains(item.ItemId, Picks().Select(p => p.itemId));
+        Assert.True(Hero.GetItemCount(item.ItemId) > 0);
     }
 
     public static GameUI UI
