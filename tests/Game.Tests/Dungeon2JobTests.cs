@@ -29,11 +29,15 @@ public class Dungeon2JobTests
             run.Entered<TeamBattlefieldController>();
 
             int nId = AccountHero().accountHeroId;
-            run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_START, new SEBTeamBattlefieldStartEventBody { members = new[] { new PDTeamBattlefieldMember { id = nId, name = "Newhero", teamNo = 1 } } });
+            run.Enters(77, "Rival");
+            run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_START, new SEBTeamBattlefieldStartEventBody { members = new[] { new PDTeamBattlefieldMember { id = nId, name = "Newhero", teamNo = 1 }, new PDTeamBattlefieldMember { id = 77, name = "Rival", teamNo = 2 } } });
+            run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_BATTLESTART, new SEBTeamBattlefieldBattleStartEventBody());
+            run.StepUntil(() => InGameController.Inst.FindHero(77).CompareTag("Mob")); // the other team's hero a target
+            run.KillHero(77);
             run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_MEMBER_POINT_CHANGED, new SEBTeamBattlefieldMemberPointChangedEventBody { id = nId, killCount = 1, point = 10 });
             run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_COMPLETE, new SEBTeamBattlefieldCompletedEventBody { winnerTeamNo = 1, point = 10, hp = 200, level = 1 });
             run.Shows("DisplayTeamBattleFieldWin");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -45,8 +49,11 @@ public class Dungeon2JobTests
         {
             EnterMission(run, "Display7" + Missions + "GuildBattleField");
             run.StepUntil(() => Toasted("A10_TXT_197"));
-            UI.OnCloseTrainingPopup();
+            Tap(Training + "PopupBackground/ButtonClose");
+            UI.OpenGuildPopup();
             Guild guild = MakeGuild(run);
+            Tap("Canvas/PanelPopupGuild/PopupBackground/ButtonClose");
+            run.Steps(1); // the popup gone
             EnterMission(run, "Display7" + Missions + "GuildBattleField");
             run.Entered<GuildBattlefieldController>();
 
@@ -57,7 +64,7 @@ public class Dungeon2JobTests
             });
             run.Servers.Push(ServerEventName.GuildBattlefieldCompletedEvent, new SEBGuildBattlefieldCompletedEventBody { winnerGuildId = new Guid(guild.GuildId), winnerGuildName = guild.Name, hp = 200, level = 1 });
             run.Shows("DisplayBattleFieldWin");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -69,50 +76,48 @@ public class Dungeon2JobTests
         {
             const string Page = "Canvas/PanelPopupGuild/PopupBackground/GuildDungeon(Clone)/DisplayGuildDungeon(Clone)/";
             UI.OpenGuildPopup();
-            Guilds.OpenGuild(30);
+            Tap(run.Built("Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)").Find("Toggles/Button2")); // the raid
             run.StepUntil(() => Toasted("A27_TXT_014"));
-            UI.OnCloseGuildPopup();
-            run.Steps(1);
             MakeGuild(run);
-            UI.OpenGuildPopup();
-            Guilds.OpenGuild(30);
+            Tap(run.Built("Canvas/PanelPopupGuild/PopupBackground/GuildManagement(Clone)").Find("Toggles/Button2"));
             run.StepUntil(() => !Find(Page + "ButtonEntrance").gameObject.activeSelf); // the list, its current boss the data's
-            Press(Page + "Section3/Scroll View/Viewport/Content/Grid0/GuildBossCard0/ButtonChallenge");
+            Tap(Page + "Section3/Scroll View/Viewport/Content/Grid0/GuildBossCard0/ButtonChallenge");
             run.StepUntil(() => Find(Page + "ButtonEntrance").gameObject.activeSelf);
-            Press(Page + "ButtonEntrance");
+            Tap(Page + "ButtonEntrance");
             run.Entered<GuildDungeonController>();
 
             run.Servers.Push(ServerEventName.GuildDungeonClearEvent, new SEBGuildDungeonClearEventBody { hp = 200, level = 1 });
             run.Shows("DisplayGuildDungeonWin");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
 
     [Fact]
-    public void PartyDungeonRoomIsRefusedWithoutAPartyThenMadeJoinedReadiedHandedOverAndLeft()
+    public void PartyDungeonRoomIsMadeJoinedByTwoMatesRefusedToStartTillBothAreReadyThenStarted()
     {
         using (GameRun run = GameRun.InTown())
         {
             MakeParty(run, 2, "SecretChamber");
             Assert.Equal(2801, Hero.InDungeonInfo.PartyInstanceId);
 
-            PDAccountHero mate = AccountHero();
-            mate.accountHeroId = 2;
-            mate.name = "Mate";
-            run.Servers.Push(ServerEventName.HeroEnter, new SEBHeroEnterEventBody { accountHero = mate });
             DungeonParty party = Config.instance.SecretChamber.DungeonPartyList[0];
-            run.StepUntil(() => party.MemberList.Count == 2);
+            for (int nId = 2; nId <= 3; nId++)
+            {
+                PDAccountHero mate = AccountHero();
+                mate.accountHeroId = nId;
+                mate.name = "Mate" + nId;
+                run.Servers.Push(ServerEventName.HeroEnter, new SEBHeroEnterEventBody { accountHero = mate });
+                run.StepUntil(() => party.MemberList.Count == nId);
+            }
             run.Servers.Push(ServerEventName.PartyDungeonMemberReadyChanged, new SEBPartyDungeonMemberReadyChangedEventBody { memberId = 2, ready = true });
             run.StepUntil(() => party.MemberList[1].partyDungeonReady);
-            run.Servers.Push(ServerEventName.PartyDungeonMasterChanged, new SEBPartyDungeonMasterChangedEventBody { masterId = 2 });
-            run.StepUntil(() => party.MasterId == 2);
-
-            Press(string.Format(Party, 2) + "Button1"); // leave
-            run.StepUntil(() => Hero.InDungeonInfo.PartyInstanceId == 0);
-            run.BackInTown();
-            Assert.False(Hero.IsDungeonParty);
-            Assert.Equal(PlayerLocation.Town, Hero.InDungeonInfo.Location);
+            Tap(string.Format(Party, 2) + "Button0"); // start, a mate not ready
+            run.StepUntil(() => Toasted("A07_TXT_091"));
+            run.Servers.Push(ServerEventName.PartyDungeonMemberReadyChanged, new SEBPartyDungeonMemberReadyChangedEventBody { memberId = 3, ready = true });
+            run.StepUntil(() => party.MemberList[2].partyDungeonReady);
+            Tap(string.Format(Party, 2) + "Button0");
+            run.Entered<SecretDarknessController>();
         }
     }
 
@@ -122,7 +127,7 @@ public class Dungeon2JobTests
         using (GameRun run = GameRun.InTown())
         {
             MakeParty(run, 2, "SecretChamber");
-            Press(string.Format(Party, 2) + "Button0");
+            Tap(string.Format(Party, 2) + "Button0");
             run.Entered<SecretDarknessController>();
             Assert.IsType<SecretDarknessView>(InGameController.Inst.ControlledView);
 
@@ -134,7 +139,7 @@ public class Dungeon2JobTests
             Assert.Equal(1, Hero.SecretChamberFloor);
             run.Servers.Push(ServerEventName.SecretChamberClearEvent, new SEBSecretChamberClearEventBody { accountHero = AccountHero(), rewardExp = 10, rewardOwnGold = 10 });
             run.Shows("DisplayGuildDungeonWin");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -145,17 +150,19 @@ public class Dungeon2JobTests
         using (GameRun run = GameRun.InTown())
         {
             MakeParty(run, 3, null);
-            Press(string.Format(Party, 3) + "Button0");
+            Tap(string.Format(Party, 3) + "Button0");
             run.Entered<SkyDungeonController>();
 
             run.Servers.Push(ServerEventName.SkyDungeonPlayStart, new SEBSkyDungeonPlayStartEventBody { monsters = new PDSkyDungeonMonsterInstance[0] });
             PDSkyDungeonMonsterInstance boss = new PDSkyDungeonMonsterInstance { instanceId = 1001, monsterId = 1, monsterCharacterId = 1, nameKey = "MONSTER_NAME_0001", level = 1, hp = 100, maxHP = 100, moveSpeed = 1, scale = 1, position = new PDVector3(1, 0, 1), spawnedPosition = new PDVector3(1, 0, 1) };
             run.Servers.Push(ServerEventName.SkyDungeonBossBattleStart, new SEBSkyDungeonBossBattleStartEventBody { monsters = new[] { boss } });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
-            PDPickEntry pick = new PDPickEntry { type = 2, itemId = 1 };
-            run.Servers.Push(ServerEventName.SkyDungeonClear, new SEBSkyDungeonClearEventBody { accountHero = AccountHero(), clearGrade = 1, rewardRunePiece = new PDItemReward { itemId = 1, count = 1 }, pickEntries = new[] { pick, pick, pick, pick } });
+            run.StepUntil(() => UI.IsMovable); // the boss's entrance played
+            run.Kill(1001);
+            run.Servers.Push(ServerEventName.SkyDungeonClear, new SEBSkyDungeonClearEventBody { accountHero = AccountHero(), clearGrade = 1, rewardRunePiece = new PDItemReward { itemId = 1, count = 1 }, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
-            Press(Out);
+            run.Pick(1);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -174,7 +181,7 @@ public class Dungeon2JobTests
             run.Servers.Push(ServerEventName.TradeShipClearEvent, new SEBTradeShipClearEventBody { accountHero = AccountHero(), point = 5, randomRewardItemId = 1, randomRewardItemCount = 1 });
             run.Shows("DisplayTrainingWin");
             Assert.Equal(1, Config.instance.DailyActiveEntryList.Single(e => e.ObjectType == (int)DailyActiveEntryObjectType.TRADESHIP).CurrentObjectCount);
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -185,7 +192,7 @@ public class Dungeon2JobTests
         using (GameRun run = GameRun.InTown())
         {
             UI.OpenTrainingPopup(1);
-            Press(Training + "PopupBackground/Display1/Button");
+            Tap(Training + "PopupBackground/Display1/Button");
             run.Entered<ActualTrainingController>();
 
             run.Servers.Push(ServerEventName.ACTUAL_TRAINING_DATE_CHANGE, new SEBActualTrainingDateChangeEventBody { remainingTime = 300, turn = 1 });
@@ -196,8 +203,8 @@ public class Dungeon2JobTests
 
             // the day's time used up, a paid turn costs more diamonds than a new hero has
             UI.OpenTrainingPopup(1);
-            Press(Training + "PopupBackground/Display1/Button");
-            Press("Canvas2/Modal Panel/Model Dialogue Panel/Button Panel/Button1");
+            Tap(Training + "PopupBackground/Display1/Button");
+            Tap("Canvas2/Modal Panel/Model Dialogue Panel/Button Panel/Button1");
             run.StepUntil(() => Toasted("A10_TXT_186"));
             run.Steps(30);
             Assert.IsType<TownController>(InGameController.Inst);
@@ -205,7 +212,7 @@ public class Dungeon2JobTests
     }
 
     [Fact]
-    public void GouthanMineIsEnteredAMineralMinedToItsEndAndLeft()
+    public void GouthanMineIsEnteredItsMineralsTappedAndMinedUntilTheDaysCountIsUsedUpAndLeft()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -213,14 +220,22 @@ public class Dungeon2JobTests
             Press(Training + "PopupBackground/Display3/Button");
             run.Entered<GouthanMineController>();
 
-            run.Servers.Push(ServerEventName.GouthanMineMineralAdd, new SEBGouthanMineMineralAddEventBody { mineralInsts = new[] { new PDGouthanMineMineralInstance { arrangeId = 1, instanceId = 5 } } });
-            Transform crater = null;
-            run.StepUntil(() => (crater = GameObject.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == "Crater_0001_5")) != null);
+            // 광물마다 구덩이를 눌러 캔다, 그날의 수를 다 쓰면 거절된다 (each mineral's crater tapped and mined; once the day's count is used up, refused)
             int nCount = Config.instance.GameConfig.GouthanMineMiningCount;
-            InGameController.Inst.FindPlayer().CollectSmoke(crater, 1, 5); // the hero taps the mineral, near enough to mine
-            run.StepUntil(() => Config.instance.GameConfig.GouthanMineMiningCount == nCount - 1);
-            Assert.Equal(10, Hero.OwnGold);
-            Assert.False(crater.GetChild(0).gameObject.activeSelf);
+            Transform crater = null;
+            for (int i = 0; i <= nCount; i++)
+            {
+                string sName = "Crater_0001_" + (5 + i);
+                run.Servers.Push(ServerEventName.GouthanMineMineralAdd, new SEBGouthanMineMineralAddEventBody { mineralInsts = new[] { new PDGouthanMineMineralInstance { arrangeId = 1, instanceId = 5 + i } } });
+                run.StepUntil(() => (crater = GameObject.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == sName)) != null);
+                run.TapInWorld(crater.position); // near enough to mine
+                if (i < nCount)
+                    run.StepUntil(() => !crater.GetChild(0).gameObject.activeSelf);
+            }
+            run.StepUntil(() => Toasted("A10_TXT_146"));
+            Assert.Equal(0, Config.instance.GameConfig.GouthanMineMiningCount);
+            Assert.Equal(10 * nCount, Hero.OwnGold);
+            Assert.True(crater.GetChild(0).gameObject.activeSelf);
             Press(Out);
             run.BackInTown();
         }
@@ -228,34 +243,27 @@ public class Dungeon2JobTests
 
     // -- the shared steps --
 
-    static PopupGuildControl Guilds
-    {
-        get { return GameObject.FindObjectOfType<PopupGuildControl>(); }
-    }
-
     /// <summary>The training popup's page, the mission's card, its enter popup (when its info has come) and its enter button.</summary>
     static void EnterMission(GameRun run, string sCard)
     {
         UI.OpenTrainingPopup(int.Parse(sCard.Substring("Display".Length, 1)));
-        Press(Training + "PopupBackground/" + sCard + "/ImagePrev");
+        Tap(Training + "PopupBackground/" + sCard + "/ImagePrev");
         run.Built(Training + "Popup/EnterPopup");
-        Press(Training + "Popup/EnterPopup/Button");
+        Tap(Training + "Popup/EnterPopup/Button");
     }
 
-    /// <summary>A guild of the hero's own, made on the guild popup's page for those without one.</summary>
+    /// <summary>A guild of the hero's own, its name typed and established on the open guild popup's page for those without one.</summary>
     static Guild MakeGuild(GameRun run)
     {
-        UI.OpenGuildPopup();
-        Guilds.OpenGuild(10);
-        UI.SendGuildCreate("Guild One", true);
+        Transform page = run.Built("Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)/DisplayGuildEstablish(Clone)");
+        Shown<InputField>(page.Find("Display/ImageBg/InputField")).text = "Falcons";
+        Tap(page.Find("ButtonEstablish"));
         run.StepUntil(() => Hero.Guild != null);
         run.Steps(30);
-        UI.OnCloseGuildPopup();
-        run.Steps(1); // the popup gone
         return Hero.Guild;
     }
 
-    /// <summary>The dungeon popup's party page (of that kind): joined while no party is open (refused), then a party made.</summary>
+    /// <summary>The dungeon popup's party page (of that kind): its join button off while no party is open, then a party made.</summary>
     static void MakeParty(GameRun run, int nPage, string sKind)
     {
         string sButtons = string.Format(Party, nPage);
@@ -264,8 +272,7 @@ public class Dungeon2JobTests
         if (sKind != null)
             Find("Canvas/PanelPopupDungeon/PopupBackground/Display2/Dungeon/Scroll View/List/" + sKind).GetComponent<Toggle>().isOn = true;
         run.Steps(30); // the party list
-        Press(sButtons + "Button0");
-        run.StepUntil(() => Toasted("A07_TXT_085"));
+        Assert.False(Find(sButtons + "Button0").GetComponent<Button>().enabled);
         Press(sButtons + "Button1");
         Press("Canvas/PanelPopupDungeon/Popup/PopupParty/PopupBackground/Button");
         run.StepUntil(() => Hero.IsDungeonParty);
