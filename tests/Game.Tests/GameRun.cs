@@ -227,6 +227,15 @@ public sealed class GameRun : IDisposable
         pressed.onClick.Invoke();
     }
 
+    /// <summary>A tap in the world: the finger down for a frame on the touch panel, where the point shows on the screen.</summary>
+    public void TapInWorld(Vector3 position)
+    {
+        Vector3 screen = Camera.main.WorldToScreenPoint(position);
+        Input.Press(GameObject.Find("PanelTouch"), screen.x, screen.y);
+        Steps(1);
+        Input.Release();
+    }
+
     /// <summary>The control at the path as the player sees it: shown and enabled, or the test fails.</summary>
     public static T Shown<T>(string sPath) where T : Selectable
     {
