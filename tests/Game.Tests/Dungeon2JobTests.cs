@@ -122,7 +122,7 @@ public class Dungeon2JobTests
     }
 
     [Fact]
-    public void SecretChamberIsStartedOnItsDarkFloorGoesUpToTheIceFloorIsClearedAndLeft()
+    public void SecretChamberIsStartedOnItsDarkFloorGoesThroughAPortalFoundToLeadToFloorThreeTheLavaFloorIsClearedAndLeft()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -132,11 +132,15 @@ public class Dungeon2JobTests
             Assert.IsType<SecretDarknessView>(InGameController.Inst.ControlledView);
 
             run.Servers.Push(ServerEventName.SecretChamberPlayStartEvent, new SEBSecretChamberPlayStartEventBody());
-            run.Steps(10);
-            SecretChamberFloorPortal portal = Config.instance.SecretChamber.SecretChamberFloorList[0].SecretChamberFloorPortalList[0];
-            InGameController.Inst.FindPlayer().playerControl.AutoMoveTarget(0, new Vector3(portal.XPosition, portal.YPosition, portal.ZPosition)); // into the portal to the floor above
-            run.Entered<SecretIceController>();
-            Assert.Equal(1, Hero.SecretChamberFloor);
+            // the floor's third portal found to lead past floor 2 to floor 3: it shows green where it stands
+            SecretChamberFloorPortal portal = Config.instance.SecretChamber.SecretChamberFloorList[0].SecretChamberFloorPortalList[2];
+            Vector3 position = new Vector3(portal.XPosition, portal.YPosition, portal.ZPosition);
+            run.Servers.Push(ServerEventName.SecretChamberPortalExploredEvent, new SEBSecretChamberPortalExploredEventBody { floor = 1, portalId = portal.PortalId, linkedFloor = 3 });
+            run.StepUntil(() => Find("tr_portal_01_Green:02").position == position);
+            InGameController.Inst.FindPlayer().playerControl.AutoMoveTarget(0, position); // into it
+            run.Entered<SecretLavaController>();
+            Assert.IsType<SecretLavaView>(InGameController.Inst.ControlledView);
+            Assert.Equal(2, Hero.SecretChamberFloor); // floor 3, counted from 0
             run.Servers.Push(ServerEventName.SecretChamberClearEvent, new SEBSecretChamberClearEventBody { accountHero = AccountHero(), rewardExp = 10, rewardOwnGold = 10 });
             run.Shows("DisplayGuildDungeonWin");
             Tap(Out);

@@ -240,6 +240,11 @@ public class DungeonJobTests
             Tap(Ranker + "4/ButtonChallenge");
             run.Entered<FieldOfHonorController>();
 
+            // the rival challenged (the data's 2701) made as the opponent, who opens the match with its skill
+            CPvpUserObject rival = null;
+            run.StepUntil(() => (rival = InGameController.Inst.FindHero(2701) as CPvpUserObject) != null && rival.Attack);
+            Assert.Equal("Rival", rival.AccountHeroData.Name);
+            run.KillHero(2701);
             run.Servers.Push(ServerEventName.FIELD_OF_HONOR_VICTORY, new SEBFieldOfHonorVictoryEventBody { level = 1, ranking = 9, famePoint = 1, rewardFamePoint = 1 });
             run.Shows("DisplayArenaVictory");
             Tap("Canvas/PanelInDungeon/PanelResult/DisplayArenaVictory/ButtonClose");
