@@ -6,6 +6,7 @@ using static GameRun;
 public class ShopJobTests
 {
     const string Buy = "PopupEquipmentInfo/EquipmentInfo/ImageItemInfo/Buttons/ButtonBuy";
+    const string Reward = "Canvas/PanelPopupReward/PopupBackground/";
 
     [Fact]
     public void AProductIsBoughtInEachShopAndTooLittleGoldShowsWhereToEarnIt()
@@ -77,7 +78,7 @@ public class ShopJobTests
     }
 
     [Fact]
-    public void AVipGiftPackALevelUpPackageALoginAndADay30RewardAreTaken()
+    public void AVipGiftPackALevelUpPackageADay30AHeroLevelALoginAndADailyAccessRewardAreTaken()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -103,9 +104,24 @@ public class ShopJobTests
             run.StepUntil(() => Find("Canvas/PanelPopupReward/PopupBackground/Displays/Display1/ImageReward/ButtonGetReward") != null);
             Tap("Canvas/PanelPopupReward/PopupBackground/Displays/Display1/ImageReward/ButtonGetReward");
             run.StepUntil(() => Config.instance.Day30RewardEvent.Day30RewardList[0].IsRewarded);
-            Shown<Toggle>("Canvas/PanelPopupReward/PopupBackground/Toggles/Toggle5").isOn = true;
-            Tap("Canvas/PanelPopupReward/PopupBackground/Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/ButtonGetItem");
+
+            // the hero-level reward: the hero's gold and powder are the reply's totals
+            Shown<Toggle>(Reward + "Toggles/Toggle3").isOn = true;
+            Tap(Reward + "Displays/Display3/ImageBackground/ImageItems/Scroll View/Viewport/Content/List0/ButtonGetItem");
+            run.StepUntil(() => Config.instance.HeroLevelRewardList[0].ReceivedRewardNo == 1);
+            Assert.Equal(new long[] { 100, 1010 }, new long[] { Hero.OwnGold, Hero.MagicPowder });
+            Shown<Toggle>(Reward + "Toggles/Toggle5").isOn = true;
+            Tap(Reward + "Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/ButtonGetItem");
             run.StepUntil(() => Config.instance.AccumulateLoginRewardList[0].ReceivedLoginCount == 1);
+
+            // a hero who has played 11 minutes today: the daily access roulette stops on the reply's reward and toasts it
+            run.StepUntil(() => !Toasted("A08_TXT_034"));
+            Hero.LoginTime = 660;
+            Shown<Toggle>(Reward + "Toggles/Toggle6").isOn = true;
+            Tap(Reward + "Displays/Display6/ImageBackground/ButtonGetReward");
+            run.StepUntil(() => Toasted("A08_TXT_034"));
+            Assert.Equal(1, Config.instance.DailyAccessRewardList[0].ReceivedRewardNo);
+            Assert.Equal("1", Find(Reward + "Displays/Display6/ImageBackground/ImageItems/item0/ImageMask/ImageItems/item9/TextCount").GetComponent<Text>().text);
         }
     }
 
