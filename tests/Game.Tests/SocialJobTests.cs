@@ -161,22 +161,24 @@ public class SocialJobTests
             for (int i = 0; i < firstValues.Length; i++)
             {
                 if (i > 0)
-                    Choose(sPopup + "Toggles/Toggle" + i);
+                    Pick(sPopup + "Toggles/Toggle" + i);
                 run.StepUntil(() => rankers.Count == 2 && Field<long>(rankers[0], "Value") == firstValues[i]);
             }
-            Choose(sPopup + "Toggles/Toggle0");
+            Pick(sPopup + "Toggles/Toggle0");
             run.StepUntil(() => rankers.Count == 2 && Field<long>(rankers[0], "Value") == 9000);
 
-            Press(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard1");
-            Press(sPopup + "Section1/ButtonInquiry");
+            Tap(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard1");
+            Tap(sPopup + "Section1/ButtonInquiry");
             run.Steps(10);
             Assert.Null(Field<PopupDetailControl>(UI, "m_popDetailCtrl"));
 
-            Press(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard0");
-            Press(sPopup + "ButtonCheer");
+            Tap(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard0");
+            Tap(sPopup + "ButtonCheer");
             run.StepUntil(() => Hero.CheerAccountHeroList.Contains(77));
-            Press(sPopup + "Section1/ButtonInquiry");
+            Tap(sPopup + "Section1/ButtonInquiry");
             run.StepUntil(() => Field<PopupDetailControl>(UI, "m_popDetailCtrl") != null);
+            // the detail is the ranker asked for, not the current hero
+            Assert.Equal("Otherhero", Find("Canvas/PanelPopupDetail/PopupBackground/Section1/Info/TextName/Text").GetComponent<Text>().text);
         }
     }
 
@@ -247,6 +249,13 @@ public class SocialJobTests
     {
         IDictionary queues = Field<IDictionary>(GameObject.FindObjectOfType<ToastControl>(), "m_dicQToastPositionDic");
         return ((IEnumerable)queues[ToastPosition.Center]).Cast<object>().Select(toast => Field<string>(toast, "message")).ToList();
+    }
+
+    /// <summary>A toggle the player sees, turned on.</summary>
+    static void Pick(string sPath)
+    {
+        Shown<Toggle>(sPath);
+        Choose(sPath);
     }
 
     static void Type(string sPath, string sText)
