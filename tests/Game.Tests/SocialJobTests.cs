@@ -20,22 +20,22 @@ public class SocialJobTests
             run.Steps(5);
             List<Chat> chats = Field<List<Chat>>(Field<PopupChatControl>(UI, "m_popChatCtrl"), "m_chatMessageList");
             string sPopup = "Canvas/PanelPopupChat/PopupBackground/";
-            Press(sPopup + "ButtonSending");
+            Tap(sPopup + "ButtonSending");
             run.Steps(10);
             Assert.Empty(chats);
 
             Hero.Level = 30;
             foreach (int nChannel in new[] { 5, 1, 2, 3, 4 })
             {
-                Press(sPopup + "ButtonChatTarget");
-                Choose(sPopup + "DropDown/Items/Item" + nChannel);
+                Tap(sPopup + "ButtonChatTarget");
+                Pick(sPopup + "DropDown/Items/Item" + nChannel);
                 if (nChannel == 4)
                 {
                     Type("Canvas/PanelPopupChat/PopupWhisper/PopupBackground/Display/InputNameField", "Otherhero");
-                    Press("Canvas/PanelPopupChat/PopupWhisper/PopupBackground/ButtonApply");
+                    Tap("Canvas/PanelPopupChat/PopupWhisper/PopupBackground/ButtonApply");
                 }
                 Type(sPopup + "InputChat", "hello " + nChannel);
-                Press(sPopup + "ButtonSending");
+                Tap(sPopup + "ButtonSending");
             }
             run.StepUntil(() => chats.Count == 5);
 
@@ -57,16 +57,16 @@ public class SocialJobTests
             string sPopup = "Canvas/PanelPopupPost/PopupBackground/";
             run.StepUntil(() => Field<List<PostMail>>(post, "m_lMailList").Count == 1);
             run.Steps(2);
-            Choose(sPopup + "Display0/ImageView/List/Mail0/ImagePost");
+            Pick(sPopup + "Display0/ImageView/List/Mail0/ImagePost");
             run.StepUntil(() => Field<PostMail>(post, "m_nMail").lMailAttachments.Count == 1);
 
-            Press(sPopup + "Button");
+            Tap(sPopup + "Button");
             run.StepUntil(() => Hero.OwnGold == 1000);
             Assert.True(Field<PostMail>(post, "m_nMail").bReceived);
             Assert.Equal(5, Hero.InventoryList.Find(slot => slot.SlotNo == 2).Count);
 
-            Choose(sPopup + "Display0/ImageView/List/Mail0/Toggle");
-            Press(sPopup + "Buttons/Button1");
+            Pick(sPopup + "Display0/ImageView/List/Mail0/Toggle");
+            Tap(sPopup + "Buttons/Button1");
             run.StepUntil(() => Field<PostMail>(post, "m_nMail") == null);
         }
     }
@@ -82,27 +82,27 @@ public class SocialJobTests
             string sPopup = "Canvas/PanelPopupFriend/";
             run.StepUntil(() => names().SequenceEqual(new[] { "Friendone" }));
 
-            Press(sPopup + "PopupBackground/Buttons/ButtonRecommend");
+            Tap(sPopup + "PopupBackground/Buttons/ButtonRecommend");
             run.StepUntil(() => Field<IList>(friends, "m_recommendFriendList")?.Count == 1);
             run.Steps(2);
-            Choose(sPopup + "PopupRecommendFriend/PopupBackground/Display/Viewport/Content/RecommendFriendItem0/Toggle");
-            Press(sPopup + "PopupRecommendFriend/PopupBackground/ButtonAdd");
+            Pick(sPopup + "PopupRecommendFriend/PopupBackground/Display/Viewport/Content/RecommendFriendItem0/Toggle");
+            Tap(sPopup + "PopupRecommendFriend/PopupBackground/ButtonAdd");
             run.StepUntil(() => names().Contains("Recommended"));
 
             foreach (string sName in new[] { "Otherhero", "Otherhero" })
             {
-                Press(sPopup + "PopupBackground/Buttons/ButtonAdd");
+                Tap(sPopup + "PopupBackground/Buttons/ButtonAdd");
                 Type(sPopup + "PopupAddFriend/PopupBackground/Display/TextUserName/InputField", sName);
-                Press(sPopup + "PopupAddFriend/PopupBackground/ButtonAdd");
+                Tap(sPopup + "PopupAddFriend/PopupBackground/ButtonAdd");
                 run.StepUntil(() => names().Contains(sName));
             }
             Assert.Contains("A16_TXT_036", Toasts());
             Assert.Equal(new[] { "Friendone", "Recommended", "Otherhero" }, names());
 
             string sFirstPage = sPopup + "PopupBackground/Display/ScrollView/Viewport/Content/GameObject/";
-            Press(sFirstPage + "NameCard0");
-            Press(sFirstPage + "FriendMenu/ButtonMenuItem1");
-            Press(sPopup + "PopupAlert/PopupBackground/ButtonApply");
+            Tap(sFirstPage + "NameCard0");
+            Tap(sFirstPage + "FriendMenu/ButtonMenuItem1");
+            Tap(sPopup + "PopupAlert/PopupBackground/ButtonApply");
             run.StepUntil(() => !names().Contains("Friendone"));
         }
     }
@@ -192,19 +192,19 @@ public class SocialJobTests
             run.Steps(10);
             PopupGuildControl guild = Field<PopupGuildControl>(UI, "m_popGuildCtrl");
             string sNonGuild = "Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)/";
-            Choose(sNonGuild + "Toggles/Toggle1");
+            Pick(sNonGuild + "Toggles/Toggle1");
             run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popNonGuildManagementCtrl"), "m_guildCardList").Count == 1);
-            Press(sNonGuild + "DisplayGuildList(Clone)/Display/Viewport/Content/99999999-0000-0000-0000-000000000002");
-            Press(sNonGuild + "DisplayGuildList(Clone)/ButtonApplication");
+            Tap(sNonGuild + "DisplayGuildList(Clone)/Display/Viewport/Content/99999999-0000-0000-0000-000000000002");
+            Tap(sNonGuild + "DisplayGuildList(Clone)/ButtonApplication");
             run.StepUntil(() => Toasts().Contains("A27_TXT_215"));
 
-            Choose(sNonGuild + "Toggles/Toggle0");
+            Pick(sNonGuild + "Toggles/Toggle0");
             int nToasts = Toasts().Count();
             string sEstablish = sNonGuild + "DisplayGuildEstablish(Clone)/";
             foreach (string sName in new[] { "", "Bad name", "X", "Knights" })
             {
                 Type(sEstablish + "Display/ImageBg/InputField", sName);
-                Press(sEstablish + "ButtonEstablish");
+                Tap(sEstablish + "ButtonEstablish");
             }
             Assert.Equal(new[] { "A27_TXT_009", "A27_TXT_227", "A27_TXT_013" }, Toasts().Skip(nToasts));
             run.StepUntil(() => Hero.Guild != null && Hero.Guild.Name == "Knights");
@@ -212,33 +212,33 @@ public class SocialJobTests
 
             string sGuild = "Canvas/PanelPopupGuild/PopupBackground/GuildManagement(Clone)/";
             string sMembers = sGuild + "DisplayGuildMember(Clone)/Display/Viewport/Content/";
-            Choose(sGuild + "Toggles/Toggle1");
+            Pick(sGuild + "Toggles/Toggle1");
             run.StepUntil(() => Hero.Guild.GuildMemberList?.Count == 3);
             run.Steps(5);
-            Press(sMembers + "77");
-            Press(sMembers + "ImageMenuBg/ButtonAssign");
-            Press("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/Display/Position/GameObject");
-            Press("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/ButtonApply");
+            Tap(sMembers + "77");
+            Tap(sMembers + "ImageMenuBg/ButtonAssign");
+            Tap("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/Display/Position/GameObject");
+            Tap("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/ButtonApply");
             run.StepUntil(() => Hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 77).Grade == 3);
             run.Steps(5);
-            Press(sMembers + "78");
-            Press(sMembers + "ImageMenuBg/ButtonBanish");
-            Press("Canvas/PanelPopupGuild/PopupAlert/PopupBackground/ButtonApply");
+            Tap(sMembers + "78");
+            Tap(sMembers + "ImageMenuBg/ButtonBanish");
+            Tap("Canvas/PanelPopupGuild/PopupAlert/PopupBackground/ButtonApply");
             run.StepUntil(() => Hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 78) == null);
 
-            Press(sGuild + "Toggles/Button0");
+            Tap(sGuild + "Toggles/Button0");
             run.StepUntil(() => Hero.Guild.Gold == 5000);
             string sGold = "Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/DisplayGuildDonation(Clone)/Section1/ImageGoldDonationBg/";
-            Press(sGold + "ButtonQuantity/ButtonPlus");
-            Press(sGold + "ButtonDonation");
+            Tap(sGold + "ButtonQuantity/ButtonPlus");
+            Tap(sGold + "ButtonDonation");
             run.StepUntil(() => Hero.Guild.Gold == 6000);
             Assert.Equal(99000, Hero.Gold);
             Assert.Equal(5, Hero.Guild.GuildPoint);
 
-            Press("Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/Toggles/Button5");
+            Tap("Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/Toggles/Button5");
             run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popGuildShopCtrl"), "m_guildProductList")?.Count == 1);
             run.Steps(2);
-            Press("Canvas/PanelPopupGuild/PopupBackground/GuildShop(Clone)/DisplayGuildShop(Clone)/Section1/Viewport/Content/1/ButtonExchange");
+            Tap("Canvas/PanelPopupGuild/PopupBackground/GuildShop(Clone)/DisplayGuildShop(Clone)/Section1/Viewport/Content/1/ButtonExchange");
             run.StepUntil(() => Hero.Guild.GuildPoint == 0);
             Assert.Equal(1, Hero.InventoryList.Find(slot => slot.SlotNo == 3).Count);
         }
