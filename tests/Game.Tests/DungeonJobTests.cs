@@ -27,19 +27,26 @@ public class DungeonJobTests
         using (GameRun run = GameRun.InTown())
         {
             UI.OpenDungeonPopup();
-            Press(Dungeon + "PopupBackground/Display0/Dungeon/Scroll View/List/Grid0/Card1/ImagePrev");
+            Tap(Dungeon + "PopupBackground/Display0/Dungeon/Scroll View/List/Grid0/Card1/ImagePrev");
             Transform popup = run.Built(Dungeon + "Popup/PopupStory");
             run.Steps(30); // the difficulty the reply selects asks again
-            Press(popup.Find("Buttons/Button1"));
+            Tap(popup.Find("Buttons/Button1"));
             run.Entered<DungeonController>();
 
             AsksBeforeLeaving();
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonBossBattleStart, new SEBStoryDungeonBossBattleStartEventBody { monsters = new[] { Monster<PDStoryDungeonMonsterInstance>() } });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             run.StepUntil(() => UI.IsMovable); // the boss's entrance played
-            run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonClear, new SEBStoryDungeonClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
+            run.Kill(1001);
+            // the clear levels the hero up
+            PDAccountHero hero = AccountHero();
+            hero.level++;
+            run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonClear, new SEBStoryDungeonClearEventBody { accountHero = hero, clearGradeId = 1, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
-            Press(Out);
+            Assert.Equal(hero.level, Hero.Level);
+            Assert.Equal(1, Config.instance.ContinentList[1].StoryDungeonList[0].StoryDungeonDifficultyList.Find(d => d.Difficulty == Hero.StoryDungeonDifficultyLevel).StoryDungeonClearGradeId);
+            run.Pick(1);
+            Tap(Out);
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonExit, new SEBStoryDungeonExitEventBody());
             run.BackInTown();
         }
@@ -56,9 +63,11 @@ public class DungeonJobTests
             run.Servers.Push(ServerEventName.ExpDungeonWaveStart, new SEBExpDungeonWaveStartEventBody { wave = 1, monsters = new[] { Monster<PDExpDungeonMonsterInstance>() } });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             AsksBeforeLeaving();
+            run.Kill(1001);
             run.Servers.Push(ServerEventName.ExpDungeonClear, new SEBExpDungeonClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
-            Press(Out);
+            run.Pick(0);
+            Tap(Out);
             run.Servers.Push(ServerEventName.ExpDungeonExit, new SEBExpDungeonExitEventBody());
             run.BackInTown();
         }
@@ -76,10 +85,11 @@ public class DungeonJobTests
             run.Servers.Push((ServerEventName)(1 + GameSE.MonsterEnter), new SEBMonsterAddEventBody { monster = Monster<PDMonsterInstance>() });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             AsksBeforeLeaving();
+            run.Kill(1001);
             run.Servers.Push(ServerEventName.GoldDungeonClearEvent, new SEBGoldDungeonClearEventBody());
             // its clear plays the clear's music and closes its own popup; Out then leaves without asking
             run.StepUntil(() => SoundController.Instance.PlayingBGMKey == "BGM_A_DungeonClear");
-            Press(Out);
+            Tap(Out);
             Assert.False(Find("Canvas/PanelInDungeon/PopupAlert").gameObject.activeSelf);
             run.Servers.Push(ServerEventName.GoldDungeonExitEvent, new SEBGoldDungeonExitEventBody());
             run.BackInTown();
@@ -96,15 +106,16 @@ public class DungeonJobTests
             run.StepUntil(() => Find(Training + "PopupBackground/Display5/Section0/ImageBanner/TextTopRecord/TextFloor").GetComponent<Text>().text == "0");
             // nothing cleared yet: nothing to sweep
             Assert.False(Find(Training + "PopupBackground/Display5/ButtonClear").GetComponent<Button>().interactable);
-            Press(Training + "PopupBackground/Display5/ButtonChallenge");
+            Tap(Training + "PopupBackground/Display5/ButtonChallenge");
             run.Entered<AbyssTowerController>();
 
             run.Servers.Push((ServerEventName)ServerEventSubCode.ABYSS_TOWER_START, new SEBAbyssTowerStartEventBody { monsters = new[] { Monster<PDMonsterInstance>() } });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
+            run.Kill(1001);
             run.Servers.Push((ServerEventName)ServerEventSubCode.ABYSS_TOWER_CLEAR, new SEBAbyssTowerClearEventBody { ownGold = 10, starEssense = 1 });
             run.Shows("DisplayTowerClear");
             Assert.Equal(1, Hero.AbyssTowerFloor);
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -122,9 +133,10 @@ public class DungeonJobTests
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             Assert.Equal(1, Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == 8).CurrentObjectCount);
             AsksBeforeLeaving();
+            run.Kill(1001);
             run.Servers.Push((ServerEventName)ServerEventSubCode.ANKOU_TOMB_CLEAR, new SEBAnkouTombClearEventBody { accountHero = AccountHero(), point = 10, randomRewardItemId = 2701, randomRewardItemCount = 1 });
             run.Shows("DisplayTrainingWin");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -137,12 +149,16 @@ public class DungeonJobTests
             EnterMission(run, "Arena", "A10_NAME_005");
             run.Entered<ArenaController>();
 
+            run.Enters(77, "Rival");
             run.Servers.Push((ServerEventName)ServerEventBodyName.SEB_ARENA_START, new SEBArenaStartEventBody());
             run.StepUntil(() => Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == 14).CurrentObjectCount == 1);
+            Assert.True(InGameController.Inst.FindHero(77).CompareTag("Mob")); // the rival a target
             AsksBeforeLeaving();
+            run.KillHero(77);
+            Assert.Equal(1, InGameController.Inst.FindPlayer().ContinuousKillCount);
             run.Servers.Push((ServerEventName)ServerEventBodyName.SEB_ARENA_VICTORY, new SEBArenaVictoryEventBody { hp = 200, level = 1, point = 5, winnerBuffRemainingTime = 60 });
             run.Shows("PopupArenaResult");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -155,11 +171,13 @@ public class DungeonJobTests
             EnterMission(run, "BossAnnihilation", "A10_NAME_004");
             run.Entered<BossAnnihilationController>();
 
+            run.Enters(77, "Rival");
             run.Servers.Push((ServerEventName)SEBTypeCode.BossAnnihilationStart, new SEBBossAnnihilationStartEventBody { monster = Monster<PDMonsterInstance>() });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
+            run.Kill(1001);
             run.Servers.Push((ServerEventName)SEBTypeCode.BossAnnihilationClear, new SEBBossAnnihilationClearEventBody { rank = 1, rewardFamePoint = 1, rewardOwnGold = 10, rewards = new PDReward[0] });
             run.Shows("DisplayBossWin");
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -178,15 +196,18 @@ public class DungeonJobTests
             run.Servers.Push(ServerEventName.CursedDockBattleStartEvent, Body.DeserializeRaw<SEBCursedDockBattleStartEventBody>(Encoding.UTF8.GetBytes("{\"monsters\": [" + sMonster + "]}")));
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             Assert.True(InGameController.Inst.FindMonster(1001).isBoss);
+            run.Kill(1001);
+            Assert.Equal(1, Hero.BossMonsterKillCount);
             run.Servers.Push(ServerEventName.CursedDockClearEvent, new SEBCursedDockClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
-            Press(Out);
+            run.Pick(2);
+            Tap(Out);
             run.BackInTown();
         }
     }
 
     [Fact]
-    public void FallenCityIsRefusedWithoutAPartyThenEnteredClearedAndLeft()
+    public void FallenCityIsRefusedWithoutAPartyThenEnteredFoughtClearedAndLeft()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -194,9 +215,13 @@ public class DungeonJobTests
             run.Entered<FallenCityController>();
 
             run.Servers.Push((ServerEventName)ClientEvent.CLIENT_EVENT_SERVER_EVENTCODE_FALLENCITY_PLAY_START, new SEBFallenCityPlayStartEventBody());
+            run.Servers.Push((ServerEventName)(1 + GameSE.MonsterEnter), new SEBMonsterAddEventBody { monster = Monster<PDMonsterInstance>() });
+            run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
+            run.Kill(1001);
             run.Servers.Push((ServerEventName)ClientEvent.CLIENT_EVENT_SERVER_EVENTCODE_FALLENCITY_CLEAR, new SEBFallenCityClearEventBody { accountHero = AccountHero(), pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
-            Press(Out);
+            run.Pick(3);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -210,14 +235,14 @@ public class DungeonJobTests
             UI.OpenTrainingPopup();
             TurnOn(Training + "PopupBackground/Toggles/Toggle4");
             run.StepUntil(() => Find(Ranker + "4/ImageInfoBg/TextName").GetComponent<Text>().text == "Rival");
-            Press(Ranker + "5/ButtonChallenge");
+            Tap(Ranker + "5/ButtonChallenge");
             run.StepUntil(() => Toasted("A09_TXT_075"));
-            Press(Ranker + "4/ButtonChallenge");
+            Tap(Ranker + "4/ButtonChallenge");
             run.Entered<FieldOfHonorController>();
 
             run.Servers.Push(ServerEventName.FIELD_OF_HONOR_VICTORY, new SEBFieldOfHonorVictoryEventBody { level = 1, ranking = 9, famePoint = 1, rewardFamePoint = 1 });
             run.Shows("DisplayArenaVictory");
-            Press("Canvas/PanelInDungeon/PanelResult/DisplayArenaVictory/ButtonClose");
+            Tap("Canvas/PanelInDungeon/PanelResult/DisplayArenaVictory/ButtonClose");
             run.BackInTown();
         }
     }
@@ -226,7 +251,7 @@ public class DungeonJobTests
 
     static void TurnOn(string sPath)
     {
-        Find(sPath).GetComponent<Toggle>().isOn = true;
+        Shown<Toggle>(sPath).isOn = true;
     }
 
     /// <summary>The daily dungeon's card, its popup (titled with that key) and its enter button.</summary>
@@ -234,10 +259,10 @@ public class DungeonJobTests
     {
         UI.OpenDungeonPopup();
         TurnOn(Dungeon + "PopupBackground/Toggles/Toggle1");
-        Press(Dungeon + "PopupBackground/Display1/Dungeon/Scroll View/List/Grid0/" + sCard + "/ImagePrev");
+        Tap(Dungeon + "PopupBackground/Display1/Dungeon/Scroll View/List/Grid0/" + sCard + "/ImagePrev");
         Transform popup = run.Built(Dungeon + "Popup/PopupDaily");
         Assert.Equal(Config.instance.Dic[sTitleKey], popup.Find("PopupBackground/ImageTitle/Text").GetComponent<Text>().text);
-        Press(popup.Find("Buttons/Button0"));
+        Tap(popup.Find("Buttons/Button0"));
     }
 
     /// <summary>The training popup's mission, its enter popup (titled with that key) and its enter button.</summary>
@@ -245,13 +270,13 @@ public class DungeonJobTests
     {
         UI.OpenTrainingPopup();
         TurnOn(Training + "PopupBackground/Toggles/Toggle2");
-        Press(sMission + "/ImagePrev");
+        Tap(sMission + "/ImagePrev");
         Transform popup = run.Built(Training + "Popup/EnterPopup");
         Assert.Equal(Config.instance.Dic[sTitleKey], popup.Find("PopupBackground/ImageTitle/Text").GetComponent<Text>().text);
-        Press(popup.Find("Button"));
+        Tap(popup.Find("Button"));
     }
 
-    /// <summary>The party dungeon's tab: joined while no party is open (refused), a party made, and started.</summary>
+    /// <summary>The party dungeon's tab: its join button off while no party is open, a party made, and started.</summary>
     static void EnterParty(GameRun run, string sDungeon)
     {
         const string Buttons = Dungeon + "PopupBackground/Display2/Party/Buttons/";
@@ -259,8 +284,7 @@ public class DungeonJobTests
         TurnOn(Dungeon + "PopupBackground/Toggles/Toggle2");
         TurnOn(sDungeon);
         run.Steps(30); // the party list
-        Press(Buttons + "Button0");
-        run.StepUntil(() => Toasted("A07_TXT_085"));
+        Assert.False(Find(Buttons + "Button0").GetComponent<Button>().enabled);
         Press(Buttons + "Button1");
         Press(Dungeon + "Popup/PopupParty/PopupBackground/Button");
         run.StepUntil(() => Hero.IsDungeonParty);
@@ -270,21 +294,15 @@ public class DungeonJobTests
     /// <summary>Out pressed mid-run asks first whether to abandon; cancelled, the run goes on.</summary>
     static void AsksBeforeLeaving()
     {
-        Press(Out);
+        Tap(Out);
         Assert.True(Find("Canvas/PanelInDungeon/PopupAlert").gameObject.activeSelf);
         Assert.Equal(Config.instance.Dic["A28_TXT_086"], Find(Alert + "Display/Text").GetComponent<Text>().text);
-        Press(Alert + "ButtonCancel");
+        Tap(Alert + "ButtonCancel");
         Assert.False(Find("Canvas/PanelInDungeon/PopupAlert").gameObject.activeSelf);
     }
 
     static T Monster<T>() where T : PDMonsterInstance, new()
     {
         return new T { instanceId = 1001, monsterId = 1, monsterCharacterId = 1, nameKey = "MONSTER_NAME_0001", level = 1, hp = 100, maxHP = 100, position = new PDVector3(1, 0, 1), spawnedPosition = new PDVector3(1, 0, 1), moveSpeed = 1, scale = 1, attackRange = 1, hitRange = 1, attackSpeed = 1, visibilityDistance = 10 };
-    }
-
-    /// <summary>The clear popup's four picks: the data's reward items.</summary>
-    static PDPickEntry[] Picks()
-    {
-        return new[] { 2701, 2702, 2703, 2704 }.Select(n => new PDPickEntry { itemId = n }).ToArray();
     }
 }

@@ -78,9 +78,10 @@ public class ItemJobTests
 
             Tap(Info().transform.Find("ImageDisassembleAcqList/ButtonConfirm"));
             Tap(Bag + "Inventory/ButtonArrange");
-            run.StepUntil(() => Hero.InventoryList.Count == 10);
-            Assert.Equal(19, Slot(2).Count);
-            Assert.Equal(101, ((HeroGear)Slot(0).SlotItem).GearId);
+            run.StepUntil(() => Slot(12) == null);
+            Assert.Equal(12, Hero.InventoryList.Count);
+            Assert.Equal(17, Slot(0).Count);
+            Assert.Equal(101, ((HeroGear)Slot(1).SlotItem).GearId);
         }
     }
 
