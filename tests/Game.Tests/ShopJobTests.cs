@@ -163,7 +163,7 @@ public class ShopJobTests
     }
 
     [Fact]
-    public void AMarketListingIsBoughtAndCancelledAndOneAddedButNotWithoutAPrice()
+    public void AMarketListingIsBoughtAndCancelledAndTwoAddedButNotWithoutAPrice()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -192,13 +192,17 @@ public class ShopJobTests
             run.StepUntil(() => Toasted("A24_TXT_047"));
             run.Steps(10);
             Assert.True(Hero.InventoryList.Exists(a => a.SlotNo == 5));
-            Tap(Child(inventory.GetChild(0), "Slot5"));
-            Tap(Exchange + "PopupInfo/ImageItemInfo/ButtonSection/ButtonRegister");
-            Tap(Exchange + "PopupProduct/PopupBackground/PriceSection/ButtonInput");
-            foreach (string sKey in new[] { "5", "Ok" })
-                Tap(Exchange + "PopupCalculator/PopupBackground/NumberList/Button" + sKey);
-            Tap(Exchange + "PopupProduct/PopupBackground/ButtonSection/ButtonRegister");
-            run.StepUntil(() => Hero.InventoryList.Find(a => a.SlotNo == 5).Count == 4);
+            // two sales in a row: one of slot 5's stack for 5 diamonds, one of slot 6's for 7; the bag keeps the rest
+            foreach ((int nSlot, string sPrice) in new[] { (5, "5"), (6, "7") })
+            {
+                Tap(Child(inventory.GetChild(0), "Slot" + nSlot));
+                Tap(Exchange + "PopupInfo/ImageItemInfo/ButtonSection/ButtonRegister");
+                Tap(Exchange + "PopupProduct/PopupBackground/PriceSection/ButtonInput");
+                foreach (string sKey in new[] { sPrice, "Ok" })
+                    Tap(Exchange + "PopupCalculator/PopupBackground/NumberList/Button" + sKey);
+                Tap(Exchange + "PopupProduct/PopupBackground/ButtonSection/ButtonRegister");
+                run.StepUntil(() => Hero.InventoryList.Find(a => a.SlotNo == nSlot).Count == 4);
+            }
         }
     }
 
