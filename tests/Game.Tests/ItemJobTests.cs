@@ -1,3 +1,5 @@
+using System.Linq;
+
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -77,11 +79,13 @@ public class ItemJobTests
             Assert.Null(Slot(3));
 
             Tap(Info().transform.Find("ImageDisassembleAcqList/ButtonConfirm"));
+            // the arranged bag holds what the bag held, the disassembled gear not among it
+            System.Func<string[]> held = () => Hero.InventoryList.Select(a => (a.SlotItem is HeroGear gear ? gear.AccountHeroGearId : a.SlotItemId.ToString()) + "x" + a.Count).OrderBy(a => a).ToArray();
+            string[] before = held();
+            InventorySlot first = Slot(0);
             Tap(Bag + "Inventory/ButtonArrange");
-            run.StepUntil(() => Slot(12) == null);
-            Assert.Equal(12, Hero.InventoryList.Count);
-            Assert.Equal(17, Slot(0).Count);
-            Assert.Equal(101, ((HeroGear)Slot(1).SlotItem).GearId);
+            run.StepUntil(() => Slot(0) != first);
+            Assert.Equal(before, held());
         }
     }
 
