@@ -63,7 +63,9 @@ public class SocialJobTests
             Tap(sPopup + "Button");
             run.StepUntil(() => Hero.OwnGold == 1000);
             Assert.True(Field<PostMail>(post, "m_nMail").bReceived);
+            // the potions go to a free slot: the suit keeps its own
             Assert.Equal(5, Hero.InventoryList.Find(slot => slot.SlotNo == 12).Count);
+            Assert.Equal(201, ((HeroGear)Hero.InventoryList.Find(slot => slot.SlotNo == 2).SlotItem).GearId);
 
             Pick(sPopup + "Display0/ImageView/List/Mail0/Toggle");
             Tap(sPopup + "Buttons/Button1");
@@ -72,7 +74,7 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void AFriendIsAddedFromTheRecommendedListAndByNameAKnownNameIsRefusedAndAFriendDeleted()
+    public void AFriendIsAddedFromTheRecommendedListAndByNameAKnownNameAndANameNoHeroHasAreRefusedAndAFriendDeleted()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -97,6 +99,11 @@ public class SocialJobTests
                 run.StepUntil(() => names().Contains(sName));
             }
             Assert.Contains("A16_TXT_036", Toasts());
+            // a name no hero has: the not-found message, no friend added
+            Tap(sPopup + "PopupBackground/Buttons/ButtonAdd");
+            Type(sPopup + "PopupAddFriend/PopupBackground/Display/TextUserName/InputField", "Fourthhero");
+            Tap(sPopup + "PopupAddFriend/PopupBackground/ButtonAdd");
+            run.StepUntil(() => Toasted("A16_TXT_037"));
             Assert.Equal(new[] { "Friendone", "Recommended", "Otherhero" }, names());
 
             string sFirstPage = sPopup + "PopupBackground/Display/ScrollView/Viewport/Content/GameObject/";
