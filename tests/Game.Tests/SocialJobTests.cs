@@ -190,7 +190,7 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void AGuildIsAppliedToAndCreatedAfterBadNamesAMemberGradedAndBanishedGoldDonatedAndAProductBought()
+    public void AGuildIsAppliedToCreatedAfterBadNamesAMemberGradedBanishedAndMadeMasterGoldDonatedAProductBoughtAndTheGuildLeft()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -208,13 +208,15 @@ public class SocialJobTests
             Pick(sNonGuild + "Toggles/Toggle0");
             int nToasts = Toasts().Count();
             string sEstablish = sNonGuild + "DisplayGuildEstablish(Clone)/";
-            foreach (string sName in new[] { "", "Bad name", "X", "Knights" })
+            foreach (string sName in new[] { "", "Bad name", "X", "Lions" })
             {
                 Type(sEstablish + "Display/ImageBg/InputField", sName);
                 Tap(sEstablish + "ButtonEstablish");
             }
             Assert.Equal(new[] { "A27_TXT_009", "A27_TXT_227", "A27_TXT_013" }, Toasts().Skip(nToasts));
-            run.StepUntil(() => Hero.Guild != null && Hero.Guild.Name == "Knights");
+            // the guild's info (its fund) answered keeps the name typed
+            run.StepUntil(() => Hero.Guild != null && Hero.Guild.Gold == 5000);
+            Assert.Equal("Lions", Hero.Guild.Name);
             Assert.Equal(Hero.CharacterAccountId, Hero.Guild.MasterId);
 
             string sGuild = "Canvas/PanelPopupGuild/PopupBackground/GuildManagement(Clone)/";
@@ -222,16 +224,23 @@ public class SocialJobTests
             Pick(sGuild + "Toggles/Toggle1");
             run.StepUntil(() => Hero.Guild.GuildMemberList?.Count == 3);
             run.Steps(5);
-            Tap(sMembers + "77");
-            Tap(sMembers + "ImageMenuBg/ButtonAssign");
-            Tap("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/Display/Position/GameObject");
-            Tap("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/ButtonApply");
-            run.StepUntil(() => Hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 77).Grade == 3);
+            // grade 3, the position list's first entry, then master, its second, confirmed: the member list asked again after each holds it
+            System.Func<GuildMember> other = () => Hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 77);
+            GuildMember before = other();
+            Assign(sMembers + "77", 0);
+            run.StepUntil(() => other() != before);
+            Assert.Equal(3, other().Grade);
             run.Steps(5);
             Tap(sMembers + "78");
             Tap(sMembers + "ImageMenuBg/ButtonBanish");
             Tap("Canvas/PanelPopupGuild/PopupAlert/PopupBackground/ButtonApply");
             run.StepUntil(() => Hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 78) == null);
+            run.Steps(5);
+            before = other();
+            Assign(sMembers + "77", 1);
+            Tap("Canvas/PanelPopupGuild/PopupAlert/PopupBackground/ButtonApply");
+            run.StepUntil(() => other() != before);
+            Assert.Equal(new[] { 1, 77 }, new[] { other().Grade, Hero.Guild.MasterId });
 
             Tap(sGuild + "Toggles/Button0");
             run.StepUntil(() => Hero.Guild.Gold == 5000);
@@ -243,12 +252,34 @@ public class SocialJobTests
             Assert.Equal(5, Hero.Guild.GuildPoint);
 
             Tap("Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/Toggles/Button5");
-            run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popGuildShopCtrl"), "m_guildProductList")?.Count == 1);
-            run.Steps(2);
-            Tap("Canvas/PanelPopupGuild/PopupBackground/GuildShop(Clone)/DisplayGuildShop(Clone)/Section1/Viewport/Content/1/ButtonExchange");
+            // the product's card once the product list answered has built it
+            Tap(run.Built("Canvas/PanelPopupGuild/PopupBackground/GuildShop(Clone)/DisplayGuildShop(Clone)/Section1/Viewport/Content/1/ButtonExchange"));
             run.StepUntil(() => Hero.Guild.GuildPoint == 0);
             Assert.Equal(1, Hero.InventoryList.Find(slot => slot.SlotNo == 12).Count);
+
+            // no longer master, the hero leaves from the guild's info page; opened again, the popup has no guild
+            Tap("Canvas/PanelPopupGuild/PopupBackground/ButtonClose");
+            UI.OpenGuildPopup();
+            run.StepUntil(() => Find(sGuild + "DisplayMyGuild(Clone)/Section0/ImageInfoBg/TextMaster/TextValue")?.GetComponent<Text>().text == "Otherhero");
+            Tap(sGuild + "DisplayMyGuild(Clone)/ButtonBreak");
+            Tap("Canvas/PanelPopupGuild/PopupAlert/PopupBackground/ButtonApply");
+            run.StepUntil(() => Hero.Guild == null);
+            Tap("Canvas/PanelPopupGuild/PopupBackground/ButtonClose");
+            UI.OpenGuildPopup();
+            run.Built(sNonGuild + "Toggles");
+            run.Steps(10);
+            Assert.Null(Hero.Guild);
         }
+    }
+
+    /// <summary>A member's grade: his card, its assign button, the position list and its entry, apply.</summary>
+    static void Assign(string sMember, int nEntry)
+    {
+        Tap(sMember);
+        Tap(Find(sMember).parent.Find("ImageMenuBg/ButtonAssign"));
+        Tap("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/Display/ButtonPosition");
+        Tap(Find("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/Display/Position").GetChild(nEntry));
+        Tap("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/ButtonApply");
     }
 
     /// <summary>The toasts waiting to be shown in the middle of the screen.</summary>
