@@ -20,22 +20,22 @@ public class SocialJobTests
             run.Steps(5);
             List<Chat> chats = Field<List<Chat>>(Field<PopupChatControl>(UI, "m_popChatCtrl"), "m_chatMessageList");
             string sPopup = "Canvas/PanelPopupChat/PopupBackground/";
-            Press(sPopup + "ButtonSending");
+            Tap(sPopup + "ButtonSending");
             run.Steps(10);
             Assert.Empty(chats);
 
             Hero.Level = 30;
             foreach (int nChannel in new[] { 5, 1, 2, 3, 4 })
             {
-                Press(sPopup + "ButtonChatTarget");
-                Choose(sPopup + "DropDown/Items/Item" + nChannel);
+                Tap(sPopup + "ButtonChatTarget");
+                Pick(sPopup + "DropDown/Items/Item" + nChannel);
                 if (nChannel == 4)
                 {
                     Type("Canvas/PanelPopupChat/PopupWhisper/PopupBackground/Display/InputNameField", "Otherhero");
-                    Press("Canvas/PanelPopupChat/PopupWhisper/PopupBackground/ButtonApply");
+                    Tap("Canvas/PanelPopupChat/PopupWhisper/PopupBackground/ButtonApply");
                 }
                 Type(sPopup + "InputChat", "hello " + nChannel);
-                Press(sPopup + "ButtonSending");
+                Tap(sPopup + "ButtonSending");
             }
             run.StepUntil(() => chats.Count == 5);
 
@@ -57,22 +57,24 @@ public class SocialJobTests
             string sPopup = "Canvas/PanelPopupPost/PopupBackground/";
             run.StepUntil(() => Field<List<PostMail>>(post, "m_lMailList").Count == 1);
             run.Steps(2);
-            Choose(sPopup + "Display0/ImageView/List/Mail0/ImagePost");
+            Pick(sPopup + "Display0/ImageView/List/Mail0/ImagePost");
             run.StepUntil(() => Field<PostMail>(post, "m_nMail").lMailAttachments.Count == 1);
 
-            Press(sPopup + "Button");
+            Tap(sPopup + "Button");
             run.StepUntil(() => Hero.OwnGold == 1000);
             Assert.True(Field<PostMail>(post, "m_nMail").bReceived);
+            // the potions go to a free slot: the suit keeps its own
             Assert.Equal(5, Hero.InventoryList.Find(slot => slot.SlotNo == 12).Count);
+            Assert.Equal(201, ((HeroGear)Hero.InventoryList.Find(slot => slot.SlotNo == 2).SlotItem).GearId);
 
-            Choose(sPopup + "Display0/ImageView/List/Mail0/Toggle");
-            Press(sPopup + "Buttons/Button1");
+            Pick(sPopup + "Display0/ImageView/List/Mail0/Toggle");
+            Tap(sPopup + "Buttons/Button1");
             run.StepUntil(() => Field<PostMail>(post, "m_nMail") == null);
         }
     }
 
     [Fact]
-    public void AFriendIsAddedFromTheRecommendedListAndByNameAKnownNameIsRefusedAndAFriendDeleted()
+    public void AFriendIsAddedFromTheRecommendedListAndByNameAKnownNameAndANameNoHeroHasAreRefusedAndAFriendDeleted()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -82,27 +84,32 @@ public class SocialJobTests
             string sPopup = "Canvas/PanelPopupFriend/";
             run.StepUntil(() => names().SequenceEqual(new[] { "Friendone" }));
 
-            Press(sPopup + "PopupBackground/Buttons/ButtonRecommend");
+            Tap(sPopup + "PopupBackground/Buttons/ButtonRecommend");
             run.StepUntil(() => Field<IList>(friends, "m_recommendFriendList")?.Count == 1);
             run.Steps(2);
-            Choose(sPopup + "PopupRecommendFriend/PopupBackground/Display/Viewport/Content/RecommendFriendItem0/Toggle");
-            Press(sPopup + "PopupRecommendFriend/PopupBackground/ButtonAdd");
+            Pick(sPopup + "PopupRecommendFriend/PopupBackground/Display/Viewport/Content/RecommendFriendItem0/Toggle");
+            Tap(sPopup + "PopupRecommendFriend/PopupBackground/ButtonAdd");
             run.StepUntil(() => names().Contains("Recommended"));
 
             foreach (string sName in new[] { "Otherhero", "Otherhero" })
             {
-                Press(sPopup + "PopupBackground/Buttons/ButtonAdd");
+                Tap(sPopup + "PopupBackground/Buttons/ButtonAdd");
                 Type(sPopup + "PopupAddFriend/PopupBackground/Display/TextUserName/InputField", sName);
-                Press(sPopup + "PopupAddFriend/PopupBackground/ButtonAdd");
+                Tap(sPopup + "PopupAddFriend/PopupBackground/ButtonAdd");
                 run.StepUntil(() => names().Contains(sName));
             }
             Assert.Contains("A16_TXT_036", Toasts());
+            // a name no hero has: the not-found message, no friend added
+            Tap(sPopup + "PopupBackground/Buttons/ButtonAdd");
+            Type(sPopup + "PopupAddFriend/PopupBackground/Display/TextUserName/InputField", "Fourthhero");
+            Tap(sPopup + "PopupAddFriend/PopupBackground/ButtonAdd");
+            run.StepUntil(() => Toasted("A16_TXT_037"));
             Assert.Equal(new[] { "Friendone", "Recommended", "Otherhero" }, names());
 
             string sFirstPage = sPopup + "PopupBackground/Display/ScrollView/Viewport/Content/GameObject/";
-            Press(sFirstPage + "NameCard0");
-            Press(sFirstPage + "FriendMenu/ButtonMenuItem1");
-            Press(sPopup + "PopupAlert/PopupBackground/ButtonApply");
+            Tap(sFirstPage + "NameCard0");
+            Tap(sFirstPage + "FriendMenu/ButtonMenuItem1");
+            Tap(sPopup + "PopupAlert/PopupBackground/ButtonApply");
             run.StepUntil(() => !names().Contains("Friendone"));
         }
     }
@@ -161,27 +168,29 @@ public class SocialJobTests
             for (int i = 0; i < firstValues.Length; i++)
             {
                 if (i > 0)
-                    Choose(sPopup + "Toggles/Toggle" + i);
+                    Pick(sPopup + "Toggles/Toggle" + i);
                 run.StepUntil(() => rankers.Count == 2 && Field<long>(rankers[0], "Value") == firstValues[i]);
             }
-            Choose(sPopup + "Toggles/Toggle0");
+            Pick(sPopup + "Toggles/Toggle0");
             run.StepUntil(() => rankers.Count == 2 && Field<long>(rankers[0], "Value") == 9000);
 
-            Press(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard1");
-            Press(sPopup + "Section1/ButtonInquiry");
+            Tap(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard1");
+            Tap(sPopup + "Section1/ButtonInquiry");
             run.Steps(10);
             Assert.Null(Field<PopupDetailControl>(UI, "m_popDetailCtrl"));
 
-            Press(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard0");
-            Press(sPopup + "ButtonCheer");
+            Tap(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard0");
+            Tap(sPopup + "ButtonCheer");
             run.StepUntil(() => Hero.CheerAccountHeroList.Contains(77));
-            Press(sPopup + "Section1/ButtonInquiry");
+            Tap(sPopup + "Section1/ButtonInquiry");
             run.StepUntil(() => Field<PopupDetailControl>(UI, "m_popDetailCtrl") != null);
+            // the detail is the ranker asked for, not the current hero
+            Assert.Equal("Otherhero", Find("Canvas/PanelPopupDetail/PopupBackground/Section1/Info/TextName/Text").GetComponent<Text>().text);
         }
     }
 
     [Fact]
-    public void AGuildIsAppliedToAndCreatedAfterBadNamesAMemberGradedAndBanishedGoldDonatedAndAProductBought()
+    public void AGuildIsAppliedToCreatedAfterBadNamesAMemberGradedBanishedAndMadeMasterGoldDonatedAProductBoughtAndTheGuildLeft()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -190,56 +199,87 @@ public class SocialJobTests
             run.Steps(10);
             PopupGuildControl guild = Field<PopupGuildControl>(UI, "m_popGuildCtrl");
             string sNonGuild = "Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)/";
-            Choose(sNonGuild + "Toggles/Toggle1");
+            Pick(sNonGuild + "Toggles/Toggle1");
             run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popNonGuildManagementCtrl"), "m_guildCardList").Count == 1);
-            Press(sNonGuild + "DisplayGuildList(Clone)/Display/Viewport/Content/99999999-0000-0000-0000-000000000002");
-            Press(sNonGuild + "DisplayGuildList(Clone)/ButtonApplication");
+            Tap(sNonGuild + "DisplayGuildList(Clone)/Display/Viewport/Content/99999999-0000-0000-0000-000000000002");
+            Tap(sNonGuild + "DisplayGuildList(Clone)/ButtonApplication");
             run.StepUntil(() => Toasts().Contains("A27_TXT_215"));
 
-            Choose(sNonGuild + "Toggles/Toggle0");
+            Pick(sNonGuild + "Toggles/Toggle0");
             int nToasts = Toasts().Count();
             string sEstablish = sNonGuild + "DisplayGuildEstablish(Clone)/";
-            foreach (string sName in new[] { "", "Bad name", "X", "Knights" })
+            foreach (string sName in new[] { "", "Bad name", "X", "Lions" })
             {
                 Type(sEstablish + "Display/ImageBg/InputField", sName);
-                Press(sEstablish + "ButtonEstablish");
+                Tap(sEstablish + "ButtonEstablish");
             }
             Assert.Equal(new[] { "A27_TXT_009", "A27_TXT_227", "A27_TXT_013" }, Toasts().Skip(nToasts));
-            run.StepUntil(() => Hero.Guild != null && Hero.Guild.Name == "Knights");
+            // the guild's info (its fund) answered keeps the name typed
+            run.StepUntil(() => Hero.Guild != null && Hero.Guild.Gold == 5000);
+            Assert.Equal("Lions", Hero.Guild.Name);
             Assert.Equal(Hero.CharacterAccountId, Hero.Guild.MasterId);
 
             string sGuild = "Canvas/PanelPopupGuild/PopupBackground/GuildManagement(Clone)/";
             string sMembers = sGuild + "DisplayGuildMember(Clone)/Display/Viewport/Content/";
-            Choose(sGuild + "Toggles/Toggle1");
+            Pick(sGuild + "Toggles/Toggle1");
             run.StepUntil(() => Hero.Guild.GuildMemberList?.Count == 3);
             run.Steps(5);
-            Press(sMembers + "77");
-            Press(sMembers + "ImageMenuBg/ButtonAssign");
-            Press("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/Display/Position/GameObject");
-            Press("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/ButtonApply");
-            run.StepUntil(() => Hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 77).Grade == 3);
+            // grade 3, the position list's first entry, then master, its second, confirmed: the member list asked again after each holds it
+            System.Func<GuildMember> other = () => Hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 77);
+            GuildMember before = other();
+            Assign(sMembers + "77", 0);
+            run.StepUntil(() => other() != before);
+            Assert.Equal(3, other().Grade);
             run.Steps(5);
-            Press(sMembers + "78");
-            Press(sMembers + "ImageMenuBg/ButtonBanish");
-            Press("Canvas/PanelPopupGuild/PopupAlert/PopupBackground/ButtonApply");
+            Tap(sMembers + "78");
+            Tap(sMembers + "ImageMenuBg/ButtonBanish");
+            Tap("Canvas/PanelPopupGuild/PopupAlert/PopupBackground/ButtonApply");
             run.StepUntil(() => Hero.Guild.GuildMemberList.Find(m => m.AccountHeroId == 78) == null);
+            run.Steps(5);
+            before = other();
+            Assign(sMembers + "77", 1);
+            Tap("Canvas/PanelPopupGuild/PopupAlert/PopupBackground/ButtonApply");
+            run.StepUntil(() => other() != before);
+            Assert.Equal(new[] { 1, 77 }, new[] { other().Grade, Hero.Guild.MasterId });
 
-            Press(sGuild + "Toggles/Button0");
+            Tap(sGuild + "Toggles/Button0");
             run.StepUntil(() => Hero.Guild.Gold == 5000);
             string sGold = "Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/DisplayGuildDonation(Clone)/Section1/ImageGoldDonationBg/";
-            Press(sGold + "ButtonQuantity/ButtonPlus");
-            Press(sGold + "ButtonDonation");
+            Tap(sGold + "ButtonQuantity/ButtonPlus");
+            Tap(sGold + "ButtonDonation");
             run.StepUntil(() => Hero.Guild.Gold == 6000);
             Assert.Equal(99000, Hero.Gold);
             Assert.Equal(5, Hero.Guild.GuildPoint);
 
-            Press("Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/Toggles/Button5");
-            run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popGuildShopCtrl"), "m_guildProductList")?.Count == 1);
-            run.Steps(2);
-            Press("Canvas/PanelPopupGuild/PopupBackground/GuildShop(Clone)/DisplayGuildShop(Clone)/Section1/Viewport/Content/1/ButtonExchange");
+            Tap("Canvas/PanelPopupGuild/PopupBackground/GuildHouseManagement(Clone)/Toggles/Button5");
+            // the product's card once the product list answered has built it
+            Tap(run.Built("Canvas/PanelPopupGuild/PopupBackground/GuildShop(Clone)/DisplayGuildShop(Clone)/Section1/Viewport/Content/1/ButtonExchange"));
             run.StepUntil(() => Hero.Guild.GuildPoint == 0);
             Assert.Equal(1, Hero.InventoryList.Find(slot => slot.SlotNo == 12).Count);
+
+            // no longer master, the hero leaves from the guild's info page; opened again, the popup has no guild
+            Tap("Canvas/PanelPopupGuild/PopupBackground/ButtonClose");
+            UI.OpenGuildPopup();
+            run.StepUntil(() => Find(sGuild + "DisplayMyGuild(Clone)/Section0/ImageInfoBg/TextMaster/TextValue")?.GetComponent<Text>().text == "Otherhero");
+            Tap(sGuild + "DisplayMyGuild(Clone)/ButtonBreak");
+            Tap("Canvas/PanelPopupGuild/PopupAlert/PopupBackground/ButtonApply");
+            run.StepUntil(() => Hero.Guild == null);
+            Tap("Canvas/PanelPopupGuild/PopupBackground/ButtonClose");
+            UI.OpenGuildPopup();
+            run.Built(sNonGuild + "Toggles");
+            run.Steps(10);
+            Assert.Null(Hero.Guild);
         }
+    }
+
+    /// <summary>A member's grade: his card, its assign button, the position list and its entry, apply.</summary>
+    static void Assign(string sMember, int nEntry)
+    {
+        Tap(sMember);
+        Tap(Find(sMember).parent.Find("ImageMenuBg/ButtonAssign"));
+        Tap("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/Display/ButtonPosition");
+        Tap(Find("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/Display/Position").GetChild(nEntry));
+        Tap("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/ButtonApply");
     }
 
     /// <summary>The toasts waiting to be shown in the middle of the screen.</summary>
@@ -247,6 +287,13 @@ public class SocialJobTests
     {
         IDictionary queues = Field<IDictionary>(GameObject.FindObjectOfType<ToastControl>(), "m_dicQToastPositionDic");
         return ((IEnumerable)queues[ToastPosition.Center]).Cast<object>().Select(toast => Field<string>(toast, "message")).ToList();
+    }
+
+    /// <summary>A toggle the player sees, turned on.</summary>
+    static void Pick(string sPath)
+    {
+        Shown<Toggle>(sPath);
+        Choose(sPath);
     }
 
     static void Type(string sPath, string sText)
