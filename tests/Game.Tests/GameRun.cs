@@ -248,7 +248,8 @@ public sealed class GameRun : IDisposable
     {
         Assert.True(shown.gameObject.activeInHierarchy, shown.name + " is hidden");
         T control = shown.GetComponent<T>();
-        Assert.True(control.interactable, shown.name + " is disabled");
+        // The code turns a control off either way: not interactable, or the component disabled.
+        Assert.True(control.interactable && control.enabled, shown.name + " is disabled");
         return control;
     }
 
@@ -263,10 +264,10 @@ public sealed class GameRun : IDisposable
         Press(Shown<Button>(button).transform);
     }
 
-    /// <summary>A toggle turned on by the player; off first, as one still on from before would be (a tabs' group turns the one before it off).</summary>
+    /// <summary>A toggle the player sees turned on; off first, as one still on from before would be (a tabs' group turns the one before it off).</summary>
     public static void Choose(string sPath)
     {
-        Toggle toggle = Find(sPath).GetComponent<Toggle>();
+        Toggle toggle = Shown<Toggle>(sPath);
         toggle.isOn = false;
         toggle.isOn = true;
     }
