@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ClientCommon;
 using ClientCommon.ServerEventBody;
 using UnityEngine;
@@ -7,8 +8,9 @@ using Xunit;
 using static GameRun;
 
 /// <summary>
-/// The hero jobs from the town, as a player presses through them: the buttons the code wires are pressed, the
-/// handlers the scene's menu buttons and the prefabs' page toggles are wired to are called. The hero is the data's new hero.
+/// The hero jobs from the town, as a player presses through them: the buttons and toggles the code wires are pressed
+/// once shown and enabled, the handlers the scene's menu buttons and the prefabs' page toggles are wired to are called.
+/// The hero is the data's new hero.
 /// </summary>
 public class HeroJobTests
 {
@@ -24,42 +26,42 @@ public class HeroJobTests
         using (GameRun run = GameRun.InTown())
         {
             Page(run, 0);
-            Find(Character + "Display0/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
-            StepperControl strength = Find(Character + "Display0/DisplayStat/ImageBackground/ImageStrength/Stepper").GetComponent<StepperControl>();
+            Shown<Toggle>(Character + "Display0/Toggles/Toggle1").isOn = true;
+            StepperControl strength = Shown<Button>(Character + "Display0/DisplayStat/ImageBackground/ImageStrength/Stepper").GetComponent<StepperControl>();
             // 남은 점수보다 더 줄 수 없다 (no more than the free points can be given)
             for (int i = 0; i < 6; i++)
                 strength.OnAddValue();
             Assert.Equal(Hero.StatPoint, strength.Value);
             for (int i = 0; i < 4; i++)
                 strength.OnSubstractValue();
-            Find(Character + "Display0/DisplayStat/ImageBackground/ImageAgility/Stepper").GetComponent<StepperControl>().OnAddValue();
-            Press(Character + "Display0/DisplayStat/ButtonConfirm");
+            Shown<Button>(Character + "Display0/DisplayStat/ImageBackground/ImageAgility/Stepper").GetComponent<StepperControl>().OnAddValue();
+            Tap(Character + "Display0/DisplayStat/ButtonConfirm");
             run.StepUntil(() => Hero.StatPoint == 3 && Hero.StatStrength == 1);
-            Find(Character + "Display0/DisplayStat/ImageBackground/ImageRemainStat/Toggle").GetComponent<Toggle>().isOn = true;
+            Shown<Toggle>(Character + "Display0/DisplayStat/ImageBackground/ImageRemainStat/Toggle").isOn = true;
             run.StepUntil(() => Hero.StatAutoDistribution);
 
             Page(run, 3);
-            Find(Character + "Display3/ImageCenterBackground/Skills/ToggleSkillItem1").GetComponent<Toggle>().isOn = true;
-            Press(Character + "Display3/ButtonSkillLevelUp");
+            Shown<Toggle>(Character + "Display3/ImageCenterBackground/Skills/ToggleSkillItem1").isOn = true;
+            Tap(Character + "Display3/ButtonSkillLevelUp");
             run.StepUntil(() => Hero.AccountHeroSkillList[1].Level == 2);
 
             Page(run, 2);
-            Find(Character + "Display2/ImageBackground/ImageCostumeList/Scroll View/Viewport/Content/ToggleCostume:2401").GetComponent<Toggle>().isOn = true;
+            Shown<Toggle>(run.Built(Character + "Display2/ImageBackground/ImageCostumeList/Scroll View/Viewport/Content/ToggleCostume:2401")).isOn = true;
             run.StepUntil(() => Hero.CostumeId == 2401 && Hero.CostumeVisible);
 
             Page(run, 6);
-            Press(Character + "Display6/ImageCenterBackground/ImageMain/Constels/ButtonConstel01");
-            Press(Character + "Display6/ImageCenterBackground/Constel/ImageCnd/Button");
+            Tap(Character + "Display6/ImageCenterBackground/ImageMain/Constels/ButtonConstel01");
+            Tap(Character + "Display6/ImageCenterBackground/Constel/ImageCnd/Button");
             run.StepUntil(() => Config.instance.ConstellationList[0].ConstellationStepList[0].MaxEntryId == 1);
 
-            UI.OnCloseCharacterPopup();
+            Tap(Character + "ButtonClose");
             UI.OpenHonorPopup();
-            Press("Canvas/PanelPopupHonor/PopupBackground/Section3/ButtonHonor");
+            Tap("Canvas/PanelPopupHonor/PopupBackground/Section3/ButtonHonor");
             run.StepUntil(() => Hero.FameId == 1);
-            UI.OnCloseHonorPopup();
+            Tap("Canvas/PanelPopupHonor/PopupBackground/ButtonClose");
             UI.OpenAchievePopup(0);
             run.Steps(5);
-            Press("Canvas/PanelPopupAchieve/PopupBackground/Display0/Button");
+            Tap("Canvas/PanelPopupAchieve/PopupBackground/Display0/Button");
             run.StepUntil(() => Hero.AchieveId == 1);
         }
     }
@@ -109,14 +111,14 @@ public class HeroJobTests
             run.StepUntil(() => Hero.SuppressionQuest.CurrentRound.MonsterKillCount == 10);
             UI.OpenQuestPopup(1);
             run.Steps(10);
-            Press(Quest + "Display1/ImageRightBottomBg/ImageCompensations/ButtonNormal");
+            Tap(Quest + "Display1/ImageRightBottomBg/ImageCompensations/ButtonNormal");
             run.StepUntil(() => Hero.DailyQuest.CurrentRound.No == 2);
-            UI.OnCloseQuestPopup();
+            Tap("Canvas/PanelPopupQuest/PopupBackground/ButtonClose");
             UI.OpenQuestPopup(2);
             run.Steps(10);
-            Press(Quest + "Display2/ImageRightBottomBg/ButtonCompleteImmediately");
+            Tap(Quest + "Display2/ImageRightBottomBg/ButtonCompleteImmediately");
             run.StepUntil(() => Hero.SuppressionQuest.CurrentRound.No == 2 && Hero.OwnDia == 105);
-            UI.OnCloseQuestPopup();
+            Tap("Canvas/PanelPopupQuest/PopupBackground/ButtonClose");
 
             UI.OpenNpcTalkPopup();
             PopupNpcTalkControl talk = UnityEngine.Object.FindObjectOfType<PopupNpcTalkControl>();
@@ -145,14 +147,13 @@ public class HeroJobTests
         {
             UI.OpenTrainingPopup();
             run.Steps(10);
-            Toggle start = Find(Training + "Button3").GetComponent<Toggle>();
-            start.isOn = true;
+            Shown<Toggle>(Training + "Button3").isOn = true;
             run.StepUntil(() => Hero.IsTraining);
             // 쌓인 수련 시간의 보상은 1 초마다 다시 센다 (the reward of the time trained is counted again each second)
             run.Steps(40);
-            Press(Training + "Button1");
+            Tap(Training + "Button1");
             run.StepUntil(() => Hero.Experience == 20 && Hero.CurrentTrainingTime < 600);
-            start.isOn = false;
+            Shown<Toggle>(Training + "Button3").isOn = false;
             run.StepUntil(() => !Hero.IsTraining);
         }
     }
@@ -164,30 +165,31 @@ public class HeroJobTests
         {
             UI.OpenIllustedPopup();
             run.Steps(10);
-            Press("Canvas/PanelPopupIllustrated/PopupBackground/Display0/Scroll View/List/Grid0/Continent1/Image");
+            Tap(run.Built("Canvas/PanelPopupIllustrated/PopupBackground/Display0/Scroll View/List/Grid0/Continent1/Image"));
             run.Steps(20);
-            Press("Canvas/PanelPopupIllustrated/PopupBackground/Display1/Button");
+            Tap("Canvas/PanelPopupIllustrated/PopupBackground/Display1/Button");
             run.StepUntil(() => Config.instance.ContinentList[1].MonsterBookList[0].Count == 3 && Hero.GetInventoryItemCount(2401) == 0);
-            UI.OnCloseIllustratedPopup();
+            // The close button goes back to the continents first, then closes the book.
+            Tap("Canvas/PanelPopupIllustrated/PopupBackground/ButtonClose");
+            Tap("Canvas/PanelPopupIllustrated/PopupBackground/ButtonClose");
 
             UI.OpenGrowthPopup();
             run.Steps(10);
             string sGrowth = "Canvas/PanelPopupGrowth/PopupBackground/Displays/Display0/ImageBackground/Display0Bottom/Viewport/Content/";
             Assert.Equal("Growth 9: Squire", Find(sGrowth + "Display0Item9/TextGoal").GetComponent<Text>().text);
-            Press(sGrowth + "Display0Item10/ButtonImmediatelyMove");
+            Tap(run.Built(sGrowth + "Display0Item10/ButtonImmediatelyMove"));
             run.StepUntil(() => UnityEngine.Object.FindObjectOfType<PopupAchieveControl>() != null);
-            UI.OnCloseAchievePopup();
+            Tap("Canvas/PanelPopupAchieve/PopupBackground/ButtonClose");
 
             UI.OpenAssignmentPopup();
             run.Steps(20);
-            Find(Assignment + "PopupBackground/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+            Shown<Toggle>(Assignment + "PopupBackground/Toggles/Toggle1").isOn = true;
             // 지난 임무 쪽은 서버의 답이 만든다 (the server's reply builds the past tasks' page)
-            run.Steps(30);
-            Find(Assignment + "PopupBackground/Display1/Display0/Scroll View/List/2").GetComponent<Toggle>().isOn = true;
-            Press(Assignment + "PopupBackground/Display1/Buttons/Button0");
-            Press(Assignment + "SmallPopup/PopupMessage/PopupBackground/Buttons/Button0");
+            Shown<Toggle>(run.Built(Assignment + "PopupBackground/Display1/Display0/Scroll View/List/2")).isOn = true;
+            Tap(Assignment + "PopupBackground/Display1/Buttons/Button0");
+            Tap(Assignment + "SmallPopup/PopupMessage/PopupBackground/Buttons/Button0");
             // 가진 골드가 모자라 한 번 더 묻는다 (the owned gold falls short, so it asks once more)
-            Press(Assignment + "SmallPopup/PopupAlarm/PopupBackground/Buttons/Button0");
+            Tap(Assignment + "SmallPopup/PopupAlarm/PopupBackground/Buttons/Button0");
             run.StepUntil(() => Config.instance.TaskEntryList[0].ReceivedEntryId == 1);
             // 받은 임무의 줄은 빠지고 지난 임무가 없다고 보인다 (the claimed task's row goes and "no past tasks" shows)
             Text none = Find(Assignment + "PopupBackground/Display1/Display0/Text").GetComponent<Text>();
@@ -196,17 +198,24 @@ public class HeroJobTests
         }
     }
 
-    /// <summary>The character popup on a page, through the handler its page toggles are wired to in the prefab.</summary>
+    /// <summary>The character popup on a page: opened from the hero's portrait, its page's tab pressed. The prefab wires the
+    /// tabs to OnValueChangedLeftLeftMenu in a group: the tab on before turns off, each calls it, as the opening's tab did.</summary>
     static void Page(GameRun run, int nPage)
     {
-        if (UnityEngine.Object.FindObjectOfType<PopupCharacterControl>() != null)
+        if (UnityEngine.Object.FindObjectOfType<PopupCharacterControl>() == null)
         {
-            UI.OnCloseCharacterPopup();
+            Tap("Canvas/PanelCharacterInfo/ImageCharacter/Button");
             run.Steps(5);
         }
-        UI.OpenCharacterPopup(nPage);
-        run.Steps(5);
-        UnityEngine.Object.FindObjectOfType<PopupCharacterControl>().OnValueChangedLeftLeftMenu(Find(Character + "Toggles/Toggle" + nPage).GetComponent<Toggle>());
+        PopupCharacterControl popup = UnityEngine.Object.FindObjectOfType<PopupCharacterControl>();
+        Toggle tab = Shown<Toggle>(Character + "Toggles/Toggle" + nPage);
+        foreach (Toggle before in tab.transform.parent.GetComponentsInChildren<Toggle>().Where(t => t != tab && t.isOn))
+        {
+            before.isOn = false;
+            popup.OnValueChangedLeftLeftMenu(before);
+        }
+        tab.isOn = true;
+        popup.OnValueChangedLeftLeftMenu(tab);
         run.Steps(10);
     }
 }
