@@ -221,7 +221,7 @@ public class Dungeon2JobTests
         using (GameRun run = GameRun.InTown())
         {
             UI.OpenTrainingPopup(3);
-            Press(Training + "PopupBackground/Display3/Button");
+            Tap(Training + "PopupBackground/Display3/Button");
             run.Entered<GouthanMineController>();
 
             // 광물마다 구덩이를 눌러 캔다, 그날의 수를 다 쓰면 거절된다 (each mineral's crater tapped and mined; once the day's count is used up, refused)
@@ -240,7 +240,7 @@ public class Dungeon2JobTests
             Assert.Equal(0, Config.instance.GameConfig.GouthanMineMiningCount);
             Assert.Equal(10 * nCount, Hero.OwnGold);
             Assert.True(crater.GetChild(0).gameObject.activeSelf);
-            Press(Out);
+            Tap(Out);
             run.BackInTown();
         }
     }
@@ -272,13 +272,13 @@ public class Dungeon2JobTests
     {
         string sButtons = string.Format(Party, nPage);
         UI.OpenDungeonPopup();
-        Find("Canvas/PanelPopupDungeon/PopupBackground/Toggles/Toggle" + nPage).GetComponent<Toggle>().isOn = true;
+        Shown<Toggle>("Canvas/PanelPopupDungeon/PopupBackground/Toggles/Toggle" + nPage).isOn = true;
         if (sKind != null)
-            Find("Canvas/PanelPopupDungeon/PopupBackground/Display2/Dungeon/Scroll View/List/" + sKind).GetComponent<Toggle>().isOn = true;
+            Shown<Toggle>("Canvas/PanelPopupDungeon/PopupBackground/Display2/Dungeon/Scroll View/List/" + sKind).isOn = true;
         run.Steps(30); // the party list
         Assert.False(Find(sButtons + "Button0").GetComponent<Button>().enabled);
-        Press(sButtons + "Button1");
-        Press("Canvas/PanelPopupDungeon/Popup/PopupParty/PopupBackground/Button");
+        Tap(sButtons + "Button1");
+        Tap("Canvas/PanelPopupDungeon/Popup/PopupParty/PopupBackground/Button");
         run.StepUntil(() => Hero.IsDungeonParty);
     }
 }

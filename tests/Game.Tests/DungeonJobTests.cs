@@ -290,10 +290,10 @@ public class DungeonJobTests
         TurnOn(sDungeon);
         run.Steps(30); // the party list
         Assert.False(Find(Buttons + "Button0").GetComponent<Button>().enabled);
-        Press(Buttons + "Button1");
-        Press(Dungeon + "Popup/PopupParty/PopupBackground/Button");
+        Tap(Buttons + "Button1");
+        Tap(Dungeon + "Popup/PopupParty/PopupBackground/Button");
         run.StepUntil(() => Hero.IsDungeonParty);
-        Press(Buttons + "Button0");
+        Tap(Buttons + "Button0");
     }
 
     /// <summary>Out pressed mid-run asks first whether to abandon; cancelled, the run goes on.</summary>
