@@ -123,31 +123,34 @@ public class SocialJobTests
             run.Steps(5);
             PopupPartyControl party = Field<PopupPartyControl>(UI, "m_popPartyCtrl");
             string sPopup = "Canvas/PanelPopupParty/PopupBackground/";
-            Press(sPopup + "Display0(Clone)/ButtonCreate");
+            Tap(sPopup + "Display0(Clone)/ButtonCreate");
             run.StepUntil(() => Hero.MyParty != null);
             Assert.Equal(2501, Hero.MyParty.InstanceId);
             Assert.Equal(Hero.CharacterAccountId, Hero.MyParty.LeaderId);
             Assert.Equal(Hero.CharacterAccountId, Hero.MyParty.PartyMemberList.Single().AccountHeroId);
 
-            Press(sPopup + "Display0(Clone)/ButtonExit");
+            Tap(sPopup + "Display0(Clone)/ButtonExit");
             run.StepUntil(() => Hero.MyParty == null);
 
-            Choose(sPopup + "Toggles/Toggle2");
+            Pick(sPopup + "Toggles/Toggle2");
             run.StepUntil(() => Field<IList>(party, "m_surroundingUserList")?.Count == 1);
             run.Steps(5);
-            Press(sPopup + "Display2(Clone)/ImageBg/ScrollView/Viewport/Content/grid0(Clone)/77");
-            Press(sPopup + "Display2(Clone)/Buttons/Button3");
+            // the player's card opens its menu, which the code puts back on the page
+            Tap(sPopup + "Display2(Clone)/ImageBg/ScrollView/Viewport/Content/grid0(Clone)/77");
+            Tap(sPopup + "Display2(Clone)/Buttons/Button3");
             run.StepUntil(() => Hero.MyParty != null);
             Assert.Equal(2502, Hero.MyParty.InstanceId);
 
-            Choose(sPopup + "Toggles/Toggle0");
-            Press(sPopup + "Display0(Clone)/ButtonExit");
+            // the party page asks for the party again; its exit shown once the reply has drawn it
+            Pick(sPopup + "Toggles/Toggle0");
+            run.StepUntil(() => Find(sPopup + "Display0(Clone)/ButtonExit").gameObject.activeInHierarchy);
+            Tap(sPopup + "Display0(Clone)/ButtonExit");
             run.StepUntil(() => Hero.MyParty == null);
 
             run.Servers.Push((ClientCommon.ServerEventName)ClientCommon.ClientEventName.PartyInvite,
                 new ClientCommon.ServerEventBody.SEBPartyInviteEventBody { partyInstanceId = 4242, masterId = 77, masterName = "Otherhero" });
             run.StepUntil(() => Hero.PartyInvitationInstanceId == 4242);
-            Press("Canvas/PanelPopupParty/PopupAlert/PopupBackground/ButtonApply");
+            Tap("Canvas/PanelPopupParty/PopupAlert/PopupBackground/ButtonApply");
             run.StepUntil(() => Hero.MyParty != null);
             Assert.Equal(4242, Hero.MyParty.InstanceId);
             Assert.Equal(77, Hero.MyParty.LeaderId);
