@@ -67,7 +67,7 @@ public static partial class Program
 				});
 			}
 		}
-		foreach (GouthanMineMineralArrange arrange in Config.instance.GouthanMine?.GouthanMineMineralArrangeList ?? new System.Collections.Generic.List<GouthanMineMineralArrange>())
+		foreach (GouthanMineMineralArrange arrange in Config.instance.GouthanMine.GouthanMineMineralArrangeList)
 		{
 			EngineHost.RegisterAsset("MapObject/Crater_" + arrange.MineralId.ToString("D4"), asset =>
 			{

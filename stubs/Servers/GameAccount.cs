@@ -408,8 +408,8 @@ namespace Servers
 					Slots.Remove(slot.slotNo);
 					return;
 				}
-				if (Slots.TryGetValue(slot.slotNo, out held) && (held.inventoryItemType != slot.inventoryItemType || held.cm_itemId != slot.cm_itemId || held.eq_accountHeroGearId != slot.eq_accountHeroGearId))
-					slot.slotNo = Free(-1) < 0 ? slot.slotNo : Free(-1);
+				if (Slots.TryGetValue(slot.slotNo, out held) && (held.inventoryItemType != slot.inventoryItemType || held.cm_itemId != slot.cm_itemId || held.eq_accountHeroGearId != slot.eq_accountHeroGearId) && Free(-1) >= 0)
+					slot.slotNo = Free(-1);
 				Slots[slot.slotNo] = Copy(slot);
 			}
 		}

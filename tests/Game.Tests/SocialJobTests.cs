@@ -28,7 +28,7 @@ public class SocialJobTests
             foreach (int nChannel in new[] { 5, 1, 2, 3, 4 })
             {
                 Tap(sPopup + "ButtonChatTarget");
-                Pick(sPopup + "DropDown/Items/Item" + nChannel);
+                Choose(sPopup + "DropDown/Items/Item" + nChannel);
                 if (nChannel == 4)
                 {
                     Type("Canvas/PanelPopupChat/PopupWhisper/PopupBackground/Display/InputNameField", "Otherhero");
@@ -57,7 +57,7 @@ public class SocialJobTests
             string sPopup = "Canvas/PanelPopupPost/PopupBackground/";
             run.StepUntil(() => Field<List<PostMail>>(post, "m_lMailList").Count == 1);
             run.Steps(2);
-            Pick(sPopup + "Display0/ImageView/List/Mail0/ImagePost");
+            Choose(sPopup + "Display0/ImageView/List/Mail0/ImagePost");
             run.StepUntil(() => Field<PostMail>(post, "m_nMail").lMailAttachments.Count == 1);
 
             Tap(sPopup + "Button");
@@ -67,7 +67,7 @@ public class SocialJobTests
             Assert.Equal(5, Hero.InventoryList.Find(slot => slot.SlotNo == 12).Count);
             Assert.Equal(201, ((HeroGear)Hero.InventoryList.Find(slot => slot.SlotNo == 2).SlotItem).GearId);
 
-            Pick(sPopup + "Display0/ImageView/List/Mail0/Toggle");
+            Choose(sPopup + "Display0/ImageView/List/Mail0/Toggle");
             Tap(sPopup + "Buttons/Button1");
             run.StepUntil(() => Field<PostMail>(post, "m_nMail") == null);
         }
@@ -87,7 +87,7 @@ public class SocialJobTests
             Tap(sPopup + "PopupBackground/Buttons/ButtonRecommend");
             run.StepUntil(() => Field<IList>(friends, "m_recommendFriendList")?.Count == 1);
             run.Steps(2);
-            Pick(sPopup + "PopupRecommendFriend/PopupBackground/Display/Viewport/Content/RecommendFriendItem0/Toggle");
+            Choose(sPopup + "PopupRecommendFriend/PopupBackground/Display/Viewport/Content/RecommendFriendItem0/Toggle");
             Tap(sPopup + "PopupRecommendFriend/PopupBackground/ButtonAdd");
             run.StepUntil(() => names().Contains("Recommended"));
 
@@ -132,7 +132,7 @@ public class SocialJobTests
             Tap(sPopup + "Display0(Clone)/ButtonExit");
             run.StepUntil(() => Hero.MyParty == null);
 
-            Pick(sPopup + "Toggles/Toggle2");
+            Choose(sPopup + "Toggles/Toggle2");
             run.StepUntil(() => Field<IList>(party, "m_surroundingUserList")?.Count == 1);
             run.Steps(5);
             // the player's card opens its menu, which the code puts back on the page
@@ -142,7 +142,7 @@ public class SocialJobTests
             Assert.Equal(2502, Hero.MyParty.InstanceId);
 
             // the party page asks for the party again; its exit shown once the reply has drawn it
-            Pick(sPopup + "Toggles/Toggle0");
+            Choose(sPopup + "Toggles/Toggle0");
             run.StepUntil(() => Find(sPopup + "Display0(Clone)/ButtonExit").gameObject.activeInHierarchy);
             Tap(sPopup + "Display0(Clone)/ButtonExit");
             run.StepUntil(() => Hero.MyParty == null);
@@ -171,10 +171,10 @@ public class SocialJobTests
             for (int i = 0; i < firstValues.Length; i++)
             {
                 if (i > 0)
-                    Pick(sPopup + "Toggles/Toggle" + i);
+                    Choose(sPopup + "Toggles/Toggle" + i);
                 run.StepUntil(() => rankers.Count == 2 && Field<long>(rankers[0], "Value") == firstValues[i]);
             }
-            Pick(sPopup + "Toggles/Toggle0");
+            Choose(sPopup + "Toggles/Toggle0");
             run.StepUntil(() => rankers.Count == 2 && Field<long>(rankers[0], "Value") == 9000);
 
             Tap(sPopup + "Section0/ScrollView/Viewport/Content/RankingCard1");
@@ -202,13 +202,13 @@ public class SocialJobTests
             run.Steps(10);
             PopupGuildControl guild = Field<PopupGuildControl>(UI, "m_popGuildCtrl");
             string sNonGuild = "Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)/";
-            Pick(sNonGuild + "Toggles/Toggle1");
+            Choose(sNonGuild + "Toggles/Toggle1");
             run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popNonGuildManagementCtrl"), "m_guildCardList").Count == 1);
             Tap(sNonGuild + "DisplayGuildList(Clone)/Display/Viewport/Content/99999999-0000-0000-0000-000000000002");
             Tap(sNonGuild + "DisplayGuildList(Clone)/ButtonApplication");
             run.StepUntil(() => Toasts().Contains("A27_TXT_215"));
 
-            Pick(sNonGuild + "Toggles/Toggle0");
+            Choose(sNonGuild + "Toggles/Toggle0");
             int nToasts = Toasts().Count();
             string sEstablish = sNonGuild + "DisplayGuildEstablish(Clone)/";
             foreach (string sName in new[] { "", "Bad name", "X", "Lions" })
@@ -224,7 +224,7 @@ public class SocialJobTests
 
             string sGuild = "Canvas/PanelPopupGuild/PopupBackground/GuildManagement(Clone)/";
             string sMembers = sGuild + "DisplayGuildMember(Clone)/Display/Viewport/Content/";
-            Pick(sGuild + "Toggles/Toggle1");
+            Choose(sGuild + "Toggles/Toggle1");
             run.StepUntil(() => Hero.Guild.GuildMemberList?.Count == 3);
             run.Steps(5);
             // grade 3, the position list's first entry, then master, its second, confirmed: the member list asked again after each holds it
@@ -292,16 +292,9 @@ public class SocialJobTests
         return ((IEnumerable)queues[ToastPosition.Center]).Cast<object>().Select(toast => Field<string>(toast, "message")).ToList();
     }
 
-    /// <summary>A toggle the player sees, turned on.</summary>
-    static void Pick(string sPath)
-    {
-        Shown<Toggle>(sPath);
-        Choose(sPath);
-    }
-
     static void Type(string sPath, string sText)
     {
-        Find(sPath).GetComponent<InputField>().text = sText;
+        Shown<InputField>(sPath).text = sText;
     }
 
     static T Field<T>(object target, string sName)
