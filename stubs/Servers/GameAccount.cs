@@ -1,5 +1,6 @@
 // Stand-in for the game server's account store: the one account's heroes, the ones created and not deleted in this run, held in
-// memory with the bag and the guild each has in the run, and the other players' heroes of the data.
+// memory with the bag, the guild, the party and the lists (mail, market listings, friends added by name) each has in the run, and
+// the other players' heroes of the data.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -13,8 +14,9 @@ namespace Servers
 	/// <summary>
 	/// Each hero is a JSON object with the game server's hero keys (accountHeroId, heroId, faceId,
 	/// name, level…), built from the data file's "newHero"; the other players' heroes are the data file's "otherHeroes". A hero's
-	/// bag starts as the data's hero info holds it, and a guild it founds or joins as the data's guild info and other members. The
-	/// web and Photon stand-ins share it.
+	/// bag starts as the data's hero info holds it, and a guild it founds or joins as the data's guild info and other members; its
+	/// mail, listings and friends as the data's replies hold them, changed by its commands, and its party by these and the events
+	/// pushed. The web and Photon stand-ins share it.
 	/// </summary>
 	internal class GameAccount
 	{
@@ -27,6 +29,8 @@ namespace Servers
 		readonly Dictionary<JsonData, Bag> m_bags = new Dictionary<JsonData, Bag>();
 		readonly Dictionary<JsonData, JsonData> m_guilds = new Dictionary<JsonData, JsonData>();
 		readonly Dictionary<Guid, string> m_invitations = new Dictionary<Guid, string>();
+		/// <summary>Each hero's kept replies: "MailList", "MarketProducts", "FriendAddToName" and its party ("PartyMyParty", null when none).</summary>
+		readonly Dictionary<JsonData, JsonData> m_lists = new Dictionary<JsonData, JsonData>();
 		int m_nLastAccountHeroId;
 		JsonData m_currentHero;
 
@@ -90,14 +94,16 @@ namespace Servers
 		/// <summary>
 		/// Keeps what the current hero's command changes of its bag and guild, and answers the reply from them: a slot the reply
 		/// fills goes to a free one unless it holds that item already; the slots a command takes from, divides, sorts or moves a
-		/// gear to are the bag's. Returns the values to set over the reply (the kept guild, for its info and members), or null.
+		/// gear to are the bag's. Returns the values to set over the reply (the kept guild, for its info and members; a kept list or
+		/// party), or null. A command with no reply body comes with a null reply.
 		/// </summary>
 		public JsonData Keep(object command, object reply)
 		{
 			lock (m_heroes)
 			{
+				JsonData listed = m_currentHero == null ? null : KeepLists(command, reply);
 				if (m_currentHero == null || reply == null)
-					return null;
+					return listed;
 
 				Bag bag = BagOf(m_currentHero);
 				switch (command)
@@ -161,11 +167,11 @@ namespace Servers
 						Array.ForEach((PDInventorySlot[])field.GetValue(reply) ?? new PDInventorySlot[0], bag.Place);
 				}
 
-				return KeepGuild(command, reply);
+				return KeepGuild(command, reply) ?? listed;
 			}
 		}
 
-		/// <summary>A guild's invitation or a join the server tells the client of, as the Photon stand-in pushes it.</summary>
+		/// <summary>A guild's invitation or a join, or a change of the hero's party, the server tells the client of, as the Photon stand-in pushes it.</summary>
 		public void Pushed(object body)
 		{
 			SEBGuildApplicationAcceptedEventBody accepted = body as SEBGuildApplicationAcceptedEventBody;
@@ -178,6 +184,8 @@ namespace Servers
 					m_guilds[m_currentHero] = JoinedGuild(accepted.guildId, accepted.guildName, 3);
 				if (m_currentHero != null && invited != null && invited.isMember)
 					m_guilds[m_currentHero] = JoinedGuild(invited.guildId, invited.guildName, 3);
+				if (m_currentHero != null)
+					KeepLists(body, null);
 			}
 		}
 
@@ -304,6 +312,183 @@ namespace Servers
 					kept.Add(WebStandIn.Copy(members[i]));
 			}
 			return kept;
+		}
+
+		/// <summary>
+		/// Keeps what the current hero's command or a pushed event changes of its mail (read, taken, deleted), its listings (put up,
+		/// cancelled, taken), the friends it adds by name, and the party it makes, joins or accepts (members, master; leaving ends
+		/// it); returns the values to answer a list, the party or the guild invitations pushed with, or null. A sale holds the
+		/// command's values and the item of its bag slot, or the gear or pet of the data's hero info.
+		/// </summary>
+		JsonData KeepLists(object message, object reply)
+		{
+			JsonData lists;
+			if (!m_lists.TryGetValue(m_currentHero, out lists))
+			{
+				lists = new JsonData();
+				foreach (string sKey in new[] { "MailList", "MarketProducts", "FriendAddToName" })
+					lists[sKey] = WebStandIn.Copy(m_replies[sKey]);
+				lists["PartyMyParty"] = null;
+				m_lists[m_currentHero] = lists;
+			}
+			JsonData mails = lists["MailList"]["mails"];
+			JsonData products = lists["MarketProducts"]["marketProductItems"];
+			JsonData friends = lists["FriendAddToName"]["friends"];
+			JsonData party = lists["PartyMyParty"];
+			switch (message)
+			{
+			case MailListCommandBody _:
+				return lists["MailList"];
+			case MailInfoCommandBody info:
+				JsonData read = Members(mails, m => (string)m["id"] == info.mailId.ToString());
+				Mark(mails, "opened", info.mailId);
+				return read.Count == 0 ? null : Answer("mail", read[0]);
+			case MailReceiveCommandBody receive:
+				Mark(mails, "received", receive.mailIds ?? new Guid[0]);
+				break;
+			case MailDeleteCommandBody delete:
+				lists["MailList"]["mails"] = Members(mails, m => Array.IndexOf(delete.mailIds ?? new Guid[0], Guid.Parse((string)m["id"])) < 0);
+				break;
+			case MarketProductsCommandBody _:
+				return lists["MarketProducts"];
+			case CancelMarketProductCommandBody _:
+			case ReceivedMarketProductCommandBody _:
+				lists["MarketProducts"]["marketProductItems"] = Members(products, p => (string)p["productId"] != (string)Json(message)["productId"]);
+				break;
+			case AddMarketProductCommandBody sale:
+				PDInventorySlot sold = null;
+				if (sale.accountHeroPetId == Guid.Empty)
+					BagOf(m_currentHero).Slots.TryGetValue(sale.InventorySlotNo, out sold);
+				JsonData listing = Json(sale);
+				JsonData held = Held(sold == null ? sale.accountHeroPetId : sold.eq_accountHeroGearId);
+				listing["productId"] = Guid.NewGuid().ToString();
+				listing["status"] = 1;
+				listing["cm_ItemId"] = sold == null ? 0 : sold.cm_itemId;
+				listing["eq_GearId"] = held.ContainsKey("gearId") ? held["gearId"] : 0;
+				listing["petId"] = held.ContainsKey("petId") ? held["petId"] : 0;
+				products.Add(listing);
+				break;
+			case FriendAddToNameCommandBody add when HeroNamed(add.name) != null:
+				if (Members(friends, f => (string)f["name"] == add.name).Count == 0)
+				{
+					JsonData friend = Simple(HeroNamed(add.name), "accountHeroId");
+					friend["type"] = add.type;
+					friend["regTime"] = DateTime.Now.ToString("s");
+					friends.Add(friend);
+				}
+				return Answer("friends", Members(friends, f => (int)f["type"] == add.type));
+			case GuildRequestGuildInviteListCommandBody _:
+				// 데이터의 길드 목록에 있으면 그 길드 (as the data's guild list holds it, if it does)
+				JsonData guilds = Empty();
+				foreach (KeyValuePair<Guid, string> invitation in m_invitations)
+				{
+					JsonData listed = Members(m_replies["GuildRequestGuildList"]["guilds"], g => (string)g["id"] == invitation.Key.ToString());
+					JsonData guild = listed.Count > 0 ? listed[0] : Answer("id", invitation.Key.ToString());
+					guild["name"] = invitation.Value;
+					guilds.Add(guild);
+				}
+				return Answer("guilds", guilds);
+			case GuildInviteRefuseCommandBody refuse:
+				m_invitations.Remove(refuse.guildId);
+				break;
+			case GuildInviteRefuseAllCommandBody _:
+				m_invitations.Clear();
+				break;
+			case PartyCreateCommandBody _:
+			case PartyInviteCommandBody _ when party == null:
+				// 만든 파티: 영웅이 파티장이자 유일한 파티원 (the party made: the hero its leader and only member)
+				party = Json(reply);
+				party["masterId"] = m_currentHero["accountHeroId"];
+				party["members"] = Empty();
+				party["members"].Add(Simple(m_currentHero, "id"));
+				break;
+			case PartyInvitationAcceptCommandBody _:
+			case PartyApplyCommandBody _ when ((PartyApplyResponseBody)reply).accepted:
+			case SEBPartyApplicationAcceptedEventBody _:
+				party = Json(reply ?? message);
+				break;
+			case PartyExitCommandBody _:
+				party = null;
+				break;
+			case PartySettingsChangeCommandBody _ when party != null:
+			case SEBPartySettingsChangeEventBody _ when party != null:
+			case SEBPartyMasterChangedEventBody _ when party != null:
+				JsonData changed = Json(message);
+				foreach (string sKey in changed.Keys)
+					party[sKey] = changed[sKey];
+				break;
+			case PartyChangeMasterCommandBody master when party != null:
+				party["masterId"] = master.targetMemberId;
+				break;
+			case PartyBanishCommandBody banish when party != null:
+				party["members"] = Members(party["members"], m => (int)m["id"] != banish.targetMemberId);
+				break;
+			case SEBPartyMemberExitEventBody exit when party != null:
+				party["members"] = Members(party["members"], m => (int)m["id"] != exit.memberId);
+				break;
+			case SEBPartyMemberEnterEventBody enter when party != null:
+				party["members"].Add(Json(enter.member));
+				break;
+			case PartyMyPartyCommandBody _:
+				return party;
+			}
+			lists["PartyMyParty"] = party;
+			return null;
+		}
+
+		/// <summary>Sets the flag on the mails of those ids.</summary>
+		static void Mark(JsonData mails, string sFlag, params Guid[] ids)
+		{
+			for (int i = 0; i < mails.Count; i++)
+			{
+				if (Array.IndexOf(ids, Guid.Parse((string)mails[i]["id"])) >= 0)
+					mails[i][sFlag] = true;
+			}
+		}
+
+		/// <summary>The data hero info's gear or pet of that id (its gearId or petId); an empty object when none is.</summary>
+		JsonData Held(Guid id)
+		{
+			foreach (string sArray in new[] { "accountHeroGears", "equipedGears", "petInventorySlots" })
+			{
+				JsonData held = Members(m_heroInfo[sArray], e => (string)e[e.ContainsKey("accountHeroPetId") ? "accountHeroPetId" : "accountHeroGearId"] == id.ToString());
+				if (held.Count > 0)
+					return held[0];
+			}
+			return new JsonData();
+		}
+
+		/// <summary>The hero's values a friend or a party member shows, its id under the key given.</summary>
+		static JsonData Simple(JsonData hero, string sIdKey)
+		{
+			JsonData simple = new JsonData();
+			foreach (string sKey in new[] { "name", "heroId", "faceId", "level", "battlePower" })
+			{
+				if (hero.ContainsKey(sKey))
+					simple[sKey] = hero[sKey];
+			}
+			simple[sIdKey] = hero["accountHeroId"];
+			return simple;
+		}
+
+		static JsonData Empty()
+		{
+			JsonData array = new JsonData();
+			array.SetJsonType(JsonType.Array);
+			return array;
+		}
+
+		static JsonData Answer(string sKey, JsonData value)
+		{
+			JsonData answer = new JsonData();
+			answer[sKey] = value;
+			return answer;
+		}
+
+		/// <summary>A body or packet data's fields as JSON.</summary>
+		static JsonData Json(object value)
+		{
+			return JsonMapper.ToObject(JsonMapper.ToJson(value));
 		}
 
 		/// <summary>The hero's bag, as the data's hero info holds it until the hero's first command.</summary>
@@ -452,6 +637,7 @@ namespace Servers
 					m_heroes.Remove(deleted);
 					m_bags.Remove(deleted);
 					m_guilds.Remove(deleted);
+					m_lists.Remove(deleted);
 					if (m_currentHero == deleted)
 						m_currentHero = null;
 					reply["deletedAccountHeroId"] = deleted["accountHeroId"];

@@ -27,9 +27,10 @@ namespace Servers
 	/// ClientCommandName) or its reply body's name, "ResponseBody" optional ("HeroLogin"). A value sets the reply's field of that
 	/// name (case aside): a number, string or bool a plain field (dates and Guids as strings, enums as numbers), an object nested
 	/// packet data (fields not given keep their defaults; "$type" names a derived packet data class), an array an array of them,
-	/// null a null. Over these what the run keeps (GameAccount): the bag's slots (a slot the reply fills is a free one) and the
-	/// guild the hero founds or joins; a secret chamber portal leads to the floor its explored event (pushed) named; a friend's
-	/// name no hero has is answered 101, the client's not found.
+	/// null a null. Over these what the run keeps (GameAccount): the bag's slots (a slot the reply fills is a free one), the
+	/// guild the hero founds or joins, its party, mail, listings and friends added by name, and the guild invitations pushed; a
+	/// secret chamber portal leads to the floor its explored event (pushed) named; a friend's name no hero has is answered 101,
+	/// the client's not found.
 	/// </summary>
 	internal class PhotonStandIn
 	{
@@ -215,6 +216,8 @@ namespace Servers
 
 				response = Body.SerializeRaw(body);
 			}
+			else
+				m_account.Keep(command, null);
 
 			return new OperationResponse
 			{
