@@ -203,6 +203,11 @@ public class ShopJobTests
                 Tap(Exchange + "PopupProduct/PopupBackground/ButtonSection/ButtonRegister");
                 run.StepUntil(() => Hero.InventoryList.Find(a => a.SlotNo == nSlot).Count == 4);
             }
+            // 내 판매 목록: 올린 두 판매 (my listings: the two sales put up, the cancelled one gone)
+            Transform board = Find(Exchange + "PopupBackground/Display1/SellBoard/Viewport/Content");
+            run.StepUntil(() => board.GetChild(1).Find("TextName").gameObject.activeSelf);
+            Assert.Equal(Config.instance.ItemList.Find(i => i.ItemId == 2301).Name, board.GetChild(0).Find("TextName").GetComponent<Text>().text);
+            Assert.Equal(Config.instance.ItemList.Find(i => i.ItemId == 2303).Name, board.GetChild(1).Find("TextName").GetComponent<Text>().text);
         }
     }
 

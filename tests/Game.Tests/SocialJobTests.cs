@@ -67,9 +67,13 @@ public class SocialJobTests
             Assert.Equal(5, Hero.InventoryList.Find(slot => slot.SlotNo == 12).Count);
             Assert.Equal(201, ((HeroGear)Hero.InventoryList.Find(slot => slot.SlotNo == 2).SlotItem).GearId);
 
+            List<PostMail> shown = Field<List<PostMail>>(post, "m_lMailList");
             Choose(sPopup + "Display0/ImageView/List/Mail0/Toggle");
             Tap(sPopup + "Buttons/Button1");
             run.StepUntil(() => Field<PostMail>(post, "m_nMail") == null);
+            // the list asked again: the deleted mail stays gone
+            run.StepUntil(() => Field<List<PostMail>>(post, "m_lMailList") != shown);
+            Assert.Empty(Field<List<PostMail>>(post, "m_lMailList"));
         }
     }
 
@@ -91,7 +95,7 @@ public class SocialJobTests
             Tap(sPopup + "PopupRecommendFriend/PopupBackground/ButtonAdd");
             run.StepUntil(() => names().Contains("Recommended"));
 
-            foreach (string sName in new[] { "Otherhero", "Otherhero" })
+            foreach (string sName in new[] { "Otherhero", "Thirdhero", "Otherhero" })
             {
                 Tap(sPopup + "PopupBackground/Buttons/ButtonAdd");
                 Type(sPopup + "PopupAddFriend/PopupBackground/Display/TextUserName/InputField", sName);
@@ -104,7 +108,7 @@ public class SocialJobTests
             Type(sPopup + "PopupAddFriend/PopupBackground/Display/TextUserName/InputField", "Fourthhero");
             Tap(sPopup + "PopupAddFriend/PopupBackground/ButtonAdd");
             run.StepUntil(() => Toasted("A16_TXT_037"));
-            Assert.Equal(new[] { "Friendone", "Recommended", "Otherhero" }, names());
+            Assert.Equal(new[] { "Friendone", "Recommended", "Otherhero", "Thirdhero" }, names());
 
             string sFirstPage = sPopup + "PopupBackground/Display/ScrollView/Viewport/Content/GameObject/";
             Tap(sFirstPage + "NameCard0");
@@ -144,6 +148,9 @@ public class SocialJobTests
             // the party page asks for the party again; its exit shown once the reply has drawn it
             Choose(sPopup + "Toggles/Toggle0");
             run.StepUntil(() => Find(sPopup + "Display0(Clone)/ButtonExit").gameObject.activeInHierarchy);
+            // the party kept: the hero its leader and only member, so the leave is the leader's
+            Assert.Equal(Hero.CharacterAccountId, Hero.MyParty.LeaderId);
+            Assert.Equal(Hero.CharacterAccountId, Hero.MyParty.PartyMemberList.Single().AccountHeroId);
             Tap(sPopup + "Display0(Clone)/ButtonExit");
             run.StepUntil(() => Hero.MyParty == null);
 
@@ -202,6 +209,11 @@ public class SocialJobTests
             run.Steps(10);
             PopupGuildControl guild = Field<PopupGuildControl>(UI, "m_popGuildCtrl");
             string sNonGuild = "Canvas/PanelPopupGuild/PopupBackground/NonGuildManagement(Clone)/";
+            // an invitation pushed is in the invitation tab
+            run.Servers.Push((ClientCommon.ServerEventName)ClientCommon.ClientEventName.GuildInvited,
+                new ClientCommon.ServerEventBody.SEBGuildInvitedEventBody { guildId = new System.Guid("99999999-0000-0000-0000-000000000003"), guildName = "Bears" });
+            Choose(sNonGuild + "Toggles/Toggle2");
+            run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popNonGuildManagementCtrl"), "m_guildInvitationList").Count == 1);
             Choose(sNonGuild + "Toggles/Toggle1");
             run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popNonGuildManagementCtrl"), "m_guildCardList").Count == 1);
             Tap(sNonGuild + "DisplayGuildList(Clone)/Display/Viewport/Content/99999999-0000-0000-0000-000000000002");
