@@ -132,14 +132,15 @@ public static partial class Program
 	}
 
 	/// <summary>
-	/// The UI scene's field controls as it holds them: the skill swap and buff panels hidden until the code opens them, and the
-	/// joystick's background, a quarter of whose width is the stick's reach.
+	/// The UI scene's field controls as it holds them: the skill swap and buff panels and the menu activation alert hidden until
+	/// the code opens them, and the joystick's background, a quarter of whose width is the stick's reach.
 	/// </summary>
 	static void DeclareFieldPanels()
 	{
 		Transform canvas = GameObject.Find("Canvas").transform;
 		foreach (string sPanel in new[] { "PanelSkill", "PanelBuff" })
 			canvas.Find(sPanel).gameObject.SetActive(false);
+		GameObject.Find("PanelMenuActivation").transform.Find("MenuActivationAlert").gameObject.SetActive(false);
 		((RectTransform)canvas.Find("JoystickImg")).sizeDelta = new Vector2(280f, 280f);
 	}
 

@@ -2,6 +2,7 @@
 // stand-in"): what their blank placeholders don't hold, and what some assets hold, where the code relies on it.
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class Program
 {
@@ -25,10 +26,11 @@ public static partial class Program
 			"PanelPopupWarehouse[^/]*/(PopupGoldManagement|PopupGoldInput|PopupEquipmentInfo|PopupExtendSlot)",
 			"PanelPopupDeal[^/]*/(PopupDealRequested|PopupDealRequest|PopupDealInventory|PopupEquipmentInfo|PopupGoldInput)");
 
-		// 자기 영웅의 모델만 PlayerControl 을, 영웅 모델들만 CPlayerObject 를 가진다: 인트로의 영웅들은 둘 다 없다
-		// (only the player's own models hold a PlayerControl, and only the heroes' models a CPlayerObject; the intro's heroes hold neither; Field.cs declares the models)
+		// 자기 영웅의 모델만 PlayerControl 을, 영웅 모델들만 CPlayerObject 를, 몬스터 모델들만 CMonsterObject 를 가진다: 인트로의 영웅들은 셋 다 없다
+		// (only the player's own models hold a PlayerControl, only the heroes' models a CPlayerObject, and only the monsters' models a CMonsterObject; the intro's heroes hold none; Field.cs declares the models)
 		EngineHost.NotHeld(typeof(PlayerControl));
 		EngineHost.NotHeld(typeof(CPlayerObject));
+		EngineHost.NotHeld(typeof(CMonsterObject));
 
 		// 토스트 번들은 토스트 종류마다 하나씩 (the toast bundle holds a toast of each kind)
 		EngineHost.RegisterAsset("gui_toast", bundle =>
@@ -36,6 +38,19 @@ public static partial class Program
 			foreach (int nType in Enum.GetValues(typeof(ToastType)))
 				((AssetBundle)bundle).LoadAsset<GameObject>("Toast" + nType.ToString("00"));
 		});
+
+		// VIP 창의 등급 목록: 열두 등급의 토글이 한 ToggleGroup 에 (the VIP popup's level list: its twelve level toggles in one ToggleGroup)
+		EngineHost.RegisterAsset("gui_vip", bundle =>
+		{
+			Transform list = ((AssetBundle)bundle).LoadAsset<GameObject>("Display0").transform.Find("ImageBottomLeft/Scroll View/Viewport/Content");
+			ToggleGroup group = list.gameObject.AddComponent<ToggleGroup>();
+			for (int i = 0; i < 12; i++)
+				list.Find("Toggle" + i).GetComponent<Toggle>().group = group;
+		});
+
+		// 구슬 만들기 쪽은 그 토글로만 열린다 (the bead-making page is hidden until its toggle shows it)
+		EngineHost.RegisterAsset("gui_pet", bundle =>
+			((AssetBundle)bundle).LoadAsset<GameObject>("Display1").transform.Find("BeadFabricating").gameObject.SetActive(false));
 
 		// 친구 창의 쪽들: 다섯 명씩, 최대 친구 수만큼 (the friend popup's pages, five cards each, for the most friends a hero may have)
 		EngineHost.RegisterAsset(Config.BUNDLE_ASSET_NAME.PanelPopupFriend, popup =>
