@@ -153,6 +153,9 @@ public class DungeonJobTests
             run.Servers.Push((ServerEventName)ServerEventBodyName.SEB_ARENA_START, new SEBArenaStartEventBody());
             run.StepUntil(() => Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == 14).CurrentObjectCount == 1);
             Assert.True(InGameController.Inst.FindHero(77).CompareTag("Mob")); // the rival a target
+            run.TapInWorld(InGameController.Inst.FindHero(77).transform.position);
+            Assert.True(Find("Canvas/PanelGame/Target").gameObject.activeSelf); // tapped, its target panel
+            Assert.Equal("Rival", Find("Canvas/PanelGame/Target/TextName").GetComponent<Text>().text);
             AsksBeforeLeaving();
             run.KillHero(77);
             Assert.Equal(1, InGameController.Inst.FindPlayer().ContinuousKillCount);

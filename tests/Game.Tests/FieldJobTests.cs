@@ -74,6 +74,36 @@ public class FieldJobTests
     }
 
     [Fact]
+    public void InARegionAMonsterTappedShowsItsTargetInfoAndAnotherHeroTappedItsPanelWhichATapOnTheGroundCloses()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            run.Steps(30);
+            TownController.Inst.Teleport(1, Vector3.zero, 0f);
+            run.Entered<RegionController>();
+            Transform target = Find("Canvas/PanelGame/Target");
+            Transform targetPlayer = Find("Canvas/PanelGame/TargetPlayer");
+
+            // A monster tapped: its target info.
+            PDVector3 position = new PDVector3 { x = -3, y = 0, z = 3 };
+            run.Servers.Push((ServerEventName)(1 + (short)GameSE.MonsterEnter), new SEBMonsterAddEventBody { monster = new PDMonsterInstance { instanceId = 1001, monsterId = 1, monsterCharacterId = 1, nameKey = "MONSTER_NAME_0001", level = 3, hp = 100, maxHP = 100, position = position, spawnedPosition = position } });
+            run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
+            run.TapInWorld(InGameController.Inst.FindMonster(1001).transform.position);
+            Assert.True(target.gameObject.activeSelf);
+            Assert.Equal(InGameController.Inst.FindMonster(1001).MobData.Name, target.Find("TextName").GetComponent<Text>().text);
+
+            // Another hero come into sight and tapped: the target player panel, which a tap on the ground closes.
+            run.Enters(77, "Otherhero");
+            run.TapInWorld(InGameController.Inst.FindHero(77).transform.position);
+            Assert.True(targetPlayer.gameObject.activeSelf);
+            Assert.Equal("Otherhero", targetPlayer.Find("TextName").GetComponent<Text>().text);
+            Assert.False(target.gameObject.activeSelf);
+            run.TapInWorld(new Vector3(0, 0, 10));
+            Assert.False(targetPlayer.gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
     public void TheJoystickMovesTheHeroThenWalkingIntoThePortalEntersTheRegionItLinksTo()
     {
         using (GameRun run = GameRun.InTown())

@@ -120,7 +120,15 @@ public class HeroJobTests
             run.StepUntil(() => Hero.SuppressionQuest.CurrentRound.No == 2 && Hero.OwnDia == 105);
             Tap("Canvas/PanelPopupQuest/PopupBackground/ButtonClose");
 
-            UI.OpenNpcTalkPopup();
+            // 마을의 NPC 를 누르면 그의 말, 퀘스트의 보상 창이 열린다 (the NPC tapped in the town opens its talk, the quest's reward)
+            run.TapInWorld(UnityEngine.Object.FindObjectOfType<NPCControl>().transform.position);
+            run.StepUntil(() => UnityEngine.Object.FindObjectOfType<PopupQuestRewardControl>() != null);
+            UnityEngine.Object.FindObjectOfType<PopupQuestRewardControl>().OnGetQuestReward();
+            run.StepUntil(() => Hero.MainQuest.MainQuestId == 2);
+            Assert.Equal(4, Hero.MainQuest.Type);
+
+            // 보상을 받으면 다음 퀘스트의 대화가 스스로 열린다 (the reward taken, the next quest's talk opens by itself), talked through
+            run.StepUntil(() => UnityEngine.Object.FindObjectOfType<PopupNpcTalkControl>() != null);
             PopupNpcTalkControl talk = UnityEngine.Object.FindObjectOfType<PopupNpcTalkControl>();
             Button next = Find("Canvas/PanelPopupNpcTalk/PopupBackground/ButtonNext").GetComponent<Button>();
             for (int i = 0; i < Hero.MainQuest.MainQuestDialogueList.Count; i++)
@@ -130,13 +138,6 @@ public class HeroJobTests
             }
             run.Steps(5);
             Assert.Null(UnityEngine.Object.FindObjectOfType<PopupNpcTalkControl>());
-
-            // 마을의 NPC 를 누르면 그의 말, 퀘스트의 보상 창이 열린다 (the NPC tapped in the town opens its talk, the quest's reward)
-            run.TapInWorld(UnityEngine.Object.FindObjectOfType<NPCControl>().transform.position);
-            run.StepUntil(() => UnityEngine.Object.FindObjectOfType<PopupQuestRewardControl>() != null);
-            UnityEngine.Object.FindObjectOfType<PopupQuestRewardControl>().OnGetQuestReward();
-            run.StepUntil(() => Hero.MainQuest.MainQuestId == 2);
-            Assert.Equal(4, Hero.MainQuest.Type);
         }
     }
 

@@ -151,8 +151,11 @@ public class ItemJobTests
             Assert.Equal(new[] { 2305, 2, 1 }, new[] { Slot(12).SlotItemId, Slot(8).Count, Slot(9).Count });
             Tap(Refinery + "ButtonClose");
 
+            // 구슬 만들기 쪽은 그 토글로 열린다 (the bead-making page opens through its toggle)
             UI.OpenPetPopup(1);
             run.Steps(20);
+            Assert.False(Find("Canvas/PanelPopupPet/PopupBackground/Display1/BeadFabricating").gameObject.activeSelf);
+            Choose("Canvas/PanelPopupPet/PopupBackground/Display1/BeadInventory/ToggleFabricating");
             Tap("Canvas/PanelPopupPet/PopupBackground/Display1/BeadFabricating/Button1Fabricating");
             run.StepUntil(() => Hero.BeadPowder == 40);
             Assert.Single(Hero.BeadInventoryList);

@@ -83,10 +83,15 @@ public class ShopJobTests
         using (GameRun run = GameRun.InTown())
         {
 
-            // VIP 1 에 이른 영웅 (a hero at VIP level 1, whose gift pack may be claimed)
+            // VIP 1 에 이른 영웅 (a hero at VIP level 1, whose gift pack may be claimed): the level-2 tab fills its pack, not to be claimed yet
+            const string Vip = "Canvas/PanelPopupVip/PopupBackground/Displays/Display0/";
             Hero.VIPLevel = 1;
             UI.OpenVIPPopup();
-            Tap("Canvas/PanelPopupVip/PopupBackground/Displays/Display0/ImageBottomRight/ImageVipGiftPack/ButtonGetItem");
+            Choose(Vip + "ImageBottomLeft/Scroll View/Viewport/Content/Toggle1");
+            Assert.Equal(Config.instance.VIPLevelList[1].RewardMagicPowder.ToString("#,##0"), Find(Vip + "ImageBottomRight/ImageItems/item4/TextCount").GetComponent<Text>().text);
+            Assert.False(Find(Vip + "ImageBottomRight/ImageVipGiftPack/ButtonGetItem").GetComponent<Button>().interactable);
+            Choose(Vip + "ImageBottomLeft/Scroll View/Viewport/Content/Toggle0");
+            Tap(Vip + "ImageBottomRight/ImageVipGiftPack/ButtonGetItem");
             run.StepUntil(() => !Config.instance.VIPLevelList[0].Rewardable);
             Tap("Canvas/PanelPopupVip/PopupBackground/ButtonClose");
 
