@@ -215,9 +215,20 @@ public class DungeonJobTests
             run.Entered<FallenCityController>();
 
             run.Servers.Push((ServerEventName)ClientEvent.CLIENT_EVENT_SERVER_EVENTCODE_FALLENCITY_PLAY_START, new SEBFallenCityPlayStartEventBody());
+            // the panel's lines: the city's boss, then the hidden bosses Fenrir and Garm
+            string Line(int i) => Find("Canvas/PanelInDungeon/PanelBackground/ImageInfoBg/ImageBg").GetChild(i).Find("Text").GetComponent<Text>().text;
+            PDMonsterInstance fenrir = Monster<PDMonsterInstance>();
+            fenrir.instanceId = 1002;
+            fenrir.monsterId = Config.instance.FallenCity.FallenCityHiddenBossMonsterList[0].MonsterId;
+            run.Servers.Push((ServerEventName)(1 + GameSE.MonsterEnter), new SEBMonsterAddEventBody { monster = fenrir });
+            run.StepUntil(() => InGameController.Inst.FindMonster(1002) != null);
+            run.Kill(1002);
+            Assert.Equal(Config.instance.Dic["A28_TXT_144"], Line(1));
+            Assert.Equal(Config.instance.Dic["A28_TXT_121"], Line(0));
             run.Servers.Push((ServerEventName)(1 + GameSE.MonsterEnter), new SEBMonsterAddEventBody { monster = Monster<PDMonsterInstance>() });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             run.Kill(1001);
+            Assert.Equal(Config.instance.Dic["A28_TXT_122"], Line(0));
             run.Servers.Push((ServerEventName)ClientEvent.CLIENT_EVENT_SERVER_EVENTCODE_FALLENCITY_CLEAR, new SEBFallenCityClearEventBody { accountHero = AccountHero(), pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
             run.Pick(3);
