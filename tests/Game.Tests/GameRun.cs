@@ -106,8 +106,7 @@ public sealed class GameRun : IDisposable
         Transform built = null;
         StepUntil(() =>
         {
-            GameObject root = GameObject.Find(names[0]);
-            built = root == null ? null : root.transform;
+            built = Find(names[0]);
             for (int i = 1; i < names.Length && built != null; i++)
                 built = Child(built, names[i]);
             return built != null;
@@ -198,14 +197,21 @@ public sealed class GameRun : IDisposable
         return new PDAccountHero { accountHeroId = Hero.CharacterAccountId, heroId = Hero.CharacterId, name = Hero.Name, level = Hero.Level, hp = 200, maxHP = 200, position = new PDVector3(), equippedGears = new PDAccountHeroGear[0], abnormalStateEffects = new PDAbnormalStateEffect[0] };
     }
 
-    /// <summary>The transform at a path that starts with its root object's name ("Canvas/PanelPopupPet/…"), or null.</summary>
+    /// <summary>
+    /// The transform at a path that starts with its root object's name ("Canvas/PanelPopupPet/…"), or null where the
+    /// path is made up: no placeholder makes up a root, or a root's child, that neither the code nor the start has built
+    /// or asked for (a popup looked for under another root than the one the code put it under).
+    /// </summary>
     public static Transform Find(string sPath)
     {
         string[] parts = sPath.Split(new[] { '/' }, 2);
-        GameObject root = GameObject.Find(parts[0]);
-        if (root == null)
-            return null;
-        return parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
+        return EngineHost.AsBuilt(() =>
+        {
+            GameObject root = GameObject.Find(parts[0]);
+            if (root == null)
+                return null;
+            return parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
+        });
     }
 
     /// <summary>The child of that name the code has built, or null: unlike a lookup, it asks no placeholder for a child.</summary>
@@ -282,6 +288,6 @@ public sealed class GameRun : IDisposable
     public static bool AlertShown(string sText)
     {
         Transform modal = Find("Canvas2/Modal Panel");
-        return modal.gameObject.activeSelf && modal.Find("Model Dialogue Panel/Question Panel/Text").GetComponent<Text>().text.StartsWith(sText);
+        return modal != null && modal.gameObject.activeSelf && modal.Find("Model Dialogue Panel/Question Panel/Text").GetComponent<Text>().text.StartsWith(sText);
     }
 }

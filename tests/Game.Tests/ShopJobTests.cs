@@ -25,7 +25,8 @@ public class ShopJobTests
             Tap("Canvas/PanelPopupVarietyShop/" + Buy);
             Assert.NotNull(GameObject.FindObjectOfType<PopupGetWayControl>());
             Assert.Equal(99900, Hero.Gold);
-            Tap("Canvas/PanelPopupGetWay/PopupBackground/ButtonClose");
+            Tap("Canvas2/PanelPopupGetWay/PopupBackground/ButtonClose");
+            Assert.Null(Find("Canvas2/PanelPopupGetWay"));
             Tap("Canvas/PanelPopupVarietyShop/PopupBackground/ButtonClose");
 
             // 판매의 응답이 금화를 정한다 (the sale's reply sets the gold: set apart, it shows the luxury shop's sale answered)

@@ -46,6 +46,7 @@ namespace UnityEngine
 		static List<PendingDestroy> s_destroys = new List<PendingDestroy>();
 		static List<PendingLoad> s_loads = new List<PendingLoad>();
 		static int s_building;
+		static bool s_lookingAsBuilt;
 		static int s_deferred;
 		static int s_nextSceneHandle;
 		internal static int s_frame;
@@ -88,6 +89,24 @@ namespace UnityEngine
 		public static void NotHeld(Type script)
 		{
 			s_notHeldScripts.Add(script);
+		}
+
+		/// <summary>
+		/// A look-up of what the code built (a test's): while it runs, no root and no root's child is made up that
+		/// neither the code nor the start has built or asked for (a popup looked for under another root than the one
+		/// the code put it under); the parts of what is there stay held, as its prefab holds them.
+		/// </summary>
+		public static T AsBuilt<T>(Func<T> lookup)
+		{
+			s_lookingAsBuilt = true;
+			try
+			{
+				return lookup();
+			}
+			finally
+			{
+				s_lookingAsBuilt = false;
+			}
 		}
 
 		/// <summary>The key is down during the next frame.</summary>
@@ -234,6 +253,9 @@ namespace UnityEngine
 		// 빈 자리가 그 이름을 가지는가: parent 가 null 이면 뿌리 (whether a placeholder holds that child; a root when parent is null)
 		internal static bool Holds(Transform parent, string name)
 		{
+			// 테스트의 찾기에는 아무도 만들지 않은 뿌리와 뿌리의 자식이 없다 (to a test's look-up, no root and no root's child that nobody built)
+			if (s_lookingAsBuilt && (parent == null || parent.m_parent == null))
+				return false;
 			string path = name;
 			for (Transform t = parent; t != null; t = t.m_parent)
 				path = t.name + "/" + path;
