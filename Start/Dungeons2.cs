@@ -1,5 +1,5 @@
 // The start's part for the second half of the dungeons (see ../shared/DESIGN.md, "The start"): the effects the code plays
-// from the common effects' pool, and the secret chamber floors' scenes, each holding the view of its kind and its portals.
+// from the common effects' pool, the result's reward cards, and the secret chamber floors' scenes, each holding the view of its kind and its portals.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -31,6 +31,16 @@ public static partial class Program
 		{
 			foreach (string sEffect in effects)
 				((AssetBundle)bundle).LoadAsset<GameObject>(sEffect);
+		});
+	}
+
+	/// <summary>A dungeon's result: its four reward cards show their closed face until one is opened.</summary>
+	static void DeclareRewardCards()
+	{
+		EngineHost.RegisterAsset("NewDisplayDungeonWin", prefab =>
+		{
+			for (int i = 0; i < 4; i++)
+				((GameObject)prefab).transform.Find("PopupBackground/Toggles/Toggle" + i + "/Toggle/ImageOpen").gameObject.SetActive(false);
 		});
 	}
 

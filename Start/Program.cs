@@ -42,6 +42,7 @@ public static partial class Program
 	{
 		DeclarePlaceholders();
 		DeclareDungeonEffects();
+		DeclareRewardCards();
 		EngineHost.RegisterScene("Intro", () =>
 		{
 			GameObject go = new GameObject("Intro");
