@@ -1,5 +1,5 @@
-// The start's part for the second half of the dungeons (see ../shared/DESIGN.md, "The start"): the effects the code plays
-// from the common effects' pool, the result's reward cards, and the secret chamber floors' scenes, each holding the view of its kind and its portals.
+// The start's part for the second half of the dungeons (see ../shared/DESIGN.md, "The start"): the effects and drop models the
+// code plays from its pools, the result's reward cards, and the secret chamber floors' scenes, each holding the view of its kind and its portals.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,8 +7,8 @@ using UnityEngine;
 public static partial class Program
 {
 	/// <summary>
-	/// What the common effects' bundle holds that the code plays from its pool: the intro pools the bundle whole, by its
-	/// assets' names. A skill's own debuff effect ("mflyff_debuff_1_Skill01") is not held: the code falls back to the plain one.
+	/// What the common effects' bundle and the drop models' folder hold that the code plays from its pool: the intro pools them whole,
+	/// by their assets' names. A skill's own debuff effect ("mflyff_debuff_1_Skill01") is not held: the code falls back to the plain one.
 	/// </summary>
 	static void DeclareDungeonEffects()
 	{
@@ -31,6 +31,13 @@ public static partial class Program
 		{
 			foreach (string sEffect in effects)
 				((AssetBundle)bundle).LoadAsset<GameObject>(sEffect);
+		});
+		// 떨어진 골드의 모델은 ItemObject 를 가진다; 그것이 흩어 놓는 조각들 (the gold drop's model holds an ItemObject; the pieces it scatters)
+		EngineHost.RegisterAsset("DropItem/Item_3_00", model => ((GameObject)model).AddComponent<ItemObject>());
+		EngineHost.RegisterAsset("DropItem", folder =>
+		{
+			Resources.Load<GameObject>("DropItem/Item_3_00");
+			Resources.Load<GameObject>("DropItem/Item_3_001");
 		});
 	}
 

@@ -92,6 +92,13 @@ public class DungeonJobTests
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             AsksBeforeLeaving();
             run.Kill(1001);
+            // its gold drop falls where it died, and the hero picks it up: looted by the hero, it flies to it and the gold is counted
+            run.Servers.Push((ServerEventName)(1 + GameSE.MonsterDrop), new SEBMonsterDropEventBody { monsterInstanceId = 1001, dropObject = new PDDropObject { id = 5001, type = 3, gold = 500, ownerId = Hero.CharacterAccountId, position = new PDVector3() } });
+            run.StepUntil(() => GameObject.FindObjectOfType<ItemObject>() != null);
+            long lnGold = Hero.Gold + 500;
+            run.Servers.Push((ServerEventName)(1 + GameSE.DropObjectLooted), new SEBDropObjectLootedEventBody { accountHeroId = Hero.CharacterAccountId, dropObjectId = 5001 });
+            run.Servers.Push((ServerEventName)(1 + GameSE.DropObjectAcquired), new SEBDropObjectAcquiredEventBody { gold = lnGold, ownGold = Hero.OwnGold });
+            run.StepUntil(() => GameObject.FindObjectOfType<ItemObject>() == null && Hero.Gold == lnGold);
             run.Servers.Push(ServerEventName.GoldDungeonClearEvent, new SEBGoldDungeonClearEventBody());
             // its clear plays the clear's music and closes its own popup; Out then leaves without asking
             run.StepUntil(() => SoundController.Instance.PlayingBGMKey == "BGM_A_DungeonClear");

@@ -67,7 +67,7 @@ namespace UnityEngine
 			s_sceneBuilders[name] = build;
 		}
 
-		/// <summary>What an asset of that name (a prefab, or a bundle and the assets it holds) holds, built by the start when the asset is first loaded.</summary>
+		/// <summary>What an asset of that name (a prefab, or a bundle or folder and the assets it holds) holds, built by the start when the asset is first loaded (a folder: each time it is loaded whole).</summary>
 		public static void RegisterAsset(string name, Action<Object> build)
 		{
 			s_assetBuilders[name] = build;

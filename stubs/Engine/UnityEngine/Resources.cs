@@ -1,4 +1,4 @@
-// Stand-in for the engine's assets (Resources, AssetBundle, TextAsset, Font...): the art is not here, so every asset asked for is a blank placeholder, holding what the start says it holds (EngineHost.RegisterAsset); a bundle loaded whole gives the assets asked of it by name.
+// Stand-in for the engine's assets (Resources, AssetBundle, TextAsset, Font...): the art is not here, so every asset asked for is a blank placeholder, holding what the start says it holds (EngineHost.RegisterAsset); a bundle loaded whole gives the assets asked of it by name, a folder (LoadAll) those asked of it under its path.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -68,7 +68,16 @@ namespace UnityEngine
 		public static T Load<T>(string path) where T : Object { return (T)Placeholder(s_assets, path, typeof(T)); }
 		public static Object Load(string path, Type systemTypeInstance) { return Placeholder(s_assets, path, systemTypeInstance); }
 
-		public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+		// 폴더를 통째로 읽으면 그 아래에서 이름으로 물어 본 것들 (a folder loaded whole gives the assets asked of it under its path, the start's among them)
+		public static T[] LoadAll<T>(string path) where T : Object
+		{
+			EngineHost.BuildAsset(path, null);
+			List<T> list = new List<T>();
+			foreach (KeyValuePair<string, Object> asset in s_assets)
+				if (asset.Key.StartsWith(typeof(T).FullName + ":" + path + "/") && asset.Value)
+					list.Add((T)asset.Value);
+			return list.ToArray();
+		}
 
 		public static ResourceRequest LoadAsync(string path) { return LoadAsync<Object>(path); }
 
