@@ -7,8 +7,8 @@ using UnityEngine;
 public static partial class Program
 {
 	/// <summary>
-	/// What the common effects' bundle and the drop models' folder hold that the code plays from its pool: the intro pools them whole,
-	/// by their assets' names. A skill's own debuff effect ("mflyff_debuff_1_Skill01") is not held: the code falls back to the plain one.
+	/// What the effects' bundles and the drop models' folder hold that the code plays from its pool: the intro pools them whole, by
+	/// their assets' names. A skill's own debuff effect ("mflyff_debuff_1_Skill01") is not held: the code falls back to the plain one.
 	/// </summary>
 	static void DeclareDungeonEffects()
 	{
@@ -32,6 +32,15 @@ public static partial class Program
 			foreach (string sEffect in effects)
 				((AssetBundle)bundle).LoadAsset<GameObject>(sEffect);
 		});
+		// 영웅마다의 효과 번들 (effect_영웅): 무기 둘 각각의 타격 효과 (each hero's effects bundle: the hit effect of either weapon index)
+		for (int nCharacterId = 1; nCharacterId <= 3; nCharacterId++)
+		{
+			EngineHost.RegisterAsset("effect_" + nCharacterId, bundle =>
+			{
+				foreach (int nWeapon in new[] { 0, 1 })
+					((AssetBundle)bundle).LoadAsset<GameObject>("effect_" + nWeapon + "_attackHit");
+			});
+		}
 		// 떨어진 골드의 모델은 ItemObject 를 가진다; 그것이 흩어 놓는 조각들 (the gold drop's model holds an ItemObject; the pieces it scatters)
 		EngineHost.RegisterAsset("DropItem/Item_3_00", model => ((GameObject)model).AddComponent<ItemObject>());
 		EngineHost.RegisterAsset("DropItem", folder =>

@@ -65,6 +65,8 @@ public class FieldJobTests
             Assert.True(hero.playerControl.Attack);
             run.StepUntil(() => monster.CompareTag("Dead"), 30);
             Assert.Null(controller.FindMonsterData(1001));
+            // the hero's hit effect plays where the hit landed
+            Assert.Contains(GameObject.FindObjectsOfType<Transform>(), a => a.name.EndsWith("_attackHit") && a.position == monster.transform.position);
             run.StepUntil(() => !hero.playerControl.m_bAttackButton && !hero.playerControl.Attack, 30);
 
             run.Servers.Push((ServerEventName)(1 + (short)GameSE.MonsterKill), new SEBMonsterKillEventBody { monsterId = 1 });
