@@ -74,6 +74,7 @@ public static partial class Program
 		{
 			SecretChamberFloor floor = floors[i];
 			Type view = views[i];
+			DeclareMapImage(floor.SceneName);
 			EngineHost.RegisterScene(floor.SceneName, () =>
 			{
 				new GameObject(floor.SceneName).AddComponent(view);

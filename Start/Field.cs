@@ -146,6 +146,7 @@ public static partial class Program
 	/// <summary>The cursed dock: its view, and the NPC that its monsters chase.</summary>
 	static void RegisterCursedDock()
 	{
+		DeclareMapImage("CursedDock");
 		EngineHost.RegisterScene("CursedDock", () =>
 		{
 			new GameObject("CursedDock").AddComponent<CursedDockView>();

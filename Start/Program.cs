@@ -132,12 +132,19 @@ public static partial class Program
 	{
 		if (string.IsNullOrEmpty(sName))
 			return;
+		DeclareMapImage(sName);
 		EngineHost.RegisterScene(sName, () =>
 		{
 			new GameObject(sName).AddComponent<T>();
 			if (bPortal)
 				AddPortals(sName);
 		});
+	}
+
+	/// <summary>The scene's map image, which the local map and the minimap scale to their frames: blank, 512 pixels square, as the map code reckons it.</summary>
+	static void DeclareMapImage(string sSceneName)
+	{
+		EngineHost.RegisterAsset("MapImage_" + sSceneName, sprite => EngineHost.SpriteSize((Sprite)sprite, 512, 512));
 	}
 }
 

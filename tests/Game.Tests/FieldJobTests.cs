@@ -170,25 +170,48 @@ public class FieldJobTests
         {
             run.Steps(30);
             Transform canvas = GameObject.Find("Canvas").transform;
-            // A hero of the first VIP level that may teleport (the new hero has no VIP level).
-            Hero.VIPLevel = Config.instance.VIPLevelList.Find(a => a.TeleportEnabled).VipLevel;
-
-            // The local map's NPC list (its tab and list toggles call the popup as the prefab wires them): the Guide's row teleports the hero beside him.
-            UI.OpenMapPopup();
-            run.Steps(2);
-            PopupMapControl map = GameObject.FindObjectOfType<PopupMapControl>();
-            map.OnValueChangedTab(canvas.Find("PanelPopupMap/PopupBackground/Toggles/Toggle1").GetComponent<Toggle>());
-            map.OnValueChangedToggleMap(canvas.Find("PanelPopupMap/PopupBackground/Display1/ImageToggles/Toggles/ToggleMap0").GetComponent<Toggle>());
-            Tap(canvas.Find("PanelPopupMap/PopupBackground/Display1/ImageToggles/Scroll View/Viewport/Content/ImageMapItem:1/Text"));
+            const string Map = "PanelPopupMap/PopupBackground/";
             CPlayerObject hero = TownController.Inst.FindPlayer();
+            // The map popup on its local tab: its Start turns the tab on, which the prefab wires to the popup, as it wires its list toggles.
+            PopupMapControl OpenLocalMap()
+            {
+                UI.OpenMapPopup();
+                run.Steps(2);
+                PopupMapControl popup = GameObject.FindObjectOfType<PopupMapControl>();
+                popup.OnValueChangedTab(canvas.Find(Map + "Toggles/Toggle1").GetComponent<Toggle>());
+                return popup;
+            }
+
+            // The local map fills its frame; its NPC list's Guide row walks the new hero (no VIP level) toward him; the local map opened
+            // on the way shows the path, and its close button closes it.
+            PopupMapControl map = OpenLocalMap();
+            RectTransform image = (RectTransform)GameObject.FindObjectOfType<MapViewPopup>().transform.Find("Offset/Image");
+            Assert.Equal(((RectTransform)image.parent).rect.width, image.rect.width * image.localScale.x, 3);
+            map.OnValueChangedToggleMap(canvas.Find(Map + "Display1/ImageToggles/Toggles/ToggleMap0").GetComponent<Toggle>());
+            Tap(canvas.Find(Map + "Display1/ImageToggles/Scroll View/Viewport/Content/ImageMapItem:1/Text"));
+            run.Steps(3);
+            Assert.True(hero.playerControl.m_bAutoMove);
+            OpenLocalMap();
+            image = (RectTransform)GameObject.FindObjectOfType<MapViewPopup>().transform.Find("Offset/Image");
+            run.StepUntil(() => image.Cast<Transform>().Any(a => a.name == "PathIcon(Clone)" && a.gameObject.activeSelf), 30);
+            Tap(canvas.Find(Map + "ButtonClose"));
+            run.Steps(1);
+            Assert.Null(GameObject.FindObjectOfType<PopupMapControl>());
+            run.StepUntil(() => !hero.playerControl.m_bAutoMove);
+
+            // A hero of the first VIP level that may teleport: the Guide's row teleports it beside him.
+            Hero.VIPLevel = Config.instance.VIPLevelList.Find(a => a.TeleportEnabled).VipLevel;
+            OpenLocalMap().OnValueChangedToggleMap(canvas.Find(Map + "Display1/ImageToggles/Toggles/ToggleMap0").GetComponent<Toggle>());
+            Tap(canvas.Find(Map + "Display1/ImageToggles/Scroll View/Viewport/Content/ImageMapItem:1/Text"));
             run.StepUntil(() => Vector3.Distance(new Vector3(5, 0, 3), hero.transform.position) < 0.1f, 30);
             Assert.Null(GameObject.FindObjectOfType<PopupMapControl>());
 
-            // The world map's Region 1 button: the hero is teleported into the region.
-            UI.OpenMapPopup();
-            run.Steps(2);
-            map = GameObject.FindObjectOfType<PopupMapControl>();
-            map.OnValueChangedTab(canvas.Find("PanelPopupMap/PopupBackground/Toggles/Toggle0").GetComponent<Toggle>());
+            // The world map's tab turned on as shown, and its Region 1 button once shown (inspector-wired, as the tabs): the hero is
+            // teleported into the region.
+            map = OpenLocalMap();
+            Choose("Canvas/" + Map + "Toggles/Toggle0");
+            map.OnValueChangedTab(canvas.Find(Map + "Toggles/Toggle0").GetComponent<Toggle>());
+            Shown<Button>("Canvas/" + Map + "Display0/ImageMap/ButtonRegion1");
             map.DisplayContinentInfo(1);
             run.Entered<RegionController>();
             Assert.Equal(1, Hero.ContinentId);

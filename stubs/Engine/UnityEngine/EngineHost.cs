@@ -1,4 +1,4 @@
-// Stand-in for the engine's own player loop (stand-in only): scene and asset builders, what placeholders hold, frames, key presses, the live objects.
+// Stand-in for the engine's own player loop (stand-in only): scene and asset builders, what placeholders hold, blank sprites' sizes, frames, key presses, the live objects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -88,6 +88,13 @@ namespace UnityEngine
 		public static void NotHeld(Type script)
 		{
 			s_notHeldScripts.Add(script);
+		}
+
+		/// <summary>The size of a blank sprite, as its missing picture has it: declared by the start in the sprite's builder (RegisterAsset).</summary>
+		public static void SpriteSize(Sprite sprite, int width, int height)
+		{
+			sprite.texture = new Texture2D(width, height);
+			sprite.rect = new Rect(0f, 0f, width, height);
 		}
 
 		/// <summary>The key is down during the next frame.</summary>
