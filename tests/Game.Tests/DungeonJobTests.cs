@@ -46,6 +46,12 @@ public class DungeonJobTests
             Assert.Equal(hero.level, Hero.Level);
             Assert.Equal(1, Config.instance.ContinentList[1].StoryDungeonList[0].StoryDungeonDifficultyList.Find(d => d.Difficulty == Hero.StoryDungeonDifficultyLevel).StoryDungeonClearGradeId);
             run.Pick(1);
+            // the pick button shuffles the cards left closed (the open one goes), and a second is picked
+            Transform pick = Find("Canvas/PanelInDungeon/PanelResult/NewDisplayDungeonWin/PopupBackground/ButtonPick");
+            run.StepUntil(() => pick.GetComponent<Button>().interactable);
+            Tap(pick);
+            Assert.False(pick.parent.Find("Toggles/Toggle1").gameObject.activeSelf);
+            run.Pick(2);
             Tap(Out);
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonExit, new SEBStoryDungeonExitEventBody());
             run.BackInTown();
@@ -86,6 +92,13 @@ public class DungeonJobTests
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             AsksBeforeLeaving();
             run.Kill(1001);
+            // its gold drop falls where it died, and the hero picks it up: looted by the hero, it flies to it and the gold is counted
+            run.Servers.Push((ServerEventName)(1 + GameSE.MonsterDrop), new SEBMonsterDropEventBody { monsterInstanceId = 1001, dropObject = new PDDropObject { id = 5001, type = 3, gold = 500, ownerId = Hero.CharacterAccountId, position = new PDVector3() } });
+            run.StepUntil(() => GameObject.FindObjectOfType<ItemObject>() != null);
+            long lnGold = Hero.Gold + 500;
+            run.Servers.Push((ServerEventName)(1 + GameSE.DropObjectLooted), new SEBDropObjectLootedEventBody { accountHeroId = Hero.CharacterAccountId, dropObjectId = 5001 });
+            run.Servers.Push((ServerEventName)(1 + GameSE.DropObjectAcquired), new SEBDropObjectAcquiredEventBody { gold = lnGold, ownGold = Hero.OwnGold });
+            run.StepUntil(() => GameObject.FindObjectOfType<ItemObject>() == null && Hero.Gold == lnGold);
             run.Servers.Push(ServerEventName.GoldDungeonClearEvent, new SEBGoldDungeonClearEventBody());
             // its clear plays the clear's music and closes its own popup; Out then leaves without asking
             run.StepUntil(() => SoundController.Instance.PlayingBGMKey == "BGM_A_DungeonClear");

@@ -1,4 +1,4 @@
-// Stand-in for the engine's own player loop (stand-in only): scene and asset builders, what placeholders hold, frames, key presses, the live objects.
+// Stand-in for the engine's own player loop (stand-in only): scene and asset builders, what placeholders hold, blank sprites' sizes, frames, key presses, the live objects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -68,7 +68,7 @@ namespace UnityEngine
 			s_sceneBuilders[name] = build;
 		}
 
-		/// <summary>What an asset of that name (a prefab, or a bundle and the assets it holds) holds, built by the start when the asset is first loaded.</summary>
+		/// <summary>What an asset of that name (a prefab, or a bundle or folder and the assets it holds) holds, built by the start when the asset is first loaded (a folder: each time it is loaded whole).</summary>
 		public static void RegisterAsset(string name, Action<Object> build)
 		{
 			s_assetBuilders[name] = build;
@@ -107,6 +107,13 @@ namespace UnityEngine
 			{
 				s_lookingAsBuilt = false;
 			}
+		}
+
+		/// <summary>The size of a blank sprite, as its missing picture has it: declared by the start in the sprite's builder (RegisterAsset).</summary>
+		public static void SpriteSize(Sprite sprite, int width, int height)
+		{
+			sprite.texture = new Texture2D(width, height);
+			sprite.rect = new Rect(0f, 0f, width, height);
 		}
 
 		/// <summary>The key is down during the next frame.</summary>
