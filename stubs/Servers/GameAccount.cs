@@ -88,6 +88,53 @@ namespace Servers
 		}
 
 		/// <summary>
+		/// Keeps the current hero's latest values, as a reply or a pushed event (JSON) gives them, for the replies after: the plain
+		/// values of its own hero packet data (accountHero, myAccountHero of its id), and the body's own of the hero's names (its
+		/// packet data's or its keys) but the names other things carry too, unless the body names another hero.
+		/// </summary>
+		public void KeepValues(JsonData body)
+		{
+			lock (m_heroes)
+			{
+				int nId = m_currentHero == null ? 0 : (int)m_currentHero["accountHeroId"];
+				if (m_currentHero == null || body.ContainsKey("accountHeroId") && (int)body["accountHeroId"] != nId)
+					return;
+				foreach (string sKey in body.Keys)
+				{
+					JsonData value = body[sKey];
+					if ((sKey == "accountHero" || sKey == "myAccountHero") && value != null && value.IsObject && (int)value["accountHeroId"] == nId)
+					{
+						foreach (string sHeroKey in value.Keys)
+							KeepValue(sHeroKey, value[sHeroKey]);
+					}
+					else if (Array.IndexOf(s_notHeroValues, sKey) < 0 && (typeof(PDAccountHero).GetField(sKey, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase) != null || HeroKey(sKey) != null))
+						KeepValue(sKey, value);
+				}
+			}
+		}
+
+		/// <summary>The names of the hero's values that bodies also give other things (a monster's hp, a pet's level, a guild's name…).</summary>
+		static readonly string[] s_notHeroValues = { "accountHeroId", "heroId", "name", "level", "hp", "maxHP", "position", "rotationY", "moveSpeed", "guildId", "guildName" };
+
+		/// <summary>The value under the current hero's key of that name, case aside; a null, an object or an array is passed over.</summary>
+		void KeepValue(string sKey, JsonData value)
+		{
+			if (value != null && !value.IsObject && !value.IsArray)
+				m_currentHero[HeroKey(sKey) ?? sKey] = value;
+		}
+
+		/// <summary>The current hero's key of that name, case aside; null when it has none.</summary>
+		string HeroKey(string sName)
+		{
+			foreach (string sKey in m_currentHero.Keys)
+			{
+				if (string.Equals(sKey, sName, StringComparison.OrdinalIgnoreCase))
+					return sKey;
+			}
+			return null;
+		}
+
+		/// <summary>
 		/// Keeps what the current hero's command changes of its bag and guild, and answers the reply from them: a slot the reply
 		/// fills goes to a free one unless it holds that item already; the slots a command takes from, divides, sorts or moves a
 		/// gear to are the bag's. Returns the values to set over the reply (the kept guild, for its info and members), or null.

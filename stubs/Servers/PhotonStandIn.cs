@@ -11,6 +11,7 @@ using System.Threading;
 using ClientCommon;
 using ClientCommon.ClientEventBody;
 using ClientCommon.CommandBody;
+using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
 using ExitGames.Client.Photon;
 using LitJson;
@@ -27,9 +28,11 @@ namespace Servers
 	/// ClientCommandName) or its reply body's name, "ResponseBody" optional ("HeroLogin"). A value sets the reply's field of that
 	/// name (case aside): a number, string or bool a plain field (dates and Guids as strings, enums as numbers), an object nested
 	/// packet data (fields not given keep their defaults; "$type" names a derived packet data class), an array an array of them,
-	/// null a null. Over these what the run keeps (GameAccount): the bag's slots (a slot the reply fills is a free one) and the
-	/// guild the hero founds or joins; a secret chamber portal leads to the floor its explored event (pushed) named; a friend's
-	/// name no hero has is answered 101, the client's not found.
+	/// null a null. Over these what the pushed events told: a picked reward card holds the item the clear offered in that entry,
+	/// a secret chamber's portal exit has the heroes that entered since the hero made it, and a portal leads to the floor its
+	/// explored event named; and what the run keeps (GameAccount): the bag's slots (a slot the reply fills is a free one) and the
+	/// guild the hero founds or joins. The current hero's values a reply or an event gives are kept for the replies after. A
+	/// friend's name no hero has is answered 101, the client's not found.
 	/// </summary>
 	internal class PhotonStandIn
 	{
@@ -46,6 +49,10 @@ namespace Servers
 		readonly List<TcpClient> m_clients = new List<TcpClient>();
 		/// <summary>The floor each secret chamber portal leads to, as its explored event told the client.</summary>
 		readonly Dictionary<int, int> m_portalFloors = new Dictionary<int, int>();
+		/// <summary>The heroes pushed as entering since the hero made its secret chamber: the chamber's party.</summary>
+		readonly List<PDAccountHero> m_chamberMembers = new List<PDAccountHero>();
+		/// <summary>The reward entries the last pushed clear offered.</summary>
+		PDPickEntry[] m_pickEntries = new PDPickEntry[0];
 		TcpListener m_listener;
 
 		static PhotonStandIn()
@@ -88,16 +95,24 @@ namespace Servers
 		public void Push(ServerEventName name, Body body)
 		{
 			SEBSecretChamberPortalExploredEventBody explored = body as SEBSecretChamberPortalExploredEventBody;
+			SEBHeroEnterEventBody entered = body as SEBHeroEnterEventBody;
+			FieldInfo offered = body.GetType().GetField("pickEntries");
 			lock (m_portalFloors)
 			{
 				if (explored != null)
 					m_portalFloors[explored.portalId] = explored.linkedFloor;
+				if (entered != null)
+					m_chamberMembers.Add(entered.accountHero);
+				if (offered != null)
+					m_pickEntries = (PDPickEntry[])offered.GetValue(body) ?? m_pickEntries;
 			}
 			m_account.Pushed(body);
+			byte[] raw = Body.SerializeRaw(body);
+			KeepValues(raw);
 			EventData eventData = new EventData
 			{
 				Code = 0,
-				Parameters = new Dictionary<byte, object> { { 0, (short)name }, { 1, Body.SerializeRaw(body) } }
+				Parameters = new Dictionary<byte, object> { { 0, (short)name }, { 1, raw } }
 			};
 			lock (m_clients)
 			{
@@ -179,16 +194,20 @@ namespace Servers
 			{
 				Body body = (Body)New(responseType, 0);
 				JsonData hero = m_account.CurrentHero;
-				if (hero != null)
-					SetFields(body, hero);
-				foreach (FieldInfo field in responseType.GetFields())
+				// the hero's values are read while no reply or event keeps new ones (KeepValues)
+				lock (m_account)
 				{
-					if (field.FieldType != typeof(ClientCommon.PacketData.PDAccountHero))
-						continue;
-					// The reply's own hero is the current one; another is the hero the command asks for by id.
-					JsonData values = field.Name == "accountHero" || field.Name == "myAccountHero" ? hero : m_account.Hero(AskedHeroId(command));
-					if (values != null)
-						SetFields(field.GetValue(body), values);
+					if (hero != null)
+						SetFields(body, hero);
+					foreach (FieldInfo field in responseType.GetFields())
+					{
+						if (field.FieldType != typeof(PDAccountHero))
+							continue;
+						// The reply's own hero is the current one; another is the hero the command asks for by id.
+						JsonData values = field.Name == "accountHero" || field.Name == "myAccountHero" ? hero : m_account.Hero(AskedHeroId(command));
+						if (values != null)
+							SetFields(field.GetValue(body), values);
+					}
 				}
 				if (command != null)
 					CopyFields(command, body);
@@ -198,6 +217,7 @@ namespace Servers
 					if (Key(sKey + "ResponseBody") == Key(responseType.Name) || Key(sKey) == Key(responseType.Name) || Enum.TryParse(sKey, out ClientCommandName name) && (short)name == nName)
 						SetFields(body, m_replies[sKey]);
 				}
+				AnswerAsPushed(body);
 
 				JsonData kept = m_account.Keep(command, body);
 				if (kept != null)
@@ -214,6 +234,7 @@ namespace Servers
 					nReturnCode = 101;
 
 				response = Body.SerializeRaw(body);
+				KeepValues(response);
 			}
 
 			return new OperationResponse
@@ -223,6 +244,42 @@ namespace Servers
 				DebugMessage = string.Empty,
 				Parameters = new Dictionary<byte, object> { { 0, nName }, { 1, request.Parameters[1] }, { 2, response } }
 			};
+		}
+
+		/// <summary>The hero's values the reply or event (its raw body) gives, kept while no reply reads them.</summary>
+		void KeepValues(byte[] raw)
+		{
+			lock (m_account)
+				m_account.KeepValues(JsonMapper.ToObject(Encoding.UTF8.GetString(raw)));
+		}
+
+		/// <summary>
+		/// What the pushed events told, over the reply: a picked reward card's slot holds the item the clear offered in the entry
+		/// picked (entries count from 1); a secret chamber's portal exit its party, the heroes that entered since the hero made it.
+		/// </summary>
+		void AnswerAsPushed(Body body)
+		{
+			FieldInfo picked = body.GetType().GetField("pickedPickEntryId");
+			lock (m_portalFloors)
+			{
+				if (body is SecretChamberCreateResponseBody)
+					m_chamberMembers.Clear();
+				SecretChamberPortalExitResponseBody exit = body as SecretChamberPortalExitResponseBody;
+				if (exit != null)
+					exit.members = m_chamberMembers.ToArray();
+				int nEntry = picked == null ? 0 : (int)picked.GetValue(body);
+				if (nEntry < 1 || nEntry > m_pickEntries.Length)
+					return;
+				foreach (FieldInfo field in body.GetType().GetFields())
+				{
+					object slots = field.GetValue(body);
+					foreach (PDInventorySlot slot in slots as PDInventorySlot[] ?? new[] { slots as PDInventorySlot })
+					{
+						if (slot != null)
+							slot.cm_itemId = m_pickEntries[nEntry - 1].itemId;
+					}
+				}
+			}
 		}
 
 		/// <summary>As a chat server does: the hero's chat (a client event) or whisper (a command) goes out to the connected clients as the chat event, the hero its sender.</summary>

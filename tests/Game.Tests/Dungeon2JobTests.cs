@@ -85,6 +85,8 @@ public class Dungeon2JobTests
             run.StepUntil(() => Find(Page + "ButtonEntrance").gameObject.activeSelf);
             Tap(Page + "ButtonEntrance");
             run.Entered<GuildDungeonController>();
+            Assert.Single(InGameController.Inst.monsterManager); // the boss of its data
+            Assert.True(GuildDungeonController.Inst.BossMaxHp > 0);
 
             run.Servers.Push(ServerEventName.GuildDungeonClearEvent, new SEBGuildDungeonClearEventBody { hp = 200, level = 1 });
             run.Shows("DisplayGuildDungeonWin");
@@ -127,6 +129,12 @@ public class Dungeon2JobTests
         using (GameRun run = GameRun.InTown())
         {
             MakeParty(run, 2, "SecretChamber");
+            PDAccountHero mate = AccountHero();
+            mate.accountHeroId = 2;
+            mate.name = "Mate2";
+            run.Servers.Push(ServerEventName.HeroEnter, new SEBHeroEnterEventBody { accountHero = mate });
+            run.Servers.Push(ServerEventName.PartyDungeonMemberReadyChanged, new SEBPartyDungeonMemberReadyChangedEventBody { memberId = 2, ready = true });
+            run.StepUntil(() => Config.instance.SecretChamber.DungeonPartyList[0].MemberList.Exists(m => m.accountHeroId == 2 && m.partyDungeonReady));
             Tap(string.Format(Party, 2) + "Button0");
             run.Entered<SecretDarknessController>();
             Assert.IsType<SecretDarknessView>(InGameController.Inst.ControlledView);
@@ -141,6 +149,7 @@ public class Dungeon2JobTests
             run.Entered<SecretLavaController>();
             Assert.IsType<SecretLavaView>(InGameController.Inst.ControlledView);
             Assert.Equal(2, Hero.SecretChamberFloor); // floor 3, counted from 0
+            run.StepUntil(() => InGameController.Inst.FindHero(2) != null); // the mate with the hero
             run.Servers.Push(ServerEventName.SecretChamberClearEvent, new SEBSecretChamberClearEventBody { accountHero = AccountHero(), rewardExp = 10, rewardOwnGold = 10 });
             run.Shows("DisplayGuildDungeonWin");
             Tap(Out);
@@ -178,6 +187,7 @@ public class Dungeon2JobTests
         {
             EnterMission(run, "Display2" + Missions + "TradeShip");
             run.Entered<TradeShipController>();
+            Assert.Single(InGameController.Inst.monsterManager); // the step's monster of its data, aboard
 
             run.Servers.Push(ServerEventName.TradeShipStartEvent, new SEBTradeShipStartEventBody());
             run.Servers.Push(ServerEventName.TradeShipStepStartEvent, new SEBTradeShipStepStartEventBody { stepId = 1 });
@@ -195,9 +205,11 @@ public class Dungeon2JobTests
     {
         using (GameRun run = GameRun.InTown())
         {
+            float fDayTime = Config.instance.ActualTraining.RemainTime;
             UI.OpenTrainingPopup(1);
             Tap(Training + "PopupBackground/Display1/Button");
             run.Entered<ActualTrainingController>();
+            Assert.Equal(fDayTime, Config.instance.ActualTraining.RemainTime); // the day's time the client had, kept
 
             run.Servers.Push(ServerEventName.ACTUAL_TRAINING_DATE_CHANGE, new SEBActualTrainingDateChangeEventBody { remainingTime = 300, turn = 1 });
             run.StepUntil(() => Config.instance.ActualTraining.RemainTime == 300);

@@ -64,7 +64,8 @@ public class DungeonJobTests
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             AsksBeforeLeaving();
             run.Kill(1001);
-            run.Servers.Push(ServerEventName.ExpDungeonClear, new SEBExpDungeonClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks() });
+            // offered in another order: the card picked turns to the item the bag gets
+            run.Servers.Push(ServerEventName.ExpDungeonClear, new SEBExpDungeonClearEventBody { accountHero = AccountHero(), clearGradeId = 1, pickEntries = Picks().Reverse().ToArray() });
             run.Shows("NewDisplayDungeonWin");
             run.Pick(0);
             Tap(Out);
@@ -97,7 +98,7 @@ public class DungeonJobTests
     }
 
     [Fact]
-    public void AbyssTowerFloorIsChallengedClearedAndLeft()
+    public void AbyssTowerFloorIsChallengedClearedLeftAndSwept()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -117,6 +118,14 @@ public class DungeonJobTests
             Assert.Equal(1, Hero.AbyssTowerFloor);
             Tap(Out);
             run.BackInTown();
+
+            // the floor cleared is swept: the hero keeps the own gold and star essence the clear gave it
+            UI.OpenTrainingPopup();
+            TurnOn(Training + "PopupBackground/Toggles/Toggle5");
+            Tap(Training + "PopupBackground/Display5/ButtonClear");
+            Tap(Training + "Popup/PopupAlert/PopupBackground/ButtonApply");
+            run.StepUntil(() => Hero.AbyssTowerSweepCount == 1);
+            Assert.Equal(new long[] { 10, 1 }, new long[] { Hero.OwnGold, Hero.StarEssense });
         }
     }
 
@@ -134,15 +143,20 @@ public class DungeonJobTests
             Assert.Equal(1, Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == 8).CurrentObjectCount);
             AsksBeforeLeaving();
             run.Kill(1001);
-            run.Servers.Push((ServerEventName)ServerEventSubCode.ANKOU_TOMB_CLEAR, new SEBAnkouTombClearEventBody { accountHero = AccountHero(), point = 10, randomRewardItemId = 2701, randomRewardItemCount = 1 });
+            PDAccountHero hero = AccountHero();
+            hero.exp = 100;
+            run.Servers.Push((ServerEventName)ServerEventSubCode.ANKOU_TOMB_CLEAR, new SEBAnkouTombClearEventBody { accountHero = hero, point = 10, randomRewardItemId = 2701, randomRewardItemCount = 1 });
             run.Shows("DisplayTrainingWin");
-            Tap(Out);
+            // the doubled exp taken: its reply takes the hero out, the exp the clear gave kept
+            Choose("Canvas/PanelInDungeon/PanelResult/DisplayTrainingWin/PopupBackground/ImageBackground/Toggles/Toggle1");
+            Tap("Canvas/PanelInDungeon/PanelResult/DisplayTrainingWin/PopupBackground/ImageBackground/Button");
             run.BackInTown();
+            Assert.Equal(100, Hero.Experience);
         }
     }
 
     [Fact]
-    public void ArenaIsEnteredFoughtWonAndLeft()
+    public void ArenaIsEnteredFoughtWonAndLeftThenItsStatueIsPraised()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -160,6 +174,17 @@ public class DungeonJobTests
             run.Shows("PopupArenaResult");
             Tap(Out);
             run.BackInTown();
+
+            // the arena's statue raised in the town, the hero runs near it by the joystick, taps it and praises it
+            run.Servers.Push(ServerEventName.ArenaStatueChangeEvent, new SEBArenaStatueChangeEventBody { statue = new PDArenaStatue { accountHeroId = 77, heroId = 2, name = "Rival", level = 1, equippedGears = new PDArenaStatueEquippedGear[0] } });
+            Transform statue = null;
+            run.StepUntil(() => (statue = GameObject.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == "ArenaStatue")) != null);
+            Input.Press(GameObject.Find("JoystickImg"), -40, 12);
+            run.Steps(60);
+            Input.Release();
+            run.TapInWorld(statue.position);
+            Tap(run.Built("Canvas/PanelPopupStatue").Find("PopupBackground/ImageStatue/ImagePraise/ButtonPraise"));
+            run.StepUntil(() => Toasted("A32_TXT_009"));
         }
     }
 

@@ -109,6 +109,8 @@ public class ItemJobTests
 
             // 원소 선택 팝업이 먼저 뜬다: 그 적용, 그리고 화면의 적용 (the element picker comes up first: its apply, then the page's)
             GoRefinery(run, "ImageInventory/List/Grid0/InvenItem001", 12);
+            // 칼날의 원소가 보이고 골라져 있다 (the blade's element, of its material 30nn, shown and picked)
+            Assert.True(Shown<Toggle>("Canvas/PanelPopupRefinery/PopupSelectElement/PopupBackground/ImageBoard/Toggles/Toggle" + (blade.attrEnchantMaterialItemId % 100 - 1)).isOn);
             Tap("Canvas/PanelPopupRefinery/PopupSelectElement/PopupBackground/ButtonApply");
             Assert.False(Find("Canvas/PanelPopupRefinery/PopupSelectElement").gameObject.activeSelf);
             Tap(Refinery + "ReinforcementRefinery(Clone)/LeftDisplay/Display1/ButtonApply");
@@ -144,11 +146,16 @@ public class ItemJobTests
             run.Steps(10);
             Tap(Refinery + "ReinforcementRefinery(Clone)/Toggles/Button2");
             run.Steps(10);
+            // 구슬 칸이 보이는 것이 만들어진다 (what the marble slot shows, in its info, is what is made)
+            Tap(Refinery + "MakingRefinery(Clone)/RightDisplay/MarbleMakingList/Slots/Slot0/Slot");
+            string sShown = Find("Canvas/PanelPopupRefinery/PopupInfo/ImageItemInfo/ItemName").GetComponent<Text>().text;
+            Tap("Canvas/PanelPopupRefinery/PopupInfo/ImageItemInfo/ButtonClose");
             Tap(Refinery + "MakingRefinery(Clone)/RightDisplay/MarbleMakingList/Slots/Slot0/Tab");
             Tap(Refinery + "MakingRefinery(Clone)/LeftDisplay/Display3/ButtonApply");
             Tap(AlertApply);
             run.StepUntil(() => Slot(12) != null);
-            Assert.Equal(new[] { 2305, 2, 1 }, new[] { Slot(12).SlotItemId, Slot(8).Count, Slot(9).Count });
+            Assert.Equal(new[] { 2, 1 }, new[] { Slot(8).Count, Slot(9).Count });
+            Assert.Equal(sShown, Config.instance.ItemList.Find(a => a.ItemId == Slot(12).SlotItemId).Name);
             Tap(Refinery + "ButtonClose");
 
             UI.OpenPetPopup(1);

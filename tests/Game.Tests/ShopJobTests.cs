@@ -44,6 +44,7 @@ public class ShopJobTests
             run.StepUntil(() => Find("Canvas/PanelPopupDailyExchangeShop/PopupBackground/Displays/Display0") != null);
             Tap("Canvas/PanelPopupDailyExchangeShop/PopupBackground/Displays/Display0/ImageBackground/ButtonChange");
             run.StepUntil(() => exchange.ExchangedCount == 1);
+            Assert.Equal(99900, Hero.Gold); // the hero's gold as the purchase's reply left it
             Tap("Canvas/PanelPopupDailyExchangeShop/PopupBackground/ButtonClose");
 
             UI.OpenGachaMarketPopup();
@@ -51,6 +52,10 @@ public class ShopJobTests
             Tap("Canvas/PanelPopupGachaShop/PopupBackground/Displays/Display0/Scroll View/Viewport/Content/item1/ButtonPick");
             Tap("Canvas/PanelPopupGachaShop/PopupGachaDetail/Background/Button1");
             run.StepUntil(() => Hero.Dia == 900 && Hero.PickProductList.Count == 1);
+            // x10: its ten items in the draws' warehouse
+            Tap("Canvas/PanelPopupGachaShop/PopupBackground/Displays/Display0/Scroll View/Viewport/Content/item1/ButtonPick");
+            Tap("Canvas/PanelPopupGachaShop/PopupGachaDetail/Background/Button10");
+            run.StepUntil(() => Hero.PickProductList.Count == 11);
         }
     }
 
@@ -88,6 +93,7 @@ public class ShopJobTests
             UI.OpenVIPPopup();
             Tap("Canvas/PanelPopupVip/PopupBackground/Displays/Display0/ImageBottomRight/ImageVipGiftPack/ButtonGetItem");
             run.StepUntil(() => !Config.instance.VIPLevelList[0].Rewardable);
+            Assert.Equal(21, Hero.GetItemCount(1)); // its potion in the bag
             Tap("Canvas/PanelPopupVip/PopupBackground/ButtonClose");
 
             UI.OpenSpecialEventPopup();
@@ -104,6 +110,9 @@ public class ShopJobTests
             run.StepUntil(() => Find("Canvas/PanelPopupReward/PopupBackground/Displays/Display1/ImageReward/ButtonGetReward") != null);
             Tap("Canvas/PanelPopupReward/PopupBackground/Displays/Display1/ImageReward/ButtonGetReward");
             run.StepUntil(() => Config.instance.Day30RewardEvent.Day30RewardList[0].IsRewarded);
+            Assert.True(Hero.GetItemCount(1) > 21); // day 1's potions in the bag, toasted (the toasts after wait behind it)
+            run.StepUntil(() => Toasted("A07_TXT_121"));
+            run.StepUntil(() => !Toasted("A07_TXT_121"));
 
             // the hero-level reward: the hero's gold and powder are the reply's totals
             Shown<Toggle>(Reward + "Toggles/Toggle3").isOn = true;
