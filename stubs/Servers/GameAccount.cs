@@ -208,7 +208,8 @@ namespace Servers
 
 				foreach (FieldInfo field in reply.GetType().GetFields())
 				{
-					if (field.FieldType == typeof(PDInventorySlot) && field.GetValue(reply) != null)
+					// 빈 한 칸은 응답이 주지 않은 칸: 아무것도 바꾸지 않는다 (a single blank slot is one the reply left unfilled: it changes nothing)
+					if (field.FieldType == typeof(PDInventorySlot) && field.GetValue(reply) != null && ((PDInventorySlot)field.GetValue(reply)).inventoryItemType != 0)
 						bag.Place((PDInventorySlot)field.GetValue(reply));
 					if (field.FieldType == typeof(PDInventorySlot[]))
 						Array.ForEach((PDInventorySlot[])field.GetValue(reply) ?? new PDInventorySlot[0], bag.Place);

@@ -28,7 +28,7 @@ namespace Servers
 	/// ClientCommandName) or its reply body's name, "ResponseBody" optional ("HeroLogin"). A value sets the reply's field of that
 	/// name (case aside): a number, string or bool a plain field (dates and Guids as strings, enums as numbers), an object nested
 	/// packet data (fields not given keep their defaults; "$type" names a derived packet data class), an array an array of them,
-	/// null a null. Over these what the pushed events told: a picked reward card holds the item the clear offered in that entry,
+	/// null a null. Over these what the pushed events told: a reward pick answers the clear's next entry not yet picked, with its item,
 	/// a secret chamber's portal exit has the heroes that entered since the hero made it, and a portal leads to the floor its
 	/// explored event named; and what the run keeps (GameAccount): the bag's slots (a slot the reply fills is a free one), the
 	/// guild the hero founds or joins, its party, mail, listings and friends added by name, and the guild invitations pushed.
@@ -52,8 +52,9 @@ namespace Servers
 		readonly Dictionary<int, int> m_portalFloors = new Dictionary<int, int>();
 		/// <summary>The heroes pushed as entering since the hero made its secret chamber: the chamber's party.</summary>
 		readonly List<PDAccountHero> m_chamberMembers = new List<PDAccountHero>();
-		/// <summary>The reward entries the last pushed clear offered.</summary>
+		/// <summary>The reward entries the last pushed clear offered, and how many of them were picked since.</summary>
 		PDPickEntry[] m_pickEntries = new PDPickEntry[0];
+		int m_nPicked;
 		TcpListener m_listener;
 
 		static PhotonStandIn()
@@ -104,8 +105,11 @@ namespace Servers
 					m_portalFloors[explored.portalId] = explored.linkedFloor;
 				if (entered != null)
 					m_chamberMembers.Add(entered.accountHero);
-				if (offered != null)
-					m_pickEntries = (PDPickEntry[])offered.GetValue(body) ?? m_pickEntries;
+				if (offered != null && offered.GetValue(body) != null)
+				{
+					m_pickEntries = (PDPickEntry[])offered.GetValue(body);
+					m_nPicked = 0;
+				}
 			}
 			m_account.Pushed(body);
 			byte[] raw = Body.SerializeRaw(body);
@@ -257,8 +261,9 @@ namespace Servers
 		}
 
 		/// <summary>
-		/// What the pushed events told, over the reply: a picked reward card's slot holds the item the clear offered in the entry
-		/// picked (entries count from 1); a secret chamber's portal exit its party, the heroes that entered since the hero made it.
+		/// What the pushed events told, over the reply: a reward pick answers the clear's next entry not yet picked (entries count
+		/// from 1), its slot holding the item offered there; a secret chamber's portal exit its party, the heroes that entered since
+		/// the hero made it.
 		/// </summary>
 		void AnswerAsPushed(Body body)
 		{
@@ -270,9 +275,11 @@ namespace Servers
 				SecretChamberPortalExitResponseBody exit = body as SecretChamberPortalExitResponseBody;
 				if (exit != null)
 					exit.members = m_chamberMembers.ToArray();
-				int nEntry = picked == null ? 0 : (int)picked.GetValue(body);
+				int nEntry = picked == null ? 0 : m_nPicked + 1;
 				if (nEntry < 1 || nEntry > m_pickEntries.Length)
 					return;
+				picked.SetValue(body, nEntry);
+				m_nPicked++;
 				foreach (FieldInfo field in body.GetType().GetFields())
 				{
 					object slots = field.GetValue(body);

@@ -45,13 +45,13 @@ public class DungeonJobTests
             run.Shows("NewDisplayDungeonWin");
             Assert.Equal(hero.level, Hero.Level);
             Assert.Equal(1, Config.instance.ContinentList[1].StoryDungeonList[0].StoryDungeonDifficultyList.Find(d => d.Difficulty == Hero.StoryDungeonDifficultyLevel).StoryDungeonClearGradeId);
-            run.Pick(1);
-            // the pick button shuffles the cards left closed (the open one goes), and a second is picked
+            int nFirst = run.Pick(1);
+            // the pick button shuffles the cards left closed (the open one goes), and a second is picked: another entry
             Transform pick = Find("Canvas/PanelInDungeon/PanelResult/NewDisplayDungeonWin/PopupBackground/ButtonPick");
             run.StepUntil(() => pick.GetComponent<Button>().interactable);
             Tap(pick);
             Assert.False(pick.parent.Find("Toggles/Toggle1").gameObject.activeSelf);
-            run.Pick(2);
+            Assert.NotEqual(nFirst, run.Pick(2));
             Tap(Out);
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonExit, new SEBStoryDungeonExitEventBody());
             run.BackInTown();

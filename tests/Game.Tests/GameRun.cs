@@ -168,8 +168,8 @@ public sealed class GameRun : IDisposable
         return new[] { 2701, 2702, 2703, 2704 }.Select(n => new PDPickEntry { itemId = n }).ToArray();
     }
 
-    /// <summary>A card of the clear's popup picked once the cards may be: frames until it has turned to one of the items offered, now in the bag.</summary>
-    public void Pick(int nCard)
+    /// <summary>A card of the clear's popup picked once the cards may be: frames until it has turned to one of the items offered, now in the bag; that item.</summary>
+    public int Pick(int nCard)
     {
         Transform card = Find("Canvas/PanelInDungeon/PanelResult/NewDisplayDungeonWin/PopupBackground/Toggles/Toggle" + nCard + "/Toggle");
         Toggle toggle = card.GetComponent<Toggle>();
@@ -179,6 +179,7 @@ public sealed class GameRun : IDisposable
         Item item = Config.instance.ItemList.Find(i => i.Name == card.Find("ImageItem/Text").GetComponent<Text>().text);
         Assert.Contains(item.ItemId, Picks().Select(p => p.itemId));
         Assert.True(Hero.GetItemCount(item.ItemId) > 0);
+        return item.ItemId;
     }
 
     public static GameUI UI
