@@ -48,9 +48,12 @@ public static partial class Program
 				list.Find("Toggle" + i).GetComponent<Toggle>().group = group;
 		});
 
-		// 구슬 만들기 쪽은 그 토글로만 열린다 (the bead-making page is hidden until its toggle shows it)
+		// 구슬 만들기와 강화 쪽은 그 토글과 버튼으로만 열린다 (the bead-making and level-up pages are hidden until their toggle or button shows them)
 		EngineHost.RegisterAsset("gui_pet", bundle =>
-			((AssetBundle)bundle).LoadAsset<GameObject>("Display1").transform.Find("BeadFabricating").gameObject.SetActive(false));
+		{
+			foreach (string sPage in new[] { "BeadFabricating", "BeadLevelUp" })
+				((AssetBundle)bundle).LoadAsset<GameObject>("Display1").transform.Find(sPage).gameObject.SetActive(false);
+		});
 
 		// 친구 창의 쪽들: 다섯 명씩, 최대 친구 수만큼 (the friend popup's pages, five cards each, for the most friends a hero may have)
 		EngineHost.RegisterAsset(Config.BUNDLE_ASSET_NAME.PanelPopupFriend, popup =>
