@@ -236,13 +236,14 @@ public class FieldJobTests
             run.StepUntil(() => Vector3.Distance(new Vector3(5, 0, 3), hero.transform.position) < 0.1f, 30);
             Assert.Null(GameObject.FindObjectOfType<PopupMapControl>());
 
-            // The world map's tab turned on as shown, and its Region 1 button once shown (inspector-wired, as the tabs): the hero is
-            // teleported into the region.
+            // The world map's tab turned on as shown, and its Region 1 button tapped once shown (inspector-wired to its continent, as
+            // the tabs): the hero is teleported into the region.
             map = OpenLocalMap();
             Choose("Canvas/" + Map + "Toggles/Toggle0");
             map.OnValueChangedTab(canvas.Find(Map + "Toggles/Toggle0").GetComponent<Toggle>());
-            Shown<Button>("Canvas/" + Map + "Display0/ImageMap/ButtonRegion1");
-            map.DisplayContinentInfo(1);
+            Button region = Shown<Button>("Canvas/" + Map + "Display0/ImageMap/ButtonRegion1");
+            region.onClick.AddListener(() => map.DisplayContinentInfo(1));
+            Tap(region.transform);
             run.Entered<RegionController>();
             Assert.Equal(1, Hero.ContinentId);
             run.Steps(10);
