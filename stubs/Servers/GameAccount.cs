@@ -94,7 +94,7 @@ namespace Servers
 		/// <summary>
 		/// Keeps the current hero's latest values, as a reply or a pushed event (JSON) gives them, for the replies after: the plain
 		/// values of its own hero packet data (accountHero, myAccountHero of its id), and the body's own of the hero's names (its
-		/// packet data's or its keys) but the names other things carry too, unless the body names another hero.
+		/// packet data's or its keys, or one of these after "total") but the names other things carry too, unless the body names another hero.
 		/// </summary>
 		public void KeepValues(JsonData body)
 		{
@@ -113,6 +113,9 @@ namespace Servers
 					}
 					else if (Array.IndexOf(s_notHeroValues, sKey) < 0 && (typeof(PDAccountHero).GetField(sKey, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase) != null || HeroKey(sKey) != null))
 						KeepValue(sKey, value);
+					else if (sKey.StartsWith("total") && HeroKey(sKey.Substring(5)) != null)
+						// 합계: totalOwnGold 는 영웅의 ownGold (a total the body gives is the hero's value: totalOwnGold its ownGold)
+						KeepValue(HeroKey(sKey.Substring(5)), value);
 				}
 			}
 		}
@@ -120,11 +123,17 @@ namespace Servers
 		/// <summary>The names of the hero's values that bodies also give other things (a monster's hp, a pet's level, a guild's name…).</summary>
 		static readonly string[] s_notHeroValues = { "accountHeroId", "heroId", "name", "level", "hp", "maxHP", "position", "rotationY", "moveSpeed", "guildId", "guildName" };
 
-		/// <summary>The value under the current hero's key of that name, case aside; a null, an object or an array is passed over.</summary>
+		/// <summary>
+		/// The value under the current hero's key of that name, case aside, and the own gold under both its names (the bodies'
+		/// ownGold, the hero packet data's owndGold); a null, an object or an array is passed over.
+		/// </summary>
 		void KeepValue(string sKey, JsonData value)
 		{
 			if (value != null && !value.IsObject && !value.IsArray)
-				m_currentHero[HeroKey(sKey) ?? sKey] = value;
+			{
+				foreach (string sName in sKey == "ownGold" || sKey == "owndGold" ? new[] { "ownGold", "owndGold" } : new[] { sKey })
+					m_currentHero[HeroKey(sName) ?? sName] = value;
+			}
 		}
 
 		/// <summary>The current hero's key of that name, case aside; null when it has none.</summary>

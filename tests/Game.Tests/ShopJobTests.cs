@@ -39,13 +39,19 @@ public class ShopJobTests
             run.StepUntil(() => Hero.Gold == 99900);
             Tap("Canvas/PanelPopupLuxuryShop/PopupBackground/ButtonClose");
 
-            Hero.OwnGold = 1000;
+            // the own gold for the exchange, from the hero-level reward
+            UI.OpenRewardsPopup();
+            run.Steps(30); // the lists it asks for
+            Shown<Toggle>(Reward + "Toggles/Toggle3").isOn = true;
+            Tap(Reward + "Displays/Display3/ImageBackground/ImageItems/Scroll View/Viewport/Content/List0/ButtonGetItem");
+            run.StepUntil(() => Hero.OwnGold == 100);
+            Tap(Reward + "ButtonClose");
             DailyExchangeProduct exchange = Config.instance.DailyExchangeProductList[0];
             UI.OpenDailyExchangeMarketPopup();
             run.StepUntil(() => Find("Canvas/PanelPopupDailyExchangeShop/PopupBackground/Displays/Display0") != null);
             Tap("Canvas/PanelPopupDailyExchangeShop/PopupBackground/Displays/Display0/ImageBackground/ButtonChange");
             run.StepUntil(() => exchange.ExchangedCount == 1);
-            Assert.Equal(99900, Hero.Gold); // the hero's gold as the purchase's reply left it
+            Assert.Equal(new long[] { 99900, 100 }, new long[] { Hero.Gold, Hero.OwnGold }); // the hero's gold and own gold as the replies before left them
             Tap("Canvas/PanelPopupDailyExchangeShop/PopupBackground/ButtonClose");
 
             UI.OpenGachaMarketPopup();
