@@ -251,6 +251,7 @@ namespace Servers
 			case GuildInviteAcceptCommandBody accept:
 				string sInvited;
 				m_invitations.TryGetValue(accept.guildId, out sInvited);
+				m_invitations.Remove(accept.guildId);
 				guild = JoinedGuild(accept.guildId, sInvited, 3);
 				break;
 			case GuildApplyCommandBody _ when applied != null && applied.isMember:
@@ -365,8 +366,9 @@ namespace Servers
 		/// <summary>
 		/// Keeps what the current hero's command or a pushed event changes of its mail (read, taken, deleted), its listings (put up,
 		/// cancelled, taken), the friends it adds by name, and the party it makes, joins or accepts (members, master; leaving ends
-		/// it); returns the values to answer a list, the party or the guild invitations pushed with, or null. A sale holds the
-		/// command's values and the item of its bag slot, or the gear or pet of the data's hero info.
+		/// it); returns the values to answer a list, a listing's detail, the party or the guild invitations pushed with, or null. A
+		/// sale holds the command's values and the item of its bag slot, or the gear or pet of the data's hero info; cancelled, its
+		/// item comes back.
 		/// </summary>
 		JsonData KeepLists(object message, object reply)
 		{
@@ -399,9 +401,21 @@ namespace Servers
 				break;
 			case MarketProductsCommandBody _:
 				return lists["MarketProducts"];
+			case MarketProductCommandBody detail:
+				JsonData shown = Members(products, p => (string)p["productId"] == detail.productId.ToString());
+				return shown.Count == 0 ? null : Answer("marketProductItem", shown[0]);
 			case CancelMarketProductCommandBody _:
 			case ReceivedMarketProductCommandBody _:
-				lists["MarketProducts"]["marketProductItems"] = Members(products, p => (string)p["productId"] != (string)Json(message)["productId"]);
+				string sProductId = (string)Json(message)["productId"];
+				JsonData ended = Members(products, p => (string)p["productId"] == sProductId);
+				PDInventorySlot[] back = (reply as CancelMarketProductResponseBody)?.changedInventorySlots;
+				if (ended.Count > 0 && (int)ended[0]["cm_ItemId"] != 0 && back != null && back.Length > 0)
+				{
+					// 취소된 판매의 아이템이 돌아온다 (a cancelled sale's own item comes back)
+					back[0].cm_itemId = (int)ended[0]["cm_ItemId"];
+					back[0].cm_count = (int)ended[0]["cm_Count"];
+				}
+				lists["MarketProducts"]["marketProductItems"] = Members(products, p => (string)p["productId"] != sProductId);
 				break;
 			case AddMarketProductCommandBody sale:
 				PDInventorySlot sold = null;

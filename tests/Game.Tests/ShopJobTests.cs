@@ -223,6 +223,11 @@ public class ShopJobTests
             run.StepUntil(() => board.GetChild(1).Find("TextName").gameObject.activeSelf);
             Assert.Equal(Config.instance.ItemList.Find(i => i.ItemId == 2301).Name, board.GetChild(0).Find("TextName").GetComponent<Text>().text);
             Assert.Equal(Config.instance.ItemList.Find(i => i.ItemId == 2303).Name, board.GetChild(1).Find("TextName").GetComponent<Text>().text);
+            // 올린 판매를 취소하면 그 아이템이 돌아온다 (the first sale shown as put up and cancelled: its stone comes back)
+            Tap(board.GetChild(0));
+            run.StepUntil(() => Find(Exchange + "PopupProduct/PopupBackground/ItemSection/TextName").GetComponent<Text>().text == Config.instance.ItemList.Find(i => i.ItemId == 2301).Name);
+            Tap(Exchange + "PopupProduct/PopupBackground/ButtonSection/ButtonCancel");
+            run.StepUntil(() => Hero.GetItemCount(2301) == 5);
         }
     }
 
