@@ -1,5 +1,5 @@
 // Stand-in for the game server's account store: the one account's heroes, the ones created and not deleted in this run, held in
-// memory with the bag, the guild, the party and the lists (mail, market listings, friends added by name) each has in the run, and
+// memory with the bag, the guild, the party and the lists (mail, market listings, friends) each has in the run, and
 // the other players' heroes of the data.
 using System;
 using System.Collections.Generic;
@@ -29,7 +29,7 @@ namespace Servers
 		readonly Dictionary<JsonData, Bag> m_bags = new Dictionary<JsonData, Bag>();
 		readonly Dictionary<JsonData, JsonData> m_guilds = new Dictionary<JsonData, JsonData>();
 		readonly Dictionary<Guid, string> m_invitations = new Dictionary<Guid, string>();
-		/// <summary>Each hero's kept replies: "MailList", "MarketProducts", "FriendAddToName" and its party ("PartyMyParty", null when none).</summary>
+		/// <summary>Each hero's kept replies: "MailList", "MarketProducts", "FriendList" and its party ("PartyMyParty", null when none).</summary>
 		readonly Dictionary<JsonData, JsonData> m_lists = new Dictionary<JsonData, JsonData>();
 		int m_nLastAccountHeroId;
 		JsonData m_currentHero;
@@ -374,7 +374,7 @@ namespace Servers
 
 		/// <summary>
 		/// Keeps what the current hero's command or a pushed event changes of its mail (read, taken, deleted), its listings (put up,
-		/// cancelled, taken), the friends it adds by name, and the party it makes, joins or accepts (members, master; leaving ends
+		/// cancelled, taken), its friends (added, moved, deleted), and the party it makes, joins or accepts (members, master; leaving ends
 		/// it); returns the values to answer a list, a listing's detail, the party or the guild invitations pushed with, or null. A
 		/// sale holds the command's values and the item of its bag slot, or the gear or pet of the data's hero info; cancelled, its
 		/// item comes back.
@@ -385,14 +385,14 @@ namespace Servers
 			if (!m_lists.TryGetValue(m_currentHero, out lists))
 			{
 				lists = new JsonData();
-				foreach (string sKey in new[] { "MailList", "MarketProducts", "FriendAddToName" })
+				foreach (string sKey in new[] { "MailList", "MarketProducts", "FriendList" })
 					lists[sKey] = WebStandIn.Copy(m_replies[sKey]);
 				lists["PartyMyParty"] = null;
 				m_lists[m_currentHero] = lists;
 			}
 			JsonData mails = lists["MailList"]["mails"];
 			JsonData products = lists["MarketProducts"]["marketProductItems"];
-			JsonData friends = lists["FriendAddToName"]["friends"];
+			JsonData friends = lists["FriendList"]["friends"];
 			JsonData party = lists["PartyMyParty"];
 			switch (message)
 			{
@@ -439,15 +439,19 @@ namespace Servers
 				listing["petId"] = held.ContainsKey("petId") ? held["petId"] : 0;
 				products.Add(listing);
 				break;
+			case FriendListCommandBody _:
+				return lists["FriendList"];
+			case FriendAddRecommendCommandBody _ when reply != null:
+				foreach (PDFriend added in ((FriendAddRecommendResponseBody)reply).addedFriends ?? new PDFriend[0])
+					Befriend(lists, Hero(added.accountHeroId) ?? Json(added), added.type);
+				break;
 			case FriendAddToNameCommandBody add when HeroNamed(add.name) != null:
-				if (Members(friends, f => (string)f["name"] == add.name).Count == 0)
-				{
-					JsonData friend = Simple(HeroNamed(add.name), "accountHeroId");
-					friend["type"] = add.type;
-					friend["regTime"] = DateTime.Now.ToString("s");
-					friends.Add(friend);
-				}
-				return Answer("friends", Members(friends, f => (int)f["type"] == add.type));
+				return Befriend(lists, HeroNamed(add.name), add.type);
+			case FriendAddCommandBody add when Hero(add.accountHeroId) != null:
+				return Befriend(lists, Hero(add.accountHeroId), add.type);
+			case FriendDeleteCommandBody delete:
+				lists["FriendList"]["friends"] = Members(friends, f => (int)f["accountHeroId"] != delete.accountHeroId);
+				break;
 			case GuildRequestGuildInviteListCommandBody _:
 				// 데이터의 길드 목록에 있으면 그 길드 (as the data's guild list holds it, if it does)
 				JsonData guilds = Empty();
@@ -530,6 +534,22 @@ namespace Servers
 		}
 
 		/// <summary>The hero's values a friend or a party member shows, its id under the key given.</summary>
+		/// <summary>The hero among the kept friends under that type (moved there from another type, or added); answers the friends of that type.</summary>
+		JsonData Befriend(JsonData lists, JsonData hero, int nType)
+		{
+			int nId = (int)hero["accountHeroId"];
+			JsonData friends = Members(lists["FriendList"]["friends"], f => (int)f["accountHeroId"] != nId || (int)f["type"] == nType);
+			if (Members(friends, f => (int)f["accountHeroId"] == nId).Count == 0)
+			{
+				JsonData friend = Simple(hero, "accountHeroId");
+				friend["type"] = nType;
+				friend["regTime"] = DateTime.Now.ToString("s");
+				friends.Add(friend);
+			}
+			lists["FriendList"]["friends"] = friends;
+			return Answer("friends", Members(friends, f => (int)f["type"] == nType));
+		}
+
 		static JsonData Simple(JsonData hero, string sIdKey)
 		{
 			JsonData simple = new JsonData();

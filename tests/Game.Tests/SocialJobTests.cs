@@ -78,7 +78,7 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void AFriendIsAddedFromTheRecommendedListAndByNameAKnownNameAndANameNoHeroHasAreRefusedAndAFriendDeleted()
+    public void AFriendIsAddedFromTheRecommendedListAndByNameAKnownNameAndANameNoHeroHasAreRefusedAFriendDeletedAnotherBlockedAndTheListKept()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -115,6 +115,16 @@ public class SocialJobTests
             Tap(sFirstPage + "FriendMenu/ButtonMenuItem1");
             Tap(sPopup + "PopupAlert/PopupBackground/ButtonApply");
             run.StepUntil(() => !names().Contains("Friendone"));
+            // 첫 친구를 차단하고, 다시 연 목록은 그대로다 (the first friend blocked; the list opened again is as the run left it)
+            Tap(sFirstPage + "NameCard0");
+            Tap(sFirstPage + "FriendMenu/ButtonMenuItem5");
+            Tap(sPopup + "PopupAlert/PopupBackground/ButtonApply");
+            run.StepUntil(() => Field<List<Friend>>(friends, "m_FriendList").Exists(f => f.Name == "Recommended" && f.Type == 2));
+            Tap(sPopup + "PopupBackground/ButtonClose");
+            run.Steps(5);
+            UI.OpenFriendsPopup();
+            friends = Field<PopupFriendControl>(UI, "m_popFriendCtrl");
+            run.StepUntil(() => names().OrderBy(n => n).SequenceEqual(new[] { "Otherhero", "Recommended", "Thirdhero" }));
         }
     }
 
