@@ -150,7 +150,7 @@ namespace Servers
 		/// <summary>
 		/// Keeps what the current hero's command changes of its bag and guild, and answers the reply from them: a slot the reply
 		/// fills goes to a free one unless it holds that item already; the slots a command takes from, divides, sorts or moves a
-		/// gear to are the bag's. Returns the values to set over the reply (the kept guild, for its info and members; a kept list or
+		/// gear to are the bag's; a bead made or taken off goes to a free bead slot, a bead made with an id of its own. Returns the values to set over the reply (the kept guild, for its info and members; a kept list or
 		/// party), or null. A command with no reply body comes with a null reply.
 		/// </summary>
 		public JsonData Keep(object command, object reply)
@@ -202,6 +202,29 @@ namespace Servers
 					if (bag.Worn.TryGetValue(unequip.gearSlotId, out taken) && bag.Worn.Remove(unequip.gearSlotId))
 						nTo = bag.Put(Gear(taken, nTo), 1);
 					((UnequipGearResponseBody)reply).inventorySlotNo = nTo;
+					break;
+				case BeadMakeOneCommandBody _:
+				case BeadMakeDozenCommandBody _:
+					// 만든 구슬마다 새 id 와 빈 구슬 칸 (each bead made gets an id of its own and a free bead slot)
+					foreach (PDAccountHeroBead bead in (reply as BeadMakeDozenResponseBody)?.accountHeroBeads ?? new[] { ((BeadMakeOneResponseBody)reply).accountHeroBead })
+					{
+						bead.accountHeroBeadId = Guid.NewGuid();
+						bead.slotNo = bag.FreeBead();
+						bag.Beads[bead.slotNo] = bead.accountHeroBeadId;
+					}
+					break;
+				case BeadEquipCommandBody beadEquip:
+					bag.Beads.Remove(beadEquip.slotNo);
+					break;
+				case BeadUnEquipCommandBody _:
+					bag.Beads[((BeadUnEquipResponseBody)reply).slotNo = bag.FreeBead()] = Guid.Empty;
+					break;
+				case BeadEnchantCommandBody enchant:
+					foreach (KeyValuePair<int, Guid> bead in new List<KeyValuePair<int, Guid>>(bag.Beads))
+					{
+						if (Array.IndexOf(enchant.materialBeadIds ?? new Guid[0], bead.Value) >= 0)
+							bag.Beads.Remove(bead.Key);
+					}
 					break;
 				case ArrangeInventoryCommandBody _:
 					List<PDInventorySlot> held = new List<PDInventorySlot>(bag.Slots.Values);
@@ -626,7 +649,18 @@ namespace Servers
 		{
 			public readonly SortedDictionary<int, PDInventorySlot> Slots = new SortedDictionary<int, PDInventorySlot>();
 			public readonly Dictionary<int, Guid> Worn = new Dictionary<int, Guid>();
+			/// <summary>The bead slots the run filled, each with its bead's id (empty for one taken off a socket).</summary>
+			public readonly Dictionary<int, Guid> Beads = new Dictionary<int, Guid>();
 			public int Size;
+
+			/// <summary>The first bead slot no bead fills.</summary>
+			public int FreeBead()
+			{
+				int nSlotNo = 0;
+				while (Beads.ContainsKey(nSlotNo))
+					nSlotNo++;
+				return nSlotNo;
+			}
 
 			/// <summary>The first free slot but the one given; -1 when none is.</summary>
 			public int Free(int nBut)

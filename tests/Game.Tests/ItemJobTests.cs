@@ -138,7 +138,7 @@ public class ItemJobTests
     }
 
     [Fact]
-    public void AMarbleAndABeadAreMadeButNotTenBeadsWithoutThePowder()
+    public void AMarbleAndTwoBeadsAreMadeButNotTenBeadsWithoutThePowder()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -170,6 +170,11 @@ public class ItemJobTests
             Tap("Canvas/PanelPopupPet/PopupBackground/Display1/BeadFabricating/Button10Fabricating");
             run.Steps(20);
             Assert.Equal(40, Hero.BeadPowder);
+            // 두 번째 구슬은 다른 칸의 다른 구슬이다 (a second bead is another bead, in another slot)
+            Tap("Canvas/PanelPopupPet/PopupBackground/Display1/BeadFabricating/Button1Fabricating");
+            run.StepUntil(() => Hero.BeadInventoryList.Count == 2);
+            Assert.Equal(new[] { 0, 1 }, Hero.BeadInventoryList.Select(b => b.SlotNo).OrderBy(n => n));
+            Assert.NotEqual(Hero.BeadInventoryList[0].HeroBead.AccountHeroBeadId, Hero.BeadInventoryList[1].HeroBead.AccountHeroBeadId);
         }
     }
 
