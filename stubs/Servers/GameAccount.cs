@@ -94,7 +94,8 @@ namespace Servers
 		/// <summary>
 		/// Keeps the current hero's latest values, as a reply or a pushed event (JSON) gives them, for the replies after: the plain
 		/// values of its own hero packet data (accountHero, myAccountHero of its id), and the body's own of the hero's names (its
-		/// packet data's or its keys, or one of these after "total") but the names other things carry too, unless the body names another hero.
+		/// packet data's or its keys, or one of these after "total") but the names other things carry too, unless the body names
+		/// another hero.
 		/// </summary>
 		public void KeepValues(JsonData body)
 		{
@@ -150,8 +151,9 @@ namespace Servers
 		/// <summary>
 		/// Keeps what the current hero's command changes of its bag and guild, and answers the reply from them: a slot the reply
 		/// fills goes to a free one unless it holds that item already; the slots a command takes from, divides, sorts or moves a
-		/// gear to are the bag's; a bead made or taken off goes to a free bead slot, a bead made with an id of its own. Returns the values to set over the reply (the kept guild, for its info and members; a kept list or
-		/// party), or null. A command with no reply body comes with a null reply.
+		/// gear to are the bag's; a bead made or taken off goes to a free bead slot, a bead made with an id of its own. Returns the
+		/// values to set over the reply (the kept guild, for its info and members; a kept list or party), or null. A command with no
+		/// reply body comes with a null reply.
 		/// </summary>
 		public JsonData Keep(object command, object reply)
 		{
@@ -397,10 +399,10 @@ namespace Servers
 
 		/// <summary>
 		/// Keeps what the current hero's command or a pushed event changes of its mail (read, taken, deleted), its listings (put up,
-		/// cancelled, taken), its friends (added, moved, deleted), and the party it makes, joins or accepts (members, master; leaving ends
-		/// it); returns the values to answer a list, a listing's detail, the party or the guild invitations pushed with, or null. A
-		/// sale holds the command's values and the item of its bag slot, or the gear or pet of the data's hero info; cancelled, its
-		/// item comes back.
+		/// cancelled, taken), its friends (added, moved, deleted), and the party it makes, joins or accepts (members, master;
+		/// leaving ends it); returns the values to answer a list, a listing's detail, the party or the guild invitations pushed
+		/// with, or null. A sale holds the command's values and the item of its bag slot, or the gear or pet of the data's hero
+		/// info; cancelled, its item comes back.
 		/// </summary>
 		JsonData KeepLists(object message, object reply)
 		{
