@@ -262,8 +262,8 @@ namespace Servers
 
 		/// <summary>
 		/// What the pushed events told, over the reply: a reward pick answers the clear's next entry not yet picked (entries count
-		/// from 1), its slot holding the item offered there; a secret chamber's portal exit its party, the heroes that entered since
-		/// the hero made it.
+		/// from 1), its slot holding the item offered there, and a pick of all a slot for each entry not yet picked; a secret
+		/// chamber's portal exit its party, the heroes that entered since the hero made it.
 		/// </summary>
 		void AnswerAsPushed(Body body)
 		{
@@ -275,6 +275,14 @@ namespace Servers
 				SecretChamberPortalExitResponseBody exit = body as SecretChamberPortalExitResponseBody;
 				if (exit != null)
 					exit.members = m_chamberMembers.ToArray();
+				if (body.GetType().Name.Contains("RewardPickAll"))
+				{
+					// 모두 고르기: 아직 고르지 않은 카드마다 그 아이템 한 칸 (pick all: a slot of its item for each entry not yet picked)
+					List<PDInventorySlot> slots = new List<PDInventorySlot>();
+					for (; m_nPicked < m_pickEntries.Length; m_nPicked++)
+						slots.Add(new PDInventorySlot { inventoryItemType = 2, cm_itemId = m_pickEntries[m_nPicked].itemId, cm_count = 1 });
+					body.GetType().GetField("changedInventorySlots").SetValue(body, slots.ToArray());
+				}
 				int nEntry = picked == null ? 0 : m_nPicked + 1;
 				if (nEntry < 1 || nEntry > m_pickEntries.Length)
 					return;

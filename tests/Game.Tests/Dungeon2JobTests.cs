@@ -158,7 +158,7 @@ public class Dungeon2JobTests
     }
 
     [Fact]
-    public void SkyDungeonIsMadeStartedItsBossFoughtClearedAndLeft()
+    public void SkyDungeonIsMadeStartedItsBossFoughtClearedAllItsCardsPickedAndLeft()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -174,7 +174,11 @@ public class Dungeon2JobTests
             run.Kill(1001);
             run.Servers.Push(ServerEventName.SkyDungeonClear, new SEBSkyDungeonClearEventBody { accountHero = AccountHero(), clearGrade = 1, rewardRunePiece = new PDItemReward { itemId = 1, count = 1 }, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
-            run.Pick(1);
+            // 카드를 고르기 전의 고르기 버튼은 네 장 모두: 카드마다 그 아이템이 가방에 (the pick button before any card picks all four: each card's item in the bag)
+            Button pickAll = Find("Canvas/PanelInDungeon/PanelResult/NewDisplayDungeonWin/PopupBackground/ButtonPick").GetComponent<Button>();
+            run.StepUntil(() => pickAll.interactable);
+            Tap(pickAll.transform);
+            run.StepUntil(() => Picks().All(p => Hero.GetItemCount(p.itemId) == 1));
             Tap(Out);
             run.BackInTown();
         }
