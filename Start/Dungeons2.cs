@@ -1,5 +1,6 @@
 // The start's part for the second half of the dungeons (see ../shared/DESIGN.md, "The start"): the effects and drop models the
-// code plays from its pools, the result's reward cards, and the secret chamber floors' scenes, each holding the view of its kind and its portals.
+// code plays from its pools, the result's reward cards, and the secret chamber floors' scenes, each holding the view of its kind
+// and its portals.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -558,7 +558,6 @@ namespace Servers
 			return new JsonData();
 		}
 
-		/// <summary>The hero's values a friend or a party member shows, its id under the key given.</summary>
 		/// <summary>The hero among the kept friends under that type (moved there from another type, or added); answers the friends of that type.</summary>
 		JsonData Befriend(JsonData lists, JsonData hero, int nType)
 		{
@@ -575,6 +574,7 @@ namespace Servers
 			return Answer("friends", Members(friends, f => (int)f["type"] == nType));
 		}
 
+		/// <summary>The hero's values a friend or a party member shows, its id under the key given.</summary>
 		static JsonData Simple(JsonData hero, string sIdKey)
 		{
 			JsonData simple = new JsonData();
