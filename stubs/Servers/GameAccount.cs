@@ -1,6 +1,6 @@
 // Stand-in for the game server's account store: the one account's heroes, the ones created and not deleted in this run, held in
-// memory with the bag, the guild, the party and the lists (mail, market listings, friends) each has in the run, and
-// the other players' heroes of the data.
+// memory with the bag, the warehouse, the guild, the party and the lists (mail, market listings, friends) each has in the run,
+// and the other players' heroes of the data.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -14,9 +14,9 @@ namespace Servers
 	/// <summary>
 	/// Each hero is a JSON object with the game server's hero keys (accountHeroId, heroId, faceId,
 	/// name, level…), built from the data file's "newHero"; the other players' heroes are the data file's "otherHeroes". A hero's
-	/// bag starts as the data's hero info holds it, and a guild it founds or joins as the data's guild info and other members; its
-	/// mail, listings and friends as the data's replies hold them, changed by its commands, and its party by these and the events
-	/// pushed. The web and Photon stand-ins share it.
+	/// bag and warehouse start as the data's hero info holds them, and a guild it founds or joins as the data's guild info and
+	/// other members; its mail, listings and friends as the data's replies hold them, changed by its commands, and its party by
+	/// these and the events pushed. The web and Photon stand-ins share it.
 	/// </summary>
 	internal class GameAccount
 	{
@@ -27,6 +27,7 @@ namespace Servers
 		readonly JsonData m_replies;
 		readonly List<JsonData> m_heroes = new List<JsonData>();
 		readonly Dictionary<JsonData, Bag> m_bags = new Dictionary<JsonData, Bag>();
+		readonly Dictionary<JsonData, Bag> m_warehouses = new Dictionary<JsonData, Bag>();
 		readonly Dictionary<JsonData, JsonData> m_guilds = new Dictionary<JsonData, JsonData>();
 		readonly Dictionary<Guid, string> m_invitations = new Dictionary<Guid, string>();
 		/// <summary>Each hero's kept replies: "MailList", "MarketProducts", "FriendList" and its party ("PartyMyParty", null when none).</summary>
@@ -149,11 +150,12 @@ namespace Servers
 		}
 
 		/// <summary>
-		/// Keeps what the current hero's command changes of its bag and guild, and answers the reply from them: a slot the reply
-		/// fills goes to a free one unless it holds that item already; the slots a command takes from, divides, sorts or moves a
-		/// gear to are the bag's; a bead made or taken off goes to a free bead slot, a bead made with an id of its own. Returns the
-		/// values to set over the reply (the kept guild, for its info and members; a kept list or party), or null. A command with no
-		/// reply body comes with a null reply.
+		/// Keeps what the current hero's command changes of its bag, warehouse and guild, and answers the reply from them: a slot
+		/// the reply fills goes to a free one unless it holds that item already; the slots a command takes from, divides, sorts or
+		/// moves a gear to are the bag's; what is put in the warehouse or taken out goes onto the slot of that item, else a free
+		/// one, and the warehouse's arrange answers its kept slots; a bead made or taken off goes to a free bead slot, a bead made
+		/// with an id of its own. Returns the values to set over the reply (the kept guild, for its info and members; a kept list or
+		/// party), or null. A command with no reply body comes with a null reply.
 		/// </summary>
 		public JsonData Keep(object command, object reply)
 		{
@@ -173,8 +175,20 @@ namespace Servers
 					bag.Take(sell.targetItemSlotNo, sell.sellCount);
 					break;
 				case WarehouseDepositItemCommandBody deposit:
+					PDInventorySlot stored = bag.Slots.ContainsKey(deposit.depositInventorySlotNo) ? Copy(bag.Slots[deposit.depositInventorySlotNo]) : null;
 					bag.Take(deposit.depositInventorySlotNo, deposit.depositCount);
+					if (stored != null)
+						((WarehouseDepositItemResponseBody)reply).changedWarehouseSlots = new[] { WarehouseSlot(WarehouseOf(m_currentHero).Stack(stored, deposit.depositCount)) };
 					break;
+				case WarehouseWithdrawItemCommandBody withdraw:
+					Bag warehouse = WarehouseOf(m_currentHero);
+					PDInventorySlot withdrawn = warehouse.Slots.ContainsKey(withdraw.withdrawWarehouseSlotNo) ? Copy(warehouse.Slots[withdraw.withdrawWarehouseSlotNo]) : null;
+					warehouse.Take(withdraw.withdrawWarehouseSlotNo, withdraw.withdrawCount);
+					((WarehouseWithdrawItemResponseBody)reply).changedInventorySlots = withdrawn == null ? new PDInventorySlot[0] : new[] { bag.Stack(withdrawn, withdraw.withdrawCount) };
+					break;
+				case ArrangeWarehouseCommandBody _:
+					((ArrangeWarehouseResponseBody)reply).warehouseSlots = WarehouseOf(m_currentHero).Arrange().ConvertAll(WarehouseSlot).ToArray();
+					return null;
 				case AddMarketProductCommandBody sale when sale.type != 3:
 					// 3 is a pet, not in the bag
 					((AddMarketProductResponseBody)reply).changedInventorySlots = new[] { bag.Take(sale.InventorySlotNo, sale.cm_Count) };
@@ -229,14 +243,7 @@ namespace Servers
 					}
 					break;
 				case ArrangeInventoryCommandBody _:
-					List<PDInventorySlot> held = new List<PDInventorySlot>(bag.Slots.Values);
-					bag.Slots.Clear();
-					for (int i = 0; i < held.Count; i++)
-					{
-						held[i].slotNo = i;
-						bag.Slots[i] = held[i];
-					}
-					((ArrangeInventoryResponseBody)reply).inventorySlots = held.ConvertAll(Copy).ToArray();
+					((ArrangeInventoryResponseBody)reply).inventorySlots = bag.Arrange().ConvertAll(Copy).ToArray();
 					return null;
 				}
 
@@ -635,6 +642,31 @@ namespace Servers
 			return bag;
 		}
 
+		/// <summary>The hero's warehouse, a bag of its own, as the data's hero info holds it until the hero's first command.</summary>
+		Bag WarehouseOf(JsonData hero)
+		{
+			Bag warehouse;
+			if (m_warehouses.TryGetValue(hero, out warehouse))
+				return warehouse;
+
+			warehouse = new Bag { Size = (int)hero["warehouseSlotCount"] };
+			JsonData slots = m_heroInfo["warehouseSlotItems"];
+			for (int i = 0; i < slots.Count; i++)
+			{
+				JsonData slot = slots[i];
+				warehouse.Slots[(int)slot["slotNo"]] = new PDInventorySlot { slotNo = (int)slot["slotNo"], inventoryItemType = (int)slot["slotType"],
+					cm_itemId = (int)slot["cm_ItemId"], cm_count = (int)slot["cm_Count"], cm_owned = (bool)slot["cm_Owned"] };
+			}
+			m_warehouses[hero] = warehouse;
+			return warehouse;
+		}
+
+		static PDWarehouseSlot WarehouseSlot(PDInventorySlot slot)
+		{
+			return new PDWarehouseSlot { slotNo = slot.slotNo, warehouseItemType = slot.inventoryItemType, cm_itemId = slot.cm_itemId, cm_count = slot.cm_count,
+				cm_owned = slot.cm_owned, eq_accountHeroGearId = slot.eq_accountHeroGearId };
+		}
+
 		static PDInventorySlot Gear(Guid gear, int nSlotNo)
 		{
 			return new PDInventorySlot { slotNo = nSlotNo, inventoryItemType = 1, eq_accountHeroGearId = gear, cm_count = 1 };
@@ -709,6 +741,38 @@ namespace Servers
 			}
 
 			/// <summary>
+			/// Puts the count of the slot's item onto the slot that holds that item (owned alike), a gear or another item in the first
+			/// free slot; returns the slot as it is now.
+			/// </summary>
+			public PDInventorySlot Stack(PDInventorySlot slot, int nCount)
+			{
+				foreach (PDInventorySlot held in Slots.Values)
+				{
+					if (slot.inventoryItemType == 2 && held.inventoryItemType == 2 && held.cm_itemId == slot.cm_itemId && held.cm_owned == slot.cm_owned)
+					{
+						held.cm_count += nCount;
+						return Copy(held);
+					}
+				}
+				PDInventorySlot free = Copy(slot);
+				free.slotNo = -1;
+				return Copy(Slots[Put(free, nCount)]);
+			}
+
+			/// <summary>Moves what the slots hold, in their order, to the first slots; returns them.</summary>
+			public List<PDInventorySlot> Arrange()
+			{
+				List<PDInventorySlot> held = new List<PDInventorySlot>(Slots.Values);
+				Slots.Clear();
+				for (int i = 0; i < held.Count; i++)
+				{
+					held[i].slotNo = i;
+					Slots[i] = held[i];
+				}
+				return held;
+			}
+
+			/// <summary>
 			/// A reply's slot: one that holds something else moves to a free slot (as the reply says); one that holds that item
 			/// already, or is free, takes it; an empty one (item type 0) empties it.
 			/// </summary>
@@ -763,6 +827,7 @@ namespace Servers
 					}
 					m_heroes.Remove(deleted);
 					m_bags.Remove(deleted);
+					m_warehouses.Remove(deleted);
 					m_guilds.Remove(deleted);
 					m_lists.Remove(deleted);
 					if (m_currentHero == deleted)

@@ -30,8 +30,9 @@ namespace Servers
 	/// packet data (fields not given keep their defaults; "$type" names a derived packet data class), an array an array of them,
 	/// null a null. Over these what the pushed events told: a reward pick answers the clear's next entry not yet picked, with its item,
 	/// a secret chamber's portal exit has the heroes that entered since the hero made it, and a portal leads to the floor its
-	/// explored event named; and what the run keeps (GameAccount): the bag's slots (a slot the reply fills is a free one), the
-	/// guild the hero founds or joins, its party, mail, listings and friends added by name, and the guild invitations pushed.
+	/// explored event named; and what the run keeps (GameAccount): the bag's slots (a slot the reply fills is a free one) and the
+	/// warehouse's, the guild the hero founds or joins, its party, mail, listings and friends added by name, and the guild
+	/// invitations pushed.
 	/// The current hero's values a reply or an event gives are kept for the replies after. A friend's name no hero has is
 	/// answered 101, the client's not found.
 	/// </summary>

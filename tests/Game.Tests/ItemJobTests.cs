@@ -184,15 +184,23 @@ public class ItemJobTests
         using (GameRun run = GameRun.InTown())
         {
             UI.OpenWarehousePopup();
-            run.StepUntil(() => Find(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem000") != null);
-            Tap(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem000");
-            run.StepUntil(() => Hero.WarehouseList[0].Count == 23);
-            Assert.Null(Slot(0));
-            Tap(Warehouse + "PopupBackground/ImageWarehouse/List/Grid0/WarehouseItem000");
-            run.StepUntil(() => Hero.WarehouseList.Count == 0);
-            Assert.Equal(23, Slot(0).Count);
-
+            run.StepUntil(() => Find(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem005") != null);
             PopupWarehouseControl warehouse = Object.FindObjectOfType<PopupWarehouseControl>();
+            // 자동 넣기를 끄고 (its button's handler) 돌 5 개 중 3 개를 넣고, 그중 2 개를 뺀다 (3 of the 5 stones in, 2 of them out)
+            warehouse.AutoInsertOff();
+            int nStone = Slot(5).SlotItemId;
+            Tap(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem005");
+            StepUp(2);
+            Tap(Warehouse + "PopupEquipmentInfo/EquipmentInfo/ImageItemInfo/Buttons/ButtonIn");
+            run.StepUntil(() => Slot(5).Count == 2);
+            InventorySlot stones = Hero.WarehouseList.Find(a => a.SlotItemId == nStone);
+            Assert.Equal(3, stones.Count);
+            Tap(Warehouse + "PopupBackground/ImageWarehouse/List/Grid0/WarehouseItem" + stones.SlotNo.ToString("000"));
+            StepUp(1);
+            Tap(Warehouse + "PopupEquipmentInfo/EquipmentInfo/ImageItemInfo/Buttons/ButtonOut");
+            run.StepUntil(() => stones.Count == 1);
+            Assert.Equal(4, Slot(5).Count);
+
             KeyGold(warehouse, "100");
             Tap(Warehouse + "PopupGoldManagement/PopupBackground/ButtonStorage");
             run.StepUntil(() => Hero.WarehouseGold == 1100);
@@ -205,9 +213,14 @@ public class ItemJobTests
             Tap(Warehouse + "PopupExtendSlot/PopupBackground/ButtonExtend");
             run.StepUntil(() => Hero.WarehouseSlotCount == 21);
 
+            // 정리된 창고는 창고가 가진 것을 가진다 (the arranged warehouse holds what the warehouse held)
+            System.Func<string[]> stored = () => Hero.WarehouseList.Select(a => a.SlotItemId + "x" + a.Count).OrderBy(a => a).ToArray();
+            string[] before = stored();
+            InventorySlot first = Hero.WarehouseList[0];
             Shown<Button>(Warehouse + "PopupBackground/Warehouse/ButtonArrange");
             warehouse.OnArrangeWarehouse();
-            run.StepUntil(() => Hero.WarehouseList.Count == 1);
+            run.StepUntil(() => Hero.WarehouseList[0] != first);
+            Assert.Equal(before, stored());
         }
     }
 
@@ -244,6 +257,13 @@ public class ItemJobTests
             Tap(Warehouse + "PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/Button" + c);
         Tap(Warehouse + "PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/ButtonOk");
         Shown<Toggle>(Warehouse + "PopupGoldManagement/PopupBackground/ImageGoldManagement/Toggles/ToggleGold").isOn = true;
+    }
+
+    /// <summary>The warehouse info's stepper pressed up that many times (its RepeatButton's click, which the code wires).</summary>
+    static void StepUp(int nTimes)
+    {
+        for (int i = 0; i < nTimes; i++)
+            Find(Warehouse + "PopupEquipmentInfo/EquipmentInfo/ImageItemInfo/SellDiv/TextCount/Stepper/ButtonPlus").GetComponent<RepeatButton>().OnPointerClick(null);
     }
 
     static PopupCharacterPopupControl Info()
