@@ -133,6 +133,8 @@ public class ItemJobTests
             Tap(Refinery + "EnchantRefinery(Clone)/LeftDisplay/Display0/ButtonApply");
             run.StepUntil(() => blade.GearId == 2302);
             Assert.Equal(990, Hero.MagicPowder);
+            // 합성된 칼날은 응답의 능력치를 가진다 (the composed blade holds the reply's stats: its attack 30, and 10 of its +2)
+            Assert.Equal(30 + 10, blade.PhysicalOffense);
             Assert.Null(Slot(3));
         }
     }
