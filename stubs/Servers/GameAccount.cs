@@ -95,9 +95,11 @@ namespace Servers
 		/// Keeps the current hero's latest values, as a reply or a pushed event (JSON) gives them, for the replies after: the plain
 		/// values of its own hero packet data (accountHero, myAccountHero of its id), and the body's own of the hero's names (its
 		/// packet data's or its keys, or one of these after "total") but the names other things carry too, unless the body names
-		/// another hero.
+		/// another hero. An event that passes on another hero's command (its body named as the command's: SEBTradeRegisterGold
+		/// the trade's TradeRegisterGold) gives that command's values as his (the gold he put up), not kept.
 		/// </summary>
-		public void KeepValues(JsonData body)
+		/// <param name="passedOn">The command body of the event's name; null for a reply or an event no command names.</param>
+		public void KeepValues(JsonData body, Type passedOn)
 		{
 			lock (m_heroes)
 			{
@@ -107,6 +109,9 @@ namespace Servers
 				foreach (string sKey in body.Keys)
 				{
 					JsonData value = body[sKey];
+					if (passedOn != null && passedOn.GetField(sKey, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase) != null)
+						// 다른 영웅의 명령 값 (the other hero's command's value: the gold he put up is his)
+						continue;
 					if ((sKey == "accountHero" || sKey == "myAccountHero") && value != null && value.IsObject && (int)value["accountHeroId"] == nId)
 					{
 						foreach (string sHeroKey in value.Keys)

@@ -113,7 +113,10 @@ namespace Servers
 			}
 			m_account.Pushed(body);
 			byte[] raw = Body.SerializeRaw(body);
-			KeepValues(raw);
+			// SEB…EventBody: the command of its name, that the event passes on from another hero
+			Type passedOn;
+			s_bodies.TryGetValue(Key(body.GetType().Name.Substring(3).Replace("EventBody", "CommandBody")), out passedOn);
+			KeepValues(raw, passedOn);
 			EventData eventData = new EventData
 			{
 				Code = 0,
@@ -253,11 +256,14 @@ namespace Servers
 			};
 		}
 
-		/// <summary>The hero's values the reply or event (its raw body) gives, kept while no reply reads them.</summary>
-		void KeepValues(byte[] raw)
+		/// <summary>
+		/// The hero's values the reply or event (its raw body) gives, kept while no reply reads them; the values of a command that an
+		/// event passes on from another hero are his.
+		/// </summary>
+		void KeepValues(byte[] raw, Type passedOn = null)
 		{
 			lock (m_account)
-				m_account.KeepValues(JsonMapper.ToObject(Encoding.UTF8.GetString(raw)));
+				m_account.KeepValues(JsonMapper.ToObject(Encoding.UTF8.GetString(raw)), passedOn);
 		}
 
 		/// <summary>

@@ -258,12 +258,16 @@ public class ShopJobTests
             foreach (string sKey in new[] { "1", "0", "0", "0", "Ok" })
                 Tap("Canvas/PanelPopupDeal/PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/Button" + sKey);
             run.StepUntil(() => Find(Deal + "ImageLeft/ImageMyInven/ImageGold/Text").GetComponent<Text>().text == "1,000");
+            // 상대가 500 골드를 올린다 (he puts up 500 gold: his, not the hero's)
+            run.Servers.Push((ClientCommon.ServerEventName)ClientCommon.ClientEventName.TradeRegisterGold, new ClientCommon.ServerEventBody.SEBTradeRegisterGoldEventBody { gold = 500 });
+            run.StepUntil(() => Find(Deal + "ImageLeft/ImageTargetInven/ImageGold/Text").GetComponent<Text>().text == "500");
             Tap(Deal + "ImageLeft/ImageBottom/ButtonLock");
             run.StepUntil(() => !Find(Deal + "ImageLeft/ImageBottom/ButtonLock").GetComponent<Button>().interactable);
             Tap(Deal + "ImageLeft/ImageBottom/ButtonDeal");
             run.StepUntil(() => !Find(Deal + "ImageLeft/ImageBottom/ButtonDeal").gameObject.activeSelf);
             Tap(Deal + "ButtonClose");
             run.StepUntil(() => GameObject.FindObjectOfType<PopupDealControl>() == null);
+            Assert.Equal(100000, Hero.Gold); // the cancel's reply gives the hero's gold back as it was
         }
     }
 }
