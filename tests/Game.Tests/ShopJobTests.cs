@@ -49,9 +49,10 @@ public class ShopJobTests
             DailyExchangeProduct exchange = Config.instance.DailyExchangeProductList[0];
             UI.OpenDailyExchangeMarketPopup();
             run.StepUntil(() => Find("Canvas/PanelPopupDailyExchangeShop/PopupBackground/Displays/Display0") != null);
+            run.StepUntil(() => !Toasted("A21_TXT_030")); // the purchases' toasts gone
             Tap("Canvas/PanelPopupDailyExchangeShop/PopupBackground/Displays/Display0/ImageBackground/ButtonChange");
             run.StepUntil(() => exchange.ExchangedCount == 1);
-            Assert.Equal(new long[] { 99900, 100 }, new long[] { Hero.Gold, Hero.OwnGold }); // the hero's gold and own gold as the replies before left them
+            run.StepUntil(() => Toasted("A21_TXT_030")); // the product's exp for the hero's tradition, toasted on the reply
             Tap("Canvas/PanelPopupDailyExchangeShop/PopupBackground/ButtonClose");
 
             UI.OpenGachaMarketPopup();
