@@ -160,8 +160,12 @@ public class DungeonJobTests
             hero.exp = 100;
             run.Servers.Push((ServerEventName)ServerEventSubCode.ANKOU_TOMB_CLEAR, new SEBAnkouTombClearEventBody { accountHero = hero, point = 10, randomRewardItemId = 2701, randomRewardItemCount = 1 });
             run.Shows("DisplayTrainingWin");
-            // the doubled exp taken: its reply takes the hero out, the exp the clear gave kept
+            // the doubled exp: refused to a hero with 50 diamonds (its price is 100), then taken: its reply takes the hero out, the exp the clear gave kept
             Choose("Canvas/PanelInDungeon/PanelResult/DisplayTrainingWin/PopupBackground/ImageBackground/Toggles/Toggle1");
+            Hero.Dia = 50;
+            Tap("Canvas/PanelInDungeon/PanelResult/DisplayTrainingWin/PopupBackground/ImageBackground/Button");
+            run.StepUntil(() => Toasted("A10_TXT_158"));
+            Hero.Dia = 1000;
             Tap("Canvas/PanelInDungeon/PanelResult/DisplayTrainingWin/PopupBackground/ImageBackground/Button");
             run.BackInTown();
             Assert.Equal(100, Hero.Experience);

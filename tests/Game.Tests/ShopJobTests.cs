@@ -63,6 +63,14 @@ public class ShopJobTests
             Tap("Canvas/PanelPopupGachaShop/PopupBackground/Displays/Display0/Scroll View/Viewport/Content/item1/ButtonPick");
             Tap("Canvas/PanelPopupGachaShop/PopupGachaDetail/Background/Button10");
             run.StepUntil(() => Hero.PickProductList.Count == 11);
+            // x10 at its price of 900 refused to a hero with 899 diamonds: where to get them
+            Hero.Dia = 899;
+            Tap("Canvas/PanelPopupGachaShop/PopupBackground/Displays/Display0/Scroll View/Viewport/Content/item1/ButtonPick");
+            Assert.Equal("900", Find("Canvas/PanelPopupGachaShop/PopupGachaDetail/Background/Button10/ImageDia/Text").GetComponent<Text>().text);
+            Tap("Canvas/PanelPopupGachaShop/PopupGachaDetail/Background/Button10");
+            Assert.NotNull(GameObject.FindObjectOfType<PopupGetWayControl>());
+            run.Steps(30);
+            Assert.Equal(11, Hero.PickProductList.Count);
         }
     }
 
