@@ -1,6 +1,6 @@
 // Stand-in for the game server's account store: the one account's heroes, the ones created and not deleted in this run, held in
-// memory with the bag, the guild, the party and the lists (mail, market listings, friends) each has in the run, and
-// the other players' heroes of the data.
+// memory with the bag, the guild, the party, the lists (mail, market listings, friends) and the dungeons' entries each has in
+// the run, and the other players' heroes of the data.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -16,7 +16,7 @@ namespace Servers
 	/// name, level…), built from the data file's "newHero"; the other players' heroes are the data file's "otherHeroes". A hero's
 	/// bag starts as the data's hero info holds it, and a guild it founds or joins as the data's guild info and other members; its
 	/// mail, listings and friends as the data's replies hold them, changed by its commands, and its party by these and the events
-	/// pushed. The web and Photon stand-ins share it.
+	/// pushed; its entries of each dungeon are the run's. The web and Photon stand-ins share it.
 	/// </summary>
 	internal class GameAccount
 	{
@@ -31,6 +31,8 @@ namespace Servers
 		readonly Dictionary<Guid, string> m_invitations = new Dictionary<Guid, string>();
 		/// <summary>Each hero's kept replies: "MailList", "MarketProducts", "FriendList" and its party ("PartyMyParty", null when none).</summary>
 		readonly Dictionary<JsonData, JsonData> m_lists = new Dictionary<JsonData, JsonData>();
+		/// <summary>The heroes' entries of each dungeon in the run: "accountHeroId info reply's name storyDungeonId" (0 for the others).</summary>
+		readonly Dictionary<string, int> m_entries = new Dictionary<string, int>();
 		int m_nLastAccountHeroId;
 		JsonData m_currentHero;
 
@@ -151,9 +153,9 @@ namespace Servers
 		/// <summary>
 		/// Keeps what the current hero's command changes of its bag and guild, and answers the reply from them: a slot the reply
 		/// fills goes to a free one unless it holds that item already; the slots a command takes from, divides, sorts or moves a
-		/// gear to are the bag's; a bead made or taken off goes to a free bead slot, a bead made with an id of its own. Returns the
-		/// values to set over the reply (the kept guild, for its info and members; a kept list or party), or null. A command with no
-		/// reply body comes with a null reply.
+		/// gear to are the bag's; a bead made or taken off goes to a free bead slot, a bead made with an id of its own; a dungeon's
+		/// info answers the hero's entries of it. Returns the values to set over the reply (the kept guild, for its info and
+		/// members; a kept list or party), or null. A command with no reply body comes with a null reply.
 		/// </summary>
 		public JsonData Keep(object command, object reply)
 		{
@@ -163,6 +165,7 @@ namespace Servers
 				if (m_currentHero == null || reply == null)
 					return listed;
 
+				KeepEntries(command, reply);
 				Bag bag = BagOf(m_currentHero);
 				switch (command)
 				{
@@ -251,6 +254,34 @@ namespace Servers
 
 				return KeepGuild(command, reply) ?? listed;
 			}
+		}
+
+		/// <summary>The info reply each dungeon's enter command counts an entry of (a story dungeon's sweep uses one too).</summary>
+		static readonly Dictionary<Type, Type> s_entered = new Dictionary<Type, Type>
+		{
+			{ typeof(StoryDungeonPlayCommandBody), typeof(StoryDungeonInfoResponseBody) },
+			{ typeof(StoryDungeonSweepCommandBody), typeof(StoryDungeonInfoResponseBody) },
+			{ typeof(ExpDungeonPlayCommandBody), typeof(ExpDungeonInfoResponseBody) },
+			{ typeof(GoldDungeonPlayCommandBody), typeof(GoldDungeonInfoResponseBody) },
+			{ typeof(AnkouTombEnterCommandBody), typeof(AnkouTombInfoResponseBody) },
+			{ typeof(TradeShipEnterCommandBody), typeof(TradeShipInfoResponseBody) }
+		};
+
+		/// <summary>Counts the current hero's entry of a dungeon (a story dungeon's by its id), and answers its info reply's play count with its entries.</summary>
+		void KeepEntries(object command, object reply)
+		{
+			Type entered = null;
+			if (command != null)
+				s_entered.TryGetValue(command.GetType(), out entered);
+			Type info = entered ?? reply.GetType();
+			FieldInfo dungeon = command?.GetType().GetField("storyDungeonId");
+			string sKey = m_currentHero["accountHeroId"] + " " + info.Name + " " + (dungeon == null ? 0 : dungeon.GetValue(command));
+			int nEntries;
+			m_entries.TryGetValue(sKey, out nEntries);
+			if (entered != null)
+				m_entries[sKey] = nEntries + 1;
+			else if (s_entered.ContainsValue(info))
+				info.GetField("playCount").SetValue(reply, nEntries);
 		}
 
 		/// <summary>A guild's invitation or a join, or a change of the hero's party, the server tells the client of, as the Photon stand-in pushes it.</summary>

@@ -31,9 +31,9 @@ namespace Servers
 	/// null a null. Over these what the pushed events told: a reward pick answers the clear's next entry not yet picked, with its item,
 	/// a secret chamber's portal exit has the heroes that entered since the hero made it, and a portal leads to the floor its
 	/// explored event named; and what the run keeps (GameAccount): the bag's slots (a slot the reply fills is a free one), the
-	/// guild the hero founds or joins, its party, mail, listings and friends added by name, and the guild invitations pushed.
-	/// The current hero's values a reply or an event gives are kept for the replies after. A friend's name no hero has is
-	/// answered 101, the client's not found.
+	/// guild the hero founds or joins, its party, mail, listings and friends added by name, the guild invitations pushed and the
+	/// hero's entries of each dungeon (its info's play count). The current hero's values a reply or an event gives are kept for
+	/// the replies after. A friend's name no hero has is answered 101, the client's not found.
 	/// </summary>
 	internal class PhotonStandIn
 	{

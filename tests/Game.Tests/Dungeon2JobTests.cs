@@ -201,6 +201,10 @@ public class Dungeon2JobTests
             Assert.Equal(1, Config.instance.DailyActiveEntryList.Single(e => e.ObjectType == (int)DailyActiveEntryObjectType.TRADESHIP).CurrentObjectCount);
             Tap(Out);
             run.BackInTown();
+
+            // the day's one entry used: a second is refused
+            EnterMission(run, "Display2" + Missions + "TradeShip");
+            run.StepUntil(() => Toasted("A10_TXT_034"));
         }
     }
 

@@ -169,6 +169,10 @@ public class DungeonJobTests
             Tap("Canvas/PanelInDungeon/PanelResult/DisplayTrainingWin/PopupBackground/ImageBackground/Button");
             run.BackInTown();
             Assert.Equal(100, Hero.Experience);
+
+            // the day's one entry used: a second is refused
+            EnterMission(run, "AnkouTomb", "A10_NAME_003");
+            run.StepUntil(() => Toasted("A10_TXT_034"));
         }
     }
 
