@@ -1,6 +1,6 @@
 // Stand-in for the game server's account store: the one account's heroes, the ones created and not deleted in this run, held in
-// memory with the bag, the guild, the party, the lists (mail, market listings, friends) and the dungeons' entries each has in
-// the run, and the other players' heroes of the data.
+// memory with the bag, the draws' warehouse, the guild, the party, the lists (mail, market listings, friends) and the dungeons'
+// entries each has in the run, and the other players' heroes of the data.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -16,7 +16,7 @@ namespace Servers
 	/// name, level…), built from the data file's "newHero"; the other players' heroes are the data file's "otherHeroes". A hero's
 	/// bag starts as the data's hero info holds it, and a guild it founds or joins as the data's guild info and other members; its
 	/// mail, listings and friends as the data's replies hold them, changed by its commands, and its party by these and the events
-	/// pushed; its entries of each dungeon are the run's. The web and Photon stand-ins share it.
+	/// pushed; its draws' warehouse and its entries of each dungeon are the run's. The web and Photon stand-ins share it.
 	/// </summary>
 	internal class GameAccount
 	{
@@ -33,6 +33,8 @@ namespace Servers
 		readonly Dictionary<JsonData, JsonData> m_lists = new Dictionary<JsonData, JsonData>();
 		/// <summary>The heroes' entries of each dungeon in the run: "accountHeroId info reply's name storyDungeonId" (0 for the others).</summary>
 		readonly Dictionary<string, int> m_entries = new Dictionary<string, int>();
+		/// <summary>The slots of the draws' warehouse (the data's pickWarehouseSlotCount).</summary>
+		readonly int m_nDrawSlotCount;
 		int m_nLastAccountHeroId;
 		JsonData m_currentHero;
 
@@ -45,6 +47,7 @@ namespace Servers
 			m_otherHeroes = account["otherHeroes"];
 			m_heroInfo = data["game"]["AccountHeroPacketInfo"]["accountHeroInfo"];
 			m_replies = data["photon"]["replies"];
+			m_nDrawSlotCount = (int)data["game"]["GamePacketDatas"]["gameDatas"]["gameConfig"]["pickWarehouseSlotCount"];
 		}
 
 		/// <summary>The hero the Photon client changed to last; null before any.</summary>
@@ -153,9 +156,10 @@ namespace Servers
 		/// <summary>
 		/// Keeps what the current hero's command changes of its bag and guild, and answers the reply from them: a slot the reply
 		/// fills goes to a free one unless it holds that item already; the slots a command takes from, divides, sorts or moves a
-		/// gear to are the bag's; a bead made or taken off goes to a free bead slot, a bead made with an id of its own; a dungeon's
-		/// info answers the hero's entries of it. Returns the values to set over the reply (the kept guild, for its info and
-		/// members; a kept list or party), or null. A command with no reply body comes with a null reply.
+		/// gear to are the bag's; a bead made or taken off goes to a free bead slot, a bead made with an id of its own; the draws'
+		/// warehouse gives out and arranges its draws; a dungeon's info answers the hero's entries of it. Returns the values to set
+		/// over the reply (the kept guild, for its info and members; a kept list or party), or null. A command with no reply body
+		/// comes with a null reply.
 		/// </summary>
 		public JsonData Keep(object command, object reply)
 		{
@@ -231,6 +235,18 @@ namespace Servers
 							bag.Beads.Remove(bead.Key);
 					}
 					break;
+				case PickWarehouseWithdrawItemCommandBody withdraw:
+					PDPickWarehouseSlot draw;
+					if (bag.Draws.TryGetValue(withdraw.withdrawPickWarehouseSlotNo, out draw) && (draw.pickWarehouseItemType != 2 || (draw.cm_count -= withdraw.withdrawCount) <= 0))
+						bag.Draws.Remove(draw.slotNo);
+					break;
+				case ArrangePickWarehouseCommandBody _:
+					List<PDPickWarehouseSlot> draws = new List<PDPickWarehouseSlot>(bag.Draws.Values);
+					bag.Draws.Clear();
+					for (int i = 0; i < draws.Count; i++)
+						bag.Draws[draws[i].slotNo = i] = draws[i];
+					((ArrangePickWarehouseResponseBody)reply).pickWarehouseSlots = draws.ToArray();
+					break;
 				case ArrangeInventoryCommandBody _:
 					List<PDInventorySlot> held = new List<PDInventorySlot>(bag.Slots.Values);
 					bag.Slots.Clear();
@@ -282,6 +298,37 @@ namespace Servers
 				m_entries[sKey] = nEntries + 1;
 			else if (s_entered.ContainsValue(info))
 				info.GetField("playCount").SetValue(reply, nEntries);
+		}
+
+		/// <summary>
+		/// Keeps the draw's slots (a reply's added draws' warehouse slots) in the current hero's draws' warehouse, each in a free
+		/// slot; false, keeping none, when the warehouse can't hold them all. The data's hero has no draws.
+		/// </summary>
+		public bool KeepDraws(object reply)
+		{
+			List<PDPickWarehouseSlot> drawn = new List<PDPickWarehouseSlot>();
+			foreach (FieldInfo field in reply.GetType().GetFields())
+			{
+				// 빈 한 칸은 응답이 주지 않은 칸 (a blank slot is one the reply left unfilled)
+				if (field.Name.StartsWith("added") && (field.FieldType == typeof(PDPickWarehouseSlot) || field.FieldType == typeof(PDPickWarehouseSlot[])))
+					drawn.AddRange(Array.FindAll(field.GetValue(reply) as PDPickWarehouseSlot[] ?? new[] { (PDPickWarehouseSlot)field.GetValue(reply) }, a => a != null && a.pickWarehouseItemType != 0));
+			}
+			lock (m_heroes)
+			{
+				Bag bag = m_currentHero == null ? null : BagOf(m_currentHero);
+				if (bag == null || drawn.Count == 0)
+					return true;
+				if (bag.Draws.Count + drawn.Count > m_nDrawSlotCount)
+					return false;
+				foreach (PDPickWarehouseSlot slot in drawn)
+				{
+					slot.slotNo = 0;
+					while (bag.Draws.ContainsKey(slot.slotNo))
+						slot.slotNo++;
+					bag.Draws[slot.slotNo] = slot;
+				}
+				return true;
+			}
 		}
 
 		/// <summary>A guild's invitation or a join, or a change of the hero's party, the server tells the client of, as the Photon stand-in pushes it.</summary>
@@ -684,6 +731,8 @@ namespace Servers
 			public readonly Dictionary<int, Guid> Worn = new Dictionary<int, Guid>();
 			/// <summary>The bead slots the run filled, each with its bead's id (empty for one taken off a socket).</summary>
 			public readonly Dictionary<int, Guid> Beads = new Dictionary<int, Guid>();
+			/// <summary>The draws' warehouse: the draws kept there, by slot.</summary>
+			public readonly SortedDictionary<int, PDPickWarehouseSlot> Draws = new SortedDictionary<int, PDPickWarehouseSlot>();
 			public int Size;
 
 			/// <summary>The first bead slot no bead fills.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game server's Photon side: answers every command with OK (but a friend's name no hero has: not found) and a response body of the type its handler reads, sends the hero's chat back out as a chat server does, and pushes server events when asked.
+// Stand-in for the game server's Photon side: answers every command with OK (but a friend's name no hero has: not found; a draw the draws' warehouse can't hold: too few slots) and a response body of the type its handler reads, sends the hero's chat back out as a chat server does, and pushes server events when asked.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -31,9 +31,10 @@ namespace Servers
 	/// null a null. Over these what the pushed events told: a reward pick answers the clear's next entry not yet picked, with its item,
 	/// a secret chamber's portal exit has the heroes that entered since the hero made it, and a portal leads to the floor its
 	/// explored event named; and what the run keeps (GameAccount): the bag's slots (a slot the reply fills is a free one), the
-	/// guild the hero founds or joins, its party, mail, listings and friends added by name, the guild invitations pushed and the
-	/// hero's entries of each dungeon (its info's play count). The current hero's values a reply or an event gives are kept for
-	/// the replies after. A friend's name no hero has is answered 101, the client's not found.
+	/// guild the hero founds or joins, its party, mail, listings and friends added by name, the guild invitations pushed, the
+	/// draws' warehouse and the hero's entries of each dungeon (its info's play count). The current hero's values a reply or an
+	/// event gives are kept for the replies after. A friend's name no hero has is answered 101, the client's not found, and a draw
+	/// the draws' warehouse can't hold 101, its too few slots.
 	/// </summary>
 	internal class PhotonStandIn
 	{
@@ -224,6 +225,9 @@ namespace Servers
 				}
 				AnswerAsPushed(body);
 
+				// 뽑기 창고가 담지 못하는 뽑기는 거절된다 (a draw the draws' warehouse can't hold is refused: 101, the client's too few slots)
+				if (!m_account.KeepDraws(body))
+					nReturnCode = 101;
 				JsonData kept = m_account.Keep(command, body);
 				if (kept != null)
 					SetFields(body, kept);
@@ -239,7 +243,8 @@ namespace Servers
 					nReturnCode = 101;
 
 				response = Body.SerializeRaw(body);
-				KeepValues(response);
+				if (nReturnCode == ResultCode.OK)
+					KeepValues(response);
 			}
 			else
 				m_account.Keep(command, null);
