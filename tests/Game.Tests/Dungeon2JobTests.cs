@@ -172,7 +172,7 @@ public class Dungeon2JobTests
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             run.StepUntil(() => UI.IsMovable); // the boss's entrance played
             run.Kill(1001);
-            run.Servers.Push(ServerEventName.SkyDungeonClear, new SEBSkyDungeonClearEventBody { accountHero = AccountHero(), clearGrade = 1, rewardRunePiece = new PDItemReward { itemId = 1, count = 1 }, pickEntries = Picks() });
+            run.Servers.Push(ServerEventName.SkyDungeonClear, new SEBSkyDungeonClearEventBody { accountHero = AccountHero(), clearGrade = 1, rewardRunePiece = new PDItemReward { itemId = 2600, count = 1 }, pickEntries = Picks() });
             run.Shows("NewDisplayDungeonWin");
             // 카드를 고르기 전의 고르기 버튼은 네 장 모두: 카드마다 그 아이템이 가방에 (the pick button before any card picks all four: each card's item in the bag)
             Button pickAll = Find("Canvas/PanelInDungeon/PanelResult/NewDisplayDungeonWin/PopupBackground/ButtonPick").GetComponent<Button>();
@@ -196,7 +196,7 @@ public class Dungeon2JobTests
             run.Servers.Push(ServerEventName.TradeShipStartEvent, new SEBTradeShipStartEventBody());
             run.Servers.Push(ServerEventName.TradeShipStepStartEvent, new SEBTradeShipStepStartEventBody { stepId = 1 });
             run.Servers.Push(ServerEventName.TradeShipPointAcquisitionEvent, new SEBTradeShipPointAcquisitionEventBody { acquiredPoint = 5 });
-            run.Servers.Push(ServerEventName.TradeShipClearEvent, new SEBTradeShipClearEventBody { accountHero = AccountHero(), point = 5, randomRewardItemId = 1, randomRewardItemCount = 1 });
+            run.Servers.Push(ServerEventName.TradeShipClearEvent, new SEBTradeShipClearEventBody { accountHero = AccountHero(), point = 5, randomRewardItemId = 2600, randomRewardItemCount = 1 });
             run.Shows("DisplayTrainingWin");
             Assert.Equal(1, Config.instance.DailyActiveEntryList.Single(e => e.ObjectType == (int)DailyActiveEntryObjectType.TRADESHIP).CurrentObjectCount);
             Tap(Out);

@@ -141,21 +141,21 @@ public class FieldJobTests
             UI.OnPotionPointerDown();
             UI.OpenPotionPopup(1);
             Tap("Canvas/PanelPotion/Background/ScrollView/Viewport/Content/Potion1");
-            run.StepUntil(() => Hero.ManualHpPotionId == 1);
+            run.StepUntil(() => Hero.ManualHpPotionId == 2600);
 
             // The potion button uses one; pressed again while its cool time shows, it is refused with a toast; once it has run out, used again.
             const string Potion = "Canvas/PanelMenuRight/ButtonPotion";
             Tap(Potion);
-            run.StepUntil(() => Hero.GetInventoryItemCount(1) == 19);
+            run.StepUntil(() => Hero.GetInventoryItemCount(2600) == 19);
             run.Steps(1);
             Assert.True(Find(Potion + "/CoolTime").gameObject.activeSelf);
             Tap(Potion);
             run.StepUntil(() => Toasted("A03_TXT_270"));
             run.Steps(3);
-            Assert.Equal(19, Hero.GetInventoryItemCount(1));
+            Assert.Equal(19, Hero.GetInventoryItemCount(2600));
             run.StepUntil(() => !Find(Potion + "/CoolTime").gameObject.activeSelf, 60);
             Tap(Potion);
-            run.StepUntil(() => Hero.GetInventoryItemCount(1) == 18);
+            run.StepUntil(() => Hero.GetInventoryItemCount(2600) == 18);
         }
     }
 

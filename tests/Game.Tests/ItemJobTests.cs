@@ -25,6 +25,10 @@ public class ItemJobTests
     {
         using (GameRun run = GameRun.InTown())
         {
+            // HUD 의 물약 칸에 고른 물약 (the potion picked for the HUD's potion slot)
+            UI.OnPotionPointerDown();
+            UI.OpenPotionPopup(1);
+            Tap("Canvas/PanelPotion/Background/ScrollView/Viewport/Content/Potion1");
             OpenBag(run);
             Tap(Bag + "ImageInventory/List/Grid0/InvenItem000");
             Info(Item + "Buttons/ButtonUse").OnUseHeroItem();
@@ -49,6 +53,13 @@ public class ItemJobTests
             Info(Item + "Buttons/ButtonSell").OnSellHeroItem();
             run.StepUntil(() => Hero.OwnGold == 30);
             Assert.Equal(2, Slot(5).Count);
+
+            // 물약 하나를 팔면 HUD 의 물약 칸이 새 수를 보인다 (a potion sold: the HUD's potion slot shows the new count)
+            Tap(Bag + "ImageInventory/List/Grid0/InvenItem012");
+            StepDownTo("1");
+            Info(Item + "Buttons/ButtonSell").OnSellHeroItem();
+            run.StepUntil(() => Slot(12).Count == 1);
+            Assert.Equal("18", Find("Canvas/PanelMenuRight/ButtonPotion/TextCount").GetComponent<Text>().text);
 
             // 슬롯 39 까지는 가진 다이아보다 비싸다 (up to slot 39 costs more diamonds than the hero has)
             Tap(Bag + "ImageInventory/List/Grid1/InvenItem039");

@@ -105,7 +105,7 @@ public class ShopJobTests
             Choose(Vip + "ImageBottomLeft/Scroll View/Viewport/Content/Toggle0");
             Tap(Vip + "ImageBottomRight/ImageVipGiftPack/ButtonGetItem");
             run.StepUntil(() => !Config.instance.VIPLevelList[0].Rewardable);
-            Assert.Equal(21, Hero.GetItemCount(1)); // its potion in the bag
+            Assert.Equal(21, Hero.GetItemCount(2600)); // its potion in the bag
             Tap("Canvas/PanelPopupVip/PopupBackground/ButtonClose");
 
             UI.OpenSpecialEventPopup();
@@ -122,7 +122,7 @@ public class ShopJobTests
             run.StepUntil(() => Find("Canvas/PanelPopupReward/PopupBackground/Displays/Display1/ImageReward/ButtonGetReward") != null);
             Tap("Canvas/PanelPopupReward/PopupBackground/Displays/Display1/ImageReward/ButtonGetReward");
             run.StepUntil(() => Config.instance.Day30RewardEvent.Day30RewardList[0].IsRewarded);
-            Assert.True(Hero.GetItemCount(1) > 21); // day 1's potions in the bag, toasted (the toasts after wait behind it)
+            Assert.True(Hero.GetItemCount(2600) > 21); // day 1's potions in the bag, toasted (the toasts after wait behind it)
             run.StepUntil(() => Toasted("A07_TXT_121"));
             run.StepUntil(() => !Toasted("A07_TXT_121"));
 
