@@ -33,7 +33,7 @@ namespace Servers
 	/// explored event named; and what the run keeps (GameAccount): the bag's slots (a slot the reply fills is a free one), the
 	/// guild the hero founds or joins, its party, mail, listings and friends added by name, and the guild invitations pushed.
 	/// The current hero's values a reply or an event gives are kept for the replies after. A friend's name no hero has is
-	/// answered 101, the client's not found.
+	/// answered 101, the client's not found; a teleport to the town, with no monsters (the data's are the regions').
 	/// </summary>
 	internal class PhotonStandIn
 	{
@@ -234,6 +234,10 @@ namespace Servers
 					if (portal != null && floor != null && m_portalFloors.ContainsKey(portal.portalId))
 						floor.floor = m_portalFloors[portal.portalId];
 				}
+				// 마을에는 몬스터가 없다 (the town holds no monsters: a teleport there answers none of the data's region monsters)
+				TeleportOtherResponseBody teleport = body as TeleportOtherResponseBody;
+				if (teleport != null && command is TeleportOtherCommandBody && ((TeleportOtherCommandBody)command).continentId == 0)
+					teleport.monsters = new PDMonsterInstance[0];
 				FriendAddToNameCommandBody friend = command as FriendAddToNameCommandBody;
 				if (friend != null && m_account.HeroNamed(friend.name) == null)
 					nReturnCode = 101;

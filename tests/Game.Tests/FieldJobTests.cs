@@ -194,7 +194,7 @@ public class FieldJobTests
     }
 
     [Fact]
-    public void TheMapTeleportsAVipHeroInTheTownAndToTheRegionWhereItsBuffShowsAndThePortalLeadsBack()
+    public void TheMapWalksAHeroIntoARegionThenTeleportsItAsAVipToTheTownWhereItStaysAndToAnotherRegionWhereItsMonstersAndBuffShowAndThePortalLeadsBack()
     {
         using (GameRun run = GameRun.InTown())
         {
@@ -210,6 +210,16 @@ public class FieldJobTests
                 PopupMapControl popup = GameObject.FindObjectOfType<PopupMapControl>();
                 popup.OnValueChangedTab(canvas.Find(Map + "Toggles/Toggle1").GetComponent<Toggle>());
                 return popup;
+            }
+            // The world map's tab turned on as shown, and a region's button tapped once shown (inspector-wired to its continent, as the tabs).
+            void WorldMap(int nContinentId)
+            {
+                PopupMapControl popup = OpenLocalMap();
+                Choose("Canvas/" + Map + "Toggles/Toggle0");
+                popup.OnValueChangedTab(canvas.Find(Map + "Toggles/Toggle0").GetComponent<Toggle>());
+                Button region = Shown<Button>("Canvas/" + Map + "Display0/ImageMap/ButtonRegion" + nContinentId);
+                region.onClick.AddListener(() => popup.DisplayContinentInfo(nContinentId));
+                Tap(region.transform);
             }
 
             // The local map fills its frame; its NPC list's Guide row walks the new hero (no VIP level) toward him; the local map opened
@@ -229,23 +239,28 @@ public class FieldJobTests
             Assert.Null(GameObject.FindObjectOfType<PopupMapControl>());
             run.StepUntil(() => !hero.playerControl.m_bAutoMove);
 
-            // A hero of the first VIP level that may teleport: the Guide's row teleports it beside him.
+            // The world map's Region 1: the hero walks into it through the town's portal.
+            WorldMap(1);
+            run.Entered<RegionController>();
+            Assert.Equal(1, Hero.ContinentId);
+
+            // A hero of the first VIP level that may teleport: the world map's town takes it back, where it stays; the Guide's row
+            // teleports it beside him.
             Hero.VIPLevel = Config.instance.VIPLevelList.Find(a => a.TeleportEnabled).VipLevel;
+            WorldMap(0);
+            run.Entered<TownController>();
+            hero = TownController.Inst.FindPlayer();
+            Assert.False(hero.playerControl.m_bAutoMove);
             OpenLocalMap().OnValueChangedToggleMap(canvas.Find(Map + "Display1/ImageToggles/Toggles/ToggleMap0").GetComponent<Toggle>());
             Tap(canvas.Find(Map + "Display1/ImageToggles/Scroll View/Viewport/Content/ImageMapItem:1/Text"));
             run.StepUntil(() => Vector3.Distance(new Vector3(5, 0, 3), hero.transform.position) < 0.1f, 30);
             Assert.Null(GameObject.FindObjectOfType<PopupMapControl>());
 
-            // The world map's tab turned on as shown, and its Region 1 button tapped once shown (inspector-wired to its continent, as
-            // the tabs): the hero is teleported into the region.
-            map = OpenLocalMap();
-            Choose("Canvas/" + Map + "Toggles/Toggle0");
-            map.OnValueChangedTab(canvas.Find(Map + "Toggles/Toggle0").GetComponent<Toggle>());
-            Button region = Shown<Button>("Canvas/" + Map + "Display0/ImageMap/ButtonRegion1");
-            region.onClick.AddListener(() => map.DisplayContinentInfo(1));
-            Tap(region.transform);
+            // The world map's Region 2: the hero is teleported into the region, among its monsters.
+            WorldMap(2);
             run.Entered<RegionController>();
-            Assert.Equal(1, Hero.ContinentId);
+            Assert.Equal("Region_02", GameObject.FindObjectOfType<Region>().gameObject.scene.name);
+            Assert.NotEmpty(GameObject.FindObjectsOfType<CMonsterObject>());
             run.Steps(10);
 
             // The buff button shows the VIP level's buff.
@@ -254,9 +269,9 @@ public class FieldJobTests
             Assert.Equal(new[] { "BuffItem:3" }, canvas.Find("PanelBuff/ImageBuffList/Grid").Cast<Transform>().Select(a => a.name));
             Assert.Equal(Config.instance.Dic["BUFF_TXT_03_01"], canvas.Find("PanelBuff/ImageBuffInfo/TextBuffName").GetComponent<Text>().text);
 
-            // The region's portal leads back to the town.
-            Portal portal = Config.instance.ContinentList.Find(a => a.ContinentId == 1).PortalList[0];
-            InGameController.Inst.FindPlayer().playerControl.AutoMoveTarget(1, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
+            // The region's portal to the town leads back there.
+            Portal portal = Config.instance.ContinentList.Find(a => a.ContinentId == 2).PortalList.Find(a => Config.instance.ContinentList[0].PortalList.Exists(b => b.PotalId == a.LinkedPotalId));
+            InGameController.Inst.FindPlayer().playerControl.AutoMoveTarget(2, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
             run.Entered<TownController>();
             Assert.Equal(0, Hero.ContinentId);
         }
