@@ -34,7 +34,8 @@ namespace Servers
 	/// warehouse's, the guild the hero founds or joins, its party, mail, listings and friends added by name, the guild invitations
 	/// pushed, the draws' warehouse and the hero's entries of each dungeon (its info's play count). The current hero's values a
 	/// reply or an event gives are kept for the replies after. A friend's name no hero has is answered 101, the client's not
-	/// found, and a draw the draws' warehouse can't hold 101, its too few slots.
+	/// found, and a draw the draws' warehouse can't hold 101, its too few slots; a teleport to the town, with no monsters (the
+	/// data's are the regions').
 	/// </summary>
 	internal class PhotonStandIn
 	{
@@ -241,6 +242,10 @@ namespace Servers
 					if (portal != null && floor != null && m_portalFloors.ContainsKey(portal.portalId))
 						floor.floor = m_portalFloors[portal.portalId];
 				}
+				// 마을에는 몬스터가 없다 (the town holds no monsters: a teleport there answers none of the data's region monsters)
+				TeleportOtherResponseBody teleport = body as TeleportOtherResponseBody;
+				if (teleport != null && command is TeleportOtherCommandBody && ((TeleportOtherCommandBody)command).continentId == 0)
+					teleport.monsters = new PDMonsterInstance[0];
 				FriendAddToNameCommandBody friend = command as FriendAddToNameCommandBody;
 				if (friend != null && m_account.HeroNamed(friend.name) == null)
 					nReturnCode = 101;
