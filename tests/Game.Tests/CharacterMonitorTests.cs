@@ -29,6 +29,11 @@ public class CharacterMonitorTests
             Press(run, monitor, panel.Find("SetPlayerGroup/CreateHeroButton2"));
             CharacterMonitorHeroObject hero = Assert.Single(GameObject.FindObjectsOfType<CharacterMonitorHeroObject>());
             Assert.Equal(2, hero.characterId);
+            // A drag of +30 across the touch panel turns the model by -30 (its OnDrag turns by -delta.x).
+            Input.Press(GameObject.Find("Canvas/TouchPanel"), 600, 300);
+            Input.Drag(630, 300);
+            Input.Release();
+            Assert.Equal(330f, hero.transform.eulerAngles.y, 3);
 
             // The sword (slot 6, an even thousand) takes the second stance; a gear the list lacks is refused.
             Submit(run, monitor, panel.Find("SetPlayerGroup/SetHeroGearSlotPanel"), "101");

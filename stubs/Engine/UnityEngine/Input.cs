@@ -21,15 +21,18 @@ namespace UnityEngine
 		static GameObject s_pressed;
 		static Vector3 s_mouse;
 		static int s_downFrame = -1;
+		static bool s_dragging;
 
 		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
 		public static int touchCount { get { return s_touches.Length; } }
 
 		// 호스트의 손가락: 객체를 누르고, 끌고, 뗀다 (stand-in only: the host's finger presses the object, is dragged and lifted; the
-		// object's scripts get the pointer events; Input.touches and mouse button 0 hold the finger meanwhile, at (x, y) on the screen)
+		// object's scripts get the pointer and drag events, as the event system sends them: the drag begins on the first move, each
+		// move is a drag by its delta, and the lift ends it; Input.touches and mouse button 0 hold the finger meanwhile, at (x, y) on the screen)
 		public static void Press(GameObject target, float x, float y)
 		{
 			s_pressed = target;
+			s_dragging = false;
 			s_touches = new[] { new Touch { fingerId = 0, position = new Vector2(x, y) } };
 			s_mouse = new Vector3(x, y, 0f);
 			s_downFrame = EngineHost.s_frame + 1;
@@ -42,12 +45,23 @@ namespace UnityEngine
 			Vector2 position = new Vector2(x, y);
 			s_touches = new[] { new Touch { fingerId = 0, position = position, deltaPosition = position - s_touches[0].position } };
 			s_mouse = new Vector3(x, y, 0f);
+			EventSystems.PointerEventData eventData = PointerEvent();
+			eventData.delta = s_touches[0].deltaPosition;
+			if (!s_dragging)
+				foreach (EventSystems.IBeginDragHandler handler in Handlers<EventSystems.IBeginDragHandler>())
+					handler.OnBeginDrag(eventData);
+			s_dragging = true;
+			foreach (EventSystems.IDragHandler handler in Handlers<EventSystems.IDragHandler>())
+				handler.OnDrag(eventData);
 		}
 
 		public static void Release()
 		{
 			foreach (EventSystems.IPointerUpHandler handler in Handlers<EventSystems.IPointerUpHandler>())
 				handler.OnPointerUp(PointerEvent());
+			if (s_dragging)
+				foreach (EventSystems.IEndDragHandler handler in Handlers<EventSystems.IEndDragHandler>())
+					handler.OnEndDrag(PointerEvent());
 			s_touches = new Touch[0];
 			s_pressed = null;
 		}
