@@ -165,7 +165,7 @@ namespace Servers
 		/// the reply fills goes to a free one unless it holds that item already; the slots a command takes from, divides, sorts or
 		/// moves a gear to are the bag's; what is put in the warehouse or taken out goes onto the slot of that item, else a free
 		/// one, and the warehouse's arrange answers its kept slots; a bead made or taken off goes to a free bead slot, a bead made
-		/// with an id of its own; the draws' warehouse gives out and arranges its draws; a dungeon's info answers the hero's
+		/// with an id of its own; the draws' warehouse gives out to the bag and arranges its draws; a dungeon's info answers the hero's
 		/// entries of it. Returns the values to set over the reply (the kept guild, for its info and members; a kept list or
 		/// party), or null. A command with no reply body comes with a null reply.
 		/// </summary>
@@ -257,7 +257,10 @@ namespace Servers
 					break;
 				case PickWarehouseWithdrawItemCommandBody withdraw:
 					PDPickWarehouseSlot draw;
-					if (bag.Draws.TryGetValue(withdraw.withdrawPickWarehouseSlotNo, out draw) && (draw.pickWarehouseItemType != 2 || (draw.cm_count -= withdraw.withdrawCount) <= 0))
+					if (bag.Draws.TryGetValue(withdraw.withdrawPickWarehouseSlotNo, out draw))
+						((PickWarehouseWithdrawItemResponseBody)reply).changedInventorySlots = new[] { bag.Stack(new PDInventorySlot { inventoryItemType = draw.pickWarehouseItemType, cm_itemId = draw.cm_itemId,
+							cm_owned = draw.cm_owned, eq_accountHeroGearId = draw.eq_accountHeroGearId }, withdraw.withdrawCount) };
+					if (draw != null && (draw.pickWarehouseItemType != 2 || (draw.cm_count -= withdraw.withdrawCount) <= 0))
 						bag.Draws.Remove(draw.slotNo);
 					break;
 				case ArrangePickWarehouseCommandBody _:

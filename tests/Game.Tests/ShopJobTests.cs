@@ -72,6 +72,16 @@ public class ShopJobTests
             Assert.NotNull(GameObject.FindObjectOfType<PopupGetWayControl>());
             run.Steps(30);
             Assert.Equal(11, Hero.PickProductList.Count);
+            // two draws taken out to the bag (the warehouse tab's slots tapped), the second after the first's reply
+            const string Draws = "Canvas/PanelPopupGachaShop/PopupBackground/Displays/Display1/ImageLeftBg/ImageWarehouse/List/Grid0/";
+            Tap("Canvas2/PanelPopupGetWay/PopupBackground/ButtonClose");
+            Choose("Canvas/PanelPopupGachaShop/PopupBackground/Toggles/Toggle1");
+            int nPotions = Hero.GetItemCount(2600);
+            Tap(Draws + "WarehouseItem000");
+            run.StepUntil(() => Hero.PickProductList.Count == 10);
+            Tap(Draws + "WarehouseItem005");
+            run.Steps(30);
+            Assert.Equal(nPotions + 2, Hero.GetItemCount(2600));
         }
     }
 
