@@ -138,6 +138,12 @@ public class HeroJobTests
             }
             run.Steps(5);
             Assert.Null(UnityEngine.Object.FindObjectOfType<PopupNpcTalkControl>());
+
+            // 일일 퀘스트의 이동 단추는 그 몬스터의 자리로 걷는다 (the daily's move button walks the hero to its monster's spot, in Region 1)
+            UI.OpenQuestPopup(1);
+            run.Steps(10);
+            Tap(Quest + "Display1/ImageRightBottomBg/ButtonMoveImmediately");
+            run.StepUntil(() => Hero.ContinentId == 1 && InGameController.Inst.FindPlayer() != null && Vector3.Distance(new Vector3(10, 0, -6), InGameController.Inst.FindPlayer().transform.position) < 3.5f, 3000);
         }
     }
 
