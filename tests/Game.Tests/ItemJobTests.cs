@@ -188,6 +188,22 @@ public class ItemJobTests
             run.StepUntil(() => Hero.BeadInventoryList.Count == 2);
             Assert.Equal(new[] { 0, 1 }, Hero.BeadInventoryList.Select(b => b.SlotNo).OrderBy(n => n));
             Assert.NotEqual(Hero.BeadInventoryList[0].HeroBead.AccountHeroBeadId, Hero.BeadInventoryList[1].HeroBead.AccountHeroBeadId);
+
+            // 구슬 1 을 구슬 2 로 올리면 그 정보가 답의 레벨을 보인다 (bead 1 levelled up with bead 2 as material: its info shows the reply's level)
+            string sFabricating = "Canvas/PanelPopupPet/PopupBackground/Display1/BeadInventory/ToggleFabricating";
+            string sBeads = "Canvas/PanelPopupPet/PopupBackground/Display1/BeadInventory/Inventory/Viewport/Content/GameObject/";
+            run.Steps(150);
+            Shown<Toggle>(sFabricating).isOn = false;
+            Tap(sBeads + "0");
+            Tap("Canvas/PanelPopupPet/PopupBeadInfo/PopupBackground/Sections/ButtonSection/ButtonLevelUp");
+            Tap(sBeads + "1");
+            Tap("Canvas/PanelPopupPet/PopupBackground/Display1/BeadLevelUp/BeadReinforcement/ButtonLevelUp");
+            run.Steps(20);
+            // 만들기 토글을 켰다 끄면 올리기 쪽에서 나온다 (the making toggle on and off leaves the level-up page)
+            Choose(sFabricating);
+            Shown<Toggle>(sFabricating).isOn = false;
+            Tap(sBeads + "0");
+            Assert.Equal("Lv 2", Find("Canvas/PanelPopupPet/PopupBeadInfo/PopupBackground/Sections/BeadSection/TextLevel").GetComponent<Text>().text);
         }
     }
 
