@@ -116,7 +116,10 @@ public static partial class Program
 		return controller;
 	}
 
-	/// <summary>A field scene's portals, where the game data puts them: triggers tagged "Portal", named "Portal:id" as the code parses them.</summary>
+	/// <summary>
+	/// A field scene's portals: triggers tagged "Portal", named "Portal:id" as the code parses them, each facing the field's middle, 3 units
+	/// behind its start position, as the code puts an arriving hero (InGameController.7.cs:319-322): a hero there stands outside it.
+	/// </summary>
 	static void AddPortals(string sSceneName)
 	{
 		int nContinentId = sSceneName == "Town" ? 0 : int.Parse(sSceneName.Split('_')[1]);
@@ -124,10 +127,11 @@ public static partial class Program
 		{
 			GameObject go = new GameObject("Portal:" + portal.PotalId);
 			go.tag = "Portal";
-			go.transform.position = new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition);
+			go.transform.forward = new Vector3(-portal.StartXPosition, 0f, -portal.StartZPosition);
+			go.transform.position = new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition) - go.transform.forward * 3f;
 			BoxCollider trigger = go.AddComponent<BoxCollider>();
 			trigger.isTrigger = true;
-			trigger.size = new Vector3(6f, 4f, 6f);
+			trigger.size = new Vector3(2f, 4f, 2f);
 		}
 	}
 

@@ -18,7 +18,7 @@ public class FieldJobTests
             run.Steps(30);
             // Into Region_01 through the town's portal, as the move test walks there.
             Portal portal = Config.instance.ContinentList.Find(a => a.ContinentId == 0).PortalList[0];
-            TownController.Inst.FindPlayer().playerControl.AutoMoveTarget(0, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
+            TownController.Inst.FindPlayer().playerControl.AutoMoveTarget(0, GameObject.Find("Portal:" + portal.PotalId).transform.position, 0);
             run.Entered<RegionController>();
             InGameController controller = InGameController.Inst;
             CPlayerObject hero = controller.FindPlayer();
@@ -121,7 +121,7 @@ public class FieldJobTests
             run.StepUntil(() => !hero.Running, 2);
 
             Portal portal = Config.instance.ContinentList.Find(a => a.ContinentId == 0).PortalList[0];
-            hero.playerControl.AutoMoveTarget(0, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
+            hero.playerControl.AutoMoveTarget(0, GameObject.Find("Portal:" + portal.PotalId).transform.position, 0);
 
             run.Entered<RegionController>();
             Assert.Equal("Region_01", GameObject.FindObjectOfType<Region>().gameObject.scene.name);
@@ -222,9 +222,18 @@ public class FieldJobTests
                 Tap(region.transform);
             }
 
+            // The portal list's row "Portal to Region 2" walks the new hero from where it entered to that portal's start position
+            // (20,0,-20), beside it: the walk ends within its 3 units, as the Guide's, and the hero stays in the town.
+            PopupMapControl map = OpenLocalMap();
+            Choose("Canvas/" + Map + "Display1/ImageToggles/Toggles/ToggleMap2");
+            map.OnValueChangedToggleMap(canvas.Find(Map + "Display1/ImageToggles/Toggles/ToggleMap2").GetComponent<Toggle>());
+            Tap(canvas.Find(Map + "Display1/ImageToggles/Scroll View/Viewport/Content/ImageMapItem:3/Text"));
+            run.Steps(600);
+            Assert.True(InGameController.Inst is TownController && Vector3.Distance(new Vector3(20, 0, -20), hero.transform.position) < 3.1f);
+
             // The local map fills its frame; its NPC list's Guide row walks the new hero (no VIP level) toward him; the local map opened
             // on the way shows the path, and its close button closes it.
-            PopupMapControl map = OpenLocalMap();
+            map = OpenLocalMap();
             RectTransform image = (RectTransform)GameObject.FindObjectOfType<MapViewPopup>().transform.Find("Offset/Image");
             Assert.Equal(((RectTransform)image.parent).rect.width, image.rect.width * image.localScale.x, 3);
             map.OnValueChangedToggleMap(canvas.Find(Map + "Display1/ImageToggles/Toggles/ToggleMap0").GetComponent<Toggle>());
@@ -271,7 +280,7 @@ public class FieldJobTests
 
             // The region's portal to the town leads back there.
             Portal portal = Config.instance.ContinentList.Find(a => a.ContinentId == 2).PortalList.Find(a => Config.instance.ContinentList[0].PortalList.Exists(b => b.PotalId == a.LinkedPotalId));
-            InGameController.Inst.FindPlayer().playerControl.AutoMoveTarget(2, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
+            InGameController.Inst.FindPlayer().playerControl.AutoMoveTarget(2, GameObject.Find("Portal:" + portal.PotalId).transform.position, 0);
             run.Entered<TownController>();
             Assert.Equal(0, Hero.ContinentId);
         }
