@@ -229,7 +229,7 @@ public class FieldJobTests
             map.OnValueChangedToggleMap(canvas.Find(Map + "Display1/ImageToggles/Toggles/ToggleMap2").GetComponent<Toggle>());
             Tap(canvas.Find(Map + "Display1/ImageToggles/Scroll View/Viewport/Content/ImageMapItem:3/Text"));
             run.Steps(600);
-            Assert.True(InGameController.Inst is TownController && Vector3.Distance(new Vector3(20, 0, -20), hero.transform.position) < 3.1f);
+            Assert.True(InGameController.Inst is TownController && !hero.playerControl.m_bAutoMove && Vector3.Distance(new Vector3(20, 0, -20), hero.transform.position) < 3.1f);
 
             // The local map fills its frame; its NPC list's Guide row walks the new hero (no VIP level) toward him; the local map opened
             // on the way shows the path, and its close button closes it.

@@ -137,7 +137,9 @@ namespace UnityEngine
 					hasPath = false;
 				return;
 			}
-			float step = Mathf.Min(speed * deltaTime, distance - stoppingDistance);
+			// 멈춤 거리 바로 안에 선다, 엔진의 에이전트처럼 (it stops just inside its stopping distance, as the engine's agent does: one
+			// stopped on it measured a hair over it, remainingDistance > stoppingDistance, and the code's walk never arrived)
+			float step = Mathf.Min(speed * deltaTime, distance - Mathf.Max(stoppingDistance - 0.001f, 0f));
 			Vector3 direction = toTarget / distance;
 			transform.position = position + direction * step;
 			velocity = deltaTime > 0f ? direction * (step / deltaTime) : Vector3.zero;
