@@ -118,7 +118,9 @@ public static partial class Program
 
 	/// <summary>
 	/// A field scene's portals: triggers tagged "Portal", named "Portal:id" as the code parses them, each facing the field's middle, 3 units
-	/// behind its start position, as the code puts an arriving hero (InGameController.7.cs:319-322): a hero there stands outside it.
+	/// behind its start position, as the code puts an arriving hero (InGameController.7.cs:319-322): a hero there stands outside it. The
+	/// stand-in's boxes don't turn, and the data's portals stand on the diagonals: the trigger is narrow across x, so the start position,
+	/// 2.1 units off on each axis, is outside it, and long along z, so a walk from the middle that isn't aimed straight at it enters it.
 	/// </summary>
 	static void AddPortals(string sSceneName)
 	{
@@ -131,7 +133,7 @@ public static partial class Program
 			go.transform.position = new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition) - go.transform.forward * 3f;
 			BoxCollider trigger = go.AddComponent<BoxCollider>();
 			trigger.isTrigger = true;
-			trigger.size = new Vector3(2f, 4f, 2f);
+			trigger.size = new Vector3(2f, 4f, 8f);
 		}
 	}
 
