@@ -258,10 +258,12 @@ namespace Servers
 				case PickWarehouseWithdrawItemCommandBody withdraw:
 					PDPickWarehouseSlot draw;
 					if (bag.Draws.TryGetValue(withdraw.withdrawPickWarehouseSlotNo, out draw))
+					{
 						((PickWarehouseWithdrawItemResponseBody)reply).changedInventorySlots = new[] { bag.Stack(new PDInventorySlot { inventoryItemType = draw.pickWarehouseItemType, cm_itemId = draw.cm_itemId,
 							cm_owned = draw.cm_owned, eq_accountHeroGearId = draw.eq_accountHeroGearId }, withdraw.withdrawCount) };
-					if (draw != null && (draw.pickWarehouseItemType != 2 || (draw.cm_count -= withdraw.withdrawCount) <= 0))
-						bag.Draws.Remove(draw.slotNo);
+						if (draw.pickWarehouseItemType != 2 || (draw.cm_count -= withdraw.withdrawCount) <= 0)
+							bag.Draws.Remove(draw.slotNo);
+					}
 					break;
 				case ArrangePickWarehouseCommandBody _:
 					List<PDPickWarehouseSlot> draws = new List<PDPickWarehouseSlot>(bag.Draws.Values);
