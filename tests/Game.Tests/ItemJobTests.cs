@@ -204,6 +204,17 @@ public class ItemJobTests
             Shown<Toggle>(sFabricating).isOn = false;
             Tap(sBeads + "0");
             Assert.Equal("Lv 2", Find("Canvas/PanelPopupPet/PopupBeadInfo/PopupBackground/Sections/BeadSection/TextLevel").GetComponent<Text>().text);
+
+            // 다시 구슬 3 으로 올리면 (40 exp, 모든 단계를 지난다) 최대 레벨이 목표다 (bead 1 again with a third bead: its 40 exp passes every level, the target is the max level's)
+            Choose(sFabricating);
+            Tap("Canvas/PanelPopupPet/PopupBackground/Display1/BeadFabricating/Button1Fabricating");
+            run.StepUntil(() => Hero.BeadInventoryList.Count == 2);
+            run.Steps(150);
+            Shown<Toggle>(sFabricating).isOn = false;
+            Tap(sBeads + "0");
+            Tap("Canvas/PanelPopupPet/PopupBeadInfo/PopupBackground/Sections/ButtonSection/ButtonLevelUp");
+            Tap(sBeads + "1");
+            Assert.Equal("Lv 100", Find("Canvas/PanelPopupPet/PopupBackground/Display1/BeadLevelUp/BeadInfo/BeadSlot/ImageLevelBg/Text").GetComponent<Text>().text);
         }
     }
 
