@@ -89,9 +89,18 @@ public class DungeonJobTests
             run.Entered<GoldDungeonController>();
 
             run.Servers.Push(ServerEventName.GoldDungeonWaveStartEvent, new SEBGoldDungeonWaveStartEventBody { wave = 1, monsterCount = 1 });
-            run.Servers.Push((ServerEventName)(1 + GameSE.MonsterEnter), new SEBMonsterAddEventBody { monster = Monster<PDMonsterInstance>() });
+            PDMonsterInstance goblin = Monster<PDMonsterInstance>();
+            goblin.position = goblin.spawnedPosition = new PDVector3(-6, 0, 8); // 10 units off the hero, at (0,0,0)
+            run.Servers.Push((ServerEventName)(1 + GameSE.MonsterEnter), new SEBMonsterAddEventBody { monster = goblin });
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             AsksBeforeLeaving();
+            // auto-play: the hero walks to the goblin, its walk ends within its skill's cast range (2 inside it: this dungeon takes 2 off the stop distance) and it casts there
+            CPlayerObject hero = InGameController.Inst.FindPlayer();
+            Toggle auto = Shown<Toggle>("Canvas/PanelMenuRight/ToggleAuto");
+            auto.isOn = true;
+            run.StepUntil(() => !hero.playerControl.m_bAutoMove && hero.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsTag("attack")
+                && Vector3.Distance(hero.transform.position, InGameController.Inst.FindMonster(1001).transform.position) <= Config.instance.HeroSkillList.Find(a => a.HeroSkillId == hero.playerControl.CastingSkillIndex).CastRange, 600);
+            auto.isOn = false;
             run.Kill(1001);
             // its gold drop falls where it died, and the hero picks it up: looted by the hero, it flies to it and the gold is counted
             run.Servers.Push((ServerEventName)(1 + GameSE.MonsterDrop), new SEBMonsterDropEventBody { monsterInstanceId = 1001, dropObject = new PDDropObject { id = 5001, type = 3, gold = 500, ownerId = Hero.CharacterAccountId, position = new PDVector3() } });
