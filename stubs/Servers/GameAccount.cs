@@ -1,6 +1,7 @@
 // Stand-in for the game server's account store: the one account's heroes, the ones created and not deleted in this run, held in
 // memory with the bag, the warehouse, the draws' warehouse, the guild, the party, the lists (mail, market listings, friends)
-// and the dungeons' entries each has in the run, and the other players' heroes of the data.
+// and the dungeons' entries and story dungeon best clear times each has in the run, and the other players' heroes of the
+// data.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -16,8 +17,8 @@ namespace Servers
 	/// name, level…), built from the data file's "newHero"; the other players' heroes are the data file's "otherHeroes". A hero's
 	/// bag and warehouse start as the data's hero info holds them, and a guild it founds or joins as the data's guild info and
 	/// other members; its mail, listings and friends as the data's replies hold them, changed by its commands, and its party by
-	/// these and the events pushed; its draws' warehouse and its entries of each dungeon are the run's. The web and Photon
-	/// stand-ins share it.
+	/// these and the events pushed; its draws' warehouse, its entries of each dungeon and its best clear times are the run's. The
+	/// web and Photon stand-ins share it.
 	/// </summary>
 	internal class GameAccount
 	{
@@ -35,6 +36,10 @@ namespace Servers
 		readonly Dictionary<JsonData, JsonData> m_lists = new Dictionary<JsonData, JsonData>();
 		/// <summary>The heroes' entries of each dungeon in the run: "accountHeroId info reply's name storyDungeonId" (0 for the others).</summary>
 		readonly Dictionary<string, int> m_entries = new Dictionary<string, int>();
+		/// <summary>The heroes' best clear time of each story dungeon's difficulties in the run: "accountHeroId storyDungeonId".</summary>
+		readonly Dictionary<string, List<PDDungeonBestRecord>> m_bestRecords = new Dictionary<string, List<PDDungeonBestRecord>>();
+		/// <summary>Each hero's last story dungeon play: the dungeon and difficulty a clear pushed is of.</summary>
+		readonly Dictionary<JsonData, StoryDungeonPlayCommandBody> m_storyPlays = new Dictionary<JsonData, StoryDungeonPlayCommandBody>();
 		/// <summary>The slots of the draws' warehouse (the data's pickWarehouseSlotCount).</summary>
 		readonly int m_nDrawSlotCount;
 		int m_nLastAccountHeroId;
@@ -166,8 +171,8 @@ namespace Servers
 		/// moves a gear to are the bag's; what is put in the warehouse or taken out goes onto the slot of that item, else a free
 		/// one, and the warehouse's arrange answers its kept slots; a bead made or taken off goes to a free bead slot, a bead made
 		/// with an id of its own; the draws' warehouse gives out to the bag and arranges its draws; a dungeon's info answers the hero's
-		/// entries of it. Returns the values to set over the reply (the kept guild, for its info and members; a kept list or
-		/// party), or null. A command with no reply body comes with a null reply.
+		/// entries of it, a story dungeon's its best clear times. Returns the values to set over the reply (the kept guild, for its
+		/// info and members; a kept list or party), or null. A command with no reply body comes with a null reply.
 		/// </summary>
 		public JsonData Keep(object command, object reply)
 		{
@@ -178,6 +183,7 @@ namespace Servers
 					return listed;
 
 				KeepEntries(command, reply);
+				KeepBestRecords(command, reply);
 				Bag bag = BagOf(m_currentHero);
 				switch (command)
 				{
@@ -319,6 +325,32 @@ namespace Servers
 		}
 
 		/// <summary>
+		/// Keeps the current hero's story dungeon play and, from its clear pushed, the play time as its best of that dungeon and
+		/// difficulty when lower, and answers the dungeon's info reply's own best records with them.
+		/// </summary>
+		void KeepBestRecords(object message, object reply)
+		{
+			StoryDungeonPlayCommandBody play = message as StoryDungeonPlayCommandBody;
+			StoryDungeonInfoCommandBody info = message as StoryDungeonInfoCommandBody;
+			SEBStoryDungeonClearEventBody clear = message as SEBStoryDungeonClearEventBody;
+			if (play != null)
+				m_storyPlays[m_currentHero] = play;
+			if (clear == null && info == null || clear != null && !m_storyPlays.TryGetValue(m_currentHero, out play))
+				return;
+			string sKey = m_currentHero["accountHeroId"] + " " + (info == null ? play.storyDungeonId : info.storyDungeonId);
+			List<PDDungeonBestRecord> records;
+			if (!m_bestRecords.TryGetValue(sKey, out records))
+				m_bestRecords[sKey] = records = new List<PDDungeonBestRecord>();
+			PDDungeonBestRecord best = clear == null ? null : records.Find(a => a.difficulty == play.difficulty);
+			if (info != null)
+				((StoryDungeonInfoResponseBody)reply).myBestRecords = records.ToArray();
+			else if (best == null)
+				records.Add(new PDDungeonBestRecord { name = (string)m_currentHero["name"], difficulty = play.difficulty, bestPlayTime = clear.playTime });
+			else
+				best.bestPlayTime = Math.Min(best.bestPlayTime, clear.playTime);
+		}
+
+		/// <summary>
 		/// Keeps the draw's slots (a reply's added draws' warehouse slots) in the current hero's draws' warehouse, each in a free
 		/// slot; false, keeping none, when the warehouse can't hold them all. The data's hero has no draws.
 		/// </summary>
@@ -349,7 +381,10 @@ namespace Servers
 			}
 		}
 
-		/// <summary>A guild's invitation or a join, or a change of the hero's party, the server tells the client of, as the Photon stand-in pushes it.</summary>
+		/// <summary>
+		/// A guild's invitation or a join, a change of the hero's party, or its story dungeon's clear, the server tells the client
+		/// of, as the Photon stand-in pushes it.
+		/// </summary>
 		public void Pushed(object body)
 		{
 			SEBGuildApplicationAcceptedEventBody accepted = body as SEBGuildApplicationAcceptedEventBody;
@@ -363,7 +398,10 @@ namespace Servers
 				if (m_currentHero != null && invited != null && invited.isMember)
 					m_guilds[m_currentHero] = JoinedGuild(invited.guildId, invited.guildName, 3);
 				if (m_currentHero != null)
+				{
 					KeepLists(body, null);
+					KeepBestRecords(body, null);
+				}
 			}
 		}
 

@@ -32,10 +32,11 @@ namespace Servers
 	/// a secret chamber's portal exit has the heroes that entered since the hero made it, and a portal leads to the floor its
 	/// explored event named; and what the run keeps (GameAccount): the bag's slots (a slot the reply fills is a free one) and the
 	/// warehouse's, the guild the hero founds or joins, its party, mail, listings and friends added by name, the guild invitations
-	/// pushed, the draws' warehouse and the hero's entries of each dungeon (its info's play count). The current hero's values a
-	/// reply or an event gives are kept for the replies after. A friend's name no hero has is answered 101, the client's not
-	/// found, and a draw the draws' warehouse can't hold 101, its too few slots; a teleport to the town, with no monsters (the
-	/// data's are the regions').
+	/// pushed, the draws' warehouse, the hero's entries of each dungeon (its info's play count) and its best clear time of each
+	/// story dungeon's difficulty, the lowest play time of the clears pushed (its info's own best records). The current hero's
+	/// values a reply or an event gives are kept for the replies after. A friend's name no hero has is answered 101, the client's
+	/// not found, and a draw the draws' warehouse can't hold 101, its too few slots; a teleport to the town, with no monsters
+	/// (the data's are the regions').
 	/// </summary>
 	internal class PhotonStandIn
 	{

@@ -41,7 +41,7 @@ public class DungeonJobTests
             // the clear levels the hero up
             PDAccountHero hero = AccountHero();
             hero.level++;
-            run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonClear, new SEBStoryDungeonClearEventBody { accountHero = hero, clearGradeId = 1, pickEntries = Picks() });
+            run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonClear, new SEBStoryDungeonClearEventBody { accountHero = hero, clearGradeId = 1, pickEntries = Picks(), playTime = 50 });
             run.Shows("NewDisplayDungeonWin");
             Assert.Equal(hero.level, Hero.Level);
             Assert.Equal(1, Config.instance.ContinentList[1].StoryDungeonList[0].StoryDungeonDifficultyList.Find(d => d.Difficulty == Hero.StoryDungeonDifficultyLevel).StoryDungeonClearGradeId);
@@ -55,6 +55,12 @@ public class DungeonJobTests
             Tap(Out);
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonExit, new SEBStoryDungeonExitEventBody());
             run.BackInTown();
+
+            // reopened, its info reply's best time of the clear (50 s, under the clear grade's 60) grades it 1
+            UI.OpenDungeonPopup();
+            Tap(Dungeon + "PopupBackground/Display0/Dungeon/Scroll View/List/Grid0/Card1/ImagePrev");
+            run.Steps(30);
+            Assert.Equal(1, Config.instance.ContinentList[1].StoryDungeonList[0].StoryDungeonDifficultyList.Find(d => d.Difficulty == Hero.StoryDungeonDifficultyLevel).StoryDungeonClearGradeId);
         }
     }
 
