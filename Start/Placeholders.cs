@@ -55,8 +55,21 @@ public static partial class Program
 				((AssetBundle)bundle).LoadAsset<GameObject>("Display1").transform.Find(sPage).gameObject.SetActive(false);
 		});
 
-		// 친구 창의 쪽들: 다섯 명씩, 최대 친구 수만큼 (the friend popup's pages, five cards each, for the most friends a hero may have)
+		// 친구 창의 쪽들: 다섯 명씩, 최대 친구 수만큼, 그 ScrollSnap 의 내용; 쪽마다 점 하나, 한 ToggleGroup 에, 첫 점이 켜져 있다
+		// (the friend popup's pages, five cards each, for the most friends a hero may have, its ScrollSnap's content; a dot a page, in one ToggleGroup, the first on)
 		EngineHost.RegisterAsset(Config.BUNDLE_ASSET_NAME.PanelPopupFriend, popup =>
-			((GameObject)popup).transform.Find("PopupBackground/Display/ScrollView/Viewport/Content").GetChild(Config.instance.GameConfig.MaxFriendCount / 5 - 1));
+		{
+			Transform display = ((GameObject)popup).transform.Find("PopupBackground/Display");
+			Transform content = display.Find("ScrollView/Viewport/Content");
+			display.Find("ScrollView").GetComponent<ScrollRect>().content = (RectTransform)content;
+			content.GetChild(Config.instance.GameConfig.MaxFriendCount / 5 - 1);
+			ToggleGroup dots = display.Find("CircleGroup").gameObject.AddComponent<ToggleGroup>();
+			for (int i = 0; i < content.childCount; i++)
+			{
+				Toggle dot = display.Find("CircleGroup/Toggle" + i).GetComponent<Toggle>();
+				dot.group = dots;
+				dot.isOn = i == 0;
+			}
+		});
 	}
 }

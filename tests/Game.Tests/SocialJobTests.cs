@@ -95,7 +95,7 @@ public class SocialJobTests
             Tap(sPopup + "PopupRecommendFriend/PopupBackground/ButtonAdd");
             run.StepUntil(() => names().Contains("Recommended"));
 
-            foreach (string sName in new[] { "Otherhero", "Thirdhero", "Otherhero" })
+            foreach (string sName in new[] { "Otherhero", "Thirdhero", "Boss", "Rival", "Otherhero" })
             {
                 Tap(sPopup + "PopupBackground/Buttons/ButtonAdd");
                 Type(sPopup + "PopupAddFriend/PopupBackground/Display/TextUserName/InputField", sName);
@@ -108,9 +108,12 @@ public class SocialJobTests
             Type(sPopup + "PopupAddFriend/PopupBackground/Display/TextUserName/InputField", "Fourthhero");
             Tap(sPopup + "PopupAddFriend/PopupBackground/ButtonAdd");
             run.StepUntil(() => Toasted("A16_TXT_037"));
-            Assert.Equal(new[] { "Friendone", "Recommended", "Otherhero", "Thirdhero" }, names());
+            Assert.Equal(new[] { "Friendone", "Recommended", "Otherhero", "Thirdhero", "Boss", "Rival" }, names());
 
             string sFirstPage = sPopup + "PopupBackground/Display/ScrollView/Viewport/Content/GameObject/";
+            // 여섯째는 둘째 쪽에: 첫 카드에서 왼쪽으로 밀면 그 쪽의 점이 켜지고, 오른쪽으로 밀면 꺼진다 (the sixth is on page 2: a swipe left from the first card lights its dot, a swipe right puts it out)
+            Toggle dot = Find(sPopup + "PopupBackground/Display/CircleGroup/Toggle1").GetComponent<Toggle>();
+            Assert.Equal(new[] { true, false }, new[] { 500f, 1300f }.Select(x => { Input.Press(Find(sFirstPage + "NameCard0").gameObject, 900, 360); Input.Drag(x, 360); Input.Release(); return dot.isOn; }).ToArray());
             Tap(sFirstPage + "NameCard0");
             Tap(sFirstPage + "FriendMenu/ButtonMenuItem1");
             Tap(sPopup + "PopupAlert/PopupBackground/ButtonApply");
@@ -124,7 +127,7 @@ public class SocialJobTests
             run.Steps(5);
             UI.OpenFriendsPopup();
             friends = Field<PopupFriendControl>(UI, "m_popFriendCtrl");
-            run.StepUntil(() => names().OrderBy(n => n).SequenceEqual(new[] { "Otherhero", "Recommended", "Thirdhero" }));
+            run.StepUntil(() => names().OrderBy(n => n).SequenceEqual(new[] { "Boss", "Otherhero", "Recommended", "Rival", "Thirdhero" }));
         }
     }
 

@@ -20,6 +20,7 @@ namespace UnityEngine
 		static Touch[] s_touches = new Touch[0];
 		static GameObject s_pressed;
 		static Vector3 s_mouse;
+		static Vector2 s_pressPosition;
 		static int s_downFrame = -1;
 		static bool s_dragging;
 
@@ -27,16 +28,18 @@ namespace UnityEngine
 		public static int touchCount { get { return s_touches.Length; } }
 
 		// 호스트의 손가락: 객체를 누르고, 끌고, 뗀다 (stand-in only: the host's finger presses the object, is dragged and lifted; the
-		// object's scripts get the pointer and drag events, as the event system sends them: the drag begins on the first move, each
-		// move is a drag by its delta, and the lift ends it; Input.touches and mouse button 0 hold the finger meanwhile, at (x, y) on the screen)
+		// object's scripts get the pointer events, and the drag's go, as the event system sends them, each to the nearest object from
+		// the pressed one up its parents that takes it: the drag begins on the first move, each move is a drag by its delta, and the
+		// lift ends it; Input.touches and mouse button 0 hold the finger meanwhile, at (x, y) on the screen)
 		public static void Press(GameObject target, float x, float y)
 		{
 			s_pressed = target;
 			s_dragging = false;
 			s_touches = new[] { new Touch { fingerId = 0, position = new Vector2(x, y) } };
 			s_mouse = new Vector3(x, y, 0f);
+			s_pressPosition = new Vector2(x, y);
 			s_downFrame = EngineHost.s_frame + 1;
-			foreach (EventSystems.IPointerDownHandler handler in Handlers<EventSystems.IPointerDownHandler>())
+			foreach (EventSystems.IPointerDownHandler handler in Handlers<EventSystems.IPointerDownHandler>(false))
 				handler.OnPointerDown(PointerEvent());
 		}
 
@@ -48,36 +51,38 @@ namespace UnityEngine
 			EventSystems.PointerEventData eventData = PointerEvent();
 			eventData.delta = s_touches[0].deltaPosition;
 			if (!s_dragging)
-				foreach (EventSystems.IBeginDragHandler handler in Handlers<EventSystems.IBeginDragHandler>())
+				foreach (EventSystems.IBeginDragHandler handler in Handlers<EventSystems.IBeginDragHandler>(true))
 					handler.OnBeginDrag(eventData);
 			s_dragging = true;
-			foreach (EventSystems.IDragHandler handler in Handlers<EventSystems.IDragHandler>())
+			foreach (EventSystems.IDragHandler handler in Handlers<EventSystems.IDragHandler>(true))
 				handler.OnDrag(eventData);
 		}
 
 		public static void Release()
 		{
-			foreach (EventSystems.IPointerUpHandler handler in Handlers<EventSystems.IPointerUpHandler>())
+			foreach (EventSystems.IPointerUpHandler handler in Handlers<EventSystems.IPointerUpHandler>(false))
 				handler.OnPointerUp(PointerEvent());
 			if (s_dragging)
-				foreach (EventSystems.IEndDragHandler handler in Handlers<EventSystems.IEndDragHandler>())
+				foreach (EventSystems.IEndDragHandler handler in Handlers<EventSystems.IEndDragHandler>(true))
 					handler.OnEndDrag(PointerEvent());
 			s_touches = new Touch[0];
 			s_pressed = null;
 		}
 
-		static System.Collections.Generic.List<T> Handlers<T>()
+		// 눌린 객체의 것, 또는 (끌기) 그것부터 부모로 올라가며 처음 받는 객체의 것 (the pressed object's handlers; a drag's: the first object's, up the parents, that has one)
+		static System.Collections.Generic.List<T> Handlers<T>(bool bUpParents)
 		{
 			System.Collections.Generic.List<T> list = new System.Collections.Generic.List<T>();
-			foreach (Component c in s_pressed.m_components)
-				if (c is T && !c.m_destroyed)
-					list.Add((T)(object)c);
+			for (Transform t = s_pressed.m_transform; t != null && list.Count == 0; t = bUpParents ? t.m_parent : null)
+				foreach (Component c in t.m_gameObject.m_components)
+					if (c is T && !c.m_destroyed)
+						list.Add((T)(object)c);
 			return list;
 		}
 
 		static EventSystems.PointerEventData PointerEvent()
 		{
-			return new EventSystems.PointerEventData(EventSystems.EventSystem.current) { position = s_touches[0].position };
+			return new EventSystems.PointerEventData(EventSystems.EventSystem.current) { position = s_touches[0].position, pressPosition = s_pressPosition };
 		}
 
 		// 마지막 손가락 자리 (where the finger last was)

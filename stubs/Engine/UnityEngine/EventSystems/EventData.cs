@@ -24,6 +24,7 @@ namespace UnityEngine.EventSystems
 		}
 
 		public Vector2 position;
+		public Vector2 pressPosition;
 		public Vector2 delta;
 		public int pointerId;
 		public InputButton button;
