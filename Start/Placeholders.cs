@@ -48,11 +48,54 @@ public static partial class Program
 				list.Find("Toggle" + i).GetComponent<Toggle>().group = group;
 		});
 
+		// 쪽 목록들 (번들, 프리팹, ScrollSnap 의 자리, 그 ScrollRect 의 내용: 코드가 쪽들을 찾거나 만드는 곳)
+		// (the paged lists (bundle, prefab, its ScrollSnap's path, that ScrollRect's content: where the code finds or builds the pages))
+		string[][] pagedLists =
+		{
+			new[] { "gui_popupcharacter", "Display1", "ImageInventory", "List" },	// PopupCharacterControl.7.cs:537, :567
+			new[] { "gui_pet", "Display0", "PetInventory/Inventory", "Viewport/Content" },	// PopupPetControl.2.cs:20, :145
+			new[] { "gui_pet", "Display1", "BeadInventory/Inventory", "Viewport/Content" },	// PopupPetControl.3.cs:505, :515
+			new[] { "gui_shop", "NewGacha_Display1", "ImageRightBg/ImageInventory", "List" },	// PopupGachaShopControl.2.cs:160, .9.cs:39
+			new[] { "gui_shop", "NewGacha_Display1", "ImageLeftBg/ImageWarehouse", "List" },	// PopupGachaShopControl.2.cs:161, .7.cs:309
+			new[] { "gui_shop", "NewGacha_Display2", "ImageInventory", "Viewport/Content" },	// PopupGachaShopControl.7.cs:158, .3.cs:120
+			new[] { "gui_shop", "NewGacha_Display2", "ImageWarehouse", "Viewport/Content" },	// PopupGachaShopControl.7.cs:160, .3.cs:181
+			new[] { "gui_deal", "PopupDealInventory", "ImageRight/ImageInventory", "List" },	// PopupDealControl.cs:299, :900
+			new[] { "gui_warehouse", "PanelPopupWarehouse", "PopupBackground/ImageInventory", "List" },	// PopupWarehouseControl.cs:137, :626
+			new[] { "gui_warehouse", "PanelPopupWarehouse", "PopupBackground/ImageWarehouse", "List" },	// PopupWarehouseControl.cs:143, :718
+			new[] { "gui_exchangeshop", "Display1", "Inventory", "Viewport/Content" },	// PopupExchangeShopControl.3.cs:321, .4.cs:234
+			new[] { "gui_illustrated", "DisplayExchangeEssence", "Scroll View", "List" },	// PopupExchangeEssenceControl.cs:60, :73
+			new[] { "gui_illustrated", "Display0", "Scroll View", "List" },	// PopupIllustratedControl.cs:353, :362
+			new[] { "gui_guild", "DisplayGuildDungeon", "Section3/Scroll View", "Viewport/Content" }	// PopupGuildDungeonControl.cs:335, :337
+		};
+		Action<UnityEngine.Object> declarePages = bundle =>
+		{
+			foreach (string[] list in pagedLists)
+				if (list[0] == bundle.name)
+				{
+					Transform scroll = ((AssetBundle)bundle).LoadAsset<GameObject>(list[1]).transform.Find(list[2]);
+					scroll.GetComponent<ScrollRect>().content = (RectTransform)scroll.Find(list[3]);
+				}
+		};
+		foreach (string[] list in pagedLists)
+			EngineHost.RegisterAsset(list[0], declarePages);
+
+		// 거래소 판매 창의 가방은 다섯 쪽, 넷째와 다섯째가 Page4 와 Page5 (펫을 팔 때 숨는다)
+		// (the exchange shop's sell bag has five pages, the fourth and fifth Page4 and Page5, hidden while pets are sold: PopupExchangeShopControl.4.cs:302, :389)
+		EngineHost.RegisterAsset("gui_exchangeshop", bundle =>
+		{
+			declarePages(bundle);
+			Transform pages = ((AssetBundle)bundle).LoadAsset<GameObject>("Display1").transform.Find("Inventory/Viewport/Content");
+			pages.GetChild(2);
+			pages.Find("Page4");
+			pages.Find("Page5");
+		});
+
 		// 구슬 만들기와 강화 쪽은 그 토글과 버튼으로만 열린다 (the bead-making and level-up pages are hidden until their toggle or button shows them)
 		EngineHost.RegisterAsset("gui_pet", bundle =>
 		{
 			foreach (string sPage in new[] { "BeadFabricating", "BeadLevelUp" })
 				((AssetBundle)bundle).LoadAsset<GameObject>("Display1").transform.Find(sPage).gameObject.SetActive(false);
+			declarePages(bundle);
 		});
 
 		// 친구 창의 쪽들: 다섯 명씩, 최대 친구 수만큼, 그 ScrollSnap 의 내용; 쪽마다 점 하나, 한 ToggleGroup 에, 첫 점이 켜져 있다
