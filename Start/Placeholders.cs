@@ -76,6 +76,7 @@ public static partial class Program
 					scroll.GetComponent<ScrollRect>().content = (RectTransform)scroll.Find(list[3]);
 				}
 		};
+		// 이름마다 만드는 것은 하나: 아래 구슬 창과 거래소의 것이 이것을 바꾸고 부른다 (one builder a name: the pet and exchange shop builders below replace this one and call it)
 		foreach (string[] list in pagedLists)
 			EngineHost.RegisterAsset(list[0], declarePages);
 
