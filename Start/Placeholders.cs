@@ -65,7 +65,10 @@ public static partial class Program
 			new[] { "gui_exchangeshop", "Display1", "Inventory", "Viewport/Content" },	// PopupExchangeShopControl.3.cs:321, .4.cs:234
 			new[] { "gui_illustrated", "DisplayExchangeEssence", "Scroll View", "List" },	// PopupExchangeEssenceControl.cs:60, :73
 			new[] { "gui_illustrated", "Display0", "Scroll View", "List" },	// PopupIllustratedControl.cs:353, :362
-			new[] { "gui_guild", "DisplayGuildDungeon", "Section3/Scroll View", "Viewport/Content" }	// PopupGuildDungeonControl.cs:335, :337
+			new[] { "gui_guild", "DisplayGuildDungeon", "Section3/Scroll View", "Viewport/Content" },	// PopupGuildDungeonControl.cs:335, :337
+			new[] { "gui_party", "Display1", "ImageBg/ScrollView", "Viewport/Content" },	// PopupPartyControl.cs:724, :720
+			new[] { "gui_party", "Display2", "ImageBg/ScrollView", "Viewport/Content" },	// PopupPartyControl.cs:978, :974
+			new[] { "gui_party", "Display3", "ImageBg/Image/ScrollView", "Viewport/Content" }	// PopupPartyControl.cs:1229, :1225
 		};
 		Action<UnityEngine.Object> declarePages = bundle =>
 		{
