@@ -68,7 +68,9 @@ public static partial class Program
 			new[] { "gui_guild", "DisplayGuildDungeon", "Section3/Scroll View", "Viewport/Content" },	// PopupGuildDungeonControl.cs:335, :337
 			new[] { "gui_party", "Display1", "ImageBg/ScrollView", "Viewport/Content" },	// PopupPartyControl.cs:724, :720
 			new[] { "gui_party", "Display2", "ImageBg/ScrollView", "Viewport/Content" },	// PopupPartyControl.cs:978, :974
-			new[] { "gui_party", "Display3", "ImageBg/Image/ScrollView", "Viewport/Content" }	// PopupPartyControl.cs:1229, :1225
+			new[] { "gui_party", "Display3", "ImageBg/Image/ScrollView", "Viewport/Content" },	// PopupPartyControl.cs:1229, :1225
+			new[] { "gui_chat", "PanelPopupChat", "DisplayFriend/Friend", "Viewport/Content" },	// PopupChatControl.cs:1904, :1346
+			new[] { "gui_chat", "PanelPopupChat", "DisplayInventory/Inventory", "Viewport/Content" }	// PopupChatControl.cs:1550, :1417
 		};
 		Action<UnityEngine.Object> declarePages = bundle =>
 		{
