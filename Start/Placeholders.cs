@@ -65,7 +65,9 @@ public static partial class Program
 			new[] { "gui_exchangeshop", "Display1", "Inventory", "Viewport/Content" },	// PopupExchangeShopControl.3.cs:321, .4.cs:234
 			new[] { "gui_illustrated", "DisplayExchangeEssence", "Scroll View", "List" },	// PopupExchangeEssenceControl.cs:60, :73
 			new[] { "gui_illustrated", "Display0", "Scroll View", "List" },	// PopupIllustratedControl.cs:353, :362
-			new[] { "gui_guild", "DisplayGuildDungeon", "Section3/Scroll View", "Viewport/Content" }	// PopupGuildDungeonControl.cs:335, :337
+			new[] { "gui_guild", "DisplayGuildDungeon", "Section3/Scroll View", "Viewport/Content" },	// PopupGuildDungeonControl.cs:335, :337
+			new[] { "gui_training", "Display2", "ImageBg/Scroll View", "Viewport/List" },	// PopupTrainingControl.4.cs:346, .3.cs:418
+			new[] { "gui_newserver", "NewServer_Display", "EventList", "Contents" }	// PopupNewServerControl.cs:717, :784
 		};
 		Action<UnityEngine.Object> declarePages = bundle =>
 		{
