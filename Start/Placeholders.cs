@@ -70,7 +70,9 @@ public static partial class Program
 			new[] { "gui_party", "Display2", "ImageBg/ScrollView", "Viewport/Content" },	// PopupPartyControl.cs:978, :974
 			new[] { "gui_party", "Display3", "ImageBg/Image/ScrollView", "Viewport/Content" },	// PopupPartyControl.cs:1229, :1225
 			new[] { "gui_chat", "PanelPopupChat", "DisplayFriend/Friend", "Viewport/Content" },	// PopupChatControl.cs:1904, :1346
-			new[] { "gui_chat", "PanelPopupChat", "DisplayInventory/Inventory", "Viewport/Content" }	// PopupChatControl.cs:1550, :1417
+			new[] { "gui_chat", "PanelPopupChat", "DisplayInventory/Inventory", "Viewport/Content" },	// PopupChatControl.cs:1550, :1417
+			new[] { "gui_training", "Display2", "ImageBg/Scroll View", "Viewport/List" },	// PopupTrainingControl.4.cs:346, .3.cs:418
+			new[] { "gui_newserver", "NewServer_Display", "EventList", "Contents" }	// PopupNewServerControl.cs:717, :784
 		};
 		Action<UnityEngine.Object> declarePages = bundle =>
 		{
