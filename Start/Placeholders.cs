@@ -65,7 +65,9 @@ public static partial class Program
 			new[] { "gui_exchangeshop", "Display1", "Inventory", "Viewport/Content" },	// PopupExchangeShopControl.3.cs:321, .4.cs:234
 			new[] { "gui_illustrated", "DisplayExchangeEssence", "Scroll View", "List" },	// PopupExchangeEssenceControl.cs:60, :73
 			new[] { "gui_illustrated", "Display0", "Scroll View", "List" },	// PopupIllustratedControl.cs:353, :362
-			new[] { "gui_guild", "DisplayGuildDungeon", "Section3/Scroll View", "Viewport/Content" }	// PopupGuildDungeonControl.cs:335, :337
+			new[] { "gui_guild", "DisplayGuildDungeon", "Section3/Scroll View", "Viewport/Content" },	// PopupGuildDungeonControl.cs:335, :337
+			new[] { "gui_popupdungeon", "Display0", "Continent/Scroll View", "List" },	// PopupDungeonControl.3.cs:221, :223, .2.cs:189
+			new[] { "gui_popupdungeon", "Display0", "Dungeon/Scroll View", "List" }	// PopupDungeonControl.3.cs:222, :224, .2.cs:221
 		};
 		Action<UnityEngine.Object> declarePages = bundle =>
 		{
