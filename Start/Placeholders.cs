@@ -72,7 +72,9 @@ public static partial class Program
 			new[] { "gui_chat", "PanelPopupChat", "DisplayFriend/Friend", "Viewport/Content" },	// PopupChatControl.cs:1904, :1346
 			new[] { "gui_chat", "PanelPopupChat", "DisplayInventory/Inventory", "Viewport/Content" },	// PopupChatControl.cs:1550, :1417
 			new[] { "gui_training", "Display2", "ImageBg/Scroll View", "Viewport/List" },	// PopupTrainingControl.4.cs:346, .3.cs:418
-			new[] { "gui_newserver", "NewServer_Display", "EventList", "Contents" }	// PopupNewServerControl.cs:717, :784
+			new[] { "gui_newserver", "NewServer_Display", "EventList", "Contents" },	// PopupNewServerControl.cs:717, :784
+			new[] { "gui_popupdungeon", "Display0", "Continent/Scroll View", "List" },	// PopupDungeonControl.3.cs:221, :223, .2.cs:189
+			new[] { "gui_popupdungeon", "Display0", "Dungeon/Scroll View", "List" }	// PopupDungeonControl.3.cs:222, :224, .2.cs:221
 		};
 		Action<UnityEngine.Object> declarePages = bundle =>
 		{
