@@ -23,6 +23,7 @@ public static partial class Program
 			"(InvenItem|WarehouseItem)\\d\\d\\d",
 			"PanelPopupCharacter/PopupBackground/Display6/ImageCenterBackground/Constel/(Constel|Steps)",
 			"PanelPopupAssignment/PopupBackground/Display1/Display0/Scroll View/List/\\d+",
+			"PanelPopupNewServer[^/]*/PopupBackground/NewServer_Display/RewardList/Contents/ScrollPanel/Event\\d+",
 			"PanelPopupWarehouse[^/]*/(PopupGoldManagement|PopupGoldInput|PopupEquipmentInfo|PopupExtendSlot)",
 			"PanelPopupDeal[^/]*/(PopupDealRequested|PopupDealRequest|PopupDealInventory|PopupEquipmentInfo|PopupGoldInput)");
 
