@@ -21,7 +21,7 @@ namespace Servers
 	/// <summary>
 	/// A command is {0: name, 1: 0L, 2: body}; its reply {0: name, 1: the request's key 1, 2: body}. A reply body is the command's
 	/// "…ResponseBody" with empty strings, arrays and packet data in place of nulls, a date ("date") of the server's day and other
-	/// times now; over these the current hero's values, in its own fields (gold, dia, hp…) and in its own hero packet data
+	/// times now; over these the current hero's values, in its own fields (gold, dia, hp…; its gold also as the unOwnGold beside an ownGold) and in its own hero packet data
 	/// (myAccountHero, accountHero), and in another hero packet data (accountHeroInfo, targetAccountHero) the hero the command
 	/// names by id, from the account or the data's other heroes; the command body's values where the field names match; and the
 	/// data file's reply values: "photon": {"replies": {KEY: {field: value, …}, …}}, KEY a command's name (any of its names in
@@ -210,6 +210,9 @@ namespace Servers
 				{
 					if (hero != null)
 						SetFields(body, hero);
+					// 영웅의 ownGold 곁의 unOwnGold 는 영웅의 gold (a reply's unOwnGold beside its ownGold is the hero's gold: the next essence exchange round's)
+					if (hero != null && responseType.GetField("ownGold") != null && responseType.GetField("unOwnGold") != null)
+						SetFields(body, new JsonData { ["unOwnGold"] = hero["gold"] });
 					foreach (FieldInfo field in responseType.GetFields())
 					{
 						if (field.FieldType != typeof(PDAccountHero))

@@ -172,6 +172,35 @@ public class HeroJobTests
         {
             UI.OpenIllustedPopup();
             run.Steps(10);
+            // 도감의 에센스 교환 (the book's essence exchange): continent 2's card opened and closed, continent 1's round 1 takes an
+            // essence, its reward is taken, the next round keeps the hero's gold, and back on the cards a swipe turns to page 2
+            Tap("Canvas/PanelPopupIllustrated/PopupBackground/Display0/ButtonExchangeEssence");
+            string sExchange = "Canvas/PanelPopupExchangeEssence/PopupBackground/";
+            string sCards = sExchange + "DisplayExchangeEssence/Scroll View/List/Grid0/";
+            Tap(run.Built(sCards + "Continent2/Image"));
+            run.Steps(20);
+            Tap(sExchange + "ButtonClose");
+            Tap(sCards + "Continent1/Image");
+            run.Steps(20);
+            Tap(sExchange + "DisplayExchangeEssenceDetail/Button");
+            run.StepUntil(() => Hero.GetInventoryItemCount(2401) == 2);
+            Tap(sExchange + "DisplayExchangeEssenceDetail/Display0/ButtonSend");
+            run.StepUntil(() => Config.instance.ContinentList[1].EssenceExchangeRoundList[0].Received);
+            long lnGold = Hero.Gold;
+            Tap(sExchange + "DisplayExchangeEssenceDetail/Display0/ButtonSend");
+            Tap("Canvas/PanelPopupExchangeEssence/PopupConfirm/PopupBackground/ButtonApply");
+            run.StepUntil(() => Config.instance.ContinentList[1].GetCurrentEssenceExchangeRound().Round == 2);
+            Tap(sExchange + "ButtonClose");
+            Input.Press(Find(sCards + "Continent1/Image").gameObject, 640, 300);
+            Input.Drag(630, 300);
+            Input.Drag(560, 300);
+            Input.Release();
+            Assert.Equal((true, lnGold), (Find(sExchange + "DisplayExchangeEssence/Pages/Toggle1").GetComponent<Toggle>().isOn, Hero.Gold));
+            Tap(sExchange + "ButtonClose");
+            run.Steps(10);
+
+            UI.OpenIllustedPopup();
+            run.Steps(10);
             Tap(run.Built("Canvas/PanelPopupIllustrated/PopupBackground/Display0/Scroll View/List/Grid0/Continent1/Image"));
             run.Steps(20);
             Tap("Canvas/PanelPopupIllustrated/PopupBackground/Display1/Button");
