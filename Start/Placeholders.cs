@@ -39,6 +39,12 @@ public static partial class Program
 				((AssetBundle)bundle).LoadAsset<GameObject>("Toast" + nType.ToString("00"));
 		});
 
+		// 채팅 창의 입력란은 채팅 메시지의 한도, 128 자까지 받는다 (the chat popup's message field takes up to the chat message's own limit, 128: PopupChatControl.cs:3264, :918)
+		EngineHost.RegisterAsset("PanelPopupChat", popup =>
+		{
+			((GameObject)popup).transform.Find("PopupBackground/InputChat").GetComponent<InputField>().characterLimit = 128;
+		});
+
 		// VIP 창의 등급 목록: 열두 등급의 토글이 한 ToggleGroup 에 (the VIP popup's level list: its twelve level toggles in one ToggleGroup)
 		EngineHost.RegisterAsset("gui_vip", bundle =>
 		{

@@ -563,6 +563,9 @@ namespace Servers
 				return read.Count == 0 ? null : Answer("mail", read[0]);
 			case MailReceiveCommandBody receive:
 				Mark(mails, "received", receive.mailIds ?? new Guid[0]);
+				// 받은 우편은 명령이 보낸 우편들 (the mails taken are the ones the command sent)
+				if (reply is MailReceiveResponseBody taken)
+					taken.receiveMailIds = receive.mailIds ?? new Guid[0];
 				break;
 			case MailDeleteCommandBody delete:
 				lists["MailList"]["mails"] = Members(mails, m => Array.IndexOf(delete.mailIds ?? new Guid[0], Guid.Parse((string)m["id"])) < 0);

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using LitJson;
 
 using UnityEngine;
 using UnityEngine.UI;
@@ -43,6 +44,14 @@ public class SocialJobTests
             Assert.All(chats, c => Assert.Equal("Newhero", c.SenderNicName));
             Assert.Equal("hello 4", chats[4].Message);
             Assert.Equal("Otherhero", chats[4].TargetNicName);
+
+            // an item pressed in the popup's bag: its link in the message, and the chat sent carries it
+            Tap(sPopup + "ImageIconBack/ButtonInventory");
+            Choose("Canvas/PanelPopupChat/DisplayInventory/Toggles/Toggle1");
+            Tap(Field<Transform>(Field<PopupChatControl>(UI, "m_popChatCtrl"), "m_trnfInventoryContent").GetChild(0).Find("ChatInvenItem0"));
+            Tap(sPopup + "ButtonSending");
+            run.StepUntil(() => chats.Count == 6);
+            Assert.Equal(2600, chats[5].ChatItemList.Single().itemId);
         }
     }
 
@@ -52,10 +61,13 @@ public class SocialJobTests
         using (GameRun run = GameRun.InTown())
         {
             run.Steps(30);
+            // a second mail in the game server's kept list (no command or event adds one)
+            IDictionary lists = Field<IDictionary>(Field<object>(Field<object>(run.Servers, "m_photon"), "m_account"), "m_lists");
+            lists.Values.Cast<JsonData>().Single()["MailList"]["mails"].Add(JsonMapper.ToObject("{\"id\": \"25000000-0000-0000-0000-000000000002\", \"title\": \"Guild reward\", \"senderName\": \"Boss\", \"content\": \"Potions\", \"remainTime\": 86400}"));
             UI.OpenPostPopup();
             PopupPostControl post = Field<PopupPostControl>(UI, "m_popPostCtrl");
             string sPopup = "Canvas/PanelPopupPost/PopupBackground/";
-            run.StepUntil(() => Field<List<PostMail>>(post, "m_lMailList").Count == 1);
+            run.StepUntil(() => Field<List<PostMail>>(post, "m_lMailList").Count == 2);
             run.Steps(2);
             Choose(sPopup + "Display0/ImageView/List/Mail0/ImagePost");
             run.StepUntil(() => Field<PostMail>(post, "m_nMail").lMailAttachments.Count == 1);
@@ -67,8 +79,16 @@ public class SocialJobTests
             Assert.Equal(5, Hero.InventoryList.Find(slot => slot.SlotNo == 12).Count);
             Assert.Equal(201, ((HeroGear)Hero.InventoryList.Find(slot => slot.SlotNo == 2).SlotItem).GearId);
 
+            // both checked, take-selected: the second, untaken, is sent and marked taken
+            Choose(sPopup + "Display0/ImageView/List/Mail0/Toggle");
+            Choose(sPopup + "Display0/ImageView/List/Mail1/Toggle");
+            Tap(sPopup + "Buttons/Button0");
+            run.StepUntil(() => Hero.GetItemCount(2600) == 30);
+            Assert.True(Field<List<PostMail>>(post, "m_lMailList")[1].bReceived);
+
             List<PostMail> shown = Field<List<PostMail>>(post, "m_lMailList");
             Choose(sPopup + "Display0/ImageView/List/Mail0/Toggle");
+            Choose(sPopup + "Display0/ImageView/List/Mail1/Toggle");
             Tap(sPopup + "Buttons/Button1");
             run.StepUntil(() => Field<PostMail>(post, "m_nMail") == null);
             // the list asked again: the deleted mail stays gone
