@@ -190,6 +190,15 @@ public class FieldJobTests
             run.Entered<TownController>();
             Assert.False(InGameController.Inst.FindPlayer().playerControl.Dead);
             Assert.Equal(0, Hero.ContinentId);
+
+            // Killed in the region once more: the tip for the new hero (its free stat points), whose button goes to the town and opens the stat page.
+            TownController.Inst.Teleport(1, Vector3.zero, 0f);
+            run.Entered<RegionController>();
+            kill();
+            string tip = dead.Find("Image2/Tip/LowLv").gameObject.activeSelf ? dead.Find("Image2/Tip/LowLv/Text").GetComponent<Text>().text : null;
+            dead.Find("Image2/Button").GetComponent<Button>().onClick.Invoke();
+            run.Entered<TownController>();
+            Assert.Equal(("DEAD_TIP_LOW_LEVEL_NAME_20", true), (tip, GameObject.FindObjectOfType<PopupCharacterControl>()?.transform.Find("PopupBackground/Toggles/Toggle0").GetComponent<Toggle>().isOn));
         }
     }
 
