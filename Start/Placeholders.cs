@@ -18,6 +18,7 @@ public static partial class Program
 			"ImageQuestScroll/List/ImageQuest\\d",
 			"PanelPopupCharacter[^/]*/PopupBackground/Display\\d+",
 			"PanelPopup(Growth|Quest|GachaShop|DailyExchangeShop|Vip|Reward)[^/]*/PopupBackground/Displays/Display\\d+",
+			"PanelPopupReward[^/]*/PopupBackground/Displays/Display0/ImageBottom[0-3]",
 			"PanelPopupLuxuryShop[^/]*/PopupBackground/Displays/Display(0|[2-9]|\\d\\d+)",
 			"PanelPopupVarietyShop[^/]*/PopupBackground/Displays/Display[1-9]\\d*",
 			"(InvenItem|WarehouseItem)\\d\\d\\d",

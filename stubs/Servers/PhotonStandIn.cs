@@ -210,6 +210,9 @@ namespace Servers
 				{
 					if (hero != null)
 						SetFields(body, hero);
+					// 30일 다이아 카드의 응답은 영웅의 dia 를 unOwnDia 라 부른다 (the day-30 dia card's reply names the hero's dia unOwnDia)
+					if (hero != null && body is Day30DiaRewardReceiveResponseBody)
+						((Day30DiaRewardReceiveResponseBody)body).unOwnDia = (int)hero["dia"];
 					foreach (FieldInfo field in responseType.GetFields())
 					{
 						if (field.FieldType != typeof(PDAccountHero))

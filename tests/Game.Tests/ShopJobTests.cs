@@ -162,6 +162,13 @@ public class ShopJobTests
             run.StepUntil(() => Toasted("A08_TXT_034"));
             Assert.Equal(1, Config.instance.DailyAccessRewardList[0].ReceivedRewardNo);
             Assert.Equal("1", Find(Reward + "Displays/Display6/ImageBackground/ImageItems/item0/ImageMask/ImageItems/item9/TextCount").GetComponent<Text>().text);
+
+            // 연속 로그인 1일째 (the continuation login's day 1, of the hero's one login): the roulette stops on the reply's day, claimed and marked
+            run.StepUntil(() => !Toasted("A08_TXT_034"));
+            Shown<Toggle>(Reward + "Toggles/Toggle4").isOn = true;
+            Tap(Reward + "Displays/Display4/ImageDisplay/ButtonGetReward");
+            run.StepUntil(() => Toasted("A08_TXT_034"));
+            Assert.True(Config.instance.ContinuationLoginRewardItemList[0].ReceivedRewardNo == 1 && Find(Reward + "Displays/Display4/ImageDisplay/ImageItems/Item0/ImageComplete").gameObject.activeSelf);
         }
     }
 
