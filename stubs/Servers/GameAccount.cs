@@ -40,6 +40,8 @@ namespace Servers
 		readonly Dictionary<string, List<PDDungeonBestRecord>> m_bestRecords = new Dictionary<string, List<PDDungeonBestRecord>>();
 		/// <summary>Each hero's last story dungeon play: the dungeon and difficulty a clear pushed is of.</summary>
 		readonly Dictionary<JsonData, StoryDungeonPlayCommandBody> m_storyPlays = new Dictionary<JsonData, StoryDungeonPlayCommandBody>();
+		/// <summary>Each hero's main quest as the web hero info gives it (mainQuestComplete, mainQuest, mainQuestDialogues), from its completions' replies.</summary>
+		readonly Dictionary<JsonData, JsonData> m_mainQuests = new Dictionary<JsonData, JsonData>();
 		/// <summary>The slots of the draws' warehouse (the data's pickWarehouseSlotCount).</summary>
 		readonly int m_nDrawSlotCount;
 		int m_nLastAccountHeroId;
@@ -261,6 +263,9 @@ namespace Servers
 							bag.Beads.Remove(bead.Key);
 					}
 					break;
+				case CompleteMainQuestCommandBody _:
+					KeepMainQuest(((CompleteMainQuestResponseBody)reply).nextMainQuest);
+					break;
 				case PickWarehouseWithdrawItemCommandBody withdraw:
 					PDPickWarehouseSlot draw;
 					if (bag.Draws.TryGetValue(withdraw.withdrawPickWarehouseSlotNo, out draw))
@@ -348,6 +353,36 @@ namespace Servers
 				records.Add(new PDDungeonBestRecord { name = (string)m_currentHero["name"], difficulty = play.difficulty, bestPlayTime = clear.playTime });
 			else
 				best.bestPlayTime = Math.Min(best.bestPlayTime, clear.playTime);
+		}
+
+		/// <summary>
+		/// Keeps the current hero's main quest, the completed one's next (none after the last), as the web hero info gives it, a
+		/// key's text its key as the client takes it (GameUIController.4.cs), and its chapter's completed count: one more in the
+		/// same chapter, none yet in the next.
+		/// </summary>
+		void KeepMainQuest(PDMainQuest next)
+		{
+			JsonData kept;
+			if (!m_mainQuests.TryGetValue(m_currentHero, out kept))
+				m_mainQuests[m_currentHero] = kept = Answer("mainQuestComplete", WebStandIn.Copy(m_heroInfo["mainQuestComplete"]));
+			JsonData complete = kept["mainQuestComplete"];
+			bool bNextChapter = next != null && next.mainChapterId != (int)complete["chapterId"];
+			complete["mainQuestCompletedCount"] = bNextChapter ? 0 : (int)complete["mainQuestCompletedCount"] + 1;
+			complete["chapterId"] = bNextChapter ? next.mainChapterId : (int)complete["chapterId"];
+			kept["mainQuest"] = next == null ? null : new JsonData
+			{
+				["mainQuestId"] = next.id, ["chapterId"] = next.mainChapterId, ["type"] = next.type, ["npcId"] = next.npcId, ["completeNpcId"] = next.completeNpcId,
+				["name"] = next.nameKey, ["nameKey"] = next.nameKey, ["targetGuide"] = next.targetGuideKey, ["targetGuideKey"] = next.targetGuideKey,
+				["completeGuide"] = next.completeGuideKey, ["completeGuideKey"] = next.completeGuideKey,
+				["completeDialogue"] = next.completeDialogueKey, ["completeDialogueKey"] = next.completeDialogueKey,
+				["itemId"] = next.itemId, ["itemCount"] = next.itemCount, ["monsterId"] = next.monsterId, ["monsterCount"] = next.monsterCount, ["exp"] = next.exp, ["gold"] = next.gold,
+				["targetContinentId"] = next.targetContinentId, ["targetXPosition"] = next.targetPosition.x, ["targetYPosition"] = next.targetPosition.y,
+				["targetZPosition"] = next.targetPosition.z, ["radius"] = next.radius, ["nextMainQuestId"] = next.nextMainQuestId,
+				["requiredHeroLevel"] = next.requiredHeroLevel, ["moveType"] = next.moveType
+			};
+			kept["mainQuestDialogues"] = Empty();
+			foreach (PDMainQuestDialogue dialogue in next == null ? new PDMainQuestDialogue[0] : next.dialogues)
+				kept["mainQuestDialogues"].Add(new JsonData { ["mainQuestId"] = dialogue.mainQuestId, ["dialogueId"] = dialogue.id, ["npcId"] = dialogue.npcId, ["dialogue"] = dialogue.dialogueKey, ["dialogueKey"] = dialogue.dialogueKey });
 		}
 
 		/// <summary>
@@ -919,7 +954,7 @@ namespace Servers
 			}
 		}
 
-		/// <summary>Adds the account's heroes to the game server's web replies that carry them.</summary>
+		/// <summary>Adds the account's heroes to the game server's web replies that carry them, and to a hero's info its kept main quest.</summary>
 		internal void Answer(string sName, JsonData request, JsonData reply)
 		{
 			lock (m_heroes)
@@ -966,10 +1001,17 @@ namespace Servers
 
 				case "AccountHeroPacketInfo":
 					JsonData hero = Find((int)request["accountHeroId"]);
+					JsonData mainQuest;
 					if (hero == null)
 						NoSuchHero(reply);
 					else
 						reply["accountHeroInfo"]["accountHero"] = hero;
+					// 완료로 넘어간 메인 퀘스트 (the main quest its completions moved the hero on to)
+					if (hero != null && m_mainQuests.TryGetValue(hero, out mainQuest))
+					{
+						foreach (string sKey in mainQuest.Keys)
+							reply["accountHeroInfo"][sKey] = mainQuest[sKey];
+					}
 					break;
 				}
 			}

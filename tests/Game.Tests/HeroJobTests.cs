@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using ClientCommon;
 using ClientCommon.ServerEventBody;
 using UnityEngine;
@@ -144,6 +145,17 @@ public class HeroJobTests
             run.Steps(10);
             Tap(Quest + "Display1/ImageRightBottomBg/ButtonMoveImmediately");
             run.StepUntil(() => Hero.ContinentId == 1 && InGameController.Inst.FindPlayer() != null && Vector3.Distance(new Vector3(10, 0, -6), InGameController.Inst.FindPlayer().transform.position) < 3.5f, 3000);
+
+            // 로그아웃하고 다시 들어와도 퀘스트 2 다 (logged out and back in, the hero is on quest 2)
+            UnityEngine.Object.FindObjectOfType<Touch>().enabled = false;
+            UI.GotoLogin();
+            run.StepUntil(() => UnityEngine.Object.FindObjectOfType<Intro>() != null && ((IntroController)UnityEngine.Object.FindObjectOfType<Intro>().Controller).SelectedServer != null);
+            run.Steps(30);
+            Tap("Canvas/MainLobby/GameStart");
+            run.StepUntil(() => typeof(Intro).GetField("CurrentOperation", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UnityEngine.Object.FindObjectOfType<Intro>()).ToString() == "CharacterSelect");
+            Tap("Canvas/CharacterSelect/GameStartButton");
+            run.StepUntil(() => UnityEngine.Object.FindObjectOfType<InGame>() != null && InGameController.Inst.FindPlayer() != null);
+            Assert.Equal(2, Hero.MainQuest.MainQuestId);
         }
     }
 
