@@ -127,11 +127,19 @@ public class ShopJobTests
             Assert.Equal(21, Hero.GetItemCount(2600)); // its potion in the bag
             Tap("Canvas/PanelPopupVip/PopupBackground/ButtonClose");
 
-            UI.OpenSpecialEventPopup();
+            UI.OpenSpecialEventPopup(1); // the level-up package's tab (the first charge's comes first)
             run.Built("Canvas/PanelPopupSpecialEvent/PopupBackground/LevelUpPackage_Display");
             Tap("Canvas/PanelPopupSpecialEvent/PopupBackground/LevelUpPackage_Display/Background/Frame/Scroll View/Viewport/Content/Item0/Description/Item/Buttons/Button_Receive");
             run.StepUntil(() => Config.instance.LevelUpPackageEvent.LevelUpPackageEventEntryList[0].IsRewarded);
             Assert.False(Find("Canvas/PanelPopupSpecialEvent/PopupBackground/LevelUpPackage_Display/Background/Frame/Scroll View/Viewport/Content/Item1/Description/Item/Buttons/Button_Receive").gameObject.activeSelf);
+
+            // 던전 킹: 로그인의 클리어 횟수로 받는 보상은 빈 칸에, 가방 0 번 칸의 물약은 그대로 (the dungeon king's entry, claimed with the login's clear count: bag slot 0's potions kept)
+            const string King = "Canvas/PanelPopupSpecialEvent/PopupBackground/DungeonMaster_Display/Background/Frame/Scroll View/Viewport/Content/Item0/Description/Item/Buttons/";
+            Choose("Canvas/PanelPopupSpecialEvent/PopupBackground/Toggles/Toggle2");
+            run.Built("Canvas/PanelPopupSpecialEvent/PopupBackground/DungeonMaster_Display");
+            Tap(King + "Button_Receive");
+            run.StepUntil(() => Find(King + "Button_Get").gameObject.activeSelf);
+            Assert.Equal(21, Hero.InventoryList.Find(a => a.SlotNo == 0)?.Count);
             Tap("Canvas/PanelPopupSpecialEvent/PopupBackground/ButtonClose");
 
             // 30일 카드를 산 영웅 (a hero who has the 30-day card; the store leaves a purchase unpaid)
