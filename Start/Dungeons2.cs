@@ -33,13 +33,17 @@ public static partial class Program
 			foreach (string sEffect in effects)
 				((AssetBundle)bundle).LoadAsset<GameObject>(sEffect);
 		});
-		// 영웅마다의 효과 번들 (effect_영웅): 무기 둘 각각의 타격 효과 (each hero's effects bundle: the hit effect of either weapon index)
+		// 영웅마다의 효과 번들 (effect_영웅): 무기 둘 각각의 타격 효과, 그 영웅의 스킬마다의 타격 효과 (each hero's effects bundle: the hit effect of either weapon index, and of each of the hero's skills)
 		for (int nCharacterId = 1; nCharacterId <= 3; nCharacterId++)
 		{
+			int nHeroId = nCharacterId;
 			EngineHost.RegisterAsset("effect_" + nCharacterId, bundle =>
 			{
 				foreach (int nWeapon in new[] { 0, 1 })
 					((AssetBundle)bundle).LoadAsset<GameObject>("effect_" + nWeapon + "_attackHit");
+				// 자료의 영웅마다 다섯 스킬: 영웅 1 은 1-5, 2 는 6-10, 3 은 11-15 (the data's five skills a hero, numbered on: the bundle loads before the game data)
+				for (int nSkillId = nHeroId * 5 - 4; nSkillId <= nHeroId * 5; nSkillId++)
+					((AssetBundle)bundle).LoadAsset<GameObject>(string.Format("effect_skill{0:D2}_hit", nSkillId));
 			});
 		}
 		// 떨어진 골드의 모델은 ItemObject 를 가진다; 그것이 흩어 놓는 조각들 (the gold drop's model holds an ItemObject; the pieces it scatters)
