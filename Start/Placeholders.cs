@@ -48,30 +48,31 @@ public static partial class Program
 				list.Find("Toggle" + i).GetComponent<Toggle>().group = group;
 		});
 
-		// 쪽 목록들 (번들, 프리팹, ScrollSnap 의 자리, 그 ScrollRect 의 내용: 코드가 쪽들을 찾거나 만드는 곳)
-		// (the paged lists (bundle, prefab, its ScrollSnap's path, that ScrollRect's content: where the code finds or builds the pages))
+		// 쪽 목록들 (번들, 프리팹, ScrollSnap 의 자리, 그 ScrollRect 의 내용: 코드가 쪽들을 찾거나 만드는 곳; 쪽 점들의 자리와 수)
+		// (the paged lists (bundle, prefab, its ScrollSnap's path, that ScrollRect's content: where the code finds or builds the pages;
+		// its page dots' path and count, where the code turns on the new page's dot and leaves the old one to their ToggleGroup))
 		string[][] pagedLists =
 		{
-			new[] { "gui_popupcharacter", "Display1", "ImageInventory", "List" },	// PopupCharacterControl.7.cs:537, :567
-			new[] { "gui_pet", "Display0", "PetInventory/Inventory", "Viewport/Content" },	// PopupPetControl.2.cs:20, :145
-			new[] { "gui_pet", "Display1", "BeadInventory/Inventory", "Viewport/Content" },	// PopupPetControl.3.cs:505, :515
-			new[] { "gui_shop", "NewGacha_Display1", "ImageRightBg/ImageInventory", "List" },	// PopupGachaShopControl.2.cs:160, .9.cs:39
+			new[] { "gui_popupcharacter", "Display1", "ImageInventory", "List", "Pages", "5" },	// PopupCharacterControl.7.cs:537, :567; dots :522, five pages (.cs:118)
+			new[] { "gui_pet", "Display0", "PetInventory/Inventory", "Viewport/Content", "PetInventory/Inventory/Toggles", "2" },	// PopupPetControl.2.cs:20, :145; dots .5.cs:369, 30 slots, 20 a page (.2.cs:206)
+			new[] { "gui_pet", "Display1", "BeadInventory/Inventory", "Viewport/Content", "BeadInventory/Inventory/Toggles", "2" },	// PopupPetControl.3.cs:505, :515; dots .5.cs:379, 30 slots, 20 a page (.3.cs:643)
+			new[] { "gui_shop", "NewGacha_Display1", "ImageRightBg/ImageInventory", "List", "ImageRightBg/Pages", "5" },	// PopupGachaShopControl.2.cs:160, .9.cs:39; dots .7.cs:380, five pages (.cs:35)
 			new[] { "gui_shop", "NewGacha_Display1", "ImageLeftBg/ImageWarehouse", "List" },	// PopupGachaShopControl.2.cs:161, .7.cs:309
-			new[] { "gui_shop", "NewGacha_Display2", "ImageInventory", "Viewport/Content" },	// PopupGachaShopControl.7.cs:158, .3.cs:120
-			new[] { "gui_shop", "NewGacha_Display2", "ImageWarehouse", "Viewport/Content" },	// PopupGachaShopControl.7.cs:160, .3.cs:181
-			new[] { "gui_deal", "PopupDealInventory", "ImageRight/ImageInventory", "List" },	// PopupDealControl.cs:299, :900
-			new[] { "gui_warehouse", "PanelPopupWarehouse", "PopupBackground/ImageInventory", "List" },	// PopupWarehouseControl.cs:137, :626
-			new[] { "gui_warehouse", "PanelPopupWarehouse", "PopupBackground/ImageWarehouse", "List" },	// PopupWarehouseControl.cs:143, :718
-			new[] { "gui_exchangeshop", "Display1", "Inventory", "Viewport/Content" },	// PopupExchangeShopControl.3.cs:321, .4.cs:234
+			new[] { "gui_shop", "NewGacha_Display2", "ImageInventory", "Viewport/Content", "ImageInventory/Pages", "2" },	// PopupGachaShopControl.7.cs:158, .3.cs:120; dots .8.cs:18, 30 slots, 20 a page (.8.cs:23)
+			new[] { "gui_shop", "NewGacha_Display2", "ImageWarehouse", "Viewport/Content", "ImageWarehouse/Pages", "2" },	// PopupGachaShopControl.7.cs:160, .3.cs:181; dots .8.cs:35, 30 slots, 20 a page (.8.cs:38)
+			new[] { "gui_deal", "PopupDealInventory", "ImageRight/ImageInventory", "List", "ImageRight/Pages", "5" },	// PopupDealControl.cs:299, :900; dots :879, five pages (:36)
+			new[] { "gui_warehouse", "PanelPopupWarehouse", "PopupBackground/ImageInventory", "List", "PopupBackground/Inventory/Pages", "5" },	// PopupWarehouseControl.cs:137, :626; dots :583, five pages (:26)
+			new[] { "gui_warehouse", "PanelPopupWarehouse", "PopupBackground/ImageWarehouse", "List", "PopupBackground/Warehouse/Pages", "5" },	// PopupWarehouseControl.cs:143, :718; dots :600, five pages (:27)
+			new[] { "gui_exchangeshop", "Display1", "Inventory", "Viewport/Content", "Inventory/Toggles", "5" },	// PopupExchangeShopControl.3.cs:321, .4.cs:234; dots .11.cs:621, five pages (below)
 			new[] { "gui_illustrated", "DisplayExchangeEssence", "Scroll View", "List" },	// PopupExchangeEssenceControl.cs:60, :73
 			new[] { "gui_illustrated", "Display0", "Scroll View", "List" },	// PopupIllustratedControl.cs:353, :362
-			new[] { "gui_guild", "DisplayGuildDungeon", "Section3/Scroll View", "Viewport/Content" },	// PopupGuildDungeonControl.cs:335, :337
-			new[] { "gui_party", "Display1", "ImageBg/ScrollView", "Viewport/Content" },	// PopupPartyControl.cs:724, :720
-			new[] { "gui_party", "Display2", "ImageBg/ScrollView", "Viewport/Content" },	// PopupPartyControl.cs:978, :974
-			new[] { "gui_party", "Display3", "ImageBg/Image/ScrollView", "Viewport/Content" },	// PopupPartyControl.cs:1229, :1225
-			new[] { "gui_chat", "PanelPopupChat", "DisplayFriend/Friend", "Viewport/Content" },	// PopupChatControl.cs:1904, :1346
-			new[] { "gui_chat", "PanelPopupChat", "DisplayInventory/Inventory", "Viewport/Content" },	// PopupChatControl.cs:1550, :1417
-			new[] { "gui_training", "Display2", "ImageBg/Scroll View", "Viewport/List" },	// PopupTrainingControl.4.cs:346, .3.cs:418
+			new[] { "gui_guild", "DisplayGuildDungeon", "Section3/Scroll View", "Viewport/Content", "Section3/Scroll View/Toggles", "1" },	// PopupGuildDungeonControl.cs:335, :337; dots :31, the first (the code adds the others: :393-396)
+			new[] { "gui_party", "Display1", "ImageBg/ScrollView", "Viewport/Content", "ImageBg/Pages", "2" },	// PopupPartyControl.cs:724, :720; dots :1612, ten parties at most, five a page (:888)
+			new[] { "gui_party", "Display2", "ImageBg/ScrollView", "Viewport/Content", "ImageBg/Pages", "2" },	// PopupPartyControl.cs:978, :974; dots :1620, ten users at most, five a page (:1139)
+			new[] { "gui_party", "Display3", "ImageBg/Image/ScrollView", "Viewport/Content", "ImageBg/Pages", "2" },	// PopupPartyControl.cs:1229, :1225; dots :1628, two pages as the surrounding lists (four a page: :1383)
+			new[] { "gui_chat", "PanelPopupChat", "DisplayFriend/Friend", "Viewport/Content", "DisplayFriend/CircleGroup", "10" },	// PopupChatControl.cs:1904, :1346; dots :1019, :1462, the most friends, five a page
+			new[] { "gui_chat", "PanelPopupChat", "DisplayInventory/Inventory", "Viewport/Content", "DisplayInventory/CircleGroup", "5" },	// PopupChatControl.cs:1550, :1417; dots :1019, :1462, the bag's five pages of 20 (:1550)
+			new[] { "gui_training", "Display2", "ImageBg/Scroll View", "Viewport/List", "ImageBg/Scroll View/Toggles", "2" },	// PopupTrainingControl.4.cs:346, .3.cs:418; dots .3.cs:149, two grids (.4.cs:348-349)
 			new[] { "gui_newserver", "NewServer_Display", "EventList", "Contents" },	// PopupNewServerControl.cs:717, :784
 			new[] { "gui_popupdungeon", "Display0", "Continent/Scroll View", "List" },	// PopupDungeonControl.3.cs:221, :223, .2.cs:189
 			new[] { "gui_popupdungeon", "Display0", "Dungeon/Scroll View", "List" }	// PopupDungeonControl.3.cs:222, :224, .2.cs:221
@@ -81,8 +82,20 @@ public static partial class Program
 			foreach (string[] list in pagedLists)
 				if (list[0] == bundle.name)
 				{
-					Transform scroll = ((AssetBundle)bundle).LoadAsset<GameObject>(list[1]).transform.Find(list[2]);
+					Transform prefab = ((AssetBundle)bundle).LoadAsset<GameObject>(list[1]).transform;
+					Transform scroll = prefab.Find(list[2]);
 					scroll.GetComponent<ScrollRect>().content = (RectTransform)scroll.Find(list[3]);
+					// 쪽마다 점 하나, 한 ToggleGroup 에, 첫 점이 켜져 있다 (a dot a page, in one ToggleGroup, the first on)
+					if (list.Length > 4)
+					{
+						ToggleGroup dots = prefab.Find(list[4]).gameObject.AddComponent<ToggleGroup>();
+						for (int i = 0; i < int.Parse(list[5]); i++)
+						{
+							Toggle dot = dots.transform.Find("Toggle" + i).GetComponent<Toggle>();
+							dot.group = dots;
+							dot.isOn = i == 0;
+						}
+					}
 				}
 		};
 		// 이름마다 만드는 것은 하나: 아래 구슬 창과 거래소의 것이 이것을 바꾸고 부른다 (one builder a name: the pet and exchange shop builders below replace this one and call it)
