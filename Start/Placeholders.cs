@@ -121,6 +121,17 @@ public static partial class Program
 			pages.Find("Page5");
 		});
 
+		// 새 서버 보상 줄의 버튼은 Get, Agree, Dim, Text 를 가지고 (코드가 모두 숨기고 하나를 보인다), Text 의 Require 는 코드가 보일 때까지 숨는다
+		// (a new-server reward row's Button holds Get, Agree, Dim and Text, which the code hides before it shows one, and Text's Require is hidden until the code shows it: PopupNewServerControl.cs:353-387, :421-455, :488-521, :554-587, :939-1079)
+		EngineHost.RegisterAsset("gui_newserver", bundle =>
+		{
+			declarePages(bundle);
+			Transform button = ((AssetBundle)bundle).LoadAsset<GameObject>("NewServer_Item0").transform.Find("Button");
+			foreach (string sChild in new[] { "Get", "Agree", "Dim" })
+				button.Find(sChild);
+			button.Find("Text/Require").gameObject.SetActive(false);
+		});
+
 		// 구슬 만들기와 강화 쪽은 그 토글과 버튼으로만 열린다 (the bead-making and level-up pages are hidden until their toggle or button shows them)
 		EngineHost.RegisterAsset("gui_pet", bundle =>
 		{
