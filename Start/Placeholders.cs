@@ -106,7 +106,7 @@ public static partial class Program
 					}
 				}
 		};
-		// 이름마다 만드는 것은 하나: 아래 구슬 창과 거래소의 것이 이것을 바꾸고 부른다 (one builder a name: the pet and exchange shop builders below replace this one and call it)
+		// 이름마다 만드는 것은 하나: 아래 구슬 창과 거래소와 새 서버 창의 것이 이것을 바꾸고 부른다 (one builder a name: the pet, exchange shop and new-server builders below replace this one and call it)
 		foreach (string[] list in pagedLists)
 			EngineHost.RegisterAsset(list[0], declarePages);
 

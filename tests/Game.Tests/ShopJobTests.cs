@@ -117,9 +117,11 @@ public class ShopJobTests
             // 신서버 이벤트 (the new-server popup, as its HUD button opens it): the level-up master's first entry claimed, its row turns to "got"
             const string NewServerRow = "Canvas/PanelPopupNewServer/PopupBackground/NewServer_Display/RewardList/Contents/ScrollPanel/Event0/Content0/Button/";
             UI.OpenNewServerPopup();
+            Assert.False(Find(NewServerRow + "Get").gameObject.activeSelf);
             Tap(NewServerRow + "Agree");
             run.StepUntil(() => Config.instance.LevelUpMasterEvent.LevelUpMasterEventEntryList[0].IsRewarded);
             Assert.True(Find(NewServerRow + "Get").gameObject.activeSelf);
+            Assert.False(Find(NewServerRow + "Agree").gameObject.activeSelf);
             Tap("Canvas/PanelPopupNewServer/PopupBackground/ButtonClose");
 
             // VIP 1 에 이른 영웅 (a hero at VIP level 1, whose gift pack may be claimed): the level-2 tab fills its pack, not to be claimed yet
