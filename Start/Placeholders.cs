@@ -56,6 +56,17 @@ public static partial class Program
 				list.Find("Toggle" + i).GetComponent<Toggle>().group = group;
 		});
 
+		// 보상 창: 충전 이벤트 줄의 완료 표시, 연속 로그인 날마다의 받기 가능, 완료, 가림은 코드가 켤 때까지 숨어 있다
+		// (the rewards popup: the charge-event rows' claimed mark, and each continuation login day's "possible", claimed mark and cover, hidden until the code shows them: PopupRewardControl.4.cs:298, :410, :519; .6.cs:392-406, :418)
+		EngineHost.RegisterAsset("gui_reward", bundle =>
+		{
+			((AssetBundle)bundle).LoadAsset<GameObject>("BottomItemList").transform.Find("ImageComplete").gameObject.SetActive(false);
+			Transform days = ((AssetBundle)bundle).LoadAsset<GameObject>("Display4").transform.Find("ImageDisplay/ImageItems");
+			for (int i = 0; i < 7; i++)
+				foreach (string sMark in new[] { "TextPossible", "ImageComplete", "ImageNotInteractable" })
+					days.Find("Item" + i + "/" + sMark).gameObject.SetActive(false);
+		});
+
 		// 쪽 목록들 (번들, 프리팹, ScrollSnap 의 자리, 그 ScrollRect 의 내용: 코드가 쪽들을 찾거나 만드는 곳; 쪽 점들의 자리와 수)
 		// (the paged lists (bundle, prefab, its ScrollSnap's path, that ScrollRect's content: where the code finds or builds the pages;
 		// its page dots' path and count, where the code turns on the new page's dot and leaves the old one to their ToggleGroup))
