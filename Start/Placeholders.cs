@@ -43,7 +43,7 @@ public static partial class Program
 
 		// 채팅 창의 입력란은 채팅 메시지의 한도, 128 자까지 받는다; 친구와 가방 목록의 탭들, 대화 상대 목록의 항목들은 각각 한 ToggleGroup 에
 		// (the chat popup's message field takes up to the chat message's own limit, 128: PopupChatControl.cs:3264, :918; the friend and bag lists'
-		// tabs and the chat target list's items each in one ToggleGroup: closing a list turns its tabs off through it (:1289, :1327), an item leaves the previous one to it (:343-351))
+		// tabs and the chat target list's items each in one ToggleGroup: closing a list turns its tabs off through it and opening turns the first on (:1281, :1289, :1319, :1327), an item leaves the previous one to it (:343-351))
 		EngineHost.RegisterAsset("PanelPopupChat", popup =>
 		{
 			((GameObject)popup).transform.Find("PopupBackground/InputChat").GetComponent<InputField>().characterLimit = 128;
