@@ -41,19 +41,22 @@ public static partial class Program
 				((AssetBundle)bundle).LoadAsset<GameObject>("Toast" + nType.ToString("00"));
 		});
 
-		// 채팅 창의 입력란은 채팅 메시지의 한도, 128 자까지 받는다; 친구와 가방 목록의 탭들, 대화 상대 목록의 항목들은 각각 한 ToggleGroup 에
-		// (the chat popup's message field takes up to the chat message's own limit, 128: PopupChatControl.cs:3264, :918; the friend and bag lists'
-		// tabs and the chat target list's items each in one ToggleGroup: closing a list turns its tabs off through it and opening turns the first on (:1281, :1289, :1319, :1327), an item leaves the previous one to it (:343-351))
+		// 프리팹들은 Toggles, Toggles1, ImageTopToggles 의 토글들을 한 ToggleGroup 에 둔다: 코드가 그 하나를 켜고 다른 것들은 그 그룹에 맡긴다
+		// (the prefabs keep the toggles of a Toggles, Toggles1 or ImageTopToggles container in one ToggleGroup, where the code looks it up
+		// (PopupChatControl.cs:1289, PopupMapControl.cs:408, PopupEnchantControl.cs:524-597, PopupDailyExchangeShopControl.cs:140-177) and turns one
+		// tab on, leaving the others to it (PopupWarehouseControl.cs:2652-2694, PopupChatControl.cs:307-318, PopupRankingControl.cs:302-306); none is turned on here)
+		EngineHost.ToggleGroups("Toggles", "Toggles1", "ImageTopToggles");
+
+		// 채팅 창의 입력란은 채팅 메시지의 한도, 128 자까지 받는다; 대화 상대 목록의 항목들은 한 ToggleGroup 에
+		// (the chat popup's message field takes up to the chat message's own limit, 128: PopupChatControl.cs:3264, :918; the chat target list's
+		// items in one ToggleGroup: an item leaves the previous one to it (:343-351))
 		EngineHost.RegisterAsset("PanelPopupChat", popup =>
 		{
 			((GameObject)popup).transform.Find("PopupBackground/InputChat").GetComponent<InputField>().characterLimit = 128;
-			foreach (string[] toggles in new[] { new[] { "DisplayFriend/Toggles", "Toggle0", "Toggle1", "Toggle2" }, new[] { "DisplayInventory/Toggles", "Toggle0", "Toggle1" },
-				new[] { "PopupBackground/DropDown/Items", "Item1", "Item2", "Item3", "Item4", "Item5", "Item7" } })	// :149, :153, :147; their toggles :357-395, :322-353
-			{
-				ToggleGroup group = ((GameObject)popup).transform.Find(toggles[0]).gameObject.AddComponent<ToggleGroup>();
-				for (int i = 1; i < toggles.Length; i++)
-					group.transform.Find(toggles[i]).GetComponent<Toggle>().group = group;
-			}
+			Transform items = ((GameObject)popup).transform.Find("PopupBackground/DropDown/Items");	// :147; its toggles :322-353
+			ToggleGroup group = items.gameObject.AddComponent<ToggleGroup>();
+			foreach (string sItem in new[] { "Item1", "Item2", "Item3", "Item4", "Item5", "Item7" })
+				items.Find(sItem).GetComponent<Toggle>().group = group;
 		});
 
 		// VIP 창의 등급 목록: 열두 등급의 토글이 한 ToggleGroup 에 (the VIP popup's level list: its twelve level toggles in one ToggleGroup)

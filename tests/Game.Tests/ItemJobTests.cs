@@ -245,6 +245,12 @@ public class ItemJobTests
             Tap(Warehouse + "PopupGoldManagement/PopupBackground/ButtonStorage");
             run.StepUntil(() => Hero.WarehouseGold == 1100);
             Assert.Equal(99900, Hero.Gold);
+            // 금화 지갑 다음에 귀속 금화 지갑 (한 ToggleGroup): 귀속 금화 0 에서는 넣지 못한다 (the gold wallet, then the owned-gold wallet, in one group: refused, the owned gold being 0)
+            KeyGold(warehouse, "100");
+            Shown<Toggle>(Warehouse + "PopupGoldManagement/PopupBackground/ImageGoldManagement/Toggles/ToggleBelongGold").isOn = true;
+            Tap(Warehouse + "PopupGoldManagement/PopupBackground/ButtonStorage");
+            run.Steps(30);
+            Assert.True(Toasted("A06_TXT_010"));
             KeyGold(warehouse, "100");
             Tap(Warehouse + "PopupGoldManagement/PopupBackground/ButtonGetBack");
             run.StepUntil(() => Hero.WarehouseGold == 1000);

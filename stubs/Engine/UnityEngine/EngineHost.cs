@@ -38,6 +38,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action<Object>> s_assetBuilders = new Dictionary<string, Action<Object>>();
 		static readonly List<Regex> s_notHeld = new List<Regex>();
 		internal static readonly List<Type> s_notHeldScripts = new List<Type>();
+		static readonly List<string> s_toggleGroups = new List<string>();
 		static KeyCode s_key;
 		static int s_keyFrame = -1;
 		static List<GameObject> s_objects = new List<GameObject>();
@@ -92,6 +93,15 @@ namespace UnityEngine
 		}
 
 		/// <summary>
+		/// The containers, by name, whose toggles the prefabs keep in one ToggleGroup: a toggle a placeholder conjures joins
+		/// its placeholder parent's group where the parent is so named (the group conjured then) or already holds one.
+		/// </summary>
+		public static void ToggleGroups(params string[] names)
+		{
+			s_toggleGroups.AddRange(names);
+		}
+
+		/// <summary>
 		/// A look-up of what the code built (a test's): while it runs, no root and no root's child is made up that
 		/// neither the code nor the start has built or asked for (a popup looked for under another root than the one
 		/// the code put it under); the parts of what is there stay held, as its prefab holds them.
@@ -131,6 +141,7 @@ namespace UnityEngine
 			s_assetBuilders.Clear();
 			s_notHeld.Clear();
 			s_notHeldScripts.Clear();
+			s_toggleGroups.Clear();
 			s_keyFrame = -1;
 			// 앞 세계의 것들은 없어진 것으로 읽힌다, 그것을 쥔 static 들에게도 (the last world's objects read as destroyed, to the statics that hold them too)
 			foreach (GameObject go in s_objects)
@@ -360,7 +371,21 @@ namespace UnityEngine
 		{
 			if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type) || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
 				return null;
-			return AddComponent(go, type);
+			Component c = AddComponent(go, type);
+			// 빈 토글은 그 빈 부모의 ToggleGroup 에, 빈 ToggleGroup 은 그 빈 자식들의 토글을 (a conjured toggle joins its placeholder parent's group, a conjured group takes in its placeholder children's toggles)
+			Transform parent = go.m_transform.m_parent;
+			if (c is UI.Toggle && parent != null && parent.m_gameObject.m_placeholder && (s_toggleGroups.Contains(parent.name) || Held<UI.ToggleGroup>(parent.m_gameObject) != null))
+				((UI.Toggle)c).group = parent.GetComponent<UI.ToggleGroup>();
+			if (c is UI.ToggleGroup)
+				foreach (Transform child in go.m_transform.m_children)
+					if (child.m_gameObject.m_placeholder && Held<UI.Toggle>(child.m_gameObject) != null)
+						Held<UI.Toggle>(child.m_gameObject).group = (UI.ToggleGroup)c;
+			return c;
+		}
+
+		static T Held<T>(GameObject go) where T : Component
+		{
+			return (T)go.m_components.Find(c => c is T && !c.m_destroyed);
 		}
 
 		static RectTransform ToRectTransform(GameObject go)

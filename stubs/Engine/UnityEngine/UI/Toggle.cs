@@ -1,6 +1,7 @@
 // Stand-in for the engine's UnityEngine.UI.Toggle: setting isOn to a new value fires onValueChanged,
-// and turning on a toggle of a group turns the group's others off. A toggle counts in its group
-// while it is active and enabled.
+// and turning on a toggle of a group turns the group's others off; turning off the last one on of a
+// group that may not be all off leaves it on and fires onValueChanged(true). A toggle counts in its
+// group while it is active and enabled.
 using System;
 using UnityEngine.Events;
 
@@ -37,15 +38,15 @@ namespace UnityEngine.UI
 			get { return m_isOn; }
 			set
 			{
-				// The last toggle on in a group that may not be all off stays on.
-				bool inGroup = m_group != null && IsActive();
-				if (!value && inGroup && !m_group.allowSwitchOff && !m_group.AnyOtherOn(this))
-					value = true;
 				if (m_isOn == value)
 					return;
 				m_isOn = value;
-				if (m_isOn && inGroup)
+				// The last toggle on in a group that may not be all off stays on, and still tells its listeners (on).
+				if (m_group != null && IsActive() && (m_isOn || (!m_group.allowSwitchOff && !m_group.AnyOtherOn(this))))
+				{
+					m_isOn = true;
 					m_group.TurnOthersOff(this);
+				}
 				onValueChanged.Invoke(m_isOn);
 			}
 		}
