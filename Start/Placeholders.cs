@@ -42,9 +42,10 @@ public static partial class Program
 		});
 
 		// 프리팹들은 Toggles, Toggles1, ImageTopToggles 의 토글들을 한 ToggleGroup 에 둔다: 코드가 그 하나를 켜고 다른 것들은 그 그룹에 맡긴다
-		// (the prefabs keep the toggles of a Toggles, Toggles1 or ImageTopToggles container in one ToggleGroup, where the code looks it up
-		// (PopupChatControl.cs:1289, PopupMapControl.cs:408, PopupEnchantControl.cs:524-597, PopupDailyExchangeShopControl.cs:140-177) and turns one
-		// tab on, leaving the others to it (PopupWarehouseControl.cs:2652-2694, PopupChatControl.cs:307-318, PopupRankingControl.cs:302-306); none is turned on here)
+		// (the prefabs keep the toggles of a Toggles, Toggles1 or ImageTopToggles container in one ToggleGroup: the code looks it up on Toggles
+		// (PopupChatControl.cs:1289, PopupMapControl.cs:408, PopupMakingControl.cs:3167) and turns one tab of each on, leaving the others to it
+		// (PopupRankingControl.cs:302-306, PopupChatControl.cs:307-318, PopupEnchantControl.cs:1873, PopupDailyExchangeShopControl.cs:149, :177),
+		// or reads which one is on (PopupWarehouseControl.cs:2652-2694); none is turned on here)
 		EngineHost.ToggleGroups("Toggles", "Toggles1", "ImageTopToggles");
 
 		// 채팅 창의 입력란은 채팅 메시지의 한도, 128 자까지 받는다; 대화 상대 목록의 항목들은 한 ToggleGroup 에
