@@ -41,12 +41,15 @@ public static partial class Program
 				((AssetBundle)bundle).LoadAsset<GameObject>("Toast" + nType.ToString("00"));
 		});
 
-		// 프리팹들은 Toggles, Toggles1, ImageTopToggles 의 토글들을 한 ToggleGroup 에 둔다: 코드가 그 하나를 켜고 다른 것들은 그 그룹에 맡긴다
-		// (the prefabs keep the toggles of a Toggles, Toggles1 or ImageTopToggles container in one ToggleGroup: the code looks it up on Toggles
+		// 프리팹들은 Toggles, Toggles0-3, ImageTopToggles, ToggleTop 의 토글들을 한 ToggleGroup 에 둔다: 코드가 그 하나를 켜고 다른 것들은 그 그룹에 맡긴다
+		// (the prefabs keep the toggles of a Toggles, Toggles0-3, ImageTopToggles or ToggleTop container in one ToggleGroup: the code looks it up on Toggles
 		// (PopupChatControl.cs:1289, PopupMapControl.cs:408, PopupMakingControl.cs:3167) and turns one tab of each on, leaving the others to it
-		// (PopupRankingControl.cs:302-306, PopupChatControl.cs:307-318, PopupEnchantControl.cs:1873, PopupDailyExchangeShopControl.cs:149, :177),
+		// (PopupRankingControl.cs:302-306, PopupChatControl.cs:307-318, PopupEnchantControl.cs:1873, PopupDailyExchangeShopControl.cs:149, :177;
+		// the workshops' right display keeps one "Toggles" + m_nDisplayIndex per display, read alike: PopupReinforceControl.3.cs:215, :244, :278-279,
+		// PopupEnchantControl.cs:1355, :1411-1412, PopupMakingControl.cs:1421, :1490-1491, one tab turned on: PopupReinforceControl.5.cs:80, :140,
+		// PopupEnchantControl.cs:3319, PopupMakingControl.cs:3999; the rewards popup's charge lists: PopupRewardControl.3.cs:320, .7.cs:443-472),
 		// or reads which one is on (PopupWarehouseControl.cs:2652-2694); none is turned on here)
-		EngineHost.ToggleGroups("Toggles", "Toggles1", "ImageTopToggles");
+		EngineHost.ToggleGroups("Toggles", "Toggles0", "Toggles1", "Toggles2", "Toggles3", "ImageTopToggles", "ToggleTop");
 
 		// 채팅 창의 입력란은 채팅 메시지의 한도, 128 자까지 받는다; 대화 상대 목록의 항목들은 한 ToggleGroup 에
 		// (the chat popup's message field takes up to the chat message's own limit, 128: PopupChatControl.cs:3264, :918; the chat target list's
