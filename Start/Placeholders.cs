@@ -123,13 +123,10 @@ public static partial class Program
 					// 쪽마다 점 하나, 한 ToggleGroup 에, 첫 점이 켜져 있다 (a dot a page, in one ToggleGroup, the first on)
 					if (list.Length > 4)
 					{
-						ToggleGroup dots = prefab.Find(list[4]).gameObject.AddComponent<ToggleGroup>();
+						Transform dots = prefab.Find(list[4]);
+						dots.gameObject.AddComponent<ToggleGroup>();
 						for (int i = 0; i < int.Parse(list[5]); i++)
-						{
-							Toggle dot = dots.transform.Find("Toggle" + i).GetComponent<Toggle>();
-							dot.group = dots;
-							dot.isOn = i == 0;
-						}
+							dots.Find("Toggle" + i).GetComponent<Toggle>().isOn = i == 0;
 					}
 				}
 		};
@@ -175,27 +172,18 @@ public static partial class Program
 			Transform content = display.Find("ScrollView/Viewport/Content");
 			display.Find("ScrollView").GetComponent<ScrollRect>().content = (RectTransform)content;
 			content.GetChild(Config.instance.GameConfig.MaxFriendCount / 5 - 1);
-			ToggleGroup dots = display.Find("CircleGroup").gameObject.AddComponent<ToggleGroup>();
+			display.Find("CircleGroup").gameObject.AddComponent<ToggleGroup>();
 			for (int i = 0; i < content.childCount; i++)
-			{
-				Toggle dot = display.Find("CircleGroup/Toggle" + i).GetComponent<Toggle>();
-				dot.group = dots;
-				dot.isOn = i == 0;
-			}
+				display.Find("CircleGroup/Toggle" + i).GetComponent<Toggle>().isOn = i == 0;
 		});
 
 		// 안코우 무덤과 무역선 결과의 경험치 선택: 무료, 2 배, 3 배 토글이 한 ToggleGroup 에, 첫째 (무료) 가 켜져 있다
-		// (the ankou tomb's and trade ship's result exp choice: its free, x2 and x3 toggles in one ToggleGroup, the first (free) on, as the choice starts at 0: AnkouTombUIControl.cs:132, :151-175, TradeShipUIControl.cs:124, :149-173, GameUI.6.cs:480-525)
+		// (the ankou tomb's and trade ship's result exp choice: its free, x2 and x3 toggles in one ToggleGroup (a Toggles container, named above), the first (free) on, as the choice starts at 0: AnkouTombUIControl.cs:132, :151-175, TradeShipUIControl.cs:124, :149-173, GameUI.6.cs:480-525)
 		EngineHost.RegisterAsset("DisplayTrainingWin", prefab =>
 		{
 			Transform toggles = ((GameObject)prefab).transform.Find("PopupBackground/ImageBackground/Toggles");
-			ToggleGroup group = toggles.gameObject.AddComponent<ToggleGroup>();
 			for (int i = 0; i < 3; i++)
-			{
-				Toggle toggle = toggles.Find("Toggle" + i).GetComponent<Toggle>();
-				toggle.group = group;
-				toggle.isOn = i == 0;
-			}
+				toggles.Find("Toggle" + i).GetComponent<Toggle>().isOn = i == 0;
 		});
 	}
 }
