@@ -57,19 +57,16 @@ public static partial class Program
 		EngineHost.RegisterAsset("PanelPopupChat", popup =>
 		{
 			((GameObject)popup).transform.Find("PopupBackground/InputChat").GetComponent<InputField>().characterLimit = 128;
-			Transform items = ((GameObject)popup).transform.Find("PopupBackground/DropDown/Items");	// :147; its toggles :322-353
-			ToggleGroup group = items.gameObject.AddComponent<ToggleGroup>();
-			foreach (string sItem in new[] { "Item1", "Item2", "Item3", "Item4", "Item5", "Item7" })
-				items.Find(sItem).GetComponent<Toggle>().group = group;
+			((GameObject)popup).transform.Find("PopupBackground/DropDown/Items").gameObject.AddComponent<ToggleGroup>();	// :147; its toggles :322-353
 		});
 
 		// VIP 창의 등급 목록: 열두 등급의 토글이 한 ToggleGroup 에 (the VIP popup's level list: its twelve level toggles in one ToggleGroup)
 		EngineHost.RegisterAsset("gui_vip", bundle =>
 		{
 			Transform list = ((AssetBundle)bundle).LoadAsset<GameObject>("Display0").transform.Find("ImageBottomLeft/Scroll View/Viewport/Content");
-			ToggleGroup group = list.gameObject.AddComponent<ToggleGroup>();
+			list.gameObject.AddComponent<ToggleGroup>();
 			for (int i = 0; i < 12; i++)
-				list.Find("Toggle" + i).GetComponent<Toggle>().group = group;
+				list.Find("Toggle" + i);
 		});
 
 		// 보상 창: 충전 이벤트 줄의 완료 표시, 연속 로그인 날마다의 받기 가능, 완료, 가림은 코드가 켤 때까지 숨어 있다
