@@ -272,7 +272,10 @@ public class AccountHero
         {
             if (nGearId == 0)
             {
-                MoveSpeed -= Config.instance.GearAttrList.Find(a => a.GearId == m_nVehicleId).MinValue;
+                if (m_nVehicleId != 0)
+                {
+                    MoveSpeed -= Config.instance.GearAttrList.Find(a => a.GearId == m_nVehicleId).MinValue;
+                }
             }
             else
             {
