@@ -35,8 +35,11 @@ public class AccountHeroGearInfoHandler: PhotonOperationHandler
             return;
         }
 
-        // Every other code, not just 0, falls through to deserialization, so a failing reply must
-        // still carry body data.
+        // Only code 0 falls through to deserialization; any other code returns without reading a body.
+        if (response.ReturnCode != 0)
+        {
+            return;
+        }
         AccountHeroGearInfoResponseBody body = Body.DeserializeRaw<AccountHeroGearInfoResponseBody>( (byte[])response.Parameters[ (byte)ParameterKey.CommandBodyData ] );
         _controller.ResponseAccountHeroGearInfo( body );
     }
