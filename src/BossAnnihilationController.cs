@@ -380,8 +380,12 @@ public class BossAnnihilationController : InGameController
                 if (changedInven.inventoryItemType == (int)InventoryItemType.Gear)
                 {
                     // Matches slots to the reward gear by id as a string. With no reward gear the
-                    // list is empty, Find returns null, and the CharacterId check below throws.
+                    // list is empty, Find returns null, and the slot is skipped.
                     HeroGear tempGear = newItemList.Find(a => a.AccountHeroGearId == changedInven.eq_accountHeroGearId.ToString());
+                    if (tempGear == null)
+                    {
+                        continue;
+                    }
                     InventorySlot inventorySlot = new InventorySlot { SlotNo = changedInven.slotNo, SlotItemType = (int)InventoryItemType.Gear, SlotItem = tempGear, Count = 1 };
                     Config.instance.SelectedPlayCharacter.InventoryList.Add(inventorySlot);
 
