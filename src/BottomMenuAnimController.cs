@@ -45,14 +45,17 @@ public class BottomMenuAnimController : MonoBehaviour
 
     private void OnEnable()
     {
-        // Counts the active items, but the animations use indices 0 to ActiveCount-1, so only the
-        // leading items move. All items are first reset to the base position.
+        // Counts the active items and places them first, in child order, because the animations
+        // use indices 0 to ActiveCount-1. All items are first reset to the base position.
         ActiveCount = 0;
+        int hiddenIndex = transform.childCount;
         for(int i = 0; i<transform.childCount;i++)
         {
-            Items[i].localPosition = BasePositions;
-            if (Items[i].gameObject.activeSelf == true)
-                ++ActiveCount;
+            Transform item = transform.GetChild(i).GetChild(0);
+            item.localPosition = BasePositions;
+            int slot = (item.gameObject.activeSelf == true) ? ActiveCount++ : --hiddenIndex;
+            Items[slot] = item;
+            ItemRects[slot] = item.GetComponent<RectTransform>();
         }
         StartCoroutine(StartCenterAnim(duration));
     }
