@@ -93,9 +93,9 @@ public class CCursedDockNpcControl : MonoBehaviour {
                     CursedDockController.Inst.SendCursedDockNpcMoveEvent(transform.position, transform.eulerAngles.y);
                     m_fmoveTime = Time.time;
                 }
-                // Exact Vector3 equality; the walk ends only when the agent's position matches its
-                // path end. A final position is sent before stopping.
-                if (m_nav.pathEndPosition == transform.position)
+                // The walk ends once the agent's remaining path is within its stopping distance.
+                // A final position is sent before stopping.
+                if (!m_nav.pathPending && m_nav.remainingDistance <= m_nav.stoppingDistance)
                 {
                     CursedDockController.Inst.SendCursedDockNpcMoveEvent(transform.position, transform.eulerAngles.y);
                     StopMove();
