@@ -1128,7 +1128,7 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
 			
 			standardId = -1;
 			if ( monsterSkill.Duration > 0 )
-				yield return new WaitForSeconds ((float)monsterSkill.HitCount / monsterSkill.Duration);
+				yield return new WaitForSeconds ((float)monsterSkill.Duration / monsterSkill.HitCount);
 			else
 				yield break;
 		}
