@@ -1086,7 +1086,7 @@ public class CPlayerObject : CObject, IAnimationEffectEventControl, IAnimationEv
     public void UserCompleteCollectSmoke()
     {
         IsCollecting = false;
-        PlayDurationEffect("Collector_cast02", transform);
+        PlayCompleteEffect("Collector_cast02");
     }
 
     #endregion
@@ -1721,7 +1721,7 @@ public class CPlayerObject : CObject, IAnimationEffectEventControl, IAnimationEv
             }
             else
             {
-                targetPosition = transform.forward * targetDistance;
+                targetPosition = transform.position + transform.forward * targetDistance;
                 time = targetDistance / CProjectileEffect.FixedSpeed;
 
                 if (bLoadingEffect)
