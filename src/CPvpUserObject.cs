@@ -115,6 +115,7 @@ public class CPvpUserObject : CPlayerObject
         if (heroSkill != null)
         {
             SkillId = heroSkill.HeroSkillId;
+            RandomHeroSkill = heroSkill;
             UseSkill(heroSkill);
         }
 
