@@ -49,19 +49,19 @@ public class CSkillState : StateMachineBehaviour
 		{
 			((CPvpUserObject)playerObj).Attack = true;
 
-			// The PvP path does not null-check the skill, so a SkillId missing from HeroSkillList
-			// throws on the send below.
+			// A SkillId missing from HeroSkillList is sent as is and takes the begin-skill branch,
+			// as on the other path.
 			HeroSkill skill = Config.instance.HeroSkillList.Find((a) => a.HeroSkillId == m_nSkillId);
 
 			Vector3 target = ((CPvpUserObject)playerObj).Target != null ? ((CPvpUserObject)playerObj).Target.position : ((CPvpUserObject)playerObj).transform.position;
 			
 			InGameController controller = (InGameController)inGame.Controller;
 
-			controller.SendPlayerBeginCastEvent(((CPvpUserObject)playerObj).AccountHeroData.AccountHeroId, skill.HeroSkillId, animator.transform.eulerAngles.y, animator.transform.position, target);
+			controller.SendPlayerBeginCastEvent(((CPvpUserObject)playerObj).AccountHeroData.AccountHeroId, m_nSkillId, animator.transform.eulerAngles.y, animator.transform.position, target);
 
 			// A SkillType other than 1 queues one SkillSequence per HitCount; type 1 sends a
 			// begin-skill event instead.
-			if(skill.SkillType != 1)
+			if(skill != null && skill.SkillType != 1)
 			{
 				for (int i = 0; i < skill.HitCount; i++)
 				{
@@ -70,7 +70,7 @@ public class CSkillState : StateMachineBehaviour
 			}
 			else
 			{
-				((InGameController)inGame.Controller).SendPlayerBeginSkillEvent(playerObj.AccountHeroData.AccountHeroId, skill.HeroSkillId);
+				((InGameController)inGame.Controller).SendPlayerBeginSkillEvent(playerObj.AccountHeroData.AccountHeroId, m_nSkillId);
 			}
 			
 			return;
@@ -128,8 +128,8 @@ public class CSkillState : StateMachineBehaviour
 
 			List<ClientCommon.ServerEventBody.SEBMonsterHitEventBody> hitBodyList = new List<ClientCommon.ServerEventBody.SEBMonsterHitEventBody>();
 
-			// Monster hits for this skill are applied but stay in SkillReceivedBodyList; only hero
-			// hits are removed below.
+			// Monster hits for this skill are applied and removed from SkillReceivedBodyList, as
+			// hero hits are below.
 			hitBodyList = playerObj.SkillReceivedBodyList.FindAll(a => a.hitResult.skillId == m_nSkillId);
 
 			if(hitBodyList.Count != 0)
@@ -137,6 +137,7 @@ public class CSkillState : StateMachineBehaviour
 				for(int i=0; i<hitBodyList.Count; i++)
 				{
 					InGameController.Inst.HandleMonsterSkillHitResult(hitBodyList[i]);
+					playerObj.SkillReceivedBodyList.Remove(hitBodyList[i]);
 				}
 			}
 
