@@ -447,14 +447,15 @@ public class CameraControl : MonoBehaviour
 	/// <param name="fFocusTime"> 포커스 유지시간. </param>
 	public void FocusAction(Transform trnfFocus, float fFocusTime)
 	{
-		m_actionState = CameraControl.ActionType.Idle;
+		if (m_actionState == CameraControl.ActionType.Damage)
+			m_actionState = CameraControl.ActionType.Idle;
 
 		if(m_actionState != ActionType.Idle)
 			return;
 
 		m_bChanged = true;
 
-		// This cancels any damage or focus sequence that is running, and their restore steps never
+		// This cancels any damage sequence that is running, and its restore step never
 		// run.
 		StopAllCoroutines();
 		StartCoroutine(FocusSequence(trnfFocus, fFocusTime));
