@@ -26,10 +26,10 @@ public class DailyActiveGetRewardHandler : PhotonOperationHandler
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("heroLevelGetReward::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        // Parameter 2 is deserialized before the return code is checked, so failure replies must
-        // still carry a byte array there.
-        CommandBody.DailyActiveGetRewardResponseBody responseBody =
-            ClientCommon.Body.DeserializeRaw<CommandBody.DailyActiveGetRewardResponseBody>((byte[])response.Parameters[2]);
+        // Parameter 2 is deserialized only when the return code is zero.
+        CommandBody.DailyActiveGetRewardResponseBody responseBody = null;
+        if (response.ReturnCode == 0)
+            responseBody = ClientCommon.Body.DeserializeRaw<CommandBody.DailyActiveGetRewardResponseBody>((byte[])response.Parameters[2]);
 
 		if(response.ReturnCode == 0)
 		{
