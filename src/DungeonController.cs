@@ -454,6 +454,10 @@ public class EnterDungeonHandler : PhotonOperationHandler {
                 }
                 else {
                     Config.instance.ResetDungeonCounts();
+
+                    for (int i = 0; i < Config.instance.ContinentList.Count && storyDungeon == null; i++) {
+                        storyDungeon = Config.instance.ContinentList[i].StoryDungeonList.Find(a => { return a.StoryDungeonId == Config.instance.SelectedPlayCharacter.StoryDungeonId; });
+                    }
                 }
 
                 dungeonController.ReceiveEnterPlayer(body.myAccountHero, null, body.monsters);
