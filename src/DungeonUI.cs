@@ -1831,7 +1831,7 @@ public class DungeonUI : MonoBehaviour
 
 	/// <summary>
 	/// Rebinds all listeners on each open. Turning on the first toggle fills the text for cost type
-	/// 0. This enables the popup's parent, not the popup itself.
+	/// 0. This enables the popup itself.
 	/// </summary>
 	public void OpenBuffPopup()
 	{
@@ -1868,7 +1868,7 @@ public class DungeonUI : MonoBehaviour
 			}
 		});
 
-		m_trnfBuffPopup.parent.gameObject.SetActive(true);
+		m_trnfBuffPopup.gameObject.SetActive(true);
 		trnfDisplay.Find("Image0/Toggle").GetComponent<Toggle>().isOn = true;
 
 		Button closeButton = trnfBackground.Find("ButtonClose").GetComponent<Button>();
@@ -1886,7 +1886,7 @@ public class DungeonUI : MonoBehaviour
 		trnfBackground.Find("ButtonApply").GetComponent<Button>().onClick.RemoveAllListeners();
 		trnfDisplay.Find("Image0/Toggle").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
 		trnfDisplay.Find("Image1/Toggle").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
-		m_trnfBuffPopup.parent.gameObject.SetActive(false);
+		m_trnfBuffPopup.gameObject.SetActive(false);
 	}
 
 	/// <summary>
