@@ -120,8 +120,8 @@ public class EXPDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonWaveCount,
         int nRewardLimitTime = 30;
         DateTime RewardEndTime = Config.instance.GameConfig.GetCurrentServerTime().AddSeconds(nRewardLimitTime);
 
-        // Entries whose item id is not in ItemList are dropped here, so lstReward can be shorter
-        // than pickEntries and its indices then stop matching.
+        // Entries whose item id is not in ItemList are kept as null here, so lstReward stays the
+        // same length as pickEntries and its indices keep matching.
         for (int i = 0; i < oExpDungeonClearInfo.pickEntries.Length; i++)
         {
             object mReward;
@@ -138,6 +138,10 @@ public class EXPDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonWaveCount,
             if (mReward != null)
             {
                 lstReward.Add(mReward);
+            }
+            else
+            {
+                lstReward.Add(null);
             }
         }
         ((InGame)InGameController.Inst.ControlledView).PlayBGM("BGM_A_DungeonClear", false);
@@ -262,8 +266,11 @@ public class EXPDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonWaveCount,
                 //골드, 아이템
                 Item item = Config.instance.ItemList.Find(a => a.ItemId == oExpDungeonClearInfo.pickEntries[i].itemId);
                 trnfItem.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + oExpDungeonClearInfo.pickEntries[i].itemId);
-                trnfItem.Find("Text").GetComponent<Text>().text = item.Name;
-                trnfItem.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + item.Grade.ToString("00"));
+                if (item != null)
+                {
+                    trnfItem.Find("Text").GetComponent<Text>().text = item.Name;
+                    trnfItem.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + item.Grade.ToString("00"));
+                }
                 m_dungeonUI.OffImageItemOption(trnfItem);
             }
 
