@@ -123,7 +123,7 @@ public class GUITween : MonoBehaviour
             ApplyTween(_time);
 
             _timeScale = ignoreTimeScale ? 1f : Time.timeScale;
-            _time += Time.timeScale * _invert * Time.deltaTime;
+            _time += _timeScale * _invert * Time.unscaledDeltaTime;
 
             // Time can pass the end by up to one frame's step. That overshoot frame is never
             // applied; the end-of-cycle handling below replaces it.
@@ -150,7 +150,8 @@ public class GUITween : MonoBehaviour
                             Destroy(gameObject);
 
                         // Update stops here. Only a later OnEnable starts the tween again.
-                        enabled = false;
+                        if (autoDisable == false)
+                            enabled = false;
 
                         break;
 

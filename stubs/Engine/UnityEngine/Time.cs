@@ -5,11 +5,13 @@ namespace UnityEngine
 	{
 		static float s_time;
 		static float s_deltaTime;
+		static float s_unscaledDeltaTime;
 		static float s_realtime;
 		static float s_levelLoadTime;
 
 		public static float time { get { return s_time; } }
 		public static float deltaTime { get { return s_deltaTime; } }
+		public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
 		public static float realtimeSinceStartup { get { return s_realtime; } }
 		public static float timeSinceLevelLoad { get { return s_time - s_levelLoadTime; } }
 		public static float timeScale { get; set; } = 1f;
@@ -25,6 +27,7 @@ namespace UnityEngine
 		{
 			float step = FrameStep;
 			s_deltaTime = step * timeScale;
+			s_unscaledDeltaTime = step;
 			s_time += s_deltaTime;
 			s_realtime += step;
 		}
@@ -35,6 +38,7 @@ namespace UnityEngine
 		{
 			s_time = 0f;
 			s_deltaTime = 0f;
+			s_unscaledDeltaTime = 0f;
 			s_realtime = 0f;
 			s_levelLoadTime = 0f;
 			timeScale = 1f;
