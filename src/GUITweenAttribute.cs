@@ -66,7 +66,7 @@ public class GUITweenAttribute
                 return TweenFunctions.EaseQuadIn(0, 1, percentage, duration);
 
             case EasingType.OutQuad:
-                return TweenFunctions.EaseQuadInOut(0, 1, percentage, duration);
+                return TweenFunctions.EaseQuadOut(0, 1, percentage, duration);
 
             case EasingType.InAndOutQuad:
                 return TweenFunctions.EaseQuadInOut(0, 1, percentage, duration);
