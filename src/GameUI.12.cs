@@ -683,7 +683,7 @@ public partial class GameUI : MonoBehaviour
         int nRequiredTime = 0;
         int nDia = 0;
         int nUnOwnDia = 0;
-        int nRequiredUnOwnDiaPer5Sec = 0;
+        float nRequiredUnOwnDiaPer5Sec = 0;
 
         //기존슬롯의 요구사항
         InventorySlotExtendRecipe now = Config.instance.InventorySlotExtendRecipeList.Find(a => a.SlotNo == Config.instance.SelectedPlayCharacter.InventorySlotCount);
@@ -706,7 +706,7 @@ public partial class GameUI : MonoBehaviour
         }
 
         //5초당다이아몬드갯수; 60초/100다이아 = 5초/X, X =5초/60초*100다이아
-        nRequiredUnOwnDiaPer5Sec = nRequiredTime / nUnOwnDia * 5;
+        nRequiredUnOwnDiaPer5Sec = nRequiredTime * 1.0f / nUnOwnDia * 5;
         int nRemainTime = nRequiredTime - nTime;
         if (nRemainTime > 0)
         {
@@ -783,7 +783,7 @@ public partial class GameUI : MonoBehaviour
         
         int nRequiredTime = 0;//이번슬롯열때필요시간
         int nDia = 0;//시간이모자란만큼 다이아
-        int nRequiredUnWherDiaPer5Sec = 0;
+        float nRequiredUnWherDiaPer5Sec = 0;
         int nUnWherDia = 0;//개인환전가능다이아 
         int nRemainTime = 0;//남은시간
 
@@ -806,7 +806,7 @@ public partial class GameUI : MonoBehaviour
         }
 
         //5초당다이아몬드갯수; 60초/100다이아 = 5초/X, X =5초/60초*100다이아
-        nRequiredUnWherDiaPer5Sec = nRequiredTime / nUnWherDia * 5;
+        nRequiredUnWherDiaPer5Sec = nRequiredTime * 1.0f / nUnWherDia * 5;
         nRemainTime = nRequiredTime - nLoginTime;
 
         if (nRemainTime > 0)
