@@ -451,7 +451,7 @@ public partial class GameUI : MonoBehaviour
         // admission, and the flag is cleared after any branch.
         if (m_bDirect)
         {
-            if (body.memberCount >= Config.instance.BossAnnihilation.MaxMemberCount)
+            if (body.memberCount >= Config.instance.Arena.MaxMemberCount)
             {
                 DisplayToastMessage(Config.instance.Dic["A10_TXT_034"], 0, ToastPosition.Center);
             }
