@@ -305,8 +305,12 @@ public partial class GameUI : MonoBehaviour
         OpenDungeonPopup(nDungeonIndex);
         m_popDungeonCtrl.SelectPartDungeon(nDungeonType);
         m_bForcedJoin = false;
-        StartCoroutine(ForcedJoinParty(nDungeonType, nInstanceId));
+        if (m_coForcedJoinParty != null)
+            StopCoroutine(m_coForcedJoinParty);
+        m_coForcedJoinParty = StartCoroutine(ForcedJoinParty(nDungeonType, nInstanceId));
     }
+
+    private Coroutine m_coForcedJoinParty;
 
     public void SetForcedJoinPartyDungeon(bool bSet)
     {
