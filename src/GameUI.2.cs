@@ -315,8 +315,8 @@ public partial class GameUI : MonoBehaviour
         m_menuActivationCtrl = GameObject.Find("PanelMenuActivation").GetComponent<MenuActivationControl>();
         m_menuActivationCtrl.OnMenuActivationComplete += new MenuActivationControl.MenuActivationCompleteDelegate(UpdateChapterOpen);
         m_menuActivationCtrl.OnUpdateSubQuest += new MenuActivationControl.UpdateSubQuestDelegate(UpdateSubQuest);
-        m_menuActivationCtrl.OnUpdateCanFlying += bCanFly => GameObject.Find("Canvas/PanelMenuBottom/Default/ButtonMenuFly").gameObject.SetActive(bCanFly);
-        m_menuActivationCtrl.OnUpdatePetRiding += bCanPetRide => GameObject.Find("Canvas/PanelMenuBottom/Default/ButtonMenuPetRide").gameObject.SetActive(bCanPetRide);
+        m_menuActivationCtrl.OnUpdateCanFlying += bCanFly => m_trnfPanelMenuBottom.Find("Default/ButtonMenuFly").gameObject.SetActive(bCanFly);
+        m_menuActivationCtrl.OnUpdatePetRiding += bCanPetRide => m_trnfPanelMenuBottom.Find("Default/ButtonMenuPetRide").gameObject.SetActive(bCanPetRide);
         m_menuActivationCtrl.PopupClearEvent += new MenuActivationControl.PopupClearDelegate(ClearPopup);
 
         m_trnfPanelMenuRightTop.Find("Grid/ButtonMenuSelect").gameObject.SetActive(true);
