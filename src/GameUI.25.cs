@@ -40,10 +40,11 @@ public partial class GameUI : MonoBehaviour
         m_trnfPanelMenuRightTop.Find("Grid/ButtonMenuSelect/ContentsNoticeMark").gameObject.SetActive(false);
 
         // When neither draw is free, the coroutine waits for whichever cooldown ends first, then
-        // shows the marks. It does not recompute which draw became free during the wait.
+        // shows the marks. The pet draw is free after the wait if its cooldown was the shorter one.
         if (!isItemPickFree && !isPetPickFree) // 아이템, 펫 둘다 무료가 아니면
         {
             yield return new WaitForSeconds(freeItemPickDuration < freePetPickDuration ? freeItemPickDuration : freePetPickDuration);
+            isPetPickFree = freePetPickDuration <= freeItemPickDuration;
         }
 
         _isShowingNotice[Convert.ToInt32(ContentsNotice.Pet)] = isPetPickFree;
@@ -55,12 +56,10 @@ public partial class GameUI : MonoBehaviour
 
     public IEnumerator NoticeEnchantGear()
     {
-        // The flag is cleared only once, at start. Inside the loop it is never set back to false,
-        // so after one success it stays true.
+        // The flag is cleared at start and again before each scan.
         m_bEnchantable = false;
         int nInventoryItemCount = 0;
-        // Gold is read once, before the loop. Later changes to gold are not seen by this
-        // coroutine.
+        // Gold is read before the loop and again before each scan.
         long nTotalGold = Config.instance.SelectedPlayCharacter.OwnGold + Config.instance.SelectedPlayCharacter.Gold;
         List<EquippedHeroGear> equippedGearList = Config.instance.SelectedPlayCharacter.EquippedHeroGearList;
         EquippedHeroGear equippedGear;
@@ -68,6 +67,8 @@ public partial class GameUI : MonoBehaviour
         // Runs for as long as the coroutine lives. It rescans all equipped gear every 10 seconds.
         while(true)
         {
+            m_bEnchantable = false;
+            nTotalGold = Config.instance.SelectedPlayCharacter.OwnGold + Config.instance.SelectedPlayCharacter.Gold;
             for (int i = 0; i < equippedGearList.Count; i++)
             {
                 equippedGear = equippedGearList[i];
