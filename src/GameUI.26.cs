@@ -828,10 +828,9 @@ public partial class GameUI : MonoBehaviour
 
     public void SendEssenceExchangeNextRound(int nContinentId)
     {
-        // Here ContinentList is indexed by position with nContinentId.
-        // SendEssenceExchangeRoundRewardReceive instead looks up by ContinentId, so the two agree
-        // only if the IDs match the list indices.
-        if (Config.instance.ContinentList[nContinentId].GetCurrentEssenceExchangeRound().RequiredGold
+        // ContinentList is looked up by ContinentId, the same way as in
+        // SendEssenceExchangeRoundRewardReceive.
+        if (Config.instance.ContinentList.Find(a => a.ContinentId == nContinentId).GetCurrentEssenceExchangeRound().RequiredGold
             <= Config.instance.SelectedPlayCharacter.TotalGold)
         {
             _controller.SendEssenceExchangeNextRound(nContinentId);
