@@ -84,10 +84,9 @@ public partial class GameUI : MonoBehaviour {
           SetDeadTipHighLevelItem(entry, FindEquippedHeroGear(2), FindCommonGear(402, tip.Value), 0);
         } else if (IsDeadTipHightLevelEntryEquippedGear(tip.Value, 3)) {
           bFound = true;
-          // The second slot of the pair only marks the entry as displayed. It does not call
-          // ShowDeadTipHighLevelTitle, so the title text and slot toggle are not refreshed on this
-          // path.
-          entry.IsDiaplayed = true;
+          // The second slot of the pair refreshes the title text and slot toggle the same way as
+          // the first slot.
+          ShowDeadTipHighLevelTitle(entry, tip.Value, true);
           SetDeadTipHighLevelItem(entry, FindEquippedHeroGear(3), FindCommonGear(402, tip.Value), 0);
         }
         break;
@@ -98,7 +97,7 @@ public partial class GameUI : MonoBehaviour {
           SetDeadTipHighLevelItem(entry, FindEquippedHeroGear(4), FindCommonGear(403, tip.Value), 0);
         } else if (IsDeadTipHightLevelEntryEquippedGear(tip.Value, 5)) {
           bFound = true;
-          entry.IsDiaplayed = true;
+          ShowDeadTipHighLevelTitle(entry, tip.Value, true);
           SetDeadTipHighLevelItem(entry, FindEquippedHeroGear(5), FindCommonGear(403, tip.Value), 0);
         }
         break;
@@ -123,15 +122,15 @@ public partial class GameUI : MonoBehaviour {
           SetDeadTipHighLevelItem(entry, FindEquippedHeroGear(8), FindCharacterGear(301, 1), tip.Value);
         } else if (IsDeadTipHightLevelEntryEquippedGearEnchant(tip.Value, 9)) {
           bFound = true;
-          entry.IsDiaplayed = true;
+          ShowDeadTipHighLevelTitle(entry, tip.Value, true);
           SetDeadTipHighLevelItem(entry, FindEquippedHeroGear(9), FindCharacterGear(302, 1), tip.Value);
         } else if (IsDeadTipHightLevelEntryEquippedGearEnchant(tip.Value, 10)) {
           bFound = true;
-          entry.IsDiaplayed = true;
+          ShowDeadTipHighLevelTitle(entry, tip.Value, true);
           SetDeadTipHighLevelItem(entry, FindEquippedHeroGear(10), FindCharacterGear(303, 1), tip.Value);
         } else if (IsDeadTipHightLevelEntryEquippedGearEnchant(tip.Value, 11)) {
           bFound = true;
-          entry.IsDiaplayed = true;
+          ShowDeadTipHighLevelTitle(entry, tip.Value, true);
           SetDeadTipHighLevelItem(entry, FindEquippedHeroGear(11), FindCharacterGear(304, 1), tip.Value);
         }
         break;
@@ -142,19 +141,19 @@ public partial class GameUI : MonoBehaviour {
           SetDeadTipHighLevelItem(entry, FindEquippedHeroGear(1), FindCommonGear(401, 1), tip.Value);
         } else if (IsDeadTipHightLevelEntryEquippedGearEnchant(tip.Value, 2)) {
           bFound = true;
-          entry.IsDiaplayed = true;
+          ShowDeadTipHighLevelTitle(entry, tip.Value, true);
           SetDeadTipHighLevelItem(entry, FindEquippedHeroGear(2), FindCommonGear(402, 1), tip.Value);
         } else if (IsDeadTipHightLevelEntryEquippedGearEnchant(tip.Value, 3)) {
           bFound = true;
-          entry.IsDiaplayed = true;
+          ShowDeadTipHighLevelTitle(entry, tip.Value, true);
           SetDeadTipHighLevelItem(entry, FindEquippedHeroGear(3), FindCommonGear(402, 1), tip.Value);
         } else if (IsDeadTipHightLevelEntryEquippedGearEnchant(tip.Value, 4)) {
           bFound = true;
-          entry.IsDiaplayed = true;
+          ShowDeadTipHighLevelTitle(entry, tip.Value, true);
           SetDeadTipHighLevelItem(entry, FindEquippedHeroGear(4), FindCommonGear(403, 1), tip.Value);
         } else if (IsDeadTipHightLevelEntryEquippedGearEnchant(tip.Value, 5)) {
           bFound = true;
-          entry.IsDiaplayed = true;
+          ShowDeadTipHighLevelTitle(entry, tip.Value, true);
           SetDeadTipHighLevelItem(entry, FindEquippedHeroGear(5), FindCommonGear(403, 1), tip.Value);
         }
         break;
