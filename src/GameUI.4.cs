@@ -250,7 +250,7 @@ public partial class GameUI : MonoBehaviour
         if (Config.instance.SelectedPlayCharacter.FullMoonBuff != null && Config.instance.SelectedPlayCharacter.FullMoonBuff.EndTime > Time.realtimeSinceStartup)
         {
             // The icon id is the full-moon buff id plus 20. For example, id 3 becomes icon 23;
-            // details are handled for icons 21-25.
+            // details are handled for icons 21-26.
             Toggle toggle = MakeBuffItem(trnfContent, Config.instance.SelectedPlayCharacter.FullMoonBuffId + 20, true);
             firstBuffToggle = firstBuffToggle ?? toggle;
             nBuffCount++;
@@ -452,7 +452,7 @@ public partial class GameUI : MonoBehaviour
                     listBuffs = Config.instance.Arena.ArenaWinnerBuffList;
                     break;
                 }
-            // All five full-moon variants show the same single current full-moon buff.
+            // All full-moon variants show the same single current full-moon buff.
             case 21:
             case 22:
             case 23:
@@ -467,6 +467,8 @@ public partial class GameUI : MonoBehaviour
                 }
             case 26:
                 {
+                    listBuffs = new List<BaseBuff>();
+                    listBuffs.Add(Config.instance.SelectedPlayCharacter.FullMoonBuff);
                     break;
                 }
             case (int)UI_ID.BUFF_GUILD_BATTLEFIELD:
