@@ -766,7 +766,7 @@ public partial class GameUI : MonoBehaviour
 
         if (bOpenRewardPopup)
         {
-            OpenQuestRewardPopup(name);
+            OpenQuestRewardPopup(npcName);
         }
     }
 
