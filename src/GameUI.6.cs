@@ -585,7 +585,7 @@ public partial class GameUI : MonoBehaviour
 	/// where CheckTrainingReward may have moved it.
 	/// </summary>
 	public void UpdateAnkouTombReceiveAdditionalReward(){
-		if (m_DungeonUI != null) {
+		if (m_DungeonUI != null && m_DungeonUI.transform.Find ("PanelResult") != null) {
 			Destroy (m_DungeonUI.transform.Find ("PanelResult").gameObject);
 			return;
 		}
@@ -618,7 +618,7 @@ public partial class GameUI : MonoBehaviour
 
 	public void UpdateTradeShipReceiveAdditionalReward(){
 		// 창닫기
-		if (m_DungeonUI != null) {
+		if (m_DungeonUI != null && m_DungeonUI.transform.Find ("PanelResult") != null) {
 			Destroy (m_DungeonUI.transform.Find ("PanelResult").gameObject);
 			return;
 		}
