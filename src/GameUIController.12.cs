@@ -127,12 +127,13 @@ public partial class GameUIController
 
                 if (response.changedInventorySlots[i].inventoryItemType == (byte)ClientCommon.InventoryItemType.Equipment)
                 {
-                    // Every gear in accountHeroGears is added for each equipment slot, and each
-                    // one takes this slot's SlotNo. One equipment slot paired with one gear adds
+                    // Each equipment slot takes the gear in accountHeroGears with the slot's account
+                    // gear id, and that gear takes this slot's SlotNo. One equipment slot adds
                     // exactly one inventory entry.
-                    for (int j = 0; j < response.accountHeroGears.Length; j++)
+                    PDAccountHeroGearEx accountHeroGear = Array.Find(response.accountHeroGears, a => a.id == response.changedInventorySlots[i].eq_accountHeroGearId);
+                    if (accountHeroGear != null)
                     {
-                        HeroGear newGear = MakeHeroGear(response.accountHeroGears[j]);
+                        HeroGear newGear = MakeHeroGear(accountHeroGear);
                         Config.instance.SelectedPlayCharacter.InventoryList.Add(new InventorySlot
                         {
                             SlotNo = response.changedInventorySlots[i].slotNo,
