@@ -264,8 +264,8 @@ public partial class GameUIController
                                                                  Config.instance.SelectedPlayCharacter.InventorySlotCount,
 																 accountHero.hp,
                                                                  accountHero.mp,
-                                                                 Config.instance.SelectedPlayCharacter.HpUpdateTime.ToString("yyyy-MM-dd hh:mm:ss"),
-                                                                 Config.instance.SelectedPlayCharacter.MpUpdateTime.ToString("yyyy-MM-dd hh:mm:ss"),
+                                                                 Config.instance.SelectedPlayCharacter.HpUpdateTime.ToString("yyyy-MM-dd HH:mm:ss"),
+                                                                 Config.instance.SelectedPlayCharacter.MpUpdateTime.ToString("yyyy-MM-dd HH:mm:ss"),
                                                                  accountHero.strength,
                                                                  accountHero.stamina,
                                                                  accountHero.agility,
@@ -491,10 +491,10 @@ public partial class GameUIController
 
 				// Gear not found in gearList is looked up in the existing inventory, which means
 				// it is being moved rather than gained. The toast is shown only for gear found in
-				// gearList. The inventory lookup casts every SlotItem to HeroGear.
+				// gearList. The inventory lookup skips slots whose SlotItem is not HeroGear.
 				if(heroGear == null)
 				{
-                   	heroGear = (HeroGear)Config.instance.SelectedPlayCharacter.InventoryList.Find(il => ((HeroGear)il.SlotItem).AccountHeroGearId == inventorySlot.eq_accountHeroGearId.ToString()).SlotItem;
+                   	heroGear = (HeroGear)Config.instance.SelectedPlayCharacter.InventoryList.Find(il => il.SlotItem is HeroGear && ((HeroGear)il.SlotItem).AccountHeroGearId == inventorySlot.eq_accountHeroGearId.ToString()).SlotItem;
 				}
 				else
 				{
