@@ -388,10 +388,14 @@ public partial class GameUIController
 					break;
 				case 2: // 일일 퀘스트
 					// A count equal to the configured round count means every daily round was
-					// finished, so the current round is set to null. This branch assumes
-					// DailyQuestOfLastDate already exists, or it throws.
+					// finished, so the current round is set to null. A missing
+					// DailyQuestOfLastDate is created first.
 					if (Config.instance.GameConfig.DailyQuestRoundCount == response.lastTaskEntries[i].count)
+					{
+						if (Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate == null)
+							Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate = new DailyQuest(0, false, 0, 0);
 						Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate.CurrentRound = null; // 일일 퀘스트 완료
+					}
 					else
 					{
 						if (Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate == null)
@@ -409,9 +413,13 @@ public partial class GameUIController
 					break;
 				case 5: // 레이드
 					// Same completion rule as the daily quest, using SuppressionQuestRoundCount.
-					// SuppressionQuestOfLastDate must already be set when the counts are equal.
+					// A missing SuppressionQuestOfLastDate is created first when the counts are equal.
 					if (Config.instance.GameConfig.SuppressionQuestRoundCount == response.lastTaskEntries[i].count)
+					{
+						if (Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate == null)
+							Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate = new SuppressionQuest(0, false);
 						Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate.CurrentRound = null; // 레이드 완료
+					}
 					else
 					{
 						if (Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate == null)
