@@ -86,8 +86,7 @@ public partial class GameUIController
     {
         List<MonsterBook> monsterBooks = new List<MonsterBook>();
 
-        // Only None and HeroItem slot types are applied. Other types still add a monster book
-        // entry.
+        // Only None and HeroItem slot types are applied.
         for (int i = 0; i < submitMonsterEssenceResponseBody.changedInventorySlots.Length; i++)
         {
             PDInventorySlot inventorySlot = submitMonsterEssenceResponseBody.changedInventorySlots[i];
@@ -128,8 +127,11 @@ public partial class GameUIController
                 }
             }
 
-            // The loop index also indexes submittedMonsterEssences, so that array must be at least
-            // as long as changedInventorySlots.
+        }
+
+        // One monster book entry is made for each submitted essence.
+        for (int i = 0; i < submitMonsterEssenceResponseBody.submittedMonsterEssences.Length; i++)
+        {
             monsterBooks.Add(new MonsterBook(submitMonsterEssenceResponseBody.submittedMonsterEssences[i].monsterCharacterId, submitMonsterEssenceResponseBody.submittedMonsterEssences[i].count));
         }
 
