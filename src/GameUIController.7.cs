@@ -274,6 +274,8 @@ public partial class GameUIController {
                 var newSlot = new InventorySlot() { SlotNo = product.addedPickWarehouseSlot.slotNo, SlotItemType = (int)Gear.GearEnum.GEAR, SlotItem = painting, Count = 1 };
                 Config.instance.SelectedPlayCharacter.PickProductList.Add(newSlot);
             }
+            else if (item2 != null)
+                item2.Count = product.addedPickWarehouseSlot.cm_count;
             else
                 Config.instance.SelectedPlayCharacter.PickProductList.Add(new InventorySlot() { SlotNo = product.addedPickWarehouseSlot.slotNo, SlotItemType = product.addedPickWarehouseSlot.pickWarehouseItemType, SlotItem = new HeroItem() { ItemId = product.addedPickWarehouseSlot.cm_itemId, Owned = product.addedPickWarehouseSlot.cm_owned }, Count = product.addedPickWarehouseSlot.cm_count });
             
@@ -318,7 +320,10 @@ public partial class GameUIController {
                 else
                 {
                     var item = Config.instance.SelectedPlayCharacter.PickProductList.Find(a => { return a.SlotNo == product.addedPickWarehouseSlots[i].slotNo; });
-                    Config.instance.SelectedPlayCharacter.PickProductList.Add(new InventorySlot() { SlotNo = product.addedPickWarehouseSlots[i].slotNo, SlotItemType = product.addedPickWarehouseSlots[i].pickWarehouseItemType, SlotItem = new HeroItem() { ItemId = product.addedPickWarehouseSlots[i].cm_itemId, Owned = product.addedPickWarehouseSlots[i].cm_owned }, Count = product.addedPickWarehouseSlots[i].cm_count });
+                    if (item != null)
+                        item.Count = product.addedPickWarehouseSlots[i].cm_count;
+                    else
+                        Config.instance.SelectedPlayCharacter.PickProductList.Add(new InventorySlot() { SlotNo = product.addedPickWarehouseSlots[i].slotNo, SlotItemType = product.addedPickWarehouseSlots[i].pickWarehouseItemType, SlotItem = new HeroItem() { ItemId = product.addedPickWarehouseSlots[i].cm_itemId, Owned = product.addedPickWarehouseSlots[i].cm_owned }, Count = product.addedPickWarehouseSlots[i].cm_count });
                 }
             }
 
