@@ -86,12 +86,14 @@ public partial class GameUIController
 						Config.instance.SelectedPlayCharacter.InventoryList.Add(inventorySlot);
 					}
 					break;
-				// This case adds a new entry without removing any entry already found for the slot
-				// number. After it runs, the list can hold two entries for the same slot.
+				// This case removes any entry already found for the slot number before adding the
+				// new one, so the slot number appears only once in the list.
 				case 2:	// Item (Neck Lace, Ring)
 					InventorySlot item = Config.instance.SelectedPlayCharacter.InventoryList.Find(delegate(InventorySlot slot){
 						return slot.SlotNo == changedSlot.slotNo;
 					});
+					if(item != null)
+						Config.instance.SelectedPlayCharacter.InventoryList.Remove(item);
 					
 					HeroItem newHeroItem = new HeroItem();
 					newHeroItem.ItemId = changedSlot.cm_itemId;
