@@ -210,7 +210,7 @@ public class GouthanMineController : InGameController
         {
             foreach (KeyValuePair<int, long> entry in CraterCollectingDic)
             {
-                if(m_lnDigMineral == entry.Value)
+                if(m_lnDigMineral == entry.Value && heroManager.ContainsKey(entry.Key))
                 {
                     heroManager[entry.Key].IsCollecting = false;
                 }
