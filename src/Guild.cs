@@ -47,7 +47,7 @@ public class Guild
     }
 
     /// <summary>
-    /// memberCount is accepted but not stored, so MemberCount stays 0 after this constructor.
+    /// Builds a guild with every field supplied by the caller.
     /// </summary>
     public Guild(string guildId, string name, int level, int masterId, string masterName, int memberCount, long battlePower, long gold, int water, int guildPoint, string notice, int guildMemberGrade)
     {
@@ -56,6 +56,7 @@ public class Guild
         Level = level;
         MasterId = masterId;
         MasterName = masterName;
+        MemberCount = memberCount;
         BattlePower = battlePower;
         Gold = gold;
         Water = water;
