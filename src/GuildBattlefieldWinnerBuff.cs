@@ -8,5 +8,7 @@ public class GuildBattlefieldWinnerBuff : BaseBuff
 
     public GuildBattlefieldWinnerBuff(int nAttrId, float fValue) : base(nAttrId, fValue, 0f)
     {
+        AttrId = nAttrId;
+        Value = fValue;
     }
 }
