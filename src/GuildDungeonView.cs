@@ -85,10 +85,10 @@ public class GuildDungeonController : InGameController {
             // otherwise divide by zero.
             if (this.BossMaxHp != 0) {
                 // Damage is shown as a whole-number percent of boss max hp, with the fraction
-                // dropped. For example, 12345 damage against 50000 max hp shows 24. The int
-                // multiplication by 100 overflows once the total damage exceeds about 21.4
-                // million.
-                int nDamagePercent = this.m_nTotalDamage * 100 / this.BossMaxHp;
+                // dropped. For example, 12345 damage against 50000 max hp shows 24. The
+                // multiplication by 100 is done in long so a large total damage does not
+                // overflow.
+                int nDamagePercent = (int)((long)this.m_nTotalDamage * 100 / this.BossMaxHp);
                 _view.gameUI.UpdateDungeonDamage(nDamagePercent);
             }
         }
@@ -158,7 +158,7 @@ public class GuildDungeonController : InGameController {
         // is known are counted once it is known.
         if (BossMaxHp == 0)
             return;
-        int nDamagePercent = this.m_nTotalDamage * 100 / BossMaxHp;
+        int nDamagePercent = (int)((long)this.m_nTotalDamage * 100 / BossMaxHp);
         _view.gameUI.UpdateDungeonDamage(nDamagePercent);
     }
     public override void ReceiveMonsterReflectionHitEvent(ClientCommon.ServerEventBody.SEBMonsterReflectionDamageHitEventBody body) {
@@ -167,7 +167,7 @@ public class GuildDungeonController : InGameController {
         Config.instance.SelectedPlayCharacter.GuildDungeonDamage = this.m_nTotalDamage;
         if (this.BossMaxHp == 0)
             return;
-        int nDamagePercent = this.m_nTotalDamage * 100 / this.BossMaxHp;
+        int nDamagePercent = (int)((long)this.m_nTotalDamage * 100 / this.BossMaxHp);
         _view.gameUI.UpdateDungeonDamage(nDamagePercent);
     }
     public override void ReceiveMonsterAbnormalStateHitEvent(ClientCommon.ServerEventBody.SEBMonsterAbnormalStateHitEventBody body) {
@@ -176,7 +176,7 @@ public class GuildDungeonController : InGameController {
         Config.instance.SelectedPlayCharacter.GuildDungeonDamage = this.m_nTotalDamage;
         if (BossMaxHp == 0)
             return;
-        int nDamagePercent = this.m_nTotalDamage * 100 / BossMaxHp;
+        int nDamagePercent = (int)((long)this.m_nTotalDamage * 100 / BossMaxHp);
         _view.gameUI.UpdateDungeonDamage(nDamagePercent);
     }
     /// <summary>
