@@ -731,11 +731,15 @@ public partial class InGameController : ViewController {
                             HandlePlayerHitResult( body);
                         }
                     }
+                    else if (HeroManager.ContainsKey(attacker.accountHeroId))
+                    {
+                        // This indexes HeroManager by the attacker's id, so it runs only when the
+                        // attacker is present in HeroManager.
+                        HeroManager[attacker.accountHeroId].SkillReceivedPlayerBodyList.Add(body);
+                    }
                     else
                     {
-                        // This indexes HeroManager by the attacker's id while the guard checked
-                        // the target's id, so the attacker must also be present in HeroManager.
-                        HeroManager[attacker.accountHeroId].SkillReceivedPlayerBodyList.Add(body);
+                        HandlePlayerHitResult(body);
                     }
                 }
             }
