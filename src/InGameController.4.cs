@@ -695,6 +695,7 @@ public partial class InGameController : ViewController
             if (HeroManager.ContainsKey(item.accountHeroId))
             {
                 HeroManager[item.accountHeroId].RemoveObject();
+                HeroManager.Remove(item.accountHeroId);
             }
         }
         foreach (var item in body.addedMonsters)
