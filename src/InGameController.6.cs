@@ -617,7 +617,7 @@ public partial class InGameController : ViewController
 		Config.instance.SelectedPlayCharacter.MyAccountHero.Update(accountHero);
 
 		// Inventory and warehouse slot counts and the HP/MP update times are kept from the current
-		// character, not from the packet. The times go through an "hh" (12-hour) format.
+		// character, not from the packet. The times go through an "HH" (24-hour) format.
 		Config.instance.SelectedPlayCharacter.Update(
 			accountHero.accountHeroId,
 			accountHero.heroId,
@@ -633,8 +633,8 @@ public partial class InGameController : ViewController
 			Config.instance.SelectedPlayCharacter.InventorySlotCount,
 			accountHero.hp,
 			accountHero.mp,
-			Config.instance.SelectedPlayCharacter.HpUpdateTime.ToString("yyyy-MM-dd hh:mm:ss"),
-			Config.instance.SelectedPlayCharacter.MpUpdateTime.ToString("yyyy-MM-dd hh:mm:ss"),
+			Config.instance.SelectedPlayCharacter.HpUpdateTime.ToString("yyyy-MM-dd HH:mm:ss"),
+			Config.instance.SelectedPlayCharacter.MpUpdateTime.ToString("yyyy-MM-dd HH:mm:ss"),
 			accountHero.strength,
 			accountHero.stamina,
 			accountHero.agility,
