@@ -283,7 +283,7 @@ public partial class InGameController : ViewController
         bool bWalkToPortal = false;
         float portalDistance = float.MaxValue;
         int portalId = 0;
-        if (portals != null)
+        if (portals != null && portals.Length > 0)
         {
             // 도달가능한 포탈이 있는지 체크합니다.
             for (int i = 0; i < portals.Length; ++i)
@@ -345,9 +345,14 @@ public partial class InGameController : ViewController
         }
 
         ResourceRequest loader = Resources.LoadAsync("Avatar/Player1" + accountHero.HeroId);
-        // The prefab loads across frames, and a duplicate check is not repeated after the wait, so
-        // HeroManager.Add can throw if the same hero was added meanwhile.
+        // The prefab loads across frames, so the duplicate check is repeated after the wait in
+        // case the same hero was added meanwhile.
         yield return loader;
+        if (HeroManager.ContainsKey(accountHero.AccountHeroId))
+        {
+            DicAccountAsyn.Remove(accountHero.AccountHeroId);
+            yield break;
+        }
 
 
         GameObject otherPlayer = Instantiate(loader.asset as GameObject, AdjustDestinationPoint(new Vector3(accountHero.Position.x, accountHero.Position.y, accountHero.Position.z), accountHero.IsFlying), Quaternion.Euler(0, accountHero.RotationY, 0)) as GameObject;
