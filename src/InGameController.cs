@@ -510,6 +510,7 @@ public partial class InGameController : ViewController
 
 		for (int i = 0; i < nAccountIds.Length; i++)
 		{
+			if(nAttackerId == nAccountIds[i]) continue;
             if (!this.heroManager.ContainsKey(nAccountIds[i]))
             {
                 continue;
@@ -527,7 +528,7 @@ public partial class InGameController : ViewController
 		float fyRatio = 0;
 
 		HeroSkill skill = null;
-		bool bCorpseFly = true;
+		bool bCorpseFly = nAttackNo != 0;
 		
 		if (nAttackNo != 0)
 		{
@@ -586,7 +587,7 @@ public partial class InGameController : ViewController
 						// For a non-anchor skill, each target faces the first listed monster, so
 						// targets are pushed away from that point.
 						if(!targetmonster.KnockBackImmune)		
-							Targetobj.transform.LookAt(MonsterManager[lnMonstersInstanceIds[0]].transform);
+							if (MonsterManager.ContainsKey(lnMonstersInstanceIds[0])) Targetobj.transform.LookAt(MonsterManager[lnMonstersInstanceIds[0]].transform);
 						
 						Vector3 push = Targetobj.transform.forward * -1f;
 						Vector3 pushNor = push.normalized * (float)skill.AbnormalState.Value1;
@@ -655,7 +656,7 @@ public partial class InGameController : ViewController
 				else
 				{
 					// For a non-anchor skill, heroes face the first listed account's hero.
-					AttackHero.transform.LookAt(heroManager[nAccountIds[0]].transform);
+					if (heroManager.ContainsKey(nAccountIds[0])) AttackHero.transform.LookAt(heroManager[nAccountIds[0]].transform);
 					Vector3 push = AttackHero.transform.forward * -1f;
 					Vector3 pushNor = push.normalized * (float)skill.AbnormalState.Value1;
 					fxRatio = pushNor.x;
