@@ -739,7 +739,7 @@ public partial class IntroController : ViewController
         // parses, and .DateTime keeps 03:04:05 without converting it to local or UTC. A string
         // that does not match throws FormatException.
         Config.instance.GameConfig.ServerTime = DateTimeOffset.ParseExact(m_sServerTime, "yyyy-MM-dd HH:mm:ss zzz",
-                null)
+                System.Globalization.CultureInfo.InvariantCulture)
             .DateTime;
 
         // Called after ServerTime is set, so the previous time is based on the new value.
