@@ -167,11 +167,11 @@ public class ItemObject : MonoBehaviour {
 		m_dropObject = null;
 		m_bInitialized = false;
 
-		// Gold pieces still in flight are returned to the pool. The list itself is not cleared
-		// here; SetDropObject replaces it.
+		// Gold pieces still in flight are returned to the pool, and the list is then cleared.
 		for (int i = 0; i < m_goldList.Count; i++) {
 			m_inGame.PushObjectInPool(GoldPartObjectKey, m_goldList [i].gameObject);
 		}
+		m_goldList.Clear();
 
 		m_inGame.PushObjectInPool(transform.name, gameObject);
 
