@@ -128,8 +128,7 @@ public class MainQuest
 	public List<MainQuestReward> MainQuestRewardList { get; set; }
 
 	/// <summary>
-	/// Not null-checked before it is raised, so a quest with no subscriber throws when its progress
-	/// changes.
+	/// Raised on progress only when a subscriber is attached.
 	/// </summary>
 	public event UpdateMainQuestDelegate UpdateMainQuest;
 	public delegate void UpdateMainQuestDelegate();
@@ -151,7 +150,7 @@ public class MainQuest
 			if (MonsterCount > MonsterKilledCount)
 			{
                 MonsterKilledCount++;
-                UpdateMainQuest();
+                if (UpdateMainQuest != null) UpdateMainQuest();
             }
 		}
 	}
@@ -180,7 +179,7 @@ public class MainQuest
 				{
 					HoldItemCount = nTotCnt;
 				}
-				UpdateMainQuest();
+				if (UpdateMainQuest != null) UpdateMainQuest();
 			}
 		}
 	}
