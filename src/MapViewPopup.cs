@@ -147,6 +147,12 @@ public class MapViewPopup : MonoBehaviour, IMapView, IPointerClickHandler
 		}
 		m_dicAirPortalIcons.Clear();
 
+		foreach(var partyMember in m_dicPartyMemverIcons)
+		{
+			Destroy(partyMember.Value.gameObject);
+		}
+		m_dicPartyMemverIcons.Clear();
+
 		m_bInitialized = false;
     }
 
