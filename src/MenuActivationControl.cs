@@ -156,6 +156,7 @@ public class MenuActivationControl : MonoBehaviour
 		List<AccountHeroSkill> skills = Config.instance.SelectedPlayCharacter.AccountHeroSkillList;
 		if (skills == null)
 			return;
+		bool levelHandled = m_nLastImpactHeroLevel >= newLvl;
 
 		// Only the first five hero skills are checked, so the list must hold at least five entries
 		// or this throws.
@@ -170,7 +171,7 @@ public class MenuActivationControl : MonoBehaviour
 			
 			// A skill is announced when its required level lies in (old, new].
 			// m_nLastImpactHeroLevel stops the same level-up being announced twice.
-			if (tempSkill.RequiredHeroLevel <= newLvl && tempSkill.RequiredHeroLevel > oldLvl && m_nLastImpactHeroLevel < newLvl)
+			if (tempSkill.RequiredHeroLevel <= newLvl && tempSkill.RequiredHeroLevel > oldLvl && !levelHandled)
 			{
 				// Skill notices fly toward the character button (icon 102) in the bottom menu
 				// (type 2).
@@ -178,7 +179,7 @@ public class MenuActivationControl : MonoBehaviour
 				// The skill ID is padded to two digits, so skill 5 loads "sk_05".
 				m_qMenuOpen.Enqueue (new MenuActivationQueueEntry (tempSkill.Name, Config.instance.Dic["A02_TXT_064"], Config.instance.LoadBundleAsset<Sprite> ("gui_skills", "sk_" + tempSkill.HeroSkillId.ToString ("0#")), rtrnfIcon));
 
-				m_nLastImpactHeroLevel = tempSkill.RequiredHeroLevel;
+				m_nLastImpactHeroLevel = newLvl;
 				OpenIconParent(2);
 			}
 		}
