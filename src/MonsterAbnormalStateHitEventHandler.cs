@@ -40,9 +40,9 @@ public class MonsterAbnormalStateHitEventHandler : PhotonEventHandler
             // An hp of zero or less counts as a kill, and only then is the killer logged.
             if (eventBody.hp <= 0)
             {
-                // The attacker is cast to a hero attacker, so a kill by any other attacker kind
-                // throws here before the controller is told.
-                Debug.Log("Monster Dead :: " + eventBody.monsterInstanceId + " Killer :: " + ((PDHeroAttacker)eventBody.attacker).accountHeroId);
+                // A hero attacker is logged by its hero id; any other attacker kind is logged as is.
+                PDHeroAttacker heroAttacker = eventBody.attacker as PDHeroAttacker;
+                Debug.Log("Monster Dead :: " + eventBody.monsterInstanceId + " Killer :: " + (heroAttacker != null ? (object)heroAttacker.accountHeroId : eventBody.attacker));
             }
 
             playController.ReceiveMonsterAbnormalStateHitEvent(eventBody);   
