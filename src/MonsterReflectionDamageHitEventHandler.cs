@@ -40,9 +40,10 @@ public class MonsterReflectionDamageHitEventHandler : PhotonEventHandler
             // An hp of zero or less counts as a kill, and only then is the killer logged.
             if (eventBody.hp <= 0)
             {
-                // The attacker is cast to a hero attacker, so a kill by any other attacker kind
-                // throws here and the controller is never told.
-                Debug.Log("Monster Dead :: " + eventBody.monsterInstanceId + " Killer :: " + ((PDHeroAttacker)eventBody.attacker).accountHeroId);
+                // The killer id is logged only when the attacker is a hero attacker; any other
+                // attacker kind, or none, logs no id.
+                PDHeroAttacker heroAttacker = eventBody.attacker as PDHeroAttacker;
+                Debug.Log("Monster Dead :: " + eventBody.monsterInstanceId + " Killer :: " + (heroAttacker != null ? heroAttacker.accountHeroId.ToString() : "none"));
             }
 
             playController.ReceiveMonsterReflectionHitEvent(eventBody);
