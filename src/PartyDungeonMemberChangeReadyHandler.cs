@@ -27,7 +27,7 @@ public class PartyDungeonMemberChangeReadyHandler : PhotonOperationHandler
 		
 		// As with banishing, nothing happens unless a body parameter is present and the code is
 		// OK.
-		if (response.Parameters[GameOperationParameterKey.Body] != null)
+		if (response.Parameters.ContainsKey(GameOperationParameterKey.Body) && response.Parameters[GameOperationParameterKey.Body] != null)
 		{
 			if (response.ReturnCode == (short) OperationReturnCode.OK)
 			{
