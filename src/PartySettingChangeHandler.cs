@@ -25,8 +25,8 @@ public class PartySettingChangeHandler : PhotonOperationHandler
 	{
 		Debug.Log("PartySettingChangeHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-		// The two known failures return early; every other code, including unknown ones, falls
-		// through to decoding as if successful.
+		// The two known failures are reported to the controller; any other failure returns before
+		// decoding.
 		if (response.ReturnCode == (short)OperationReturnCode.PartyBeingNotInMyParty)	//파티에 가입 되어있지 않습니다.
 		{
 			_controller.PartyException(2);
@@ -37,9 +37,12 @@ public class PartySettingChangeHandler : PhotonOperationHandler
 			_controller.PartyException(6);
 			return;
 		}
+		else if (response.ReturnCode != 0)
+		{
+			return;
+		}
 
-		// Any code that reaches this line must come with a body parameter, or the cast and decode
-		// fail.
+		// A successful reply carries a body parameter that is decoded here.
 		PartySettingsChangeResponseBody body = Body.DeserializeRaw<PartySettingsChangeResponseBody>((byte[])response.Parameters[GameOperationParameterKey.Body]);
 		_controller.ResponsePartySettingsChange(body);
 	}
