@@ -2590,7 +2590,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
         if (pType == ParentType.GOLD)
         {
-            rtransform.Find("Text").GetComponent<Text>().text = AddValueToExistRewardPrefab(type, (int)(value * 0.75f), ParentType.GOLD).ToString("n0");
+            rtransform.Find("Text").GetComponent<Text>().text = AddValueToExistRewardPrefab(type, value, ParentType.GOLD).ToString("n0");
         }
         else if (pType == ParentType.DIA)
         {
@@ -2720,7 +2720,7 @@ public class PopupAssignmentControl : MonoBehaviour
                 });
                 
                 // A row is shown when any of its three reward slots matches the filter value.
-                if ((select.RewardDiv1 == (int)nType) || (select.RewardDiv2 == (int)nType) || (select.RewardDiv3 == (int)nType))
+                if (select != null && ((select.RewardDiv1 == (int)nType) || (select.RewardDiv2 == (int)nType) || (select.RewardDiv3 == (int)nType)))
                 {
                     m_TodayAssParent.GetChild(i).gameObject.SetActive(true);
                 }
