@@ -315,6 +315,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 		{
 			case 1:
 			case 2:
+				nIntelligence = 0;
 				nTotalValue = Config.instance.SelectedPlayCharacter.StatPoint + Config.instance.SelectedPlayCharacter.StatStrength + Config.instance.SelectedPlayCharacter.StatAgility + Config.instance.SelectedPlayCharacter.StatStamina;
 				fTotalRcmdStat = defaultCharacter.StatStrength + defaultCharacter.StatAgility + defaultCharacter.StatHealth;
 				nStrength	= (int)(nTotalValue * (defaultCharacter.StatStrength/fTotalRcmdStat));
@@ -375,6 +376,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 				break;
 				
 			case 3:
+				nStrength = 0;
 				nTotalValue = Config.instance.SelectedPlayCharacter.StatPoint + Config.instance.SelectedPlayCharacter.StatAgility + Config.instance.SelectedPlayCharacter.StatStamina + Config.instance.SelectedPlayCharacter.StatIntelligence;
 				fTotalRcmdStat = defaultCharacter.StatIntelligence + defaultCharacter.StatAgility + defaultCharacter.StatHealth;
 				nIntelligence	= (int)(nTotalValue * (defaultCharacter.StatIntelligence/fTotalRcmdStat));
@@ -1639,6 +1641,11 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			
 				trnfContent.Find ("ImageSplit3").gameObject.SetActive (true);
 				trnfTextOptionPiercing.gameObject.SetActive(true);
+				// Rows shown for an earlier gear with more runes are hidden first.
+				for( int nIndex = 0; nIndex < trnfTextOptionPiercing.childCount; ++nIndex ) {
+					if( trnfTextOptionPiercing.GetChild(nIndex).name.StartsWith("TextP") )
+						trnfTextOptionPiercing.GetChild(nIndex).gameObject.SetActive(false);
+				}
 				for( int nIndex = 0; nIndex < listRune.Count; ++nIndex ) {
 					Transform trnfPierAttr = trnfTextOptionPiercing.Find("TextP" + nIndex);
 					trnfPierAttr.gameObject.SetActive(true);
