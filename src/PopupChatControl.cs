@@ -1371,12 +1371,19 @@ public class PopupChatControl : MonoBehaviour
                     m_trnfCircleGroup.GetChild(i).gameObject.SetActive(false);
                 }
 
+                int nMemberIndex = 0;
                 for (int i = 0; i < m_nPartyCardCount; i++)
                 {
-                    if (i < Config.instance.SelectedPlayCharacter.MyParty.MemberCount)
+                    if (nMemberIndex < Config.instance.SelectedPlayCharacter.MyParty.MemberCount && Config.instance.SelectedPlayCharacter.MyParty.PartyMemberList[nMemberIndex].AccountHeroId == Config.instance.SelectedPlayCharacter.CharacterAccountId)
                     {
-                        AssemblePartyMemberCard(trnfContent.GetChild(0).GetChild(i), Config.instance.SelectedPlayCharacter.MyParty.PartyMemberList[i]);
+                        nMemberIndex++;
+                    }
+
+                    if (nMemberIndex < Config.instance.SelectedPlayCharacter.MyParty.MemberCount)
+                    {
+                        AssemblePartyMemberCard(trnfContent.GetChild(0).GetChild(i), Config.instance.SelectedPlayCharacter.MyParty.PartyMemberList[nMemberIndex]);
                         trnfContent.GetChild(0).GetChild(i).gameObject.SetActive(true);
+                        nMemberIndex++;
                     }
                     else
                     {
@@ -1908,14 +1915,15 @@ public class PopupChatControl : MonoBehaviour
             case 0x02:
                 if (Config.instance.SelectedPlayCharacter.MyParty != null)
                 {
+                    m_nPartyCardCount = 0;
                     for (int i = 0; i < Config.instance.SelectedPlayCharacter.MyParty.MemberCount; i++)
                     {
                         if (Config.instance.SelectedPlayCharacter.MyParty.PartyMemberList[i].AccountHeroId != Config.instance.SelectedPlayCharacter.CharacterAccountId)
                         {
                             CreateNameCard(m_trnfPartyContent.GetChild(0));
+                            m_nPartyCardCount++;
                         }
                     }
-                    m_nPartyCardCount = Config.instance.SelectedPlayCharacter.MyParty.MemberCount;
                 }
                 else
                 {
@@ -2816,6 +2824,14 @@ public class PopupChatControl : MonoBehaviour
 
             trnfParent.Find("ImageSplit3").gameObject.SetActive(true);
             trnfSlot.gameObject.SetActive(true);
+            // Rows shown for an earlier gear with more runes are hidden first.
+            for (int i = 0; i < trnfSlot.childCount; i++)
+            {
+                if (trnfSlot.GetChild(i).name.StartsWith("TextP"))
+                {
+                    trnfSlot.GetChild(i).gameObject.SetActive(false);
+                }
+            }
             for (int i = 0; i < listRune.Count; i++)
             {
                 Transform trnfP = trnfSlot.Find("TextP" + i);
