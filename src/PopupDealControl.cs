@@ -1655,7 +1655,7 @@ public class PopupDealControl : MonoBehaviour
     private void OnDeal()
     {
         //Lock 확인
-        if (m_bIsMineLock == false && m_bIsTargetLock == false)
+        if (m_bIsMineLock == false || m_bIsTargetLock == false)
         {
             _gameUI.DisplayToastMessage(Config.instance.Dic["A22_TXT_016"], 0, ToastPosition.Center);
         }
@@ -2332,7 +2332,7 @@ public class PopupDealControl : MonoBehaviour
         {
             MakeTextOptRare(trnfOptRare, 30, heroGear.OptMagicalDefenseAmp);
         }
-        if (trnfOptRare.childCount < 3)
+        if (trnfOptRare.childCount < 2)
         {
             trnfOptRare.Find("TextNo").gameObject.SetActive(true);
         }
@@ -2397,6 +2397,14 @@ public class PopupDealControl : MonoBehaviour
             trnfContents.Find("ImageSplit3").gameObject.SetActive(true);
             trnfOptPiercing.gameObject.SetActive(true);
 
+            // Rows shown for an earlier gear with more runes are hidden first.
+            for (int i = 0; i < trnfOptPiercing.childCount; ++i)
+            {
+                if (trnfOptPiercing.GetChild(i).name.StartsWith("TextP"))
+                {
+                    trnfOptPiercing.GetChild(i).gameObject.SetActive(false);
+                }
+            }
             // 랜덤 루비 기능 추가
             for (int i = 0; i < listRune.Count; ++i)
             {
@@ -2579,7 +2587,7 @@ public class PopupDealControl : MonoBehaviour
         var btnMinus = trnfInfoGear.Find("SellDiv/TextCount/Stepper/ButtonMinus").GetComponent<Button>();
         btnMinus.onClick.RemoveAllListeners();
         trnfInfoGear.Find("SellDiv/TextCount/Stepper/Text").GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-        trnfInfoGear.Find("SellDiv/TextCount/Stepper/Text").GetComponent<Text>().text = nCount.ToString();
+        trnfInfoGear.Find("SellDiv/TextCount/Stepper/Text").GetComponent<Text>().text = m_nItemCount.ToString();
     }
 
     private void OnPutItemInventory()
