@@ -838,6 +838,15 @@ public class PopupDetailControl : MonoBehaviour
             trnfContent.Find("ImageSplit3").gameObject.SetActive(true);
             trnfTextOptionPiercing.gameObject.SetActive(true);
 
+            // Rows shown for an earlier gear with more runes are hidden first.
+            for (int i = 0; i < trnfTextOptionPiercing.childCount; i++)
+            {
+                if (trnfTextOptionPiercing.GetChild(i).name.StartsWith("TextP"))
+                {
+                    trnfTextOptionPiercing.GetChild(i).gameObject.SetActive(false);
+                }
+            }
+
             // There is one row, TextP followed by the index, for each rune the gear type supports.
             // The prefab must have at least that many rows.
             for (int i = 0; i < listRune.Count; i++)
@@ -914,11 +923,20 @@ public class PopupDetailControl : MonoBehaviour
         // GetIsBlessed uses.
         if (GetIsBlessed(heroGear))
         {
+            bool bFirstBless = true;
             foreach (var result in AttributeOptionList)
             {
                 if (result.Value > 0)
                 {
-                    AssembleInfoOpt(trnfContent.Find("TextOptionBless/TextBless"), (int)result.Key, result.Value);
+                    if (bFirstBless)
+                    {
+                        AssembleInfoOpt(trnfContent.Find("TextOptionBless/TextBless"), (int)result.Key, result.Value);
+                        bFirstBless = false;
+                    }
+                    else
+                    {
+                        CreateInfoOpt(trnfContent.Find("TextOptionBless"), (int)result.Key, result.Value);
+                    }
                 }
             }
             trnfContent.Find("TextOptionBless").gameObject.SetActive(true);
@@ -968,6 +986,14 @@ public class PopupDetailControl : MonoBehaviour
                 continue;
             }
             Destroy(trnfContent.GetChild(i).gameObject);
+        }
+        trnfContent = trnf.Find("ImageEquipmentOptions/Scroll View/Viewport/Content/TextOptionBless");
+        for (int i = 0; i < trnfContent.childCount; i++)
+        {
+            if (trnfContent.GetChild(i).name.StartsWith("TextOpt"))
+            {
+                Destroy(trnfContent.GetChild(i).gameObject);
+            }
         }
 
         // ScrollRect
