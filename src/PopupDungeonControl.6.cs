@@ -33,7 +33,9 @@ public partial class PopupDungeonControl : MonoBehaviour {
         }
         else
         {
-            Transform card = m_ParentStoryDungeon.Find("Grid" + m_nStoryDungeonId % 5 / 5 + "/Card" + m_nStoryDungeonId);
+            Transform card = null;
+            for (int i = 0; i < m_ParentStoryDungeon.childCount && card == null; i++)
+                card = m_ParentStoryDungeon.Find("Grid" + i + "/Card" + m_nStoryDungeonId);
 
             // With no entries left, the card in the list gets its panel and clear overlays, and
             // the count turns red.
