@@ -653,9 +653,9 @@ public partial class PopupDungeonControl : MonoBehaviour
         m_ParentStoryContinent.Find("Grid" + ((continentId - 1) / 5).ToString() + "/Cont" + continentId).GetComponent<Toggle>().isOn = true;
         RectTransform rt = m_ParentStoryContinent.GetComponent<RectTransform>();
         // Shifts the continent strip 1440 units per five continents using integer division, so
-        // continent 7 gives -1440 * 6 / 5 = -1728. The multiply happens before the divide, so the
-        // offset is not a whole multiple of 1440 per page.
-        rt.anchoredPosition = new Vector2(-1440 * (continentId - 1) / 5, 0f);
+        // continent 7 gives -1440 * (6 / 5) = -1440. The divide happens before the multiply, so the
+        // offset is a whole multiple of 1440 per page.
+        rt.anchoredPosition = new Vector2(-1440 * ((continentId - 1) / 5), 0f);
         // The succeeded id is consumed here, so the jump to its continent happens once; a later
         // call returns at the zero check.
         Config.instance.SelectedPlayCharacter.SucceededStoryDungeonId = 0;
