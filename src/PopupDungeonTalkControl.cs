@@ -118,7 +118,6 @@ public class PopupDungeonTalkControl : MonoBehaviour
 			m_queueScripts.Enqueue(scripts[i]);
 		}
 		OnNextScript();
-		StartCoroutine(TextOutputAWard());
 	}
 
 	public void OnNextScript()
