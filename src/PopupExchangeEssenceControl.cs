@@ -75,8 +75,8 @@ public class PopupExchangeEssenceControl : MonoBehaviour
         }
         else 
         {
-            // Detail labels, listeners and the send-button mode are set only on first creation. On
-            // later visits, UpdateDetail and OpenDetailed refresh the contents.
+            // Detail labels and listeners are set only on first creation. The send-button mode and
+            // round label are set on every visit, and OpenDetailed refreshes the rest.
             if (m_trnfDisplayExchangeEssenceDetail == null)
             {
                 InstantiateDisplay(DISPLAYTYPE.MONSTER);
@@ -85,37 +85,6 @@ public class PopupExchangeEssenceControl : MonoBehaviour
                 m_trnfRewardList = m_trnfDisplayExchangeEssenceDetail.Find("Display0/List");
                 m_trnfMonsterList = m_trnfDisplayExchangeEssenceDetail.Find("Display1/Scroll View/List");
                 Transform trnEssenceExchange = m_trnfDisplayExchangeEssenceDetail.Find("Display0/Exp");
-                // Once the round reward is received, the same button becomes "next round" and goes
-                // through a confirm popup. Before that, it claims the reward directly.
-                if (m_CurrentRound.Received)
-                {
-                    m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend/Text").GetComponent<Text>().text = String.Format(Config.instance.Dic["A19_BTN_016"]);
-                    m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend").GetComponent<Button>().onClick.RemoveAllListeners();
-                    m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend").GetComponent<Button>().onClick.AddListener(delegate ()
-                    {
-                        OpenPopupConfirm(CONFIRMPOPUP.NEXT_ROUND);
-                    });
-
-                    // After round 5's reward is received, the next-round button is hidden, so no
-                    // advance is offered from that round.
-                    if(m_CurrentRound.Round == 5)
-                    {
-                        m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend").gameObject.SetActive(false);
-                    }
-                    else
-                    {
-                        m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend").gameObject.SetActive(true);
-                    }
-                }
-                else
-                {
-                    m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend/Text").GetComponent<Text>().text = String.Format(Config.instance.Dic["A19_BTN_015"]);
-                    m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend").GetComponent<Button>().onClick.RemoveAllListeners();
-                    m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend").GetComponent<Button>().onClick.AddListener(delegate ()
-                    {
-                        OpenPopupConfirm(CONFIRMPOPUP.NONE);
-                    });
-                }
             }
             else
             {
@@ -124,6 +93,39 @@ public class PopupExchangeEssenceControl : MonoBehaviour
                     m_trnfDisplayExchangeEssence.gameObject.SetActive(false);
                 }
                 m_trnfDisplayExchangeEssenceDetail.gameObject.SetActive(true);
+                m_trnfDisplayExchangeEssenceDetail.Find("Display0/Image/Text").GetComponent<Text>().text = String.Format(Config.instance.Dic["A19_TXT_049"], m_CurrentRound.Round);
+            }
+            // Once the round reward is received, the same button becomes "next round" and goes
+            // through a confirm popup. Before that, it claims the reward directly.
+            if (m_CurrentRound.Received)
+            {
+                m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend/Text").GetComponent<Text>().text = String.Format(Config.instance.Dic["A19_BTN_016"]);
+                m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend").GetComponent<Button>().onClick.RemoveAllListeners();
+                m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend").GetComponent<Button>().onClick.AddListener(delegate ()
+                {
+                    OpenPopupConfirm(CONFIRMPOPUP.NEXT_ROUND);
+                });
+
+                // After round 5's reward is received, the next-round button is hidden, so no
+                // advance is offered from that round.
+                if(m_CurrentRound.Round == 5)
+                {
+                    m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend").gameObject.SetActive(false);
+                }
+                else
+                {
+                    m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend").gameObject.SetActive(true);
+                }
+            }
+            else
+            {
+                m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend").gameObject.SetActive(true);
+                m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend/Text").GetComponent<Text>().text = String.Format(Config.instance.Dic["A19_BTN_015"]);
+                m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend").GetComponent<Button>().onClick.RemoveAllListeners();
+                m_trnfDisplayExchangeEssenceDetail.Find("Display0/ButtonSend").GetComponent<Button>().onClick.AddListener(delegate ()
+                {
+                    OpenPopupConfirm(CONFIRMPOPUP.NONE);
+                });
             }
         }
     }
