@@ -489,6 +489,11 @@ public partial class PopupExchangeShopControl : MonoBehaviour
             transformResult.Find("ImageSplit3").gameObject.SetActive(true);
             piercing.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_401"];
             List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll(delegate (GearTypeRune a) { return a.GearType == heroGear.GearType; });
+            foreach (Transform runeRow in piercing)
+            {
+                if (runeRow.name.StartsWith("TextP"))
+                    runeRow.gameObject.SetActive(false);
+            }
             transformResult.Find("ImageSplit3").gameObject.SetActive(true);
             piercing.gameObject.SetActive(true);
             // Each rune the gear type allows gets a row TextP{i}. A rune the gear already has
