@@ -42,6 +42,9 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 
     // 아이템 팝업 창 Open, Close
     
+    // Price icon from the prefab, kept before the gold popup replaces it.
+    private Sprite m_spriteSellPriceIcon = null;
+
     private void OpenItemPopup(Item item, int nCount)
     {
         // The info popup is built lazily, and its static strings are set only once, right after it
@@ -99,6 +102,8 @@ public partial class PopupExchangeShopControl : MonoBehaviour
         // This pattern always prints at least one digit and groups thousands: 0 gives "0", 1234567
         // gives "1,234,567".
         trnf.Find("TextSellPrice/Text").GetComponent<Text>().text = item.SellingPrice.ToString("#,###,##0");
+        if (m_spriteSellPriceIcon != null)
+            trnf.Find("TextSellPrice/Text/Image").GetComponent<Image>().sprite = m_spriteSellPriceIcon;
 
         trnf = trnfRoot.Find("QuantitySection");
         trnf.Find("TextQuantity/Text").GetComponent<Text>().text = nCount.ToString();
@@ -147,8 +152,9 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 
         trnf = trnfRoot.Find("PriceSection");
         trnf.Find("TextSellPrice/Text").GetComponent<Text>().text = lPrice.ToString("#,###,##0");
-        // The price icon is replaced here but never restored in OpenItemPopup, so it stays changed
-        // on later item popups.
+        // The price icon is replaced here and restored in OpenItemPopup from the kept prefab sprite.
+        if (m_spriteSellPriceIcon == null)
+            m_spriteSellPriceIcon = trnf.Find("TextSellPrice/Text/Image").GetComponent<Image>().sprite;
         trnf.Find("TextSellPrice/Text/Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_exchangeshop", "ico_dia_01");
 
         trnf = trnfRoot.Find("QuantitySection");
