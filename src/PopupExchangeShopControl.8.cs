@@ -25,6 +25,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
         tr.Find("TextTitle").GetComponent<Text>().text = Config.instance.Dic["A24_TXT_016"];
 
         tr = tr.Find("ItemSection");
+        tr.Find("Item/TextLevel").gameObject.SetActive(false);
         switch (m_productType)
         {
             // Undefined is handled as gear, so for both cases the item must be a HeroGear or the
@@ -47,6 +48,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                     tr.Find("Item/ImageDim").gameObject.SetActive(false);
                     tr.Find("Item/ImageIdentified").gameObject.SetActive(false);
                     SetTierTextColor(tr.Find("Item/TextCount"), ItemInfo.Tier);
+                    tr.Find("Item/TextCount").gameObject.SetActive(true);
                     tr.Find("Item/ImageLockFrame").gameObject.SetActive(!ItemInfo.GetGearEquipable());
                 }
                 else
@@ -72,7 +74,8 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                     tr.Find("Item/ImageEffect").gameObject.SetActive(false);
                 }
 
-                tr.Find("TextName").GetComponent<Text>().text = ItemInfo.ItemName;
+                if (ItemInfo.Identified)
+                    tr.Find("TextName").GetComponent<Text>().text = ItemInfo.ItemName;
                 // The job label stays white when the gear is bound to no character (CharacterId 0)
                 // or to the selected one. It is grayed only when another character owns it.
                 if (ItemInfo.CharacterId == 0)
