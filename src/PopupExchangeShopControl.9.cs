@@ -52,6 +52,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                         PopupBackground.Find("ItemSection/Item/ImageLockFrame").gameObject.SetActive(false == GetGearEquipable(marketProduct.eq_GearId, marketProduct.equipRequirementIgnored));
 
                         SetTierTextColor(PopupBackground.Find("ItemSection/Item/TextCount"), Config.instance.GearList.Find(gear => gear.GearId == marketProduct.eq_GearId).Tier);
+                        PopupBackground.Find("ItemSection/Item/TextCount").gameObject.SetActive(true);
                     }
                     else
                     {
@@ -67,9 +68,8 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                         PopupBackground.Find("ItemSection/TextName").GetComponent<Text>().color = GetColor32FromGrade(1);
                         PopupBackground.Find("ItemSection/TextName").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_273"], Config.instance.GearList.Find(gear => gear.GearId == marketProduct.eq_GearId).Name);
 
-                        // TextCount is hidden only in the unidentified branch; the identified
-                        // branch recolours it by tier but never reactivates it, so it keeps
-                        // whatever visibility an earlier open left.
+                        // TextCount is hidden in the unidentified branch; the identified
+                        // branch recolours it by tier and reactivates it.
                         PopupBackground.Find("ItemSection/Item/TextCount").gameObject.SetActive(false);
                     }
 
@@ -123,6 +123,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                     PopupBackground.Find("ItemSection/Item/ImageIdentified").gameObject.SetActive(false);
                     PopupBackground.Find("ItemSection/Item/ImageDim").gameObject.SetActive(false);
                     PopupBackground.Find("ItemSection/Item/ImageLockFrame").gameObject.SetActive(false);
+                    PopupBackground.Find("ItemSection/Item/TextLevel").gameObject.SetActive(false);
 
                     PopupBackground.Find("ItemSection/TextName").GetComponent<Text>().color = GetColor32FromGrade(1);
                     PopupBackground.Find("ItemSection/TextName").GetComponent<Text>().text = item.Name;
@@ -460,6 +461,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 
         // lUnownGold is shown exactly as passed, with thousands separators.
         PopupBackground.Find("QuantitySection/TextValue").GetComponent<Text>().text = lUnownGold.ToString("#,###,##0");
+        PopupBackground.Find("QuantitySection/TextValue").GetComponent<Button>().onClick.RemoveAllListeners();
         PopupBackground.Find("QuantitySection/ButtonMax").gameObject.SetActive(false);
         SoundClear(PopupBackground.Find("QuantitySection/TextValue"));
 
