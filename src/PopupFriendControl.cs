@@ -716,6 +716,8 @@ public class PopupFriendControl : MonoBehaviour {
 		}
 
 		if (nMaxCardCount > m_nNameCardCount) {
+			// The menu is no card: it leaves the page before cards are added after it.
+			m_trnfFriendMenu.SetParent(m_trnfBg);
 			// Example: with 7 cards and a largest list of 9, cards 7 and 8 are created and the
 			// count becomes 9.
 			for (int i = 0; i < nMaxCardCount - m_nNameCardCount; i++) {
@@ -1080,10 +1082,15 @@ public class PopupFriendControl : MonoBehaviour {
 	private void CreateRecommendFriendList(Transform trnfParent) {
 		
 		// Rows left from an earlier open are reused for the first entries. Only rows beyond them
-		// are created, so a shorter new list leaves the extra old rows still showing their old
-		// data.
+		// are created, and old rows past a shorter new list are hidden.
 		for (int i = 0; i < m_nRecommendFriendSlotCount; i++) {
 			int tmpIndex = i;
+			if (i >= m_recommendFriendList.Count) {
+				trnfParent.GetChild(i).Find("Toggle").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
+				trnfParent.GetChild(i).gameObject.SetActive(false);
+				continue;
+			}
+			trnfParent.GetChild(i).gameObject.SetActive(true);
 			AssembleRecommendFriend(trnfParent.GetChild(i), i);
 			trnfParent.GetChild(i).Find("Toggle").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
 			// tmpIndex captures the loop value for each row, so the listener reads this row's
@@ -1120,7 +1127,7 @@ public class PopupFriendControl : MonoBehaviour {
 
 		}
 		// The slot count only grows, and it matches the number of rows under the content.
-		m_nRecommendFriendSlotCount = m_recommendFriendList.Count;
+		m_nRecommendFriendSlotCount = Math.Max(m_nRecommendFriendSlotCount, m_recommendFriendList.Count);
 	}
 
 	private void AssembleRecommendFriend(Transform trnf, int nIndex) {
