@@ -132,8 +132,13 @@ public partial class PopupGachaShopControl : MonoBehaviour
 			.gameObject
 			.SetActive(heroItem.Item.Grade == 4);
 
-		// The info listener on ImageEquipment is added without removing earlier ones, so each draw
-		// adds one more handler to that button.
+		// Earlier info listeners on ImageEquipment are cleared first, so only the current result
+		// opens its info.
+		_panelItemBox
+			.Find("ImageItem/Item/ImageEquipment")
+			.GetComponent<Button>()
+			.onClick
+			.RemoveAllListeners();
 		_panelItemBox
 			.Find("ImageItem/Item/ImageEquipment")
 			.GetComponent<Button>()
@@ -313,6 +318,12 @@ public partial class PopupGachaShopControl : MonoBehaviour
 				.Find("ImageItem/Item/ImageEquipment")
 				.GetComponent<Button>()
 				.onClick
+				.RemoveAllListeners();
+
+			_panelItemBox
+				.Find("ImageItem/Item/ImageEquipment")
+				.GetComponent<Button>()
+				.onClick
 				.AddListener(() =>
 				{
 					OpenGachaHeroGearInfo(gear);
@@ -362,6 +373,12 @@ public partial class PopupGachaShopControl : MonoBehaviour
 				.Find("ImageItem/Effect")
 				.gameObject
 				.SetActive(false);
+
+			_panelItemBox
+				.Find("ImageItem/Item/ImageEquipment")
+				.GetComponent<Button>()
+				.onClick
+				.RemoveAllListeners();
 
 			_panelItemBox
 				.Find("ImageItem/Item/ImageEquipment")
