@@ -501,10 +501,10 @@ public partial class PopupGachaShopControl : MonoBehaviour {
         if (heroGear.OptAllStat > 0) MakeTextOptRare(transform4, 28, heroGear.OptAllStat, "FFFFFF", "FFFFFF");
         if (heroGear.OptPhysicalDefenseAmp > 0) MakeTextOptRare(transform4, 29, heroGear.OptPhysicalDefenseAmp, "FFFFFF", "FFFFFF");
         if (heroGear.OptMagicalDefenseAmp > 0) MakeTextOptRare(transform4, 30, heroGear.OptMagicalDefenseAmp, "FFFFFF", "FFFFFF");
-        // One or two children means nothing was added beyond the kept rows, so the "none" row is
-        // shown. This relies on the reset above leaving exactly one child, plus the shown TextNo,
+        // A single child means nothing was added beyond the kept row, so the "none" row is
+        // shown. This relies on the reset above leaving exactly one child, the TextNo row,
         // under the rare options header.
-        if (transform4.childCount < 3) transform4.Find("TextNo").gameObject.SetActive(true);
+        if (transform4.childCount < 2) transform4.Find("TextNo").gameObject.SetActive(true);
 
         Transform transform5 = this._panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentOptions/Scroll View/Viewport/Content");
         Transform transform6 = transform5.Find("TextOptionAttr");
@@ -572,9 +572,16 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             // The same activation is repeated from just above, so it has no further effect.
             transform5.Find("ImageSplit3").gameObject.SetActive(true);
             transform8.gameObject.SetActive(true);
+            // Rows shown for an earlier gear with more runes are hidden first.
+            for (int j = 0; j < transform8.childCount; j++)
+            {
+                if (transform8.GetChild(j).name.StartsWith("TextP"))
+                {
+                    transform8.GetChild(j).gameObject.SetActive(false);
+                }
+            }
             // One row per rune defined for this gear type, using rows TextP0, TextP1 and so on.
-            // The prefab needs at least as many rows as the largest rune list. Rows beyond the
-            // list count are never hidden, so they keep whatever a previous call left in them.
+            // The prefab needs at least as many rows as the largest rune list.
             for (int j = 0; j < listRune.Count; j++)
             {
                 Transform transform12 = transform8.Find("TextP" + j);
