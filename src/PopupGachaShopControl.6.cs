@@ -196,11 +196,11 @@ public partial class PopupGachaShopControl : MonoBehaviour {
 	/// so options must be at least as long as attributes.
 	/// </summary>
 	private void InitPetOptions(Attribute[] attributes, float[] options, Transform parent){
-		// Every existing option label is hidden first. The last two children are left out, so they
-		// are expected not to be option labels, and each index in range must have a TextOption
-		// child, or Find returns null.
-		for (int o = 0; o < parent.childCount - 2; o++) {
-			parent.Find("TextOption" + o).gameObject.SetActive(false);
+		// Every existing option label is hidden first, by each attribute index; an index with no
+		// TextOption child is skipped.
+		for (int o = 0; o < attributes.Length; o++) {
+			Transform opt = parent.Find("TextOption" + o);
+			if (opt != null) { opt.gameObject.SetActive(false); }
 		}
 
 		for (int x = 0; x < attributes.Length; x++) {
