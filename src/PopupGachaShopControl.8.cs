@@ -134,11 +134,16 @@ public partial class PopupGachaShopControl : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             // Products costing more points than the character holds get the lock image and a
-            // disabled button; affordable ones are left unchanged.
+            // disabled button; affordable ones have the lock image hidden and the button enabled.
             if (list[i].PickPoint > _character.PickPoint)
             {
                 transform.Find("item" + list[i].ProductId + "/ButtonGetItem/Image").gameObject.SetActive(true);
                 transform.Find("item" + list[i].ProductId + "/ButtonGetItem").GetComponent<Button>().interactable = false;
+            }
+            else
+            {
+                transform.Find("item" + list[i].ProductId + "/ButtonGetItem/Image").gameObject.SetActive(false);
+                transform.Find("item" + list[i].ProductId + "/ButtonGetItem").GetComponent<Button>().interactable = true;
             }
             // Shows remaining exchanges as LimitCount minus ExchangedCount, for example 5 - 2 = 3.
             transform.Find("item" + list[i].ProductId + "/ButtonGetItem/ImagePossibleCnt/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_055"], list[i].LimitCount - list[i].ExchangedCount);
