@@ -24,8 +24,9 @@ public partial class PopupGachaShopControl : MonoBehaviour
     public int GetSelectedInventorySlotCount()
     {
         // Find returns the first product in slot 0 and Count is read from it; with no such product
-        // this throws.
-        return _character.PickProductList.Find(product => product.SlotNo == 0).Count;
+        // the count is zero.
+        InventorySlot slot = _character.PickProductList.Find(product => product.SlotNo == 0);
+        return slot != null ? slot.Count : 0;
     }
 
     //--------------------------------------------------
@@ -386,8 +387,9 @@ public partial class PopupGachaShopControl : MonoBehaviour
                 panelItem.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", heroGear.Grade == (int)EnumInventoryItemGrade.InventoryItemGradeEpic ? "frm_gachacard_03" : "frm_gachacard_01");
                 panelItem.Find("Effect").gameObject.SetActive(heroGear.Grade == (int)EnumInventoryItemGrade.InventoryItemGradeEpic);
 
-                // RemoveAllListeners is never called on ImageEquipment, so each repeat draw adds
-                // another info listener to the same button.
+                // Earlier info listeners on ImageEquipment are cleared so each repeat draw keeps
+                // only the current one.
+                panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.RemoveAllListeners();
                 panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.AddListener(()=>
                     {
                         OpenGachaHeroGearInfo(heroGear);
@@ -417,6 +419,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
                 panelItem.GetComponent<Button>().onClick.RemoveAllListeners();
                 panelItem.GetComponent<Button>().onClick.AddListener(delegate { StartCoroutine(TurnOverCard(panelItem, false)); });
                 panelItem.Find("Effect").gameObject.SetActive(false);
+                panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.RemoveAllListeners();
 
                 panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.AddListener(() => 
                     {
@@ -485,6 +488,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
             panelItem.GetComponent<Button>().onClick.AddListener(delegate { StartCoroutine(TurnOverCard(panelItem, heroCostume.Item.Grade >= (int)EnumInventoryItemGrade.InventoryItemGradeEpic)); });
 
             panelItem.Find("Effect").gameObject.SetActive(heroCostume.Item.Grade == (int)EnumInventoryItemGrade.InventoryItemGradeEpic);
+            panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.RemoveAllListeners();
             panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.AddListener(() => 
                 {
                     OpenGachaHeroItemInfo(heroCostume, itemCount);
@@ -551,6 +555,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
             panelItem.Find("Effect").gameObject.SetActive(tempPet.Pet.PhaseId == (int)EnumPetPhaseId.Vio);
             panelItem.Find("Item").gameObject.SetActive(false);
             panelItem.Find("Item/ImageEquipment").gameObject.SetActive(true);
+            panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.RemoveAllListeners();
             panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.AddListener(() => 
                 {
                     DisplayHeroPet(tempPetInventorySlot, PetInfoType.Gacha);
