@@ -266,7 +266,7 @@ public class PopupGuildControl : MonoBehaviour
 
         // CreateGuild reads m_nGuildIndex, so it has to be set before the call.
         m_nGuildIndex = nIndex1;
-        CreateGuild();
+        if (nIndex1 != 0) CreateGuild();
         switch (nIndex1)
         {
             case 0:
