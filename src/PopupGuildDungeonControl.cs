@@ -49,10 +49,10 @@ public class PopupGuildDungeonControl : MonoBehaviour
     private IEnumerator UpdateGuildDungeonInfoTimer()
     {
         var curTime = Config.instance.GameConfig.GetCurrentServerTime();
-        // Midnight of the next Monday: DayOfWeek counts Sunday as 0, so 8 - day lands on Monday.
-        // Example: on a Wednesday (3) it adds 5 days. On a Sunday it adds 8 days, which is the
-        // Monday after the coming one.
-        var endTime = new DateTime(curTime.Year, curTime.Month, curTime.Day, 0, 0, 0).AddDays(8 - Convert.ToInt32(curTime.DayOfWeek));
+        // Midnight of the next Monday: DayOfWeek counts Sunday as 0, so (7 - day) % 7 + 1 lands on Monday.
+        // Example: on a Wednesday (3) it adds 5 days. On a Sunday it adds 1 day, which is the
+        // coming Monday.
+        var endTime = new DateTime(curTime.Year, curTime.Month, curTime.Day, 0, 0, 0).AddDays((7 - Convert.ToInt32(curTime.DayOfWeek)) % 7 + 1);
 
         // This loop never ends. It stops only when this component is disabled or destroyed.
         for (var display = _displays[0]; ; )
