@@ -434,6 +434,7 @@ public class PopupGuildManagementControl : MonoBehaviour
 
 		// The click handler checks master status and disband state when clicked, so one listener
 		// covers disband, cancel-disband and leave even when the state changes later.
+		m_trnfDisplay[0].Find("ButtonBreak").GetComponent<Button>().onClick.RemoveAllListeners();
 		m_trnfDisplay[0].Find("ButtonBreak").GetComponent<Button>().onClick.AddListener(() => {
 			if(bIsGuildMaster){
 				if(Config.instance.SelectedPlayCharacter.Guild.IsDisbanding)
@@ -609,6 +610,8 @@ public class PopupGuildManagementControl : MonoBehaviour
 	/// <returns></returns>
 	private IEnumerator UpdateGuildMemberCardList()
 	{
+		// The menu is no card: it leaves the content before the cards are reused by position.
+		m_trnfGuildMemberMenu.SetParent(m_trnfDisplay[1].Find("Display"));
 		for (int nIndex = 0; nIndex < m_guildMemberList.Count; nIndex++)
 		{
 			// A member counts as connected when LogoutTime is still DateTime.MinValue.
@@ -1007,6 +1010,8 @@ public class PopupGuildManagementControl : MonoBehaviour
 	/// <returns></returns>
 	private IEnumerator UpdateGuildCardList()
 	{
+		// The menu is no card: it leaves the content before the cards are reused by position.
+		m_trnfGuildListMenuBg.SetParent(m_trnfDisplay[2].Find("Display"));
 		for (int i = 0; i < m_guildCardList.Count; i++)
 		{
 			RectTransform trnfCard;
