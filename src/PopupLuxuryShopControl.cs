@@ -493,9 +493,9 @@ public class PopupLuxuryShopControl : MonoBehaviour
 					}
 				}
 
-				for (int i = 0, loop = storeCategory.EquipmentProductList.Count; i < loop; i++)
+				for (int i = storeCategory.ProductList.Count, loop = i + storeCategory.EquipmentProductList.Count; i < loop; i++)
 				{
-					EquipmentProduct equipmentProduct = storeCategory.EquipmentProductList[i];
+					EquipmentProduct equipmentProduct = storeCategory.EquipmentProductList[i - storeCategory.ProductList.Count];
 					if (equipmentProduct == null) continue;
 					if (equipmentProduct.StartTime.CompareTo(curTime) > 0 &&
 						equipmentProduct.EndTime.CompareTo(curTime) < 0) continue;
