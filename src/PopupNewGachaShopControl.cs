@@ -1908,7 +1908,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             MakeTextOptRare(trRare, (int)Attribute.MagicalDefenseAmp, heroGear.OptMagicalDefenseAmp, "FFFFFF", "FFFFFF");
         }
 
-        if (trRare.childCount < 3)
+        if (trRare.childCount < 2)
         {
             trRare.Find("TextNo").gameObject.SetActive(true);
         }
@@ -1981,6 +1981,14 @@ public class PopupNewGachaShopControl : MonoBehaviour
             content.Find("ImageSplit3").gameObject.SetActive(true);
             trPiercing.gameObject.SetActive(true);
 
+            // Rows shown for an earlier gear with more runes are hidden first.
+            for (int i = 0; i < trPiercing.childCount; i++)
+            {
+                if (trPiercing.GetChild(i).name.StartsWith("TextP"))
+                {
+                    trPiercing.GetChild(i).gameObject.SetActive(false);
+                }
+            }
             // Each rune defined for the gear type uses a TextP row by index, so the prefab needs
             // as many rows as there are runes.
             for (int i = 0; i < listRune.Count; i++)
@@ -2728,9 +2736,13 @@ public class PopupNewGachaShopControl : MonoBehaviour
     private void InitPetOptions(Attribute[] attributes, float[] options, Transform parent)
     {
         // option 초기화
-        for (int i = 0; i < parent.childCount - 2; i++)
+        for (int i = 0; i < attributes.Length; i++)
         {
-            parent.Find("TextOption" + i).gameObject.SetActive(false);
+            Transform trOld = parent.Find("TextOption" + i);
+            if (trOld != null)
+            {
+                trOld.gameObject.SetActive(false);
+            }
         }
 
         // 생성
