@@ -707,11 +707,11 @@ public class PopupNewServerControl : MonoBehaviour
             circle.localScale = Vector3.one;
         }
 
-        for (int i = 0; i < pageCount; ++i)
+        for (int i = 0; i < pageCount + (int)EventName.SUPER_CASHBACK_EVENT + 1 - _totalEventCount; ++i)
         {
             // The toggle index equals the EventName value, so the switch below ties slot i to
             // event i. A toggle whose event is outside its window is created but hidden.
-            if (i < _totalEventCount)
+            if (i <= (int)EventName.SUPER_CASHBACK_EVENT)
             {
                 Transform toggle = GameObject.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_newserver", "NewServer_Toggle")).transform;
                 toggle.SetParent(_popupBackground.Find("NewServer_Display/EventList/Contents"));
@@ -900,9 +900,9 @@ public class PopupNewServerControl : MonoBehaviour
 
     private void SetTotalEventCount()
     {
-        // The count starts at the last EventName value plus one, and is then raised once for each
+        // The count starts at zero, and is then raised once for each
         // event active at the current server time.
-        _totalEventCount = (int)EventName.SUPER_CASHBACK_EVENT + 1;
+        _totalEventCount = 0;
 
         if (Config.instance.LevelUpMasterEvent.StartTime.CompareTo(Config.instance.GameConfig.GetCurrentServerTime()) <= 0 && 
             Config.instance.LevelUpMasterEvent.RewardEndTime.CompareTo(Config.instance.GameConfig.GetCurrentServerTime()) >= 0)
@@ -1096,7 +1096,7 @@ public class PopupNewServerControl : MonoBehaviour
                     _popupBackground.FindChild("NewServer_Display/RewardList/Contents/ScrollPanel/Event" + currentEvent + "/Background/Bottom/Button").GetComponent<Button>().onClick.RemoveAllListeners();
                     _popupBackground.FindChild("NewServer_Display/RewardList/Contents/ScrollPanel/Event" + currentEvent + "/Background/Bottom/Button").GetComponent<Button>().onClick.AddListener(() => 
                     {
-                        SendSuperCashbackEventRewardReceiveEvent(entryID);
+                        SendSuperCashbackEventRewardReceiveEvent(currentContent.EntryId);
                     });
                 }
                 break;
@@ -1318,9 +1318,14 @@ public class PopupNewServerControl : MonoBehaviour
             return;
 
         content.Find("Event" + currentEvent + "/Background/Bottom/Diamond/Count/Text").GetComponent<Text>().text = myEvent.CashbackBonusUnOwnDia.ToString("#,##0");
-        // The button is enabled only when the entry's IsRewarded flag is set and the player holds
+        // The button is enabled only when the entry's IsRewarded flag is not set and the player holds
         // a rank above 0.
-        content.Find("Event" + currentEvent + "/Background/Bottom/Button").GetComponent<Button>().interactable = myEvent.IsRewarded && myEvent.MyRanking > 0;
+        content.Find("Event" + currentEvent + "/Background/Bottom/Button").GetComponent<Button>().interactable = !myEvent.IsRewarded && myEvent.MyRanking > 0;
+        content.Find("Event" + currentEvent + "/Background/Bottom/Button").GetComponent<Button>().onClick.RemoveAllListeners();
+        content.Find("Event" + currentEvent + "/Background/Bottom/Button").GetComponent<Button>().onClick.AddListener(() =>
+        {
+            SendSuperCashbackEventRewardReceiveEvent(myEvent.EntryId);
+        });
     }
 
     public void ReceiveSuperCashbackEventRewardReceive(bool isRewarded)
