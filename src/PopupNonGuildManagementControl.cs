@@ -407,6 +407,8 @@ public class PopupNonGuildManagementControl : MonoBehaviour
     /// </summary>
     IEnumerator UpdateGuildCardList()
     {
+        // The menu is no card: it leaves the content before the cards are reused by position.
+        m_trnfGuildListMenuBg.SetParent(m_trnfDisplay[1].Find("Display"));
         for (int i = 0; i < m_guildCardList.Count; i++)
         {
             RectTransform card;
@@ -575,6 +577,11 @@ public class PopupNonGuildManagementControl : MonoBehaviour
         if (m_trnfGuildInfoDisplay != null)
         {
             return;
+        }
+
+        if (m_objGuildInfoDisplay == null)
+        {
+            m_objGuildInfoDisplay = Config.instance.LoadBundleAsset<GameObject>("gui_guild", "DisplayMyGuild");
         }
 
         m_trnfGuildInfoDisplay = Object.Instantiate(m_objGuildInfoDisplay).GetComponent<RectTransform>();
@@ -796,10 +803,9 @@ public class PopupNonGuildManagementControl : MonoBehaviour
 
         toggleAuto.onValueChanged.AddListener((value) =>
         {
-            // This stores the inverse of the toggle value, and UpdateGuildChangeAutoJoinRefused
-            // inverts it again when saving, so the saved refused flag ends up equal to the
-            // toggle's isOn.
-            m_bUserAutoJoin = !value;
+            // This stores the toggle value, and UpdateGuildChangeAutoJoinRefused inverts it when
+            // saving, so the saved refused flag ends up as the inverse of the toggle's isOn.
+            m_bUserAutoJoin = value;
             m_guildControl.SendGuildChangeAutoJoinRefused();
         });
     }
