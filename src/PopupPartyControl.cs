@@ -677,10 +677,9 @@ public class PopupPartyControl : MonoBehaviour {
         for (int i = 0; i < m_myParty.MemberCount; i++)
         {
             Transform trnfCard;
-            // A new card is created only while the container holds fewer children than members;
-            // otherwise card i is reused. Reuse assumes the first MemberCount children already
-            // exist.
-            if (m_trnfMemberCardBg.childCount < m_myParty.MemberCount)
+            // A new card is created only when card i does not exist yet; otherwise card i is
+            // reused.
+            if (m_trnfMemberCardBg.childCount <= i)
             {
                 trnfCard = CreatePartyMemberCard(m_trnfMemberCardBg).transform;
                 AssemblePartyMemberCard(trnfCard, m_myParty.PartyMemberList[i]);
