@@ -39,10 +39,10 @@ public partial class PopupPetControl : MonoBehaviour
 				// The notice mark appears only when the character's Tradition has reached the
 				// tradition entry that grants exactly this slot count. That is, the slot can be
 				// unlocked now but is not yet.
-				if(Config.instance.TraditionList.Find(a => a.PetEquipSlotCount == nSlotId).TraditionId <= Config.instance.SelectedPlayCharacter.Tradition)
+				if(Config.instance.TraditionList.Find(a => a.PetEquipSlotCount == nSlotId).TraditionId <= Config.instance.SelectedPlayCharacter.Tradition && trnfImagePet.childCount == 0)
 				{
 					Transform prefabNoticeMark = Config.instance.LoadBundleAsset<GameObject>("gui_pet", "NoticeMark").transform;
-					// A new mark is made on every refill of a locked, unlockable slot. It is
+					// A mark is made on a refill of a locked, unlockable slot that has none yet. It is
 					// parented under ImagePet, so the unlocked branch can find it as a child.
 					prefabNoticeMark = Instantiate(prefabNoticeMark, trnfImagePet.position, Quaternion.identity) as Transform;
 					RectTransform ImageRT = prefabNoticeMark.GetComponent<RectTransform>();
@@ -494,12 +494,12 @@ public partial class PopupPetControl : MonoBehaviour
 			var value = targetEnum.Current;
             // Rows are filled in order, and only attributes above zero take a row, so the shown
             // options stay packed with no gaps. Filling stops once every row is used.
-            todoTrnf.Find("TextOption" + i).gameObject.SetActive(false);
-
 			if(i >= nsetCount)
 			{
 				break;
 			}
+
+            todoTrnf.Find("TextOption" + i).gameObject.SetActive(false);
 			
             if (value.Value > 0)
             {
@@ -580,12 +580,12 @@ public partial class PopupPetControl : MonoBehaviour
 		while (targetEnum.MoveNext())
 		{
 			var value = targetEnum.Current;
-            todoTrnf.Find("TextOption" + i).gameObject.SetActive(false);
-
 			if(i >= nsetCount)
 			{
 				break;
 			}
+
+            todoTrnf.Find("TextOption" + i).gameObject.SetActive(false);
 			
             if (value.Value > 0)
             {
