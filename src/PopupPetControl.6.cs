@@ -468,6 +468,7 @@ public partial class PopupPetControl : MonoBehaviour
         if (Config.instance.SelectedPlayCharacter.PetInventorySlotList.Count >= Config.instance.GameConfig.PetInventorySlotCount)
         {
             ToastingEvent(Config.instance.Dic["A31_TXT_065"]);
+            return;
         }
 
 
