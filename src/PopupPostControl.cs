@@ -1017,7 +1017,7 @@ public class PopupPostControl : MonoBehaviour {
 		if (heroGear.OptMagicalDefenseAmp > 0)
 			MakeTextOptRare(trnfRare, 30, heroGear.OptMagicalDefenseAmp);
 		
-		if (trnfRare.childCount < 3)
+		if (trnfRare.childCount < 2)
 			trnfRare.Find("TextNo").gameObject.SetActive(true);
 		
 		// 엘레멘탈 인챈트
@@ -1088,6 +1088,11 @@ public class PopupPostControl : MonoBehaviour {
 			List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll ( a => a.GearType == heroGear.GearType);
 			trnfSecondary.Find ("ImageSplit3").gameObject.SetActive (true); 
 			trnfPiercing.gameObject.SetActive (true);
+			// Rows shown for an earlier gear with more runes are hidden first.
+			for (int i = 0; i < trnfPiercing.childCount; i++) {
+				if (trnfPiercing.GetChild (i).name.StartsWith ("TextP"))
+					trnfPiercing.GetChild (i).gameObject.SetActive (false);
+			}
 			for (int i = 0; i < listRune.Count ; i++) {
 				Transform trnf = trnfPiercing.Find ("TextP" + i);
 				trnf.gameObject.SetActive (true);
