@@ -702,6 +702,7 @@ public class PopupQuestControl : MonoBehaviour {
                         // this platform's version, a loop variable captured by an anonymous method
                         // is shared across iterations.
                         int tmpNum = i;
+						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count).GetComponent<Button>().onClick.RemoveAllListeners();
 						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count).GetComponent<Button>().onClick.AddListener(
                             delegate
                             {
@@ -713,18 +714,19 @@ public class PopupQuestControl : MonoBehaviour {
                 }
                 else if (Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].ItemType == ItemType.Item)
                 {
-					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/ImageItem").gameObject.SetActive(true);
-					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/ImageBelong").gameObject.SetActive(true);
-					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].ItemId);
-					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + Config.instance.ItemList.Find(a => a.ItemId == Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].ItemId).Grade.ToString("00"));
+					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/ImageItem").gameObject.SetActive(true);
+					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/ImageBelong").gameObject.SetActive(true);
+					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].ItemId);
+					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + Config.instance.ItemList.Find(a => a.ItemId == Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].ItemId).Grade.ToString("00"));
 
 
                     if (Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].Count > 0)
                     {
-						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/TextCount").gameObject.SetActive(true);
-						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/TextCount").GetComponent<Text>().text = Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].Count.ToString();
+						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/TextCount").gameObject.SetActive(true);
+						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/TextCount").GetComponent<Text>().text = Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].Count.ToString();
                     }
 					int tmpNum = i;
+					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count).GetComponent<Button>().onClick.RemoveAllListeners();
 					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count).GetComponent<Button>().onClick.AddListener(
                         delegate
                         {
@@ -735,28 +737,29 @@ public class PopupQuestControl : MonoBehaviour {
                 }
                 else if (Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].ItemType == ItemType.Mount)
                 {
-					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/ImageItem").gameObject.SetActive(true);
-					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/ImageBelong").gameObject.SetActive(true);
-					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "mount_01");
+					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/ImageItem").gameObject.SetActive(true);
+					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/ImageBelong").gameObject.SetActive(true);
+					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "mount_01");
                     if (Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].Count > 0)
                     {
-						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/TextCount").gameObject.SetActive(true);
-						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/TextCount").GetComponent<Text>().text = Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].Count.ToString();
+						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/TextCount").gameObject.SetActive(true);
+						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/TextCount").GetComponent<Text>().text = Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].Count.ToString();
                     }
 
                     count++;
                 }
                 else if (Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].ItemType == ItemType.Pet)
                 {
-					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/ImageItem").gameObject.SetActive(true);
-					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/ImageBelong").gameObject.SetActive(true);
-					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_pet", "img_pet_" + m_character.MainQuest.MainQuestRewardList[i].PetId);
+					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/ImageItem").gameObject.SetActive(true);
+					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/ImageBelong").gameObject.SetActive(true);
+					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_pet", "img_pet_" + m_character.MainQuest.MainQuestRewardList[i].PetId);
                     if (Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].Count > 0)
                     {
-						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/TextCount").gameObject.SetActive(true);
-						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + i + "/TextCount").GetComponent<Text>().text = Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].Count.ToString();
+						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/TextCount").gameObject.SetActive(true);
+						m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count + "/TextCount").GetComponent<Text>().text = Config.instance.SelectedPlayCharacter.MainQuest.MainQuestRewardList[i].Count.ToString();
                     }
                     int tmpNum = i;
+					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count).GetComponent<Button>().onClick.RemoveAllListeners();
 					m_trnfBg.Find("Displays/Display0/ImageRightCenterBg/ImageItemList/List/QuestItem" + count).GetComponent<Button>().onClick.AddListener(
                         delegate
                         {
@@ -832,6 +835,7 @@ public class PopupQuestControl : MonoBehaviour {
             }
 			// Copy of the loop index so each slot's listener opens its own reward.
 			int itemSlot = i;
+			trnfListRoot.Find("QuestItem" + i).GetComponent<Button>().onClick.RemoveAllListeners();
 			trnfListRoot.Find("QuestItem" + i).GetComponent<Button>().onClick.AddListener(
 				delegate
 				{
@@ -909,13 +913,13 @@ public class PopupQuestControl : MonoBehaviour {
 			if(m_nChapterClearQstRound < m_nChapterQstMaxRound && m_nClearChapterNum <= m_nMaxChapterNum) 
 			{
 				m_nChapterClearQstRound ++;
-				if(m_nClearChapterNum < m_nMaxChapterNum)
+				if(m_nClearChapterNum < m_nMaxChapterNum - 1)
 				{
 					if(m_nChapterClearQstRound == m_nChapterQstMaxRound)
 					{
 						m_nChapterClearQstRound = 0;
 						m_nClearChapterNum ++;
-						m_nChapterQstMaxRound = m_QstPerChapter[m_nClearChapterNum - 1];
+						m_nChapterQstMaxRound = m_QstPerChapter[m_nClearChapterNum];
 						OnChangeChapterPages(0);
 					}
 				}
@@ -1401,8 +1405,8 @@ public class PopupQuestControl : MonoBehaviour {
 	{
 		if(m_trnfCompleteMsg == null)
 		{
-			// The popup is built once. Its message, which holds the cost, is written only at
-			// creation, and later opens just reactivate it.
+			// The popup is built once. Later opens reactivate it and rewrite its message, which
+			// holds the cost.
 			m_trnfCompleteMsg = Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_quests", "PopupAllComplete").transform) as Transform;
 			m_trnfCompleteMsg.SetParent(transform);
 			m_trnfCompleteMsg.name = "PopupAllComplete";
@@ -1428,6 +1432,8 @@ public class PopupQuestControl : MonoBehaviour {
 		else
 		{
 			m_trnfCompleteMsg.gameObject.SetActive(true);
+			m_trnfCompleteMsg.Find("PopupBackground/ImageMessageBox/Text").GetComponent<Text>().text = 
+				string.Format(Config.instance.Dic["A08_TXT_016"], m_nNessesaryDia);
 		}
 	}
 
