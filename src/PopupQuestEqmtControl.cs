@@ -148,19 +148,19 @@ public class PopupQuestEqmtControl : MonoBehaviour
 
         //장비의 연마옵션
         trnfImageEquipmentOptions.Find("Scroll View/Viewport/Content/ImageSplit4").gameObject.SetActive(false);
+        int nBaseOptCount = 0;
         // Attribute types: 1 fills the numbered TextOpt rows, 2 adds rare rows, and 3 adds bless
         // rows. Any other type is ignored.
         for (int i = 0; i < gearIns.GearInstanceAttrList.Count; i++)
         {
             if (gearIns.GearInstanceAttrList[i].Type == 1)
             {
-                // The row index follows the position in the whole attribute list, not a count of
-                // type 1 entries. A type 1 option that comes after others uses a higher TextOpt
-                // number. Rows are never hidden here, so rows from an earlier gear can stay
-                // visible.
-                trnfImageEquipmentInfo.Find("TextOption/TextOpt" + (i + 1)).gameObject.SetActive(true);
-                trnfImageEquipmentInfo.Find("TextOption/TextOpt" + (i + 1)).GetComponent<Text>().text = Config.instance.AttrList.Find(a => a.AttrId == gearIns.GearInstanceAttrList[i].AttrId).Name;
-                trnfImageEquipmentInfo.Find("TextOption/TextOpt" + (i + 1) + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], gearIns.GearInstanceAttrList[i].Value);
+                // The row index counts type 1 entries only, so base options fill TextOpt rows in
+                // order. Rows are never hidden here.
+                nBaseOptCount++;
+                trnfImageEquipmentInfo.Find("TextOption/TextOpt" + nBaseOptCount).gameObject.SetActive(true);
+                trnfImageEquipmentInfo.Find("TextOption/TextOpt" + nBaseOptCount).GetComponent<Text>().text = Config.instance.AttrList.Find(a => a.AttrId == gearIns.GearInstanceAttrList[i].AttrId).Name;
+                trnfImageEquipmentInfo.Find("TextOption/TextOpt" + nBaseOptCount + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], gearIns.GearInstanceAttrList[i].Value);
             }
             else if (gearIns.GearInstanceAttrList[i].Type == 2)
             {
