@@ -190,13 +190,13 @@ public class PopupQuestRewardControl : MonoBehaviour
 				m_trnfBg.Find ("ImageQuestReward/ImageItemList/List/QuestItem" + questRewardSlotOffset + "/ImageBelong").gameObject.SetActive(true);			
 				questRewardSlotOffset++;
 
-				// Runs after the slot index has been advanced, so it must read only the reward,
-				// not the slot index.
+				// Runs after the slot index has been advanced, so the pet's own slot is the one
+				// before the current slot index.
 				PetPhase targetPetPhase = Config.instance.PetList.Find(a=>a.PetId == m_character.MainQuest.MainQuestRewardList[i].PetId).PetPhase;
-				// The frame is set on slot QuestItem0, not on the pet's own slot. The phase id is
+				// The frame is set on the pet's own slot. The phase id is
 				// shifted up by one, e.g. phase 0 loads "grd_01"; a phase id of 9 or more gives
 				// "grd_010" and longer names.
-				m_trnfBg.Find ("ImageQuestReward/ImageItemList/List/QuestItem" + 0 + "/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_0" + (targetPetPhase.PhaseId+1));
+				m_trnfBg.Find ("ImageQuestReward/ImageItemList/List/QuestItem" + (questRewardSlotOffset - 1) + "/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_0" + (targetPetPhase.PhaseId+1));
 
 			}
 		}
