@@ -855,6 +855,9 @@ public class PopupRankingControl : MonoBehaviour
 	
 	private void InquiryRanker()
 	{
+		if( m_nSelectedRankingIndex < 0 )
+			return;
+		
 		// Inspecting your own hero is refused with a toast.
 		if(m_rankingInfoList[ m_nSelectedRankingIndex ].AccountHeroId == Config.instance.SelectedPlayCharacter.CharacterAccountId)
 		{
@@ -1228,6 +1231,9 @@ public class PopupRankingControl : MonoBehaviour
 	/// </summary>
 	private void SendCheer()
 	{
+		if( m_nSelectedRankingIndex < 0 )
+			return;
+		
 		if( Config.instance.SelectedPlayCharacter.CheerAccountHeroList.Contains( m_rankingInfoList[ m_nSelectedRankingIndex ].AccountHeroId ) )
 		{
 			ToastingEvent( Config.instance.Dic[ "A12_TXT_037" ], 1, ToastPosition.Center );
@@ -1246,6 +1252,9 @@ public class PopupRankingControl : MonoBehaviour
 	
 	private void SendFieldOfHonorRankingCheer()
 	{
+		if( m_nSelectedRankingIndex < 0 )
+			return;
+		
 		if( Config.instance.SelectedPlayCharacter.CheerAccountHeroList.Contains( m_rankingInfoList[ m_nSelectedRankingIndex ].AccountHeroId ) )
 		{
 			ToastingEvent( Config.instance.Dic[ "A12_TXT_037" ], 1, ToastPosition.Center );
