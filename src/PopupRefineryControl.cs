@@ -411,6 +411,7 @@ public class PopupRefineryControl : MonoBehaviour
                 m_popReinforceCtrl.EntryAction(Enchantable);
 
                 m_popReinforceCtrl.ShortCutRuneEnchant(sAccountHeroGearId);
+                m_nRefineryIndex = 0;
 
                 break;
 
@@ -507,8 +508,8 @@ public class PopupRefineryControl : MonoBehaviour
     }
 
     /// <summary>
-    /// This opens the making workshop directly on its marble view. m_nRefineryIndex is left
-    /// unchanged here.
+    /// This opens the making workshop directly on its marble view. m_nRefineryIndex is set to 3
+    /// here.
     /// </summary>
     public void ShortCutMarble()
     {
@@ -519,6 +520,13 @@ public class PopupRefineryControl : MonoBehaviour
         m_trnfBg.Find("ImageTitle/Text").GetComponent<Text>().text = Config.instance.Dic["A05_NAME_006"];
 
         m_trnfBg.Find("ImageFrontMenu").gameObject.SetActive(false);
+
+        if (m_nRefineryIndex != -1)
+        {
+            Destroy(m_trnfRefinery.gameObject);
+        }
+
+        m_nRefineryIndex = 3;
 
         CreateMakingRefinery();
         m_popMakingCtrl.EntryAction(Enchantable);
