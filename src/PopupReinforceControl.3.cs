@@ -165,10 +165,9 @@ public partial class PopupReinforceControl : MonoBehaviour
             }
             ActivateTabEvent();
 
-            // Child positions are taken among all children, so the index is shifted back by the
-            // number of hidden rows before the selected one. Example: selected index 5 with 2
-            // hidden rows before it reads child 3.
-            boardTrnf.parent.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1f - Mathf.Abs(boardTrnf.GetChild(m_nSelectedItemIndex - nOffsetCount).GetComponent<RectTransform>().anchoredPosition.y) 
+            // The selected row's own position is read; hidden rows take no space in the layout,
+            // so that position already reflects only the visible rows above it.
+            boardTrnf.parent.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1f - Mathf.Abs(boardTrnf.GetChild(m_nSelectedItemIndex).GetComponent<RectTransform>().anchoredPosition.y) 
                 / (boardTrnf.GetComponent<RectTransform>().rect.height - boardTrnf.GetChild(m_nSelectedItemIndex).GetComponent<RectTransform>().rect.height);
 
             m_bIsDirect = false;
