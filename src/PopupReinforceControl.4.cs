@@ -10,9 +10,12 @@ public partial class PopupReinforceControl : MonoBehaviour {
 		Transform trnfDisplay;
 
 		// Finds the recipe matching the gear's current elemental level; the Dia cost below is read
-		// from it directly, so a level with no recipe leaves GEREntry null and stops the method
+		// from it directly, so a level with no recipe leaves GEREntry null and the method returns
 		// there.
 		GearElementalChangeRecipe GEREntry = Config.instance.GearElementalChangeRecipeList.Find((GearElementalChangeRecipe item)=> { return item.ElementalLevel == m_selectedGear.ElementalLevel; });
+		if(GEREntry == null) {
+			return;
+		}
 		int nSuccessProbability = 100;
 
 		// Only two goal elements are offered here: gear with element 1 defaults to goal 2, and any
@@ -351,8 +354,9 @@ public partial class PopupReinforceControl : MonoBehaviour {
 
 			m_trnfDisplay[0].Find("ImageBotRightBg/TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_006"], m_nSuccessProbablity.ToString()) + CoverColorToString(6, string.Format(Config.instance.Dic["A05_TXT_013"], nVIPBonus));
 
-			// Each call appends a new entry and never replaces an earlier one, so choosing a
-			// helper again adds it to m_enchantResourceList once more.
+			// Any earlier helper entry is removed before the new one is added, so choosing a
+			// helper again replaces it in m_enchantResourceList.
+			m_enchantResourceList.RemoveAll((EnchantResource er)=> { return Config.instance.ItemList.Exists((Item a)=> { return a.ItemId == er.ItemId && a.ItemType == 55; }); });
 			m_enchantResourceList.Add(new EnchantResource(m_nAssistantItemId, CatchOwnedResourceCount(m_nAssistantItemId), CatchUnownedResourceCount(m_nAssistantItemId), 1));
 		}
 	}
