@@ -109,7 +109,7 @@ public partial class PopupReinforceControl : MonoBehaviour
             else
             {
                 m_nInventoryIndex = nIndex;
-                m_trnfRightDisplay.Find("Toggles/Toggle" + nIndex).GetComponent<Toggle>().isOn = true;
+                m_trnfRightDisplay.Find("Toggles2/Toggle" + nIndex).GetComponent<Toggle>().isOn = true;
             }
         }
         else
