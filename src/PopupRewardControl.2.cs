@@ -590,11 +590,10 @@ public partial class PopupRewardControl : MonoBehaviour
 		if (heroGear.OptMagicalDefenseAmp > 0) {
 			MakeTextOptRare(trnfPopupOptRare, 30, heroGear.OptMagicalDefenseAmp, "FFFFFF", "FFFFFF");
 		}
-		// The threshold of 3 assumes the header keeps more than one permanent child besides the
-		// rows MakeTextOptRare adds. With two permanent children, a single option row makes the
-		// count 3 and hides the "none" label. If the prefab's fixed children change, this count
-		// must change with them.
-		if (trnfPopupOptRare.childCount < 3) {
+		// The threshold of 2 counts the one permanent child kept by the clean-up loop besides the
+		// rows MakeTextOptRare adds. A single option row makes the count 2 and hides the "none"
+		// label. If the prefab's fixed children change, this count must change with them.
+		if (trnfPopupOptRare.childCount < 2) {
 			trnfPopupOptRare.Find("TextNo").gameObject.SetActive(true);
 		}
 
@@ -653,12 +652,20 @@ public partial class PopupRewardControl : MonoBehaviour
 
             // One row per rune defined for this gear type, named TextP0, TextP1 and so on. The
             // prefab needs as many TextP rows as the longest list. Rows beyond this list's count
-            // are not hidden here, so a row shown for an earlier item with more runes stays
+            // are hidden here, so a row shown for an earlier item with more runes does not stay
             // visible.
             List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll(a => a.GearType == heroGear.GearType);
 
             m_trnfEqmtInfo.Find("EquipmentInfo/ImageEquipmentOptions/Scroll View/Viewport/Content/ImageSplit3").gameObject.SetActive(true);
             trnfPopupOptPiercing.gameObject.SetActive(true);
+
+            for (int i = 0; i < trnfPopupOptPiercing.childCount; ++i)
+            {
+                if (trnfPopupOptPiercing.GetChild(i).name.StartsWith("TextP"))
+                {
+                    trnfPopupOptPiercing.GetChild(i).gameObject.SetActive(false);
+                }
+            }
 
             for (int i = 0; i < listRune.Count; ++i)
             {
