@@ -302,7 +302,7 @@ public partial class PopupRewardControl : MonoBehaviour
 		{
 			gameObject = UnityEngine.Object.Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>("gui_reward", "Display" + nDisplayNum));
 		}
-		Transform transform2 = UnityEngine.Object.Instantiate<Transform>(gameObject.transform);
+		Transform transform2 = gameObject.transform;
 		transform2.SetParent(transform);
 		// The name must be "Display" plus the number. The Init methods below find their content
 		// through paths such as "Displays/Display0", so they must run after the parent and name
