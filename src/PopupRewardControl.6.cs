@@ -68,7 +68,7 @@ public partial class PopupRewardControl : MonoBehaviour
         //아이템 모자람. item0,1 
         if (transformischootheevent.childCount == 2)
         {
-            for (i = 0; i < 30; i = i + 1)
+            for (i = 2; i < 30; i = i + 1)
             {
                 // Boxes are named item0 to item29, and the loops below find them by those names.
                 box[i] = ((GameObject)Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_reward", "itemDay30Plus"))).transform;
