@@ -226,10 +226,9 @@ public partial class PopupTrainingControl : MonoBehaviour {
 	private void CreateBossList()
 	{
 		Toggle firstBossCard = null;
-		// Integer division happens before CeilToInt, so the ceiling never rounds up here: 13
-		// bosses give 13 / 6 = 2, not 3. The right button allows pages up to this value inclusive,
-		// so it acts as the last page index rather than a count.
-		_fieldBossPageCount = Mathf.CeilToInt(_bossCount / 6);
+		// This holds the last page index rather than a count: 12 bosses give 1 and 13 bosses
+		// give 2. The right button allows pages up to this value inclusive.
+		_fieldBossPageCount = Mathf.CeilToInt(_bossCount / 6f) - 1;
 		_currentFieldBossPage = 0;
 
 		for(int i = 0; i < _bossCount; i++) {
