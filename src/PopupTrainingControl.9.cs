@@ -247,11 +247,14 @@ public partial class PopupTrainingControl : MonoBehaviour {
         }
 
         // When every matching slot is empty, the top ranker list is requested only once per model
-        // set, and the view slides to show it.
+        // set, and the view slides to show it unless it is already there: the right button shows
+        // only while the view is on the matching rankers.
         if (bSendFieldOfHonorTopRanker && !m_bCreateTopRankerModel) {
             SendFieldOfHonorTopRankerList();
             m_bCreateTopRankerModel = true;
-            ActivateRightButton();
+            if (m_trnfFieldOfHonor.Find("ButtonRight").gameObject.activeSelf) {
+                ActivateRightButton();
+            }
         }
     }
 
@@ -269,13 +272,17 @@ public partial class PopupTrainingControl : MonoBehaviour {
         UpdateFieldOfHonorInfo();
 
         for (int i = 0; i < rankers.Length; i++) {
+            if (m_nRankerAccountHeroIdDic.ContainsKey(i + 1)) {
+                continue;
+            }
+
             if (rankers[i] != null) {
                 FieldOfHonorRanker ranker = new FieldOfHonorRanker(rankers[i]);
                 CreateModel(ranker.HeroId, k_HighRankerModelPosition[i], ranker.EquippedGears.ToArray(), rankers[i].costumeId, rankers[i].costumeVisible, rankers[i].mountTier);
                 AssembleRankerInfo(ranker, i + 1);
 
-                // Dictionary.Add throws on a duplicate key. This relies on the keys 1..n having
-                // been cleared since the last top ranker update.
+                // Dictionary.Add throws on a duplicate key. Keys already present are skipped
+                // above, so only new keys reach this point.
                 m_nRankerAccountHeroIdDic.Add(i + 1, ranker);
             } else {
                 AssembleRankerInfo(i + 1);
