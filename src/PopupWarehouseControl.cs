@@ -2066,9 +2066,9 @@ public class PopupWarehouseControl : MonoBehaviour
 			MakeTextOptRare (trnfTextOptionRare, 30, heroGear.OptMagicalDefenseAmp);
 		}
 
-		// Compares against the child count after the new rows are added. With fewer than three
-		// children the "none" text is shown.
-		if (trnfTextOptionRare.childCount < 3) {
+		// Compares against the child count after the new rows are added. With fewer than two
+		// children (the kept TextNo alone) the "none" text is shown.
+		if (trnfTextOptionRare.childCount < 2) {
 			trnfTextOptionRare.Find ("TextNo").gameObject.SetActive (true);
         } 
 
@@ -2121,6 +2121,11 @@ public class PopupWarehouseControl : MonoBehaviour
 			trnfImageOptCnt.Find ("ImageSplit3").gameObject.SetActive (true);
 			trnfTextOptionPiercing.gameObject.SetActive (true);
 
+			// Rows shown for an earlier gear with more runes are hidden first.
+			for (int i = 0; i < trnfTextOptionPiercing.childCount; i++) {
+				if (trnfTextOptionPiercing.GetChild (i).name.StartsWith ("TextP"))
+					trnfTextOptionPiercing.GetChild (i).gameObject.SetActive (false);
+			}
 			for (int i = 0; i < listRune.Count; i++)
             {
                 Transform trnfText = trnfTextOptionPiercing.Find("TextP" + i);
@@ -2599,8 +2604,8 @@ public class PopupWarehouseControl : MonoBehaviour
         {
 			nHour = nLeftSeconds / 3600;
 			nMinute = (nLeftSeconds % 3600);
-			nSecond = nMinute / 60;
-			nMinute = nMinute % 60;
+			nSecond = nMinute % 60;
+			nMinute = nMinute / 60;
             nDuration = (int)Mathf.Ceil(((nLeftSeconds * 1f) / nDiaSecond)) * 5;
             m_trnfExtSlot.Find("PopupBackground/ImageBackground/TextTime/Image/Text").GetComponent<Text>().text = string.Format("{0}:{1}:{2}", nHour.ToString("00"), nMinute.ToString("00"), nSecond.ToString("00"));
 		}
