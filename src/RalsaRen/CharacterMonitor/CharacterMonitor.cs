@@ -687,12 +687,12 @@ namespace RalsaRen.CharacterMonitor
             trnfAnchorTypeUIPanel.Find("ButtonSelf").GetComponent<Button>().onClick.RemoveAllListeners();
             trnfAnchorTypeUIPanel.Find("ButtonSelf").GetComponent<Button>().onClick.AddListener(() =>
             {
-                areaType = 1;
+                anchorType = 1;
             });
             trnfAnchorTypeUIPanel.Find("ButtonTarget").GetComponent<Button>().onClick.RemoveAllListeners();
             trnfAnchorTypeUIPanel.Find("ButtonTarget").GetComponent<Button>().onClick.AddListener(() =>
             {
-                areaType = 2;
+                anchorType = 2;
             });
 
             trnfValueUIPanel.Find("InputFieldValue1").GetComponent<InputField>().onValueChanged.RemoveAllListeners();
