@@ -337,9 +337,9 @@ namespace RalsaRen.CharacterMonitor
 
                 string sMetaDataVersion = PlayerPrefs.GetString( "GameMetaData" );
                 Debug.Log( sMetaDataVersion );
-                // The cached file is used only when both a stored metadata version and the file
-                // exist. If either is missing, the data is downloaded again.
-                if( string.IsNullOrEmpty( sMetaDataVersion ) || !File.Exists( Config.instance.FN_GAME_DATA ) )
+                // The cached file is used only when the stored metadata version matches the
+                // current one and the file exists. Otherwise the data is downloaded again.
+                if( string.IsNullOrEmpty( sMetaDataVersion ) || sMetaDataVersion != Config.instance.GameEnvSetting.MetaDataVersion.ToString() || !File.Exists( Config.instance.FN_GAME_DATA ) )
                 {
                     GameDataGSCommand gameDataCommand = new GameDataGSCommand();
                     gameDataCommand.Finished += GameDataGSCommand_Finished;
@@ -2498,13 +2498,12 @@ namespace RalsaRen.CharacterMonitor
                     ) );
             }
 
-            // The number of passes comes from constellationCycleBuffs, but the constellation, step
-            // and cycle keys are read at the same index from constellationStepEntries.
+            // The constellation, step and cycle keys are read from each cycle buff row.
             for( int i = 0; i < gameData.constellationCycleBuffs.Length; i++ )
             {
-                int nConstellationId = gameData.constellationStepEntries[i].constellationId;
-                int nStep = gameData.constellationStepEntries[i].step;
-                int nCycle = gameData.constellationStepEntries[i].cycle;
+                int nConstellationId = gameData.constellationCycleBuffs[i].constellationId;
+                int nStep = gameData.constellationCycleBuffs[i].step;
+                int nCycle = gameData.constellationCycleBuffs[i].cycle;
                 var constellation = Config.instance.ConstellationList.Find(a => a.ConstellationId == nConstellationId);
                 var constellationStep = constellation.ConstellationStepList.Find(step => step.Step == nStep);
                 var constellationCycle = constellationStep.ConstellationCycleList.Find(cycle => cycle.Cycle == nCycle);
