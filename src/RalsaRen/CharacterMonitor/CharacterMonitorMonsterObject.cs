@@ -40,7 +40,7 @@ namespace RalsaRen.CharacterMonitor
         public void AttackEvent()
         {
             // Monster melee hits use the common player-hit effect one and a half units ahead.
-            PlayEffect("mflyff_PlayerHitDefault", transform.forward * 1.5f, true);
+            PlayEffect("mflyff_PlayerHitDefault", transform.position + transform.forward * 1.5f, true);
         }
 
         public void AttackProjectileEvent()
@@ -48,7 +48,7 @@ namespace RalsaRen.CharacterMonitor
             StartCoroutine(CharacterMonitorUtils.ProjectileSequence(
                     "effect_mon", "mon_" + monsterData.MonsterCharacterId.ToString("0000") + "_Bullet",
                     "effect_mon", "mon_" + monsterData.MonsterCharacterId.ToString("0000") + "_BulletHit",
-                    transform.position, transform.rotation, transform.forward * 4f, 0.2f));
+                    transform.position, transform.rotation, transform.position + transform.forward * 4f, 0.2f));
         }
 
         public void AttackEffectEvent(int nIdx)
@@ -104,12 +104,12 @@ namespace RalsaRen.CharacterMonitor
             _audio.PlayOneShot(skillHit, 1f);
 
 
-            PlayEffect("mon_" + monsterData.MonsterCharacterId.ToString("0000") + "_skill" + (nIdx + 1).ToString("00"), transform.forward * 4f);
+            PlayEffect("mon_" + monsterData.MonsterCharacterId.ToString("0000") + "_skill" + (nIdx + 1).ToString("00"), transform.position + transform.forward * 4f);
         }
 
         public void SkillHitEvent(int nIdx)
         {
-            PlayEffect("mon_skill_hit" + (nIdx + 1).ToString("00"), transform.forward * 4f);
+            PlayEffect("mon_skill_hit" + (nIdx + 1).ToString("00"), transform.position + transform.forward * 4f);
         }
 
         public void SkillProjectileEvent(int nIdx)
@@ -117,7 +117,7 @@ namespace RalsaRen.CharacterMonitor
             StartCoroutine(CharacterMonitorUtils.ProjectileSequence(
                 "effect_mon", "mon_" + monsterData.MonsterCharacterId.ToString("0000") + "_skill" + (nIdx + 1).ToString("00") + "_Bullet",
                 "effect_mon", "mon_" + monsterData.MonsterCharacterId.ToString("0000") + "_skill" + (nIdx + 1).ToString("00") + "_BulletHit",
-                transform.position, transform.rotation, transform.forward * 4f, 0.2f));
+                transform.position, transform.rotation, transform.position + transform.forward * 4f, 0.2f));
         }
 
         #endregion
