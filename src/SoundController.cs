@@ -379,8 +379,6 @@ public class SoundController : MonoBehaviour
         else
         {
 			PlayBgm(key, BGMLoop, isResume: false);
-            Invoke("DispatchBGMTimeEnd", m_bgmAudio.clip.length);
-            Invoke("StopBGM", m_bgmAudio.clip.length - m_kBgmFadeDuration);
         }       
 
         PlayingBGMKey = key;
