@@ -419,6 +419,7 @@ public class SwitchEquipment : MonoBehaviour
                     // Requires a head piece to be loaded already, because m_objHead is
                     // dereferenced without a check.
                     this.m_objHead.SetActive(false);
+                    UnityEngine.Object.Destroy(this.m_objHat);
                     this.m_objHat = (Resources.Load("Costume/" + this.m_nCharIdx+"/"+nGearId) as GameObject);
                     if (this.m_objHat == null)
                     {
@@ -1375,8 +1376,8 @@ public class SwitchEquipment : MonoBehaviour
 
     /// <summary>
     /// Loads the part synchronously through GetPartAsset and binds it. Unlike the asynchronous
-    /// path, the old record is not removed, so m_partList gains another entry for the slot and
-    /// FindPart keeps returning the first one. A null asset makes Instantiate throw.
+    /// path, it unbinds the old copy and replaces the old record, so m_partList keeps one entry
+    /// for the slot. A null asset makes Instantiate throw.
     /// </summary>
     public void SetEquipment(int nPart, int nGearId, int nEnchantLevel)
     {
@@ -1420,6 +1421,11 @@ public class SwitchEquipment : MonoBehaviour
                 break;
             default:
                 return;
+        }
+        if (this.FindPart(nPart) != null)
+        {
+            this.RemoveEquipment(nPart);
+            this.m_partList.Remove(this.FindPart(nPart));
         }
         this.m_partList.Add(new CPartVO(nPart, nGearId, nEnchantLevel));
         if (nPart == 6)
@@ -1492,6 +1498,11 @@ public class SwitchEquipment : MonoBehaviour
         if (nPart == 6)
         {
             this.m_nWeaponIdx = ((nGearId != 0 && nGearId / 1000 % 2 == 0) ? 1 : 0);
+        }
+        if (this.FindPart(nPart) != null)
+        {
+            this.RemoveEquipment(nPart);
+            this.m_partList.Remove(this.FindPart(nPart));
         }
         this.m_partList.Add(new CPartVO(nPart, nGearId, nEnchantLevel));
         this.AddEquipment(nPart, nEnchantLevel);
