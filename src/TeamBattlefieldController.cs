@@ -191,8 +191,11 @@ public class TeamBattlefieldController : InGameController
 
 			string colorResult = (member.teamNo == 1) ? ColorUtility.GetHaxColor((int)TextColor.TEAM_BATTLEFIELD_TEAM1_NAME_COLOR) : ColorUtility.GetHaxColor((int)TextColor.TEAM_BATTLEFIELD_TEAM2_NAME_COLOR);
 			string resultName = string.Format("<color=#{0}>{1}</color>", colorResult, member.name);
-			// The indexer throws when a member has no spawned hero in HeroManager.
-			HeroManager[member.id].UpdateHudName(resultName);
+			// Members whose hero is not spawned in HeroManager are skipped.
+			if (HeroManager.ContainsKey(member.id))
+			{
+				HeroManager[member.id].UpdateHudName(resultName);
+			}
 		}
 
 		// At start every member is ordered by point update time only, with the earliest first.
@@ -209,12 +212,14 @@ public class TeamBattlefieldController : InGameController
 	/// </summary>
 	public void ReceiveTeamBattlefieldMemberPointChanged(ClientCommon.ServerEventBody.SEBTeamBattlefieldMemberPointChangedEventBody body)
 	{
-		// An unknown id leaves targetMember null, and the team lookups below then throw.
+		// An unknown id leaves targetMember null, and the event is then ignored.
 		BattleFieldMember targetMember = m_battleMemberList.Find(match => match.AccountHeroId == body.id);
-		if (targetMember != null)
+		if (targetMember == null)
 		{
-			targetMember.UpdateBattleFieldMember(body.killCount, body.point, body.pointUpdateTime);
+			return;
 		}
+
+		targetMember.UpdateBattleFieldMember(body.killCount, body.point, body.pointUpdateTime);
 
 		// 팀점수 계산
 		int score = 0;
