@@ -232,9 +232,9 @@ public class TeamBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStart
         // The team total comes from the last member update, since the abandon response carries
         // only this player's own values.
         int point = m_nMyTeamNo == 1 ? totalPointTeam1 : totalPointTeam2;
-        // m_myData and m_nMyRanking are set only by UpdateBattleFieldMember; with no member update
-        // received yet, m_myData is unset here.
-        TeamBattleFieldResult result = new TeamBattleFieldResult(point, abandonResponseBody.point, m_nMyRanking, abandonResponseBody.rewardExp, abandonResponseBody.rewardAchievePoint, abandonResponseBody.rewardMagicPowder, m_myData.TeamNo == 1 ? Config.instance.Dic["A28_TXT_156"] : Config.instance.Dic["A28_TXT_157"]);
+        // m_nMyRanking is set only by UpdateBattleFieldMember; with no member update received yet,
+        // it is still 0 here. The team comes from m_nMyTeamNo, set at DungeonStart.
+        TeamBattleFieldResult result = new TeamBattleFieldResult(point, abandonResponseBody.point, m_nMyRanking, abandonResponseBody.rewardExp, abandonResponseBody.rewardAchievePoint, abandonResponseBody.rewardMagicPowder, m_nMyTeamNo == 1 ? Config.instance.Dic["A28_TXT_156"] : Config.instance.Dic["A28_TXT_157"]);
 
         m_dungeonUI.OpenTeamBattleFieldResult(result);
     }
