@@ -64,12 +64,16 @@ public abstract class TransformTween : MonoBehaviour
 
 	private void Update()
 	{
+		if (!this.m_bPlaying)
+		{
+			return;
+		}
 		// The pose is applied before time advances, so the first frame shows t = 0.
 		this.ApplyTween(this.m_fTime);
 		this.m_fTimeScale = ((!this.ignoreTimeScale) ? Time.timeScale : 1f);
 		// Progress is normalised to 0..1. Example: duration 2, deltaTime 0.02 and scale 1 add 0.01
 		// per frame.
-		this.m_fTime += this.m_fTimeScale * this.m_fInvert * (Time.deltaTime / this.duration);
+		this.m_fTime += this.m_fTimeScale * this.m_fInvert * (Time.unscaledDeltaTime / this.duration);
 		if (this.m_fTime > 1f || this.m_fTime < 0f)
 		{
 			switch (this.repeatType)
