@@ -118,7 +118,14 @@ public class WebViewController
     public void OnDestroy()
     {
         webViewList.RemoveAt((webViewList.Count - 1));
-        Object.Destroy(webView.gameObject);
+        if (webViewList.Exists(v => v != null && v.gameObject == webView.gameObject))
+        {
+            Object.Destroy(webView);
+        }
+        else
+        {
+            Object.Destroy(webView.gameObject);
+        }
 
         if (webViewList.Count > 0)
         {
