@@ -2104,7 +2104,7 @@ public class PlayerControl : MonoBehaviour, IAnimationEventControl
         m_playerObject.IsCollecting = false;
         StopCoroutine("StartSmokeCollecting");
 
-        m_playerObject.PlayDurationEffect("Collector_cast02", transform);
+        m_playerObject.PlayCompleteEffect("Collector_cast02");
 
         m_bInCollecting = false;
     }
