@@ -542,10 +542,10 @@ public partial class InGameController : ViewController
 		if (MonsterManager.ContainsKey (body.monsterInstanceId))
 		{
 			MonsterManager[body.monsterInstanceId].m_nLastHP = body.hp;
-			// This event is expected to carry a hero attacker. A "PDHeroAttacker" cast through
-			// "as" gives null for any other type.
+			// A "PDHeroAttacker" cast through "as" gives null for any other attacker type, whose hit
+			// shows no damage number.
 			PDHeroAttacker attacker = body.attacker as PDHeroAttacker;
-			if (attacker.accountHeroId == PlayerId)
+			if (attacker != null && attacker.accountHeroId == PlayerId)
 			{
                 
                 _view.gameUI.DisplayHUDText(MonsterManager[body.monsterInstanceId].transform.position, "ATTACK", body.damage.ToString());
@@ -572,8 +572,9 @@ public partial class InGameController : ViewController
 			{
 				MonsterManager[body.monsterInstanceId].PlayDeadSound();
 				MonsterManager[body.monsterInstanceId].RemoveObject();
-				// The killer id is passed on after the object is removed.
-				RemoveMonsterManger(((PDHeroAttacker)body.attacker).accountHeroId, body.monsterInstanceId);
+				// The killer id (0 for an attacker that is not a hero) is passed on after the object
+				// is removed.
+				RemoveMonsterManger(body.attacker is PDHeroAttacker ? ((PDHeroAttacker)body.attacker).accountHeroId : 0, body.monsterInstanceId);
 			}
 			if (MonsterDataManager.ContainsKey(body.monsterInstanceId))
 			{
