@@ -444,7 +444,7 @@ public class TradeShipController : InGameController
 
     public override void ReceiveMonsterAbnormalStateHitEvent(SEBMonsterAbnormalStateHitEventBody body)
     {
-        if (MonsterDataManager.ContainsKey(body.monsterInstanceId))
+        if (MonsterDataManager.ContainsKey(body.monsterInstanceId) && body.attacker is PDHeroAttacker)
         {
             DisplayTradeShipHitMessage(body.monsterInstanceId, ((PDHeroAttacker)body.attacker).name, MonsterDataManager[body.monsterInstanceId].Name);
         }
@@ -465,7 +465,7 @@ public class TradeShipController : InGameController
 
     public override void ReceiveMonsterReflectionHitEvent(SEBMonsterReflectionDamageHitEventBody body)
     {
-        if (MonsterDataManager.ContainsKey(body.monsterInstanceId))
+        if (MonsterDataManager.ContainsKey(body.monsterInstanceId) && body.attacker is PDHeroAttacker)
         {
             DisplayTradeShipHitMessage(body.monsterInstanceId, ((PDHeroAttacker)body.attacker).name, MonsterDataManager[body.monsterInstanceId].Name);
         }
