@@ -319,6 +319,9 @@ public class DungeonJobTests
             CPvpUserObject rival = null;
             run.StepUntil(() => (rival = InGameController.Inst.FindHero(2701) as CPvpUserObject) != null && rival.Attack);
             Assert.Equal("Rival", rival.AccountHeroData.Name);
+            // the opener's skill state casts the opener (its id a multiple of 5), not a skill rolled meanwhile
+            run.StepUntil(() => rival.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("skill5"), 30);
+            Assert.Equal(0, rival.SkillId % 5);
             run.KillHero(2701);
             run.Servers.Push(ServerEventName.FIELD_OF_HONOR_VICTORY, new SEBFieldOfHonorVictoryEventBody { level = 1, ranking = 9, famePoint = 1, rewardFamePoint = 1 });
             run.Shows("DisplayArenaVictory");
