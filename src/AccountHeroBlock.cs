@@ -18,7 +18,7 @@ public class AccountHeroBlock
         Type = nType;
         // The text must match the format exactly, including the offset, or parsing throws.
         // DateTime keeps the clock time as written and drops the offset.
-        BlockTime = DateTimeOffset.ParseExact(sBlockTime, "yyyy-MM-dd HH:mm:ss zzz", null).DateTime;
-        RegTime = DateTimeOffset.ParseExact(sRegTime, "yyyy-MM-dd HH:mm:ss zzz", null).DateTime;
+        BlockTime = DateTimeOffset.ParseExact(sBlockTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture).DateTime;
+        RegTime = DateTimeOffset.ParseExact(sRegTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture).DateTime;
     }
 }
