@@ -1690,9 +1690,9 @@ public class AccountHeroInfoGSResponse : GameServerResponse
                 List<TaskEntry> taskEntryList = Config.instance.TaskEntryList.FindAll(delegate (TaskEntry a) { return a.ActivationNo == nActivationNo; });
 
                 // The time must match "yyyy-MM-dd HH:mm:ss zzz" exactly, including the offset, or
-                // ParseExact throws FormatException. The null provider means the current culture's
-                // format info is used.
-                DateTimeOffset timeSpan = DateTimeOffset.ParseExact(wpdAccountHeroMenuActivations[i].openTime, "yyyy-MM-dd HH:mm:ss zzz", null);
+                // ParseExact throws FormatException. The invariant culture's format info is used, so
+                // the device's calendar and separators do not change it.
+                DateTimeOffset timeSpan = DateTimeOffset.ParseExact(wpdAccountHeroMenuActivations[i].openTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture);
                 // DateTime here keeps the wall-clock time written in the string and drops the
                 // offset. For example, "2000-01-01 09:00:00 +09:00" becomes 09:00 with Kind
                 // Unspecified, not a UTC or local time.
