@@ -356,7 +356,7 @@ public partial class Character
 			return DateTime.MinValue;
 
 		DateTimeOffset dto;
-		if (DateTimeOffset.TryParseExact(sTime, "yyyy-MM-dd HH:mm:ss zzz", null, System.Globalization.DateTimeStyles.None, out dto))
+		if (DateTimeOffset.TryParseExact(sTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dto))
 			return dto.DateTime;
 
 		return DateTime.Parse(sTime);
