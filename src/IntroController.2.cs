@@ -26,10 +26,10 @@ public partial class IntroController : ViewController
         gameConfig.StoryDungeonLimitTime = gameData.gameConfig.storyDungeonLimitTime;
         gameConfig.StoryDungeonRewardDuration = gameData.gameConfig.storyDungeonRewardDuration;
         // The server time must match this pattern exactly, including a numeric offset such as
-        // "+09:00", or ParseExact throws a FormatException. Passing null as the provider uses the
-        // current culture. Taking .DateTime keeps the clock reading as sent and drops the offset,
+        // "+09:00", or ParseExact throws a FormatException. The invariant culture is used, not the
+        // device's. Taking .DateTime keeps the clock reading as sent and drops the offset,
         // so the value is not converted to local time or to UTC.
-        gameConfig.ServerTime = DateTimeOffset.ParseExact(gameData.gameConfig.serverTime, "yyyy-MM-dd HH:mm:ss zzz", null).DateTime;
+        gameConfig.ServerTime = DateTimeOffset.ParseExact(gameData.gameConfig.serverTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture).DateTime;
         gameConfig.TrainingStartDelayTime = gameData.gameConfig.trainingStartDelayTime;
         gameConfig.TrainingTimeMaxAmount = gameData.gameConfig.trainingTimeMaxAmount;
         gameConfig.Training2xExpInterval = gameData.gameConfig.training2xExpInterval;
