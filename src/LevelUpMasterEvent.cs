@@ -42,12 +42,12 @@ public class LevelUpMasterEvent
 		DescriptionKey = sDescriptionKey;
 		Description = Config.instance.Dic[DescriptionKey];
 		// The strings must exactly match "yyyy-MM-dd HH:mm:ss zzz", otherwise FormatException is
-		// thrown. A null provider means the current culture is used. Taking .DateTime keeps the
+		// thrown. The invariant culture is used, not the device's. Taking .DateTime keeps the
 		// clock time as written and drops the offset without converting to local or UTC.
-		StartTime = DateTimeOffset.ParseExact(sStartTime, "yyyy-MM-dd HH:mm:ss zzz", null).DateTime;
-		EndTime = DateTimeOffset.ParseExact(sEndTime, "yyyy-MM-dd HH:mm:ss zzz", null).DateTime;
-        RewardStartTime = DateTimeOffset.ParseExact(sRewardStartTime, "yyyy-MM-dd HH:mm:ss zzz", null).DateTime;
-        RewardEndTime = DateTimeOffset.ParseExact(sRewardEndTime, "yyyy-MM-dd HH:mm:ss zzz", null).DateTime;
+		StartTime = DateTimeOffset.ParseExact(sStartTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture).DateTime;
+		EndTime = DateTimeOffset.ParseExact(sEndTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture).DateTime;
+        RewardStartTime = DateTimeOffset.ParseExact(sRewardStartTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture).DateTime;
+        RewardEndTime = DateTimeOffset.ParseExact(sRewardEndTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture).DateTime;
         LevelUpMasterEventEntryList = new List<LevelUpMasterEventEntry>();
 	}
 
