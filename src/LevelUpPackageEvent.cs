@@ -4,8 +4,8 @@ public class LevelUpPackageEvent
 	{
 		// ParseExact throws FormatException unless the text matches this pattern, and .DateTime
 		// drops the parsed offset, keeping the wall-clock time as written.
-		StartTime = System.DateTimeOffset.ParseExact(sStartTime, "yyyy-MM-dd HH:mm:ss zzz", null).DateTime;
-		EndTime = System.DateTimeOffset.ParseExact(sEndTime, "yyyy-MM-dd HH:mm:ss zzz", null).DateTime;
+		StartTime = System.DateTimeOffset.ParseExact(sStartTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture).DateTime;
+		EndTime = System.DateTimeOffset.ParseExact(sEndTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture).DateTime;
 		RewardDay = nRewardDay;
 
 		// Starts empty and is filled after construction, and remaining time starts at zero.
