@@ -11,8 +11,8 @@ public class LimitedProductMaster
         BannerImage = sBannerImage;
         PaymentMoneyType = nPaymentMoneyType;
         // A bad time string throws FormatException, and .DateTime drops the offset.
-        StartTime = System.DateTimeOffset.ParseExact(sStartTime, "yyyy-MM-dd HH:mm:ss zzz", null).DateTime;
-        EndTime = System.DateTimeOffset.ParseExact(sEndTime, "yyyy-MM-dd HH:mm:ss zzz", null).DateTime;
+        StartTime = System.DateTimeOffset.ParseExact(sStartTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture).DateTime;
+        EndTime = System.DateTimeOffset.ParseExact(sEndTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture).DateTime;
         // Starts empty and is filled by callers, since the setter is private.
         LimitedProductList = new System.Collections.Generic.List<LimitedProduct>();
     }
