@@ -172,7 +172,7 @@ public class StoryDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
         int nRewardLimitTime = 30;
         DateTime RewardEndTime = Config.instance.GameConfig.GetCurrentServerTime().AddSeconds(nRewardLimitTime);
 
-        // Entries whose item id is not in ItemList are skipped, so items can be shorter than
+        // Entries whose item id is not in ItemList are kept as null, so items stays as long as
         // pickEntries.
         for (int i = 0; i < clearEventBody.pickEntries.Length; i++)
         {
@@ -186,10 +186,7 @@ public class StoryDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
                 item = Config.instance.ItemList.Find(match =>
                 match.ItemId == clearEventBody.pickEntries[i].itemId);
             }
-            if (item != null)
-            {
-                items.Add(item);
-            }
+            items.Add(item);
         }
         
         (InGameController.Inst.ControlledView as InGame).PlayBGM("BGM_A_DungeonClear");
@@ -289,8 +286,7 @@ public class StoryDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
         {
             randomNumber.Add(i);
         }
-        // Assumes exactly four pick entries, and assumes items[i] still matches pickEntries[i],
-        // which only holds when no entry was skipped.
+        // Assumes exactly four pick entries; items[i] matches pickEntries[i].
         for (int i = 0; i < 4; i++)
         {
             int random = UnityEngine.Random.Range(0, randomNumber.Count);
@@ -311,8 +307,11 @@ public class StoryDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
                 Item item = Config.instance.ItemList.Find(a =>
                                      a.ItemId == clearEventBody.pickEntries[i].itemId);
                 trnfItem.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + clearEventBody.pickEntries[i].itemId) as Sprite;
-                trnfItem.Find("Text").GetComponent<Text>().text = item.Name;
-                trnfItem.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + item.Grade.ToString("00")) as Sprite;
+                if (item != null)
+                {
+                    trnfItem.Find("Text").GetComponent<Text>().text = item.Name;
+                    trnfItem.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + item.Grade.ToString("00")) as Sprite;
+                }
                 
                 m_dungeonUI.OffImageItemOption(trnfItem);
                 trnfItem.Find("TextTier").gameObject.SetActive(false);
