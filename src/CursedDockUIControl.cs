@@ -156,12 +156,9 @@ public class CursedDockUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
                 itemType = item;
             }
 
-            // Items not found in ItemList are dropped from the list, so list indexes may no longer
-            // line up with pickEntries.
-            if (itemType != null)
-            {
-                items.Add(itemType);
-            }
+            // Items not found in ItemList are kept as null, so list indexes line up with
+            // pickEntries.
+            items.Add(itemType);
         }
 
         (InGameController.Inst.ControlledView as InGame).PlayBGM("BGM_A_DungeonClear");
@@ -283,8 +280,11 @@ public class CursedDockUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
             {
                 Item rewardItem = Config.instance.ItemList.Find(match => match.ItemId == (clearEventBody.pickEntries[i].itemId));
                 trnfReward.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + clearEventBody.pickEntries[i].itemId);
-                trnfReward.Find("Text").GetComponent<Text>().text = rewardItem.Name;
-                trnfReward.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + rewardItem.Grade.ToString("00"));
+                if (rewardItem != null)
+                {
+                    trnfReward.Find("Text").GetComponent<Text>().text = rewardItem.Name;
+                    trnfReward.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + rewardItem.Grade.ToString("00"));
+                }
                 m_dungeonUI.OffImageItemOption(trnfReward);
             }
             // Removing the group lets each card toggle open independently.
