@@ -117,8 +117,8 @@ public class SkyDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateChang
 		DateTime currentTime = Config.instance.GameConfig.GetCurrentServerTime();
 		DateTime RewardEndTime = currentTime.AddSeconds(nRewardLimitTime);
 
-		// listResult keeps only the rewards that resolve, so a missing item id shifts later
-		// indexes against pickEntries; the card loop below indexes both with the same i.
+		// listResult keeps a null for a reward that does not resolve, so its indexes match
+		// pickEntries; the card loop below indexes both with the same i.
 		for (int i = 0; i < actualEventBody.pickEntries.Length; i++)
 		{
 			object reward;
@@ -132,7 +132,7 @@ public class SkyDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateChang
 				reward = item;
 			}
 
-			if (reward != null) listResult.Add(reward);
+			listResult.Add(reward);
 		}
 
 		((InGame)InGameController.Inst.ControlledView).PlayBGM("BGM_A_DungeonClear");
@@ -275,9 +275,12 @@ public class SkyDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateChang
 
 				trnfItemInfo.GetComponent<Image>().sprite = 
 					Config.instance.LoadBundleAsset<Sprite>("gui_items", ("item_" + actualEventBody.pickEntries[i].itemId));
-				trnfItemInfo.Find("Text").GetComponent<Text>().text = item.Name;
-				trnfItemInfo.Find("ImageFrame").GetComponent<Image>().sprite = 
-					Config.instance.LoadBundleAsset<Sprite>("gui_equipments", ("grd_" + item.Grade.ToString("00")));
+				if (item != null)
+				{
+					trnfItemInfo.Find("Text").GetComponent<Text>().text = item.Name;
+					trnfItemInfo.Find("ImageFrame").GetComponent<Image>().sprite = 
+						Config.instance.LoadBundleAsset<Sprite>("gui_equipments", ("grd_" + item.Grade.ToString("00")));
+				}
 
 				m_dungeonUI.OffImageItemOption(trnfItemInfo);
 			}
