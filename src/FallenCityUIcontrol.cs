@@ -95,7 +95,7 @@ public class FallenCityUIControl : MonoBehaviour ,IDungeonUI ,IDungeonStateChang
 
         List<object> items = new List<object>();
 
-        // Entries whose item id is not in ItemList are skipped, so items can be shorter than
+        // Entries whose item id is not in ItemList are kept as null, so items stays as long as
         // pickEntries.
         for (int i = 0; i < body.pickEntries.Length; i++) {
             object item;
@@ -104,8 +104,7 @@ public class FallenCityUIControl : MonoBehaviour ,IDungeonUI ,IDungeonStateChang
             } else {
                 item = Config.instance.ItemList.Find(match => match.ItemId == body.pickEntries[i].itemId);
             }
-            if (item != null)
-                items.Add(item);
+            items.Add(item);
         }
 
         _isFinish = true;
@@ -199,8 +198,7 @@ public class FallenCityUIControl : MonoBehaviour ,IDungeonUI ,IDungeonStateChang
 
         trnfDungeonWin.Find("ImageRank").gameObject.SetActive(false);
 
-        // This assumes exactly four pick entries and four toggles. Because items[i] is read by
-        // position, any skipped entry above would shift the gear entries out of line.
+        // This assumes exactly four pick entries and four toggles; items[i] is read by position.
         for (int i = 0; i < 4; i++) {
             int toggleIndex = i;
             Transform trf = trnfDungeonWin.Find("Toggles/Toggle" + i + "/Toggle/ImageItem");
@@ -216,8 +214,10 @@ public class FallenCityUIControl : MonoBehaviour ,IDungeonUI ,IDungeonStateChang
                 Item it = Config.instance.ItemList.Find(a =>
                     a.ItemId == body.pickEntries[i].itemId);
                 trf.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + body.pickEntries[i].itemId);
-                trf.Find("Text").GetComponent<Text>().text = it.Name;
-                trf.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + it.Grade.ToString("00"));
+                if (it != null) {
+                    trf.Find("Text").GetComponent<Text>().text = it.Name;
+                    trf.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + it.Grade.ToString("00"));
+                }
                 m_dungeonUI.OffImageItemOption(trf);
             }
 
