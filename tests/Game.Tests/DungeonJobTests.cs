@@ -38,12 +38,14 @@ public class DungeonJobTests
             run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null);
             run.StepUntil(() => UI.IsMovable); // the boss's entrance played
             run.Kill(1001);
-            // the clear levels the hero up
+            // the clear levels the hero up, and keeps its HP update time (an afternoon's)
+            Hero.HpUpdateTime = System.DateTime.Today.AddHours(15);
             PDAccountHero hero = AccountHero();
             hero.level++;
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonClear, new SEBStoryDungeonClearEventBody { accountHero = hero, clearGradeId = 1, pickEntries = Picks(), playTime = 50 });
             run.Shows("NewDisplayDungeonWin");
             Assert.Equal(hero.level, Hero.Level);
+            Assert.Equal(System.DateTime.Today.AddHours(15), Hero.HpUpdateTime);
             Assert.Equal(1, Config.instance.ContinentList[1].StoryDungeonList[0].StoryDungeonDifficultyList.Find(d => d.Difficulty == Hero.StoryDungeonDifficultyLevel).StoryDungeonClearGradeId);
             int nFirst = run.Pick(1);
             // the pick button shuffles the cards left closed (the open one goes), and a second is picked: another entry
