@@ -67,6 +67,24 @@ public class DungeonJobTests
     }
 
     [Fact]
+    public void StoryDungeonIsEnteredAfterTheDayRolledOver()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            UI.OpenDungeonPopup();
+            Tap(Dungeon + "PopupBackground/Display0/Dungeon/Scroll View/List/Grid0/Card1/ImagePrev");
+            Transform popup = run.Built(Dungeon + "Popup/PopupStory");
+            run.Steps(30);
+            // the server time last synced yesterday: the enter reply's date is another day, and the day's counts reset
+            Config.instance.GameConfig.ServerTime = Config.instance.GameConfig.ServerTime.AddDays(-1);
+            Tap(popup.Find("Buttons/Button1"));
+            run.Entered<DungeonController>();
+            Assert.True(Hero.IsFirstPlay);
+            AsksBeforeLeaving();
+        }
+    }
+
+    [Fact]
     public void ExpDungeonIsEnteredFoughtClearedAndLeft()
     {
         using (GameRun run = GameRun.InTown())
