@@ -43,6 +43,20 @@ public class Dungeon2JobTests
     }
 
     [Fact]
+    public void TeamBattlefieldStartsWithAMemberNotYetShown()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            EnterMission(run, "Display7" + Missions + "TeamBattleField");
+            run.Entered<TeamBattlefieldController>();
+
+            int nPlays = Config.instance.TeamBattlefield.PlayCount;
+            run.Servers.Push(ServerEventName.TEAMBATTLEFIELD_START, new SEBTeamBattlefieldStartEventBody { members = new[] { new PDTeamBattlefieldMember { id = AccountHero().accountHeroId, name = "Newhero", teamNo = 1 }, new PDTeamBattlefieldMember { id = 78, name = "Far", teamNo = 2 } } });
+            run.StepUntil(() => Config.instance.TeamBattlefield.PlayCount == nPlays + 1); // its start ran on
+        }
+    }
+
+    [Fact]
     public void GuildBattlefieldIsRefusedWithoutAGuildThenEnteredWonAndLeft()
     {
         using (GameRun run = GameRun.InTown())
