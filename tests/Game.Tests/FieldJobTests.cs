@@ -203,6 +203,28 @@ public class FieldJobTests
     }
 
     [Fact]
+    public void TheBuffPopupShowsTheSixthFullMoonBuffsDetail()
+    {
+        using (GameRun run = GameRun.Played())
+        {
+            LitJson.JsonData buff = new LitJson.JsonData();
+            buff["buffId"] = 6;
+            buff["attrId"] = 1;
+            buff["value"] = 10.0;
+            buff["nameKey"] = "BUFF_TXT_26_01";
+            buff["descriptionKey"] = "BUFF_TXT_26_02";
+            buff["colorCode"] = "";
+            run.Servers.WebReply("game", "GamePacketDatas")["gameDatas"]["fullMoonBuffs"].Add(buff);
+            run.StepUntil(() => GameObject.FindObjectOfType<Town>() != null && TownController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
+            // the full moon's sixth buff, as a lucky bag's reward gives it: its icon, 26, the first, shows its attribute
+            Hero.SetFullMonBuff(6, 600f);
+            UI.UpdateBuffs();
+            UI.OpenBuffPopup();
+            Assert.Equal(new[] { "BuffText:26" }, Find("Canvas/PanelBuff/ImageBuffInfo/Buffs").Cast<Transform>().Select(a => a.name));
+        }
+    }
+
+    [Fact]
     public void TheMapWalksAHeroIntoARegionThenTeleportsItAsAVipToTheTownWhereItStaysAndToAnotherRegionWhereItsMonstersAndBuffShowAndThePortalLeadsBack()
     {
         using (GameRun run = GameRun.InTown())
