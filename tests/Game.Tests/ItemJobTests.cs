@@ -101,6 +101,24 @@ public class ItemJobTests
     }
 
     [Fact]
+    public void ABagStepOfFewerSecondsThanDiamondsIsExtended()
+    {
+        using (GameRun run = GameRun.Played())
+        {
+            // slot 30's step takes 150 seconds for its 200 diamonds, which the hero has
+            foreach (LitJson.JsonData recipe in run.Servers.WebReply("game", "GamePacketDatas")["gameDatas"]["inventorySlotExtendRecipes"])
+                if ((int)recipe["slotNo"] == 30)
+                    recipe["requiredTime"] = 150;
+            run.StepUntil(() => Object.FindObjectOfType<Town>() != null && TownController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
+            OpenBag(run);
+            run.StepUntil(() => Find(Bag + "ImageInventory/List/Grid1/InvenItem030") != null);
+            Tap(Bag + "ImageInventory/List/Grid1/InvenItem030");
+            Info("ImageExtendSlot/ButtonExtend").OnExtendSlots();
+            run.StepUntil(() => Hero.InventorySlotCount == 31);
+        }
+    }
+
+    [Fact]
     public void GearIsReinforcedEnchantedRunedInheritedAndComposedButNotPastTheGold()
     {
         using (GameRun run = GameRun.InTown())
