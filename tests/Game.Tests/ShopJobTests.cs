@@ -1,3 +1,5 @@
+using System.Linq;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -168,9 +170,15 @@ public class ShopJobTests
             Tap(Reward + "Displays/Display3/ImageBackground/ImageItems/Scroll View/Viewport/Content/List0/ButtonGetItem");
             run.StepUntil(() => Config.instance.HeroLevelRewardList[0].ReceivedRewardNo == 1);
             Assert.Equal(new long[] { 100, 1010 }, new long[] { Hero.OwnGold, Hero.MagicPowder });
+            // the accumulated login's reward of two gears, each in a bag slot of its own: one entry a slot
+            JsonData login = run.Servers.WebReply("photon", "replies")["AccumulateLoginGetReward"];
+            login["changedInventorySlots"] = JsonMapper.ToObject("[{\"slotNo\": 25, \"inventoryItemType\": 1, \"eq_accountHeroGearId\": \"00000000-0000-0000-0000-000000000025\"}, {\"slotNo\": 26, \"inventoryItemType\": 1, \"eq_accountHeroGearId\": \"00000000-0000-0000-0000-000000000026\"}]");
+            login["accountHeroGears"] = JsonMapper.ToObject("[{\"id\": \"00000000-0000-0000-0000-000000000025\", \"gearId\": 101}, {\"id\": \"00000000-0000-0000-0000-000000000026\", \"gearId\": 101}]");
             Shown<Toggle>(Reward + "Toggles/Toggle5").isOn = true;
             Tap(Reward + "Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/ButtonGetItem");
             run.StepUntil(() => Config.instance.AccumulateLoginRewardList[0].ReceivedLoginCount == 1);
+            Assert.Equal(new[] { "00000000-0000-0000-0000-000000000025", "00000000-0000-0000-0000-000000000026" },
+                Hero.InventoryList.Where(a => a.SlotNo == 25 || a.SlotNo == 26).OrderBy(a => a.SlotNo).Select(a => ((HeroGear)a.SlotItem).AccountHeroGearId));
 
             // a hero who has played 11 minutes today: the daily access roulette stops on the reply's reward and toasts it
             run.StepUntil(() => !Toasted("A08_TXT_034"));
