@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using ClientCommon;
 using ClientCommon.ServerEventBody;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -215,6 +216,8 @@ public class HeroJobTests
             run.Steps(10);
             Tap(run.Built("Canvas/PanelPopupIllustrated/PopupBackground/Display0/Scroll View/List/Grid0/Continent1/Image"));
             run.Steps(20);
+            // the essences held in two stacks: the reply empties two slots for the one monster's essences submitted
+            run.Servers.WebReply("photon", "replies")["SubmitMonsterEssence"]["changedInventorySlots"].Add(JsonMapper.ToObject("{\"slotNo\": 21, \"inventoryItemType\": 0}"));
             Tap("Canvas/PanelPopupIllustrated/PopupBackground/Display1/Button");
             run.StepUntil(() => Config.instance.ContinentList[1].MonsterBookList[0].Count == 3 && Hero.GetInventoryItemCount(2401) == 0);
             // The close button goes back to the continents first, then closes the book.
@@ -243,6 +246,21 @@ public class HeroJobTests
             Text none = Find(Assignment + "PopupBackground/Display1/Display0/Text").GetComponent<Text>();
             run.StepUntil(() => none.text == Config.instance.Dic["A25_TXT_037"] && none.gameObject.activeInHierarchy);
             Assert.Equal(0, Find(Assignment + "PopupBackground/Display1/Display0/Scroll View/List").childCount);
+        }
+    }
+
+    [Fact]
+    public void YesterdaysDailyRoundsAllDoneWithNoRecordOfThemLeaveNoPastTask()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            // 어제의 일일 퀘스트 10 회를 다 했다는 답, 영웅에게 어제의 기록은 없다 (the reply: all 10 of yesterday's daily rounds done; the hero has no record of yesterday's)
+            run.Servers.WebReply("photon", "replies")["LastTaskInfo"] = JsonMapper.ToObject("{\"lastTaskEntries\": [{\"entryId\": 2, \"count\": 10}]}");
+            UI.OpenAssignmentPopup();
+            run.Steps(20);
+            Shown<Toggle>(Assignment + "PopupBackground/Toggles/Toggle1").isOn = true;
+            Text none = run.Built(Assignment + "PopupBackground/Display1").Find("Display0/Text").GetComponent<Text>();
+            Assert.True(none.text == Config.instance.Dic["A25_TXT_037"] && none.gameObject.activeInHierarchy);
         }
     }
 
