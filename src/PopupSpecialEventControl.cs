@@ -1941,10 +1941,12 @@ public class PopupSpecialEventControl : MonoBehaviour
     // 해당 함수는 펫 정보창에 사용됩니다
     private void InitPetOptions(Attribute[] attributes, float[] options, Transform parent)
     {
-        // The last two children of the parent are not counted as option rows.
-        for (int index = 0; index < parent.childCount - 2; index++)
+        // Each attribute index's option row is hidden; an index with no row yet is skipped.
+        for (int index = 0; index < attributes.Length; index++)
         {
-            parent.Find("TextOption" + index).gameObject.SetActive(false);
+            Transform oldOption = parent.Find("TextOption" + index);
+            if (oldOption != null)
+                oldOption.gameObject.SetActive(false);
         }
 
         for (int index = 0; index < attributes.Length; index++)
