@@ -466,6 +466,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
             pet.Pet.PhaseId == 3);
         _panelItemBox.Find("ImageItem/Item").gameObject.SetActive(false);
         _panelItemBox.Find("ImageItem/Item/ImageEquipment").gameObject.SetActive(true);
+        _panelItemBox.Find("ImageItem/Item/ImageEquipment").GetComponent<Button>().onClick.RemoveAllListeners();
         _panelItemBox.Find("ImageItem/Item/ImageEquipment").GetComponent<Button>().onClick.AddListener(() =>
         {
             DisplayHeroPet(inventory, PetInfoType.Gacha);
