@@ -1902,9 +1902,9 @@ public class PopupGrowthControl : MonoBehaviour
 			MakeTextOptRare( trnfItemInfo2, 30, heroGear.OptMagicalDefenseAmp );
 		}
 
-		// After the clear, one child is left. A count below 3 therefore means fewer than two
-		// option rows were added here, and in that case the TextNo label is shown again.
-		if( trnfItemInfo2.childCount < 3 )
+		// After the clear, one child is left. A count below 2 therefore means no option row was
+		// added here, and in that case the TextNo label is shown again.
+		if( trnfItemInfo2.childCount < 2 )
 		{
 			trnfItemInfo2.Find( "TextNo" ).gameObject.SetActive( true );
 		}
