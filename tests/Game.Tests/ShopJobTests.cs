@@ -310,9 +310,14 @@ public class ShopJobTests
             foreach (string sKey in new[] { "1", "0", "0", "0", "Ok" })
                 Tap("Canvas/PanelPopupDeal/PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/Button" + sKey);
             run.StepUntil(() => Find(Deal + "ImageLeft/ImageMyInven/ImageGold/Text").GetComponent<Text>().text == "1,000");
-            // 상대가 500 골드를 올린다 (he puts up 500 gold: his, not the hero's)
+            // 상대가 잠그고 500 골드를 올린다 (he locks and puts up 500 gold: his, not the hero's)
+            run.Servers.Push((ClientCommon.ServerEventName)ClientCommon.ClientEventName.TradeLock, new ClientCommon.ServerEventBody.SEBTradeLockEventBody());
             run.Servers.Push((ClientCommon.ServerEventName)ClientCommon.ClientEventName.TradeRegisterGold, new ClientCommon.ServerEventBody.SEBTradeRegisterGoldEventBody { gold = 500 });
             run.StepUntil(() => Find(Deal + "ImageLeft/ImageTargetInven/ImageGold/Text").GetComponent<Text>().text == "500");
+            // 그의 잠금만으로의 확인도 거절된다 (confirming with his lock alone is refused too)
+            Tap(Deal + "ImageLeft/ImageBottom/ButtonDeal");
+            run.Steps(10);
+            Assert.True(Find(Deal + "ImageLeft/ImageBottom/ButtonDeal").gameObject.activeSelf);
             Tap(Deal + "ImageLeft/ImageBottom/ButtonLock");
             run.StepUntil(() => !Find(Deal + "ImageLeft/ImageBottom/ButtonLock").GetComponent<Button>().interactable);
             Tap(Deal + "ImageLeft/ImageBottom/ButtonDeal");
