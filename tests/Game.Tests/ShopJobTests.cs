@@ -119,6 +119,13 @@ public class ShopJobTests
             // 신서버 이벤트 (the new-server popup, as its HUD button opens it): the level-up master's first entry claimed, its row turns to "got"
             const string NewServerRow = "Canvas/PanelPopupNewServer/PopupBackground/NewServer_Display/RewardList/Contents/ScrollPanel/Event0/Content0/Button/";
             UI.OpenNewServerPopup();
+            // 목록에는 진행 중인 다섯 이벤트만 (the list shows the five running events only: an entry past them found no banner when chosen)
+            Transform events = Find("Canvas/PanelPopupNewServer/PopupBackground/NewServer_Display/EventList/Contents");
+            int nShown = 0;
+            for (int i = 0; i < events.childCount; i++)
+                if (events.GetChild(i).name.StartsWith("Toggle") && events.GetChild(i).gameObject.activeSelf)
+                    nShown++;
+            Assert.Equal(5, nShown);
             Assert.False(Find(NewServerRow + "Get").gameObject.activeSelf);
             Tap(NewServerRow + "Agree");
             run.StepUntil(() => Config.instance.LevelUpMasterEvent.LevelUpMasterEventEntryList[0].IsRewarded);
