@@ -311,6 +311,11 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 				transform.Find("item" + list[i].ProductId + "/ButtonGetItem/Image").gameObject.SetActive(true);
 				transform.Find("item" + list[i].ProductId + "/ButtonGetItem").GetComponent<Button>().interactable = false;
 			}
+			else
+			{
+				transform.Find("item" + list[i].ProductId + "/ButtonGetItem/Image").gameObject.SetActive(false);
+				transform.Find("item" + list[i].ProductId + "/ButtonGetItem").GetComponent<Button>().interactable = true;
+			}
 			transform.Find("item" + list[i].ProductId + "/ButtonGetItem/ImagePossibleCnt/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_055"], list[i].LimitCount - list[i].ExchangedCount);
 		}
 	}
