@@ -165,6 +165,14 @@ public class ItemJobTests
             // 합성된 칼날은 응답의 능력치를 가진다 (the composed blade holds the reply's stats: its attack 30, and 10 of its +2)
             Assert.Equal(30 + 10, blade.PhysicalOffense);
             Assert.Null(Slot(3));
+
+            // 합성 작업장의 칼날 정보, 그 룬 버튼 (42): 강화 작업장의 룬 화면, 그리고 닫힌다 (the enchant workshop's blade info, its rune button, code 42: the reinforcement workshop's rune page; then closed)
+            Tap(Refinery + "EnchantRefinery(Clone)/RightDisplay/Inventory/Mask/Board/RefineryItem(Clone)/Slot");
+            Tap("Canvas/PanelPopupRefinery/PopupInfo/ImageEquipmentOptions/Scroll View/Viewport/Content/TextOptionPiercing/Button");
+            run.Steps(10);
+            Assert.NotNull(Find(Refinery + "ReinforcementRefinery(Clone)"));
+            Tap(Refinery + "ButtonClose");
+            run.StepUntil(() => Object.FindObjectOfType<PopupRefineryControl>() == null);
         }
     }
 
