@@ -166,6 +166,7 @@ public class ShopJobTests
             Config.instance.Day30RewardEvent.EndDate = Config.instance.Day30RewardEvent.StartDate.Value.AddDays(29);
             UI.OpenRewardsPopup(1);
             run.StepUntil(() => Find("Canvas/PanelPopupReward/PopupBackground/Displays/Display1/ImageReward/ButtonGetReward") != null);
+            Assert.Null(Find("Display1(Clone)")); // the display made once: no copy of it left at the scene's root
             Tap("Canvas/PanelPopupReward/PopupBackground/Displays/Display1/ImageReward/ButtonGetReward");
             run.StepUntil(() => Config.instance.Day30RewardEvent.Day30RewardList[0].IsRewarded);
             Assert.True(Hero.GetItemCount(2600) > 21); // day 1's potions in the bag, toasted (the toasts after wait behind it)
