@@ -234,6 +234,9 @@ public class HeroJobTests
 
             UI.OpenAssignmentPopup();
             run.Steps(20);
+            // 오늘 과제의 골드 보상 필터 (today's tasks' gold filter): the book's row (MoveType 17), no task's, is hidden
+            Choose(Assignment + "PopupBackground/Display0/Template/Content/3");
+            Assert.False(run.Built(Assignment + "PopupBackground/Display0/Scroll View/List/17").gameObject.activeSelf);
             Shown<Toggle>(Assignment + "PopupBackground/Toggles/Toggle1").isOn = true;
             // 지난 임무 쪽은 서버의 답이 만든다 (the server's reply builds the past tasks' page)
             Shown<Toggle>(run.Built(Assignment + "PopupBackground/Display1/Display0/Scroll View/List/2")).isOn = true;
