@@ -247,6 +247,10 @@ public class SocialJobTests
                 new ClientCommon.ServerEventBody.SEBGuildInvitedEventBody { guildId = new System.Guid("99999999-0000-0000-0000-000000000003"), guildName = "Bears" });
             Choose(sNonGuild + "Toggles/Toggle2");
             run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popNonGuildManagementCtrl"), "m_guildInvitationList").Count == 1);
+            // its guild inquired before the guild list tab was ever opened: the guild's info shown
+            Tap(sNonGuild + "DisplayGuildInvitation(Clone)/Display/Viewport/Content/99999999-0000-0000-0000-000000000003");
+            Tap(sNonGuild + "DisplayGuildInvitation(Clone)/ButtonInquiry");
+            run.StepUntil(() => Field<Transform>(Field<object>(guild, "m_popNonGuildManagementCtrl"), "m_trnfGuildInfoDisplay")?.gameObject.activeSelf == true);
             Choose(sNonGuild + "Toggles/Toggle1");
             run.StepUntil(() => Field<IList>(Field<object>(guild, "m_popNonGuildManagementCtrl"), "m_guildCardList").Count == 1);
             Tap(sNonGuild + "DisplayGuildList(Clone)/Display/Viewport/Content/99999999-0000-0000-0000-000000000002");
