@@ -195,6 +195,15 @@ public class SocialJobTests
             Assert.Equal(4242, Hero.MyParty.InstanceId);
             Assert.Equal(77, Hero.MyParty.LeaderId);
             Assert.Equal(2, Hero.MyParty.MemberCount);
+
+            // the chat's friend panel, its party tab: one card, the other member's, not the hero's
+            UI.OpenChatPopup();
+            run.Steps(5);
+            Tap("Canvas/PanelPopupChat/PopupBackground/ImageIconBack/ButtonFriend");
+            run.Steps(10);
+            Choose("Canvas/PanelPopupChat/DisplayFriend/Toggles/Toggle1");
+            Transform page = Field<Transform>(Field<PopupChatControl>(UI, "m_popChatCtrl"), "m_trnfPartyContent").GetChild(0);
+            Assert.Equal(new[] { "Otherhero" }, page.Cast<Transform>().Where(c => c.gameObject.activeSelf).Select(c => c.Find("TextName").GetComponent<Text>().text));
         }
     }
 
