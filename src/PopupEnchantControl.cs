@@ -2981,6 +2981,14 @@ public class PopupEnchantControl : MonoBehaviour
 			List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll((GearTypeRune a) => a.GearType == heroGear.GearType);
 			transform.Find("ImageSplit3").gameObject.SetActive(value: true);
 			transform5.gameObject.SetActive(value: true);
+			// Rows shown for an earlier gear with more runes are hidden first.
+			for (int i = 0; i < transform5.childCount; i++)
+			{
+				if (transform5.GetChild(i).name.StartsWith("TextP"))
+				{
+					transform5.GetChild(i).gameObject.SetActive(value: false);
+				}
+			}
 			for (int i = 0; i < listRune.Count; i++)
 			{
 				Transform transform6 = transform5.Find("TextP" + i);
