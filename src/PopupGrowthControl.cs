@@ -1986,6 +1986,14 @@ public class PopupGrowthControl : MonoBehaviour
 			List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll( ( GearTypeRune a ) => { return a.GearType == heroGear.GearType; } );
 			parent.Find( "ImageSplit3" ).gameObject.SetActive( true );
 			trnfTextOptionPiercing.gameObject.SetActive( true );
+			// Rows shown for an earlier gear with more runes are hidden first.
+			for( int i = 0; i < trnfTextOptionPiercing.childCount; i++ )
+			{
+				if( trnfTextOptionPiercing.GetChild( i ).name.StartsWith( "TextP" ) )
+				{
+					trnfTextOptionPiercing.GetChild( i ).gameObject.SetActive( false );
+				}
+			}
 			// There is one row per rune defined for the gear type, named TextP0, TextP1, and so
 			// on.
 			for( int i = 0; i < listRune.Count; i++ )
