@@ -2647,6 +2647,14 @@ public class PopupMakingControl : MonoBehaviour
             List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll(a => a.GearType == heroGear.GearType);
             trnfOpt.Find("ImageSplit3").gameObject.SetActive(true);
             trnfRef.gameObject.SetActive(true);
+            // Rows shown for an earlier gear with more runes are hidden first.
+            for (int i = 0; i < trnfRef.childCount; i++)
+            {
+                if (trnfRef.GetChild(i).name.StartsWith("TextP"))
+                {
+                    trnfRef.GetChild(i).gameObject.SetActive(false);
+                }
+            }
             for (int i = 0; i < listRune.Count; ++i)
             {
                 Transform trnfSocket = trnfRef.Find("TextP" + i);
