@@ -357,8 +357,13 @@ public partial class PopupReinforceControl : MonoBehaviour {
 			List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll((GearTypeRune a) => a.GearType == heroGear.GearType);
 			trnfOptionContnet.Find("ImageSplit3").gameObject.SetActive(true);
 			transform4.gameObject.SetActive(true);
+			// Rows shown for an earlier gear with more runes are hidden first.
+			for (int i = 0; i < transform4.childCount; i++) {
+				if (transform4.GetChild(i).name.StartsWith("TextP"))
+					transform4.GetChild(i).gameObject.SetActive(false);
+			}
 			// One TextP row is shown per rune defined for this gear type, so the panel needs at
-			// least that many TextP rows. Rows past the rune count are not touched here.
+			// least that many TextP rows.
 			for (int i = 0; i < listRune.Count; i++) {
 				Transform transform5 = transform4.Find("TextP" + i);
 				transform5.gameObject.SetActive(true);
