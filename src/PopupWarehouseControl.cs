@@ -2579,7 +2579,7 @@ public class PopupWarehouseControl : MonoBehaviour
         int nHour = 0;
         int nMinute = 0;
         int nSecond = 0;
-        int nDiaSecond = 0;
+        float nDiaSecond = 0;
         int nLeftSeconds = 0;
 
         WarehouseSlotExtendRecipe cobjWarExtsRecipe = Config.instance.WarehouseSlotExtendRecipeList.Find(a=>a.SlotNo == m_character.WarehouseSlotCount);
@@ -2597,7 +2597,7 @@ public class PopupWarehouseControl : MonoBehaviour
             nReqDia = cobjWarExtsRecipe.UnOwnDia - cobjBeforeWarExtsRecipe.UnOwnDia;
         }
 
-        nDiaSecond = nTime / nReqDia * 5;
+        nDiaSecond = nTime * 1.0f / nReqDia * 5;
         nLeftSeconds = nTime - nPassedTime;
 
         if (nLeftSeconds > 0)
