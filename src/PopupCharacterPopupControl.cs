@@ -2035,7 +2035,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 		int nUnOwnDia = 0;
 		int nDurSecond = 0;
 		int nTotalSecond = 0;
-		int nUnOwnDiaPerHour = 0;
+		float nUnOwnDiaPerHour = 0;
 		
 		InventorySlotExtendRecipe inventorySlotExtendRecipe = Config.instance.InventorySlotExtendRecipeList.Find (a => a.SlotNo == Config.instance.SelectedPlayCharacter.InventorySlotCount);
 		// The recipe for slot 50 is used as an absolute value. For later slots the time and cost
@@ -2049,9 +2049,9 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nTotalSecond = inventorySlotExtendRecipe.UnOwnDia - inventorySlotExtendRecipeBefore.UnOwnDia;
 		}
 
-		// Integer division happens first: seconds per diamond, times 5, gives seconds per
-		// 5-diamond unit. Example: 3600 s over 60 diamonds gives 60*5 = 300.
-		nUnOwnDiaPerHour = nDurSecond / nTotalSecond * 5;
+		// Seconds per diamond, times 5, gives seconds per 5-diamond unit. Example: 3600 s over
+		// 60 diamonds gives 60*5 = 300.
+		nUnOwnDiaPerHour = nDurSecond * 1.0f / nTotalSecond * 5;
 		int nTime = nDurSecond - nTimeGab;
 
 		int nTimeHour = 0;
