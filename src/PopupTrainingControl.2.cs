@@ -409,10 +409,9 @@ public partial class PopupTrainingControl : MonoBehaviour {
 			return;
 		}
 
-		// ContinentList is indexed by continent id here, while the continent itself is looked up
-		// by ContinentId. Both resolve to the same entry only if the list index equals the id.
-		if(Config.instance.SelectedPlayCharacter.LastCompletedMainChapterId < Config.instance.ContinentList[continentId].EnterRequiredMainChapterId) {
-			m_GameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_050"], Config.instance.ContinentList[continentId].EnterRequiredMainChapterId), 0, ToastPosition.Top);
+		// The chapter required is the continent's own, looked up by ContinentId above.
+		if(Config.instance.SelectedPlayCharacter.LastCompletedMainChapterId < selectedContinent.EnterRequiredMainChapterId) {
+			m_GameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_050"], selectedContinent.EnterRequiredMainChapterId), 0, ToastPosition.Top);
 			return;
 		}
 
