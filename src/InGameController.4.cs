@@ -256,7 +256,7 @@ public partial class InGameController : ViewController
         {
             MonsterManager[body.monsterInstanceId].m_nLastHP = body.hp;
             PDHeroAttacker attacker = body.attacker as PDHeroAttacker;
-            if (attacker.accountHeroId == PlayerId)
+            if (attacker != null && attacker.accountHeroId == PlayerId)
             {
                 _view.gameUI.DisplayHUDText(MonsterManager[body.monsterInstanceId].transform.position, "ATTACK", body.damage.ToString());
 
@@ -287,7 +287,7 @@ public partial class InGameController : ViewController
             {
                 MonsterManager[body.monsterInstanceId].PlayDeadSound();
                 MonsterManager[body.monsterInstanceId].RemoveObject();
-                RemoveMonsterManger(((PDHeroAttacker)body.attacker).accountHeroId, body.monsterInstanceId);
+                RemoveMonsterManger(body.attacker is PDHeroAttacker ? ((PDHeroAttacker)body.attacker).accountHeroId : 0, body.monsterInstanceId);
             }
 
             if (MonsterDataManager.ContainsKey(body.monsterInstanceId))
