@@ -562,7 +562,7 @@ namespace RalsaRen.CharacterMonitor
             // "+09:00", or ParseExact throws FormatException and the rest of the parse is skipped.
             // ".DateTime" keeps the clock reading as written and drops the offset, so the stored
             // value is not converted to local time or UTC.
-            Config.instance.GameConfig.ServerTime = DateTimeOffset.ParseExact( gameData.gameConfig.serverTime, "yyyy-MM-dd HH:mm:ss zzz", null).DateTime;
+            Config.instance.GameConfig.ServerTime = DateTimeOffset.ParseExact( gameData.gameConfig.serverTime, "yyyy-MM-dd HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture).DateTime;
 
             Config.instance.GameConfig.TrainingStartDelayTime = gameData.gameConfig.trainingStartDelayTime;
             Config.instance.GameConfig.TrainingTimeMaxAmount = gameData.gameConfig.trainingTimeMaxAmount;
