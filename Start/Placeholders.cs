@@ -175,7 +175,7 @@ public static partial class Program
 		});
 
 		// 안코우 무덤과 무역선 결과의 경험치 선택: 무료, 2 배, 3 배 토글이 한 ToggleGroup 에, 첫째 (무료) 가 켜져 있다
-		// (the ankou tomb's and trade ship's result exp choice: its free, x2 and x3 toggles in one ToggleGroup (a Toggles container, named above), the first (free) on, as the choice starts at 0: AnkouTombUIControl.cs:132, :151-175, TradeShipUIControl.cs:124, :149-173, GameUI.6.cs:480-525)
+		// (the ankou tomb's and trade ship's result exp choice: its free, x2 and x3 toggles in one ToggleGroup (a Toggles container, named above), the first (free) on, as the choice starts at 0: AnkouTombUIControl.cs:132, :151-175, TradeShipUIControl.cs:124, :149-173, GameUI.DungeonPanel.cs:480-525)
 		EngineHost.RegisterAsset("DisplayTrainingWin", prefab =>
 		{
 			Transform toggles = ((GameObject)prefab).transform.Find("PopupBackground/ImageBackground/Toggles");
