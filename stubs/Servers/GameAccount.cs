@@ -357,7 +357,7 @@ namespace Servers
 
 		/// <summary>
 		/// Keeps the current hero's main quest, the completed one's next (none after the last), as the web hero info gives it, a
-		/// key's text its key as the client takes it (GameUIController.4.cs), and its chapter's completed count: one more in the
+		/// key's text its key as the client takes it (GameUIController.MailAndMainQuest.cs), and its chapter's completed count: one more in the
 		/// same chapter, none yet in the next.
 		/// </summary>
 		void KeepMainQuest(PDMainQuest next)
