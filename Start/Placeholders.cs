@@ -95,7 +95,7 @@ public static partial class Program
 			new[] { "gui_deal", "PopupDealInventory", "ImageRight/ImageInventory", "List", "ImageRight/Pages", "5" },	// PopupDealControl.cs:299, :900; dots :879, five pages (:36)
 			new[] { "gui_warehouse", "PanelPopupWarehouse", "PopupBackground/ImageInventory", "List", "PopupBackground/Inventory/Pages", "5" },	// PopupWarehouseControl.cs:137, :626; dots :583, five pages (:26)
 			new[] { "gui_warehouse", "PanelPopupWarehouse", "PopupBackground/ImageWarehouse", "List", "PopupBackground/Warehouse/Pages", "5" },	// PopupWarehouseControl.cs:143, :718; dots :600, five pages (:27)
-			new[] { "gui_exchangeshop", "Display1", "Inventory", "Viewport/Content", "Inventory/Toggles", "5" },	// PopupExchangeShopControl.3.cs:321, .4.cs:234; dots .11.cs:621, five pages (below)
+			new[] { "gui_exchangeshop", "Display1", "Inventory", "Viewport/Content", "Inventory/Toggles", "5" },	// PopupExchangeShopControl.Products.cs:321, .SellInventory.cs:234; dots .AssemblyAndColors.cs:621, five pages (below)
 			new[] { "gui_illustrated", "DisplayExchangeEssence", "Scroll View", "List" },	// PopupExchangeEssenceControl.cs:60, :73
 			new[] { "gui_illustrated", "Display0", "Scroll View", "List" },	// PopupIllustratedControl.cs:353, :362
 			new[] { "gui_guild", "DisplayGuildDungeon", "Section3/Scroll View", "Viewport/Content", "Section3/Scroll View/Toggles", "1" },	// PopupGuildDungeonControl.cs:335, :337; dots :31, the first (the code adds the others: :393-396)
@@ -132,7 +132,7 @@ public static partial class Program
 			EngineHost.RegisterAsset(list[0], declarePages);
 
 		// 거래소 판매 창의 가방은 다섯 쪽, 넷째와 다섯째가 Page4 와 Page5 (펫을 팔 때 숨는다)
-		// (the exchange shop's sell bag has five pages, the fourth and fifth Page4 and Page5, hidden while pets are sold: PopupExchangeShopControl.4.cs:302, :389)
+		// (the exchange shop's sell bag has five pages, the fourth and fifth Page4 and Page5, hidden while pets are sold: PopupExchangeShopControl.SellInventory.cs:302, :389)
 		EngineHost.RegisterAsset("gui_exchangeshop", bundle =>
 		{
 			declarePages(bundle);
