@@ -88,10 +88,10 @@ public static partial class Program
 			new[] { "gui_popupcharacter", "Display1", "ImageInventory", "List", "Pages", "5" },	// PopupCharacterControl.7.cs:537, :567; dots :522, five pages (.cs:118)
 			new[] { "gui_pet", "Display0", "PetInventory/Inventory", "Viewport/Content", "PetInventory/Inventory/Toggles", "2" },	// PopupPetControl.2.cs:20, :145; dots .5.cs:369, 30 slots, 20 a page (.2.cs:206)
 			new[] { "gui_pet", "Display1", "BeadInventory/Inventory", "Viewport/Content", "BeadInventory/Inventory/Toggles", "2" },	// PopupPetControl.3.cs:505, :515; dots .5.cs:379, 30 slots, 20 a page (.3.cs:643)
-			new[] { "gui_shop", "NewGacha_Display1", "ImageRightBg/ImageInventory", "List", "ImageRightBg/Pages", "5" },	// PopupGachaShopControl.2.cs:160, .9.cs:39; dots .7.cs:380, five pages (.cs:35)
-			new[] { "gui_shop", "NewGacha_Display1", "ImageLeftBg/ImageWarehouse", "List" },	// PopupGachaShopControl.2.cs:161, .7.cs:309
-			new[] { "gui_shop", "NewGacha_Display2", "ImageInventory", "Viewport/Content", "ImageInventory/Pages", "2" },	// PopupGachaShopControl.7.cs:158, .3.cs:120; dots .8.cs:18, 30 slots, 20 a page (.8.cs:23)
-			new[] { "gui_shop", "NewGacha_Display2", "ImageWarehouse", "Viewport/Content", "ImageWarehouse/Pages", "2" },	// PopupGachaShopControl.7.cs:160, .3.cs:181; dots .8.cs:35, 30 slots, 20 a page (.8.cs:38)
+			new[] { "gui_shop", "NewGacha_Display1", "ImageRightBg/ImageInventory", "List", "ImageRightBg/Pages", "5" },	// PopupGachaShopControl.GachaDisplays.cs:160, .PagesAndSlots.cs:39; dots .Init.cs:380, five pages (.cs:35)
+			new[] { "gui_shop", "NewGacha_Display1", "ImageLeftBg/ImageWarehouse", "List" },	// PopupGachaShopControl.GachaDisplays.cs:161, .Init.cs:309
+			new[] { "gui_shop", "NewGacha_Display2", "ImageInventory", "Viewport/Content", "ImageInventory/Pages", "2" },	// PopupGachaShopControl.Init.cs:158, .PetPagesAndFreePick.cs:120; dots .PicksAndInfoPopups.cs:18, 30 slots, 20 a page (.PicksAndInfoPopups.cs:23)
+			new[] { "gui_shop", "NewGacha_Display2", "ImageWarehouse", "Viewport/Content", "ImageWarehouse/Pages", "2" },	// PopupGachaShopControl.Init.cs:160, .PetPagesAndFreePick.cs:181; dots .PicksAndInfoPopups.cs:35, 30 slots, 20 a page (.PicksAndInfoPopups.cs:38)
 			new[] { "gui_deal", "PopupDealInventory", "ImageRight/ImageInventory", "List", "ImageRight/Pages", "5" },	// PopupDealControl.cs:299, :900; dots :879, five pages (:36)
 			new[] { "gui_warehouse", "PanelPopupWarehouse", "PopupBackground/ImageInventory", "List", "PopupBackground/Inventory/Pages", "5" },	// PopupWarehouseControl.cs:137, :626; dots :583, five pages (:26)
 			new[] { "gui_warehouse", "PanelPopupWarehouse", "PopupBackground/ImageWarehouse", "List", "PopupBackground/Warehouse/Pages", "5" },	// PopupWarehouseControl.cs:143, :718; dots :600, five pages (:27)
