@@ -85,7 +85,7 @@ public static partial class Program
 		// its page dots' path and count, where the code turns on the new page's dot and leaves the old one to their ToggleGroup))
 		string[][] pagedLists =
 		{
-			new[] { "gui_popupcharacter", "Display1", "ImageInventory", "List", "Pages", "5" },	// PopupCharacterControl.7.cs:537, :567; dots :522, five pages (.cs:118)
+			new[] { "gui_popupcharacter", "Display1", "ImageInventory", "List", "Pages", "5" },	// PopupCharacterControl.StatsAndInventory.cs:537, :567; dots :522, five pages (.cs:118)
 			new[] { "gui_pet", "Display0", "PetInventory/Inventory", "Viewport/Content", "PetInventory/Inventory/Toggles", "2" },	// PopupPetControl.2.cs:20, :145; dots .5.cs:369, 30 slots, 20 a page (.2.cs:206)
 			new[] { "gui_pet", "Display1", "BeadInventory/Inventory", "Viewport/Content", "BeadInventory/Inventory/Toggles", "2" },	// PopupPetControl.3.cs:505, :515; dots .5.cs:379, 30 slots, 20 a page (.3.cs:643)
 			new[] { "gui_shop", "NewGacha_Display1", "ImageRightBg/ImageInventory", "List", "ImageRightBg/Pages", "5" },	// PopupGachaShopControl.GachaDisplays.cs:160, .PagesAndSlots.cs:39; dots .Init.cs:380, five pages (.cs:35)
