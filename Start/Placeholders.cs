@@ -47,7 +47,7 @@ public static partial class Program
 		// (PopupRankingControl.cs:302-306, PopupChatControl.cs:307-318, PopupEnchantControl.cs:1873, PopupDailyExchangeShopControl.cs:149, :177;
 		// the workshops' right display keeps one "Toggles" + m_nDisplayIndex per display, read alike: PopupReinforceControl.3.cs:215, :244, :278-279,
 		// PopupEnchantControl.cs:1355, :1411-1412, PopupMakingControl.cs:1421, :1490-1491, one tab turned on: PopupReinforceControl.5.cs:80, :140,
-		// PopupEnchantControl.cs:3319, PopupMakingControl.cs:3999; the rewards popup's charge lists: PopupRewardControl.3.cs:320, .7.cs:443-472),
+		// PopupEnchantControl.cs:3319, PopupMakingControl.cs:3999; the rewards popup's charge lists: PopupRewardControl.HeroItems.cs:320, .DisplayInitAndMenus.cs:443-472),
 		// or reads which one is on (PopupWarehouseControl.cs:2652-2694); none is turned on here)
 		EngineHost.ToggleGroups("Toggles", "Toggles0", "Toggles1", "Toggles2", "Toggles3", "ImageTopToggles", "ToggleTop");
 
@@ -70,7 +70,7 @@ public static partial class Program
 		});
 
 		// 보상 창: 충전 이벤트 줄의 완료 표시, 연속 로그인 날마다의 받기 가능, 완료, 가림은 코드가 켤 때까지 숨어 있다
-		// (the rewards popup: the charge-event rows' claimed mark, and each continuation login day's "possible", claimed mark and cover, hidden until the code shows them: PopupRewardControl.4.cs:298, :410, :519; .6.cs:392-406, :418)
+		// (the rewards popup: the charge-event rows' claimed mark, and each continuation login day's "possible", claimed mark and cover, hidden until the code shows them: PopupRewardControl.ChargeRows.cs:298, :410, :519; .DisplayInit.cs:392-406, :418)
 		EngineHost.RegisterAsset("gui_reward", bundle =>
 		{
 			((AssetBundle)bundle).LoadAsset<GameObject>("BottomItemList").transform.Find("ImageComplete").gameObject.SetActive(false);
