@@ -106,8 +106,8 @@ public static partial class Program
 			new[] { "gui_chat", "PanelPopupChat", "DisplayInventory/Inventory", "Viewport/Content", "DisplayInventory/CircleGroup", "5" },	// PopupChatControl.cs:1550, :1417; dots :1019, :1462, the bag's five pages of 20 (:1550)
 			new[] { "gui_training", "Display2", "ImageBg/Scroll View", "Viewport/List", "ImageBg/Scroll View/Toggles", "2" },	// PopupTrainingControl.Cards.cs:346, .ItemAndEnterPopups.cs:418; dots .ItemAndEnterPopups.cs:149, two grids (.Cards.cs:348-349)
 			new[] { "gui_newserver", "NewServer_Display", "EventList", "Contents" },	// PopupNewServerControl.cs:717, :784
-			new[] { "gui_popupdungeon", "Display0", "Continent/Scroll View", "List" },	// PopupDungeonControl.3.cs:221, :223, .2.cs:189
-			new[] { "gui_popupdungeon", "Display0", "Dungeon/Scroll View", "List" }	// PopupDungeonControl.3.cs:222, :224, .2.cs:221
+			new[] { "gui_popupdungeon", "Display0", "Continent/Scroll View", "List" },	// PopupDungeonControl.MenusAndRewardLists.cs:221, :223, .GridsAndCards.cs:189
+			new[] { "gui_popupdungeon", "Display0", "Dungeon/Scroll View", "List" }	// PopupDungeonControl.MenusAndRewardLists.cs:222, :224, .GridsAndCards.cs:221
 		};
 		Action<UnityEngine.Object> declarePages = bundle =>
 		{
