@@ -118,7 +118,7 @@ public static partial class Program
 
 	/// <summary>
 	/// A field scene's portals: triggers tagged "Portal", named "Portal:id" as the code parses them, each facing the field's middle, 3 units
-	/// behind its start position, as the code puts an arriving hero (InGameController.7.cs:319-322): a hero there stands outside it. The
+	/// behind its start position, as the code puts an arriving hero (InGameController.LookupsAndUsers.cs:319-322): a hero there stands outside it. The
 	/// stand-in's boxes don't turn, and the data's portals stand on the diagonals: the trigger is narrow across x, so the start position,
 	/// 2.1 units off on each axis, is outside it, and long along z, so a walk from the middle that isn't aimed straight at it enters it.
 	/// </summary>
