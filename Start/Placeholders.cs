@@ -45,8 +45,8 @@ public static partial class Program
 		// (the prefabs keep the toggles of a Toggles, Toggles0-3, ImageTopToggles or ToggleTop container in one ToggleGroup: the code looks it up on Toggles
 		// (PopupChatControl.cs:1289, PopupMapControl.cs:408, PopupMakingControl.cs:3167) and turns one tab of each on, leaving the others to it
 		// (PopupRankingControl.cs:302-306, PopupChatControl.cs:307-318, PopupEnchantControl.cs:1873, PopupDailyExchangeShopControl.cs:149, :177;
-		// the workshops' right display keeps one "Toggles" + m_nDisplayIndex per display, read alike: PopupReinforceControl.3.cs:215, :244, :278-279,
-		// PopupEnchantControl.cs:1355, :1411-1412, PopupMakingControl.cs:1421, :1490-1491, one tab turned on: PopupReinforceControl.5.cs:80, :140,
+		// the workshops' right display keeps one "Toggles" + m_nDisplayIndex per display, read alike: PopupReinforceControl.FilterAndTabs.cs:215, :244, :278-279,
+		// PopupEnchantControl.cs:1355, :1411-1412, PopupMakingControl.cs:1421, :1490-1491, one tab turned on: PopupReinforceControl.ShortcutsAndAlerts.cs:80, :140,
 		// PopupEnchantControl.cs:3319, PopupMakingControl.cs:3999; the rewards popup's charge lists: PopupRewardControl.HeroItems.cs:320, .DisplayInitAndMenus.cs:443-472),
 		// or reads which one is on (PopupWarehouseControl.cs:2652-2694); none is turned on here)
 		EngineHost.ToggleGroups("Toggles", "Toggles0", "Toggles1", "Toggles2", "Toggles3", "ImageTopToggles", "ToggleTop");
