@@ -86,8 +86,8 @@ public static partial class Program
 		string[][] pagedLists =
 		{
 			new[] { "gui_popupcharacter", "Display1", "ImageInventory", "List", "Pages", "5" },	// PopupCharacterControl.StatsAndInventory.cs:537, :567; dots :522, five pages (.cs:118)
-			new[] { "gui_pet", "Display0", "PetInventory/Inventory", "Viewport/Content", "PetInventory/Inventory/Toggles", "2" },	// PopupPetControl.2.cs:20, :145; dots .5.cs:369, 30 slots, 20 a page (.2.cs:206)
-			new[] { "gui_pet", "Display1", "BeadInventory/Inventory", "Viewport/Content", "BeadInventory/Inventory/Toggles", "2" },	// PopupPetControl.3.cs:505, :515; dots .5.cs:379, 30 slots, 20 a page (.3.cs:643)
+			new[] { "gui_pet", "Display0", "PetInventory/Inventory", "Viewport/Content", "PetInventory/Inventory/Toggles", "2" },	// PopupPetControl.PetInventory.cs:20, :145; dots .SlotsAndPetInfo.cs:369, 30 slots, 20 a page (.PetInventory.cs:206)
+			new[] { "gui_pet", "Display1", "BeadInventory/Inventory", "Viewport/Content", "BeadInventory/Inventory/Toggles", "2" },	// PopupPetControl.Disassemble.cs:505, :515; dots .SlotsAndPetInfo.cs:379, 30 slots, 20 a page (.Disassemble.cs:643)
 			new[] { "gui_shop", "NewGacha_Display1", "ImageRightBg/ImageInventory", "List", "ImageRightBg/Pages", "5" },	// PopupGachaShopControl.GachaDisplays.cs:160, .PagesAndSlots.cs:39; dots .Init.cs:380, five pages (.cs:35)
 			new[] { "gui_shop", "NewGacha_Display1", "ImageLeftBg/ImageWarehouse", "List" },	// PopupGachaShopControl.GachaDisplays.cs:161, .Init.cs:309
 			new[] { "gui_shop", "NewGacha_Display2", "ImageInventory", "Viewport/Content", "ImageInventory/Pages", "2" },	// PopupGachaShopControl.Init.cs:158, .PetPagesAndFreePick.cs:120; dots .PicksAndInfoPopups.cs:18, 30 slots, 20 a page (.PicksAndInfoPopups.cs:23)
