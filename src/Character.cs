@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// One of the account's heroes as the client keeps it: the hero list of the login (a few fields)
 /// or the selected hero in full, from AccountHeroInfoGSResponse and the server's later updates.
-/// Character.2.cs holds its items, Character.3.cs its stats and buffs, Character.4.cs its timers,
+/// Character.Items.cs holds its items, Character.Stats.cs its stats and buffs, Character.Progress.cs its timers,
 /// quests and counters.
 /// </summary>
 public partial class Character
