@@ -6,7 +6,7 @@ using TapjoyUnity;
 /// <summary>
 /// The client's shared state, one instance for the whole run: the settings set from outside
 /// (server addresses, country, mode), the session (user, tokens, language, server, hero), the
-/// game data parsed at login (Config.2.cs) and the loaded asset bundles (Config.3.cs).
+/// game data parsed at login (Config.GameData.cs) and the loaded asset bundles (Config.AssetBundles.cs).
 /// </summary>
 public partial class Config
 {
