@@ -206,7 +206,7 @@ public class ChatControl : MonoBehaviour
 							string sTextInfo = DecapsulateItemName (regMatches [i].Value);
 	
 							// 아이템 색상
-							Color32 c32ItemColor = HaxColorToColor32 (regMatches [i].Value);
+							Color32 c32ItemColor = HexColorToColor32 (regMatches [i].Value);
 	
 							// 아이템 정보 객체 생성
 							m_trnfChatMember = CreateChatUnit (m_objItemMsg, m_trnfChatGroup, "ItemMsg");
@@ -1162,9 +1162,9 @@ public class ChatControl : MonoBehaviour
 		trnfOpt.GetComponent<Text> ().text = CoverColorToString(nColor, Config.instance.GetAttrName(nAttributeId));
 
 		if (nOptValue > 0) {
-			trnfOpt.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_209"], GetHaxColor (nColor), Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
+			trnfOpt.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_209"], GetHexColor (nColor), Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
 		} else if (nOptValue < 0) {
-			trnfOpt.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_210"], GetHaxColor (nColor), Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
+			trnfOpt.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_210"], GetHexColor (nColor), Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
 		}
 	}
 
@@ -1202,9 +1202,9 @@ public class ChatControl : MonoBehaviour
 		trnTest.GetComponent<Text> ().text = CoverColorToString(nColor, Config.instance.GetAttrName(nAttributeId));
 
 		if (nOptValue > 0) {
-			trnTest.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_209"], GetHaxColor (nColor), Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
+			trnTest.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_209"], GetHexColor (nColor), Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
 		} else if (nOptValue < 0) {
-			trnTest.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_210"], GetHaxColor (nColor), Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
+			trnTest.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_210"], GetHexColor (nColor), Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
 		}
 	}
 
@@ -1307,13 +1307,13 @@ public class ChatControl : MonoBehaviour
 	/// Takes the first "#..." colour inside a token and turns it into a Color32. A colour not in
 	/// the list gives default(Color32), which is fully transparent.
 	/// </summary>
-	private Color32 HaxColorToColor32 (string sHaxColor)
+	private Color32 HexColorToColor32 (string sHexColor)
 	{
 		Color32 color32 = new Color32 ();
 
 		string sTemp = "#\\w+";
 
-		Match matTemp = Regex.Match (sHaxColor, sTemp);
+		Match matTemp = Regex.Match (sHexColor, sTemp);
 
 		switch (matTemp.Value) {
 		case "#FFFFFFFF":
@@ -1459,7 +1459,7 @@ public class ChatControl : MonoBehaviour
 	}
 
 	// 색상 메모 (4:노랑, 6:연두, 8:빨강)
-	private string GetHaxColor (int nColorType)
+	private string GetHexColor (int nColorType)
 	{
 		// Only 4, 6 and 8 have values. Any other type gives an empty colour in the format string.
 		string sReturn = string.Empty;

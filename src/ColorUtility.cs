@@ -18,10 +18,10 @@ public class ColorUtility : MonoBehaviour
 
     /// <summary>
     /// 헥사 색상 코드를 유니티에서 사용 할 수 있는 Color32로 변환하여 반환함.
-    /// <param name="sHaxColor"> 헥사 색상 코드-> "#FFFFFFFF" </param>
+    /// <param name="sHexColor"> 헥사 색상 코드-> "#FFFFFFFF" </param>
     /// <return> Color32</return>
     /// </summary>
-    public static Color32 HaxColorToColor32(string sHaxColor)
+    public static Color32 HexColorToColor32(string sHexColor)
     {
         // When no case matches, the default Color32 is returned.
         Color32 color32 = new Color32();
@@ -30,7 +30,7 @@ public class ColorUtility : MonoBehaviour
         // case, eight digits including alpha. "<color=#FF0000FF>" matches, but "#ff0000ff" does
         // not. A null string throws in Regex.Match.
         string pattern = @"#\w+";
-        Match match = Regex.Match(sHaxColor, pattern);
+        Match match = Regex.Match(sHexColor, pattern);
 
         switch (match.Value)
         {
@@ -185,7 +185,7 @@ public class ColorUtility : MonoBehaviour
     /// 색상 타입을 입력하면, 색상을 Hex 문자열로 반환.
     /// </summary>
     /// <param name="nColorType">색상 타입</param>
-    public static string GetHaxColor(int nColorType)
+    public static string GetHexColor(int nColorType)
     {
         // Returned without '#'. Types that are not listed return an empty string.
         string sColor = string.Empty;

@@ -653,7 +653,7 @@ public class PopupChatControl : MonoBehaviour
                     if (mcCatch[i].Index == chat.ChatItemList[nItemListCount].position)
                     {
                         string sItemName = DecapsulateItemName(mcCatch[i].Value);
-                        Color32 hexColor = HaxColorToColor32(mcCatch[i].Value);
+                        Color32 hexColor = HexColorToColor32(mcCatch[i].Value);
 
                         m_trnfChatMember = CreateChatUnit(m_objItemMsg, m_trnfChatGroup, "ItemMsg");
                         m_trnfChatMember.GetComponent<Text>().color = hexColor;
@@ -1092,7 +1092,7 @@ public class PopupChatControl : MonoBehaviour
     /// <summary>
     /// Only 4, 6 and 8 have a value; any other type yields an empty string inside the format.
     /// </summary>
-    private string GetHaxColor(int nColorType)
+    private string GetHexColor(int nColorType)
     {
         string sReturn = string.Empty;
         switch (nColorType)
@@ -1158,7 +1158,7 @@ public class PopupChatControl : MonoBehaviour
     /// Maps a link's color tag back to a display color. A tag not listed here gives the default
     /// Color32, which is fully transparent black.
     /// </summary>
-    private Color32 HaxColorToColor32(string sCapsule)
+    private Color32 HexColorToColor32(string sCapsule)
     {
         Color32 color = new Color32();
         string sHexPattern = @"#\w+";// 색상 코드 패턴
@@ -2980,11 +2980,11 @@ public class PopupChatControl : MonoBehaviour
 
         if (nOptValue > 0)
         {
-            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHaxColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
         else if (nOptValue < 0)
         {
-            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHaxColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
     }
 
@@ -3020,11 +3020,11 @@ public class PopupChatControl : MonoBehaviour
 
         if (nOptValue > 0)
         {
-            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHaxColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
         else if (nOptValue < 0)
         {
-            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHaxColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
     }
 

@@ -1024,11 +1024,11 @@ public class PopupDetailControl : MonoBehaviour
         // When the value is exactly zero, the value text keeps whatever it held before.
         if(nOptValue > 0)
         {
-            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHaxColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
         else if(nOptValue < 0)
         {
-            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHaxColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
     }
 
@@ -1070,11 +1070,11 @@ public class PopupDetailControl : MonoBehaviour
 
         if(nOptValue > 0)
         {
-            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHaxColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
         else if(nOptValue < 0)
         {
-            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHaxColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
     }
 
@@ -1446,7 +1446,7 @@ public class PopupDetailControl : MonoBehaviour
     /// Returns only the hex code, with no tag, for use inside format strings. Only bronze, green
     /// and red are mapped. Other types yield an empty string.
     /// </summary>
-    private string GetHaxColor(int nColorType)
+    private string GetHexColor(int nColorType)
     {
         string sColorContents = string.Empty;
         switch (nColorType)

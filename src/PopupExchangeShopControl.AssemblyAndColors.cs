@@ -504,7 +504,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
     /// <summary>
     /// Only types 4, 6 and 8 are mapped. Any other type returns an empty string.
     /// </summary>
-    private string GetHaxColor(int nColorType)
+    private string GetHexColor(int nColorType)
     {
         string sResult = string.Empty;
 

@@ -2903,12 +2903,12 @@ public class PopupMakingControl : MonoBehaviour
         if (nOptValue > 0)
         {
             trnfOpt.Find("Text").GetComponent<Text>().text =
-                string.Format(Config.instance.Dic["A03_TXT_209"], GetHaxColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+                string.Format(Config.instance.Dic["A03_TXT_209"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
         else if (nOptValue < 0)
         {
             trnfOpt.Find("Text").GetComponent<Text>().text =
-                string.Format(Config.instance.Dic["A03_TXT_210"], GetHaxColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+                string.Format(Config.instance.Dic["A03_TXT_210"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
     }
 
@@ -2947,12 +2947,12 @@ public class PopupMakingControl : MonoBehaviour
         if (nOptValue > 0)
         {
             trnfClone.Find("Text").GetComponent<Text>().text =
-                string.Format(Config.instance.Dic["A03_TXT_209"], GetHaxColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+                string.Format(Config.instance.Dic["A03_TXT_209"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
         else if (nOptValue < 0)
         {
             trnfClone.Find("Text").GetComponent<Text>().text =
-                string.Format(Config.instance.Dic["A03_TXT_210"], GetHaxColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+                string.Format(Config.instance.Dic["A03_TXT_210"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
     }
 
@@ -3794,7 +3794,7 @@ public class PopupMakingControl : MonoBehaviour
         return sColorInputString;
     }
 
-    private string GetHaxColor(int nColorType)
+    private string GetHexColor(int nColorType)
     {
         string sColorInputString = string.Empty;
 

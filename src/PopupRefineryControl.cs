@@ -1094,7 +1094,7 @@ public class PopupRefineryControl : MonoBehaviour
     /// This returns the hex value without '#', and only for types 4, 6 and 8. Every other type,
     /// including 1, gives an empty string.
     /// </summary>
-    private string GetHaxColor(int nColorType)
+    private string GetHexColor(int nColorType)
     {
         string sResult = string.Empty;
 

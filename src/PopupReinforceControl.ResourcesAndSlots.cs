@@ -540,7 +540,7 @@ public partial class PopupReinforceControl : MonoBehaviour {
 	}
 
 	// Command color style
-	private string GetHaxColor(int nColorType) {
+	private string GetHexColor(int nColorType) {
 		string sReturn = string.Empty;
 
 		switch(nColorType) {

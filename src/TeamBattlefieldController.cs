@@ -189,7 +189,7 @@ public class TeamBattlefieldController : InGameController
 
 			m_battleMemberList.Add(new BattleFieldMember(member));
 
-			string colorResult = (member.teamNo == 1) ? ColorUtility.GetHaxColor((int)TextColor.TEAM_BATTLEFIELD_TEAM1_NAME_COLOR) : ColorUtility.GetHaxColor((int)TextColor.TEAM_BATTLEFIELD_TEAM2_NAME_COLOR);
+			string colorResult = (member.teamNo == 1) ? ColorUtility.GetHexColor((int)TextColor.TEAM_BATTLEFIELD_TEAM1_NAME_COLOR) : ColorUtility.GetHexColor((int)TextColor.TEAM_BATTLEFIELD_TEAM2_NAME_COLOR);
 			string resultName = string.Format("<color=#{0}>{1}</color>", colorResult, member.name);
 			// Members whose hero is not spawned in HeroManager are skipped.
 			if (HeroManager.ContainsKey(member.id))
