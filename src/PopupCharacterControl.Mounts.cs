@@ -253,7 +253,7 @@ public partial class PopupCharacterControl : MonoBehaviour {
         SetUnSelectAll();
         // The selection highlight is cleared and then set, so exactly one row is marked before the
         // detail panel is drawn.
-        SetSelectByMoundId(m_mountSelected.Tier);
+        SetSelectByMountId(m_mountSelected.Tier);
         DisplayMountInfo();
     }
 
@@ -481,7 +481,7 @@ public partial class PopupCharacterControl : MonoBehaviour {
         // of DisplayFlight. After an enchant, equip or unequip, the selection always snaps back to
         // the character's current tier.
         SetUnSelectAll();
-        SetSelectByMoundId(m_mountSelected.Tier);
+        SetSelectByMountId(m_mountSelected.Tier);
     }
 
     public void UpdateEnchantMount(bool isJackpot)

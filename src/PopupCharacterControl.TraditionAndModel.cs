@@ -159,26 +159,26 @@ public partial class PopupCharacterControl : MonoBehaviour {
 		}
 	}
 	
-	void SetSelectByMoundId( int nMoundId )
+	void SetSelectByMountId( int nMountId )
 	{
 		// select source.
-		Transform trnfSource = GetFlightItem( nMoundId );
+		Transform trnfSource = GetFlightItem( nMountId );
 		if( trnfSource != null )
 		{
 			trnfSource.Find ("ImageSelected").gameObject.SetActive (true);;
 		}
 		
 		// Selecting a mount other than the one the character has in use also turns the toggle off.
-		if (nMoundId != Config.instance.SelectedPlayCharacter.MountTierId)
+		if (nMountId != Config.instance.SelectedPlayCharacter.MountTierId)
 		{
 			OffToggle ();
 		}
 	}
 	
-	Transform GetFlightItem( int nMoundId )
+	Transform GetFlightItem( int nMountId )
 	{
 		Transform trnfScroll = m_trnfBg.Find("Display5/ImageCondition/Scroll View/Viewport/Content");
-		Transform trnf = trnfScroll.Find( "FlightItem:" + nMoundId.ToString() );
+		Transform trnf = trnfScroll.Find( "FlightItem:" + nMountId.ToString() );
 		return trnf;
 	}
 

@@ -245,7 +245,7 @@ public partial class PopupDungeonControl : MonoBehaviour
         // 파티 입장 버튼에 OnClick Event 추가
         obj.Find("Button").GetComponent<Button>().onClick.AddListener(delegate ()
         {
-            OnClickPatryList(party);
+            OnClickPartyList(party);
         });
 
         // 부모 트랜스폼을 변경한다.
@@ -426,7 +426,7 @@ public partial class PopupDungeonControl : MonoBehaviour
     /// <summary>
     /// 파티 리스트 클릭 이벤트
     /// </summary>
-    private void OnClickPatryList(DungeonParty party)
+    private void OnClickPartyList(DungeonParty party)
     {
         // A non-null m_SkyDungeon means the sky dungeon view is active. Otherwise _selectDungeon
         // picks the party dungeon.

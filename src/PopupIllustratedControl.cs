@@ -138,7 +138,7 @@ public class PopupIllustratedControl : MonoBehaviour
         return false;
     }
 
-    private void SetSummitButton(Transform trnf)
+    private void SetSubmitButton(Transform trnf)
     {
         bool IconActive = trnf.Find("ImageRedIcon").GetComponent<Image>().enabled;
         m_trnfMonsterIllust.Find("Button/Image").GetComponent<Image>().enabled = IconActive;
@@ -230,7 +230,7 @@ public class PopupIllustratedControl : MonoBehaviour
             OpenDetailed();
 
             // The hand-in button's badge copies this region card's red icon.
-            SetSummitButton(trnfContIllust);
+            SetSubmitButton(trnfContIllust);
         });
 
         // A region counts as complete only when all of its entries are done and it has at least
