@@ -1171,8 +1171,8 @@ public class ChatControl : MonoBehaviour
 	private void CreateInfoOpt (Transform trnfParent, int nAttributeId, float nOptValue)
 	{
 		// Makes a new option line under the parent for each call, named after the attribute id.
-		Transform trnTest = Instantiate (m_trnfTextOpt, trnfParent.position, Quaternion.identity) as Transform;
-		RectTransform rtTemp = trnTest.GetComponent<RectTransform> ();
+		Transform trnfOpt = Instantiate (m_trnfTextOpt, trnfParent.position, Quaternion.identity) as Transform;
+		RectTransform rtTemp = trnfOpt.GetComponent<RectTransform> ();
 		rtTemp.SetParent (trnfParent);
 		rtTemp.name = "TextOpt" + nAttributeId;
 		rtTemp.anchoredPosition3D = new Vector3 (0, 0, 0);
@@ -1183,14 +1183,14 @@ public class ChatControl : MonoBehaviour
 		rtTemp.localScale = new Vector3 (1, 1, 1);
 		rtTemp.localEulerAngles = new Vector3 (0, 0, 0);
 
-		trnTest.GetComponent<Text> ().text = Config.instance.GetAttrName(nAttributeId);
-		trnTest.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
+		trnfOpt.GetComponent<Text> ().text = Config.instance.GetAttrName(nAttributeId);
+		trnfOpt.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
 	}
 
 	private void CreateInfoOpt (Transform trnfParent, int nAttributeId, float nOptValue, int nColor)
 	{
-		Transform trnTest = Instantiate (m_trnfTextOpt, trnfParent.position, Quaternion.identity) as Transform;
-		RectTransform rtTemp = trnTest.GetComponent<RectTransform> ();
+		Transform trnfOpt = Instantiate (m_trnfTextOpt, trnfParent.position, Quaternion.identity) as Transform;
+		RectTransform rtTemp = trnfOpt.GetComponent<RectTransform> ();
 		rtTemp.SetParent (trnfParent);
 		rtTemp.name = "TextOpt" + nAttributeId;
 		rtTemp.anchoredPosition3D = new Vector3 (0, 0, 0);
@@ -1199,12 +1199,12 @@ public class ChatControl : MonoBehaviour
 		rtTemp.localScale = new Vector3 (1, 1, 1);
 		rtTemp.localEulerAngles = new Vector3 (0, 0, 0);
 
-		trnTest.GetComponent<Text> ().text = CoverColorToString(nColor, Config.instance.GetAttrName(nAttributeId));
+		trnfOpt.GetComponent<Text> ().text = CoverColorToString(nColor, Config.instance.GetAttrName(nAttributeId));
 
 		if (nOptValue > 0) {
-			trnTest.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_209"], GetHexColor (nColor), Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
+			trnfOpt.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_209"], GetHexColor (nColor), Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
 		} else if (nOptValue < 0) {
-			trnTest.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_210"], GetHexColor (nColor), Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
+			trnfOpt.Find ("Text").GetComponent<Text> ().text = string.Format (Config.instance.Dic["A03_TXT_210"], GetHexColor (nColor), Config.instance.FormatAttributeValue (nAttributeId, Mathf.Abs (nOptValue)));
 		}
 	}
 

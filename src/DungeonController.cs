@@ -300,15 +300,15 @@ public class DungeonController : InGameController {
 
         _view.gameUI.UpdateDungeonState((int)StoryDungeon.State.OPEN);
 
-        bool watchCharDead = false;
+        bool bAuto = false;
         // The auto attack state is captured before StopAuto changes it, so the boss staging can be
         // told whether the player was auto attacking.
-        watchCharDead = FindPlayer().playerControl.IsAutoAttack;
+        bAuto = FindPlayer().playerControl.IsAutoAttack;
 
         FindPlayer().playerControl.StopAuto(false);
         FindPlayer().playerControl.m_bAutoBattle = false;
 
-        _view.StartCoroutine(_view.DungeonBossWaitSec(monsters, watchCharDead));
+        _view.StartCoroutine(_view.DungeonBossWaitSec(monsters, bAuto));
     }
 
     public void DisplayDungeonBoss(PacketData.PDStoryDungeonMonsterInstance[] monsters, bool bAuto) {
