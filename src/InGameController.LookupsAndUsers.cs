@@ -664,9 +664,9 @@ public partial class InGameController : ViewController
 		{
 			// Floored to whole units so the rounding in GetMapHeight lands on pixel centres;
 			// without this object the zero offsets keep their previous values.
-			m_fHeightMapZeroX = (int) Mathf.FloorToInt(_heightMapZeroObj.transform.position.x);
-			m_fHeightMapZeroY = (int) Mathf.FloorToInt(_heightMapZeroObj.transform.position.y);
-			m_fHeightMapZeroZ = (int) Mathf.FloorToInt(_heightMapZeroObj.transform.position.z);
+			m_fHeightMapZeroX = Mathf.FloorToInt(_heightMapZeroObj.transform.position.x);
+			m_fHeightMapZeroY = Mathf.FloorToInt(_heightMapZeroObj.transform.position.y);
+			m_fHeightMapZeroZ = Mathf.FloorToInt(_heightMapZeroObj.transform.position.z);
 		}
 
 		Color32[] heightData = heightMap.GetPixels32();

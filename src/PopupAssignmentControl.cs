@@ -2720,7 +2720,7 @@ public class PopupAssignmentControl : MonoBehaviour
                 });
                 
                 // A row is shown when any of its three reward slots matches the filter value.
-                if (select != null && ((select.RewardDiv1 == (int)nType) || (select.RewardDiv2 == (int)nType) || (select.RewardDiv3 == (int)nType)))
+                if (select != null && ((select.RewardDiv1 == nType) || (select.RewardDiv2 == nType) || (select.RewardDiv3 == nType)))
                 {
                     m_TodayAssParent.GetChild(i).gameObject.SetActive(true);
                 }

@@ -283,7 +283,7 @@ public class PopupGrowthControl : MonoBehaviour
 			Transform trnfNewItem = UnityEngine.Object.Instantiate( Config.instance.LoadBundleAsset<GameObject>( "gui_growth", "Display1TierToggle" ).transform );
 			trnfNewItem.SetParent( trnfParent );
 
-			trnfNewItem.name = "Toggle" + (int)i;
+			trnfNewItem.name = "Toggle" + i;
 
 			// Labels come from two key ranges. For i 6 to 9 the key is "A25_TXT_0" + (i + 34), so
 			// 6 gives A25_TXT_040. For other i it is "A25_TXT_00" + (i + 2), so 0 gives
@@ -2385,10 +2385,10 @@ public class PopupGrowthControl : MonoBehaviour
 		switch( nType )
 		{
 		case 1:
-			downEntry.callback.AddListener ((data) => { PlayButtonSound ((BaseEventData)data); });
+			downEntry.callback.AddListener ((data) => { PlayButtonSound (data); });
 			break;
 		case 2:
-			downEntry.callback.AddListener ((data) => { PlayToggleSound ((BaseEventData)data); });
+			downEntry.callback.AddListener ((data) => { PlayToggleSound (data); });
 			break;
 		}
 		// Clearing first leaves the trigger holding exactly this one entry. With an nType other

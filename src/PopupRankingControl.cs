@@ -950,10 +950,10 @@ public class PopupRankingControl : MonoBehaviour
 		switch( nType )
 		{
 		case 1:
-			entryPointerUp.callback.AddListener( (data) => { PlayButtonSound( (BaseEventData)data ); } );
+			entryPointerUp.callback.AddListener( (data) => { PlayButtonSound( data ); } );
 			break;
 		case 2:
-			entryPointerUp.callback.AddListener( (data) => { PlayToggleSound( (BaseEventData)data ); } );
+			entryPointerUp.callback.AddListener( (data) => { PlayToggleSound( data ); } );
 			break;
 		}
 		trnf.GetComponent<EventTrigger>().triggers.Clear();		

@@ -148,7 +148,7 @@ public class PopupRefineryControl : MonoBehaviour
         // click.
         EventTrigger.Entry entry = new EventTrigger.Entry();
         entry.eventID = EventTriggerType.PointerClick;
-        entry.callback.AddListener((data) => { PlayButtonSound((BaseEventData)data); });
+        entry.callback.AddListener((data) => { PlayButtonSound(data); });
 
         trnfImageFrontMenu.Find("ButtonNpc0").GetComponent<Button>().onClick.RemoveAllListeners();
         trnfImageFrontMenu.Find("ButtonNpc0").GetComponent<Button>().onClick.AddListener(() =>

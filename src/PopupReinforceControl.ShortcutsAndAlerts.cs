@@ -29,13 +29,13 @@ public partial class PopupReinforceControl : MonoBehaviour
         {
         case 1:
             ent.callback.AddListener((x)=>{
-                PlayButtonSound((BaseEventData) x);
+                PlayButtonSound(x);
             });
             break;
         case 2:
             ent.callback.AddListener((x) =>
             {
-                PlayToggleSound((BaseEventData)x);
+                PlayToggleSound(x);
             });
             break;
         }

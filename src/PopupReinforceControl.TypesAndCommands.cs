@@ -102,7 +102,7 @@ public partial class PopupReinforceControl : MonoBehaviour
     private void AssembleInfoOpt(Transform trnfOpt, int nAttributeId, float nOptValue)
     {
         trnfOpt.GetComponent<Text>().text = Config.instance.GetAttrName(nAttributeId);
-        trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs((float)nOptValue)));        
+        trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));        
     }
 
     private void AssembleInfoOpt(Transform trnfOpt, int nAttributeId, float nOptValue, int nColor)
@@ -113,11 +113,11 @@ public partial class PopupReinforceControl : MonoBehaviour
         // exactly 0 leaves the value text unchanged.
         if (nOptValue > 0)
         {
-            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs((float)nOptValue)));
+            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
         else if(nOptValue < 0)
         {
-            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs((float)nOptValue)));
+            trnfOpt.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
     }
 
@@ -138,7 +138,7 @@ public partial class PopupReinforceControl : MonoBehaviour
 
         trnf.GetComponent<Text>().text = Config.instance.GetAttrName(nAttributeId);
 
-        trnf.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs((float)nOptValue)));
+        trnf.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
     }
 
     private void CreateInfoOpt(Transform trnfParent, int nAttributeId, float nOptValue, int nColor)
@@ -158,11 +158,11 @@ public partial class PopupReinforceControl : MonoBehaviour
 
         if (nOptValue > 0)
         {
-            trnf.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs((float)nOptValue)));
+            trnf.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
         else if (nOptValue < 0)
         {
-            trnf.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs((float)nOptValue)));
+            trnf.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
         }
     }
     #endregion

@@ -414,7 +414,7 @@ public partial class PopupTrainingControl : MonoBehaviour
 		// Card num is looked up in grid num / 4 using integer division, for example card 5 in
 		// Grid1. This assumes four cards per grid and a card named "Card" plus num. Invoking
 		// onClick runs the listeners even when the Button component is disabled.
-		m_trnfSpecificTrainingParent.Find("Grid" + ((int)num / 4) + "/Card" + num + "/ImagePrev").GetComponent<Button>().onClick.Invoke();
+		m_trnfSpecificTrainingParent.Find("Grid" + (num / 4) + "/Card" + num + "/ImagePrev").GetComponent<Button>().onClick.Invoke();
 	}
 	#endregion
 }
