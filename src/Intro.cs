@@ -646,7 +646,7 @@ public class Intro : View {
             // Pages hold SlotPerPage (3) characters, so the first character of page n has index n
             // * 3; moving the selection there is what makes CharacterSelect_Open land on the new
             // page.
-            Config.instance.SelectedPlayCharacter = Config.instance.CharacterList[m_nSlotPageNum * 3];
+            Config.instance.SelectedPlayCharacter = Config.instance.CharacterList[m_nSlotPageNum * SlotPerPage];
             CharacterSelect_Open(false, true);
         });
 
@@ -655,7 +655,7 @@ public class Intro : View {
         ui_CharacterSelect_Button_Next.onClick.AddListener(() =>
         {
             m_nSlotPageNum++;
-            Config.instance.SelectedPlayCharacter = Config.instance.CharacterList[m_nSlotPageNum * 3];
+            Config.instance.SelectedPlayCharacter = Config.instance.CharacterList[m_nSlotPageNum * SlotPerPage];
             CharacterSelect_Open(false, true);
         });
 
@@ -2253,19 +2253,19 @@ public class Intro : View {
 			{
 				// Face buttons are laid out job-major, three per job. Example: Acrobat (1) with
 				// Face3 (2) is index 1 * 3 + 2 = 5.
-				Image faceImage = GetSafeComponent<Image>(ui_CharacterCreate_Button_FacesSelect[(int)characterId * 3 + (int)i].transform);
+				Image faceImage = GetSafeComponent<Image>(ui_CharacterCreate_Button_FacesSelect[(int)characterId * CharacterFaceNumber + (int)i].transform);
 
 				if (i.Equals(faceId))
 				{
 					faceImage.raycastTarget = false;
 					faceImage.color = new Color32(255, 255, 255, 255);
-					GetSafeComponent<Transform>(ui_CharacterCreate_Button_FacesSelect[(int)characterId * 3 + (int)i].transform, "Frame/CheakMark").gameObject.SetActive(true);
+					GetSafeComponent<Transform>(ui_CharacterCreate_Button_FacesSelect[(int)characterId * CharacterFaceNumber + (int)i].transform, "Frame/CheakMark").gameObject.SetActive(true);
 				}
 				else
 				{
 					faceImage.raycastTarget = true;
 					faceImage.color = new Color32(255, 255, 255, 150);
-					GetSafeComponent<Transform>(ui_CharacterCreate_Button_FacesSelect[(int)characterId * 3 + (int)i].transform, "Frame/CheakMark").gameObject.SetActive(false);
+					GetSafeComponent<Transform>(ui_CharacterCreate_Button_FacesSelect[(int)characterId * CharacterFaceNumber + (int)i].transform, "Frame/CheakMark").gameObject.SetActive(false);
 				}
 			}
 			

@@ -35,9 +35,9 @@ public class PopupEnchantControl : MonoBehaviour
 
 	private const int k_nDisplayCount = 2;
 
-	private GameObject[] m_objDisplay = new GameObject[2];
+	private GameObject[] m_objDisplay = new GameObject[k_nDisplayCount];
 
-	private Transform[] m_trnfDisplay = new Transform[2];
+	private Transform[] m_trnfDisplay = new Transform[k_nDisplayCount];
 
 	private int m_nDisplayIndex = -1;
 
@@ -271,7 +271,7 @@ public class PopupEnchantControl : MonoBehaviour
 	private IEnumerator LoadResource()
 	{
 		yield return null;
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < k_nDisplayCount; i++)
 		{
 			m_objDisplay[i] = Config.instance.LoadBundleAsset<GameObject>("gui_refinery", "EnchantDisplay" + i);
 			yield return null;
@@ -1141,7 +1141,7 @@ public class PopupEnchantControl : MonoBehaviour
 			{
 				// Gear types above 500 and gear already at tier 8 (MAX_TIER) cannot be composed,
 				// so their rows are hidden. Everything else gets fresh click handlers.
-				if (m_nowGearList[k].GearType > 500 || m_nowGearList[k].Tier >= 8)
+				if (m_nowGearList[k].GearType > 500 || m_nowGearList[k].Tier >= MAX_TIER)
 				{
 					rectTransform.GetChild(k).gameObject.SetActive(value: false);
 					continue;
@@ -1181,7 +1181,7 @@ public class PopupEnchantControl : MonoBehaviour
 		{
 			if (m_nDisplayIndex == 0)
 			{
-				if (!m_selectedGear.Identified || m_selectedGear.Tier >= 8)
+				if (!m_selectedGear.Identified || m_selectedGear.Tier >= MAX_TIER)
 				{
 					m_bIsDirect = false;
 				}

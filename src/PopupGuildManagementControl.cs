@@ -150,7 +150,7 @@ public class PopupGuildManagementControl : MonoBehaviour
 		// its data. When the value did change, the selected tab is handled twice.
 		transform.Find("Toggles/Toggle" + nToggleIndex).GetComponent<Toggle>().isOn = true;
 
-		for (int nIndex = 0; nIndex < 4; nIndex++)
+		for (int nIndex = 0; nIndex < k_nDisplayCount; nIndex++)
 		{
 			if (nIndex == nToggleIndex)
 			{

@@ -199,7 +199,7 @@ public partial class PopupTrainingControl : MonoBehaviour
     /// <summary>
     /// This array has eight slots to match k_nDisplayCount and the loop in InitParameter.
     /// </summary>
-    Transform[] m_trnfDisplay = new Transform[8];
+    Transform[] m_trnfDisplay = new Transform[k_nDisplayCount];
 
     #region 계속하기(Training)
     private void InitTraining()
@@ -420,9 +420,7 @@ public partial class PopupTrainingControl : MonoBehaviour
         // popup wakes.
         m_nCollectionCount = Config.instance.GameConfig.GouthanMineMiningCount;
 
-        // The bound is fixed at 8 to match the array size and k_nDisplayCount; changing one
-        // without the others leaves slots unset or goes out of range.
-        for (int i = 0; i < 8; ++i)
+        for (int i = 0; i < k_nDisplayCount; ++i)
             m_trnfDisplay[i] = null;
     }
 
