@@ -77,7 +77,7 @@ public partial class GameUI : MonoBehaviour
 		// m_subQuestSwipeCtrl.
 		if(m_trnfPanelQuest.Find("ImageQuestScroll/List").childCount > 2)
 		{
-			m_trnfPanelQuest.Find("Toggle").gameObject.SetActive(true);;
+			m_trnfPanelQuest.Find("Toggle").gameObject.SetActive(true);
 		}
 		
 		

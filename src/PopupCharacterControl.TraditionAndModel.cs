@@ -165,7 +165,7 @@ public partial class PopupCharacterControl : MonoBehaviour {
 		Transform trnfSource = GetFlightItem( nMountId );
 		if( trnfSource != null )
 		{
-			trnfSource.Find ("ImageSelected").gameObject.SetActive (true);;
+			trnfSource.Find ("ImageSelected").gameObject.SetActive (true);
 		}
 		
 		// Selecting a mount other than the one the character has in use also turns the toggle off.
@@ -473,7 +473,7 @@ public partial class PopupCharacterControl : MonoBehaviour {
 			// "Characters/Player03".
 			Transform trnfPrefb = Resources.Load ("Characters/Player" + ch.CharacterId.ToString ("0#"), typeof(Transform)) as Transform;
 			Transform trnf = Instantiate (trnfPrefb, new Vector3 (0, 0, 0), Quaternion.identity) as Transform;
-			trnf.name = "Player" + ch.CharacterId.ToString ("0#");;
+			trnf.name = "Player" + ch.CharacterId.ToString ("0#");
 			trnf.SetParent (m_trnfMdl);
 			trnf.localEulerAngles = new Vector3 (0, 180, 0);
 			trnf.localPosition = new Vector3 (0f, 0, 0);
@@ -527,7 +527,7 @@ public partial class PopupCharacterControl : MonoBehaviour {
 
 			GameObject go = GameObject.Instantiate<GameObject>( req.asset as GameObject );
 			trnf = go.transform;
-			trnf.name = "Player" + ch.CharacterId.ToString ("0#");;
+			trnf.name = "Player" + ch.CharacterId.ToString ("0#");
 			trnf.SetParent (m_trnfMdl);
 			trnf.localEulerAngles = new Vector3 (0, 180, 0);
 			trnf.localPosition = new Vector3 (0f, 0, 0);
@@ -568,7 +568,7 @@ public partial class PopupCharacterControl : MonoBehaviour {
 		
 		Transform trnfPrefb = Resources.Load ("Characters/Player" + ch.CharacterId.ToString ("0#"), typeof(Transform)) as Transform;
 		Transform trnf = Instantiate (trnfPrefb, new Vector3 (0, 0, 0), Quaternion.identity) as Transform;
-		trnf.name = "Player" + ch.CharacterId.ToString ("0#");;
+		trnf.name = "Player" + ch.CharacterId.ToString ("0#");
 		trnf.SetParent (m_trnfMdl);
 		trnf.localEulerAngles = new Vector3 (0, 180, 0);
 		trnf.localPosition = new Vector3 (0f, 0, 0);

@@ -604,7 +604,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 		Transform trnfItem = trnfImageItemInfo.Find("Item");
 		////////////////////////////////////////////////////////
 		trnfItem.Find("TextJob").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_185"];
-		trnfItem.Find("TextJob/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_213"];;
+		trnfItem.Find("TextJob/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_213"];
 
 		string sColor = string.Empty;
 		if (item.CsRequiredHeroLevel != null && Config.instance.SelectedPlayCharacter.TotalLevel < (int)item.CsRequiredHeroLevel)
@@ -1867,7 +1867,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 		// The confirm popup can open on top of another panel, so the root is only switched on when
 		// it is off.
 		if( !gameObject.activeSelf ) {
-			gameObject.gameObject.SetActive(true);
+			gameObject.SetActive(true);
 		}
 		m_trnfDisassembleConfirm.parent.gameObject.SetActive (true);
 		

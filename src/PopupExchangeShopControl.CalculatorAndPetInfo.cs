@@ -723,7 +723,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 
         InsertSoundEvent(purchaseButton, 1);
 
-        purchaseButton.gameObject.gameObject.SetActive(true);
+        purchaseButton.gameObject.SetActive(true);
     }
 
     // 재판매 버튼 생성
@@ -751,7 +751,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
         });
 
         InsertSoundEvent(infoRegisterButton, 1);
-        infoRegisterButton.gameObject.gameObject.SetActive(true);
+        infoRegisterButton.gameObject.SetActive(true);
     }
     #endregion
 }

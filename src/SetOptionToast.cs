@@ -76,8 +76,8 @@ public class SetOptionToast : MonoBehaviour
                     m_image2.GetComponent<Image>().sprite = m_spriteIconUp;
                     m_gradientText2.StartColor = new Color32(227, 255, 42, 255);
                     m_gradientText2.EndColor = new Color32(116, 229, 33, 255);
-                    m_text2.gameObject.gameObject.SetActive(true);
-                    m_image2.gameObject.gameObject.SetActive(true);
+                    m_text2.gameObject.SetActive(true);
+                    m_image2.gameObject.SetActive(true);
                 }
                 break;
             case EnSetBuffState.Down:
@@ -86,8 +86,8 @@ public class SetOptionToast : MonoBehaviour
                     m_image2.GetComponent<Image>().sprite = m_spriteIconDown;
                     m_gradientText2.StartColor = new Color32(255, 176, 5, 255);
                     m_gradientText2.EndColor = new Color32(255, 0, 0, 255);
-                    m_text2.gameObject.gameObject.SetActive(true);
-                    m_image2.gameObject.gameObject.SetActive(true);
+                    m_text2.gameObject.SetActive(true);
+                    m_image2.gameObject.SetActive(true);
                 }
                 break;
         }
