@@ -291,9 +291,7 @@ public class DungeonController : InGameController {
         // Continent 0 means the town. Any other id loads "Region_" plus two digits, so 7 gives
         // "Region_07".
         string scene = (body.continentId == 0) ? "Town" : "Region_" + body.continentId.ToString("0#");
-        string sloadScene = scene;
-
-        _view.gameUI.StartCoroutine("LoadScene", sloadScene);
+        _view.gameUI.StartCoroutine("LoadScene", scene);
     }
 
     public void ReceiveMonstersAddEvent(PacketData.PDStoryDungeonMonsterInstance[] monsters) {

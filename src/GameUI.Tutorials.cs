@@ -323,8 +323,7 @@ public partial class GameUI : MonoBehaviour
 	{
 		List<AccountHeroSkill> skills = Config.instance.SelectedPlayCharacter.AccountHeroSkillList;
 		HeroSkill skill = Config.instance.HeroSkillList.Find (a => a.HeroSkillId == skills [nSkillIndex].HeroSkillId);
-		int nLevel = skill.RequiredHeroLevel;
-		return nLevel;
+		return skill.RequiredHeroLevel;
 	}
 
 	private void TutorialSelectConstellation()

@@ -26,8 +26,7 @@ public class HeroItem : CItem
     {
         get
         {
-            Item item = Config.instance.ItemList.Find(a => a.ItemId == ItemId);
-            return item;
+            return Config.instance.ItemList.Find(a => a.ItemId == ItemId);
         }
     }
     #endregion

@@ -2776,9 +2776,7 @@ public class Intro : View {
 
 	private bool CharacterCreate_ObjectCreate_All()
 	{
-		bool bOk = CharacterCreate(GalmerelCharacter.Mercenary) && CharacterCreate(GalmerelCharacter.Acrobat) && CharacterCreate(GalmerelCharacter.Magician);
-
-		return bOk;
+		return CharacterCreate(GalmerelCharacter.Mercenary) && CharacterCreate(GalmerelCharacter.Acrobat) && CharacterCreate(GalmerelCharacter.Magician);
 	}
 
 	private void SetTransform_Character(GalmerelCharacter characterId, bool isView)

@@ -21,7 +21,6 @@ public class IpCheckASCommand : AuthServerCommand {
 	/// Sends only the base request content, because this command has no fields of its own.
 	/// </summary>
 	protected override JsonData MakeRequestContent () {
-		JsonData requestContent = base.MakeRequestContent ();
-		return requestContent;
+		return base.MakeRequestContent ();
 	}
 }

@@ -434,8 +434,7 @@ public class MenuActivationControl : MonoBehaviour
 		if (!m_dicIconIdPath.ContainsKey (iconId))
 			return null;
 
-		string path = m_dicIconIdPath[iconId].imagePath;
-		return path;
+		return m_dicIconIdPath[iconId].imagePath;
 	}
 
 	void SetOnCanClose ()

@@ -27,7 +27,6 @@ public class NoticesASCommand : AuthServerCommand {
     /// <returns>명령 본문</returns>
     protected override JsonData MakeRequestContent () {
 		// No fields are added beyond the base content.
-		JsonData requestContent = base.MakeRequestContent ();
-		return requestContent;
+		return base.MakeRequestContent ();
 	}
 }

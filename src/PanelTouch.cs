@@ -66,8 +66,7 @@ public class PanelTouch : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             }
         }
 
-        Touch touch = new Touch();
-        return touch;
+        return new Touch();
     }
 
     /// <summary>

@@ -178,8 +178,7 @@ public partial class PopupCharacterControl : MonoBehaviour {
 	Transform GetFlightItem( int nMountId )
 	{
 		Transform trnfScroll = m_trnfBg.Find("Display5/ImageCondition/Scroll View/Viewport/Content");
-		Transform trnf = trnfScroll.Find( "FlightItem:" + nMountId.ToString() );
-		return trnf;
+		return trnfScroll.Find( "FlightItem:" + nMountId.ToString() );
 	}
 
 	// =============================================================================================

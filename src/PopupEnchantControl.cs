@@ -1288,8 +1288,7 @@ public class PopupEnchantControl : MonoBehaviour
 					num--;
 					continue;
 				}
-				int idx = num;
-				rectTransform.GetChild(idx).Find("Tab").GetComponent<Button>().onClick.Invoke();
+				rectTransform.GetChild(num).Find("Tab").GetComponent<Button>().onClick.Invoke();
 				break;
 			}
 		}

@@ -428,8 +428,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour {
 	/// from the click handler.
 	/// </summary>
 	private int SearchInventoryIndex() {
-		int nIndex = int.Parse(UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name.Replace("Slot", string.Empty));
-		return nIndex;
+		return int.Parse(UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name.Replace("Slot", string.Empty));
 	}
 
 	private void SwitchDropdown() {

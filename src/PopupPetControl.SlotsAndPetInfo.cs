@@ -108,9 +108,7 @@ public partial class PopupPetControl : MonoBehaviour
 	{
 		// This relies on the clicked slot's GameObject being named with its integer index.
 		// int.Parse throws if the name is not a number or nothing is selected.
-		var todoInventoryString = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
-		int todoInventoryInt = int.Parse(todoInventoryString.name);
-		return todoInventoryInt;
+		return int.Parse(UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
 	}
 
 	/// <summary>

@@ -42,9 +42,7 @@ public partial class PopupReinforceControl : MonoBehaviour
                         boardTrnf.GetChild(i).gameObject.SetActive(false);
                     else
                     {
-                        // The index is copied so that each button closure keeps its own row index.
-                        int k = i;
-                        DraftActiveRefineryGear(boardTrnf.GetChild(i), k);
+                        DraftActiveRefineryGear(boardTrnf.GetChild(i), i);
                     }
                 }
                 break;
@@ -56,8 +54,7 @@ public partial class PopupReinforceControl : MonoBehaviour
                         boardTrnf.GetChild(i).gameObject.SetActive(false);
                     else
                     {
-                        int k = i;
-                        DraftActiveRefineryGear(boardTrnf.GetChild(i), k);
+                        DraftActiveRefineryGear(boardTrnf.GetChild(i), i);
                     }
                 }
                 break;
@@ -100,8 +97,7 @@ public partial class PopupReinforceControl : MonoBehaviour
 
                         if (b)
                         {
-                            int k = heroGearIndex;
-                            DraftActiveRefineryGear(boardTrnf.GetChild(heroGearIndex), k);
+                            DraftActiveRefineryGear(boardTrnf.GetChild(heroGearIndex), heroGearIndex);
                         }
                         else
                             boardTrnf.GetChild(heroGearIndex).gameObject.SetActive(false);

@@ -21,7 +21,6 @@ public class SupportedLanguageASCommand : AuthServerCommand {
     /// </summary>
     protected override JsonData MakeRequestContent()
     {
-        JsonData requestContent = base.MakeRequestContent();
-        return requestContent;
+        return base.MakeRequestContent();
     }
 }

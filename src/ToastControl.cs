@@ -181,9 +181,7 @@ public class ToastControl : MonoBehaviour {
     RectTransform LoadToast(ToastAttribute toast)
     {
 		GameObject goToast = m_objectPoolManager.PopObject(GetToastKey(toast), 0f, true);
-		RectTransform rtrnfToast = goToast.GetComponent<RectTransform>();
-
-        return rtrnfToast;
+        return goToast.GetComponent<RectTransform>();
     }
 
     string GetToastKey(ToastAttribute toast)

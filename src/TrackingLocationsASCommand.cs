@@ -24,7 +24,6 @@ public class TrackingLocationsASCommand : AuthServerCommand
     /// </summary>
     protected override JsonData MakeRequestContent()
     {
-        JsonData requestContent = base.MakeRequestContent();
-        return requestContent;
+        return base.MakeRequestContent();
     }
 }
