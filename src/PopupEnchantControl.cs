@@ -161,7 +161,7 @@ public class PopupEnchantControl : MonoBehaviour
 		// On Android the back key closes the blessing help popup while it is open.
 		if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape) && !(trnfHelp == null) && trnfHelp.gameObject.activeSelf)
 		{
-			trnfHelp.gameObject.SetActive(value: false);
+			trnfHelp.gameObject.SetActive(false);
 		}
 	}
 
@@ -207,7 +207,7 @@ public class PopupEnchantControl : MonoBehaviour
 			}
 		});
 		InsertSoundEvent(transform.Find("Toggle1"), 1);
-		transform.Find("Toggle1").gameObject.SetActive(value: false);
+		transform.Find("Toggle1").gameObject.SetActive(false);
 	}
 
 	private void InitButton()
@@ -304,7 +304,7 @@ public class PopupEnchantControl : MonoBehaviour
 		trnfHelp.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
 		trnfHelp.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate
 		{
-			trnfHelp.gameObject.SetActive(value: false);
+			trnfHelp.gameObject.SetActive(false);
 		});
 	}
 
@@ -408,7 +408,7 @@ public class PopupEnchantControl : MonoBehaviour
 		{
 			if (popupHelp != null)
 			{
-				popupHelp.gameObject.SetActive(value: true);
+				popupHelp.gameObject.SetActive(true);
 			}
 			else
 			{
@@ -710,7 +710,7 @@ public class PopupEnchantControl : MonoBehaviour
 		{
 			if (m_trnfDisplay[i] != null)
 			{
-				m_trnfDisplay[i].gameObject.SetActive(value: false);
+				m_trnfDisplay[i].gameObject.SetActive(false);
 			}
 		}
 		// Indexes with m_nDisplayIndex, not the parameter, so the caller must set that field
@@ -738,7 +738,7 @@ public class PopupEnchantControl : MonoBehaviour
 		}
 		else
 		{
-			m_trnfDisplay[m_nDisplayIndex].gameObject.SetActive(value: true);
+			m_trnfDisplay[m_nDisplayIndex].gameObject.SetActive(true);
 		}
 	}
 
@@ -767,106 +767,106 @@ public class PopupEnchantControl : MonoBehaviour
 		m_subGear2 = null;
 		m_bAutoFusion = true;
 		m_previewGear = null;
-		m_trnfSelectMark.gameObject.SetActive(value: false);
+		m_trnfSelectMark.gameObject.SetActive(false);
 		m_nFilterPhase = 1;
 		if (trnf.Find("SlotTopLeft") != null)
 		{
 			Transform transform = trnf.Find("SlotTopLeft");
-			transform.Find("TextValue").gameObject.SetActive(value: false);
+			transform.Find("TextValue").gameObject.SetActive(false);
 			transform.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-			transform.Find("ImageItem").gameObject.SetActive(value: false);
-			transform.Find("ImageEffect").gameObject.SetActive(value: false);
-			transform.Find("ImageArrow").gameObject.SetActive(value: true);
-			transform.Find("ImageLock").gameObject.SetActive(value: false);
+			transform.Find("ImageItem").gameObject.SetActive(false);
+			transform.Find("ImageEffect").gameObject.SetActive(false);
+			transform.Find("ImageArrow").gameObject.SetActive(true);
+			transform.Find("ImageLock").gameObject.SetActive(false);
 			if (transform.Find("ButtonDelete") != null)
 			{
-				transform.Find("ButtonDelete").gameObject.SetActive(value: false);
+				transform.Find("ButtonDelete").gameObject.SetActive(false);
 			}
 		}
 		if (trnf.Find("SlotTopRight") != null)
 		{
 			Transform transform2 = trnf.Find("SlotTopRight");
-			transform2.Find("TextValue").gameObject.SetActive(value: false);
+			transform2.Find("TextValue").gameObject.SetActive(false);
 			transform2.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-			transform2.Find("ImageItem").gameObject.SetActive(value: false);
-			transform2.Find("ImageEffect").gameObject.SetActive(value: false);
-			transform2.Find("ImageLock").gameObject.SetActive(value: false);
+			transform2.Find("ImageItem").gameObject.SetActive(false);
+			transform2.Find("ImageEffect").gameObject.SetActive(false);
+			transform2.Find("ImageLock").gameObject.SetActive(false);
 			if (transform2.Find("ImageArrow") != null)
 			{
-				transform2.Find("ImageArrow").gameObject.SetActive(value: false);
+				transform2.Find("ImageArrow").gameObject.SetActive(false);
 			}
 			if (transform2.Find("ButtonDelete") != null)
 			{
-				transform2.Find("ButtonDelete").gameObject.SetActive(value: false);
+				transform2.Find("ButtonDelete").gameObject.SetActive(false);
 			}
 		}
 		if (trnf.Find("SlotTopCenter") != null)
 		{
 			Transform transform3 = trnf.Find("SlotTopCenter");
-			transform3.Find("TextValue").gameObject.SetActive(value: false);
+			transform3.Find("TextValue").gameObject.SetActive(false);
 			transform3.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-			transform3.Find("ImageItem").gameObject.SetActive(value: false);
-			transform3.Find("ImageEffect").gameObject.SetActive(value: false);
-			transform3.Find("ImageArrow").gameObject.SetActive(value: true);
-			transform3.Find("ImageLock").gameObject.SetActive(value: false);
-			transform3.Find("TextTier").gameObject.SetActive(value: false);
+			transform3.Find("ImageItem").gameObject.SetActive(false);
+			transform3.Find("ImageEffect").gameObject.SetActive(false);
+			transform3.Find("ImageArrow").gameObject.SetActive(true);
+			transform3.Find("ImageLock").gameObject.SetActive(false);
+			transform3.Find("TextTier").gameObject.SetActive(false);
 			if (transform3.Find("TextMain") != null)
 			{
-				transform3.Find("TextMain").gameObject.SetActive(value: true);
+				transform3.Find("TextMain").gameObject.SetActive(true);
 			}
 			if (transform3.Find("ButtonDelete") != null)
 			{
-				transform3.Find("ButtonDelete").gameObject.SetActive(value: false);
+				transform3.Find("ButtonDelete").gameObject.SetActive(false);
 			}
 		}
 		if (trnf.Find("SlotBotLeft") != null)
 		{
 			Transform transform4 = trnf.Find("SlotBotLeft");
-			transform4.Find("TextValue").gameObject.SetActive(value: false);
+			transform4.Find("TextValue").gameObject.SetActive(false);
 			transform4.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-			transform4.Find("ImageItem").gameObject.SetActive(value: false);
-			transform4.Find("ImageEffect").gameObject.SetActive(value: false);
-			transform4.Find("ImageArrow").gameObject.SetActive(value: false);
-			transform4.Find("ImageLock").gameObject.SetActive(value: false);
-			transform4.Find("TextSub").gameObject.SetActive(value: true);
-			transform4.Find("ButtonDelete").gameObject.SetActive(value: false);
-			transform4.Find("ImageNoItem").gameObject.SetActive(value: false);
-			transform4.Find("TextTier").gameObject.SetActive(value: false);
+			transform4.Find("ImageItem").gameObject.SetActive(false);
+			transform4.Find("ImageEffect").gameObject.SetActive(false);
+			transform4.Find("ImageArrow").gameObject.SetActive(false);
+			transform4.Find("ImageLock").gameObject.SetActive(false);
+			transform4.Find("TextSub").gameObject.SetActive(true);
+			transform4.Find("ButtonDelete").gameObject.SetActive(false);
+			transform4.Find("ImageNoItem").gameObject.SetActive(false);
+			transform4.Find("TextTier").gameObject.SetActive(false);
 		}
 		if (trnf.Find("SlotBotRight") != null)
 		{
 			Transform transform5 = trnf.Find("SlotBotRight");
-			transform5.Find("TextValue").gameObject.SetActive(value: false);
+			transform5.Find("TextValue").gameObject.SetActive(false);
 			transform5.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-			transform5.Find("ImageItem").gameObject.SetActive(value: false);
-			transform5.Find("ImageEffect").gameObject.SetActive(value: false);
-			transform5.Find("ImageArrow").gameObject.SetActive(value: false);
-			transform5.Find("ImageLock").gameObject.SetActive(value: false);
-			transform5.Find("TextSub").gameObject.SetActive(value: true);
-			transform5.Find("ButtonDelete").gameObject.SetActive(value: false);
-			transform5.Find("ImageNoItem").gameObject.SetActive(value: false);
-			transform5.Find("TextTier").gameObject.SetActive(value: false);
+			transform5.Find("ImageItem").gameObject.SetActive(false);
+			transform5.Find("ImageEffect").gameObject.SetActive(false);
+			transform5.Find("ImageArrow").gameObject.SetActive(false);
+			transform5.Find("ImageLock").gameObject.SetActive(false);
+			transform5.Find("TextSub").gameObject.SetActive(true);
+			transform5.Find("ButtonDelete").gameObject.SetActive(false);
+			transform5.Find("ImageNoItem").gameObject.SetActive(false);
+			transform5.Find("TextTier").gameObject.SetActive(false);
 		}
 		if (trnf.Find("SlotMidCenter") != null)
 		{
 			Transform transform6 = trnf.Find("SlotMidCenter");
 			transform6.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-			transform6.Find("TextValue").gameObject.SetActive(value: false);
-			transform6.Find("ImageItem").gameObject.SetActive(value: false);
-			transform6.Find("ImageEffect").gameObject.SetActive(value: false);
-			transform6.Find("ImageLock").gameObject.SetActive(value: false);
-			transform6.Find("TextTier").gameObject.SetActive(value: false);
+			transform6.Find("TextValue").gameObject.SetActive(false);
+			transform6.Find("ImageItem").gameObject.SetActive(false);
+			transform6.Find("ImageEffect").gameObject.SetActive(false);
+			transform6.Find("ImageLock").gameObject.SetActive(false);
+			transform6.Find("TextTier").gameObject.SetActive(false);
 		}
 		if (trnf.Find("TextUpBP") != null)
 		{
-			trnf.Find("TextUpBP").gameObject.SetActive(value: false);
+			trnf.Find("TextUpBP").gameObject.SetActive(false);
 		}
 		if (trnf.Find("ImageMidBg") != null)
 		{
-			trnf.Find("ImageMidBg/TextDescription").gameObject.SetActive(value: true);
+			trnf.Find("ImageMidBg/TextDescription").gameObject.SetActive(true);
 			if (trnf.Find("ImageMidBg/Resource") != null)
 			{
-				trnf.Find("ImageMidBg/Resource").gameObject.SetActive(value: false);
+				trnf.Find("ImageMidBg/Resource").gameObject.SetActive(false);
 			}
 			// The previous display's toggle is turned off before m_toggleUseOwned is pointed at
 			// the new display's one, so the old toggle does not stay on.
@@ -880,7 +880,7 @@ public class PopupEnchantControl : MonoBehaviour
 				if (!m_bIsDirect)
 				{
 					m_toggleUseOwned.isOn = true;
-					m_toggleUseOwned.onValueChanged.Invoke(arg0: true);
+					m_toggleUseOwned.onValueChanged.Invoke(true);
 				}
 			}
 		}
@@ -909,7 +909,7 @@ public class PopupEnchantControl : MonoBehaviour
 			}
 			else
 			{
-				trnfToggleGroup.GetChild(idx).GetComponent<Toggle>().onValueChanged.Invoke(arg0: false);
+				trnfToggleGroup.GetChild(idx).GetComponent<Toggle>().onValueChanged.Invoke(false);
 			}
 		}
 	}
@@ -1031,7 +1031,7 @@ public class PopupEnchantControl : MonoBehaviour
 	/// </summary>
 	private void DestroyGear(Transform trnfBoard)
 	{
-		m_trnfSelectMark.gameObject.SetActive(value: false);
+		m_trnfSelectMark.gameObject.SetActive(false);
 		m_trnfSelectMark.SetParent(m_trnfRightDisplay);
 		for (int i = 0; i < trnfBoard.childCount; i++)
 		{
@@ -1071,7 +1071,7 @@ public class PopupEnchantControl : MonoBehaviour
 			}
 			else
 			{
-				transform.GetChild(k).gameObject.SetActive(value: false);
+				transform.GetChild(k).gameObject.SetActive(false);
 			}
 		}
 		if (transform.childCount < m_equippedGearList.Count)
@@ -1093,7 +1093,7 @@ public class PopupEnchantControl : MonoBehaviour
 			}
 			else
 			{
-				transform.GetChild(m).gameObject.SetActive(value: false);
+				transform.GetChild(m).gameObject.SetActive(false);
 			}
 		}
 		if (transform.childCount >= m_invenGearList.Count)
@@ -1113,15 +1113,15 @@ public class PopupEnchantControl : MonoBehaviour
 		RectTransform rectTransform = null;
 		if (m_nInventoryIndex == 0)
 		{
-			m_trnfRightDisplay.Find("Inventory").gameObject.SetActive(value: false);
-			m_trnfRightDisplay.Find("Equipped").gameObject.SetActive(value: true);
+			m_trnfRightDisplay.Find("Inventory").gameObject.SetActive(false);
+			m_trnfRightDisplay.Find("Equipped").gameObject.SetActive(true);
 			rectTransform = m_trnfNowBoard;
 			m_trnfRightDisplay.Find("Equipped").GetComponent<ScrollRect>().verticalNormalizedPosition = 1f;
 		}
 		else if (m_nInventoryIndex == 1)
 		{
-			m_trnfRightDisplay.Find("Equipped").gameObject.SetActive(value: false);
-			m_trnfRightDisplay.Find("Inventory").gameObject.SetActive(value: true);
+			m_trnfRightDisplay.Find("Equipped").gameObject.SetActive(false);
+			m_trnfRightDisplay.Find("Inventory").gameObject.SetActive(true);
 			rectTransform = m_trnfNowBoard;
 			m_trnfRightDisplay.Find("Inventory").GetComponent<ScrollRect>().verticalNormalizedPosition = 1f;
 		}
@@ -1143,7 +1143,7 @@ public class PopupEnchantControl : MonoBehaviour
 				// so their rows are hidden. Everything else gets fresh click handlers.
 				if (m_nowGearList[k].GearType > 500 || m_nowGearList[k].Tier >= MAX_TIER)
 				{
-					rectTransform.GetChild(k).gameObject.SetActive(value: false);
+					rectTransform.GetChild(k).gameObject.SetActive(false);
 					continue;
 				}
 				int j = k;
@@ -1156,7 +1156,7 @@ public class PopupEnchantControl : MonoBehaviour
 				// This path hides gear types above 400 and gear at grade 5 or above.
 				if (m_nowGearList[i].GearType > 400 || m_nowGearList[i].Grade >= 5)
 				{
-					rectTransform.GetChild(i).gameObject.SetActive(value: false);
+					rectTransform.GetChild(i).gameObject.SetActive(false);
 					continue;
 				}
 				int j = i;
@@ -1170,7 +1170,7 @@ public class PopupEnchantControl : MonoBehaviour
 		{
 			if (!m_nowGearList[l].Identified)
 			{
-				rectTransform.GetChild(l).gameObject.SetActive(value: false);
+				rectTransform.GetChild(l).gameObject.SetActive(false);
 			}
 		}
 		// A shortcut entry can carry gear that this display cannot take. The direct flag is
@@ -1222,8 +1222,8 @@ public class PopupEnchantControl : MonoBehaviour
 	private void SecondFilterGear()
 	{
 		RectTransform rectTransform = null;
-		m_trnfRightDisplay.Find("Equipped").gameObject.SetActive(value: false);
-		m_trnfRightDisplay.Find("Inventory").gameObject.SetActive(value: true);
+		m_trnfRightDisplay.Find("Equipped").gameObject.SetActive(false);
+		m_trnfRightDisplay.Find("Inventory").gameObject.SetActive(true);
 		rectTransform = m_trnfNowBoard;
 		m_trnfRightDisplay.Find("Inventory").GetComponent<ScrollRect>().verticalNormalizedPosition = 1f;
 		// Second phase: only rows that can serve as sub materials for m_selectedGear stay visible.
@@ -1236,11 +1236,11 @@ public class PopupEnchantControl : MonoBehaviour
 			{
 				if (m_nowGearList[i].Tier != m_selectedGear.Tier || m_nowGearList[i].Grade != m_selectedGear.Grade || m_nowGearList[i].GearType != m_selectedGear.GearType || m_nowGearList[i].CharacterId != m_selectedGear.CharacterId || !m_nowGearList[i].Identified)
 				{
-					rectTransform.GetChild(i).gameObject.SetActive(value: false);
+					rectTransform.GetChild(i).gameObject.SetActive(false);
 				}
 				else if (m_nowGearList[i] == m_selectedGear || m_nowGearList[i] == m_subGear1 || m_nowGearList[i] == m_subGear2)
 				{
-					rectTransform.GetChild(i).gameObject.SetActive(value: false);
+					rectTransform.GetChild(i).gameObject.SetActive(false);
 				}
 				else
 				{
@@ -1250,11 +1250,11 @@ public class PopupEnchantControl : MonoBehaviour
 			}
 			else if (m_nowGearList[i].GearId != m_selectedGear.GearId || m_nowGearList[i].Grade != m_selectedGear.Grade || !m_nowGearList[i].Identified)
 			{
-				rectTransform.GetChild(i).gameObject.SetActive(value: false);
+				rectTransform.GetChild(i).gameObject.SetActive(false);
 			}
 			else if (m_nowGearList[i] == m_selectedGear || m_nowGearList[i] == m_subGear1 || m_nowGearList[i] == m_subGear2)
 			{
-				rectTransform.GetChild(i).gameObject.SetActive(value: false);
+				rectTransform.GetChild(i).gameObject.SetActive(false);
 			}
 			else
 			{
@@ -1296,7 +1296,7 @@ public class PopupEnchantControl : MonoBehaviour
 		{
 			if (!m_nowGearList[k].Identified)
 			{
-				rectTransform.GetChild(k).gameObject.SetActive(value: false);
+				rectTransform.GetChild(k).gameObject.SetActive(false);
 			}
 		}
 	}
@@ -1308,8 +1308,8 @@ public class PopupEnchantControl : MonoBehaviour
 	/// </summary>
 	private void DraftActiveRefineryGear(Transform trnfGear, int nListIndex)
 	{
-		m_trnfSelectMark.gameObject.SetActive(value: false);
-		trnfGear.gameObject.SetActive(value: true);
+		m_trnfSelectMark.gameObject.SetActive(false);
+		trnfGear.gameObject.SetActive(true);
 		trnfGear.Find("Slot").GetComponent<Button>().onClick.RemoveAllListeners();
 		trnfGear.Find("Slot").GetComponent<Button>().onClick.AddListener(delegate
 		{
@@ -1409,11 +1409,11 @@ public class PopupEnchantControl : MonoBehaviour
 			{
 				SetAllToggleOff(m_trnfRightDisplay.Find("Toggles" + i));
 				m_trnfRightDisplay.Find("Toggles" + i + "/Toggle" + m_nInventoryIndex).GetComponent<Toggle>().isOn = true;
-				m_trnfRightDisplay.Find("Toggles" + i).gameObject.SetActive(value: true);
+				m_trnfRightDisplay.Find("Toggles" + i).gameObject.SetActive(true);
 			}
 			else
 			{
-				m_trnfRightDisplay.Find("Toggles" + i).gameObject.SetActive(value: false);
+				m_trnfRightDisplay.Find("Toggles" + i).gameObject.SetActive(false);
 			}
 		}
 	}
@@ -1430,7 +1430,7 @@ public class PopupEnchantControl : MonoBehaviour
 		m_trnfSelectMark.localScale = Vector3.one;
 		if (!m_trnfSelectMark.gameObject.activeSelf)
 		{
-			m_trnfSelectMark.gameObject.SetActive(value: true);
+			m_trnfSelectMark.gameObject.SetActive(true);
 		}
 		m_nRequireResourceCount1 = 0;
 		m_nRequireResourceCount2 = 0;
@@ -1475,18 +1475,18 @@ public class PopupEnchantControl : MonoBehaviour
 		AssembleGearSlot(transform, m_selectedGear);
 		BlessedCheck();
 		Debug.Log("ActivateCompose : " + m_selectedGear.AccountHeroGearId + ":" + m_selectedGear.GearId);
-		transform.Find("ImageArrow").gameObject.SetActive(value: false);
-		transform.Find("ButtonDelete").gameObject.SetActive(value: true);
-		transform.Find("TextMain").gameObject.SetActive(value: false);
+		transform.Find("ImageArrow").gameObject.SetActive(false);
+		transform.Find("ButtonDelete").gameObject.SetActive(true);
+		transform.Find("TextMain").gameObject.SetActive(false);
 		transform = m_trnfDisplay[0].Find("SlotBotLeft");
-		transform.Find("ImageNoItem").gameObject.SetActive(value: true);
-		transform.Find("TextSub").gameObject.SetActive(value: false);
-		transform.Find("ButtonDelete").gameObject.SetActive(value: false);
-		transform.Find("ImageArrow").gameObject.SetActive(value: true);
+		transform.Find("ImageNoItem").gameObject.SetActive(true);
+		transform.Find("TextSub").gameObject.SetActive(false);
+		transform.Find("ButtonDelete").gameObject.SetActive(false);
+		transform.Find("ImageArrow").gameObject.SetActive(true);
 		transform = m_trnfDisplay[0].Find("SlotBotRight");
-		transform.Find("ImageNoItem").gameObject.SetActive(value: true);
-		transform.Find("TextSub").gameObject.SetActive(value: false);
-		transform.Find("ButtonDelete").gameObject.SetActive(value: false);
+		transform.Find("ImageNoItem").gameObject.SetActive(true);
+		transform.Find("TextSub").gameObject.SetActive(false);
+		transform.Find("ButtonDelete").gameObject.SetActive(false);
 		transform = m_trnfDisplay[0].Find("ImageBotLeftBg");
 		transform.Find("TextValue").GetComponent<Text>().text = m_nRequireWealth.ToString("###,###,##0");
 		ChangeTextColorTroughCompare(m_nOwnWealth + m_nUnownWealth, m_nRequireWealth, transform.Find("TextValue").GetComponent<Text>());
@@ -1512,11 +1512,11 @@ public class PopupEnchantControl : MonoBehaviour
 			transform = m_trnfDisplay[0].Find("SlotBotLeft");
 			AssembleGearSlot(transform, m_subGear1);
 			BlessedCheck();
-			transform.Find("ImageArrow").gameObject.SetActive(value: false);
-			transform.Find("ButtonDelete").gameObject.SetActive(value: true);
-			transform.Find("TextSub").gameObject.SetActive(value: false);
-			transform.Find("ImageNoItem").gameObject.SetActive(value: false);
-			m_trnfDisplay[0].Find("SlotBotRight/ImageArrow").gameObject.SetActive(value: true);
+			transform.Find("ImageArrow").gameObject.SetActive(false);
+			transform.Find("ButtonDelete").gameObject.SetActive(true);
+			transform.Find("TextSub").gameObject.SetActive(false);
+			transform.Find("ImageNoItem").gameObject.SetActive(false);
+			m_trnfDisplay[0].Find("SlotBotRight/ImageArrow").gameObject.SetActive(true);
 			ActivateInventory();
 			Debug.Log(m_subGear1 + "m_subGear1");
 			return;
@@ -1526,16 +1526,16 @@ public class PopupEnchantControl : MonoBehaviour
 			m_bAutoFusion = false;
 			transform = m_trnfDisplay[0].Find("SlotBotLeft");
 			AssembleGearSlot(transform, m_subGear1);
-			transform.Find("ImageArrow").gameObject.SetActive(value: false);
-			transform.Find("ButtonDelete").gameObject.SetActive(value: true);
-			transform.Find("TextSub").gameObject.SetActive(value: false);
-			transform.Find("ImageNoItem").gameObject.SetActive(value: false);
+			transform.Find("ImageArrow").gameObject.SetActive(false);
+			transform.Find("ButtonDelete").gameObject.SetActive(true);
+			transform.Find("TextSub").gameObject.SetActive(false);
+			transform.Find("ImageNoItem").gameObject.SetActive(false);
 			transform = m_trnfDisplay[0].Find("SlotBotRight");
 			AssembleGearSlot(transform, m_subGear2);
-			transform.Find("ImageArrow").gameObject.SetActive(value: false);
-			transform.Find("ButtonDelete").gameObject.SetActive(value: true);
-			transform.Find("TextSub").gameObject.SetActive(value: false);
-			transform.Find("ImageNoItem").gameObject.SetActive(value: false);
+			transform.Find("ImageArrow").gameObject.SetActive(false);
+			transform.Find("ButtonDelete").gameObject.SetActive(true);
+			transform.Find("TextSub").gameObject.SetActive(false);
+			transform.Find("ImageNoItem").gameObject.SetActive(false);
 			ActivateInventory();
 			// The preview slot shows the next-tier look by borrowing m_selectedGear. Its GearId is
 			// swapped to NextTierGearId only long enough to draw, then restored. The restore must
@@ -1550,7 +1550,7 @@ public class PopupEnchantControl : MonoBehaviour
 			// The result is shown locked when either sub material is Owned.
 			if (m_subGear1.Owned || m_subGear2.Owned)
 			{
-				transform.Find("ImageLock").gameObject.SetActive(value: true);
+				transform.Find("ImageLock").gameObject.SetActive(true);
 			}
 		}
 	}
@@ -1580,7 +1580,7 @@ public class PopupEnchantControl : MonoBehaviour
 		// The mid-slot effect is only switched off here. It is never turned on in this method.
 		if (blessChackCount != 3)
 		{
-			transform.Find("ImageEffect").gameObject.SetActive(value: false);
+			transform.Find("ImageEffect").gameObject.SetActive(false);
 		}
 		switch (blessChackCount)
 		{
@@ -1626,31 +1626,31 @@ public class PopupEnchantControl : MonoBehaviour
 		AssembleGearSlot(transform, m_selectedGear);
 		if (m_selectedGear.EnchantLevel > 0)
 		{
-			transform.Find("TextValue").gameObject.SetActive(value: true);
+			transform.Find("TextValue").gameObject.SetActive(true);
 		}
 		else
 		{
-			transform.Find("TextValue").gameObject.SetActive(value: false);
+			transform.Find("TextValue").gameObject.SetActive(false);
 		}
-		transform.Find("ImageArrow").gameObject.SetActive(value: false);
+		transform.Find("ImageArrow").gameObject.SetActive(false);
 		transform = m_trnfDisplay[1].Find("SlotTopRight");
 		AssembleGearSlot(transform, m_selectedGear);
 		if (m_selectedGear.EnchantLevel > 0)
 		{
-			transform.Find("TextValue").gameObject.SetActive(value: true);
+			transform.Find("TextValue").gameObject.SetActive(true);
 		}
 		else
 		{
-			transform.Find("TextValue").gameObject.SetActive(value: false);
+			transform.Find("TextValue").gameObject.SetActive(false);
 		}
 		transform.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + recipe.Grade.ToString("D2"));
 		transform.Find("ImageEffect").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + recipe.Grade.ToString("D2"));
 		transform = m_trnfDisplay[1].Find("TextUpBP");
 		transform.GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_079"], m_selectedGear.BattlePoint.ToString("#,###,##0"));
-		transform.gameObject.SetActive(value: true);
+		transform.gameObject.SetActive(true);
 		transform = m_trnfDisplay[1].Find("ImageMidBg");
-		transform.Find("TextDescription").gameObject.SetActive(value: false);
-		transform.Find("Resource").gameObject.SetActive(value: true);
+		transform.Find("TextDescription").gameObject.SetActive(false);
+		transform.Find("Resource").gameObject.SetActive(true);
 		transform = m_trnfDisplay[1].Find("ImageMidBg/Resource");
 		if (num < m_nRequireResourceCount1)
 		{
@@ -2224,34 +2224,34 @@ public class PopupEnchantControl : MonoBehaviour
 		case 1:
 			m_bAutoFusion = false;
 			DisassembleItemSlot(m_trnfDisplay[0].Find("SlotBotLeft"));
-			m_trnfDisplay[0].Find("SlotBotLeft/ImageNoItem").gameObject.SetActive(value: true);
-			m_trnfDisplay[0].Find("SlotBotLeft/ImageArrow").gameObject.SetActive(value: true);
+			m_trnfDisplay[0].Find("SlotBotLeft/ImageNoItem").gameObject.SetActive(true);
+			m_trnfDisplay[0].Find("SlotBotLeft/ImageArrow").gameObject.SetActive(true);
 			m_subGear1 = null;
 			if (m_subGear2 == null)
 			{
 				// With both sub slots empty, only the left arrow stays, pointing at the next slot
 				// to fill.
-				m_trnfDisplay[0].Find("SlotBotRight/ImageArrow").gameObject.SetActive(value: false);
+				m_trnfDisplay[0].Find("SlotBotRight/ImageArrow").gameObject.SetActive(false);
 			}
 			ActivateInventory();
 			break;
 		case 2:
 			m_bAutoFusion = false;
 			DisassembleItemSlot(m_trnfDisplay[0].Find("SlotBotRight"));
-			m_trnfDisplay[0].Find("SlotBotRight/ImageNoItem").gameObject.SetActive(value: true);
+			m_trnfDisplay[0].Find("SlotBotRight/ImageNoItem").gameObject.SetActive(true);
 			if (m_subGear1 == null)
 			{
-				m_trnfDisplay[0].Find("SlotBotRight/ImageArrow").gameObject.SetActive(value: false);
+				m_trnfDisplay[0].Find("SlotBotRight/ImageArrow").gameObject.SetActive(false);
 			}
 			else
 			{
-				m_trnfDisplay[0].Find("SlotBotRight/ImageArrow").gameObject.SetActive(value: true);
+				m_trnfDisplay[0].Find("SlotBotRight/ImageArrow").gameObject.SetActive(true);
 			}
 			m_subGear2 = null;
 			ActivateInventory();
 			break;
 		}
-		m_trnfSelectMark.gameObject.SetActive(value: false);
+		m_trnfSelectMark.gameObject.SetActive(false);
 		DisassembleItemSlot(m_trnfDisplay[0].Find("SlotMidCenter"));
 	}
 
@@ -2282,33 +2282,33 @@ public class PopupEnchantControl : MonoBehaviour
 	private void AssembleGearSlot(Transform trnf, HeroGear gear)
 	{
 		trnf.Find("ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + gear.GearId);
-		trnf.Find("ImageItem").gameObject.SetActive(value: true);
+		trnf.Find("ImageItem").gameObject.SetActive(true);
 		trnf.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + gear.Grade.ToString("D2"));
 		trnf.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A02_TXT_131"], gear.EnchantLevel);
 		if (gear.EnchantLevel > 0)
 		{
-			trnf.Find("TextValue").gameObject.SetActive(value: true);
+			trnf.Find("TextValue").gameObject.SetActive(true);
 		}
 		else
 		{
-			trnf.Find("TextValue").gameObject.SetActive(value: false);
+			trnf.Find("TextValue").gameObject.SetActive(false);
 		}
 		if (GetIsBlessed(gear))
 		{
 			trnf.Find("ImageEffect").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + gear.Grade.ToString("D2"));
-			trnf.Find("ImageEffect").gameObject.SetActive(value: true);
+			trnf.Find("ImageEffect").gameObject.SetActive(true);
 		}
 		else
 		{
-			trnf.Find("ImageEffect").gameObject.SetActive(value: false);
+			trnf.Find("ImageEffect").gameObject.SetActive(false);
 		}
 		if (gear.Owned)
 		{
-			trnf.Find("ImageLock").gameObject.SetActive(value: true);
+			trnf.Find("ImageLock").gameObject.SetActive(true);
 		}
 		else
 		{
-			trnf.Find("ImageLock").gameObject.SetActive(value: false);
+			trnf.Find("ImageLock").gameObject.SetActive(false);
 		}
 		SetTierTextColor(trnf.Find("TextTier"), gear.Tier);
 	}
@@ -2323,26 +2323,26 @@ public class PopupEnchantControl : MonoBehaviour
 			if (gear.AttrEnchantLevel > 0)
 			{
 				gear.ElementalId = gear.attrEnchantMaterialItemId % 100;
-				trnf.Find("TextNoElement").gameObject.SetActive(value: false);
-				trnf.Find("ImageElement").gameObject.SetActive(value: true);
-				trnf.Find("TextElement").gameObject.SetActive(value: true);
+				trnf.Find("TextNoElement").gameObject.SetActive(false);
+				trnf.Find("ImageElement").gameObject.SetActive(true);
+				trnf.Find("TextElement").gameObject.SetActive(true);
 				trnf.Find("ImageElement").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "elem_" + gear.ElementalId);
 				trnf.Find("TextElement").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_041"], gear.ElementalName, gear.AttrEnchantLevel);
 			}
 			else
 			{
 				trnf.Find("TextNoElement").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_177"];
-				trnf.Find("TextNoElement").gameObject.SetActive(value: true);
-				trnf.Find("ImageElement").gameObject.SetActive(value: false);
-				trnf.Find("TextElement").gameObject.SetActive(value: false);
+				trnf.Find("TextNoElement").gameObject.SetActive(true);
+				trnf.Find("ImageElement").gameObject.SetActive(false);
+				trnf.Find("TextElement").gameObject.SetActive(false);
 			}
 		}
 		else
 		{
 			trnf.Find("TextNoElement").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_177"];
-			trnf.Find("TextNoElement").gameObject.SetActive(value: true);
-			trnf.Find("ImageElement").gameObject.SetActive(value: false);
-			trnf.Find("TextElement").gameObject.SetActive(value: false);
+			trnf.Find("TextNoElement").gameObject.SetActive(true);
+			trnf.Find("ImageElement").gameObject.SetActive(false);
+			trnf.Find("TextElement").gameObject.SetActive(false);
 		}
 	}
 
@@ -2352,14 +2352,14 @@ public class PopupEnchantControl : MonoBehaviour
 	private void AssembleItemSlot(Transform trnf, HeroItem item)
 	{
 		trnf.Find("ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + item.ItemId);
-		trnf.Find("ImageItem").gameObject.SetActive(value: true);
+		trnf.Find("ImageItem").gameObject.SetActive(true);
 		if (item.Owned)
 		{
-			trnf.Find("ImageLock").gameObject.SetActive(value: true);
+			trnf.Find("ImageLock").gameObject.SetActive(true);
 		}
 		else
 		{
-			trnf.Find("ImageLock").gameObject.SetActive(value: false);
+			trnf.Find("ImageLock").gameObject.SetActive(false);
 		}
 	}
 
@@ -2385,19 +2385,19 @@ public class PopupEnchantControl : MonoBehaviour
 		{
 			OpenItemPopup(Config.instance.ItemList.Find((Item item) => item.ItemId == nItemId));
 		});
-		trnf.gameObject.SetActive(value: true);
+		trnf.gameObject.SetActive(true);
 	}
 
 	private void DisassembleItemSlot(Transform trnf)
 	{
-		trnf.Find("ImageItem").gameObject.SetActive(value: false);
+		trnf.Find("ImageItem").gameObject.SetActive(false);
 		trnf.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-		trnf.Find("TextValue").gameObject.SetActive(value: false);
-		trnf.Find("ImageEffect").gameObject.SetActive(value: false);
-		trnf.Find("ImageLock").gameObject.SetActive(value: false);
+		trnf.Find("TextValue").gameObject.SetActive(false);
+		trnf.Find("ImageEffect").gameObject.SetActive(false);
+		trnf.Find("ImageLock").gameObject.SetActive(false);
 		if (trnf.Find("TextTier") != null)
 		{
-			trnf.Find("TextTier").gameObject.SetActive(value: false);
+			trnf.Find("TextTier").gameObject.SetActive(false);
 		}
 	}
 
@@ -2554,13 +2554,13 @@ public class PopupEnchantControl : MonoBehaviour
 		InsertSoundEvent(transform.Find("ButtonApply"), 1);
 		InsertSoundEvent(transform.Find("ButtonClose"), 1);
 		InsertSoundEvent(transform.Find("ButtonCancel"), 1);
-		transform.parent.gameObject.SetActive(value: true);
+		transform.parent.gameObject.SetActive(true);
 	}
 
 	private void OnApplyAlert()
 	{
 		Transform transform = m_trnfRefinery.Find("PopupAlert/PopupBackground");
-		transform.parent.gameObject.SetActive(value: false);
+		transform.parent.gameObject.SetActive(false);
 		// Assumes the queue still holds the alert being shown.
 		m_nAlertCodeList.RemoveAt(0);
 		ManageEventSending();
@@ -2569,13 +2569,13 @@ public class PopupEnchantControl : MonoBehaviour
 	private void OnCancelAlert()
 	{
 		Transform transform = m_trnfRefinery.Find("PopupAlert/PopupBackground");
-		transform.parent.gameObject.SetActive(value: false);
+		transform.parent.gameObject.SetActive(false);
 	}
 
 	private void OnCloseAlert()
 	{
 		Transform transform = m_trnfRefinery.Find("PopupAlert/PopupBackground");
-		transform.parent.gameObject.SetActive(value: false);
+		transform.parent.gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -2628,13 +2628,13 @@ public class PopupEnchantControl : MonoBehaviour
 		if (GetIsBlessed(heroGear))
 		{
 			transform2.Find("Item/ImageOption").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + heroGear.Grade.ToString("D2"));
-			transform2.Find("Item/ImageOption").gameObject.SetActive(value: true);
+			transform2.Find("Item/ImageOption").gameObject.SetActive(true);
 		}
 		else
 		{
-			transform2.Find("Item/ImageOption").gameObject.SetActive(value: false);
+			transform2.Find("Item/ImageOption").gameObject.SetActive(false);
 		}
-		transform2.Find("Item/ImageEquipment").gameObject.SetActive(value: true);
+		transform2.Find("Item/ImageEquipment").gameObject.SetActive(true);
 		transform2.Find("Item/ImageBelong").gameObject.SetActive(heroGear.Owned);
 		transform2.Find("TextBattlePower/Text").GetComponent<Text>().text = heroGear.BattlePoint.ToString();
 		transform2.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_051"], heroGear.ItemColor, heroGear.Tier, heroGear.GradeName);
@@ -2642,15 +2642,15 @@ public class PopupEnchantControl : MonoBehaviour
 		{
 			transform2.Find("TextHand").GetComponent<Text>().text = (heroGear.TwoHand ? Config.instance.Dic["A03_TXT_206"] : Config.instance.Dic["A03_TXT_205"]);
 			transform2.Find("TextWeapon").GetComponent<Text>().text = heroGear.GearTypeName;
-			transform2.Find("TextHand").gameObject.SetActive(value: true);
-			transform2.Find("TextWeapon").gameObject.SetActive(value: true);
-			transform2.Find("Image").gameObject.SetActive(value: true);
+			transform2.Find("TextHand").gameObject.SetActive(true);
+			transform2.Find("TextWeapon").gameObject.SetActive(true);
+			transform2.Find("Image").gameObject.SetActive(true);
 		}
 		else
 		{
-			transform2.Find("TextHand").gameObject.SetActive(value: false);
-			transform2.Find("TextWeapon").gameObject.SetActive(value: false);
-			transform2.Find("Image").gameObject.SetActive(value: false);
+			transform2.Find("TextHand").gameObject.SetActive(false);
+			transform2.Find("TextWeapon").gameObject.SetActive(false);
+			transform2.Find("Image").gameObject.SetActive(false);
 		}
 		transform2 = trnfRightDisplay.Find("Sections/QualificationSection");
 		if (heroGear.CharacterId == 0)
@@ -2681,8 +2681,8 @@ public class PopupEnchantControl : MonoBehaviour
 		}
 		transform2.Find("TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_187"], heroGear.RequiredHeroLevel.ToString());
 		num = 0;
-		transform2.Find("TextStat1").gameObject.SetActive(value: false);
-		transform2.Find("TextStat2").gameObject.SetActive(value: false);
+		transform2.Find("TextStat1").gameObject.SetActive(false);
+		transform2.Find("TextStat2").gameObject.SetActive(false);
 		if (heroGear.RequiredStrength > 0)
 		{
 			string arg2 = "FFFFFF";
@@ -2694,13 +2694,13 @@ public class PopupEnchantControl : MonoBehaviour
 			{
 				transform2.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg2, Config.instance.GetAttrName(1));
 				transform2.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg2, heroGear.RequiredStrength);
-				transform2.Find("TextStat1").gameObject.SetActive(value: true);
+				transform2.Find("TextStat1").gameObject.SetActive(true);
 			}
 			else
 			{
 				transform2.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg2, Config.instance.GetAttrName(1));
 				transform2.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg2, heroGear.RequiredStrength);
-				transform2.Find("TextStat2").gameObject.SetActive(value: true);
+				transform2.Find("TextStat2").gameObject.SetActive(true);
 			}
 			num++;
 		}
@@ -2715,13 +2715,13 @@ public class PopupEnchantControl : MonoBehaviour
 			{
 				transform2.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(2));
 				transform2.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredAgility);
-				transform2.Find("TextStat1").gameObject.SetActive(value: true);
+				transform2.Find("TextStat1").gameObject.SetActive(true);
 			}
 			else
 			{
 				transform2.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(2));
 				transform2.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredAgility);
-				transform2.Find("TextStat2").gameObject.SetActive(value: true);
+				transform2.Find("TextStat2").gameObject.SetActive(true);
 			}
 			num++;
 		}
@@ -2736,13 +2736,13 @@ public class PopupEnchantControl : MonoBehaviour
 			{
 				transform2.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(3));
 				transform2.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredIntelligence);
-				transform2.Find("TextStat1").gameObject.SetActive(value: true);
+				transform2.Find("TextStat1").gameObject.SetActive(true);
 			}
 			else
 			{
 				transform2.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(3));
 				transform2.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredIntelligence);
-				transform2.Find("TextStat2").gameObject.SetActive(value: true);
+				transform2.Find("TextStat2").gameObject.SetActive(true);
 			}
 			num++;
 		}
@@ -2757,13 +2757,13 @@ public class PopupEnchantControl : MonoBehaviour
 			{
 				transform2.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(4));
 				transform2.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredStamina);
-				transform2.Find("TextStat1").gameObject.SetActive(value: true);
+				transform2.Find("TextStat1").gameObject.SetActive(true);
 			}
 			else
 			{
 				transform2.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(4));
 				transform2.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredStamina);
-				transform2.Find("TextStat2").gameObject.SetActive(value: true);
+				transform2.Find("TextStat2").gameObject.SetActive(true);
 			}
 		}
 		transform2 = trnfRightDisplay.Find("Sections/OptionSection");
@@ -2794,7 +2794,7 @@ public class PopupEnchantControl : MonoBehaviour
 		// zero values.
 		for (int i = 1; i < 4; i++)
 		{
-			transform2.Find("TextOpt" + i).gameObject.SetActive(value: false);
+			transform2.Find("TextOpt" + i).gameObject.SetActive(false);
 		}
 		Dictionary<Attribute, float>.Enumerator enumerator = dictionary.GetEnumerator();
 		while (enumerator.MoveNext())
@@ -2803,7 +2803,7 @@ public class PopupEnchantControl : MonoBehaviour
 			if (current.Value > 0f)
 			{
 				AssembleInfoOpt(transform2.Find("TextOpt" + num), (int)current.Key, current.Value);
-				transform2.Find("TextOpt" + num).gameObject.SetActive(value: true);
+				transform2.Find("TextOpt" + num).gameObject.SetActive(true);
 				num++;
 				if (num >= 4)
 				{
@@ -2864,13 +2864,13 @@ public class PopupEnchantControl : MonoBehaviour
 					CreateInfoOpt(transform.Find("TextOptionChange"), (int)current2.Key, current2.Value, 8);
 				}
 			}
-			transform.Find("TextOptionChange").gameObject.SetActive(value: true);
-			transform.Find("ImageSplit1").gameObject.SetActive(value: true);
+			transform.Find("TextOptionChange").gameObject.SetActive(true);
+			transform.Find("ImageSplit1").gameObject.SetActive(true);
 		}
 		else
 		{
-			transform.Find("TextOptionChange").gameObject.SetActive(value: false);
-			transform.Find("ImageSplit1").gameObject.SetActive(value: false);
+			transform.Find("TextOptionChange").gameObject.SetActive(false);
+			transform.Find("ImageSplit1").gameObject.SetActive(false);
 		}
 		// Rare options only exist above grade 1.
 		if (heroGear.Grade > 1)
@@ -2917,16 +2917,16 @@ public class PopupEnchantControl : MonoBehaviour
 			}
 			if (num > 0)
 			{
-				transform.Find("TextOptionRare/TextNo").gameObject.SetActive(value: false);
+				transform.Find("TextOptionRare/TextNo").gameObject.SetActive(false);
 			}
 			else
 			{
-				transform.Find("TextOptionRare/TextNo").gameObject.SetActive(value: true);
+				transform.Find("TextOptionRare/TextNo").gameObject.SetActive(true);
 			}
 		}
 		else
 		{
-			transform.Find("TextOptionRare/TextNo").gameObject.SetActive(value: true);
+			transform.Find("TextOptionRare/TextNo").gameObject.SetActive(true);
 		}
 		Transform transform3 = transform.Find("TextOptionAttr");
 		if (heroGear.attrEnchantEnabled)
@@ -2934,64 +2934,64 @@ public class PopupEnchantControl : MonoBehaviour
 			int num2 = Config.instance.GradeList.Find((Grade a) => a.GradeId == heroGear.Grade).MaxGearAttrEnchantLevel;
 			transform3.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_138"], heroGear.AttrEnchantLevel, num2);
 			transform3.Find("TextNo/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_179"];
-			transform3.gameObject.SetActive(value: true);
-			transform.Find("ImageSplit2").gameObject.SetActive(value: true);
+			transform3.gameObject.SetActive(true);
+			transform.Find("ImageSplit2").gameObject.SetActive(true);
 			if (heroGear.AttrEnchantLevel == 0)
 			{
-				transform3.Find("TextNo").gameObject.SetActive(value: true);
+				transform3.Find("TextNo").gameObject.SetActive(true);
 				for (int j = 0; j < 2; j++)
 				{
-					transform3.Find("TextAttr" + j).gameObject.SetActive(value: false);
+					transform3.Find("TextAttr" + j).gameObject.SetActive(false);
 				}
 			}
 			else
 			{
-				transform3.Find("TextNo").gameObject.SetActive(value: false);
+				transform3.Find("TextNo").gameObject.SetActive(false);
 				List<GearAttrEnchantLevelAttr> gearAttrEnchantLevelAttrList = heroGear.GetGearAttrEnchantLevelAttrList();
 				for (int k = 0; k < 2; k++)
 				{
 					if (k < gearAttrEnchantLevelAttrList.Count)
 					{
 						Transform transform4 = transform3.Find("TextAttr" + k);
-						transform4.gameObject.SetActive(value: true);
+						transform4.gameObject.SetActive(true);
 						transform4.GetComponent<Text>().text = Config.instance.GetAttrName(gearAttrEnchantLevelAttrList[k].AttrId);
 						transform4.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "elem_" + Config.instance.GearTypeList.Find((GearType a) => a.GearTypeId == heroGear.GearType).AttrEnchantMaterialItemId % 100);
 						transform4.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(gearAttrEnchantLevelAttrList[k].AttrId, gearAttrEnchantLevelAttrList[k].Value));
 					}
 					else
 					{
-						transform3.Find("TextAttr" + k).gameObject.SetActive(value: false);
+						transform3.Find("TextAttr" + k).gameObject.SetActive(false);
 					}
 				}
 			}
 		}
 		else
 		{
-			transform3.gameObject.SetActive(value: false);
-			transform.Find("ImageSplit2").gameObject.SetActive(value: false);
+			transform3.gameObject.SetActive(false);
+			transform.Find("ImageSplit2").gameObject.SetActive(false);
 		}
 		Transform transform5 = transform.Find("TextOptionPiercing");
 		Grade grade = Config.instance.GradeList.Find((Grade a) => a.GradeId == heroGear.Grade);
 		if (heroGear.RuneEnchantEnabled && grade.RuneEnchantEnabled)
 		{
-			transform5.gameObject.SetActive(value: true);
-			transform.Find("ImageSplit3").gameObject.SetActive(value: true);
+			transform5.gameObject.SetActive(true);
+			transform.Find("ImageSplit3").gameObject.SetActive(true);
 			transform5.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_401"];
 			List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll((GearTypeRune a) => a.GearType == heroGear.GearType);
-			transform.Find("ImageSplit3").gameObject.SetActive(value: true);
-			transform5.gameObject.SetActive(value: true);
+			transform.Find("ImageSplit3").gameObject.SetActive(true);
+			transform5.gameObject.SetActive(true);
 			// Rows shown for an earlier gear with more runes are hidden first.
 			for (int i = 0; i < transform5.childCount; i++)
 			{
 				if (transform5.GetChild(i).name.StartsWith("TextP"))
 				{
-					transform5.GetChild(i).gameObject.SetActive(value: false);
+					transform5.GetChild(i).gameObject.SetActive(false);
 				}
 			}
 			for (int i = 0; i < listRune.Count; i++)
 			{
 				Transform transform6 = transform5.Find("TextP" + i);
-				transform6.gameObject.SetActive(value: true);
+				transform6.gameObject.SetActive(true);
 				HeroGearRune heroGearRune = heroGear.HeroGearRuneList.Find((HeroGearRune a) => a.RuneId == listRune[i].RuneId);
 				if (heroGearRune != null)
 				{
@@ -3037,8 +3037,8 @@ public class PopupEnchantControl : MonoBehaviour
 		}
 		else
 		{
-			transform5.gameObject.SetActive(value: false);
-			transform.Find("ImageSplit3").gameObject.SetActive(value: false);
+			transform5.gameObject.SetActive(false);
+			transform.Find("ImageSplit3").gameObject.SetActive(false);
 		}
 		dictionary.Clear();
 		dictionary.Add(Attribute.Strength, heroGear.BlessStrength);
@@ -3057,13 +3057,13 @@ public class PopupEnchantControl : MonoBehaviour
 					AssembleInfoOpt(transform.Find("TextOptionBless/TextBless"), (int)current4.Key, current4.Value);
 				}
 			}
-			transform.Find("TextOptionBless").gameObject.SetActive(value: true);
-			transform.Find("ImageSplit4").gameObject.SetActive(value: true);
+			transform.Find("TextOptionBless").gameObject.SetActive(true);
+			transform.Find("ImageSplit4").gameObject.SetActive(true);
 		}
 		else
 		{
-			transform.Find("TextOptionBless").gameObject.SetActive(value: false);
-			transform.Find("ImageSplit4").gameObject.SetActive(value: false);
+			transform.Find("TextOptionBless").gameObject.SetActive(false);
+			transform.Find("ImageSplit4").gameObject.SetActive(false);
 		}
 		if (!bPreview)
 		{
@@ -3091,7 +3091,7 @@ public class PopupEnchantControl : MonoBehaviour
 				CloseGearPopup(m_trnfRefinery.Find("PopupInfo"));
 			});
 			InsertSoundEvent(trnfRightDisplay.Find("Buttons/ButtonApply"), 1);
-			trnfRightDisplay.Find("Buttons/ButtonApply").gameObject.SetActive(value: true);
+			trnfRightDisplay.Find("Buttons/ButtonApply").gameObject.SetActive(true);
 			// The grade-up shortcut is only offered below grade 5, the highest grade the other
 			// upgrade path accepts.
 			if (heroGear.Grade < 5)
@@ -3105,11 +3105,11 @@ public class PopupEnchantControl : MonoBehaviour
 					CloseGearPopup(m_trnfRefinery.Find("PopupInfo"));
 				});
 				InsertSoundEvent(transform.Find("TextOptionRare/Button"), 1);
-				transform.Find("TextOptionRare/Button").gameObject.SetActive(value: true);
+				transform.Find("TextOptionRare/Button").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform.Find("TextOptionRare/Button").gameObject.SetActive(value: false);
+				transform.Find("TextOptionRare/Button").gameObject.SetActive(false);
 			}
 			if (heroGear.AttrEnchantLevel < heroGear.MaxGearAttrEnchantLevel)
 			{
@@ -3120,11 +3120,11 @@ public class PopupEnchantControl : MonoBehaviour
 					ShortCutRefineryDetailEvent(12, heroGear.AccountHeroGearId);
 				});
 				InsertSoundEvent(transform.Find("TextOptionAttr/Button"), 1);
-				transform.Find("TextOptionAttr/Button").gameObject.SetActive(value: true);
+				transform.Find("TextOptionAttr/Button").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform.Find("TextOptionAttr/Button").gameObject.SetActive(value: false);
+				transform.Find("TextOptionAttr/Button").gameObject.SetActive(false);
 			}
 			if (heroGear.RuneEnchantEnabled && grade.RuneEnchantEnabled)
 			{
@@ -3135,23 +3135,23 @@ public class PopupEnchantControl : MonoBehaviour
 					ShortCutRefineryDetailEvent(42, heroGear.AccountHeroGearId);
 				});
 				InsertSoundEvent(transform.Find("TextOptionPiercing/Button"), 1);
-				transform.Find("TextOptionPiercing/Button").gameObject.SetActive(value: true);
+				transform.Find("TextOptionPiercing/Button").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform.Find("TextOptionPiercing/Button").gameObject.SetActive(value: false);
+				transform.Find("TextOptionPiercing/Button").gameObject.SetActive(false);
 			}
 		}
 		else
 		{
-			trnfRightDisplay.Find("Buttons/ButtonApply").gameObject.SetActive(value: false);
-			transform.Find("TextOptionRare/Button").gameObject.SetActive(value: false);
-			transform.Find("TextOptionAttr/Button").gameObject.SetActive(value: false);
-			transform.Find("TextOptionPiercing/Button").gameObject.SetActive(value: false);
+			trnfRightDisplay.Find("Buttons/ButtonApply").gameObject.SetActive(false);
+			transform.Find("TextOptionRare/Button").gameObject.SetActive(false);
+			transform.Find("TextOptionAttr/Button").gameObject.SetActive(false);
+			transform.Find("TextOptionPiercing/Button").gameObject.SetActive(false);
 		}
-		m_trnfRefinery.Find("PopupInfo").gameObject.SetActive(value: true);
-		m_trnfRefinery.Find("PopupInfo/ImageEquipmentOptions").gameObject.SetActive(value: true);
-		m_trnfRefinery.Find("PopupInfo/ImageEquipmentInfo").gameObject.SetActive(value: true);
+		m_trnfRefinery.Find("PopupInfo").gameObject.SetActive(true);
+		m_trnfRefinery.Find("PopupInfo/ImageEquipmentOptions").gameObject.SetActive(true);
+		m_trnfRefinery.Find("PopupInfo/ImageEquipmentInfo").gameObject.SetActive(true);
 		trnfRightDisplay.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
 		trnfRightDisplay.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate
 		{
@@ -3180,9 +3180,9 @@ public class PopupEnchantControl : MonoBehaviour
 			}
 		}
 		trnf.Find("ImageEquipmentOptions/Scroll View").GetComponent<ScrollRect>().verticalNormalizedPosition = 1f;
-		trnf.gameObject.SetActive(value: false);
-		trnf.Find("ImageEquipmentOptions").gameObject.SetActive(value: false);
-		trnf.Find("ImageEquipmentInfo").gameObject.SetActive(value: false);
+		trnf.gameObject.SetActive(false);
+		trnf.Find("ImageEquipmentOptions").gameObject.SetActive(false);
+		trnf.Find("ImageEquipmentInfo").gameObject.SetActive(false);
 	}
 
 	private void AssembleInfoOpt(Transform trnfOpt, int nAttributeId, float nOptValue)
@@ -3249,8 +3249,8 @@ public class PopupEnchantControl : MonoBehaviour
 		Transform trnfItemInfo = m_trnfRefinery.Find("PopupInfo/ImageItemInfo");
 		trnfItemInfo.Find("ItemName").GetComponent<Text>().text = item.Name;
 		trnfItemInfo.Find("Item/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + item.ItemId);
-		trnfItemInfo.Find("Item/ImageItem").gameObject.SetActive(value: true);
-		trnfItemInfo.Find("Item/ImageBelong").gameObject.SetActive(value: false);
+		trnfItemInfo.Find("Item/ImageItem").gameObject.SetActive(true);
+		trnfItemInfo.Find("Item/ImageBelong").gameObject.SetActive(false);
 		trnfItemInfo.Find("Item/TextType").GetComponent<Text>().text = item.ItemTypeName;
 		int? csRequiredHeroLevel = item.CsRequiredHeroLevel;
 		if (csRequiredHeroLevel.HasValue && csRequiredHeroLevel.Value > Config.instance.SelectedPlayCharacter.TotalLevel)
@@ -3266,8 +3266,8 @@ public class PopupEnchantControl : MonoBehaviour
 		trnfItemInfo.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_187"], item.CsRequiredHeroLevel.ToString());
 		trnfItemInfo.Find("TextDescription").GetComponent<Text>().text = item.Description;
 		trnfItemInfo.Find("SellDiv/TextSellPrice/Text").GetComponent<Text>().text = item.SellingPrice.ToString("#,###,##0");
-		m_trnfRefinery.Find("PopupInfo").gameObject.SetActive(value: true);
-		trnfItemInfo.gameObject.SetActive(value: true);
+		m_trnfRefinery.Find("PopupInfo").gameObject.SetActive(true);
+		trnfItemInfo.gameObject.SetActive(true);
 		trnfItemInfo.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
 		trnfItemInfo.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate
 		{
@@ -3278,8 +3278,8 @@ public class PopupEnchantControl : MonoBehaviour
 
 	private void CloseItemPopup(Transform trnfItem)
 	{
-		trnfItem.gameObject.SetActive(value: false);
-		trnfItem.Find("ImageItemInfo").gameObject.SetActive(value: false);
+		trnfItem.gameObject.SetActive(false);
+		trnfItem.Find("ImageItemInfo").gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -3448,7 +3448,7 @@ public class PopupEnchantControl : MonoBehaviour
 			outline.effectColor = new Color32(44, 40, 37, byte.MaxValue);
 			outline.effectDistance = new Vector2(1f, -1f);
 			outline.useGraphicAlpha = true;
-			trText.gameObject.SetActive(value: true);
+			trText.gameObject.SetActive(true);
 		}
 	}
 }
