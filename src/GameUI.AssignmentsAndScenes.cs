@@ -443,7 +443,7 @@ public partial class GameUI : MonoBehaviour
                     }
                     else
                     {
-                        // Uses the configured mining count alone; nothing played is subtracted.
+                        // The mining count is already what is left today (plays are taken off it).
                         nSumCount = Config.instance.GameConfig.GouthanMineMiningCount;
                     }
                 }

@@ -477,7 +477,7 @@ public partial class GameUI : MonoBehaviour
     public void UpdateTradeDeleteInventory(int nSlotNo)
     {
         m_popDealCtrl.UpdateInventorySlot(nSlotNo, false);
-        // m_nSlotNo is the inventory slot from the request and nSlotNo is the trade slot from the
+        // m_nSlotNo is the trade slot from the request and nSlotNo is the inventory slot from the
         // reply. They index different views.
         m_popDealCtrl.UpdateDealMyInventorySlot(null, m_nSlotNo);
     }
