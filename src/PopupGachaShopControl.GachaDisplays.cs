@@ -7,25 +7,25 @@ public partial class PopupGachaShopControl : MonoBehaviour
 {
     private void CreateDisplay(int nDisplayNum)
     {
-        Transform transform = _panelBackground.Find("Displays");
-        Transform transform2 = _panelBackground.Find("Toggles");
+        Transform trnfDisplays = _panelBackground.Find("Displays");
+        Transform trnfTgToggles = _panelBackground.Find("Toggles");
         // Prefab name is built from the display number, so display 2 loads "NewGacha_Display2"
         // from the gui_shop bundle.
-        Transform transform3 = UnityEngine.Object.Instantiate<Transform>(Config.instance.LoadBundleAsset<GameObject>("gui_shop", "NewGacha_Display" + nDisplayNum).transform);
-        transform3.SetParent(transform);
-        transform3.name = "Display" + nDisplayNum;
-        RectTransform component = transform3.GetComponent<RectTransform>();
+        Transform trnfDisplay = UnityEngine.Object.Instantiate<Transform>(Config.instance.LoadBundleAsset<GameObject>("gui_shop", "NewGacha_Display" + nDisplayNum).transform);
+        trnfDisplay.SetParent(trnfDisplays);
+        trnfDisplay.name = "Display" + nDisplayNum;
+        RectTransform rtDisplay = trnfDisplay.GetComponent<RectTransform>();
         // SetParent above keeps the world position by default, so local position and scale are
         // reset here to sit the display at the parent's origin at unit scale.
-        component.anchoredPosition3D = Vector3.zero;
-        component.localScale = new Vector3(1f, 1f, 1f);
+        rtDisplay.anchoredPosition3D = Vector3.zero;
+        rtDisplay.localScale = new Vector3(1f, 1f, 1f);
         switch (nDisplayNum)
         {
             case 0:
                 // OpenGachaDetail reads category names and content keys from this same store
                 // entry, so both must refer to the same index.
                 Store store = Config.instance.StoreList[3];
-                GameObject original = Config.instance.LoadBundleAsset<GameObject>("gui_shop", "ItemGacha");
+                GameObject prefabItemGacha = Config.instance.LoadBundleAsset<GameObject>("gui_shop", "ItemGacha");
                 for (int i = 0; i < store.StoreCategoryList.Count; i++)
                 {
                     int nItemIndex = store.StoreCategoryList[i].CategoryId;
@@ -43,97 +43,97 @@ public partial class PopupGachaShopControl : MonoBehaviour
                             }
                         }
                         // One row per remaining category, in the order of StoreCategoryList.
-                        Transform transform4 = UnityEngine.Object.Instantiate<GameObject>(original).transform;
-                        transform4.SetParent(transform3.Find("Scroll View/Viewport/Content"));
-                        transform4.name = "item" + nItemIndex;
+                        Transform trnfItem = UnityEngine.Object.Instantiate<GameObject>(prefabItemGacha).transform;
+                        trnfItem.SetParent(trnfDisplay.Find("Scroll View/Viewport/Content"));
+                        trnfItem.name = "item" + nItemIndex;
                         // Ids without a case keep the prefab's own icon, notice button and state
                         // label.
                         switch (nItemIndex)
                         {
                             case 1:
-                                transform4.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_01");
-                                transform4.Find("TextState").gameObject.SetActive(false);
+                                trnfItem.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_01");
+                                trnfItem.Find("TextState").gameObject.SetActive(false);
                                 // The notice button is offered only when the URL setting is
                                 // non-empty.
                                 if (Config.instance.SystemSettingList["pickItemNoticeUrl"].Length > 0)
                                 {
-                                    transform4.Find("ButtonNotice").gameObject.SetActive(true);
-                                    Button component2 = transform4.Find("ButtonNotice").GetComponent<Button>();
+                                    trnfItem.Find("ButtonNotice").gameObject.SetActive(true);
+                                    Button btnNotice = trnfItem.Find("ButtonNotice").GetComponent<Button>();
                                     // RemoveAllListeners clears only runtime listeners. Listeners
                                     // saved in the prefab stay.
-                                    component2.onClick.RemoveAllListeners();
+                                    btnNotice.onClick.RemoveAllListeners();
                                     // The URL is looked up again on each click, so a later change
                                     // to the setting takes effect without rebuilding the row.
-                                    component2.onClick.AddListener(() => _gameUI.OpenWebView(Config.instance.SystemSettingList["pickItemNoticeUrl"]));
+                                    btnNotice.onClick.AddListener(() => _gameUI.OpenWebView(Config.instance.SystemSettingList["pickItemNoticeUrl"]));
                                 }
                                 else
                                 {
-                                    transform4.Find("ButtonNotice").gameObject.SetActive(false);
+                                    trnfItem.Find("ButtonNotice").gameObject.SetActive(false);
                                 }
                                 break;
                             case 2:
-                                transform4.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_02");
-                                transform4.Find("TextState").gameObject.SetActive(false);
+                                trnfItem.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_02");
+                                trnfItem.Find("TextState").gameObject.SetActive(false);
                                 if (Config.instance.SystemSettingList["pickPetNoticeUrl"].Length > 0)
                                 {
-                                    Button component3 = transform4.Find("ButtonNotice").GetComponent<Button>();
-                                    component3.onClick.RemoveAllListeners();
-                                    component3.onClick.AddListener(() => _gameUI.OpenWebView(Config.instance.SystemSettingList["pickPetNoticeUrl"]));
+                                    Button btnNotice = trnfItem.Find("ButtonNotice").GetComponent<Button>();
+                                    btnNotice.onClick.RemoveAllListeners();
+                                    btnNotice.onClick.AddListener(() => _gameUI.OpenWebView(Config.instance.SystemSettingList["pickPetNoticeUrl"]));
                                 }
                                 else
                                 {
-                                    transform4.Find("ButtonNotice").gameObject.SetActive(false);
+                                    trnfItem.Find("ButtonNotice").gameObject.SetActive(false);
                                 }
                                 break;
                             case 6:
-                                transform4.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_05");
-                                transform4.Find("TextState").gameObject.SetActive(false);
+                                trnfItem.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_05");
+                                trnfItem.Find("TextState").gameObject.SetActive(false);
                                 if (Config.instance.SystemSettingList["pickCostumeNoticeUrl"].Length > 0)
                                 {
-                                    Button component4 = transform4.Find("ButtonNotice").GetComponent<Button>();
-                                    component4.onClick.RemoveAllListeners();
-                                    component4.onClick.AddListener(() => _gameUI.OpenWebView(Config.instance.SystemSettingList["pickCostumeNoticeUrl"]));
+                                    Button btnNotice = trnfItem.Find("ButtonNotice").GetComponent<Button>();
+                                    btnNotice.onClick.RemoveAllListeners();
+                                    btnNotice.onClick.AddListener(() => _gameUI.OpenWebView(Config.instance.SystemSettingList["pickCostumeNoticeUrl"]));
                                 }
                                 else
                                 {
-                                    transform4.Find("ButtonNotice").gameObject.SetActive(false);
+                                    trnfItem.Find("ButtonNotice").gameObject.SetActive(false);
                                 }
                                 break;
                             case 7:
-                                transform4.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_04");
-                                transform4.Find("ButtonNotice").gameObject.SetActive(false);
-                                transform4.Find("TextState").gameObject.SetActive(false);
+                                trnfItem.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_04");
+                                trnfItem.Find("ButtonNotice").gameObject.SetActive(false);
+                                trnfItem.Find("TextState").gameObject.SetActive(false);
                                 break;
                             case 8:
-                                transform4.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_03");
-                                transform4.Find("ButtonNotice").gameObject.SetActive(false);
-                                transform4.Find("TextState").gameObject.SetActive(false);
+                                trnfItem.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_03");
+                                trnfItem.Find("ButtonNotice").gameObject.SetActive(false);
+                                trnfItem.Find("TextState").gameObject.SetActive(false);
                                 break;
                             case 9:
-                                transform4.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_01");
-                                transform4.Find("ButtonNotice").gameObject.SetActive(false);
-                                transform4.Find("TextState").gameObject.SetActive(true);
+                                trnfItem.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_01");
+                                trnfItem.Find("ButtonNotice").gameObject.SetActive(false);
+                                trnfItem.Find("TextState").gameObject.SetActive(true);
                                 // Keeps the free-draw label for category 9. If the list held two
                                 // rows with id 9, only the last one would be kept.
-                                m_textItemFreeState = transform4.Find("TextState").GetComponent<Text>();
+                                m_textItemFreeState = trnfItem.Find("TextState").GetComponent<Text>();
                                 break;
                             case 10:
-                                transform4.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_02");
-                                transform4.Find("ButtonNotice").gameObject.SetActive(false);
-                                transform4.Find("TextState").gameObject.SetActive(true);
+                                trnfItem.Find("Icon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", "img_gacha_02");
+                                trnfItem.Find("ButtonNotice").gameObject.SetActive(false);
+                                trnfItem.Find("TextState").gameObject.SetActive(true);
                                 // Same as category 9, for the pet free-draw label.
-                                m_textPetFreeState = transform4.Find("TextState").GetComponent<Text>();
+                                m_textPetFreeState = trnfItem.Find("TextState").GetComponent<Text>();
                                 break;
                         }
-                        transform4.Find("ImageTitle/Text").GetComponent<Text>().text = store.StoreCategoryList[i].Name;
-                        transform4.Find("TextDesc").GetComponent<Text>().text = Config.instance.Dic[store.StoreCategoryList[i].DescriptionKey];
-                        transform4.Find("ButtonNotice/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_102"];
-                        transform4.Find("ButtonPick/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_069"];
-                        Button component5 = transform4.Find("ButtonPick").GetComponent<Button>();
-                        component5.onClick.RemoveAllListeners();
+                        trnfItem.Find("ImageTitle/Text").GetComponent<Text>().text = store.StoreCategoryList[i].Name;
+                        trnfItem.Find("TextDesc").GetComponent<Text>().text = Config.instance.Dic[store.StoreCategoryList[i].DescriptionKey];
+                        trnfItem.Find("ButtonNotice/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_102"];
+                        trnfItem.Find("ButtonPick/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_069"];
+                        Button btnPick = trnfItem.Find("ButtonPick").GetComponent<Button>();
+                        btnPick.onClick.RemoveAllListeners();
                         // nItemIndex is declared inside the loop, so each button's closure
                         // captures its own category id rather than the last one.
-                        component5.onClick.AddListener(delegate ()
+                        btnPick.onClick.AddListener(delegate ()
                         {
                             this.OpenGachaDetail(nItemIndex);
                         });
@@ -236,11 +236,11 @@ public partial class PopupGachaShopControl : MonoBehaviour
         m_trPopupGachaDetail = UnityEngine.Object.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_shop", "PopupGachaDetail")).transform;
         m_trPopupGachaDetail.name = "PopupGachaDetail";
         m_trPopupGachaDetail.SetParent(transform);
-        RectTransform component = m_trPopupGachaDetail.GetComponent<RectTransform>();
+        RectTransform rtPopup = m_trPopupGachaDetail.GetComponent<RectTransform>();
         // Fixed 1920 by 1080 size, independent of the parent's rect.
-        component.sizeDelta = new Vector2(1920f, 1080f);
-        component.anchoredPosition3D = new Vector3(0f, 0f, 0f);
-        component.localScale = new Vector3(1f, 1f, 1f);
+        rtPopup.sizeDelta = new Vector2(1920f, 1080f);
+        rtPopup.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+        rtPopup.localScale = new Vector3(1f, 1f, 1f);
         // From here on the field points at the "Background" child, not the instantiated root. The
         // handlers below therefore destroy its parent to remove the whole dialog.
         m_trPopupGachaDetail = m_trPopupGachaDetail.Find("Background");
@@ -324,29 +324,29 @@ public partial class PopupGachaShopControl : MonoBehaviour
             m_trPopupGachaDetail.Find("Button10/Text").GetComponent<Text>().text = Config.instance.Dic["A21_TXT_085"];
         }
         m_trPopupGachaDetail.Find("BackgroundRight/ViewPort/Content").GetComponent<Text>().text = Config.instance.Dic[Config.instance.StoreList[3].StoreCategoryList.Find((StoreCategory id) => id.CategoryId == m_nGachaCategoryIndex).ContentsKey];
-        Button component4 = m_trPopupGachaDetail.Find("ButtonClose").GetComponent<Button>();
-        component4.onClick.RemoveAllListeners();
+        Button btnClose = m_trPopupGachaDetail.Find("ButtonClose").GetComponent<Button>();
+        btnClose.onClick.RemoveAllListeners();
         // Destroy takes effect at the end of the frame. The field is cleared at once, so
         // OpenGachaDetail can open a new dialog right away.
-        component4.onClick.AddListener(delegate ()
+        btnClose.onClick.AddListener(delegate ()
         {
             UnityEngine.Object.Destroy(m_trPopupGachaDetail.parent.gameObject);
             m_trPopupGachaDetail = null;
         });
-        Button component2 = m_trPopupGachaDetail.Find("Button1").GetComponent<Button>();
-        Button component3 = m_trPopupGachaDetail.Find("Button10").GetComponent<Button>();
-        component2.onClick.RemoveAllListeners();
-        component3.onClick.RemoveAllListeners();
+        Button btnPick1x = m_trPopupGachaDetail.Find("Button1").GetComponent<Button>();
+        Button btnPick10x = m_trPopupGachaDetail.Find("Button10").GetComponent<Button>();
+        btnPick1x.onClick.RemoveAllListeners();
+        btnPick10x.onClick.RemoveAllListeners();
         // The request is sent and the dialog is closed in the same click. The shown code does not
         // wait for the result, so the dialog closes whether or not the draw succeeds. This button
         // sends a count of 1 and the other sends 10.
-        component2.onClick.AddListener(delegate ()
+        btnPick1x.onClick.AddListener(delegate ()
         {
             _gameUI.SendPickGacha(m_nGachaCategoryIndex, 1);
             UnityEngine.Object.Destroy(m_trPopupGachaDetail.parent.gameObject);
             m_trPopupGachaDetail = null;
         });
-        component3.onClick.AddListener(delegate ()
+        btnPick10x.onClick.AddListener(delegate ()
         {
             _gameUI.SendPickGacha(m_nGachaCategoryIndex, 10);
             UnityEngine.Object.Destroy(m_trPopupGachaDetail.parent.gameObject);
@@ -360,8 +360,8 @@ public partial class PopupGachaShopControl : MonoBehaviour
     /// </summary>
     private void CreateDisplay5Costums()
     {
-        Transform transform = _panelBackground.Find("Displays/Display5/ItemList");
-        if (transform.childCount != 0)
+        Transform trnfItemList = _panelBackground.Find("Displays/Display5/ItemList");
+        if (trnfItemList.childCount != 0)
         {
             return;
         }
@@ -371,34 +371,34 @@ public partial class PopupGachaShopControl : MonoBehaviour
             // gaps. For example, three entries with SortNo 1, 2 and 4 leave no match when i is 2,
             // and the null result fails on the next line.
             PickAvailableCostume costume = Config.instance.PickAvailableCostumeList.Find((PickAvailableCostume a) => a.SortNo == i + 1);
-            Transform transform2 = UnityEngine.Object.Instantiate<Transform>(Config.instance.LoadBundleAsset<GameObject>("gui_equipments", "InvenItem").transform);
-            transform2.name = "item" + costume.ItemId;
-            transform2.SetParent(transform);
-            RectTransform component = transform2.GetComponent<RectTransform>();
-            component.anchoredPosition3D = Vector3.zero;
-            component.localScale = new Vector3(1f, 1f, 1f);
-            ResetSlot(transform2, false);
-            transform2.Find("ImageEquipment").gameObject.SetActive(true);
+            Transform trnfSlot = UnityEngine.Object.Instantiate<Transform>(Config.instance.LoadBundleAsset<GameObject>("gui_equipments", "InvenItem").transform);
+            trnfSlot.name = "item" + costume.ItemId;
+            trnfSlot.SetParent(trnfItemList);
+            RectTransform rtSlot = trnfSlot.GetComponent<RectTransform>();
+            rtSlot.anchoredPosition3D = Vector3.zero;
+            rtSlot.localScale = new Vector3(1f, 1f, 1f);
+            ResetSlot(trnfSlot, false);
+            trnfSlot.Find("ImageEquipment").gameObject.SetActive(true);
             // heroItem is declared inside the loop, so each slot's click handler opens its own
             // item.
             HeroItem heroItem = SetHeroItem(costume.ItemId, false);
             // The slot comes from a fresh instance, so no listeners are cleared first. The info
             // handler runs before the sound.
-            transform2.GetComponent<Button>().onClick.AddListener(delegate ()
+            trnfSlot.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 this.OpenGachaHeroItemInfo(heroItem, 0);
             });
-            transform2.GetComponent<Button>().onClick.AddListener(delegate ()
+            trnfSlot.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 this.OnPlaySound("BTN");
             });
-            transform2.Find("ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + costume.ItemId);
+            trnfSlot.Find("ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + costume.ItemId);
             // Every costume ItemId must exist in ItemList, because the grade is read from the
             // match.
             Item item = Config.instance.ItemList.Find((Item a) => a.ItemId == costume.ItemId);
             // The grade is zero-padded to two digits: grade 3 loads "grd_03" and grade 12 loads
             // "grd_12".
-            transform2.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + item.Grade.ToString("D2"));
+            trnfSlot.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + item.Grade.ToString("D2"));
         }
     }
 }
