@@ -20,8 +20,8 @@ public partial class PopupGachaShopControl : MonoBehaviour
             // Pages hold 20 slots; 45 slots gives CeilToInt(2.25) = 3 pages (0 to 2). The next
             // page is built ahead of time only while one exists, so page 1 builds page 2 and page
             // 2 builds nothing.
-            int num = Mathf.CeilToInt(((float)Config.instance.GameConfig.PetInventorySlotCount) / 20f);
-            if (nPage < (num - 1))
+            int nPageCount = Mathf.CeilToInt(((float)Config.instance.GameConfig.PetInventorySlotCount) / 20f);
+            if (nPage < (nPageCount - 1))
             {
                 this.CreatePetInventoryPage(nPage + 1);
             }
@@ -35,8 +35,8 @@ public partial class PopupGachaShopControl : MonoBehaviour
             _panelBackground.Find("Displays/Display2/ImageWarehouse/Pages/Toggle" + nPage).GetComponent<Toggle>().isOn = true;
             _pagePetWarehouse = nPage;
             // Same 20-per-page rule as the pet inventory, sized from the pet warehouse slot count.
-            int num = Mathf.CeilToInt(((float)Config.instance.GameConfig.PickPetWarehouseSlotCount) / 20f);
-            if (nPage < (num - 1))
+            int nPageCount = Mathf.CeilToInt(((float)Config.instance.GameConfig.PickPetWarehouseSlotCount) / 20f);
+            if (nPage < (nPageCount - 1))
             {
                 this.CreatePetWarehousePage(nPage + 1);
             }
@@ -158,8 +158,8 @@ public partial class PopupGachaShopControl : MonoBehaviour
             _pageItemWarehouse = nPage;
             // Same 20-per-page lookahead for the item warehouse: 100 slots gives 5 pages, and page
             // 4 builds nothing.
-            int num = (int)Mathf.Ceil(((float)Config.instance.GameConfig.PickWarehouseSlotCount) / 20f);
-            if (nPage < (num - 1))
+            int nPageCount = (int)Mathf.Ceil(((float)Config.instance.GameConfig.PickWarehouseSlotCount) / 20f);
+            if (nPage < (nPageCount - 1))
             {
                 this.SetWarehousePage(nPage + 1);
             }
@@ -174,83 +174,83 @@ public partial class PopupGachaShopControl : MonoBehaviour
     {
         this.DisplayPopupEquipmentInfo();
         HeroGear item = inven.SlotItem as HeroGear;
-        Transform transform = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentOptions");
-        Transform transform2 = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentInfo");
-        Transform transform3 = _panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo");
-        Transform transform4 = _panelEquipmentInfo.Find("EquipmentInfo/ImageQuestItemInfo");
-        Transform transform5 = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
+        Transform trnfImageOpt = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentOptions");
+        Transform trnfImageEqmt = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentInfo");
+        Transform trnfImageItem = _panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo");
+        Transform trnfImageQuest = _panelEquipmentInfo.Find("EquipmentInfo/ImageQuestItemInfo");
+        Transform trnfImageUndefined = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
         this.InitGearString();
         if (item.Identified)
         {
-            transform.gameObject.SetActive(true);
-            transform2.gameObject.SetActive(true);
-            transform3.gameObject.SetActive(false);
-            transform4.gameObject.SetActive(false);
-            transform5.gameObject.SetActive(false);
+            trnfImageOpt.gameObject.SetActive(true);
+            trnfImageEqmt.gameObject.SetActive(true);
+            trnfImageItem.gameObject.SetActive(false);
+            trnfImageQuest.gameObject.SetActive(false);
+            trnfImageUndefined.gameObject.SetActive(false);
             // The move-out button only shows when the slot is not in the inventory, as an item
             // already there has nowhere to be withdrawn to.
             if (!isInven)
             {
-                transform2.Find("Buttons/ButtonOut").gameObject.SetActive(true);
+                trnfImageEqmt.Find("Buttons/ButtonOut").gameObject.SetActive(true);
             }
             else
             {
-                transform2.Find("Buttons/ButtonOut").gameObject.SetActive(false);
+                trnfImageEqmt.Find("Buttons/ButtonOut").gameObject.SetActive(false);
             }
             // Listeners are removed before adding because the same panel is reused for every item;
             // otherwise each opening would stack another callback.
-            transform2.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
-            transform2.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
-            transform2.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.RemoveAllListeners();
-            transform2.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.AddListener(delegate { this.OnPutItemInventory(); });
+            trnfImageEqmt.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
+            trnfImageEqmt.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
+            trnfImageEqmt.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.RemoveAllListeners();
+            trnfImageEqmt.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.AddListener(delegate { this.OnPutItemInventory(); });
             this.DisplayHeroGear(item, true);
         }
         else
         {
-            Transform transform6 = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
-            transform6.gameObject.SetActive(true);
-            transform.gameObject.SetActive(false);
-            transform2.gameObject.SetActive(false);
-            transform3.gameObject.SetActive(false);
-            transform4.gameObject.SetActive(false);
-            transform6.Find("ItemName").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_273"], item.ItemName);
-            Transform transform7 = transform6.Find("Item");
-            transform7.Find("ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + item.GearId);
+            Transform trnfUndefinedItem = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
+            trnfUndefinedItem.gameObject.SetActive(true);
+            trnfImageOpt.gameObject.SetActive(false);
+            trnfImageEqmt.gameObject.SetActive(false);
+            trnfImageItem.gameObject.SetActive(false);
+            trnfImageQuest.gameObject.SetActive(false);
+            trnfUndefinedItem.Find("ItemName").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_273"], item.ItemName);
+            Transform trnfItem = trnfUndefinedItem.Find("Item");
+            trnfItem.Find("ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + item.GearId);
             if (item.Owned)
             {
-                transform7.Find("ImageBelong").gameObject.SetActive(true);
+                trnfItem.Find("ImageBelong").gameObject.SetActive(true);
             }
             else
             {
-                transform7.Find("ImageBelong").gameObject.SetActive(false);
+                trnfItem.Find("ImageBelong").gameObject.SetActive(false);
             }
-            transform7.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-            transform7.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_183"], item.Tier);
+            trnfItem.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
+            trnfItem.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_183"], item.Tier);
             // Gear types below 200 are treated as weapons and show hand and weapon type; higher
             // types hide them.
             if (item.GearType < 200)
             {
-                transform7.Find("TextHand").gameObject.SetActive(true);
-                transform7.Find("Image").gameObject.SetActive(true);
-                transform7.Find("TextWeapon").gameObject.SetActive(true);
+                trnfItem.Find("TextHand").gameObject.SetActive(true);
+                trnfItem.Find("Image").gameObject.SetActive(true);
+                trnfItem.Find("TextWeapon").gameObject.SetActive(true);
                 if (item.TwoHand)
                 {
-                    transform7.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_206"];
+                    trnfItem.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_206"];
                 }
                 else
                 {
-                    transform7.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_205"];
+                    trnfItem.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_205"];
                 }
-                transform7.Find("TextWeapon").GetComponent<Text>().text = item.GearTypeName;
+                trnfItem.Find("TextWeapon").GetComponent<Text>().text = item.GearTypeName;
             }
             else
             {
-                transform7.Find("TextHand").gameObject.SetActive(false);
-                transform7.Find("Image").gameObject.SetActive(false);
-                transform7.Find("TextWeapon").gameObject.SetActive(false);
+                trnfItem.Find("TextHand").gameObject.SetActive(false);
+                trnfItem.Find("Image").gameObject.SetActive(false);
+                trnfItem.Find("TextWeapon").gameObject.SetActive(false);
             }
-            transform6.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
-            transform6.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
+            trnfUndefinedItem.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
+            trnfUndefinedItem.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
 
         }
     }
@@ -259,176 +259,176 @@ public partial class PopupGachaShopControl : MonoBehaviour
     {
         this.DisplayPopupEquipmentInfo();
         HeroItem item = inven.SlotItem as HeroItem;
-        Transform transform = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentOptions");
-        Transform transform2 = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentInfo");
-        Transform transform3 = _panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo");
-        Transform transform4 = _panelEquipmentInfo.Find("EquipmentInfo/ImageQuestItemInfo");
-        Transform transform5 = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
+        Transform trnfImageOpt = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentOptions");
+        Transform trnfImageEqmt = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentInfo");
+        Transform trnfImageItem = _panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo");
+        Transform trnfImageQuest = _panelEquipmentInfo.Find("EquipmentInfo/ImageQuestItemInfo");
+        Transform trnfImageUndefined = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
         // Item type 14 uses the quest item panel instead of the normal item panel.
         if (item.Item.ItemType == 14)
         {
-            transform.gameObject.SetActive(false);
-            transform2.gameObject.SetActive(false);
-            transform3.gameObject.SetActive(false);
-            transform4.gameObject.SetActive(true);
-            transform5.gameObject.SetActive(false);
+            trnfImageOpt.gameObject.SetActive(false);
+            trnfImageEqmt.gameObject.SetActive(false);
+            trnfImageItem.gameObject.SetActive(false);
+            trnfImageQuest.gameObject.SetActive(true);
+            trnfImageUndefined.gameObject.SetActive(false);
             this.DisplayQuestHeroItemInfo(item, inven.Count, item.Owned);
         }
         else
         {
-            transform.gameObject.SetActive(false);
-            transform2.gameObject.SetActive(false);
-            transform3.gameObject.SetActive(true);
-            transform4.gameObject.SetActive(false);
-            transform5.gameObject.SetActive(false);
-            transform3.Find("Buttons/ButtonIn").gameObject.SetActive(false);
+            trnfImageOpt.gameObject.SetActive(false);
+            trnfImageEqmt.gameObject.SetActive(false);
+            trnfImageItem.gameObject.SetActive(true);
+            trnfImageQuest.gameObject.SetActive(false);
+            trnfImageUndefined.gameObject.SetActive(false);
+            trnfImageItem.Find("Buttons/ButtonIn").gameObject.SetActive(false);
             if (!isInven)
             {
-                transform3.Find("Buttons/ButtonOut").gameObject.SetActive(true);
+                trnfImageItem.Find("Buttons/ButtonOut").gameObject.SetActive(true);
             }
             else
             {
-                transform3.Find("Buttons/ButtonOut").gameObject.SetActive(false);
+                trnfImageItem.Find("Buttons/ButtonOut").gameObject.SetActive(false);
             }
             this.DisplayHeroItem(item, inven.Count, item.Owned);
         }
         // Inventory views always hide the count line and use the shorter 662 height; the gacha
         // view uses 720 only when the count line is shown.
-        transform3.Find("SellDiv/TextCount").gameObject.SetActive(false);
-        transform3.GetComponent<LayoutElement>().preferredHeight = 662f;
-        transform3.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
-        transform4.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
-        transform3.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
-        transform4.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
-        transform3.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.RemoveAllListeners();
-        transform3.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.AddListener(delegate { this.OnPutItemInventory(); });
+        trnfImageItem.Find("SellDiv/TextCount").gameObject.SetActive(false);
+        trnfImageItem.GetComponent<LayoutElement>().preferredHeight = 662f;
+        trnfImageItem.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
+        trnfImageQuest.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
+        trnfImageItem.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
+        trnfImageQuest.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
+        trnfImageItem.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.RemoveAllListeners();
+        trnfImageItem.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.AddListener(delegate { this.OnPutItemInventory(); });
     }
 
     private void OpenGachaHeroGearInfo(HeroGear gear)
     {
         this.DisplayPopupEquipmentInfo();
         HeroGear item = gear;
-        Transform transform = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentOptions");
-        Transform transform2 = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentInfo");
-        Transform transform3 = _panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo");
-        Transform transform4 = _panelEquipmentInfo.Find("EquipmentInfo/ImageQuestItemInfo");
-        Transform transform5 = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
+        Transform trnfImageOpt = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentOptions");
+        Transform trnfImageEqmt = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentInfo");
+        Transform trnfImageItem = _panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo");
+        Transform trnfImageQuest = _panelEquipmentInfo.Find("EquipmentInfo/ImageQuestItemInfo");
+        Transform trnfImageUndefined = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
         this.InitGearString();
         if (item.Identified)
         {
-            transform.gameObject.SetActive(true);
-            transform2.gameObject.SetActive(true);
-            transform3.gameObject.SetActive(false);
-            transform4.gameObject.SetActive(false);
-            transform5.gameObject.SetActive(false);
+            trnfImageOpt.gameObject.SetActive(true);
+            trnfImageEqmt.gameObject.SetActive(true);
+            trnfImageItem.gameObject.SetActive(false);
+            trnfImageQuest.gameObject.SetActive(false);
+            trnfImageUndefined.gameObject.SetActive(false);
             // Drawn gear shown from the gacha result has both move buttons hidden; the listener is
             // still rewired for consistency with the shared panel.
-            transform2.Find("Buttons/ButtonIn").gameObject.SetActive(false);
-            transform2.Find("Buttons/ButtonOut").gameObject.SetActive(false);
+            trnfImageEqmt.Find("Buttons/ButtonIn").gameObject.SetActive(false);
+            trnfImageEqmt.Find("Buttons/ButtonOut").gameObject.SetActive(false);
 
-            transform2.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
-            transform2.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
-            transform2.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.RemoveAllListeners();
-            transform2.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.AddListener(delegate { this.OnPutItemInventory(); });
+            trnfImageEqmt.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
+            trnfImageEqmt.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
+            trnfImageEqmt.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.RemoveAllListeners();
+            trnfImageEqmt.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.AddListener(delegate { this.OnPutItemInventory(); });
             this.DisplayHeroGear(item, true);
         }
         else
         {
-            Transform transform6 = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
-            transform6.gameObject.SetActive(true);
-            transform.gameObject.SetActive(false);
-            transform2.gameObject.SetActive(false);
-            transform3.gameObject.SetActive(false);
-            transform4.gameObject.SetActive(false);
-            transform6.Find("ItemName").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_273"], item.ItemName);
-            Transform transform7 = transform6.Find("Item");
-            transform7.Find("ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + item.GearId);
+            Transform trnfUndefinedItem = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
+            trnfUndefinedItem.gameObject.SetActive(true);
+            trnfImageOpt.gameObject.SetActive(false);
+            trnfImageEqmt.gameObject.SetActive(false);
+            trnfImageItem.gameObject.SetActive(false);
+            trnfImageQuest.gameObject.SetActive(false);
+            trnfUndefinedItem.Find("ItemName").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_273"], item.ItemName);
+            Transform trnfItem = trnfUndefinedItem.Find("Item");
+            trnfItem.Find("ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + item.GearId);
             if (item.Owned)
             {
-                transform7.Find("ImageBelong").gameObject.SetActive(true);
+                trnfItem.Find("ImageBelong").gameObject.SetActive(true);
             }
             else
             {
-                transform7.Find("ImageBelong").gameObject.SetActive(false);
+                trnfItem.Find("ImageBelong").gameObject.SetActive(false);
             }
-            transform7.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-            transform7.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_183"], item.Tier);
+            trnfItem.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
+            trnfItem.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_183"], item.Tier);
             if (item.GearType < 200)
             {
-                transform7.Find("TextHand").gameObject.SetActive(true);
-                transform7.Find("Image").gameObject.SetActive(true);
-                transform7.Find("TextWeapon").gameObject.SetActive(true);
+                trnfItem.Find("TextHand").gameObject.SetActive(true);
+                trnfItem.Find("Image").gameObject.SetActive(true);
+                trnfItem.Find("TextWeapon").gameObject.SetActive(true);
                 if (item.TwoHand)
                 {
-                    transform7.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_206"];
+                    trnfItem.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_206"];
                 }
                 else
                 {
-                    transform7.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_205"];
+                    trnfItem.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_205"];
                 }
-                transform7.Find("TextWeapon").GetComponent<Text>().text = item.GearTypeName;
+                trnfItem.Find("TextWeapon").GetComponent<Text>().text = item.GearTypeName;
             }
             else
             {
-                transform7.Find("TextHand").gameObject.SetActive(false);
-                transform7.Find("Image").gameObject.SetActive(false);
-                transform7.Find("TextWeapon").gameObject.SetActive(false);
+                trnfItem.Find("TextHand").gameObject.SetActive(false);
+                trnfItem.Find("Image").gameObject.SetActive(false);
+                trnfItem.Find("TextWeapon").gameObject.SetActive(false);
 
             }
-            transform6.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
-            transform6.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
-            transform6.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.RemoveAllListeners();
-            transform6.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.AddListener(delegate { this.OnPutItemInventory(); });
+            trnfUndefinedItem.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
+            trnfUndefinedItem.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
+            trnfUndefinedItem.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.RemoveAllListeners();
+            trnfUndefinedItem.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.AddListener(delegate { this.OnPutItemInventory(); });
         }
     }
 
     private void OpenGachaHeroItemInfo(HeroItem item, int nCount)
     {
         this.DisplayPopupEquipmentInfo();
-        HeroItem item2 = item;
-        Transform transform = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentOptions");
-        Transform transform2 = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentInfo");
-        Transform transform3 = _panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo");
-        Transform transform4 = _panelEquipmentInfo.Find("EquipmentInfo/ImageQuestItemInfo");
-        Transform transform5 = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
-        if (item2.Item.ItemType == 14)
+        HeroItem heroItem = item;
+        Transform trnfImageOpt = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentOptions");
+        Transform trnfImageEqmt = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentInfo");
+        Transform trnfImageItem = _panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo");
+        Transform trnfImageQuest = _panelEquipmentInfo.Find("EquipmentInfo/ImageQuestItemInfo");
+        Transform trnfImageUndefined = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
+        if (heroItem.Item.ItemType == 14)
         {
-            transform.gameObject.SetActive(false);
-            transform2.gameObject.SetActive(false);
-            transform3.gameObject.SetActive(false);
-            transform4.gameObject.SetActive(true);
-            transform5.gameObject.SetActive(false);
-            this.DisplayQuestHeroItemInfo(item2, nCount, item2.Owned);
+            trnfImageOpt.gameObject.SetActive(false);
+            trnfImageEqmt.gameObject.SetActive(false);
+            trnfImageItem.gameObject.SetActive(false);
+            trnfImageQuest.gameObject.SetActive(true);
+            trnfImageUndefined.gameObject.SetActive(false);
+            this.DisplayQuestHeroItemInfo(heroItem, nCount, heroItem.Owned);
         }
         else
         {
-            transform.gameObject.SetActive(false);
-            transform2.gameObject.SetActive(false);
-            transform3.gameObject.SetActive(true);
-            transform4.gameObject.SetActive(false);
-            transform5.gameObject.SetActive(false);
-            transform3.Find("Buttons/ButtonIn").gameObject.SetActive(false);
-            transform3.Find("Buttons/ButtonOut").gameObject.SetActive(false);
-            this.DisplayHeroItem(item2, nCount, item2.Owned);
+            trnfImageOpt.gameObject.SetActive(false);
+            trnfImageEqmt.gameObject.SetActive(false);
+            trnfImageItem.gameObject.SetActive(true);
+            trnfImageQuest.gameObject.SetActive(false);
+            trnfImageUndefined.gameObject.SetActive(false);
+            trnfImageItem.Find("Buttons/ButtonIn").gameObject.SetActive(false);
+            trnfImageItem.Find("Buttons/ButtonOut").gameObject.SetActive(false);
+            this.DisplayHeroItem(heroItem, nCount, heroItem.Owned);
         }
         // A stack of more than one shows the count line, and the panel grows from 662 to 720 to
         // fit it.
         if (nCount > 1)
         {
-            transform3.Find("SellDiv/TextCount").gameObject.SetActive(true);
-            transform3.GetComponent<LayoutElement>().preferredHeight = 720f;
+            trnfImageItem.Find("SellDiv/TextCount").gameObject.SetActive(true);
+            trnfImageItem.GetComponent<LayoutElement>().preferredHeight = 720f;
         }
         else
         {
-            transform3.Find("SellDiv/TextCount").gameObject.SetActive(false);
-            transform3.GetComponent<LayoutElement>().preferredHeight = 662f;
+            trnfImageItem.Find("SellDiv/TextCount").gameObject.SetActive(false);
+            trnfImageItem.GetComponent<LayoutElement>().preferredHeight = 662f;
         }
-        transform3.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
-        transform4.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
-        transform3.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
-        transform4.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
-        transform3.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.RemoveAllListeners();
-        transform3.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.AddListener(delegate { this.OnPutItemInventory(); });
+        trnfImageItem.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
+        trnfImageQuest.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
+        trnfImageItem.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
+        trnfImageQuest.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate { this.CloseEquipmentInfo(); });
+        trnfImageItem.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.RemoveAllListeners();
+        trnfImageItem.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.AddListener(delegate { this.OnPutItemInventory(); });
     }
 
     private void PlayButtonSound(BaseEventData data)
