@@ -231,16 +231,16 @@ public partial class PopupGachaShopControl : MonoBehaviour
 
     public void OnShopDisplay1ToggleValueChange(Toggle toggle)
     {
-        var num = 0;
+        var nPageNum = 0;
         var on = toggle.transform.Find("Label").GetComponent<Text>();
         // The page index is the last character of the toggle name ("Toggle2" gives 2), so only
         // single-digit indexes work. The loop covers bottoms 0 to 3.
-        num = int.Parse(toggle.name.Substring(toggle.name.Length - 1));
+        nPageNum = int.Parse(toggle.name.Substring(toggle.name.Length - 1));
         if (toggle.isOn)
         {
             for (var i = 0; i < 4; i++)
             {
-                if (i == num)
+                if (i == nPageNum)
                 {
                     _panelBackground.Find("Displays/Display2/DisplayBottom" + i).gameObject.SetActive(true);
                     StartCoroutine(CreateDisplay2Bottom(i));
@@ -257,7 +257,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
 
     public void OnShopLeftToggleValueChange(Toggle toggle)
     {
-        Text text = null;
+        Text txtLabel = null;
         int nPageNum = 0;
         var tabsCount = -1;
         var questId = -1;
@@ -265,7 +265,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
         // If any lookup fails, a toast is shown and tabsCount stays -1, so the page loop below
         // runs zero times.
         try {
-            text = toggle.transform.Find("Label").GetComponent<Text>();
+            txtLabel = toggle.transform.Find("Label").GetComponent<Text>();
             nPageNum = int.Parse(toggle.name.Substring(toggle.name.Length - 1));
             tabsCount = 3;
             questId =
@@ -280,9 +280,9 @@ public partial class PopupGachaShopControl : MonoBehaviour
             
             // The selected tab label is 32 pt dark brown. Unselected tabs go back to 30 pt light
             // brown.
-            text.fontSize = 32;
-            text.resizeTextMaxSize = 32;
-            text.color = new Color32(0x6D, 0x3C, 0x1E, 0xFF);
+            txtLabel.fontSize = 32;
+            txtLabel.resizeTextMaxSize = 32;
+            txtLabel.color = new Color32(0x6D, 0x3C, 0x1E, 0xFF);
 
             for (var i = 0; i < tabsCount; i++)
             {
@@ -303,9 +303,9 @@ public partial class PopupGachaShopControl : MonoBehaviour
             }
         }
         else {
-            text.fontSize = 30;
-            text.resizeTextMaxSize = 30;
-            text.color = new Color32(0xDB, 0xA7, 0x71, 0xFF);
+            txtLabel.fontSize = 30;
+            txtLabel.resizeTextMaxSize = 30;
+            txtLabel.color = new Color32(0xDB, 0xA7, 0x71, 0xFF);
         }
         var btnClose = _panelBackground.Find("ButtonClose").GetComponent<Button>();
         btnClose.onClick.RemoveAllListeners();
