@@ -10,76 +10,76 @@ public partial class PopupRewardControl : MonoBehaviour
 		// The item page is shown and the gear and option pages are hidden. This keeps a gear page
 		// from an earlier display from staying visible under the item page.
 		this.DisplayPopupEquipmentInfo();
-		Transform transform = this.m_trnfEqmtInfo.Find("EquipmentInfo/ImageEquipmentInfo");
-		Transform transform2 = this.m_trnfEqmtInfo.Find("EquipmentInfo/ImageItemInfo");
-		Transform transform3 = this.m_trnfEqmtInfo.Find("EquipmentInfo/ImageEquipmentOptions");
-		transform2.gameObject.SetActive(true);
-		transform.gameObject.SetActive(false);
-		transform3.gameObject.SetActive(false);
-		transform2.Find("ItemName").GetComponent<Text>().text = heroItem.Item.Name;
+		Transform trnfPopupEquipInfo = this.m_trnfEqmtInfo.Find("EquipmentInfo/ImageEquipmentInfo");
+		Transform trnfPopupItemInfo = this.m_trnfEqmtInfo.Find("EquipmentInfo/ImageItemInfo");
+		Transform trnfPopupOpt = this.m_trnfEqmtInfo.Find("EquipmentInfo/ImageEquipmentOptions");
+		trnfPopupItemInfo.gameObject.SetActive(true);
+		trnfPopupEquipInfo.gameObject.SetActive(false);
+		trnfPopupOpt.gameObject.SetActive(false);
+		trnfPopupItemInfo.Find("ItemName").GetComponent<Text>().text = heroItem.Item.Name;
 		if (heroItem.Item.ItemType == ItemTypeEnum.HeroSp)
 		{
 			// For HeroSp items the last digit of ItemId is the grade and the rest picks the icon.
 			// For example, ItemId 12345 loads icon "item_12340" and frame "grd_05".
-			transform2.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + heroItem.ItemId / 10 * 10);
-			transform2.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + (heroItem.ItemId % 10).ToString("00"));
+			trnfPopupItemInfo.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + heroItem.ItemId / 10 * 10);
+			trnfPopupItemInfo.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + (heroItem.ItemId % 10).ToString("00"));
 		}
 		else
 		{
-			transform2.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + heroItem.Item.ItemId);
-			transform2.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + heroItem.Item.Grade.ToString("D2"));
+			trnfPopupItemInfo.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + heroItem.Item.ItemId);
+			trnfPopupItemInfo.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + heroItem.Item.Grade.ToString("D2"));
 		}
-		transform2.Find("Item/TextJob").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_185"];
-		transform2.Find("Item/TextJob/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_213"];
+		trnfPopupItemInfo.Find("Item/TextJob").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_185"];
+		trnfPopupItemInfo.Find("Item/TextJob/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_213"];
 		// The lock and red text appear only when a required level exists and exceeds Level. A null
 		// requirement takes the unlocked branch.
 		if (heroItem.Item.CsRequiredHeroLevel.HasValue && this.m_character.Level < heroItem.Item.CsRequiredHeroLevel.Value)
 		{
-			string text = "FF0000";
-			transform2.Find("Item/ImageItemLock").gameObject.SetActive(true);
-			transform2.Find("Item/TextLvl").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], text, Config.instance.Dic["A03_TXT_186"]);
-			transform2.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], text, string.Format(Config.instance.Dic["A03_TXT_059"], heroItem.Item.CsRequiredHeroLevel));
+			string strColor = "FF0000";
+			trnfPopupItemInfo.Find("Item/ImageItemLock").gameObject.SetActive(true);
+			trnfPopupItemInfo.Find("Item/TextLvl").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], strColor, Config.instance.Dic["A03_TXT_186"]);
+			trnfPopupItemInfo.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], strColor, string.Format(Config.instance.Dic["A03_TXT_059"], heroItem.Item.CsRequiredHeroLevel));
 		}
 		else
 		{
-			transform2.Find("Item/ImageItemLock").gameObject.SetActive(false);
-			transform2.Find("Item/TextLvl").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_186"];
-			transform2.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_059"], heroItem.Item.CsRequiredHeroLevel);
+			trnfPopupItemInfo.Find("Item/ImageItemLock").gameObject.SetActive(false);
+			trnfPopupItemInfo.Find("Item/TextLvl").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_186"];
+			trnfPopupItemInfo.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_059"], heroItem.Item.CsRequiredHeroLevel);
 		}
 		if (bOwn)
 		{
-			transform2.Find("Item/ImageBelong").gameObject.SetActive(true);
+			trnfPopupItemInfo.Find("Item/ImageBelong").gameObject.SetActive(true);
 		}
 		else
 		{
-			transform2.Find("Item/ImageBelong").gameObject.SetActive(false);
+			trnfPopupItemInfo.Find("Item/ImageBelong").gameObject.SetActive(false);
 		}
 		if (nCount > 0)
 		{
-			transform2.Find("Item/TextCount").gameObject.SetActive(true);
-			transform2.Find("Item/TextCount").GetComponent<Text>().text = nCount.ToString();
+			trnfPopupItemInfo.Find("Item/TextCount").gameObject.SetActive(true);
+			trnfPopupItemInfo.Find("Item/TextCount").GetComponent<Text>().text = nCount.ToString();
 		}
 		else
 		{
-			transform2.Find("Item/TextCount").gameObject.SetActive(false);
+			trnfPopupItemInfo.Find("Item/TextCount").gameObject.SetActive(false);
 		}
 		if (bOwn)
 		{
-			transform2.Find("SellDiv/TextSellPrice/Text/ImageOwnGold").gameObject.SetActive(true);
-			transform2.Find("SellDiv/TextSellPrice/Text/ImageGold").gameObject.SetActive(false);
+			trnfPopupItemInfo.Find("SellDiv/TextSellPrice/Text/ImageOwnGold").gameObject.SetActive(true);
+			trnfPopupItemInfo.Find("SellDiv/TextSellPrice/Text/ImageGold").gameObject.SetActive(false);
 		}
 		else
 		{
-			transform2.Find("SellDiv/TextSellPrice/Text/ImageGold").gameObject.SetActive(true);
-			transform2.Find("SellDiv/TextSellPrice/Text/ImageOwnGold").gameObject.SetActive(false);
+			trnfPopupItemInfo.Find("SellDiv/TextSellPrice/Text/ImageGold").gameObject.SetActive(true);
+			trnfPopupItemInfo.Find("SellDiv/TextSellPrice/Text/ImageOwnGold").gameObject.SetActive(false);
 		}
-		transform2.Find("Item/TextType").GetComponent<Text>().text = heroItem.Item.ItemTypeName;
-		transform2.Find("TextDescription").GetComponent<Text>().text = heroItem.Item.Description;
+		trnfPopupItemInfo.Find("Item/TextType").GetComponent<Text>().text = heroItem.Item.ItemTypeName;
+		trnfPopupItemInfo.Find("TextDescription").GetComponent<Text>().text = heroItem.Item.Description;
 		// The sell price scales with the count. A count of 0 shows 0, even though the count label
 		// is hidden then.
-		transform2.Find("SellDiv/TextSellPrice/Text").GetComponent<Text>().text = (heroItem.Item.SellingPrice * nCount).ToString("#,##0");
-		transform2.Find("SellDiv/ButtonMax").gameObject.SetActive(false);
-		transform2.Find("SellDiv/TextCount").gameObject.SetActive(false);
+		trnfPopupItemInfo.Find("SellDiv/TextSellPrice/Text").GetComponent<Text>().text = (heroItem.Item.SellingPrice * nCount).ToString("#,##0");
+		trnfPopupItemInfo.Find("SellDiv/ButtonMax").gameObject.SetActive(false);
+		trnfPopupItemInfo.Find("SellDiv/TextCount").gameObject.SetActive(false);
 	}
 
 	private void DisplayHeroItemImage(Transform trnfSlot, HeroItem heroItem, int nCnt)
@@ -158,26 +158,26 @@ public partial class PopupRewardControl : MonoBehaviour
 				}
 				else
 				{
-					int num = heroGear.EquippedSlotId;
-					HeroGear heroGear2 = this.m_character.GetEquippedHeroGear(num);
-					HeroGear heroGear3 = null;
+					int nEquippedSlotId = heroGear.EquippedSlotId;
+					HeroGear heroGearEquipped = this.m_character.GetEquippedHeroGear(nEquippedSlotId);
+					HeroGear heroGearEquippedSub = null;
 					// Slots 2 and 4 pair with slots 3 and 5. The slot ends up holding the weaker
 					// of the pair, or null when either slot of the pair is empty. The new gear is
 					// therefore measured against what it would most likely replace.
-					if (num == 2 || num == 4)
+					if (nEquippedSlotId == 2 || nEquippedSlotId == 4)
 					{
-						heroGear3 = this.m_character.GetEquippedHeroGear(num + 1);
-						if (heroGear2 != null)
+						heroGearEquippedSub = this.m_character.GetEquippedHeroGear(nEquippedSlotId + 1);
+						if (heroGearEquipped != null)
 						{
-							if (heroGear3 == null || heroGear2.BattlePoint > heroGear3.BattlePoint)
+							if (heroGearEquippedSub == null || heroGearEquipped.BattlePoint > heroGearEquippedSub.BattlePoint)
 							{
-								heroGear2 = heroGear3;
+								heroGearEquipped = heroGearEquippedSub;
 							}
 						}
 					}
 					// An empty target slot always shows the up arrow, except slot 7, which falls
 					// through to the battle power comparison even when empty.
-					if (heroGear2 == null && heroGear.EquippedSlotId != 7)
+					if (heroGearEquipped == null && heroGear.EquippedSlotId != 7)
 					{
 						trnfSlot.Find("UpDown").gameObject.SetActive(true);
 						trnfSlot.Find("UpDown/ImageUp").gameObject.SetActive(true);
@@ -256,61 +256,61 @@ public partial class PopupRewardControl : MonoBehaviour
 
 	private void MakeTextOptRare(Transform trnfParant, int attrid, float nValue, string sColor1 = "FFFFFF", string sColor2 = "FFFFFF")
 	{
-		Transform transform = UnityEngine.Object.Instantiate<Transform>(this.m_trnfOptPref, trnfParant.position, Quaternion.identity);
-		RectTransform component = transform.GetComponent<RectTransform>();
-		component.SetParent(trnfParant);
-		component.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+		Transform trnfOption = UnityEngine.Object.Instantiate<Transform>(this.m_trnfOptPref, trnfParant.position, Quaternion.identity);
+		RectTransform rtrnfOption = trnfOption.GetComponent<RectTransform>();
+		rtrnfOption.SetParent(trnfParant);
+		rtrnfOption.anchoredPosition3D = new Vector3(0f, 0f, 0f);
 		// Setting both offsets to the same value fixes the line's size relative to its anchors
 		// once it is parented.
-		component.offsetMax = new Vector2(0f, 1f);
-		component.offsetMin = new Vector2(0f, 1f);
-		component.localScale = new Vector3(1f, 1f, 1f);
-		component.localEulerAngles = new Vector3(0f, 0f, 0f);
+		rtrnfOption.offsetMax = new Vector2(0f, 1f);
+		rtrnfOption.offsetMin = new Vector2(0f, 1f);
+		rtrnfOption.localScale = new Vector3(1f, 1f, 1f);
+		rtrnfOption.localEulerAngles = new Vector3(0f, 0f, 0f);
 		// Zero and positive values use the first color and format. Negative values use the second
 		// color, the other format and the absolute value, so the sign comes from the format rather
 		// than the number.
 		if (nValue >= 0f)
 		{
-			transform.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sColor1, Config.instance.GetAttrName(attrid));
-			transform.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], sColor1, Config.instance.FormatAttributeValue(attrid, nValue));
+			trnfOption.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sColor1, Config.instance.GetAttrName(attrid));
+			trnfOption.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], sColor1, Config.instance.FormatAttributeValue(attrid, nValue));
 		}
 		else
 		{
-			transform.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sColor2, Config.instance.GetAttrName(attrid));
-			transform.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], sColor2, Config.instance.FormatAttributeValue(attrid, Mathf.Abs(nValue)));
+			trnfOption.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sColor2, Config.instance.GetAttrName(attrid));
+			trnfOption.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], sColor2, Config.instance.FormatAttributeValue(attrid, Mathf.Abs(nValue)));
 		}
 	}
 
 	private void OnCreateDisplay(int nDisplayNum)
 	{
-		Transform transform = this.m_trnfBg.Find("Displays");
-		GameObject gameObject;
+		Transform trnfDisplays = this.m_trnfBg.Find("Displays");
+		GameObject objDisplay;
 		// Only displays 0 and 4 may come from the GUI pool. The rest are always loaded from the
 		// "gui_reward" bundle.
 		if (nDisplayNum == 0 || nDisplayNum == 4)
 		{
 			if (Config.instance.GuiPoolList.ContainsKey("popRwdDisp" + nDisplayNum))
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(Config.instance.GuiPoolList["popRwdDisp" + nDisplayNum]);
+				objDisplay = UnityEngine.Object.Instantiate<GameObject>(Config.instance.GuiPoolList["popRwdDisp" + nDisplayNum]);
 			}
 			else
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>("gui_reward", "Display" + nDisplayNum));
+				objDisplay = UnityEngine.Object.Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>("gui_reward", "Display" + nDisplayNum));
 			}
 		}
 		else
 		{
-			gameObject = UnityEngine.Object.Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>("gui_reward", "Display" + nDisplayNum));
+			objDisplay = UnityEngine.Object.Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>("gui_reward", "Display" + nDisplayNum));
 		}
-		Transform transform2 = gameObject.transform;
-		transform2.SetParent(transform);
+		Transform trnfDisplay = objDisplay.transform;
+		trnfDisplay.SetParent(trnfDisplays);
 		// The name must be "Display" plus the number. The Init methods below find their content
 		// through paths such as "Displays/Display0", so they must run after the parent and name
 		// are set.
-		transform2.name = "Display" + nDisplayNum;
-		RectTransform component = transform2.GetComponent<RectTransform>();
-		component.anchoredPosition3D = Vector3.zero;
-		component.localScale = Vector3.one;
+		trnfDisplay.name = "Display" + nDisplayNum;
+		RectTransform rtrnfDisplay = trnfDisplay.GetComponent<RectTransform>();
+		rtrnfDisplay.anchoredPosition3D = Vector3.zero;
+		rtrnfDisplay.localScale = Vector3.one;
 		switch (nDisplayNum)
 		{
 		case 0:
@@ -359,11 +359,11 @@ public partial class PopupRewardControl : MonoBehaviour
 	{
 		// m_nLoginTime is in seconds and is split into hours, minutes and seconds. For example,
 		// 3725 seconds reads 01:02:05.
-		int num = (int)(this.m_nLoginTime / 3600f);
-		int num2 = (int)(this.m_nLoginTime % 3600f);
-		int num3 = num2 / 60;
-		num2 %= 60;
-		this.m_trnfBg.Find("Displays/Display6/TextDescript").GetComponent<Text>().text = string.Format(Config.instance.Dic["A20_TXT_052"], num.ToString("00"), num3.ToString("00"), num2.ToString("00"));
+		int nHour = (int)(this.m_nLoginTime / 3600f);
+		int nSec = (int)(this.m_nLoginTime % 3600f);
+		int nMin = nSec / 60;
+		nSec %= 60;
+		this.m_trnfBg.Find("Displays/Display6/TextDescript").GetComponent<Text>().text = string.Format(Config.instance.Dic["A20_TXT_052"], nHour.ToString("00"), nMin.ToString("00"), nSec.ToString("00"));
 		// The loop covers exactly four reward slots, item0 to item3, so m_arrayLoginTimes needs at
 		// least four entries.
 		for (int i = 0; i < 4; i++)
@@ -398,15 +398,15 @@ public partial class PopupRewardControl : MonoBehaviour
 
 	private void OnCreateDisplay0Bottom(int nBottomNum)
 	{
-		Transform transform = this.m_trnfBg.Find("Displays/Display0");
-		Transform transform2 = UnityEngine.Object.Instantiate<Transform>(Config.instance.LoadBundleAsset<GameObject>("gui_reward", "Bottom" + nBottomNum).transform);
-		transform2.SetParent(transform);
-		transform2.name = "ImageBottom" + nBottomNum;
-		RectTransform component = transform2.GetComponent<RectTransform>();
+		Transform trnfDisplay0 = this.m_trnfBg.Find("Displays/Display0");
+		Transform trnfBottom = UnityEngine.Object.Instantiate<Transform>(Config.instance.LoadBundleAsset<GameObject>("gui_reward", "Bottom" + nBottomNum).transform);
+		trnfBottom.SetParent(trnfDisplay0);
+		trnfBottom.name = "ImageBottom" + nBottomNum;
+		RectTransform rtrnfBottom = trnfBottom.GetComponent<RectTransform>();
 		// The bottom panel sits at a fixed offset under display 0's top area. Its items are built
 		// only after it is parented and named "ImageBottom" plus the number.
-		component.anchoredPosition3D = new Vector3(0f, -131f, 0f);
-		component.localScale = Vector3.one;
+		rtrnfBottom.anchoredPosition3D = new Vector3(0f, -131f, 0f);
+		rtrnfBottom.localScale = Vector3.one;
 		this.OnCreateDisplay0BottomItems(nBottomNum);
 	}
 }
