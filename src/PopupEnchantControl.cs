@@ -175,15 +175,15 @@ public class PopupEnchantControl : MonoBehaviour
 
 	private void InitString()
 	{
-		Transform transform = base.transform.Find("Toggles");
-		transform.Find("Toggle0/Label").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_020"];
-		transform.Find("Toggle1/Label").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_021"];
+		Transform trnfToggles = base.transform.Find("Toggles");
+		trnfToggles.Find("Toggle0/Label").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_020"];
+		trnfToggles.Find("Toggle1/Label").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_021"];
 	}
 
 	private void InitToggle()
 	{
-		Transform transform = base.transform.Find("Toggles");
-		transform.Find("Toggle0").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value)
+		Transform trnfToggles = base.transform.Find("Toggles");
+		trnfToggles.Find("Toggle0").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value)
 		{
 			if (value)
 			{
@@ -194,8 +194,8 @@ public class PopupEnchantControl : MonoBehaviour
 				OffChangeLeftToggleValue(0);
 			}
 		});
-		InsertSoundEvent(transform.Find("Toggle0"), 1);
-		transform.Find("Toggle1").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value)
+		InsertSoundEvent(trnfToggles.Find("Toggle0"), 1);
+		trnfToggles.Find("Toggle1").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value)
 		{
 			if (value)
 			{
@@ -206,23 +206,23 @@ public class PopupEnchantControl : MonoBehaviour
 				OffChangeLeftToggleValue(1);
 			}
 		});
-		InsertSoundEvent(transform.Find("Toggle1"), 1);
-		transform.Find("Toggle1").gameObject.SetActive(false);
+		InsertSoundEvent(trnfToggles.Find("Toggle1"), 1);
+		trnfToggles.Find("Toggle1").gameObject.SetActive(false);
 	}
 
 	private void InitButton()
 	{
-		Transform transform = base.transform.Find("Toggles");
-		transform.Find("Button0/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_005"];
-		transform.Find("Button1/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_006"];
-		transform.Find("Button2/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_072"];
-		transform.Find("Button3/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_026"];
-		transform.Find("Button4/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_068"];
-		transform.Find("Button0").GetComponent<Button>().onClick.AddListener(delegate
+		Transform trnfToggles = base.transform.Find("Toggles");
+		trnfToggles.Find("Button0/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_005"];
+		trnfToggles.Find("Button1/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_006"];
+		trnfToggles.Find("Button2/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_072"];
+		trnfToggles.Find("Button3/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_026"];
+		trnfToggles.Find("Button4/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_068"];
+		trnfToggles.Find("Button0").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			ShortCutRefineryEvent(11);
 		});
-		transform.Find("Button1").GetComponent<Button>().onClick.AddListener(delegate
+		trnfToggles.Find("Button1").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			// Buttons 1 and 2 check activation again on click, and show a toast when the menu is
 			// locked.
@@ -235,7 +235,7 @@ public class PopupEnchantControl : MonoBehaviour
 				ToastingEvent(Config.instance.Dic["A03_TXT_280"], 1, ToastPosition.Center);
 			}
 		});
-		transform.Find("Button2").GetComponent<Button>().onClick.AddListener(delegate
+		trnfToggles.Find("Button2").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			if (IsMenuActivateEvent(50))
 			{
@@ -246,22 +246,22 @@ public class PopupEnchantControl : MonoBehaviour
 				ToastingEvent(Config.instance.Dic["A03_TXT_280"], 1, ToastPosition.Center);
 			}
 		});
-		transform.Find("Button3").GetComponent<Button>().onClick.AddListener(delegate
+		trnfToggles.Find("Button3").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			ShortCutRefineryEvent(31);
 		});
-		transform.Find("Button4").GetComponent<Button>().onClick.AddListener(delegate
+		trnfToggles.Find("Button4").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			ShortCutRefineryEvent(44);
 		});
 		// Buttons 0 to 2 share one menu activation gate. Buttons 3 and 4 each have their own. Each
 		// Find must match an entry, or the IsMenuActivated read fails.
 		bool isMenuActivated = Config.instance.MenuActivationList.Find((MenuActivation no) => no.ActivationNo == 6).IsMenuActivated;
-		transform.Find("Button0").gameObject.SetActive(isMenuActivated);
-		transform.Find("Button1").gameObject.SetActive(isMenuActivated);
-		transform.Find("Button2").gameObject.SetActive(isMenuActivated);
-		transform.Find("Button3").gameObject.SetActive(Config.instance.MenuActivationList.Find((MenuActivation m) => m.ActivationNo == 18).IsMenuActivated);
-		transform.Find("Button4").gameObject.SetActive(Config.instance.MenuActivationList.Find((MenuActivation m) => m.ActivationNo == 19).IsMenuActivated);
+		trnfToggles.Find("Button0").gameObject.SetActive(isMenuActivated);
+		trnfToggles.Find("Button1").gameObject.SetActive(isMenuActivated);
+		trnfToggles.Find("Button2").gameObject.SetActive(isMenuActivated);
+		trnfToggles.Find("Button3").gameObject.SetActive(Config.instance.MenuActivationList.Find((MenuActivation m) => m.ActivationNo == 18).IsMenuActivated);
+		trnfToggles.Find("Button4").gameObject.SetActive(Config.instance.MenuActivationList.Find((MenuActivation m) => m.ActivationNo == 19).IsMenuActivated);
 	}
 
 	/// <summary>
@@ -294,10 +294,10 @@ public class PopupEnchantControl : MonoBehaviour
 		trnfHelp.Find("CenterLeftText/Text0").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_237"], (float)Config.instance.GameConfig.GearComposeBlessRate1 * 0.01f);
 		trnfHelp.Find("CenterLeftText/Text1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_237"], (float)Config.instance.GameConfig.GearComposeBlessRate2 * 0.01f);
 		trnfHelp.Find("CenterLeftText/Text2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_237"], (float)Config.instance.GameConfig.GearComposeBlessRate3 * 0.01f);
-		List<Item> list = Config.instance.ItemList.FindAll((Item a) => a.ItemType == 54);
-		trnfHelp.Find("CenterRightText/Text0").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_237"], (float)list[0].Value1 * 0.01f);
-		trnfHelp.Find("CenterRightText/Text1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_237"], (float)list[1].Value1 * 0.01f);
-		trnfHelp.Find("CenterRightText/Text2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_237"], (float)list[2].Value1 * 0.01f);
+		List<Item> items = Config.instance.ItemList.FindAll((Item a) => a.ItemType == 54);
+		trnfHelp.Find("CenterRightText/Text0").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_237"], (float)items[0].Value1 * 0.01f);
+		trnfHelp.Find("CenterRightText/Text1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_237"], (float)items[1].Value1 * 0.01f);
+		trnfHelp.Find("CenterRightText/Text2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_237"], (float)items[2].Value1 * 0.01f);
 		trnfHelp.Find("Item/Image0").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_50001");
 		trnfHelp.Find("Item/Image1").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_50002");
 		trnfHelp.Find("Item/Image2").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_50003");
@@ -388,23 +388,23 @@ public class PopupEnchantControl : MonoBehaviour
 
 	private void InitCompose()
 	{
-		Transform transform = base.transform.Find("LeftDisplay/Display0");
-		transform.Find("SlotBlessed").gameObject.SetActive(Config.instance.GameConfig.BlessScrollEnabled);
-		transform.Find("ButtonHelp").gameObject.SetActive(Config.instance.GameConfig.BlessScrollEnabled);
-		transform.Find("ImageBotRightBg/TextAddValue").gameObject.SetActive(Config.instance.GameConfig.BlessScrollEnabled);
-		transform.Find("TextBackground/TextNotUseBlessScroll").gameObject.SetActive(!Config.instance.GameConfig.BlessScrollEnabled);
-		transform.Find("SlotTopCenter/TextMain").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_066"];
-		transform.Find("SlotBotLeft/TextSub").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_048"];
-		transform.Find("SlotBotRight/TextSub").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_067"];
-		transform.Find("SlotMidCenter/ImageTextFrame/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_068"];
-		transform.Find("ImageBotLeftBg/TextMagicPowder").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_069"];
-		transform.Find("ImageBotRightBg/TextSuccess").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_225"];
-		transform.Find("ButtonApply/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_022"];
-		transform.Find("ImageBotRightBg/TextAddValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_027"], 0);
-		transform.Find("TextBackground/TextNotUseBlessScroll").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_239"];
+		Transform trnfDisplay = base.transform.Find("LeftDisplay/Display0");
+		trnfDisplay.Find("SlotBlessed").gameObject.SetActive(Config.instance.GameConfig.BlessScrollEnabled);
+		trnfDisplay.Find("ButtonHelp").gameObject.SetActive(Config.instance.GameConfig.BlessScrollEnabled);
+		trnfDisplay.Find("ImageBotRightBg/TextAddValue").gameObject.SetActive(Config.instance.GameConfig.BlessScrollEnabled);
+		trnfDisplay.Find("TextBackground/TextNotUseBlessScroll").gameObject.SetActive(!Config.instance.GameConfig.BlessScrollEnabled);
+		trnfDisplay.Find("SlotTopCenter/TextMain").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_066"];
+		trnfDisplay.Find("SlotBotLeft/TextSub").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_048"];
+		trnfDisplay.Find("SlotBotRight/TextSub").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_067"];
+		trnfDisplay.Find("SlotMidCenter/ImageTextFrame/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_068"];
+		trnfDisplay.Find("ImageBotLeftBg/TextMagicPowder").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_069"];
+		trnfDisplay.Find("ImageBotRightBg/TextSuccess").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_225"];
+		trnfDisplay.Find("ButtonApply/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_022"];
+		trnfDisplay.Find("ImageBotRightBg/TextAddValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_027"], 0);
+		trnfDisplay.Find("TextBackground/TextNotUseBlessScroll").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_239"];
 		InitComposeBotSlot();
-		transform.Find("ButtonHelp").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("ButtonHelp").GetComponent<Button>().onClick.AddListener(delegate
+		trnfDisplay.Find("ButtonHelp").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay.Find("ButtonHelp").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			if (popupHelp != null)
 			{
@@ -415,10 +415,10 @@ public class PopupEnchantControl : MonoBehaviour
 				CreateSelectElementPopup();
 			}
 		});
-		Transform transform2 = base.transform.Find("RightDisplay");
-		transform2.Find("Toggles0/Toggle1/Label").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_050"];
-		transform.Find("SlotTopCenter").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("SlotTopCenter").GetComponent<Button>().onClick.AddListener(delegate
+		Transform trnfRightDisplay = base.transform.Find("RightDisplay");
+		trnfRightDisplay.Find("Toggles0/Toggle1/Label").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_050"];
+		trnfDisplay.Find("SlotTopCenter").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay.Find("SlotTopCenter").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			if (m_selectedGear != null)
 			{
@@ -426,9 +426,9 @@ public class PopupEnchantControl : MonoBehaviour
 				OpenGearPopup(m_previewGear, bPreview: true);
 			}
 		});
-		InsertSoundEvent(transform.Find("SlotTopCenter"), 1);
-		transform.Find("SlotBotLeft").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("SlotBotLeft").GetComponent<Button>().onClick.AddListener(delegate
+		InsertSoundEvent(trnfDisplay.Find("SlotTopCenter"), 1);
+		trnfDisplay.Find("SlotBotLeft").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay.Find("SlotBotLeft").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			if (m_subGear1 != null)
 			{
@@ -436,9 +436,9 @@ public class PopupEnchantControl : MonoBehaviour
 				OpenGearPopup(m_previewGear, bPreview: true);
 			}
 		});
-		InsertSoundEvent(transform.Find("SlotBotLeft"), 1);
-		transform.Find("SlotBotRight").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("SlotBotRight").GetComponent<Button>().onClick.AddListener(delegate
+		InsertSoundEvent(trnfDisplay.Find("SlotBotLeft"), 1);
+		trnfDisplay.Find("SlotBotRight").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay.Find("SlotBotRight").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			if (m_subGear2 != null)
 			{
@@ -446,40 +446,40 @@ public class PopupEnchantControl : MonoBehaviour
 				OpenGearPopup(m_previewGear, bPreview: true);
 			}
 		});
-		InsertSoundEvent(transform.Find("SlotBotRight"), 1);
-		transform.Find("SlotMidCenter").GetComponent<Button>().onClick.RemoveAllListeners();
-		InsertSoundEvent(transform.Find("SlotMidCenter"), 1);
-		transform.Find("SlotTopCenter/ButtonDelete").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("SlotTopCenter/ButtonDelete").GetComponent<Button>().onClick.AddListener(delegate
+		InsertSoundEvent(trnfDisplay.Find("SlotBotRight"), 1);
+		trnfDisplay.Find("SlotMidCenter").GetComponent<Button>().onClick.RemoveAllListeners();
+		InsertSoundEvent(trnfDisplay.Find("SlotMidCenter"), 1);
+		trnfDisplay.Find("SlotTopCenter/ButtonDelete").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay.Find("SlotTopCenter/ButtonDelete").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			if (m_selectedGear != null)
 			{
 				OnCancelSlot(0);
 			}
 		});
-		InsertSoundEvent(transform.Find("SlotTopCenter/ButtonDelete"), 1);
-		transform.Find("SlotBotLeft/ButtonDelete").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("SlotBotLeft/ButtonDelete").GetComponent<Button>().onClick.AddListener(delegate
+		InsertSoundEvent(trnfDisplay.Find("SlotTopCenter/ButtonDelete"), 1);
+		trnfDisplay.Find("SlotBotLeft/ButtonDelete").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay.Find("SlotBotLeft/ButtonDelete").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			if (m_subGear1 != null)
 			{
 				OnCancelSlot(1);
 			}
 		});
-		InsertSoundEvent(transform.Find("SlotBotLeft/ButtonDelete"), 1);
-		transform.Find("SlotBotRight/ButtonDelete").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("SlotBotRight/ButtonDelete").GetComponent<Button>().onClick.AddListener(delegate
+		InsertSoundEvent(trnfDisplay.Find("SlotBotLeft/ButtonDelete"), 1);
+		trnfDisplay.Find("SlotBotRight/ButtonDelete").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay.Find("SlotBotRight/ButtonDelete").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			if (m_subGear2 != null)
 			{
 				OnCancelSlot(2);
 			}
 		});
-		InsertSoundEvent(transform.Find("SlotBotRight/ButtonDelete"), 1);
-		transform.Find("ButtonApply").GetComponent<Button>().onClick.RemoveAllListeners();
+		InsertSoundEvent(trnfDisplay.Find("SlotBotRight/ButtonDelete"), 1);
+		trnfDisplay.Find("ButtonApply").GetComponent<Button>().onClick.RemoveAllListeners();
 		// All three slots must be filled before anything is sent. Only the wealth cost is checked
 		// on compose.
-		transform.Find("ButtonApply").GetComponent<Button>().onClick.AddListener(delegate
+		trnfDisplay.Find("ButtonApply").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			if (m_selectedGear == null || m_subGear1 == null || m_subGear2 == null)
 			{
@@ -493,9 +493,9 @@ public class PopupEnchantControl : MonoBehaviour
 				ManageEventSending();
 			}
 		});
-		InsertSoundEvent(transform.Find("ButtonApply"), 1);
-		transform2.Find("Toggles0/Toggle1").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
-		transform2.Find("Toggles0/Toggle1").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value)
+		InsertSoundEvent(trnfDisplay.Find("ButtonApply"), 1);
+		trnfRightDisplay.Find("Toggles0/Toggle1").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
+		trnfRightDisplay.Find("Toggles0/Toggle1").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value)
 		{
 			if (value)
 			{
@@ -506,25 +506,25 @@ public class PopupEnchantControl : MonoBehaviour
 				OffChangeInventoryToggleValue(1);
 			}
 		});
-		InsertSoundEvent(transform2.Find("Toggles0/Toggle1"), 1);
+		InsertSoundEvent(trnfRightDisplay.Find("Toggles0/Toggle1"), 1);
 	}
 
 	private void InitTranscend()
 	{
-		Transform transform = base.transform.Find("LeftDisplay/Display1");
-		transform.Find("SlotTopLeft/ImageTextFrame/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_072"];
-		transform.Find("SlotTopRight/ImageTextFrame/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_073"];
-		transform.Find("ImageMidBg/TextDescription").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_074"];
-		transform.Find("ImageBotLeftBg/TextGold").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_075"];
-		transform.Find("ImageBotRightBg/TextSuccess").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_076"];
-		transform.Find("ImageMidBg/Resource/SlotLeft/TextName").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_080"];
-		transform.Find("ImageMidBg/Resource/ToggleCenter/Label").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_180"];
-		transform.Find("ButtonApply/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_023"];
-		Transform transform2 = base.transform.Find("RightDisplay");
-		transform2.Find("Toggles1/Toggle0/Label").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_024"];
-		transform2.Find("Toggles1/Toggle1/Label").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_025"];
-		transform.Find("SlotTopLeft").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("SlotTopLeft").GetComponent<Button>().onClick.AddListener(delegate
+		Transform trnfDisplay = base.transform.Find("LeftDisplay/Display1");
+		trnfDisplay.Find("SlotTopLeft/ImageTextFrame/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_072"];
+		trnfDisplay.Find("SlotTopRight/ImageTextFrame/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_073"];
+		trnfDisplay.Find("ImageMidBg/TextDescription").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_074"];
+		trnfDisplay.Find("ImageBotLeftBg/TextGold").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_075"];
+		trnfDisplay.Find("ImageBotRightBg/TextSuccess").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_076"];
+		trnfDisplay.Find("ImageMidBg/Resource/SlotLeft/TextName").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_080"];
+		trnfDisplay.Find("ImageMidBg/Resource/ToggleCenter/Label").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_180"];
+		trnfDisplay.Find("ButtonApply/Text").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_023"];
+		Transform trnfRightDisplay = base.transform.Find("RightDisplay");
+		trnfRightDisplay.Find("Toggles1/Toggle0/Label").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_024"];
+		trnfRightDisplay.Find("Toggles1/Toggle1/Label").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_025"];
+		trnfDisplay.Find("SlotTopLeft").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay.Find("SlotTopLeft").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			if (m_selectedGear != null)
 			{
@@ -532,9 +532,9 @@ public class PopupEnchantControl : MonoBehaviour
 				OpenGearPopup(m_previewGear, bPreview: true);
 			}
 		});
-		InsertSoundEvent(transform.Find("SlotTopLeft"), 1);
-		transform.Find("SlotTopRight").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("SlotTopRight").GetComponent<Button>().onClick.AddListener(delegate
+		InsertSoundEvent(trnfDisplay.Find("SlotTopLeft"), 1);
+		trnfDisplay.Find("SlotTopRight").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay.Find("SlotTopRight").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			if (m_selectedGear != null)
 			{
@@ -548,18 +548,18 @@ public class PopupEnchantControl : MonoBehaviour
 				m_selectedGear.Grade = grade;
 			}
 		});
-		InsertSoundEvent(transform.Find("SlotTopRight"), 1);
-		transform.Find("ImageMidBg/Resource/SlotLeft").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("ImageMidBg/Resource/SlotLeft").GetComponent<Button>().onClick.AddListener(delegate
+		InsertSoundEvent(trnfDisplay.Find("SlotTopRight"), 1);
+		trnfDisplay.Find("ImageMidBg/Resource/SlotLeft").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay.Find("ImageMidBg/Resource/SlotLeft").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			if (m_selectedGear != null)
 			{
 				OpenItemPopup(Config.instance.ItemList.Find((Item item) => item.ItemId == 12001));
 			}
 		});
-		InsertSoundEvent(transform.Find("ImageMidBg/Resource/SlotLeft"), 1);
-		transform.Find("ImageMidBg/Resource/ToggleCenter").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
-		transform.Find("ImageMidBg/Resource/ToggleCenter").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value)
+		InsertSoundEvent(trnfDisplay.Find("ImageMidBg/Resource/SlotLeft"), 1);
+		trnfDisplay.Find("ImageMidBg/Resource/ToggleCenter").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
+		trnfDisplay.Find("ImageMidBg/Resource/ToggleCenter").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value)
 		{
 			if (value)
 			{
@@ -574,9 +574,9 @@ public class PopupEnchantControl : MonoBehaviour
 				NotUseOwnedItem();
 			}
 		});
-		transform.Find("ButtonApply").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay.Find("ButtonApply").GetComponent<Button>().onClick.RemoveAllListeners();
 		// This path checks both resources and wealth before sending.
-		transform.Find("ButtonApply").GetComponent<Button>().onClick.AddListener(delegate
+		trnfDisplay.Find("ButtonApply").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			if (m_selectedGear == null)
 			{
@@ -592,9 +592,9 @@ public class PopupEnchantControl : MonoBehaviour
 				ManageEventSending();
 			}
 		});
-		InsertSoundEvent(transform.Find("ButtonApply"), 1);
-		transform2.Find("Toggles1/Toggle0").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
-		transform2.Find("Toggles1/Toggle0").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value)
+		InsertSoundEvent(trnfDisplay.Find("ButtonApply"), 1);
+		trnfRightDisplay.Find("Toggles1/Toggle0").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
+		trnfRightDisplay.Find("Toggles1/Toggle0").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value)
 		{
 			if (value)
 			{
@@ -605,9 +605,9 @@ public class PopupEnchantControl : MonoBehaviour
 				OffChangeInventoryToggleValue(0);
 			}
 		});
-		InsertSoundEvent(transform2.Find("Toggles1/Toggle0"), 1);
-		transform2.Find("Toggles1/Toggle1").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
-		transform2.Find("Toggles1/Toggle1").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value)
+		InsertSoundEvent(trnfRightDisplay.Find("Toggles1/Toggle0"), 1);
+		trnfRightDisplay.Find("Toggles1/Toggle1").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
+		trnfRightDisplay.Find("Toggles1/Toggle1").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value)
 		{
 			if (value)
 			{
@@ -618,7 +618,7 @@ public class PopupEnchantControl : MonoBehaviour
 				OffChangeInventoryToggleValue(1);
 			}
 		});
-		InsertSoundEvent(transform2.Find("Toggles1/Toggle1"), 1);
+		InsertSoundEvent(trnfRightDisplay.Find("Toggles1/Toggle1"), 1);
 	}
 
 	/// <summary>
@@ -649,8 +649,8 @@ public class PopupEnchantControl : MonoBehaviour
 			Debug.Log("초월에 진입할 수 없습니다.");
 			return;
 		}
-		Toggle component = base.transform.Find("Toggles/Toggle" + nDisplayIndex).GetComponent<Toggle>();
-		ChangeToggleLabel(component);
+		Toggle toggle = base.transform.Find("Toggles/Toggle" + nDisplayIndex).GetComponent<Toggle>();
+		ChangeToggleLabel(toggle);
 		// The order matters. The display index must be set before ChangeDisplay, and the display
 		// must exist before InitDisplay resets it.
 		m_nDisplayIndex = nDisplayIndex;
@@ -676,26 +676,26 @@ public class PopupEnchantControl : MonoBehaviour
 
 	private void OffChangeLeftToggleValue(int nDisplayIndex)
 	{
-		Toggle component = base.transform.Find("Toggles/Toggle" + nDisplayIndex).GetComponent<Toggle>();
-		ChangeToggleLabel(component);
+		Toggle toggle = base.transform.Find("Toggles/Toggle" + nDisplayIndex).GetComponent<Toggle>();
+		ChangeToggleLabel(toggle);
 	}
 
 	private void ChangeToggleLabel(Toggle toggle)
 	{
-		Text component = toggle.transform.Find("Label").GetComponent<Text>();
+		Text txtLabel = toggle.transform.Find("Label").GetComponent<Text>();
 		if (toggle.isOn)
 		{
-			component.fontSize = 33;
-			component.resizeTextMaxSize = 33;
-			component.color = new Color32(109, 60, 30, byte.MaxValue);
-			component.GetComponent<Outline>().enabled = true;
+			txtLabel.fontSize = 33;
+			txtLabel.resizeTextMaxSize = 33;
+			txtLabel.color = new Color32(109, 60, 30, byte.MaxValue);
+			txtLabel.GetComponent<Outline>().enabled = true;
 		}
 		else
 		{
-			component.fontSize = 30;
-			component.resizeTextMaxSize = 30;
-			component.color = new Color32(219, 167, 113, byte.MaxValue);
-			component.GetComponent<Outline>().enabled = false;
+			txtLabel.fontSize = 30;
+			txtLabel.resizeTextMaxSize = 30;
+			txtLabel.color = new Color32(219, 167, 113, byte.MaxValue);
+			txtLabel.GetComponent<Outline>().enabled = false;
 		}
 	}
 
@@ -771,91 +771,91 @@ public class PopupEnchantControl : MonoBehaviour
 		m_nFilterPhase = 1;
 		if (trnf.Find("SlotTopLeft") != null)
 		{
-			Transform transform = trnf.Find("SlotTopLeft");
-			transform.Find("TextValue").gameObject.SetActive(false);
-			transform.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-			transform.Find("ImageItem").gameObject.SetActive(false);
-			transform.Find("ImageEffect").gameObject.SetActive(false);
-			transform.Find("ImageArrow").gameObject.SetActive(true);
-			transform.Find("ImageLock").gameObject.SetActive(false);
-			if (transform.Find("ButtonDelete") != null)
+			Transform trnfSlotTopLeft = trnf.Find("SlotTopLeft");
+			trnfSlotTopLeft.Find("TextValue").gameObject.SetActive(false);
+			trnfSlotTopLeft.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
+			trnfSlotTopLeft.Find("ImageItem").gameObject.SetActive(false);
+			trnfSlotTopLeft.Find("ImageEffect").gameObject.SetActive(false);
+			trnfSlotTopLeft.Find("ImageArrow").gameObject.SetActive(true);
+			trnfSlotTopLeft.Find("ImageLock").gameObject.SetActive(false);
+			if (trnfSlotTopLeft.Find("ButtonDelete") != null)
 			{
-				transform.Find("ButtonDelete").gameObject.SetActive(false);
+				trnfSlotTopLeft.Find("ButtonDelete").gameObject.SetActive(false);
 			}
 		}
 		if (trnf.Find("SlotTopRight") != null)
 		{
-			Transform transform2 = trnf.Find("SlotTopRight");
-			transform2.Find("TextValue").gameObject.SetActive(false);
-			transform2.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-			transform2.Find("ImageItem").gameObject.SetActive(false);
-			transform2.Find("ImageEffect").gameObject.SetActive(false);
-			transform2.Find("ImageLock").gameObject.SetActive(false);
-			if (transform2.Find("ImageArrow") != null)
+			Transform trnfSlotTopRight = trnf.Find("SlotTopRight");
+			trnfSlotTopRight.Find("TextValue").gameObject.SetActive(false);
+			trnfSlotTopRight.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
+			trnfSlotTopRight.Find("ImageItem").gameObject.SetActive(false);
+			trnfSlotTopRight.Find("ImageEffect").gameObject.SetActive(false);
+			trnfSlotTopRight.Find("ImageLock").gameObject.SetActive(false);
+			if (trnfSlotTopRight.Find("ImageArrow") != null)
 			{
-				transform2.Find("ImageArrow").gameObject.SetActive(false);
+				trnfSlotTopRight.Find("ImageArrow").gameObject.SetActive(false);
 			}
-			if (transform2.Find("ButtonDelete") != null)
+			if (trnfSlotTopRight.Find("ButtonDelete") != null)
 			{
-				transform2.Find("ButtonDelete").gameObject.SetActive(false);
+				trnfSlotTopRight.Find("ButtonDelete").gameObject.SetActive(false);
 			}
 		}
 		if (trnf.Find("SlotTopCenter") != null)
 		{
-			Transform transform3 = trnf.Find("SlotTopCenter");
-			transform3.Find("TextValue").gameObject.SetActive(false);
-			transform3.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-			transform3.Find("ImageItem").gameObject.SetActive(false);
-			transform3.Find("ImageEffect").gameObject.SetActive(false);
-			transform3.Find("ImageArrow").gameObject.SetActive(true);
-			transform3.Find("ImageLock").gameObject.SetActive(false);
-			transform3.Find("TextTier").gameObject.SetActive(false);
-			if (transform3.Find("TextMain") != null)
+			Transform trnfSlotTopCenter = trnf.Find("SlotTopCenter");
+			trnfSlotTopCenter.Find("TextValue").gameObject.SetActive(false);
+			trnfSlotTopCenter.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
+			trnfSlotTopCenter.Find("ImageItem").gameObject.SetActive(false);
+			trnfSlotTopCenter.Find("ImageEffect").gameObject.SetActive(false);
+			trnfSlotTopCenter.Find("ImageArrow").gameObject.SetActive(true);
+			trnfSlotTopCenter.Find("ImageLock").gameObject.SetActive(false);
+			trnfSlotTopCenter.Find("TextTier").gameObject.SetActive(false);
+			if (trnfSlotTopCenter.Find("TextMain") != null)
 			{
-				transform3.Find("TextMain").gameObject.SetActive(true);
+				trnfSlotTopCenter.Find("TextMain").gameObject.SetActive(true);
 			}
-			if (transform3.Find("ButtonDelete") != null)
+			if (trnfSlotTopCenter.Find("ButtonDelete") != null)
 			{
-				transform3.Find("ButtonDelete").gameObject.SetActive(false);
+				trnfSlotTopCenter.Find("ButtonDelete").gameObject.SetActive(false);
 			}
 		}
 		if (trnf.Find("SlotBotLeft") != null)
 		{
-			Transform transform4 = trnf.Find("SlotBotLeft");
-			transform4.Find("TextValue").gameObject.SetActive(false);
-			transform4.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-			transform4.Find("ImageItem").gameObject.SetActive(false);
-			transform4.Find("ImageEffect").gameObject.SetActive(false);
-			transform4.Find("ImageArrow").gameObject.SetActive(false);
-			transform4.Find("ImageLock").gameObject.SetActive(false);
-			transform4.Find("TextSub").gameObject.SetActive(true);
-			transform4.Find("ButtonDelete").gameObject.SetActive(false);
-			transform4.Find("ImageNoItem").gameObject.SetActive(false);
-			transform4.Find("TextTier").gameObject.SetActive(false);
+			Transform trnfSlotBotLeft = trnf.Find("SlotBotLeft");
+			trnfSlotBotLeft.Find("TextValue").gameObject.SetActive(false);
+			trnfSlotBotLeft.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
+			trnfSlotBotLeft.Find("ImageItem").gameObject.SetActive(false);
+			trnfSlotBotLeft.Find("ImageEffect").gameObject.SetActive(false);
+			trnfSlotBotLeft.Find("ImageArrow").gameObject.SetActive(false);
+			trnfSlotBotLeft.Find("ImageLock").gameObject.SetActive(false);
+			trnfSlotBotLeft.Find("TextSub").gameObject.SetActive(true);
+			trnfSlotBotLeft.Find("ButtonDelete").gameObject.SetActive(false);
+			trnfSlotBotLeft.Find("ImageNoItem").gameObject.SetActive(false);
+			trnfSlotBotLeft.Find("TextTier").gameObject.SetActive(false);
 		}
 		if (trnf.Find("SlotBotRight") != null)
 		{
-			Transform transform5 = trnf.Find("SlotBotRight");
-			transform5.Find("TextValue").gameObject.SetActive(false);
-			transform5.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-			transform5.Find("ImageItem").gameObject.SetActive(false);
-			transform5.Find("ImageEffect").gameObject.SetActive(false);
-			transform5.Find("ImageArrow").gameObject.SetActive(false);
-			transform5.Find("ImageLock").gameObject.SetActive(false);
-			transform5.Find("TextSub").gameObject.SetActive(true);
-			transform5.Find("ButtonDelete").gameObject.SetActive(false);
-			transform5.Find("ImageNoItem").gameObject.SetActive(false);
-			transform5.Find("TextTier").gameObject.SetActive(false);
+			Transform trnfSlotBotRight = trnf.Find("SlotBotRight");
+			trnfSlotBotRight.Find("TextValue").gameObject.SetActive(false);
+			trnfSlotBotRight.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
+			trnfSlotBotRight.Find("ImageItem").gameObject.SetActive(false);
+			trnfSlotBotRight.Find("ImageEffect").gameObject.SetActive(false);
+			trnfSlotBotRight.Find("ImageArrow").gameObject.SetActive(false);
+			trnfSlotBotRight.Find("ImageLock").gameObject.SetActive(false);
+			trnfSlotBotRight.Find("TextSub").gameObject.SetActive(true);
+			trnfSlotBotRight.Find("ButtonDelete").gameObject.SetActive(false);
+			trnfSlotBotRight.Find("ImageNoItem").gameObject.SetActive(false);
+			trnfSlotBotRight.Find("TextTier").gameObject.SetActive(false);
 		}
 		if (trnf.Find("SlotMidCenter") != null)
 		{
-			Transform transform6 = trnf.Find("SlotMidCenter");
-			transform6.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
-			transform6.Find("TextValue").gameObject.SetActive(false);
-			transform6.Find("ImageItem").gameObject.SetActive(false);
-			transform6.Find("ImageEffect").gameObject.SetActive(false);
-			transform6.Find("ImageLock").gameObject.SetActive(false);
-			transform6.Find("TextTier").gameObject.SetActive(false);
+			Transform trnfSlotMidCenter = trnf.Find("SlotMidCenter");
+			trnfSlotMidCenter.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
+			trnfSlotMidCenter.Find("TextValue").gameObject.SetActive(false);
+			trnfSlotMidCenter.Find("ImageItem").gameObject.SetActive(false);
+			trnfSlotMidCenter.Find("ImageEffect").gameObject.SetActive(false);
+			trnfSlotMidCenter.Find("ImageLock").gameObject.SetActive(false);
+			trnfSlotMidCenter.Find("TextTier").gameObject.SetActive(false);
 		}
 		if (trnf.Find("TextUpBP") != null)
 		{
@@ -956,21 +956,21 @@ public class PopupEnchantControl : MonoBehaviour
 			}
 			if (gear1.GearType == gear2.GearType)
 			{
-				uint num = 0u;
-				uint num2 = 0u;
-				num += (uint)(gear1.Tier * 100000);
-				num += (uint)(gear1.Grade * 10000);
-				num += (uint)(gear1.EnchantLevel * 100);
-				num += (uint)(gear1.ElementalLevel * 1);
-				num2 += (uint)(gear2.Tier * 100000);
-				num2 += (uint)(gear2.Grade * 10000);
-				num2 += (uint)(gear2.EnchantLevel * 100);
-				num2 += (uint)(gear2.ElementalLevel * 1);
-				if (num < num2)
+				uint gearOneValue = 0u;
+				uint gearTwoValue = 0u;
+				gearOneValue += (uint)(gear1.Tier * 100000);
+				gearOneValue += (uint)(gear1.Grade * 10000);
+				gearOneValue += (uint)(gear1.EnchantLevel * 100);
+				gearOneValue += (uint)(gear1.ElementalLevel * 1);
+				gearTwoValue += (uint)(gear2.Tier * 100000);
+				gearTwoValue += (uint)(gear2.Grade * 10000);
+				gearTwoValue += (uint)(gear2.EnchantLevel * 100);
+				gearTwoValue += (uint)(gear2.ElementalLevel * 1);
+				if (gearOneValue < gearTwoValue)
 				{
 					return 1;
 				}
-				if (num == num2)
+				if (gearOneValue == gearTwoValue)
 				{
 					if (gear1.GearId < gear2.GearId)
 					{
@@ -996,16 +996,16 @@ public class PopupEnchantControl : MonoBehaviour
 		}
 		for (int i = 0; i < gearList.Count; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(m_objRefineryItem);
-			RectTransform component = gameObject.GetComponent<RectTransform>();
-			component.SetParent(trnfParent);
-			component.anchoredPosition3D = Vector3.zero;
-			component.offsetMin = Vector2.zero;
-			component.offsetMax = Vector2.zero;
-			component.localScale = Vector3.one;
-			component.localRotation = Quaternion.Euler(Vector3.zero);
-			AssembleGearSlot(gameObject.transform.Find("Slot"), gearList[i]);
-			AssembleGearTab(gameObject.transform.Find("Tab"), gearList[i]);
+			GameObject objSlot = UnityEngine.Object.Instantiate(m_objRefineryItem);
+			RectTransform rect = objSlot.GetComponent<RectTransform>();
+			rect.SetParent(trnfParent);
+			rect.anchoredPosition3D = Vector3.zero;
+			rect.offsetMin = Vector2.zero;
+			rect.offsetMax = Vector2.zero;
+			rect.localScale = Vector3.one;
+			rect.localRotation = Quaternion.Euler(Vector3.zero);
+			AssembleGearSlot(objSlot.transform.Find("Slot"), gearList[i]);
+			AssembleGearTab(objSlot.transform.Find("Tab"), gearList[i]);
 		}
 	}
 
@@ -1015,14 +1015,14 @@ public class PopupEnchantControl : MonoBehaviour
 		{
 			m_objRefineryItem = Config.instance.LoadBundleAsset<GameObject>("gui_refinery", "RefineryItem");
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(m_objRefineryItem);
-		RectTransform component = gameObject.GetComponent<RectTransform>();
-		component.SetParent(trnfParent);
-		component.anchoredPosition3D = Vector3.zero;
-		component.offsetMin = Vector2.zero;
-		component.offsetMax = Vector2.zero;
-		component.localScale = Vector3.one;
-		component.localRotation = Quaternion.Euler(Vector3.zero);
+		GameObject objSlot = UnityEngine.Object.Instantiate(m_objRefineryItem);
+		RectTransform rect = objSlot.GetComponent<RectTransform>();
+		rect.SetParent(trnfParent);
+		rect.anchoredPosition3D = Vector3.zero;
+		rect.offsetMin = Vector2.zero;
+		rect.offsetMax = Vector2.zero;
+		rect.localScale = Vector3.one;
+		rect.localRotation = Quaternion.Euler(Vector3.zero);
 	}
 
 	/// <summary>
@@ -1061,68 +1061,68 @@ public class PopupEnchantControl : MonoBehaviour
 		}
 		SortGearList(m_equippedGearList);
 		SortGearList(m_invenGearList);
-		Transform transform = m_trnfRightDisplay.Find("Equipped/Mask/Board");
-		for (int k = 0; k < transform.childCount; k++)
+		Transform trnfBoard = m_trnfRightDisplay.Find("Equipped/Mask/Board");
+		for (int k = 0; k < trnfBoard.childCount; k++)
 		{
 			if (k < m_equippedGearList.Count)
 			{
-				AssembleGearSlot(transform.GetChild(k).Find("Slot"), m_equippedGearList[k]);
-				AssembleGearTab(transform.GetChild(k).Find("Tab"), m_equippedGearList[k]);
+				AssembleGearSlot(trnfBoard.GetChild(k).Find("Slot"), m_equippedGearList[k]);
+				AssembleGearTab(trnfBoard.GetChild(k).Find("Tab"), m_equippedGearList[k]);
 			}
 			else
 			{
-				transform.GetChild(k).gameObject.SetActive(false);
+				trnfBoard.GetChild(k).gameObject.SetActive(false);
 			}
 		}
-		if (transform.childCount < m_equippedGearList.Count)
+		if (trnfBoard.childCount < m_equippedGearList.Count)
 		{
-			for (int l = transform.childCount; l < m_equippedGearList.Count; l++)
+			for (int l = trnfBoard.childCount; l < m_equippedGearList.Count; l++)
 			{
-				CreateGear(transform);
-				AssembleGearSlot(transform.GetChild(l).Find("Slot"), m_equippedGearList[l]);
-				AssembleGearTab(transform.GetChild(l).Find("Tab"), m_equippedGearList[l]);
+				CreateGear(trnfBoard);
+				AssembleGearSlot(trnfBoard.GetChild(l).Find("Slot"), m_equippedGearList[l]);
+				AssembleGearTab(trnfBoard.GetChild(l).Find("Tab"), m_equippedGearList[l]);
 			}
 		}
-		transform = m_trnfRightDisplay.Find("Inventory/Mask/Board");
-		for (int m = 0; m < transform.childCount; m++)
+		trnfBoard = m_trnfRightDisplay.Find("Inventory/Mask/Board");
+		for (int m = 0; m < trnfBoard.childCount; m++)
 		{
 			if (m < m_invenGearList.Count)
 			{
-				AssembleGearSlot(transform.GetChild(m).Find("Slot"), m_invenGearList[m]);
-				AssembleGearTab(transform.GetChild(m).Find("Tab"), m_invenGearList[m]);
+				AssembleGearSlot(trnfBoard.GetChild(m).Find("Slot"), m_invenGearList[m]);
+				AssembleGearTab(trnfBoard.GetChild(m).Find("Tab"), m_invenGearList[m]);
 			}
 			else
 			{
-				transform.GetChild(m).gameObject.SetActive(false);
+				trnfBoard.GetChild(m).gameObject.SetActive(false);
 			}
 		}
-		if (transform.childCount >= m_invenGearList.Count)
+		if (trnfBoard.childCount >= m_invenGearList.Count)
 		{
 			return;
 		}
-		for (int n = transform.childCount; n < m_invenGearList.Count; n++)
+		for (int n = trnfBoard.childCount; n < m_invenGearList.Count; n++)
 		{
-			CreateGear(transform);
-			AssembleGearSlot(transform.GetChild(n).Find("Slot"), m_invenGearList[n]);
-			AssembleGearTab(transform.GetChild(n).Find("Tab"), m_invenGearList[n]);
+			CreateGear(trnfBoard);
+			AssembleGearSlot(trnfBoard.GetChild(n).Find("Slot"), m_invenGearList[n]);
+			AssembleGearTab(trnfBoard.GetChild(n).Find("Tab"), m_invenGearList[n]);
 		}
 	}
 
 	private void FirstFilterGear()
 	{
-		RectTransform rectTransform = null;
+		RectTransform trnfBoard = null;
 		if (m_nInventoryIndex == 0)
 		{
 			m_trnfRightDisplay.Find("Inventory").gameObject.SetActive(false);
 			m_trnfRightDisplay.Find("Equipped").gameObject.SetActive(true);
-			rectTransform = m_trnfNowBoard;
+			trnfBoard = m_trnfNowBoard;
 			m_trnfRightDisplay.Find("Equipped").GetComponent<ScrollRect>().verticalNormalizedPosition = 1f;
 		}
 		else if (m_nInventoryIndex == 1)
 		{
 			m_trnfRightDisplay.Find("Equipped").gameObject.SetActive(false);
 			m_trnfRightDisplay.Find("Inventory").gameObject.SetActive(true);
-			rectTransform = m_trnfNowBoard;
+			trnfBoard = m_trnfNowBoard;
 			m_trnfRightDisplay.Find("Inventory").GetComponent<ScrollRect>().verticalNormalizedPosition = 1f;
 		}
 		switch (m_nDisplayIndex)
@@ -1143,11 +1143,11 @@ public class PopupEnchantControl : MonoBehaviour
 				// so their rows are hidden. Everything else gets fresh click handlers.
 				if (m_nowGearList[k].GearType > 500 || m_nowGearList[k].Tier >= MAX_TIER)
 				{
-					rectTransform.GetChild(k).gameObject.SetActive(false);
+					trnfBoard.GetChild(k).gameObject.SetActive(false);
 					continue;
 				}
 				int j = k;
-				DraftActiveRefineryGear(rectTransform.GetChild(j), j);
+				DraftActiveRefineryGear(trnfBoard.GetChild(j), j);
 			}
 			break;
 		case 1:
@@ -1156,11 +1156,11 @@ public class PopupEnchantControl : MonoBehaviour
 				// This path hides gear types above 400 and gear at grade 5 or above.
 				if (m_nowGearList[i].GearType > 400 || m_nowGearList[i].Grade >= 5)
 				{
-					rectTransform.GetChild(i).gameObject.SetActive(false);
+					trnfBoard.GetChild(i).gameObject.SetActive(false);
 					continue;
 				}
 				int j = i;
-				DraftActiveRefineryGear(rectTransform.GetChild(j), j);
+				DraftActiveRefineryGear(trnfBoard.GetChild(j), j);
 			}
 			break;
 		}
@@ -1170,7 +1170,7 @@ public class PopupEnchantControl : MonoBehaviour
 		{
 			if (!m_nowGearList[l].Identified)
 			{
-				rectTransform.GetChild(l).gameObject.SetActive(false);
+				trnfBoard.GetChild(l).gameObject.SetActive(false);
 			}
 		}
 		// A shortcut entry can carry gear that this display cannot take. The direct flag is
@@ -1196,13 +1196,13 @@ public class PopupEnchantControl : MonoBehaviour
 			return;
 		}
 		// Counts the hidden rows that come before the selected gear. The search stops at the first
-		// AccountHeroGearId match, so num only covers rows above it.
-		int num = 0;
+		// AccountHeroGearId match, so nOffsetCount only covers rows above it.
+		int nOffsetCount = 0;
 		for (int m = 0; m < m_nowGearList.Count; m++)
 		{
-			if (!rectTransform.GetChild(m).gameObject.activeSelf)
+			if (!trnfBoard.GetChild(m).gameObject.activeSelf)
 			{
-				num++;
+				nOffsetCount++;
 			}
 			if (m_nowGearList[m].AccountHeroGearId == m_selectedGear.AccountHeroGearId)
 			{
@@ -1212,19 +1212,19 @@ public class PopupEnchantControl : MonoBehaviour
 		}
 		ActivateTabEvent();
 		// Scrolls the board so the directly selected gear sits in view. Children hidden before it
-		// are counted in num and subtracted to get its position among visible children. The
+		// are counted in nOffsetCount and subtracted to get its position among visible children. The
 		// normalized value runs from 1 at the top to 0 at the bottom. For example, a child at y =
 		// -300 on a 1200-high board with 100-high rows gives 1 - 300/1100, about 0.73.
-		rectTransform.parent.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1f - Mathf.Abs(rectTransform.GetChild(m_nSelectedItemIndex - num).GetComponent<RectTransform>().anchoredPosition.y) / (rectTransform.GetComponent<RectTransform>().rect.height - rectTransform.GetChild(m_nSelectedItemIndex).GetComponent<RectTransform>().rect.height);
+		trnfBoard.parent.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1f - Mathf.Abs(trnfBoard.GetChild(m_nSelectedItemIndex - nOffsetCount).GetComponent<RectTransform>().anchoredPosition.y) / (trnfBoard.GetComponent<RectTransform>().rect.height - trnfBoard.GetChild(m_nSelectedItemIndex).GetComponent<RectTransform>().rect.height);
 		m_bIsDirect = false;
 	}
 
 	private void SecondFilterGear()
 	{
-		RectTransform rectTransform = null;
+		RectTransform trnfBoard = null;
 		m_trnfRightDisplay.Find("Equipped").gameObject.SetActive(false);
 		m_trnfRightDisplay.Find("Inventory").gameObject.SetActive(true);
-		rectTransform = m_trnfNowBoard;
+		trnfBoard = m_trnfNowBoard;
 		m_trnfRightDisplay.Find("Inventory").GetComponent<ScrollRect>().verticalNormalizedPosition = 1f;
 		// Second phase: only rows that can serve as sub materials for m_selectedGear stay visible.
 		// Character-bound gear (CharacterId > 0) must match tier, grade, gear type and character.
@@ -1236,30 +1236,30 @@ public class PopupEnchantControl : MonoBehaviour
 			{
 				if (m_nowGearList[i].Tier != m_selectedGear.Tier || m_nowGearList[i].Grade != m_selectedGear.Grade || m_nowGearList[i].GearType != m_selectedGear.GearType || m_nowGearList[i].CharacterId != m_selectedGear.CharacterId || !m_nowGearList[i].Identified)
 				{
-					rectTransform.GetChild(i).gameObject.SetActive(false);
+					trnfBoard.GetChild(i).gameObject.SetActive(false);
 				}
 				else if (m_nowGearList[i] == m_selectedGear || m_nowGearList[i] == m_subGear1 || m_nowGearList[i] == m_subGear2)
 				{
-					rectTransform.GetChild(i).gameObject.SetActive(false);
+					trnfBoard.GetChild(i).gameObject.SetActive(false);
 				}
 				else
 				{
 					int j = i;
-					DraftActiveRefineryGear(rectTransform.GetChild(j), j);
+					DraftActiveRefineryGear(trnfBoard.GetChild(j), j);
 				}
 			}
 			else if (m_nowGearList[i].GearId != m_selectedGear.GearId || m_nowGearList[i].Grade != m_selectedGear.Grade || !m_nowGearList[i].Identified)
 			{
-				rectTransform.GetChild(i).gameObject.SetActive(false);
+				trnfBoard.GetChild(i).gameObject.SetActive(false);
 			}
 			else if (m_nowGearList[i] == m_selectedGear || m_nowGearList[i] == m_subGear1 || m_nowGearList[i] == m_subGear2)
 			{
-				rectTransform.GetChild(i).gameObject.SetActive(false);
+				trnfBoard.GetChild(i).gameObject.SetActive(false);
 			}
 			else
 			{
 				int j = i;
-				DraftActiveRefineryGear(rectTransform.GetChild(j), j);
+				DraftActiveRefineryGear(trnfBoard.GetChild(j), j);
 			}
 		}
 		// Auto fusion scans from the end of the list and clicks the first matching row's Tab,
@@ -1269,26 +1269,26 @@ public class PopupEnchantControl : MonoBehaviour
 		// ExtraWorkCompose then clears m_bAutoFusion.
 		if (m_bAutoFusion)
 		{
-			int num = m_nowGearList.Count - 1;
-			while (num >= 0)
+			int nIndex = m_nowGearList.Count - 1;
+			while (nIndex >= 0)
 			{
-				bool flag = false;
-				if (!(m_nowGearList[num].CharacterId > 0))
+				bool bMatch = false;
+				if (!(m_nowGearList[nIndex].CharacterId > 0))
 				{
-					flag = m_nowGearList[num].GearId == m_selectedGear.GearId && m_nowGearList[num].Grade == m_selectedGear.Grade;
+					bMatch = m_nowGearList[nIndex].GearId == m_selectedGear.GearId && m_nowGearList[nIndex].Grade == m_selectedGear.Grade;
 				}
-				else if (m_nowGearList[num].Tier == m_selectedGear.Tier && m_nowGearList[num].Grade == m_selectedGear.Grade && m_nowGearList[num].GearType == m_selectedGear.GearType && m_nowGearList[num].CharacterId == m_selectedGear.CharacterId)
+				else if (m_nowGearList[nIndex].Tier == m_selectedGear.Tier && m_nowGearList[nIndex].Grade == m_selectedGear.Grade && m_nowGearList[nIndex].GearType == m_selectedGear.GearType && m_nowGearList[nIndex].CharacterId == m_selectedGear.CharacterId)
 				{
-					flag = true;
+					bMatch = true;
 				}
 				// Skips rows that fail the match, are unidentified, or already occupy a slot.
 				// Without this check auto fusion could put the same gear in two slots.
-				if (!flag || !m_nowGearList[num].Identified || m_nowGearList[num] == m_selectedGear || m_nowGearList[num] == m_subGear1 || m_nowGearList[num] == m_subGear2)
+				if (!bMatch || !m_nowGearList[nIndex].Identified || m_nowGearList[nIndex] == m_selectedGear || m_nowGearList[nIndex] == m_subGear1 || m_nowGearList[nIndex] == m_subGear2)
 				{
-					num--;
+					nIndex--;
 					continue;
 				}
-				rectTransform.GetChild(num).Find("Tab").GetComponent<Button>().onClick.Invoke();
+				trnfBoard.GetChild(nIndex).Find("Tab").GetComponent<Button>().onClick.Invoke();
 				break;
 			}
 		}
@@ -1296,7 +1296,7 @@ public class PopupEnchantControl : MonoBehaviour
 		{
 			if (!m_nowGearList[k].Identified)
 			{
-				rectTransform.GetChild(k).gameObject.SetActive(false);
+				trnfBoard.GetChild(k).gameObject.SetActive(false);
 			}
 		}
 	}
@@ -1351,8 +1351,8 @@ public class PopupEnchantControl : MonoBehaviour
 	/// </summary>
 	public void OnChangeInventoryToggleValue(int nInventory)
 	{
-		Toggle component = m_trnfRightDisplay.Find("Toggles" + m_nDisplayIndex + "/Toggle" + nInventory).GetComponent<Toggle>();
-		ChangeInventoryToggleLabel(component);
+		Toggle toggle = m_trnfRightDisplay.Find("Toggles" + m_nDisplayIndex + "/Toggle" + nInventory).GetComponent<Toggle>();
+		ChangeInventoryToggleLabel(toggle);
 		m_nInventoryIndex = nInventory;
 		switch (nInventory)
 		{
@@ -1378,22 +1378,22 @@ public class PopupEnchantControl : MonoBehaviour
 
 	public void OffChangeInventoryToggleValue(int nInventory)
 	{
-		Toggle component = m_trnfRightDisplay.Find("Toggles" + m_nDisplayIndex + "/Toggle" + nInventory).GetComponent<Toggle>();
-		ChangeInventoryToggleLabel(component);
+		Toggle toggle = m_trnfRightDisplay.Find("Toggles" + m_nDisplayIndex + "/Toggle" + nInventory).GetComponent<Toggle>();
+		ChangeInventoryToggleLabel(toggle);
 	}
 
 	public void ChangeInventoryToggleLabel(Toggle toggle)
 	{
-		Text component = toggle.transform.Find("Label").GetComponent<Text>();
+		Text txtLabel = toggle.transform.Find("Label").GetComponent<Text>();
 		if (toggle.isOn)
 		{
-			component.color = new Color32(109, 60, 30, byte.MaxValue);
-			component.GetComponent<Outline>().enabled = true;
+			txtLabel.color = new Color32(109, 60, 30, byte.MaxValue);
+			txtLabel.GetComponent<Outline>().enabled = true;
 		}
 		else
 		{
-			component.color = new Color32(247, 215, 146, byte.MaxValue);
-			component.GetComponent<Outline>().enabled = false;
+			txtLabel.color = new Color32(247, 215, 146, byte.MaxValue);
+			txtLabel.GetComponent<Outline>().enabled = false;
 		}
 	}
 
@@ -1471,25 +1471,25 @@ public class PopupEnchantControl : MonoBehaviour
 		m_nRequireWealth = gearComposeRecipe.MagicPowder;
 		m_nOwnWealth = Config.instance.SelectedPlayCharacter.MagicPowder;
 		m_nUnownWealth = 0L;
-		Transform transform = m_trnfDisplay[0].Find("SlotTopCenter");
-		AssembleGearSlot(transform, m_selectedGear);
+		Transform trnf = m_trnfDisplay[0].Find("SlotTopCenter");
+		AssembleGearSlot(trnf, m_selectedGear);
 		BlessedCheck();
 		Debug.Log("ActivateCompose : " + m_selectedGear.AccountHeroGearId + ":" + m_selectedGear.GearId);
-		transform.Find("ImageArrow").gameObject.SetActive(false);
-		transform.Find("ButtonDelete").gameObject.SetActive(true);
-		transform.Find("TextMain").gameObject.SetActive(false);
-		transform = m_trnfDisplay[0].Find("SlotBotLeft");
-		transform.Find("ImageNoItem").gameObject.SetActive(true);
-		transform.Find("TextSub").gameObject.SetActive(false);
-		transform.Find("ButtonDelete").gameObject.SetActive(false);
-		transform.Find("ImageArrow").gameObject.SetActive(true);
-		transform = m_trnfDisplay[0].Find("SlotBotRight");
-		transform.Find("ImageNoItem").gameObject.SetActive(true);
-		transform.Find("TextSub").gameObject.SetActive(false);
-		transform.Find("ButtonDelete").gameObject.SetActive(false);
-		transform = m_trnfDisplay[0].Find("ImageBotLeftBg");
-		transform.Find("TextValue").GetComponent<Text>().text = m_nRequireWealth.ToString("###,###,##0");
-		ChangeTextColorTroughCompare(m_nOwnWealth + m_nUnownWealth, m_nRequireWealth, transform.Find("TextValue").GetComponent<Text>());
+		trnf.Find("ImageArrow").gameObject.SetActive(false);
+		trnf.Find("ButtonDelete").gameObject.SetActive(true);
+		trnf.Find("TextMain").gameObject.SetActive(false);
+		trnf = m_trnfDisplay[0].Find("SlotBotLeft");
+		trnf.Find("ImageNoItem").gameObject.SetActive(true);
+		trnf.Find("TextSub").gameObject.SetActive(false);
+		trnf.Find("ButtonDelete").gameObject.SetActive(false);
+		trnf.Find("ImageArrow").gameObject.SetActive(true);
+		trnf = m_trnfDisplay[0].Find("SlotBotRight");
+		trnf.Find("ImageNoItem").gameObject.SetActive(true);
+		trnf.Find("TextSub").gameObject.SetActive(false);
+		trnf.Find("ButtonDelete").gameObject.SetActive(false);
+		trnf = m_trnfDisplay[0].Find("ImageBotLeftBg");
+		trnf.Find("TextValue").GetComponent<Text>().text = m_nRequireWealth.ToString("###,###,##0");
+		ChangeTextColorTroughCompare(m_nOwnWealth + m_nUnownWealth, m_nRequireWealth, trnf.Find("TextValue").GetComponent<Text>());
 		// Moving to phase 2 makes the next inventory pass run SecondFilterGear, so only valid sub
 		// materials are offered.
 		m_nFilterPhase = 2;
@@ -1498,7 +1498,7 @@ public class PopupEnchantControl : MonoBehaviour
 
 	private void ExtraWorkCompose()
 	{
-		Transform transform = m_trnfDisplay[0].Find("SlotBotRight");
+		Transform trnf = m_trnfDisplay[0].Find("SlotBotRight");
 		// Both sub slots are empty, for example after both were cancelled. The screen falls back
 		// to phase 1 so the main gear can be picked again.
 		if (m_subGear1 == null && m_subGear2 == null)
@@ -1509,13 +1509,13 @@ public class PopupEnchantControl : MonoBehaviour
 		}
 		if (m_subGear1 != null && m_subGear2 == null)
 		{
-			transform = m_trnfDisplay[0].Find("SlotBotLeft");
-			AssembleGearSlot(transform, m_subGear1);
+			trnf = m_trnfDisplay[0].Find("SlotBotLeft");
+			AssembleGearSlot(trnf, m_subGear1);
 			BlessedCheck();
-			transform.Find("ImageArrow").gameObject.SetActive(false);
-			transform.Find("ButtonDelete").gameObject.SetActive(true);
-			transform.Find("TextSub").gameObject.SetActive(false);
-			transform.Find("ImageNoItem").gameObject.SetActive(false);
+			trnf.Find("ImageArrow").gameObject.SetActive(false);
+			trnf.Find("ButtonDelete").gameObject.SetActive(true);
+			trnf.Find("TextSub").gameObject.SetActive(false);
+			trnf.Find("ImageNoItem").gameObject.SetActive(false);
 			m_trnfDisplay[0].Find("SlotBotRight/ImageArrow").gameObject.SetActive(true);
 			ActivateInventory();
 			Debug.Log(m_subGear1 + "m_subGear1");
@@ -1524,33 +1524,33 @@ public class PopupEnchantControl : MonoBehaviour
 		if (m_subGear1 != null && m_subGear2 != null)
 		{
 			m_bAutoFusion = false;
-			transform = m_trnfDisplay[0].Find("SlotBotLeft");
-			AssembleGearSlot(transform, m_subGear1);
-			transform.Find("ImageArrow").gameObject.SetActive(false);
-			transform.Find("ButtonDelete").gameObject.SetActive(true);
-			transform.Find("TextSub").gameObject.SetActive(false);
-			transform.Find("ImageNoItem").gameObject.SetActive(false);
-			transform = m_trnfDisplay[0].Find("SlotBotRight");
-			AssembleGearSlot(transform, m_subGear2);
-			transform.Find("ImageArrow").gameObject.SetActive(false);
-			transform.Find("ButtonDelete").gameObject.SetActive(true);
-			transform.Find("TextSub").gameObject.SetActive(false);
-			transform.Find("ImageNoItem").gameObject.SetActive(false);
+			trnf = m_trnfDisplay[0].Find("SlotBotLeft");
+			AssembleGearSlot(trnf, m_subGear1);
+			trnf.Find("ImageArrow").gameObject.SetActive(false);
+			trnf.Find("ButtonDelete").gameObject.SetActive(true);
+			trnf.Find("TextSub").gameObject.SetActive(false);
+			trnf.Find("ImageNoItem").gameObject.SetActive(false);
+			trnf = m_trnfDisplay[0].Find("SlotBotRight");
+			AssembleGearSlot(trnf, m_subGear2);
+			trnf.Find("ImageArrow").gameObject.SetActive(false);
+			trnf.Find("ButtonDelete").gameObject.SetActive(true);
+			trnf.Find("TextSub").gameObject.SetActive(false);
+			trnf.Find("ImageNoItem").gameObject.SetActive(false);
 			ActivateInventory();
 			// The preview slot shows the next-tier look by borrowing m_selectedGear. Its GearId is
 			// swapped to NextTierGearId only long enough to draw, then restored. The restore must
 			// stay right after the draw calls, or the real gear keeps the wrong id.
 			int gearId = m_selectedGear.GearId;
 			HeroGear heroGear = m_selectedGear;
-			transform = m_trnfDisplay[0].Find("SlotMidCenter");
+			trnf = m_trnfDisplay[0].Find("SlotMidCenter");
 			heroGear.GearId = m_selectedGear.NextTierGearId;
-			AssembleGearSlot(transform, heroGear);
+			AssembleGearSlot(trnf, heroGear);
 			BlessedCheck();
 			m_selectedGear.GearId = gearId;
 			// The result is shown locked when either sub material is Owned.
 			if (m_subGear1.Owned || m_subGear2.Owned)
 			{
-				transform.Find("ImageLock").gameObject.SetActive(true);
+				trnf.Find("ImageLock").gameObject.SetActive(true);
 			}
 		}
 	}
@@ -1562,8 +1562,8 @@ public class PopupEnchantControl : MonoBehaviour
 	/// </summary>
 	private void BlessedCheck()
 	{
-		Transform transform = m_trnfDisplay[0].Find("SlotMidCenter");
-		Transform transform2 = m_trnfDisplay[0].Find("ImageBotRightBg");
+		Transform trnfSlotMidCenter = m_trnfDisplay[0].Find("SlotMidCenter");
+		Transform trnfBotRightBg = m_trnfDisplay[0].Find("ImageBotRightBg");
 		blessChackCount = 0;
 		if (m_selectedGear != null && GetIsBlessed(m_selectedGear))
 		{
@@ -1580,21 +1580,21 @@ public class PopupEnchantControl : MonoBehaviour
 		// The mid-slot effect is only switched off here. It is never turned on in this method.
 		if (blessChackCount != 3)
 		{
-			transform.Find("ImageEffect").gameObject.SetActive(false);
+			trnfSlotMidCenter.Find("ImageEffect").gameObject.SetActive(false);
 		}
 		switch (blessChackCount)
 		{
 		case 0:
-			transform2.Find("TextValue").GetComponent<Text>().text = "0%";
+			trnfBotRightBg.Find("TextValue").GetComponent<Text>().text = "0%";
 			break;
 		case 1:
-			transform2.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_071"], (Config.instance.GameConfig.GearComposeBlessRate1 / 100).ToString());
+			trnfBotRightBg.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_071"], (Config.instance.GameConfig.GearComposeBlessRate1 / 100).ToString());
 			break;
 		case 2:
-			transform2.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_071"], (Config.instance.GameConfig.GearComposeBlessRate2 / 100).ToString());
+			trnfBotRightBg.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_071"], (Config.instance.GameConfig.GearComposeBlessRate2 / 100).ToString());
 			break;
 		case 3:
-			transform2.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_071"], (Config.instance.GameConfig.GearComposeBlessRate3 / 100).ToString());
+			trnfBotRightBg.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_071"], (Config.instance.GameConfig.GearComposeBlessRate3 / 100).ToString());
 			break;
 		}
 	}
@@ -1606,10 +1606,10 @@ public class PopupEnchantControl : MonoBehaviour
 	private void ActivateTranscend()
 	{
 		GearTranscendRecipe recipe = Config.instance.GearTranscendRecipeList.Find((GearTranscendRecipe item) => item.Grade == m_selectedGear.Grade + 1);
-		Transform transform = m_trnfDisplay[1].Find("SlotTopLeft");
+		Transform trnf = m_trnfDisplay[1].Find("SlotTopLeft");
 		int num = 0;
 		int num2 = 0;
-		int num3 = recipe.SuccessRate / 100;
+		int nSuccessRate = recipe.SuccessRate / 100;
 		m_nRequireWealth = recipe.Gold;
 		m_nRequireResourceCount1 = recipe.ShineOrichalcumCount;
 		m_nRequireResourceCount2 = recipe.JewelCount;
@@ -1623,55 +1623,55 @@ public class PopupEnchantControl : MonoBehaviour
 		m_nResourceId2 = recipe.JewelId;
 		num = m_nOwnResourceCount1 + m_nUnownResourceCount1;
 		num2 = m_nOwnResourceCount2 + m_nUnownResourceCount2;
-		AssembleGearSlot(transform, m_selectedGear);
+		AssembleGearSlot(trnf, m_selectedGear);
 		if (m_selectedGear.EnchantLevel > 0)
 		{
-			transform.Find("TextValue").gameObject.SetActive(true);
+			trnf.Find("TextValue").gameObject.SetActive(true);
 		}
 		else
 		{
-			transform.Find("TextValue").gameObject.SetActive(false);
+			trnf.Find("TextValue").gameObject.SetActive(false);
 		}
-		transform.Find("ImageArrow").gameObject.SetActive(false);
-		transform = m_trnfDisplay[1].Find("SlotTopRight");
-		AssembleGearSlot(transform, m_selectedGear);
+		trnf.Find("ImageArrow").gameObject.SetActive(false);
+		trnf = m_trnfDisplay[1].Find("SlotTopRight");
+		AssembleGearSlot(trnf, m_selectedGear);
 		if (m_selectedGear.EnchantLevel > 0)
 		{
-			transform.Find("TextValue").gameObject.SetActive(true);
+			trnf.Find("TextValue").gameObject.SetActive(true);
 		}
 		else
 		{
-			transform.Find("TextValue").gameObject.SetActive(false);
+			trnf.Find("TextValue").gameObject.SetActive(false);
 		}
-		transform.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + recipe.Grade.ToString("D2"));
-		transform.Find("ImageEffect").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + recipe.Grade.ToString("D2"));
-		transform = m_trnfDisplay[1].Find("TextUpBP");
-		transform.GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_079"], m_selectedGear.BattlePoint.ToString("#,###,##0"));
-		transform.gameObject.SetActive(true);
-		transform = m_trnfDisplay[1].Find("ImageMidBg");
-		transform.Find("TextDescription").gameObject.SetActive(false);
-		transform.Find("Resource").gameObject.SetActive(true);
-		transform = m_trnfDisplay[1].Find("ImageMidBg/Resource");
+		trnf.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + recipe.Grade.ToString("D2"));
+		trnf.Find("ImageEffect").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + recipe.Grade.ToString("D2"));
+		trnf = m_trnfDisplay[1].Find("TextUpBP");
+		trnf.GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_079"], m_selectedGear.BattlePoint.ToString("#,###,##0"));
+		trnf.gameObject.SetActive(true);
+		trnf = m_trnfDisplay[1].Find("ImageMidBg");
+		trnf.Find("TextDescription").gameObject.SetActive(false);
+		trnf.Find("Resource").gameObject.SetActive(true);
+		trnf = m_trnfDisplay[1].Find("ImageMidBg/Resource");
 		if (num < m_nRequireResourceCount1)
 		{
-			transform.Find("SlotLeft/TextCount").GetComponent<Text>().text = CoverColorToString(8, string.Format(Config.instance.Dic["A05_TXT_082"], num, m_nRequireResourceCount1));
+			trnf.Find("SlotLeft/TextCount").GetComponent<Text>().text = CoverColorToString(8, string.Format(Config.instance.Dic["A05_TXT_082"], num, m_nRequireResourceCount1));
 		}
 		else
 		{
-			transform.Find("SlotLeft/TextCount").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_082"], num, m_nRequireResourceCount1);
+			trnf.Find("SlotLeft/TextCount").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_082"], num, m_nRequireResourceCount1);
 		}
-		AssembleResourceSlot(transform.Find("SlotRight"), num2, recipe.JewelCount, Config.instance.ItemList.Find((Item item) => item.ItemId == recipe.JewelId).Name, recipe.JewelId);
-		transform = m_trnfDisplay[1].Find("ImageBotLeftBg");
-		transform.Find("TextValue").GetComponent<Text>().text = m_nRequireWealth.ToString("###,###,##0");
-		ChangeTextColorTroughCompare(m_nOwnWealth + m_nUnownWealth, m_nRequireWealth, transform.Find("TextValue").GetComponent<Text>());
-		transform = m_trnfDisplay[1].Find("ImageBotRightBg");
-		transform.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_077"], num3.ToString());
+		AssembleResourceSlot(trnf.Find("SlotRight"), num2, recipe.JewelCount, Config.instance.ItemList.Find((Item item) => item.ItemId == recipe.JewelId).Name, recipe.JewelId);
+		trnf = m_trnfDisplay[1].Find("ImageBotLeftBg");
+		trnf.Find("TextValue").GetComponent<Text>().text = m_nRequireWealth.ToString("###,###,##0");
+		ChangeTextColorTroughCompare(m_nOwnWealth + m_nUnownWealth, m_nRequireWealth, trnf.Find("TextValue").GetComponent<Text>());
+		trnf = m_trnfDisplay[1].Find("ImageBotRightBg");
+		trnf.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_077"], nSuccessRate.ToString());
 		// Adds the VIP bonus after the base rate, in a different color. Integer division by 100
 		// drops any fraction.
 		if (Config.instance.SelectedPlayCharacter.VIPLevel > 0)
 		{
-			int num4 = Config.instance.SelectedPlayCharacter.GetMyVIPLevel().AdditionalEnchantSuccessRate / 100;
-			transform.Find("TextValue").GetComponent<Text>().text += CoverColorToString(6, string.Format(Config.instance.Dic["A05_TXT_078"], num4));
+			int nAdditionalRate = Config.instance.SelectedPlayCharacter.GetMyVIPLevel().AdditionalEnchantSuccessRate / 100;
+			trnf.Find("TextValue").GetComponent<Text>().text += CoverColorToString(6, string.Format(Config.instance.Dic["A05_TXT_078"], nAdditionalRate));
 		}
 	}
 
@@ -1837,12 +1837,12 @@ public class PopupEnchantControl : MonoBehaviour
 	/// </summary>
 	public void ShortCutCompose(string sAccountHeroGearId)
 	{
-		int num = CheckContain(sAccountHeroGearId, bSelection: true);
+		int nIndex = CheckContain(sAccountHeroGearId, bSelection: true);
 		Debug.Log("m_selectedGear.gearName : " + m_selectedGear.ItemName);
-		if (num == 1)
+		if (nIndex == 1)
 		{
 			m_bIsDirect = true;
-			m_nInventoryIndex = num;
+			m_nInventoryIndex = nIndex;
 			if (m_nDisplayIndex == 0)
 			{
 				OnChangeInventoryToggleValue(m_nInventoryIndex);
@@ -1859,21 +1859,21 @@ public class PopupEnchantControl : MonoBehaviour
 	/// </summary>
 	public void ShortCutTranscend(string sAccountHeroGearId)
 	{
-		int num = CheckContain(sAccountHeroGearId, bSelection: true);
+		int nIndex = CheckContain(sAccountHeroGearId, bSelection: true);
 		m_bIsDirect = true;
 		if (m_nDisplayIndex == 1)
 		{
-			if (m_nInventoryIndex == num)
+			if (m_nInventoryIndex == nIndex)
 			{
 				OnChangeLeftToggleValue(m_nInventoryIndex);
 				return;
 			}
-			m_nInventoryIndex = num;
-			m_trnfRightDisplay.Find("Toggles1/Toggle" + num).GetComponent<Toggle>().isOn = true;
+			m_nInventoryIndex = nIndex;
+			m_trnfRightDisplay.Find("Toggles1/Toggle" + nIndex).GetComponent<Toggle>().isOn = true;
 		}
 		else
 		{
-			m_nInventoryIndex = num;
+			m_nInventoryIndex = nIndex;
 			base.transform.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
 		}
 	}
@@ -2076,56 +2076,56 @@ public class PopupEnchantControl : MonoBehaviour
 
 	private void ReSetUpdateGearAttr()
 	{
-		float num = 0f;
-		m_selectedGear.Strength = (int)num;
-		m_selectedGear.Agility = (int)num;
-		m_selectedGear.Intelligence = (int)num;
-		m_selectedGear.Stamina = (int)num;
-		m_selectedGear.MaxHp = (int)num;
-		m_selectedGear.MaxMp = (int)num;
-		m_selectedGear.PhysicalOffense = (int)num;
-		m_selectedGear.MagicalOffense = (int)num;
-		m_selectedGear.PhysicalDefense = (int)num;
-		m_selectedGear.MagicalDefense = (int)num;
-		m_selectedGear.Accuracy = (int)num;
-		m_selectedGear.Dodge = (int)num;
-		m_selectedGear.Critical = (int)num;
-		m_selectedGear.Block = (int)num;
-		m_selectedGear.AttackSpeed = num;
-		m_selectedGear.MoveSpeed = num;
-		m_selectedGear.OptStrength = (int)num;
-		m_selectedGear.OptAgility = (int)num;
-		m_selectedGear.OptIntelligence = (int)num;
-		m_selectedGear.OptStamina = (int)num;
-		m_selectedGear.OptMaxHp = (int)num;
-		m_selectedGear.OptMaxMp = (int)num;
-		m_selectedGear.OptPhysicalOffense = (int)num;
-		m_selectedGear.OptMagicalOffense = (int)num;
-		m_selectedGear.OptPhysicalDefense = (int)num;
-		m_selectedGear.OptMagicalDefense = (int)num;
-		m_selectedGear.OptAccuracy = (int)num;
-		m_selectedGear.OptDodge = (int)num;
-		m_selectedGear.OptCritical = (int)num;
-		m_selectedGear.OptBlock = (int)num;
-		m_selectedGear.OptAttackSpeed = num;
-		m_selectedGear.OptMoveSpeed = num;
-		m_selectedGear.OptPhysicalOffenseAmp = (int)num;
-		m_selectedGear.OptMagicalOffenseAmp = (int)num;
-		m_selectedGear.OptHpAmp = (int)num;
-		m_selectedGear.OptMpAmp = (int)num;
-		m_selectedGear.OptHpPerSecond = (int)num;
-		m_selectedGear.OptMpPerSecond = (int)num;
-		m_selectedGear.OptHpPerHit = (int)num;
-		m_selectedGear.OptMpPerHit = (int)num;
-		m_selectedGear.OptAddDamage = (int)num;
-		m_selectedGear.OptDamageReduction = (int)num;
-		m_selectedGear.OptDamageReflex = (int)num;
-		m_selectedGear.OptAllStat = (int)num;
-		m_selectedGear.BlessStrength = (int)num;
-		m_selectedGear.BlessAgility = (int)num;
-		m_selectedGear.BlessIntelligence = (int)num;
-		m_selectedGear.BlessStamina = (int)num;
-		m_selectedGear.BlessCritical = (int)num;
+		float nResetValue = 0f;
+		m_selectedGear.Strength = (int)nResetValue;
+		m_selectedGear.Agility = (int)nResetValue;
+		m_selectedGear.Intelligence = (int)nResetValue;
+		m_selectedGear.Stamina = (int)nResetValue;
+		m_selectedGear.MaxHp = (int)nResetValue;
+		m_selectedGear.MaxMp = (int)nResetValue;
+		m_selectedGear.PhysicalOffense = (int)nResetValue;
+		m_selectedGear.MagicalOffense = (int)nResetValue;
+		m_selectedGear.PhysicalDefense = (int)nResetValue;
+		m_selectedGear.MagicalDefense = (int)nResetValue;
+		m_selectedGear.Accuracy = (int)nResetValue;
+		m_selectedGear.Dodge = (int)nResetValue;
+		m_selectedGear.Critical = (int)nResetValue;
+		m_selectedGear.Block = (int)nResetValue;
+		m_selectedGear.AttackSpeed = nResetValue;
+		m_selectedGear.MoveSpeed = nResetValue;
+		m_selectedGear.OptStrength = (int)nResetValue;
+		m_selectedGear.OptAgility = (int)nResetValue;
+		m_selectedGear.OptIntelligence = (int)nResetValue;
+		m_selectedGear.OptStamina = (int)nResetValue;
+		m_selectedGear.OptMaxHp = (int)nResetValue;
+		m_selectedGear.OptMaxMp = (int)nResetValue;
+		m_selectedGear.OptPhysicalOffense = (int)nResetValue;
+		m_selectedGear.OptMagicalOffense = (int)nResetValue;
+		m_selectedGear.OptPhysicalDefense = (int)nResetValue;
+		m_selectedGear.OptMagicalDefense = (int)nResetValue;
+		m_selectedGear.OptAccuracy = (int)nResetValue;
+		m_selectedGear.OptDodge = (int)nResetValue;
+		m_selectedGear.OptCritical = (int)nResetValue;
+		m_selectedGear.OptBlock = (int)nResetValue;
+		m_selectedGear.OptAttackSpeed = nResetValue;
+		m_selectedGear.OptMoveSpeed = nResetValue;
+		m_selectedGear.OptPhysicalOffenseAmp = (int)nResetValue;
+		m_selectedGear.OptMagicalOffenseAmp = (int)nResetValue;
+		m_selectedGear.OptHpAmp = (int)nResetValue;
+		m_selectedGear.OptMpAmp = (int)nResetValue;
+		m_selectedGear.OptHpPerSecond = (int)nResetValue;
+		m_selectedGear.OptMpPerSecond = (int)nResetValue;
+		m_selectedGear.OptHpPerHit = (int)nResetValue;
+		m_selectedGear.OptMpPerHit = (int)nResetValue;
+		m_selectedGear.OptAddDamage = (int)nResetValue;
+		m_selectedGear.OptDamageReduction = (int)nResetValue;
+		m_selectedGear.OptDamageReflex = (int)nResetValue;
+		m_selectedGear.OptAllStat = (int)nResetValue;
+		m_selectedGear.BlessStrength = (int)nResetValue;
+		m_selectedGear.BlessAgility = (int)nResetValue;
+		m_selectedGear.BlessIntelligence = (int)nResetValue;
+		m_selectedGear.BlessStamina = (int)nResetValue;
+		m_selectedGear.BlessCritical = (int)nResetValue;
 	}
 
 	/// <summary>
@@ -2151,12 +2151,12 @@ public class PopupEnchantControl : MonoBehaviour
 		{
 			if (Config.instance.SelectedPlayCharacter.InventoryList[j].SlotItemType == 1)
 			{
-				HeroGear heroGear2 = (HeroGear)Config.instance.SelectedPlayCharacter.InventoryList[j].SlotItem;
-				if (heroGear2.AccountHeroGearId == sAccountHeroGearId)
+				HeroGear heroGear = (HeroGear)Config.instance.SelectedPlayCharacter.InventoryList[j].SlotItem;
+				if (heroGear.AccountHeroGearId == sAccountHeroGearId)
 				{
 					if (bSelection)
 					{
-						m_selectedGear = heroGear2;
+						m_selectedGear = heroGear;
 					}
 					return 1;
 				}
@@ -2523,44 +2523,44 @@ public class PopupEnchantControl : MonoBehaviour
 	private void OpenAlert(int nAlertCode)
 	{
 		CreateAlertPopupEvent();
-		Transform transform = m_trnfRefinery.Find("PopupAlert/PopupBackground");
+		Transform trnf = m_trnfRefinery.Find("PopupAlert/PopupBackground");
 		switch (nAlertCode)
 		{
 		case 1:
-			transform.Find("ImageBoard/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_058"];
+			trnf.Find("ImageBoard/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_058"];
 			break;
 		case 2:
-			transform.Find("ImageBoard/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_059"];
+			trnf.Find("ImageBoard/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_059"];
 			break;
 		case 3:
-			transform.Find("ImageBoard/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_060"];
+			trnf.Find("ImageBoard/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_060"];
 			break;
 		}
-		transform.Find("ButtonApply").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("ButtonApply").GetComponent<Button>().onClick.AddListener(delegate
+		trnf.Find("ButtonApply").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnf.Find("ButtonApply").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			OnApplyAlert();
 		});
-		transform.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate
+		trnf.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnf.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			OnCloseAlert();
 		});
-		transform.Find("ButtonCancel").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("ButtonCancel").GetComponent<Button>().onClick.AddListener(delegate
+		trnf.Find("ButtonCancel").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnf.Find("ButtonCancel").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			OnCancelAlert();
 		});
-		InsertSoundEvent(transform.Find("ButtonApply"), 1);
-		InsertSoundEvent(transform.Find("ButtonClose"), 1);
-		InsertSoundEvent(transform.Find("ButtonCancel"), 1);
-		transform.parent.gameObject.SetActive(true);
+		InsertSoundEvent(trnf.Find("ButtonApply"), 1);
+		InsertSoundEvent(trnf.Find("ButtonClose"), 1);
+		InsertSoundEvent(trnf.Find("ButtonCancel"), 1);
+		trnf.parent.gameObject.SetActive(true);
 	}
 
 	private void OnApplyAlert()
 	{
-		Transform transform = m_trnfRefinery.Find("PopupAlert/PopupBackground");
-		transform.parent.gameObject.SetActive(false);
+		Transform trnf = m_trnfRefinery.Find("PopupAlert/PopupBackground");
+		trnf.parent.gameObject.SetActive(false);
 		// Assumes the queue still holds the alert being shown.
 		m_nAlertCodeList.RemoveAt(0);
 		ManageEventSending();
@@ -2568,14 +2568,14 @@ public class PopupEnchantControl : MonoBehaviour
 
 	private void OnCancelAlert()
 	{
-		Transform transform = m_trnfRefinery.Find("PopupAlert/PopupBackground");
-		transform.parent.gameObject.SetActive(false);
+		Transform trnf = m_trnfRefinery.Find("PopupAlert/PopupBackground");
+		trnf.parent.gameObject.SetActive(false);
 	}
 
 	private void OnCloseAlert()
 	{
-		Transform transform = m_trnfRefinery.Find("PopupAlert/PopupBackground");
-		transform.parent.gameObject.SetActive(false);
+		Transform trnf = m_trnfRefinery.Find("PopupAlert/PopupBackground");
+		trnf.parent.gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -2615,455 +2615,455 @@ public class PopupEnchantControl : MonoBehaviour
 	private void OpenGearPopup(HeroGear heroGear, bool bPreview)
 	{
 		CreateInfoPopupEvent();
-		Transform transform = m_trnfRefinery.Find("PopupInfo/ImageEquipmentOptions/Scroll View/Viewport/Content");
+		Transform trnfOpt = m_trnfRefinery.Find("PopupInfo/ImageEquipmentOptions/Scroll View/Viewport/Content");
 		Transform trnfRightDisplay = m_trnfRefinery.Find("PopupInfo/ImageEquipmentInfo");
-		int num = 1;
-		Dictionary<Attribute, float> dictionary = new Dictionary<Attribute, float>();
+		int nCurrentRow = 1;
+		Dictionary<Attribute, float> attrPairs = new Dictionary<Attribute, float>();
 		trnfRightDisplay.Find("ItemName").GetComponent<Text>().text = heroGear.ItemName;
 		trnfRightDisplay.Find("ItemName").GetComponent<Text>().text = heroGear.ItemName;
-		Transform transform2 = trnfRightDisplay.Find("Sections/ItemSection");
-		transform2.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + heroGear.Grade.ToString("D2"));
-		transform2.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + heroGear.GearId);
-		SetTierTextColor(transform2.Find("Item/TextCount"), heroGear.Tier);
+		Transform trnfSection = trnfRightDisplay.Find("Sections/ItemSection");
+		trnfSection.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + heroGear.Grade.ToString("D2"));
+		trnfSection.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + heroGear.GearId);
+		SetTierTextColor(trnfSection.Find("Item/TextCount"), heroGear.Tier);
 		if (GetIsBlessed(heroGear))
 		{
-			transform2.Find("Item/ImageOption").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + heroGear.Grade.ToString("D2"));
-			transform2.Find("Item/ImageOption").gameObject.SetActive(true);
+			trnfSection.Find("Item/ImageOption").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + heroGear.Grade.ToString("D2"));
+			trnfSection.Find("Item/ImageOption").gameObject.SetActive(true);
 		}
 		else
 		{
-			transform2.Find("Item/ImageOption").gameObject.SetActive(false);
+			trnfSection.Find("Item/ImageOption").gameObject.SetActive(false);
 		}
-		transform2.Find("Item/ImageEquipment").gameObject.SetActive(true);
-		transform2.Find("Item/ImageBelong").gameObject.SetActive(heroGear.Owned);
-		transform2.Find("TextBattlePower/Text").GetComponent<Text>().text = heroGear.BattlePoint.ToString();
-		transform2.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_051"], heroGear.ItemColor, heroGear.Tier, heroGear.GradeName);
+		trnfSection.Find("Item/ImageEquipment").gameObject.SetActive(true);
+		trnfSection.Find("Item/ImageBelong").gameObject.SetActive(heroGear.Owned);
+		trnfSection.Find("TextBattlePower/Text").GetComponent<Text>().text = heroGear.BattlePoint.ToString();
+		trnfSection.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_051"], heroGear.ItemColor, heroGear.Tier, heroGear.GradeName);
 		if (heroGear.GearType / 100 == 1)
 		{
-			transform2.Find("TextHand").GetComponent<Text>().text = (heroGear.TwoHand ? Config.instance.Dic["A03_TXT_206"] : Config.instance.Dic["A03_TXT_205"]);
-			transform2.Find("TextWeapon").GetComponent<Text>().text = heroGear.GearTypeName;
-			transform2.Find("TextHand").gameObject.SetActive(true);
-			transform2.Find("TextWeapon").gameObject.SetActive(true);
-			transform2.Find("Image").gameObject.SetActive(true);
+			trnfSection.Find("TextHand").GetComponent<Text>().text = (heroGear.TwoHand ? Config.instance.Dic["A03_TXT_206"] : Config.instance.Dic["A03_TXT_205"]);
+			trnfSection.Find("TextWeapon").GetComponent<Text>().text = heroGear.GearTypeName;
+			trnfSection.Find("TextHand").gameObject.SetActive(true);
+			trnfSection.Find("TextWeapon").gameObject.SetActive(true);
+			trnfSection.Find("Image").gameObject.SetActive(true);
 		}
 		else
 		{
-			transform2.Find("TextHand").gameObject.SetActive(false);
-			transform2.Find("TextWeapon").gameObject.SetActive(false);
-			transform2.Find("Image").gameObject.SetActive(false);
+			trnfSection.Find("TextHand").gameObject.SetActive(false);
+			trnfSection.Find("TextWeapon").gameObject.SetActive(false);
+			trnfSection.Find("Image").gameObject.SetActive(false);
 		}
-		transform2 = trnfRightDisplay.Find("Sections/QualificationSection");
+		trnfSection = trnfRightDisplay.Find("Sections/QualificationSection");
 		if (heroGear.CharacterId == 0)
 		{
-			transform2.Find("TextJob").GetComponent<Text>().color = GetColor32(1);
-			transform2.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(1);
+			trnfSection.Find("TextJob").GetComponent<Text>().color = GetColor32(1);
+			trnfSection.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(1);
 		}
 		else if (heroGear.CharacterId == Config.instance.SelectedPlayCharacter.CharacterId)
 		{
-			transform2.Find("TextJob").GetComponent<Text>().color = GetColor32(1);
-			transform2.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(1);
+			trnfSection.Find("TextJob").GetComponent<Text>().color = GetColor32(1);
+			trnfSection.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(1);
 		}
 		else
 		{
-			transform2.Find("TextJob").GetComponent<Text>().color = GetColor32(8);
-			transform2.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(8);
+			trnfSection.Find("TextJob").GetComponent<Text>().color = GetColor32(8);
+			trnfSection.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(8);
 		}
-		transform2.Find("TextJob/Text").GetComponent<Text>().text = heroGear.CharacterName;
+		trnfSection.Find("TextJob/Text").GetComponent<Text>().text = heroGear.CharacterName;
 		if (heroGear.RequiredHeroLevel > Config.instance.SelectedPlayCharacter.TotalLevel)
 		{
-			transform2.Find("TextLvl").GetComponent<Text>().color = GetColor32(8);
-			transform2.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(8);
+			trnfSection.Find("TextLvl").GetComponent<Text>().color = GetColor32(8);
+			trnfSection.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(8);
 		}
 		else
 		{
-			transform2.Find("TextLvl").GetComponent<Text>().color = GetColor32(1);
-			transform2.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(1);
+			trnfSection.Find("TextLvl").GetComponent<Text>().color = GetColor32(1);
+			trnfSection.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(1);
 		}
-		transform2.Find("TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_187"], heroGear.RequiredHeroLevel.ToString());
-		num = 0;
-		transform2.Find("TextStat1").gameObject.SetActive(false);
-		transform2.Find("TextStat2").gameObject.SetActive(false);
+		trnfSection.Find("TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_187"], heroGear.RequiredHeroLevel.ToString());
+		nCurrentRow = 0;
+		trnfSection.Find("TextStat1").gameObject.SetActive(false);
+		trnfSection.Find("TextStat2").gameObject.SetActive(false);
 		if (heroGear.RequiredStrength > 0)
 		{
-			string arg2 = "FFFFFF";
+			string sInputColor = "FFFFFF";
 			if (heroGear.RequiredStrength > Config.instance.SelectedPlayCharacter.CharacterStrength)
 			{
-				arg2 = "FF0000";
+				sInputColor = "FF0000";
 			}
-			if (num == 0)
+			if (nCurrentRow == 0)
 			{
-				transform2.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg2, Config.instance.GetAttrName(1));
-				transform2.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg2, heroGear.RequiredStrength);
-				transform2.Find("TextStat1").gameObject.SetActive(true);
+				trnfSection.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], sInputColor, Config.instance.GetAttrName(1));
+				trnfSection.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sInputColor, heroGear.RequiredStrength);
+				trnfSection.Find("TextStat1").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform2.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg2, Config.instance.GetAttrName(1));
-				transform2.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg2, heroGear.RequiredStrength);
-				transform2.Find("TextStat2").gameObject.SetActive(true);
+				trnfSection.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], sInputColor, Config.instance.GetAttrName(1));
+				trnfSection.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sInputColor, heroGear.RequiredStrength);
+				trnfSection.Find("TextStat2").gameObject.SetActive(true);
 			}
-			num++;
+			nCurrentRow++;
 		}
 		if (heroGear.RequiredAgility > 0)
 		{
-			string arg = "FFFFFF";
+			string sInputColor = "FFFFFF";
 			if (heroGear.RequiredAgility > Config.instance.SelectedPlayCharacter.CharacterAgility)
 			{
-				arg = "FF0000";
+				sInputColor = "FF0000";
 			}
-			if (num == 0)
+			if (nCurrentRow == 0)
 			{
-				transform2.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(2));
-				transform2.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredAgility);
-				transform2.Find("TextStat1").gameObject.SetActive(true);
+				trnfSection.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], sInputColor, Config.instance.GetAttrName(2));
+				trnfSection.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sInputColor, heroGear.RequiredAgility);
+				trnfSection.Find("TextStat1").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform2.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(2));
-				transform2.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredAgility);
-				transform2.Find("TextStat2").gameObject.SetActive(true);
+				trnfSection.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], sInputColor, Config.instance.GetAttrName(2));
+				trnfSection.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sInputColor, heroGear.RequiredAgility);
+				trnfSection.Find("TextStat2").gameObject.SetActive(true);
 			}
-			num++;
+			nCurrentRow++;
 		}
 		if (heroGear.RequiredIntelligence > 0)
 		{
-			string arg = "FFFFFF";
+			string sInputColor = "FFFFFF";
 			if (heroGear.RequiredIntelligence > Config.instance.SelectedPlayCharacter.CharacterIntelligence)
 			{
-				arg = "FF0000";
+				sInputColor = "FF0000";
 			}
-			if (num == 0)
+			if (nCurrentRow == 0)
 			{
-				transform2.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(3));
-				transform2.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredIntelligence);
-				transform2.Find("TextStat1").gameObject.SetActive(true);
+				trnfSection.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], sInputColor, Config.instance.GetAttrName(3));
+				trnfSection.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sInputColor, heroGear.RequiredIntelligence);
+				trnfSection.Find("TextStat1").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform2.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(3));
-				transform2.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredIntelligence);
-				transform2.Find("TextStat2").gameObject.SetActive(true);
+				trnfSection.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], sInputColor, Config.instance.GetAttrName(3));
+				trnfSection.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sInputColor, heroGear.RequiredIntelligence);
+				trnfSection.Find("TextStat2").gameObject.SetActive(true);
 			}
-			num++;
+			nCurrentRow++;
 		}
 		if (heroGear.RequiredStamina > 0)
 		{
-			string arg = "FFFFFF";
+			string sInputColor = "FFFFFF";
 			if (heroGear.RequiredStamina > Config.instance.SelectedPlayCharacter.CharacterStamina)
 			{
-				arg = "FF0000";
+				sInputColor = "FF0000";
 			}
-			if (num == 0)
+			if (nCurrentRow == 0)
 			{
-				transform2.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(4));
-				transform2.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredStamina);
-				transform2.Find("TextStat1").gameObject.SetActive(true);
+				trnfSection.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], sInputColor, Config.instance.GetAttrName(4));
+				trnfSection.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sInputColor, heroGear.RequiredStamina);
+				trnfSection.Find("TextStat1").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform2.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(4));
-				transform2.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredStamina);
-				transform2.Find("TextStat2").gameObject.SetActive(true);
+				trnfSection.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], sInputColor, Config.instance.GetAttrName(4));
+				trnfSection.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sInputColor, heroGear.RequiredStamina);
+				trnfSection.Find("TextStat2").gameObject.SetActive(true);
 			}
 		}
-		transform2 = trnfRightDisplay.Find("Sections/OptionSection");
-		num = 1;
-		dictionary.Clear();
-		dictionary.Add(Attribute.Strength, heroGear.Strength);
-		dictionary.Add(Attribute.Agility, heroGear.Agility);
-		dictionary.Add(Attribute.Intelligence, heroGear.Intelligence);
-		dictionary.Add(Attribute.Stamina, heroGear.Stamina);
-		dictionary.Add(Attribute.MaxHp, heroGear.MaxHp);
-		dictionary.Add(Attribute.MaxMp, heroGear.MaxMp);
-		dictionary.Add(Attribute.PhysicalOffense, heroGear.PhysicalOffense);
-		dictionary.Add(Attribute.MagicalOffense, heroGear.MagicalOffense);
-		dictionary.Add(Attribute.PhysicalDefense, heroGear.PhysicalDefense);
-		dictionary.Add(Attribute.MagicalDefense, heroGear.MagicalDefense);
-		dictionary.Add(Attribute.Accuracy, heroGear.Accuracy);
-		dictionary.Add(Attribute.Dodge, heroGear.Dodge);
-		dictionary.Add(Attribute.Critical, heroGear.Critical);
-		dictionary.Add(Attribute.Block, heroGear.Block);
-		dictionary.Add(Attribute.AttackSpeed, heroGear.AttackSpeed);
-		dictionary.Add(Attribute.MoveSpeed, heroGear.MoveSpeed);
-		dictionary.Add(Attribute.PhysicalOffenseAmp, heroGear.PhysicalOffenseAmp);
-		dictionary.Add(Attribute.MagicalOffenseAmp, heroGear.MagicalOffenseAmp);
-		dictionary.Add(Attribute.PhysicalDefenseAmp, heroGear.PhysicalDefenseAmp);
-		dictionary.Add(Attribute.MagicalDefenseAmp, heroGear.MagicalDefenseAmp);
-		dictionary.Add(Attribute.HpAmp, heroGear.HpAmp);
+		trnfSection = trnfRightDisplay.Find("Sections/OptionSection");
+		nCurrentRow = 1;
+		attrPairs.Clear();
+		attrPairs.Add(Attribute.Strength, heroGear.Strength);
+		attrPairs.Add(Attribute.Agility, heroGear.Agility);
+		attrPairs.Add(Attribute.Intelligence, heroGear.Intelligence);
+		attrPairs.Add(Attribute.Stamina, heroGear.Stamina);
+		attrPairs.Add(Attribute.MaxHp, heroGear.MaxHp);
+		attrPairs.Add(Attribute.MaxMp, heroGear.MaxMp);
+		attrPairs.Add(Attribute.PhysicalOffense, heroGear.PhysicalOffense);
+		attrPairs.Add(Attribute.MagicalOffense, heroGear.MagicalOffense);
+		attrPairs.Add(Attribute.PhysicalDefense, heroGear.PhysicalDefense);
+		attrPairs.Add(Attribute.MagicalDefense, heroGear.MagicalDefense);
+		attrPairs.Add(Attribute.Accuracy, heroGear.Accuracy);
+		attrPairs.Add(Attribute.Dodge, heroGear.Dodge);
+		attrPairs.Add(Attribute.Critical, heroGear.Critical);
+		attrPairs.Add(Attribute.Block, heroGear.Block);
+		attrPairs.Add(Attribute.AttackSpeed, heroGear.AttackSpeed);
+		attrPairs.Add(Attribute.MoveSpeed, heroGear.MoveSpeed);
+		attrPairs.Add(Attribute.PhysicalOffenseAmp, heroGear.PhysicalOffenseAmp);
+		attrPairs.Add(Attribute.MagicalOffenseAmp, heroGear.MagicalOffenseAmp);
+		attrPairs.Add(Attribute.PhysicalDefenseAmp, heroGear.PhysicalDefenseAmp);
+		attrPairs.Add(Attribute.MagicalDefenseAmp, heroGear.MagicalDefenseAmp);
+		attrPairs.Add(Attribute.HpAmp, heroGear.HpAmp);
 		// Shows at most three base stats (TextOpt1 to TextOpt3), in dictionary order, skipping
 		// zero values.
 		for (int i = 1; i < 4; i++)
 		{
-			transform2.Find("TextOpt" + i).gameObject.SetActive(false);
+			trnfSection.Find("TextOpt" + i).gameObject.SetActive(false);
 		}
-		Dictionary<Attribute, float>.Enumerator enumerator = dictionary.GetEnumerator();
-		while (enumerator.MoveNext())
+		Dictionary<Attribute, float>.Enumerator itrOpt = attrPairs.GetEnumerator();
+		while (itrOpt.MoveNext())
 		{
-			KeyValuePair<Attribute, float> current = enumerator.Current;
-			if (current.Value > 0f)
+			KeyValuePair<Attribute, float> pair = itrOpt.Current;
+			if (pair.Value > 0f)
 			{
-				AssembleInfoOpt(transform2.Find("TextOpt" + num), (int)current.Key, current.Value);
-				transform2.Find("TextOpt" + num).gameObject.SetActive(true);
-				num++;
-				if (num >= 4)
+				AssembleInfoOpt(trnfSection.Find("TextOpt" + nCurrentRow), (int)pair.Key, pair.Value);
+				trnfSection.Find("TextOpt" + nCurrentRow).gameObject.SetActive(true);
+				nCurrentRow++;
+				if (nCurrentRow >= 4)
 				{
 					break;
 				}
 			}
 		}
-		transform2 = trnfRightDisplay.Find("Sections/DisassembleSection");
-		transform2.Find("TextDisassemble/Text").GetComponent<Text>().text = heroGear.MagicPowderCount.ToString("#,###,##0");
-		HeroGear heroGear2 = null;
+		trnfSection = trnfRightDisplay.Find("Sections/DisassembleSection");
+		trnfSection.Find("TextDisassemble/Text").GetComponent<Text>().text = heroGear.MagicPowderCount.ToString("#,###,##0");
+		HeroGear equippedGear = null;
 		// Compares against the gear in the same equipment slot, when there is one. Amp values are
 		// fractions and are multiplied by 10000 for display; for example, 0.015 becomes 150.
 		if (Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find((EquippedHeroGear gear) => gear.SlotId == heroGear.EquippedSlotId) != null)
 		{
-			heroGear2 = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find((EquippedHeroGear gear) => gear.SlotId == heroGear.EquippedSlotId).HeroGear;
+			equippedGear = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find((EquippedHeroGear gear) => gear.SlotId == heroGear.EquippedSlotId).HeroGear;
 		}
-		if (heroGear2 != null)
+		if (equippedGear != null)
 		{
-			dictionary.Clear();
-			dictionary.Add(Attribute.Strength, heroGear.TotalStrength - heroGear2.TotalStrength);
-			dictionary.Add(Attribute.Agility, heroGear.TotalAgility - heroGear2.TotalAgility);
-			dictionary.Add(Attribute.Intelligence, heroGear.TotalIntelligence - heroGear2.TotalIntelligence);
-			dictionary.Add(Attribute.Stamina, heroGear.TotalStamina - heroGear2.TotalStamina);
-			dictionary.Add(Attribute.MaxHp, heroGear.TotalMaxHp - heroGear2.TotalMaxHp);
-			dictionary.Add(Attribute.MaxMp, heroGear.TotalMaxMp - heroGear2.TotalMaxMp);
-			dictionary.Add(Attribute.PhysicalOffense, heroGear.TotalPhysicalOffense - heroGear2.TotalPhysicalOffense);
-			dictionary.Add(Attribute.MagicalOffense, heroGear.TotalMagicalOffense - heroGear2.TotalMagicalOffense);
-			dictionary.Add(Attribute.PhysicalDefense, heroGear.TotalPhysicalDefense - heroGear2.TotalPhysicalDefense);
-			dictionary.Add(Attribute.MagicalDefense, heroGear.TotalMagicalDefense - heroGear2.TotalMagicalDefense);
-			dictionary.Add(Attribute.Accuracy, heroGear.TotalAccuracy - heroGear2.TotalAccuracy);
-			dictionary.Add(Attribute.Dodge, heroGear.TotalDodge - heroGear2.TotalDodge);
-			dictionary.Add(Attribute.Critical, heroGear.TotalCritical - heroGear2.TotalCritical);
-			dictionary.Add(Attribute.Block, heroGear.TotalBlock - heroGear2.TotalBlock);
-			dictionary.Add(Attribute.AttackSpeed, heroGear.TotalAttackSpeed - heroGear2.TotalAttackSpeed);
-			dictionary.Add(Attribute.MoveSpeed, heroGear.TotalMoveSpeed - heroGear2.TotalMoveSpeed);
-			dictionary.Add(Attribute.PhysicalOffenseAmp, (heroGear.TotalPhysicalOffenseAmp - heroGear2.TotalPhysicalOffenseAmp) * 10000f);
-			dictionary.Add(Attribute.MagicalOffenseAmp, (heroGear.TotalMagicalOffenseAmp - heroGear2.TotalMagicalOffenseAmp) * 10000f);
-			dictionary.Add(Attribute.HpAmp, (heroGear.TotalHpAmp - heroGear2.TotalHpAmp) * 10000f);
-			dictionary.Add(Attribute.MpAmp, (heroGear.TotalMpAmp - heroGear2.TotalMpAmp) * 10000f);
-			dictionary.Add(Attribute.HpPerSecond, heroGear.TotalHpPerSecond - heroGear2.TotalHpPerSecond);
-			dictionary.Add(Attribute.MpPerSecond, heroGear.TotalMpPerSecond - heroGear2.TotalMpPerSecond);
-			dictionary.Add(Attribute.HpPerHit, heroGear.TotalHpPerHit - heroGear2.TotalHpPerHit);
-			dictionary.Add(Attribute.MpPerHit, heroGear.TotalMpPerHit - heroGear2.TotalMpPerHit);
-			dictionary.Add(Attribute.AddDamage, heroGear.TotalAddDamage - heroGear2.TotalAddDamage);
-			dictionary.Add(Attribute.DamageReduction, heroGear.TotalDamageReduction - heroGear2.TotalDamageReduction);
-			dictionary.Add(Attribute.DamageReflex, heroGear.TotalOptDamageReflex - heroGear2.TotalOptDamageReflex);
-			dictionary.Add(Attribute.AllStat, heroGear.TotalAllStat - heroGear2.TotalAllStat);
-			Dictionary<Attribute, float>.Enumerator enumerator2 = dictionary.GetEnumerator();
-			while (enumerator2.MoveNext())
+			attrPairs.Clear();
+			attrPairs.Add(Attribute.Strength, heroGear.TotalStrength - equippedGear.TotalStrength);
+			attrPairs.Add(Attribute.Agility, heroGear.TotalAgility - equippedGear.TotalAgility);
+			attrPairs.Add(Attribute.Intelligence, heroGear.TotalIntelligence - equippedGear.TotalIntelligence);
+			attrPairs.Add(Attribute.Stamina, heroGear.TotalStamina - equippedGear.TotalStamina);
+			attrPairs.Add(Attribute.MaxHp, heroGear.TotalMaxHp - equippedGear.TotalMaxHp);
+			attrPairs.Add(Attribute.MaxMp, heroGear.TotalMaxMp - equippedGear.TotalMaxMp);
+			attrPairs.Add(Attribute.PhysicalOffense, heroGear.TotalPhysicalOffense - equippedGear.TotalPhysicalOffense);
+			attrPairs.Add(Attribute.MagicalOffense, heroGear.TotalMagicalOffense - equippedGear.TotalMagicalOffense);
+			attrPairs.Add(Attribute.PhysicalDefense, heroGear.TotalPhysicalDefense - equippedGear.TotalPhysicalDefense);
+			attrPairs.Add(Attribute.MagicalDefense, heroGear.TotalMagicalDefense - equippedGear.TotalMagicalDefense);
+			attrPairs.Add(Attribute.Accuracy, heroGear.TotalAccuracy - equippedGear.TotalAccuracy);
+			attrPairs.Add(Attribute.Dodge, heroGear.TotalDodge - equippedGear.TotalDodge);
+			attrPairs.Add(Attribute.Critical, heroGear.TotalCritical - equippedGear.TotalCritical);
+			attrPairs.Add(Attribute.Block, heroGear.TotalBlock - equippedGear.TotalBlock);
+			attrPairs.Add(Attribute.AttackSpeed, heroGear.TotalAttackSpeed - equippedGear.TotalAttackSpeed);
+			attrPairs.Add(Attribute.MoveSpeed, heroGear.TotalMoveSpeed - equippedGear.TotalMoveSpeed);
+			attrPairs.Add(Attribute.PhysicalOffenseAmp, (heroGear.TotalPhysicalOffenseAmp - equippedGear.TotalPhysicalOffenseAmp) * 10000f);
+			attrPairs.Add(Attribute.MagicalOffenseAmp, (heroGear.TotalMagicalOffenseAmp - equippedGear.TotalMagicalOffenseAmp) * 10000f);
+			attrPairs.Add(Attribute.HpAmp, (heroGear.TotalHpAmp - equippedGear.TotalHpAmp) * 10000f);
+			attrPairs.Add(Attribute.MpAmp, (heroGear.TotalMpAmp - equippedGear.TotalMpAmp) * 10000f);
+			attrPairs.Add(Attribute.HpPerSecond, heroGear.TotalHpPerSecond - equippedGear.TotalHpPerSecond);
+			attrPairs.Add(Attribute.MpPerSecond, heroGear.TotalMpPerSecond - equippedGear.TotalMpPerSecond);
+			attrPairs.Add(Attribute.HpPerHit, heroGear.TotalHpPerHit - equippedGear.TotalHpPerHit);
+			attrPairs.Add(Attribute.MpPerHit, heroGear.TotalMpPerHit - equippedGear.TotalMpPerHit);
+			attrPairs.Add(Attribute.AddDamage, heroGear.TotalAddDamage - equippedGear.TotalAddDamage);
+			attrPairs.Add(Attribute.DamageReduction, heroGear.TotalDamageReduction - equippedGear.TotalDamageReduction);
+			attrPairs.Add(Attribute.DamageReflex, heroGear.TotalOptDamageReflex - equippedGear.TotalOptDamageReflex);
+			attrPairs.Add(Attribute.AllStat, heroGear.TotalAllStat - equippedGear.TotalAllStat);
+			Dictionary<Attribute, float>.Enumerator itrChange = attrPairs.GetEnumerator();
+			while (itrChange.MoveNext())
 			{
-				KeyValuePair<Attribute, float> current2 = enumerator2.Current;
-				if (current2.Value > 0f)
+				KeyValuePair<Attribute, float> pair = itrChange.Current;
+				if (pair.Value > 0f)
 				{
-					CreateInfoOpt(transform.Find("TextOptionChange"), (int)current2.Key, current2.Value, 6);
+					CreateInfoOpt(trnfOpt.Find("TextOptionChange"), (int)pair.Key, pair.Value, 6);
 				}
-				else if (current2.Value < 0f)
+				else if (pair.Value < 0f)
 				{
-					CreateInfoOpt(transform.Find("TextOptionChange"), (int)current2.Key, current2.Value, 8);
+					CreateInfoOpt(trnfOpt.Find("TextOptionChange"), (int)pair.Key, pair.Value, 8);
 				}
 			}
-			transform.Find("TextOptionChange").gameObject.SetActive(true);
-			transform.Find("ImageSplit1").gameObject.SetActive(true);
+			trnfOpt.Find("TextOptionChange").gameObject.SetActive(true);
+			trnfOpt.Find("ImageSplit1").gameObject.SetActive(true);
 		}
 		else
 		{
-			transform.Find("TextOptionChange").gameObject.SetActive(false);
-			transform.Find("ImageSplit1").gameObject.SetActive(false);
+			trnfOpt.Find("TextOptionChange").gameObject.SetActive(false);
+			trnfOpt.Find("ImageSplit1").gameObject.SetActive(false);
 		}
 		// Rare options only exist above grade 1.
 		if (heroGear.Grade > 1)
 		{
-			num = 0;
-			dictionary.Clear();
-			dictionary.Add(Attribute.Strength, heroGear.OptStrength);
-			dictionary.Add(Attribute.Agility, heroGear.OptAgility);
-			dictionary.Add(Attribute.Intelligence, heroGear.OptIntelligence);
-			dictionary.Add(Attribute.Stamina, heroGear.OptStamina);
-			dictionary.Add(Attribute.MaxHp, heroGear.OptMaxHp);
-			dictionary.Add(Attribute.MaxMp, heroGear.OptMaxMp);
-			dictionary.Add(Attribute.PhysicalOffense, heroGear.OptPhysicalOffense);
-			dictionary.Add(Attribute.MagicalOffense, heroGear.OptMagicalOffense);
-			dictionary.Add(Attribute.PhysicalDefense, heroGear.OptPhysicalDefense);
-			dictionary.Add(Attribute.MagicalDefense, heroGear.OptMagicalDefense);
-			dictionary.Add(Attribute.Accuracy, heroGear.OptAccuracy);
-			dictionary.Add(Attribute.Dodge, heroGear.OptDodge);
-			dictionary.Add(Attribute.Critical, heroGear.OptCritical);
-			dictionary.Add(Attribute.Block, heroGear.OptBlock);
-			dictionary.Add(Attribute.AttackSpeed, heroGear.OptAttackSpeed);
-			dictionary.Add(Attribute.MoveSpeed, heroGear.OptMoveSpeed);
-			dictionary.Add(Attribute.PhysicalOffenseAmp, heroGear.OptPhysicalOffenseAmp);
-			dictionary.Add(Attribute.MagicalOffenseAmp, heroGear.OptMagicalOffenseAmp);
-			dictionary.Add(Attribute.HpAmp, heroGear.OptHpAmp);
-			dictionary.Add(Attribute.MpAmp, heroGear.OptMpAmp);
-			dictionary.Add(Attribute.HpPerSecond, heroGear.OptHpPerSecond);
-			dictionary.Add(Attribute.MpPerSecond, heroGear.OptMpPerSecond);
-			dictionary.Add(Attribute.HpPerHit, heroGear.OptHpPerHit);
-			dictionary.Add(Attribute.MpPerHit, heroGear.OptMpPerHit);
-			dictionary.Add(Attribute.AddDamage, heroGear.OptAddDamage);
-			dictionary.Add(Attribute.DamageReduction, heroGear.OptDamageReduction);
-			dictionary.Add(Attribute.DamageReflex, heroGear.OptDamageReflex);
-			dictionary.Add(Attribute.AllStat, heroGear.OptAllStat);
-			Dictionary<Attribute, float>.Enumerator enumerator3 = dictionary.GetEnumerator();
-			while (enumerator3.MoveNext())
+			nCurrentRow = 0;
+			attrPairs.Clear();
+			attrPairs.Add(Attribute.Strength, heroGear.OptStrength);
+			attrPairs.Add(Attribute.Agility, heroGear.OptAgility);
+			attrPairs.Add(Attribute.Intelligence, heroGear.OptIntelligence);
+			attrPairs.Add(Attribute.Stamina, heroGear.OptStamina);
+			attrPairs.Add(Attribute.MaxHp, heroGear.OptMaxHp);
+			attrPairs.Add(Attribute.MaxMp, heroGear.OptMaxMp);
+			attrPairs.Add(Attribute.PhysicalOffense, heroGear.OptPhysicalOffense);
+			attrPairs.Add(Attribute.MagicalOffense, heroGear.OptMagicalOffense);
+			attrPairs.Add(Attribute.PhysicalDefense, heroGear.OptPhysicalDefense);
+			attrPairs.Add(Attribute.MagicalDefense, heroGear.OptMagicalDefense);
+			attrPairs.Add(Attribute.Accuracy, heroGear.OptAccuracy);
+			attrPairs.Add(Attribute.Dodge, heroGear.OptDodge);
+			attrPairs.Add(Attribute.Critical, heroGear.OptCritical);
+			attrPairs.Add(Attribute.Block, heroGear.OptBlock);
+			attrPairs.Add(Attribute.AttackSpeed, heroGear.OptAttackSpeed);
+			attrPairs.Add(Attribute.MoveSpeed, heroGear.OptMoveSpeed);
+			attrPairs.Add(Attribute.PhysicalOffenseAmp, heroGear.OptPhysicalOffenseAmp);
+			attrPairs.Add(Attribute.MagicalOffenseAmp, heroGear.OptMagicalOffenseAmp);
+			attrPairs.Add(Attribute.HpAmp, heroGear.OptHpAmp);
+			attrPairs.Add(Attribute.MpAmp, heroGear.OptMpAmp);
+			attrPairs.Add(Attribute.HpPerSecond, heroGear.OptHpPerSecond);
+			attrPairs.Add(Attribute.MpPerSecond, heroGear.OptMpPerSecond);
+			attrPairs.Add(Attribute.HpPerHit, heroGear.OptHpPerHit);
+			attrPairs.Add(Attribute.MpPerHit, heroGear.OptMpPerHit);
+			attrPairs.Add(Attribute.AddDamage, heroGear.OptAddDamage);
+			attrPairs.Add(Attribute.DamageReduction, heroGear.OptDamageReduction);
+			attrPairs.Add(Attribute.DamageReflex, heroGear.OptDamageReflex);
+			attrPairs.Add(Attribute.AllStat, heroGear.OptAllStat);
+			Dictionary<Attribute, float>.Enumerator itrRare = attrPairs.GetEnumerator();
+			while (itrRare.MoveNext())
 			{
-				KeyValuePair<Attribute, float> current3 = enumerator3.Current;
-				if (current3.Value > 0f)
+				KeyValuePair<Attribute, float> pair = itrRare.Current;
+				if (pair.Value > 0f)
 				{
-					CreateInfoOpt(transform.Find("TextOptionRare"), (int)current3.Key, current3.Value);
-					num++;
+					CreateInfoOpt(trnfOpt.Find("TextOptionRare"), (int)pair.Key, pair.Value);
+					nCurrentRow++;
 				}
 			}
-			if (num > 0)
+			if (nCurrentRow > 0)
 			{
-				transform.Find("TextOptionRare/TextNo").gameObject.SetActive(false);
+				trnfOpt.Find("TextOptionRare/TextNo").gameObject.SetActive(false);
 			}
 			else
 			{
-				transform.Find("TextOptionRare/TextNo").gameObject.SetActive(true);
+				trnfOpt.Find("TextOptionRare/TextNo").gameObject.SetActive(true);
 			}
 		}
 		else
 		{
-			transform.Find("TextOptionRare/TextNo").gameObject.SetActive(true);
+			trnfOpt.Find("TextOptionRare/TextNo").gameObject.SetActive(true);
 		}
-		Transform transform3 = transform.Find("TextOptionAttr");
+		Transform trnfAttrEnchant = trnfOpt.Find("TextOptionAttr");
 		if (heroGear.attrEnchantEnabled)
 		{
-			int num2 = Config.instance.GradeList.Find((Grade a) => a.GradeId == heroGear.Grade).MaxGearAttrEnchantLevel;
-			transform3.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_138"], heroGear.AttrEnchantLevel, num2);
-			transform3.Find("TextNo/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_179"];
-			transform3.gameObject.SetActive(true);
-			transform.Find("ImageSplit2").gameObject.SetActive(true);
+			int nAttrEnchantMaxLevel = Config.instance.GradeList.Find((Grade a) => a.GradeId == heroGear.Grade).MaxGearAttrEnchantLevel;
+			trnfAttrEnchant.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_138"], heroGear.AttrEnchantLevel, nAttrEnchantMaxLevel);
+			trnfAttrEnchant.Find("TextNo/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_179"];
+			trnfAttrEnchant.gameObject.SetActive(true);
+			trnfOpt.Find("ImageSplit2").gameObject.SetActive(true);
 			if (heroGear.AttrEnchantLevel == 0)
 			{
-				transform3.Find("TextNo").gameObject.SetActive(true);
+				trnfAttrEnchant.Find("TextNo").gameObject.SetActive(true);
 				for (int j = 0; j < 2; j++)
 				{
-					transform3.Find("TextAttr" + j).gameObject.SetActive(false);
+					trnfAttrEnchant.Find("TextAttr" + j).gameObject.SetActive(false);
 				}
 			}
 			else
 			{
-				transform3.Find("TextNo").gameObject.SetActive(false);
+				trnfAttrEnchant.Find("TextNo").gameObject.SetActive(false);
 				List<GearAttrEnchantLevelAttr> gearAttrEnchantLevelAttrList = heroGear.GetGearAttrEnchantLevelAttrList();
 				for (int k = 0; k < 2; k++)
 				{
 					if (k < gearAttrEnchantLevelAttrList.Count)
 					{
-						Transform transform4 = transform3.Find("TextAttr" + k);
-						transform4.gameObject.SetActive(true);
-						transform4.GetComponent<Text>().text = Config.instance.GetAttrName(gearAttrEnchantLevelAttrList[k].AttrId);
-						transform4.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "elem_" + Config.instance.GearTypeList.Find((GearType a) => a.GearTypeId == heroGear.GearType).AttrEnchantMaterialItemId % 100);
-						transform4.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(gearAttrEnchantLevelAttrList[k].AttrId, gearAttrEnchantLevelAttrList[k].Value));
+						Transform trnfAttr = trnfAttrEnchant.Find("TextAttr" + k);
+						trnfAttr.gameObject.SetActive(true);
+						trnfAttr.GetComponent<Text>().text = Config.instance.GetAttrName(gearAttrEnchantLevelAttrList[k].AttrId);
+						trnfAttr.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "elem_" + Config.instance.GearTypeList.Find((GearType a) => a.GearTypeId == heroGear.GearType).AttrEnchantMaterialItemId % 100);
+						trnfAttr.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(gearAttrEnchantLevelAttrList[k].AttrId, gearAttrEnchantLevelAttrList[k].Value));
 					}
 					else
 					{
-						transform3.Find("TextAttr" + k).gameObject.SetActive(false);
+						trnfAttrEnchant.Find("TextAttr" + k).gameObject.SetActive(false);
 					}
 				}
 			}
 		}
 		else
 		{
-			transform3.gameObject.SetActive(false);
-			transform.Find("ImageSplit2").gameObject.SetActive(false);
+			trnfAttrEnchant.gameObject.SetActive(false);
+			trnfOpt.Find("ImageSplit2").gameObject.SetActive(false);
 		}
-		Transform transform5 = transform.Find("TextOptionPiercing");
+		Transform trnfPiercing = trnfOpt.Find("TextOptionPiercing");
 		Grade grade = Config.instance.GradeList.Find((Grade a) => a.GradeId == heroGear.Grade);
 		if (heroGear.RuneEnchantEnabled && grade.RuneEnchantEnabled)
 		{
-			transform5.gameObject.SetActive(true);
-			transform.Find("ImageSplit3").gameObject.SetActive(true);
-			transform5.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_401"];
+			trnfPiercing.gameObject.SetActive(true);
+			trnfOpt.Find("ImageSplit3").gameObject.SetActive(true);
+			trnfPiercing.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_401"];
 			List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll((GearTypeRune a) => a.GearType == heroGear.GearType);
-			transform.Find("ImageSplit3").gameObject.SetActive(true);
-			transform5.gameObject.SetActive(true);
+			trnfOpt.Find("ImageSplit3").gameObject.SetActive(true);
+			trnfPiercing.gameObject.SetActive(true);
 			// Rows shown for an earlier gear with more runes are hidden first.
-			for (int i = 0; i < transform5.childCount; i++)
+			for (int i = 0; i < trnfPiercing.childCount; i++)
 			{
-				if (transform5.GetChild(i).name.StartsWith("TextP"))
+				if (trnfPiercing.GetChild(i).name.StartsWith("TextP"))
 				{
-					transform5.GetChild(i).gameObject.SetActive(false);
+					trnfPiercing.GetChild(i).gameObject.SetActive(false);
 				}
 			}
 			for (int i = 0; i < listRune.Count; i++)
 			{
-				Transform transform6 = transform5.Find("TextP" + i);
-				transform6.gameObject.SetActive(true);
+				Transform trnfSocket = trnfPiercing.Find("TextP" + i);
+				trnfSocket.gameObject.SetActive(true);
 				HeroGearRune heroGearRune = heroGear.HeroGearRuneList.Find((HeroGearRune a) => a.RuneId == listRune[i].RuneId);
 				if (heroGearRune != null)
 				{
-					transform6.GetComponent<Text>().text = Config.instance.GetAttrName(heroGearRune.AttrId);
+					trnfSocket.GetComponent<Text>().text = Config.instance.GetAttrName(heroGearRune.AttrId);
 					GearRune gearRune = Config.instance.GearRuneList.Find((GearRune a) => a.RuneId == heroGearRune.RuneId);
-					transform6.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "socket_" + gearRune.MaterialItemId % 100);
-					transform6.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(heroGearRune.AttrId, heroGearRune.Value);
+					trnfSocket.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "socket_" + gearRune.MaterialItemId % 100);
+					trnfSocket.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(heroGearRune.AttrId, heroGearRune.Value);
 					GearRuneEnchantSetting gearRuneEnchantSetting = Config.instance.GearRuneEnchantSettingList.Find((GearRuneEnchantSetting a) => a.GearId == heroGear.GearId && a.Grade == heroGear.Grade && a.RuneId == heroGearRune.RuneId);
 					if (gearRuneEnchantSetting != null)
 					{
-						transform6.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(heroGearRune.AttrId, gearRuneEnchantSetting.MaxValue));
+						trnfSocket.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(heroGearRune.AttrId, gearRuneEnchantSetting.MaxValue));
 						if (gearRuneEnchantSetting.MaxValue <= 0f)
 						{
-							transform6.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
+							trnfSocket.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
 						}
 					}
 					else
 					{
-						transform6.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
+						trnfSocket.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
 					}
 				}
 				else
 				{
-					GearRune gearRune2 = Config.instance.GearRuneList.Find((GearRune a) => a.RuneId == listRune[i].RuneId);
-					transform6.GetComponent<Text>().text = Config.instance.GetAttrName(gearRune2.AttrId);
-					transform6.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "socket_" + gearRune2.MaterialItemId % 100);
-					transform6.Find("Text").GetComponent<Text>().text = "0";
-					GearRuneEnchantSetting gearRuneEnchantSetting2 = Config.instance.GearRuneEnchantSettingList.Find((GearRuneEnchantSetting a) => a.GearId == heroGear.GearId && a.Grade == heroGear.Grade && a.RuneId == listRune[i].RuneId);
-					if (gearRuneEnchantSetting2 != null)
+					GearRune rune = Config.instance.GearRuneList.Find((GearRune a) => a.RuneId == listRune[i].RuneId);
+					trnfSocket.GetComponent<Text>().text = Config.instance.GetAttrName(rune.AttrId);
+					trnfSocket.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "socket_" + rune.MaterialItemId % 100);
+					trnfSocket.Find("Text").GetComponent<Text>().text = "0";
+					GearRuneEnchantSetting gearRuneEnchantSetting = Config.instance.GearRuneEnchantSettingList.Find((GearRuneEnchantSetting a) => a.GearId == heroGear.GearId && a.Grade == heroGear.Grade && a.RuneId == listRune[i].RuneId);
+					if (gearRuneEnchantSetting != null)
 					{
-						transform6.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(gearRune2.AttrId, gearRuneEnchantSetting2.MaxValue));
-						if (gearRuneEnchantSetting2.MaxValue <= 0f)
+						trnfSocket.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(rune.AttrId, gearRuneEnchantSetting.MaxValue));
+						if (gearRuneEnchantSetting.MaxValue <= 0f)
 						{
-							transform6.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
+							trnfSocket.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
 						}
 					}
 					else
 					{
-						transform6.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
+						trnfSocket.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
 					}
 				}
 			}
 		}
 		else
 		{
-			transform5.gameObject.SetActive(false);
-			transform.Find("ImageSplit3").gameObject.SetActive(false);
+			trnfPiercing.gameObject.SetActive(false);
+			trnfOpt.Find("ImageSplit3").gameObject.SetActive(false);
 		}
-		dictionary.Clear();
-		dictionary.Add(Attribute.Strength, heroGear.BlessStrength);
-		dictionary.Add(Attribute.Agility, heroGear.BlessAgility);
-		dictionary.Add(Attribute.Intelligence, heroGear.BlessIntelligence);
-		dictionary.Add(Attribute.Stamina, heroGear.BlessStamina);
-		dictionary.Add(Attribute.Critical, heroGear.BlessCritical);
+		attrPairs.Clear();
+		attrPairs.Add(Attribute.Strength, heroGear.BlessStrength);
+		attrPairs.Add(Attribute.Agility, heroGear.BlessAgility);
+		attrPairs.Add(Attribute.Intelligence, heroGear.BlessIntelligence);
+		attrPairs.Add(Attribute.Stamina, heroGear.BlessStamina);
+		attrPairs.Add(Attribute.Critical, heroGear.BlessCritical);
 		if (GetIsBlessed(heroGear))
 		{
-			Dictionary<Attribute, float>.Enumerator enumerator4 = dictionary.GetEnumerator();
-			while (enumerator4.MoveNext())
+			Dictionary<Attribute, float>.Enumerator itrBless = attrPairs.GetEnumerator();
+			while (itrBless.MoveNext())
 			{
-				KeyValuePair<Attribute, float> current4 = enumerator4.Current;
-				if (current4.Value > 0f)
+				KeyValuePair<Attribute, float> pair = itrBless.Current;
+				if (pair.Value > 0f)
 				{
-					AssembleInfoOpt(transform.Find("TextOptionBless/TextBless"), (int)current4.Key, current4.Value);
+					AssembleInfoOpt(trnfOpt.Find("TextOptionBless/TextBless"), (int)pair.Key, pair.Value);
 				}
 			}
-			transform.Find("TextOptionBless").gameObject.SetActive(true);
-			transform.Find("ImageSplit4").gameObject.SetActive(true);
+			trnfOpt.Find("TextOptionBless").gameObject.SetActive(true);
+			trnfOpt.Find("ImageSplit4").gameObject.SetActive(true);
 		}
 		else
 		{
-			transform.Find("TextOptionBless").gameObject.SetActive(false);
-			transform.Find("ImageSplit4").gameObject.SetActive(false);
+			trnfOpt.Find("TextOptionBless").gameObject.SetActive(false);
+			trnfOpt.Find("ImageSplit4").gameObject.SetActive(false);
 		}
 		if (!bPreview)
 		{
@@ -3096,58 +3096,58 @@ public class PopupEnchantControl : MonoBehaviour
 			// upgrade path accepts.
 			if (heroGear.Grade < 5)
 			{
-				transform.Find("TextOptionRare/Button").GetComponent<Button>().onClick.RemoveAllListeners();
-				transform.Find("TextOptionRare/Button").GetComponent<Button>().onClick.AddListener(delegate
+				trnfOpt.Find("TextOptionRare/Button").GetComponent<Button>().onClick.RemoveAllListeners();
+				trnfOpt.Find("TextOptionRare/Button").GetComponent<Button>().onClick.AddListener(delegate
 				{
 					m_selectedGear = heroGear;
 					ShortCutTranscend(isDirect: true);
 					ActivateTabEvent();
 					CloseGearPopup(m_trnfRefinery.Find("PopupInfo"));
 				});
-				InsertSoundEvent(transform.Find("TextOptionRare/Button"), 1);
-				transform.Find("TextOptionRare/Button").gameObject.SetActive(true);
+				InsertSoundEvent(trnfOpt.Find("TextOptionRare/Button"), 1);
+				trnfOpt.Find("TextOptionRare/Button").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform.Find("TextOptionRare/Button").gameObject.SetActive(false);
+				trnfOpt.Find("TextOptionRare/Button").gameObject.SetActive(false);
 			}
 			if (heroGear.AttrEnchantLevel < heroGear.MaxGearAttrEnchantLevel)
 			{
-				transform.Find("TextOptionAttr/Button").GetComponent<Button>().onClick.RemoveAllListeners();
-				transform.Find("TextOptionAttr/Button").GetComponent<Button>().onClick.AddListener(delegate
+				trnfOpt.Find("TextOptionAttr/Button").GetComponent<Button>().onClick.RemoveAllListeners();
+				trnfOpt.Find("TextOptionAttr/Button").GetComponent<Button>().onClick.AddListener(delegate
 				{
 					CloseGearPopup(m_trnfRefinery.Find("PopupInfo"));
 					ShortCutRefineryDetailEvent(12, heroGear.AccountHeroGearId);
 				});
-				InsertSoundEvent(transform.Find("TextOptionAttr/Button"), 1);
-				transform.Find("TextOptionAttr/Button").gameObject.SetActive(true);
+				InsertSoundEvent(trnfOpt.Find("TextOptionAttr/Button"), 1);
+				trnfOpt.Find("TextOptionAttr/Button").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform.Find("TextOptionAttr/Button").gameObject.SetActive(false);
+				trnfOpt.Find("TextOptionAttr/Button").gameObject.SetActive(false);
 			}
 			if (heroGear.RuneEnchantEnabled && grade.RuneEnchantEnabled)
 			{
-				transform.Find("TextOptionPiercing/Button").GetComponent<Button>().onClick.RemoveAllListeners();
-				transform.Find("TextOptionPiercing/Button").GetComponent<Button>().onClick.AddListener(delegate
+				trnfOpt.Find("TextOptionPiercing/Button").GetComponent<Button>().onClick.RemoveAllListeners();
+				trnfOpt.Find("TextOptionPiercing/Button").GetComponent<Button>().onClick.AddListener(delegate
 				{
 					CloseGearPopup(m_trnfRefinery.Find("PopupInfo"));
 					ShortCutRefineryDetailEvent(42, heroGear.AccountHeroGearId);
 				});
-				InsertSoundEvent(transform.Find("TextOptionPiercing/Button"), 1);
-				transform.Find("TextOptionPiercing/Button").gameObject.SetActive(true);
+				InsertSoundEvent(trnfOpt.Find("TextOptionPiercing/Button"), 1);
+				trnfOpt.Find("TextOptionPiercing/Button").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform.Find("TextOptionPiercing/Button").gameObject.SetActive(false);
+				trnfOpt.Find("TextOptionPiercing/Button").gameObject.SetActive(false);
 			}
 		}
 		else
 		{
 			trnfRightDisplay.Find("Buttons/ButtonApply").gameObject.SetActive(false);
-			transform.Find("TextOptionRare/Button").gameObject.SetActive(false);
-			transform.Find("TextOptionAttr/Button").gameObject.SetActive(false);
-			transform.Find("TextOptionPiercing/Button").gameObject.SetActive(false);
+			trnfOpt.Find("TextOptionRare/Button").gameObject.SetActive(false);
+			trnfOpt.Find("TextOptionAttr/Button").gameObject.SetActive(false);
+			trnfOpt.Find("TextOptionPiercing/Button").gameObject.SetActive(false);
 		}
 		m_trnfRefinery.Find("PopupInfo").gameObject.SetActive(true);
 		m_trnfRefinery.Find("PopupInfo/ImageEquipmentOptions").gameObject.SetActive(true);
@@ -3166,17 +3166,17 @@ public class PopupEnchantControl : MonoBehaviour
 	/// </summary>
 	private void CloseGearPopup(Transform trnf)
 	{
-		Transform transform = trnf.Find("ImageEquipmentOptions/Scroll View/Viewport/Content/TextOptionChange");
-		for (int i = 0; i < transform.childCount; i++)
+		Transform trnfContents = trnf.Find("ImageEquipmentOptions/Scroll View/Viewport/Content/TextOptionChange");
+		for (int i = 0; i < trnfContents.childCount; i++)
 		{
-			UnityEngine.Object.Destroy(transform.GetChild(i).gameObject);
+			UnityEngine.Object.Destroy(trnfContents.GetChild(i).gameObject);
 		}
-		transform = trnf.Find("ImageEquipmentOptions/Scroll View/Viewport/Content/TextOptionRare");
-		for (int j = 0; j < transform.childCount; j++)
+		trnfContents = trnf.Find("ImageEquipmentOptions/Scroll View/Viewport/Content/TextOptionRare");
+		for (int j = 0; j < trnfContents.childCount; j++)
 		{
-			if (!(transform.GetChild(j).name == "Button") && !(transform.GetChild(j).name == "TextNo"))
+			if (!(trnfContents.GetChild(j).name == "Button") && !(trnfContents.GetChild(j).name == "TextNo"))
 			{
-				UnityEngine.Object.Destroy(transform.GetChild(j).gameObject);
+				UnityEngine.Object.Destroy(trnfContents.GetChild(j).gameObject);
 			}
 		}
 		trnf.Find("ImageEquipmentOptions/Scroll View").GetComponent<ScrollRect>().verticalNormalizedPosition = 1f;
@@ -3206,36 +3206,36 @@ public class PopupEnchantControl : MonoBehaviour
 
 	private void CreateInfoOpt(Transform trnfParent, int nAttributeId, float nOptValue)
 	{
-		RectTransform component = (UnityEngine.Object.Instantiate(m_trnfTextOpt, trnfParent.position, Quaternion.identity) as Transform).GetComponent<RectTransform>();
-		component.SetParent(trnfParent);
-		component.name = "TextOpt" + nAttributeId;
-		component.anchoredPosition3D = new Vector3(0f, 0f, 0f);
-		component.offsetMax = new Vector2(0f, 1f);
-		component.offsetMin = new Vector2(0f, 1f);
-		component.localScale = new Vector3(1f, 1f, 1f);
-		component.localEulerAngles = new Vector3(0f, 0f, 0f);
-		component.GetComponent<Text>().text = Config.instance.GetAttrName(nAttributeId);
-		component.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+		RectTransform rtf = (UnityEngine.Object.Instantiate(m_trnfTextOpt, trnfParent.position, Quaternion.identity) as Transform).GetComponent<RectTransform>();
+		rtf.SetParent(trnfParent);
+		rtf.name = "TextOpt" + nAttributeId;
+		rtf.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+		rtf.offsetMax = new Vector2(0f, 1f);
+		rtf.offsetMin = new Vector2(0f, 1f);
+		rtf.localScale = new Vector3(1f, 1f, 1f);
+		rtf.localEulerAngles = new Vector3(0f, 0f, 0f);
+		rtf.GetComponent<Text>().text = Config.instance.GetAttrName(nAttributeId);
+		rtf.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
 	}
 
 	private void CreateInfoOpt(Transform trnfParent, int nAttributeId, float nOptValue, int nColor)
 	{
-		RectTransform component = (UnityEngine.Object.Instantiate(m_trnfTextOpt, trnfParent.position, Quaternion.identity) as Transform).GetComponent<RectTransform>();
-		component.SetParent(trnfParent);
-		component.name = "TextOpt" + nAttributeId;
-		component.anchoredPosition3D = new Vector3(0f, 0f, 0f);
-		component.offsetMax = new Vector2(0f, 1f);
-		component.offsetMin = new Vector2(0f, 1f);
-		component.localScale = new Vector3(1f, 1f, 1f);
-		component.localEulerAngles = new Vector3(0f, 0f, 0f);
-		component.GetComponent<Text>().text = CoverColorToString(nColor, Config.instance.GetAttrName(nAttributeId));
+		RectTransform rtf = (UnityEngine.Object.Instantiate(m_trnfTextOpt, trnfParent.position, Quaternion.identity) as Transform).GetComponent<RectTransform>();
+		rtf.SetParent(trnfParent);
+		rtf.name = "TextOpt" + nAttributeId;
+		rtf.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+		rtf.offsetMax = new Vector2(0f, 1f);
+		rtf.offsetMin = new Vector2(0f, 1f);
+		rtf.localScale = new Vector3(1f, 1f, 1f);
+		rtf.localEulerAngles = new Vector3(0f, 0f, 0f);
+		rtf.GetComponent<Text>().text = CoverColorToString(nColor, Config.instance.GetAttrName(nAttributeId));
 		if (nOptValue > 0f)
 		{
-			component.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+			rtf.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_209"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
 		}
 		else if (nOptValue < 0f)
 		{
-			component.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
+			rtf.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_210"], GetHexColor(nColor), Config.instance.FormatAttributeValue(nAttributeId, Mathf.Abs(nOptValue)));
 		}
 	}
 
@@ -3361,7 +3361,7 @@ public class PopupEnchantControl : MonoBehaviour
 	/// </summary>
 	public void UpdateComposeGear(int nGearId, bool bOwned, PDAccountHeroGearAttribute[] pdAccountHeroGearAttribute)
 	{
-		Transform transform = base.transform.Find("LeftDisplay/Display0");
+		Transform trnfDisplay = base.transform.Find("LeftDisplay/Display0");
 		Debug.Log("Compose Success");
 		ReSetUpdateGearAttr();
 		m_selectedGear.GearId = nGearId;
@@ -3434,9 +3434,9 @@ public class PopupEnchantControl : MonoBehaviour
 	{
 		if (!(trText == null))
 		{
-			Text component = trText.GetComponent<Text>();
-			component.text = string.Format(Config.instance.Dic["A03_TXT_437"], nTier);
-			component.color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
+			Text txtTier = trText.GetComponent<Text>();
+			txtTier.text = string.Format(Config.instance.Dic["A03_TXT_437"], nTier);
+			txtTier.color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
 			Outline outline = trText.GetComponent<Outline>();
 			if (outline == null)
 			{
