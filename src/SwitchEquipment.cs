@@ -244,24 +244,24 @@ public class SwitchEquipment : MonoBehaviour
     {
         if (gears != null)
         {
-            EquippedHeroGear current = null;
-            bool flag = false;
+            EquippedHeroGear gear = null;
+            bool bInitWeapon = false;
             for (int i = 0; i < gears.Count; i++)
             {
-                current = gears[i];
-                if (current.SlotId == 6)
+                gear = gears[i];
+                if (gear.SlotId == 6)
                 {
-                    this.ChangeEquipment(current.SlotId, current.HeroGear.GearId, current.HeroGear.EnchantLevel);
-                    flag = true;
+                    this.ChangeEquipment(gear.SlotId, gear.HeroGear.GearId, gear.HeroGear.EnchantLevel);
+                    bInitWeapon = true;
                 }
-                if (current.SlotId == 7)
+                if (gear.SlotId == 7)
                 {
-                    this.ChangeEquipment(current.SlotId, current.HeroGear.GearId, current.HeroGear.EnchantLevel);
+                    this.ChangeEquipment(gear.SlotId, gear.HeroGear.GearId, gear.HeroGear.EnchantLevel);
                 }
             }
             // The weapon slot must always hold something, so a list without slot 6 reloads the
             // default weapon.
-            if (!flag)
+            if (!bInitWeapon)
             {
                 this.ChangeEquipment(6, 0, 0);
             }
@@ -486,25 +486,25 @@ public class SwitchEquipment : MonoBehaviour
         this.AddEquipment(nPart, nEnchantLevel);
         if (nPart == 6)
         {
-            CPlayerObject component = base.GetComponent<CPlayerObject>();
-            Animator component2 = base.GetComponent<Animator>();
-            bool value = this.m_nWeaponIdx == 0;
+            CPlayerObject player = base.GetComponent<CPlayerObject>();
+            Animator animator = base.GetComponent<Animator>();
+            bool bFirst = this.m_nWeaponIdx == 0;
             // "first" and "second" are exclusive, and "change" triggers the swap. This needs an
             // Animator on this object, otherwise it throws.
-            component2.SetBool("first", value);
-            component2.SetBool("second", !value);
-            component2.SetBool("change", true);
-            if (component != null)
+            animator.SetBool("first", bFirst);
+            animator.SetBool("second", !bFirst);
+            animator.SetBool("change", true);
+            if (player != null)
             {
-                component.WeaponIndex = this.m_nWeaponIdx;
+                player.WeaponIndex = this.m_nWeaponIdx;
             }
         }
         // Tells the UI that the swap has completed. This is skipped when no "GameUI" object
         // exists, for example outside the game scene.
         if (GameObject.Find("GameUI") != null)
         {
-            GameUI component3 = GameObject.Find("GameUI").GetComponent<GameUI>();
-            component3.EquipSwichingEnd = true;
+            GameUI gameUI = GameObject.Find("GameUI").GetComponent<GameUI>();
+            gameUI.EquipSwichingEnd = true;
         }
     }
 
@@ -714,22 +714,22 @@ public class SwitchEquipment : MonoBehaviour
         {
             Debug.Log("NULL : " + base.gameObject.name);
         }
-        GameObject gameObject = new GameObject(ThisRenderer.gameObject.name);
-        gameObject.transform.parent = this.m_trnfChar;
-        SkinnedMeshRenderer skinnedMeshRenderer = gameObject.AddComponent<SkinnedMeshRenderer>();
+        GameObject objMesh = new GameObject(ThisRenderer.gameObject.name);
+        objMesh.transform.parent = this.m_trnfChar;
+        SkinnedMeshRenderer skinnedMeshRenderer = objMesh.AddComponent<SkinnedMeshRenderer>();
         // With a CPlayerObject, bones are searched under its SkinCharacter; otherwise they are
         // searched under this whole transform.
-        Transform transform = (!(base.GetComponent<CPlayerObject>() != null)) ? base.transform : base.GetComponent<CPlayerObject>().SkinCharacter;
+        Transform trnfRoot = (!(base.GetComponent<CPlayerObject>() != null)) ? base.transform : base.GetComponent<CPlayerObject>().SkinCharacter;
         if (partBone == null)
         {
-            Transform[] array = new Transform[ThisRenderer.bones.Length];
+            Transform[] trnfBones = new Transform[ThisRenderer.bones.Length];
             for (int i = 0; i < ThisRenderer.bones.Length; i++)
             {
                 // The first depth-first match by name wins. An unmatched bone name leaves a null
                 // entry in the array.
-                array[i] = this.FindChildByName(ThisRenderer.bones[i].name, transform);
+                trnfBones[i] = this.FindChildByName(ThisRenderer.bones[i].name, trnfRoot);
             }
-            skinnedMeshRenderer.bones = array;
+            skinnedMeshRenderer.bones = trnfBones;
         }
         else
         {
@@ -742,7 +742,7 @@ public class SwitchEquipment : MonoBehaviour
         skinnedMeshRenderer.transform.position = ThisRenderer.transform.position;
         skinnedMeshRenderer.localBounds = ThisRenderer.localBounds;
         skinnedMeshRenderer.rootBone = ThisRenderer.rootBone;
-        return gameObject;
+        return objMesh;
     }
 
     /// <summary>
@@ -785,10 +785,10 @@ public class SwitchEquipment : MonoBehaviour
         }
         for (int i = 0; i < ThisGObj.childCount; i++)
         {
-            Transform transform = this.FindChildByName(ThisName, ThisGObj.GetChild(i));
-            if (transform != null)
+            Transform trnfFound = this.FindChildByName(ThisName, ThisGObj.GetChild(i));
+            if (trnfFound != null)
             {
-                return transform;
+                return trnfFound;
             }
         }
         return null;
@@ -868,32 +868,32 @@ public class SwitchEquipment : MonoBehaviour
     /// </summary>
     private Material[] GetEquipmentMaterial(int nRawParts, int nEnchantLevel, int nGearId)
     {
-        int num = 0;
-        int num2 = nGearId % 1000;
-        if (nRawParts == 0 && num2 >= 8)
+        int nVariant = 0;
+        int nGearNo = nGearId % 1000;
+        if (nRawParts == 0 && nGearNo >= 8)
         {
-            num = 1;
+            nVariant = 1;
         }
-        else if (nRawParts == 1 && num2 >= 17)
+        else if (nRawParts == 1 && nGearNo >= 17)
         {
-            num = 1;
+            nVariant = 1;
         }
-        Material[] array = new Material[1];
-        string[] array2 = new string[]
+        Material[] materials = new Material[1];
+        string[] sPartNames = new string[]
         {
                 "weapon",
                 "shield",
                 "armor"
         };
-        if (num == 0)
+        if (nVariant == 0)
         {
-            array[0] = Config.instance.LoadBundleAsset<Material>("effect_" + this.m_nCharIdx, array2[nRawParts] + nEnchantLevel);
+            materials[0] = Config.instance.LoadBundleAsset<Material>("effect_" + this.m_nCharIdx, sPartNames[nRawParts] + nEnchantLevel);
         }
         else
         {
-            array[0] = Config.instance.LoadBundleAsset<Material>("effect_" + this.m_nCharIdx, array2[nRawParts] + nEnchantLevel + "_2");
+            materials[0] = Config.instance.LoadBundleAsset<Material>("effect_" + this.m_nCharIdx, sPartNames[nRawParts] + nEnchantLevel + "_2");
         }
-        return array;
+        return materials;
     }
 
     /// <summary>
@@ -907,7 +907,7 @@ public class SwitchEquipment : MonoBehaviour
         {
             return;
         }
-        int[] array = new int[]
+        int[] sectorArray = new int[]
         {
                 0,
                 7,
@@ -917,40 +917,40 @@ public class SwitchEquipment : MonoBehaviour
                 15
         };
         CPartVO cpartVO = this.FindPart(nPart);
-        CPlayerObject component = base.GetComponent<CPlayerObject>();
+        CPlayerObject player = base.GetComponent<CPlayerObject>();
         // Any body level other than 15 removes the upper-body glow. Only level 15 creates it
         // again, further down.
         if (nPart == 9 && nEnchantLevel != 15)
         {
-            if (component != null)
+            if (player != null)
             {
-                component.StopDurationEffect("mflyff_UpperFX");
+                player.StopDurationEffect("mflyff_UpperFX");
             }
             else
             {
-                Transform transform = this.m_trnfChar.Find("Bip01/Bip01 Pelvis/Bip01 Spine/pos_fx1");
-                if (transform.childCount > 0)
+                Transform trnfEffPos = this.m_trnfChar.Find("Bip01/Bip01 Pelvis/Bip01 Spine/pos_fx1");
+                if (trnfEffPos.childCount > 0)
                 {
-                    UnityEngine.Object.Destroy(transform.GetChild(0).gameObject);
+                    UnityEngine.Object.Destroy(trnfEffPos.GetChild(0).gameObject);
                 }
             }
         }
         if (nPart == 6 || nPart == 7)
         {
-            Transform transform2 = null;
-            if (component != null)
+            Transform trnfEnchantEff = null;
+            if (player != null)
             {
                 // With a CPlayerObject, the effect is played by that component; without one, it is
                 // played locally, and no transform comes back for the shader fix.
-                transform2 = component.PlayWeaponEnchantEffect(nPart, nEnchantLevel);
+                trnfEnchantEff = player.PlayWeaponEnchantEffect(nPart, nEnchantLevel);
             }
             else
             {
                 this.PlayWeaponEnchantEffect(nPart, nEnchantLevel);
             }
-            if (transform2 != null)
+            if (trnfEnchantEff != null)
             {
-                EditorShaderFixer.FixEditorShader(transform2.gameObject);
+                EditorShaderFixer.FixEditorShader(trnfEnchantEff.gameObject);
             }
         }
         // These checks compare against the stored level and can skip the material change.
@@ -960,12 +960,12 @@ public class SwitchEquipment : MonoBehaviour
         {
             int enchantLevel = cpartVO.EnchantLevel;
             // Levels above 15 leave the material unchanged when a record exists.
-            if (nEnchantLevel > array[array.Length - 1])
+            if (nEnchantLevel > sectorArray[sectorArray.Length - 1])
             {
                 return;
             }
             // Moving between levels that are both below 7 keeps the current material.
-            if (enchantLevel < array[1] && nEnchantLevel < array[1])
+            if (enchantLevel < sectorArray[1] && nEnchantLevel < sectorArray[1])
             {
                 return;
             }
@@ -984,17 +984,17 @@ public class SwitchEquipment : MonoBehaviour
         }
         // Rounds down to the tier floor. Levels 15 and above do not match the loop and are clamped
         // just below.
-        for (int i = 0; i < array.Length - 1; i++)
+        for (int i = 0; i < sectorArray.Length - 1; i++)
         {
-            if (nEnchantLevel >= array[i] && nEnchantLevel < array[i + 1])
+            if (nEnchantLevel >= sectorArray[i] && nEnchantLevel < sectorArray[i + 1])
             {
-                nEnchantLevel = array[i];
+                nEnchantLevel = sectorArray[i];
                 break;
             }
         }
-        if (nEnchantLevel > array[array.Length - 1])
+        if (nEnchantLevel > sectorArray[sectorArray.Length - 1])
         {
-            nEnchantLevel = array[array.Length - 1];
+            nEnchantLevel = sectorArray[sectorArray.Length - 1];
         }
         switch (nPart)
         {
@@ -1022,19 +1022,19 @@ public class SwitchEquipment : MonoBehaviour
         // The check uses the rounded level, so anything that clamps to 15 shows the glow.
         if (nPart == 9 && nEnchantLevel == 15)
         {
-            if (component != null)
+            if (player != null)
             {
-                component.PlayUpperEffect();
+                player.PlayUpperEffect();
             }
             else
             {
-                Transform transform3 = this.m_trnfChar.Find("Bip01/Bip01 Pelvis/Bip01 Spine/pos_fx1");
+                Transform trnfEffPos = this.m_trnfChar.Find("Bip01/Bip01 Pelvis/Bip01 Spine/pos_fx1");
                 // Only one glow instance is kept under pos_fx1.
-                if (transform3.childCount == 0)
+                if (trnfEffPos.childCount == 0)
                 {
-                    Transform transform4 = UnityEngine.Object.Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>("effect_common", "mflyff_UpperFX")).transform;
-                    transform4.position = transform3.position;
-                    transform4.SetParent(transform3);
+                    Transform trnfUpperEff = UnityEngine.Object.Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>("effect_common", "mflyff_UpperFX")).transform;
+                    trnfUpperEff.position = trnfEffPos.position;
+                    trnfUpperEff.SetParent(trnfEffPos);
                 }
             }
         }
@@ -1048,32 +1048,32 @@ public class SwitchEquipment : MonoBehaviour
     /// </summary>
     public void SetWeaponEffect(int nSlotId, Transform trnfEffect)
     {
-        int num = this.m_nCharIdx * 100 + nSlotId * 10 + this.m_nWeaponIdx;
-        Dictionary<int, float> dictionary = new Dictionary<int, float>();
-        dictionary.Clear();
-        dictionary.Add(160, 65f);
-        dictionary.Add(161, 170f);
-        dictionary.Add(170, 30f);
-        dictionary.Add(260, 170f);
-        dictionary.Add(261, 130f);
-        dictionary.Add(360, 100f);
-        dictionary.Add(361, 170f);
-        dictionary.Add(370, 25f);
-        float val = (!dictionary.ContainsKey(num)) ? 150f : dictionary[num];
-        ParticleSystem component = trnfEffect.Find("wfx_a").GetComponent<ParticleSystem>();
-        ParticleSystem component2 = trnfEffect.Find("wfx_spark").GetComponent<ParticleSystem>();
-        ParticleSystem.ShapeModule shape = component.shape;
+        int nKey = this.m_nCharIdx * 100 + nSlotId * 10 + this.m_nWeaponIdx;
+        Dictionary<int, float> dicRate = new Dictionary<int, float>();
+        dicRate.Clear();
+        dicRate.Add(160, 65f);
+        dicRate.Add(161, 170f);
+        dicRate.Add(170, 30f);
+        dicRate.Add(260, 170f);
+        dicRate.Add(261, 130f);
+        dicRate.Add(360, 100f);
+        dicRate.Add(361, 170f);
+        dicRate.Add(370, 25f);
+        float fRate = (!dicRate.ContainsKey(nKey)) ? 150f : dicRate[nKey];
+        ParticleSystem particleA = trnfEffect.Find("wfx_a").GetComponent<ParticleSystem>();
+        ParticleSystem particleSpark = trnfEffect.Find("wfx_spark").GetComponent<ParticleSystem>();
+        ParticleSystem.ShapeModule shape = particleA.shape;
         shape.enabled = true;
         shape.shapeType = ParticleSystemShapeType.SkinnedMeshRenderer;
         shape.skinnedMeshRenderer = trnfEffect.parent.GetComponent<SkinnedMeshRenderer>();
-        shape = component2.shape;
+        shape = particleSpark.shape;
         shape.enabled = true;
         shape.shapeType = ParticleSystemShapeType.SkinnedMeshRenderer;
         shape.skinnedMeshRenderer = trnfEffect.parent.GetComponent<SkinnedMeshRenderer>();
-        ParticleSystem.EmissionModule emission = component.emission;
+        ParticleSystem.EmissionModule emission = particleA.emission;
         emission.enabled = true;
         emission.type = ParticleSystemEmissionType.Time;
-        emission.rate = new ParticleSystem.MinMaxCurve(val);
+        emission.rate = new ParticleSystem.MinMaxCurve(fRate);
         // Turning the parent off and on restarts the particle systems with the new shape and rate.
         trnfEffect.parent.gameObject.SetActive(false);
         trnfEffect.parent.gameObject.SetActive(true);
@@ -1092,14 +1092,14 @@ public class SwitchEquipment : MonoBehaviour
     /// </summary>
     public void PlayWeaponEnchantEffect(int nSlotId, int nEnchantLevel)
     {
-        int num = (this.GetGearid(nSlotId) != 0 && this.GetGearid(nSlotId) / 1000 % 2 == 0) ? 1 : 0;
-        int[] array = new int[]
+        int nWeaponIdx = (this.GetGearid(nSlotId) != 0 && this.GetGearid(nSlotId) / 1000 % 2 == 0) ? 1 : 0;
+        int[] sectorArray = new int[]
         {
                 11,
                 13,
                 15
         };
-        Transform transform = this.m_trnfWeponbox1;
+        Transform trnfBox = this.m_trnfWeponbox1;
         string strKind = string.Empty;
         Vector3 localPosition = new Vector3(0f, 0f, 0f);
         Vector3 eulerAngles = new Vector3(0f, 0f, 0f);
@@ -1113,7 +1113,7 @@ public class SwitchEquipment : MonoBehaviour
         }
         // Box 2 is cleared for a shield and for combinations that may use the left hand. This lets
         // a weapon change remove a bow effect left on box 2.
-        if (nSlotId == 7 || (this.m_nCharIdx == 1 && num == 1) || (this.m_nCharIdx == 2 && num == 0) || (this.m_nCharIdx == 2 && num == 1) || (this.m_nCharIdx == 3 && num == 1))
+        if (nSlotId == 7 || (this.m_nCharIdx == 1 && nWeaponIdx == 1) || (this.m_nCharIdx == 2 && nWeaponIdx == 0) || (this.m_nCharIdx == 2 && nWeaponIdx == 1) || (this.m_nCharIdx == 3 && nWeaponIdx == 1))
         {
             if (this.m_trnfWeponbox2.childCount > 0)
             {
@@ -1130,16 +1130,16 @@ public class SwitchEquipment : MonoBehaviour
         if (nSlotId == 7)
         {
             strKind = "shield";
-            transform = this.m_trnfWeponbox2;
+            trnfBox = this.m_trnfWeponbox2;
         }
-        else if ((this.m_nCharIdx == 1 && num == 0) || (this.m_nCharIdx == 2 && num == 1) || (this.m_nCharIdx == 3 && num == 0))
+        else if ((this.m_nCharIdx == 1 && nWeaponIdx == 0) || (this.m_nCharIdx == 2 && nWeaponIdx == 1) || (this.m_nCharIdx == 3 && nWeaponIdx == 0))
         {
             strKind = "swd";
-            if (this.m_nCharIdx == 1 && num == 0)
+            if (this.m_nCharIdx == 1 && nWeaponIdx == 0)
             {
                 eulerAngles = new Vector3(90f, 0f, 0f);
             }
-            else if (this.m_nCharIdx == 2 && num == 1)
+            else if (this.m_nCharIdx == 2 && nWeaponIdx == 1)
             {
                 localPosition = new Vector3(0f, 0f, -0.35f);
                 eulerAngles = new Vector3(90f, 5f, 0f);
@@ -1150,23 +1150,23 @@ public class SwitchEquipment : MonoBehaviour
                 eulerAngles = new Vector3(90f, 0f, 0f);
             }
         }
-        else if ((this.m_nCharIdx == 1 && num == 1) || (this.m_nCharIdx == 3 && num == 1))
+        else if ((this.m_nCharIdx == 1 && nWeaponIdx == 1) || (this.m_nCharIdx == 3 && nWeaponIdx == 1))
         {
             strKind = "axi";
-            if (this.m_nCharIdx == 3 && num == 1)
+            if (this.m_nCharIdx == 3 && nWeaponIdx == 1)
             {
                 localPosition = new Vector3(0f, 0f, -0.45f);
             }
             eulerAngles = new Vector3(90f, 0f, 0f);
         }
-        else if (this.m_nCharIdx == 2 && num == 0)
+        else if (this.m_nCharIdx == 2 && nWeaponIdx == 0)
         {
             strKind = "bow";
-            transform = this.m_trnfWeponbox2;
+            trnfBox = this.m_trnfWeponbox2;
         }
         // Only odd effect levels exist: 12 uses the 11 asset and 14 uses the 13 asset. Levels
         // above 15 are requested as they are.
-        if (nEnchantLevel >= array[0])
+        if (nEnchantLevel >= sectorArray[0])
         {
             if (nEnchantLevel == 12)
             {
@@ -1177,12 +1177,12 @@ public class SwitchEquipment : MonoBehaviour
                 nEnchantLevel = 13;
             }
             // strKind stays empty for combinations not listed above, which gives "wfx__<level>".
-            GameObject original = Config.instance.LoadBundleAsset<GameObject>("effect_common", "wfx_" + strKind + "_" + nEnchantLevel);
-            Transform transform2 = UnityEngine.Object.Instantiate<GameObject>(original).transform;
-            transform2.transform.position = transform.position;
-            transform2.SetParent(transform);
-            transform2.transform.localPosition = localPosition;
-            transform2.transform.localRotation = Quaternion.Euler(eulerAngles);
+            GameObject objEffect = Config.instance.LoadBundleAsset<GameObject>("effect_common", "wfx_" + strKind + "_" + nEnchantLevel);
+            Transform trnfEff = UnityEngine.Object.Instantiate<GameObject>(objEffect).transform;
+            trnfEff.transform.position = trnfBox.position;
+            trnfEff.SetParent(trnfBox);
+            trnfEff.transform.localPosition = localPosition;
+            trnfEff.transform.localRotation = Quaternion.Euler(eulerAngles);
         }
     }
 
@@ -1239,8 +1239,8 @@ public class SwitchEquipment : MonoBehaviour
         {
             this.m_nMountTierId = nMountTierId;
         }
-        int nMountTierId2 = this.m_nMountTierId;
-        if (nMountTierId2 == 0)
+        int nTier = this.m_nMountTierId;
+        if (nTier == 0)
         {
             return false;
         }
@@ -1257,43 +1257,43 @@ public class SwitchEquipment : MonoBehaviour
             // The mount's Animator is disabled, so it follows the pelvis bone instead of playing
             // its own motion. Every child is moved to the "Player" layer regardless of
             // m_sLayerName.
-            this.m_objBroom = (Resources.Load<GameObject>("Mount/Mount_Tier" + nMountTierId2.ToString("00")));
-            Transform transform = UnityEngine.Object.Instantiate<GameObject>(this.m_objBroom).transform;
-            transform.GetComponent<Animator>().enabled = false;
-            this.m_vehBroomObject = transform.GetComponent<CVehicleObject>();
-            Transform[] componentsInChildren = this.m_vehBroomObject.GetComponentsInChildren<Transform>();
-            foreach (Transform transform2 in componentsInChildren)
+            this.m_objBroom = (Resources.Load<GameObject>("Mount/Mount_Tier" + nTier.ToString("00")));
+            Transform trnfMount = UnityEngine.Object.Instantiate<GameObject>(this.m_objBroom).transform;
+            trnfMount.GetComponent<Animator>().enabled = false;
+            this.m_vehBroomObject = trnfMount.GetComponent<CVehicleObject>();
+            Transform[] trnfChildren = this.m_vehBroomObject.GetComponentsInChildren<Transform>();
+            foreach (Transform trnfChild in trnfChildren)
             {
-                transform2.gameObject.layer = LayerMask.NameToLayer("Player");
+                trnfChild.gameObject.layer = LayerMask.NameToLayer("Player");
             }
-            transform.SetParent(this.m_trnfBroom);
-            transform.localPosition = Vector3.zero;
-            transform.localEulerAngles = Vector3.zero;
+            trnfMount.SetParent(this.m_trnfBroom);
+            trnfMount.localPosition = Vector3.zero;
+            trnfMount.localEulerAngles = Vector3.zero;
             // Scale grows with the tier: 1 and 2 use 0.45, then +0.05 per tier up to 6, and any
             // other tier uses 0.7. Tier 6 scales x by 0.65 but y and z by 0.55.
-            if (nMountTierId2 == 1 || nMountTierId2 == 2)
+            if (nTier == 1 || nTier == 2)
             {
-                transform.localScale = new Vector3(0.45f, 0.45f, 0.45f);
+                trnfMount.localScale = new Vector3(0.45f, 0.45f, 0.45f);
             }
-            else if (nMountTierId2 == 3)
+            else if (nTier == 3)
             {
-                transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+                trnfMount.localScale = new Vector3(0.5f, 0.5f, 0.5f);
             }
-            else if (nMountTierId2 == 4)
+            else if (nTier == 4)
             {
-                transform.localScale = new Vector3(0.55f, 0.55f, 0.55f);
+                trnfMount.localScale = new Vector3(0.55f, 0.55f, 0.55f);
             }
-            else if (nMountTierId2 == 5)
+            else if (nTier == 5)
             {
-                transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+                trnfMount.localScale = new Vector3(0.6f, 0.6f, 0.6f);
             }
-            else if (nMountTierId2 == 6)
+            else if (nTier == 6)
             {
-                transform.localScale = new Vector3(0.65f, 0.55f, 0.55f);
+                trnfMount.localScale = new Vector3(0.65f, 0.55f, 0.55f);
             }
             else
             {
-                transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
+                trnfMount.localScale = new Vector3(0.7f, 0.7f, 0.7f);
             }
         }
         return true;
@@ -1305,20 +1305,20 @@ public class SwitchEquipment : MonoBehaviour
     /// </summary>
     public void AddEquipment()
     {
-        SkinnedMeshRenderer componentInChildren = this.m_objHead.GetComponentInChildren<SkinnedMeshRenderer>();
-        this.m_objHeadMesh = this.ProcessBonedObject(componentInChildren, null);
+        SkinnedMeshRenderer skinnedMeshRenderer = this.m_objHead.GetComponentInChildren<SkinnedMeshRenderer>();
+        this.m_objHeadMesh = this.ProcessBonedObject(skinnedMeshRenderer, null);
         this.m_objHeadMesh.layer = LayerMask.NameToLayer(this.m_sLayerName);
-        componentInChildren = this.m_objArm.GetComponentInChildren<SkinnedMeshRenderer>();
-        this.m_objArmMesh = this.ProcessBonedObject(componentInChildren, null);
+        skinnedMeshRenderer = this.m_objArm.GetComponentInChildren<SkinnedMeshRenderer>();
+        this.m_objArmMesh = this.ProcessBonedObject(skinnedMeshRenderer, null);
         this.m_objArmMesh.layer = LayerMask.NameToLayer(this.m_sLayerName);
-        componentInChildren = this.m_objBody.GetComponentInChildren<SkinnedMeshRenderer>();
-        this.m_objBodyMesh = this.ProcessBonedObject(componentInChildren, null);
+        skinnedMeshRenderer = this.m_objBody.GetComponentInChildren<SkinnedMeshRenderer>();
+        this.m_objBodyMesh = this.ProcessBonedObject(skinnedMeshRenderer, null);
         this.m_objBodyMesh.layer = LayerMask.NameToLayer(this.m_sLayerName);
-        componentInChildren = this.m_objFoot.GetComponentInChildren<SkinnedMeshRenderer>();
-        this.m_objFootMesh = this.ProcessBonedObject(componentInChildren, null);
+        skinnedMeshRenderer = this.m_objFoot.GetComponentInChildren<SkinnedMeshRenderer>();
+        this.m_objFootMesh = this.ProcessBonedObject(skinnedMeshRenderer, null);
         this.m_objFootMesh.layer = LayerMask.NameToLayer(this.m_sLayerName);
-        componentInChildren = this.m_objWeapon.GetComponentInChildren<SkinnedMeshRenderer>();
-        this.m_objWeaponMesh = this.ProcessBonedObject(componentInChildren, null);
+        skinnedMeshRenderer = this.m_objWeapon.GetComponentInChildren<SkinnedMeshRenderer>();
+        this.m_objWeaponMesh = this.ProcessBonedObject(skinnedMeshRenderer, null);
         this.m_objWeaponMesh.layer = LayerMask.NameToLayer(this.m_sLayerName);
         this.m_objHead.SetActive(false);
         this.m_objArm.SetActive(false);
@@ -1435,15 +1435,15 @@ public class SwitchEquipment : MonoBehaviour
         this.AddEquipment(nPart, nEnchantLevel);
         if (nPart == 6)
         {
-            CPlayerObject component = base.GetComponent<CPlayerObject>();
-            Animator component2 = base.GetComponent<Animator>();
-            bool value = this.m_nWeaponIdx == 0;
-            component2.SetBool("first", value);
-            component2.SetBool("second", !value);
-            component2.SetBool("change", true);
-            if (component != null)
+            CPlayerObject player = base.GetComponent<CPlayerObject>();
+            Animator animator = base.GetComponent<Animator>();
+            bool bFirst = this.m_nWeaponIdx == 0;
+            animator.SetBool("first", bFirst);
+            animator.SetBool("second", !bFirst);
+            animator.SetBool("change", true);
+            if (player != null)
             {
-                component.WeaponIndex = this.m_nWeaponIdx;
+                player.WeaponIndex = this.m_nWeaponIdx;
             }
         }
     }
@@ -1508,15 +1508,15 @@ public class SwitchEquipment : MonoBehaviour
         this.AddEquipment(nPart, nEnchantLevel);
         if (nPart == 6)
         {
-            CPlayerObject component = base.GetComponent<CPlayerObject>();
-            Animator component2 = base.GetComponent<Animator>();
-            bool value = this.m_nWeaponIdx == 0;
-            component2.SetBool("first", value);
-            component2.SetBool("second", !value);
-            component2.SetBool("change", true);
-            if (component != null)
+            CPlayerObject player = base.GetComponent<CPlayerObject>();
+            Animator animator = base.GetComponent<Animator>();
+            bool bFirst = this.m_nWeaponIdx == 0;
+            animator.SetBool("first", bFirst);
+            animator.SetBool("second", !bFirst);
+            animator.SetBool("change", true);
+            if (player != null)
             {
-                component.WeaponIndex = this.m_nWeaponIdx;
+                player.WeaponIndex = this.m_nWeaponIdx;
             }
         }
     }
