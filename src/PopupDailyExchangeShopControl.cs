@@ -56,15 +56,15 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 			// it.
 			m_trnfEqmtInfo = ((GameObject)UnityEngine.Object.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_shop", "DailyExchange_PopupEquipmentInfo"))).transform;
 			m_trnfEqmtInfo.name = "PopupEquipmentInfo";
-			RectTransform component = m_trnfEqmtInfo.GetComponent<RectTransform>();
-			component.SetParent(base.transform);
+			RectTransform rctTrnf = m_trnfEqmtInfo.GetComponent<RectTransform>();
+			rctTrnf.SetParent(base.transform);
 			// The offsets are zeroed after SetParent so the popup stretches over this popup's
 			// rect.
-			component.anchoredPosition3D = new Vector3(1f, 1f, 1f);
-			component.offsetMax = new Vector2(0f, 0f);
-			component.offsetMin = new Vector2(0f, 0f);
-			component.localScale = new Vector3(1f, 1f, 1f);
-			component.localEulerAngles = new Vector3(0f, 0f, 0f);
+			rctTrnf.anchoredPosition3D = new Vector3(1f, 1f, 1f);
+			rctTrnf.offsetMax = new Vector2(0f, 0f);
+			rctTrnf.offsetMin = new Vector2(0f, 0f);
+			rctTrnf.localScale = new Vector3(1f, 1f, 1f);
+			rctTrnf.localEulerAngles = new Vector3(0f, 0f, 0f);
 			m_trnfEqmtInfo.Find("EquipmentInfo/ImageUndefinedItem/TextDescription").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_184"];
 			m_trnfEqmtInfo.Find("EquipmentInfo/ImageUndefinedItem/Item/TextBattlePower").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_181"];
 			m_trnfEqmtInfo.Find("EquipmentInfo/ImageUndefinedItem/Item/TextBattlePower/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_182"];
@@ -86,23 +86,23 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 
 	private void InitDisplay()
 	{
-		Transform transform = m_trnfBg.Find("Displays");
-		Transform transform2 = m_trnfBg.Find("Toggles");
+		Transform trnfDisplays = m_trnfBg.Find("Displays");
+		Transform trnfToggles = m_trnfBg.Find("Toggles");
 		Store store = Config.instance.StoreList[2];
 		// Left toggles are created once, one per category of store 2. If the prefab already holds
 		// toggles, they are reused.
-		if (transform2.childCount == 0)
+		if (trnfToggles.childCount == 0)
 		{
 			for (int i = 0; i < store.StoreCategoryList.Count; i++)
 			{
 				Transform toggle = ((GameObject)UnityEngine.Object.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_shop", "DailyExchange_LeftToggleDailyExchange"))).transform;
-				toggle.GetComponent<Toggle>().group = transform2.GetComponent<ToggleGroup>();
+				toggle.GetComponent<Toggle>().group = trnfToggles.GetComponent<ToggleGroup>();
 				toggle.Find("Label").GetComponent<Text>().text = store.StoreCategoryList[i].Name;
-				RectTransform component = toggle.GetComponent<RectTransform>();
-				component.SetParent(transform2);
-				component.name = "Toggle" + i;
-				component.anchoredPosition3D = Vector3.zero;
-				component.localScale = new Vector3(1f, 1f, 1f);
+				RectTransform rctTrnf = toggle.GetComponent<RectTransform>();
+				rctTrnf.SetParent(trnfToggles);
+				rctTrnf.name = "Toggle" + i;
+				rctTrnf.anchoredPosition3D = Vector3.zero;
+				rctTrnf.localScale = new Vector3(1f, 1f, 1f);
 				// The toggle is captured per iteration, so each listener reports its own toggle.
 				toggle.GetComponent<Toggle>().onValueChanged.AddListener(delegate
 				{
@@ -112,19 +112,19 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 		}
 		// Turning this on raises OnShopLeftToggleValueChange, which creates Display0.
 		// OnCreateDisplay0Items needs that display to exist.
-		transform2.GetChild(0).GetComponent<Toggle>().isOn = true;
+		trnfToggles.GetChild(0).GetComponent<Toggle>().isOn = true;
 		OnCreateDisplay0Items();
 	}
 
 	private void OnCreateDisplay(int nDisplayNum)
 	{
 		Transform parent = m_trnfBg.Find("Displays");
-		Transform transform = ((GameObject)UnityEngine.Object.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_shop", "DailyExchange_Display" + nDisplayNum))).transform;
-		transform.SetParent(parent);
-		transform.name = "Display" + nDisplayNum;
-		RectTransform component = transform.GetComponent<RectTransform>();
-		component.anchoredPosition3D = Vector3.zero;
-		component.localScale = Vector3.one;
+		Transform trnfDisplay = ((GameObject)UnityEngine.Object.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_shop", "DailyExchange_Display" + nDisplayNum))).transform;
+		trnfDisplay.SetParent(parent);
+		trnfDisplay.name = "Display" + nDisplayNum;
+		RectTransform rctTrnf = trnfDisplay.GetComponent<RectTransform>();
+		rctTrnf.anchoredPosition3D = Vector3.zero;
+		rctTrnf.localScale = Vector3.one;
 		// Balances are refreshed after each display is created, so the Display1 balance text is
 		// filled once that display exists.
 		InitUserProperty();
@@ -137,7 +137,7 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 			}
 			for (int i = 0; i < 4; i++)
 			{
-				Toggle btmToggle = transform.Find("ImageTopToggles/Toggle" + i).GetComponent<Toggle>();
+				Toggle btmToggle = trnfDisplay.Find("ImageTopToggles/Toggle" + i).GetComponent<Toggle>();
 				btmToggle.onValueChanged.AddListener(delegate
 				{
 					OnDisplay1ToggleValueChange(btmToggle);
@@ -146,24 +146,24 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 				// Labels use keys "A21_BTN_056" to "A21_BTN_059" for tabs 0 to 3.
 				btmToggle.transform.Find("Label").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_05" + (i + 6)];
 			}
-			transform.Find("ImageTopToggles/Toggle0").GetComponent<Toggle>().isOn = true;
+			trnfDisplay.Find("ImageTopToggles/Toggle0").GetComponent<Toggle>().isOn = true;
 			// Called directly as well as through isOn, so the tab is shown and recorded even if
 			// the toggle was already on and no change event fires.
-			OnDisplay1ToggleValueChange(transform.Find("ImageTopToggles/Toggle0").GetComponent<Toggle>());
+			OnDisplay1ToggleValueChange(trnfDisplay.Find("ImageTopToggles/Toggle0").GetComponent<Toggle>());
 			// Only tab 0's remaining-count text is refreshed by this coroutine.
 			StartCoroutine(UpdateMagicPowderExchangeProductBuyListItem());
 		}
 		else
 		{
-			Transform component2 = transform.Find("ImageBackground/ButtonChange").GetComponent<Button>().transform;
+			Transform trnfButton = trnfDisplay.Find("ImageBackground/ButtonChange").GetComponent<Button>().transform;
 			// Listeners are cleared first so that recreating the display does not stack duplicate
 			// buy handlers.
-			component2.GetComponent<Button>().onClick.RemoveAllListeners();
-			component2.GetComponent<Button>().onClick.AddListener(delegate
+			trnfButton.GetComponent<Button>().onClick.RemoveAllListeners();
+			trnfButton.GetComponent<Button>().onClick.AddListener(delegate
 			{
 				OnBuyExchangeItem();
 			});
-			component2.GetComponent<Button>().onClick.AddListener(delegate
+			trnfButton.GetComponent<Button>().onClick.AddListener(delegate
 			{
 				OnPlaySound("BTN");
 			});
@@ -179,19 +179,19 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 
 	private void OnCreateDisplay0Items()
 	{
-		Transform transform = m_trnfBg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
+		Transform trnfExchangeMenu = m_trnfBg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
 		// Rows are created only once. Later calls only rewrite their text.
-		if (transform.childCount == 0)
+		if (trnfExchangeMenu.childCount == 0)
 		{
 			for (int i = 0; i < Config.instance.DailyExchangeProductList.Count; i++)
 			{
 				DailyExchangeProduct product = Config.instance.DailyExchangeProductList[i];
 				Transform trnfAttr = ((GameObject)UnityEngine.Object.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_shop", "DailyExchange_DailyExchangeShopItem"))).transform;
 				trnfAttr.name = "item" + product.ProductId;
-				trnfAttr.SetParent(transform);
-				RectTransform component = trnfAttr.GetComponent<RectTransform>();
-				component.anchoredPosition3D = new Vector3(0f, 0f, 0f);
-				component.localScale = new Vector3(1f, 1f, 1f);
+				trnfAttr.SetParent(trnfExchangeMenu);
+				RectTransform rctTrnf = trnfAttr.GetComponent<RectTransform>();
+				rctTrnf.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+				rctTrnf.localScale = new Vector3(1f, 1f, 1f);
 				if (i == 0)
 				{
 					// The first row is selected here so that a buy press always has a product.
@@ -212,70 +212,70 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 				InsertSoundEvent(trnfAttr, 1);
 			}
 		}
-		for (int j = 0; j < transform.childCount; j++)
+		for (int j = 0; j < trnfExchangeMenu.childCount; j++)
 		{
-			DailyExchangeProduct product2 = Config.instance.DailyExchangeProductList[j];
+			DailyExchangeProduct product = Config.instance.DailyExchangeProductList[j];
 			// Reward amounts depend on the character's Tradition. A product with no entry for it
 			// gives null here.
-			DailyExchangeProductTarget prodTarget = product2.DailyExchangeProductTargetList.Find((DailyExchangeProductTarget a) => a.Tradition == m_character.Tradition);
-			if (product2.SourceMoneyType == 1)
+			DailyExchangeProductTarget prodTarget = product.DailyExchangeProductTargetList.Find((DailyExchangeProductTarget a) => a.Tradition == m_character.Tradition);
+			if (product.SourceMoneyType == 1)
 			{
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageSourceDia").gameObject.SetActive(false);
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnDia").gameObject.SetActive(true);
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnGold").gameObject.SetActive(false);
-				transform.Find("item" + product2.ProductId + "/ImageInner/TextTitle").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_052"];
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageSourceDia").gameObject.SetActive(false);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnDia").gameObject.SetActive(true);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnGold").gameObject.SetActive(false);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/TextTitle").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_052"];
 				// "#,##0" groups thousands, so 1234567 shows as "1,234,567" with the current
 				// culture's separator.
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnDia/Text").GetComponent<Text>().text = product2.SourceMoneyAmount.ToString("#,##0");
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnDia/Text").GetComponent<Text>().text = product.SourceMoneyAmount.ToString("#,##0");
 			}
-			else if (product2.SourceMoneyType == 2)
+			else if (product.SourceMoneyType == 2)
 			{
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageSourceDia").gameObject.SetActive(true);
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnDia").gameObject.SetActive(false);
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnGold").gameObject.SetActive(false);
-				transform.Find("item" + product2.ProductId + "/ImageInner/TextTitle").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_053"];
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageSourceDia/Text").GetComponent<Text>().text = product2.SourceMoneyAmount.ToString("#,##0");
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageSourceDia").gameObject.SetActive(true);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnDia").gameObject.SetActive(false);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnGold").gameObject.SetActive(false);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/TextTitle").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_053"];
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageSourceDia/Text").GetComponent<Text>().text = product.SourceMoneyAmount.ToString("#,##0");
 			}
-			else if (product2.SourceMoneyType == 3)
+			else if (product.SourceMoneyType == 3)
 			{
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageSourceDia").gameObject.SetActive(false);
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnDia").gameObject.SetActive(false);
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnGold").gameObject.SetActive(true);
-				transform.Find("item" + product2.ProductId + "/ImageInner/TextTitle").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_054"];
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnGold/Text").GetComponent<Text>().text = product2.SourceMoneyAmount.ToString("#,##0");
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageSourceDia").gameObject.SetActive(false);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnDia").gameObject.SetActive(false);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnGold").gameObject.SetActive(true);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/TextTitle").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_054"];
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageSourceOwnGold/Text").GetComponent<Text>().text = product.SourceMoneyAmount.ToString("#,##0");
 			}
 			// Only rewards with a positive amount are shown. Nothing here hides them again.
 			if (prodTarget.Exp > 0)
 			{
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageExp").gameObject.SetActive(true);
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageExp/Text").GetComponent<Text>().text = prodTarget.Exp.ToString("#,##0");
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageExp").gameObject.SetActive(true);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageExp/Text").GetComponent<Text>().text = prodTarget.Exp.ToString("#,##0");
 			}
 			if (prodTarget.OwnGold > 0)
 			{
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageOwnGold").gameObject.SetActive(true);
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageOwnGold/Text").GetComponent<Text>().text = prodTarget.OwnGold.ToString("#,##0");
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageOwnGold").gameObject.SetActive(true);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageOwnGold/Text").GetComponent<Text>().text = prodTarget.OwnGold.ToString("#,##0");
 			}
 			if (prodTarget.StarEssense > 0)
 			{
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageStarEssense").gameObject.SetActive(true);
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageStarEssense/Text").GetComponent<Text>().text = prodTarget.StarEssense.ToString("#,##0");
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageStarEssense").gameObject.SetActive(true);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageStarEssense/Text").GetComponent<Text>().text = prodTarget.StarEssense.ToString("#,##0");
 			}
 			if (prodTarget.Heart > 0)
 			{
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageHeart").gameObject.SetActive(true);
-				transform.Find("item" + product2.ProductId + "/ImageInner/InnerDetail/ImageHeart/Text").GetComponent<Text>().text = prodTarget.Heart.ToString("#,##0");
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageHeart").gameObject.SetActive(true);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/InnerDetail/ImageHeart/Text").GetComponent<Text>().text = prodTarget.Heart.ToString("#,##0");
 			}
 			// The remaining count shows "-" until the server's count list arrives.
-			transform.Find("item" + product2.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], "-");
+			trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], "-");
 			// Grouping is set after creation so the rows act as one exclusive choice.
-			transform.Find("item" + product2.ProductId).GetComponent<Toggle>().group = transform.GetComponent<ToggleGroup>();
+			trnfExchangeMenu.Find("item" + product.ProductId).GetComponent<Toggle>().group = trnfExchangeMenu.GetComponent<ToggleGroup>();
 		}
 	}
 
 	private void OnRefreshDisplay0Items()
 	{
-		Transform transform = m_trnfBg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
-		for (int i = 0; i < transform.childCount; i++)
+		Transform trnfExchangeMenu = m_trnfBg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
+		for (int i = 0; i < trnfExchangeMenu.childCount; i++)
 		{
 			// Row i is matched to DailyExchangeProductList[i] by position, so the rows must have
 			// been created in list order and the list must not change while the popup is alive.
@@ -287,15 +287,15 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 				// today's exchanges. VIPLevelList is indexed from level 1, so level 3 reads entry
 				// 2. For example, LimitCount 5, a bonus of 2 and 3 exchanged shows 4. Level 0 adds
 				// nothing.
-				transform.Find("item" + product.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], product.LimitCount + ((Config.instance.SelectedPlayCharacter.VIPLevel == 0) ? 0 : Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeDiaCount) - product.ExchangedCount);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], product.LimitCount + ((Config.instance.SelectedPlayCharacter.VIPLevel == 0) ? 0 : Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeDiaCount) - product.ExchangedCount);
 			}
 			else if (product.SourceMoneyType == 2)
 			{
-				transform.Find("item" + product.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], product.LimitCount + ((Config.instance.SelectedPlayCharacter.VIPLevel == 0) ? 0 : Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeOwnDiaCount) - product.ExchangedCount);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], product.LimitCount + ((Config.instance.SelectedPlayCharacter.VIPLevel == 0) ? 0 : Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeOwnDiaCount) - product.ExchangedCount);
 			}
 			else if (product.SourceMoneyType == 3)
 			{
-				transform.Find("item" + product.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], product.LimitCount + ((Config.instance.SelectedPlayCharacter.VIPLevel == 0) ? 0 : Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeOwnGoldCount) - product.ExchangedCount);
+				trnfExchangeMenu.Find("item" + product.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], product.LimitCount + ((Config.instance.SelectedPlayCharacter.VIPLevel == 0) ? 0 : Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeOwnGoldCount) - product.ExchangedCount);
 			}
 		}
 	}
@@ -456,40 +456,40 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 	/// </summary>
 	public void UpdateDailyExchangeProductBuyList(CommandBody.DailyExchangeProductBuyCountListResponseBody productList)
 	{
-		Transform transform = m_trnfBg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
+		Transform trnfExchangeMenu = m_trnfBg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
 		for (int i = 0; i < Config.instance.DailyExchangeProductList.Count; i++)
 		{
 			if (Config.instance.DailyExchangeProductList[i].SourceMoneyType == 1)
 			{
 				if (Config.instance.SelectedPlayCharacter.VIPLevel == 0)
 				{
-					transform.Find("item" + Config.instance.DailyExchangeProductList[i].ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], Config.instance.DailyExchangeProductList[i].LimitCount - Config.instance.DailyExchangeProductList[i].ExchangedCount);
+					trnfExchangeMenu.Find("item" + Config.instance.DailyExchangeProductList[i].ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], Config.instance.DailyExchangeProductList[i].LimitCount - Config.instance.DailyExchangeProductList[i].ExchangedCount);
 				}
 				else
 				{
-					transform.Find("item" + Config.instance.DailyExchangeProductList[i].ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], Config.instance.DailyExchangeProductList[i].LimitCount + Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeDiaCount - Config.instance.DailyExchangeProductList[i].ExchangedCount);
+					trnfExchangeMenu.Find("item" + Config.instance.DailyExchangeProductList[i].ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], Config.instance.DailyExchangeProductList[i].LimitCount + Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeDiaCount - Config.instance.DailyExchangeProductList[i].ExchangedCount);
 				}
 			}
 			else if (Config.instance.DailyExchangeProductList[i].SourceMoneyType == 2)
 			{
 				if (Config.instance.SelectedPlayCharacter.VIPLevel == 0)
 				{
-					transform.Find("item" + Config.instance.DailyExchangeProductList[i].ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], Config.instance.DailyExchangeProductList[i].LimitCount - Config.instance.DailyExchangeProductList[i].ExchangedCount);
+					trnfExchangeMenu.Find("item" + Config.instance.DailyExchangeProductList[i].ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], Config.instance.DailyExchangeProductList[i].LimitCount - Config.instance.DailyExchangeProductList[i].ExchangedCount);
 				}
 				else
 				{
-					transform.Find("item" + Config.instance.DailyExchangeProductList[i].ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], Config.instance.DailyExchangeProductList[i].LimitCount + Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeOwnDiaCount - Config.instance.DailyExchangeProductList[i].ExchangedCount);
+					trnfExchangeMenu.Find("item" + Config.instance.DailyExchangeProductList[i].ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], Config.instance.DailyExchangeProductList[i].LimitCount + Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeOwnDiaCount - Config.instance.DailyExchangeProductList[i].ExchangedCount);
 				}
 			}
 			else if (Config.instance.DailyExchangeProductList[i].SourceMoneyType == 3)
 			{
 				if (Config.instance.SelectedPlayCharacter.VIPLevel == 0)
 				{
-					transform.Find("item" + Config.instance.DailyExchangeProductList[i].ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], Config.instance.DailyExchangeProductList[i].LimitCount - Config.instance.DailyExchangeProductList[i].ExchangedCount);
+					trnfExchangeMenu.Find("item" + Config.instance.DailyExchangeProductList[i].ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], Config.instance.DailyExchangeProductList[i].LimitCount - Config.instance.DailyExchangeProductList[i].ExchangedCount);
 				}
 				else
 				{
-					transform.Find("item" + Config.instance.DailyExchangeProductList[i].ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], Config.instance.DailyExchangeProductList[i].LimitCount + Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeOwnGoldCount - Config.instance.DailyExchangeProductList[i].ExchangedCount);
+					trnfExchangeMenu.Find("item" + Config.instance.DailyExchangeProductList[i].ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], Config.instance.DailyExchangeProductList[i].LimitCount + Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeOwnGoldCount - Config.instance.DailyExchangeProductList[i].ExchangedCount);
 				}
 			}
 		}
@@ -497,7 +497,7 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 
 	public void UpdateDailyExchangeProductBuy(int productId, string date)
 	{
-		Transform transform = m_trnfBg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
+		Transform trnfExchangeMenu = m_trnfBg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
 		DailyExchangeProduct dailyExchangeProduct = Config.instance.DailyExchangeProductList.Find((DailyExchangeProduct a) => a.ProductId == productId);
 		DateTime dateTime = DateTime.Parse(date);
 		// A purchase stamped with a different date than the last one seen starts a new day. Counts
@@ -514,33 +514,33 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 		{
 			if (Config.instance.SelectedPlayCharacter.VIPLevel == 0)
 			{
-				transform.Find("item" + dailyExchangeProduct.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], dailyExchangeProduct.LimitCount - dailyExchangeProduct.ExchangedCount);
+				trnfExchangeMenu.Find("item" + dailyExchangeProduct.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], dailyExchangeProduct.LimitCount - dailyExchangeProduct.ExchangedCount);
 			}
 			else
 			{
-				transform.Find("item" + dailyExchangeProduct.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], dailyExchangeProduct.LimitCount + Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeDiaCount - dailyExchangeProduct.ExchangedCount);
+				trnfExchangeMenu.Find("item" + dailyExchangeProduct.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], dailyExchangeProduct.LimitCount + Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeDiaCount - dailyExchangeProduct.ExchangedCount);
 			}
 		}
 		else if (dailyExchangeProduct.SourceMoneyType == 2)
 		{
 			if (Config.instance.SelectedPlayCharacter.VIPLevel == 0)
 			{
-				transform.Find("item" + dailyExchangeProduct.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], dailyExchangeProduct.LimitCount - dailyExchangeProduct.ExchangedCount);
+				trnfExchangeMenu.Find("item" + dailyExchangeProduct.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], dailyExchangeProduct.LimitCount - dailyExchangeProduct.ExchangedCount);
 			}
 			else
 			{
-				transform.Find("item" + dailyExchangeProduct.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], dailyExchangeProduct.LimitCount + Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeOwnDiaCount - dailyExchangeProduct.ExchangedCount);
+				trnfExchangeMenu.Find("item" + dailyExchangeProduct.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], dailyExchangeProduct.LimitCount + Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeOwnDiaCount - dailyExchangeProduct.ExchangedCount);
 			}
 		}
 		else if (dailyExchangeProduct.SourceMoneyType == 3)
 		{
 			if (Config.instance.SelectedPlayCharacter.VIPLevel == 0)
 			{
-				transform.Find("item" + dailyExchangeProduct.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], dailyExchangeProduct.LimitCount - dailyExchangeProduct.ExchangedCount);
+				trnfExchangeMenu.Find("item" + dailyExchangeProduct.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], dailyExchangeProduct.LimitCount - dailyExchangeProduct.ExchangedCount);
 			}
 			else
 			{
-				transform.Find("item" + dailyExchangeProduct.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], dailyExchangeProduct.LimitCount + Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeOwnGoldCount - dailyExchangeProduct.ExchangedCount);
+				trnfExchangeMenu.Find("item" + dailyExchangeProduct.ProductId + "/ImageInner/TextPossible").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_032"], dailyExchangeProduct.LimitCount + Config.instance.VIPLevelList[Config.instance.SelectedPlayCharacter.VIPLevel - 1].AdditionalExchangeOwnGoldCount - dailyExchangeProduct.ExchangedCount);
 			}
 		}
 		InitUserProperty();
@@ -561,8 +561,8 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 	{
 		// The tab index is the last character of the selected top toggle's name ("Toggle0" to
 		// "Toggle3"). It picks which DisplayBottom list to refresh.
-		int num = int.Parse(m_selectedDisplay1Toggle.name.Replace("Toggle", string.Empty));
-		Transform transform = m_trnfBg.Find("Displays/Display1/DisplayBottom" + num + "/Scroll View/Viewport/Content");
+		int nTab = int.Parse(m_selectedDisplay1Toggle.name.Replace("Toggle", string.Empty));
+		Transform trnfContent = m_trnfBg.Find("Displays/Display1/DisplayBottom" + nTab + "/Scroll View/Viewport/Content");
 		DateTime dateTime = DateTime.Parse(date);
 		// Same day check as the daily shop, using the same exchangedTime field. Only the
 		// crafting-currency counts are reset here.
@@ -572,8 +572,8 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 			exchangedTime = dateTime;
 		}
 		MagicPowderExchangeProduct magicPowderExchangeProduct = Config.instance.MagicPowderExchangeProductList.Find((MagicPowderExchangeProduct a) => a.ProductId == productId);
-		transform.Find("item" + magicPowderExchangeProduct.ProductId + "/ButtonGetItem/ImagePossibleCnt/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_055"], magicPowderExchangeProduct.LimitCount - magicPowderExchangeProduct.ExchangedCount);
-		OnRefreshDisplay1Items(num);
+		trnfContent.Find("item" + magicPowderExchangeProduct.ProductId + "/ButtonGetItem/ImagePossibleCnt/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_055"], magicPowderExchangeProduct.LimitCount - magicPowderExchangeProduct.ExchangedCount);
+		OnRefreshDisplay1Items(nTab);
 		InitUserProperty();
 	}
 
@@ -599,34 +599,34 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 			m_trnfEqmtInfo.Find("EquipmentInfo/ImageItemInfo").gameObject.SetActive(false);
 			m_trnfEqmtInfo.Find("EquipmentInfo/ImageUndefinedItem").gameObject.SetActive(true);
 			m_trnfEqmtInfo.Find("EquipmentInfo/ImageUndefinedItem/ButtonValuation").gameObject.SetActive(false);
-			Transform transform = m_trnfEqmtInfo.Find("EquipmentInfo/ImageUndefinedItem");
-			transform.Find("ItemName").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_273"], gear.Name);
-			Transform transform2 = transform.Find("Item");
-			transform2.Find("ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + gear.GearId);
-			transform2.Find("ImageBelong").gameObject.SetActive(true);
-			transform2.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_183"], gear.Tier);
+			Transform trnfUndefinedInfo = m_trnfEqmtInfo.Find("EquipmentInfo/ImageUndefinedItem");
+			trnfUndefinedInfo.Find("ItemName").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_273"], gear.Name);
+			Transform trnfItem = trnfUndefinedInfo.Find("Item");
+			trnfItem.Find("ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + gear.GearId);
+			trnfItem.Find("ImageBelong").gameObject.SetActive(true);
+			trnfItem.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_183"], gear.Tier);
 			// Gear types below 200 show the one-hand or two-hand and weapon-type rows. Other gear
 			// types hide them.
 			if (gear.GearType < 200)
 			{
-				transform2.Find("TextHand").gameObject.SetActive(true);
-				transform2.Find("Image").gameObject.SetActive(true);
-				transform2.Find("TextWeapon").gameObject.SetActive(true);
+				trnfItem.Find("TextHand").gameObject.SetActive(true);
+				trnfItem.Find("Image").gameObject.SetActive(true);
+				trnfItem.Find("TextWeapon").gameObject.SetActive(true);
 				if (gear.TwoHand)
 				{
-					transform2.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_206"];
+					trnfItem.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_206"];
 				}
 				else
 				{
-					transform2.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_205"];
+					trnfItem.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_205"];
 				}
-				transform2.Find("TextWeapon").GetComponent<Text>().text = gear.GearTypeName;
+				trnfItem.Find("TextWeapon").GetComponent<Text>().text = gear.GearTypeName;
 			}
 			else
 			{
-				transform2.Find("TextHand").gameObject.SetActive(false);
-				transform2.Find("Image").gameObject.SetActive(false);
-				transform2.Find("TextWeapon").gameObject.SetActive(false);
+				trnfItem.Find("TextHand").gameObject.SetActive(false);
+				trnfItem.Find("Image").gameObject.SetActive(false);
+				trnfItem.Find("TextWeapon").gameObject.SetActive(false);
 			}
 		}
 		else if (product.Type == 2)
@@ -639,42 +639,42 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 			m_trnfEqmtInfo.Find("EquipmentInfo/ImageItemInfo").GetComponent<LayoutElement>().preferredHeight = 520f;
 			m_trnfEqmtInfo.Find("EquipmentInfo/ImageItemInfo/Buttons/ButtonBuy").gameObject.SetActive(false);
 			m_trnfEqmtInfo.Find("EquipmentInfo/ImageItemInfo/ImageSplit3").gameObject.SetActive(false);
-			Transform transform3 = m_trnfEqmtInfo.Find("EquipmentInfo/ImageItemInfo");
+			Transform trnfItemInfo = m_trnfEqmtInfo.Find("EquipmentInfo/ImageItemInfo");
 			Item item = Config.instance.ItemList.Find((Item a) => a.ItemId == product.ItemId);
-			transform3.Find("ItemName").GetComponent<Text>().text = item.Name;
-			transform3.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + item.ItemId);
+			trnfItemInfo.Find("ItemName").GetComponent<Text>().text = item.Name;
+			trnfItemInfo.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + item.ItemId);
 			// The grade is padded to two digits, so grade 3 loads "grd_03".
-			transform3.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + Config.instance.ItemList.Find((Item a) => a.ItemId == item.ItemId).Grade.ToString("D2"));
+			trnfItemInfo.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + Config.instance.ItemList.Find((Item a) => a.ItemId == item.ItemId).Grade.ToString("D2"));
 			if (product.ItemCount > 0)
 			{
-				transform3.Find("Item/TextCount").gameObject.SetActive(true);
-				transform3.Find("Item/TextCount").GetComponent<Text>().text = product.ItemCount.ToString();
+				trnfItemInfo.Find("Item/TextCount").gameObject.SetActive(true);
+				trnfItemInfo.Find("Item/TextCount").GetComponent<Text>().text = product.ItemCount.ToString();
 			}
 			else
 			{
-				transform3.Find("Item/TextCount").gameObject.SetActive(false);
+				trnfItemInfo.Find("Item/TextCount").gameObject.SetActive(false);
 			}
-			transform3.Find("Item/TextJob").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_185"];
-			transform3.Find("Item/TextJob/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_213"];
-			transform3.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A02_TXT_028"], item.CsRequiredHeroLevel);
-			transform3.Find("SellDiv/TextCount/Stepper/Text").GetComponent<Text>().text = "1";
+			trnfItemInfo.Find("Item/TextJob").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_185"];
+			trnfItemInfo.Find("Item/TextJob/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_213"];
+			trnfItemInfo.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A02_TXT_028"], item.CsRequiredHeroLevel);
+			trnfItemInfo.Find("SellDiv/TextCount/Stepper/Text").GetComponent<Text>().text = "1";
 			// A null required level never counts as too high. Otherwise the level rows are tinted
 			// with the hex colour passed to the format string.
 			if (item.CsRequiredHeroLevel.HasValue && m_character.TotalLevel < item.CsRequiredHeroLevel)
 			{
-				string newValue = "FF0000";
-				transform3.Find("Item/TextLvl").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], newValue, Config.instance.Dic["A03_TXT_186"]);
-				transform3.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], newValue, string.Format(Config.instance.Dic["A03_TXT_059"], item.CsRequiredHeroLevel));
+				string sColor = "FF0000";
+				trnfItemInfo.Find("Item/TextLvl").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sColor, Config.instance.Dic["A03_TXT_186"]);
+				trnfItemInfo.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], sColor, string.Format(Config.instance.Dic["A03_TXT_059"], item.CsRequiredHeroLevel));
 			}
 			else
 			{
-				transform3.Find("Item/TextLvl").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_186"];
-				transform3.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_059"], item.CsRequiredHeroLevel);
+				trnfItemInfo.Find("Item/TextLvl").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_186"];
+				trnfItemInfo.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_059"], item.CsRequiredHeroLevel);
 			}
 			m_trnfEqmtInfo.Find("EquipmentInfo/ImageItemInfo/TextDescription").GetComponent<Text>().text = item.Description;
-			transform3.Find("Item/TextType").GetComponent<Text>().text = item.ItemTypeName;
-			transform3.Find("SellDiv").gameObject.SetActive(false);
-			transform3.Find("Item/ImageBelong").gameObject.SetActive(true);
+			trnfItemInfo.Find("Item/TextType").GetComponent<Text>().text = item.ItemTypeName;
+			trnfItemInfo.Find("SellDiv").gameObject.SetActive(false);
+			trnfItemInfo.Find("Item/ImageBelong").gameObject.SetActive(true);
 		}
 	}
 
@@ -697,19 +697,19 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 
 	public void OnShopLeftToggleValueChange(Toggle toggle)
 	{
-		int num = 0;
-		Text component = toggle.transform.Find("Label").GetComponent<Text>();
+		int nDisplay = 0;
+		Text txtLabel = toggle.transform.Find("Label").GetComponent<Text>();
 		// The display index is taken from the last character of the toggle name ("Toggle" + i), so
 		// it only works for single-digit indices. The loop below knows only displays 0 and 1.
-		num = int.Parse(toggle.name.Substring(toggle.name.Length - 1));
+		nDisplay = int.Parse(toggle.name.Substring(toggle.name.Length - 1));
 		if (toggle.isOn)
 		{
-			component.fontSize = 32;
-			component.resizeTextMaxSize = 32;
-			component.color = new Color32(109, 60, 30, byte.MaxValue);
+			txtLabel.fontSize = 32;
+			txtLabel.resizeTextMaxSize = 32;
+			txtLabel.color = new Color32(109, 60, 30, byte.MaxValue);
 			for (int i = 0; i < 2; i++)
 			{
-				if (i == num)
+				if (i == nDisplay)
 				{
 					// Each display is built once, on its first selection, and is only shown or
 					// hidden after that.
@@ -728,7 +728,7 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 					m_trnfBg.Find("Displays/Display" + i).gameObject.SetActive(false);
 				}
 			}
-			switch (num)
+			switch (nDisplay)
 			{
 			case 0:
 				break;
@@ -741,24 +741,24 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 		}
 		else
 		{
-			component.fontSize = 30;
-			component.resizeTextMaxSize = 30;
-			component.color = new Color32(219, 167, 113, byte.MaxValue);
+			txtLabel.fontSize = 30;
+			txtLabel.resizeTextMaxSize = 30;
+			txtLabel.color = new Color32(219, 167, 113, byte.MaxValue);
 		}
 	}
 
 	public void OnDisplay1ToggleValueChange(Toggle toggle)
 	{
-		int num = 0;
-		Text component = toggle.transform.Find("Label").GetComponent<Text>();
+		int nTab = 0;
+		Text txtLabel = toggle.transform.Find("Label").GetComponent<Text>();
 		// The tab index comes from the last character of "Toggle0" to "Toggle3". DisplayBottom i
 		// is shown for that index and every other tab is hidden.
-		num = int.Parse(toggle.name.Substring(toggle.name.Length - 1));
+		nTab = int.Parse(toggle.name.Substring(toggle.name.Length - 1));
 		if (toggle.isOn)
 		{
 			for (int i = 0; i < 4; i++)
 			{
-				if (i == num)
+				if (i == nTab)
 				{
 					m_trnfBg.Find("Displays/Display1/DisplayBottom" + i).gameObject.SetActive(true);
 					// The list for a tab is built lazily, the first time the tab is selected.
