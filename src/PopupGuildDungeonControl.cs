@@ -362,7 +362,7 @@ public class PopupGuildDungeonControl : MonoBehaviour
         GameObject gridObj = null;
         RectTransform grid = null;
 
-        Transform displaydd = this._displays[0];
+        Transform display = this._displays[0];
         for (int i = 0 ; i < Config.instance.GuildDungeonList.Count ; i++) {
 
 
@@ -392,8 +392,8 @@ public class PopupGuildDungeonControl : MonoBehaviour
 
                 var toggle = Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_guild", "Toggle0")).GetComponent<RectTransform>();
                 toggle.name = "Toggle" + (i / 5);
-                toggle.transform.SetParent(displaydd.Find("Section3/Scroll View/Toggles").GetComponent<RectTransform>());
-                toggle.GetComponent<Toggle>().group = displaydd.Find("Section3/Scroll View/Toggles").GetComponent<ToggleGroup>();
+                toggle.transform.SetParent(display.Find("Section3/Scroll View/Toggles").GetComponent<RectTransform>());
+                toggle.GetComponent<Toggle>().group = display.Find("Section3/Scroll View/Toggles").GetComponent<ToggleGroup>();
 
                 toggle.transform.localScale = Vector3.one;
                 toggle.anchoredPosition3D = Vector3.zero;

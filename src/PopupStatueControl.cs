@@ -231,22 +231,22 @@ public class PopupStatueControl : MonoBehaviour
                 trnf.localPosition = new Vector3(-0.38f, -1.3f, 10f);
                 trnf.localScale = new Vector3(1.2f, 1.2f, 1.2f);
 
-                SwitchEquipment sdf = trnf.GetComponent<SwitchEquipment>();
-                sdf.SetBroom(false, Config.instance.ArenaStatue.MountTier);
+                SwitchEquipment arenaSwitchEquipment = trnf.GetComponent<SwitchEquipment>();
+                arenaSwitchEquipment.SetBroom(false, Config.instance.ArenaStatue.MountTier);
 
                 // A visible costume replaces body gear, so only weapon slots go through
                 // ChangeWeapon before the costume is set; otherwise every equipped gear is applied
                 // to the base model.
                 if (Config.instance.ArenaStatue.CostumeId > 0 && Config.instance.ArenaStatue.CostumeVisible)
                 {
-                    sdf.SetCharacterIdx(Config.instance.ArenaStatue.HeroId);
-                    ChangeWeapon(sdf, Config.instance.ArenaStatue.EquippedGears);
-                    sdf.SetCostume(Config.instance.ArenaStatue.CostumeId, null);
+                    arenaSwitchEquipment.SetCharacterIdx(Config.instance.ArenaStatue.HeroId);
+                    ChangeWeapon(arenaSwitchEquipment, Config.instance.ArenaStatue.EquippedGears);
+                    arenaSwitchEquipment.SetCostume(Config.instance.ArenaStatue.CostumeId, null);
                 }
                 else
                 { 
-                    sdf.Init(Config.instance.ArenaStatue.HeroId);
-                    sdf.RemoveCostume();
+                    arenaSwitchEquipment.Init(Config.instance.ArenaStatue.HeroId);
+                    arenaSwitchEquipment.RemoveCostume();
     
                     for (int i = 0; i < Config.instance.ArenaStatue.EquippedGears.Length; ++i)
                     {
@@ -265,19 +265,19 @@ public class PopupStatueControl : MonoBehaviour
                 trnf.localPosition = new Vector3(-0.38f, -1.3f, 10f);
                 trnf.localScale = new Vector3(1.2f, 1.2f, 1.2f);
 
-                SwitchEquipment sdfg = trnf.GetComponent<SwitchEquipment>();
-                sdfg.SetBroom(false, Config.instance.GuildBattlefieldStatue.MountTier);
+                SwitchEquipment guildSwitchEquipment = trnf.GetComponent<SwitchEquipment>();
+                guildSwitchEquipment.SetBroom(false, Config.instance.GuildBattlefieldStatue.MountTier);
 
                 if (Config.instance.GuildBattlefieldStatue.CostumeId > 0 && Config.instance.GuildBattlefieldStatue.CostumeVisible)
                 {
-                    sdfg.SetCharacterIdx(Config.instance.GuildBattlefieldStatue.HeroId);
-                    ChangeWeapon(sdfg, Config.instance.GuildBattlefieldStatue.EquippedGears);
-                    sdfg.SetCostume(Config.instance.GuildBattlefieldStatue.CostumeId, null);
+                    guildSwitchEquipment.SetCharacterIdx(Config.instance.GuildBattlefieldStatue.HeroId);
+                    ChangeWeapon(guildSwitchEquipment, Config.instance.GuildBattlefieldStatue.EquippedGears);
+                    guildSwitchEquipment.SetCostume(Config.instance.GuildBattlefieldStatue.CostumeId, null);
                 }
                 else
                 { 
-                    sdfg.Init(Config.instance.GuildBattlefieldStatue.HeroId);
-                    sdfg.RemoveCostume();
+                    guildSwitchEquipment.Init(Config.instance.GuildBattlefieldStatue.HeroId);
+                    guildSwitchEquipment.RemoveCostume();
     
                     for (int i = 0; i < Config.instance.GuildBattlefieldStatue.EquippedGears.Length; ++i)
                     {
