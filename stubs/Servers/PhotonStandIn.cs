@@ -1,4 +1,4 @@
-// Stand-in for the game server's Photon side: answers every command with OK (but a friend's name no hero has: not found; a draw the draws' warehouse can't hold: too few slots) and a response body of the type its handler reads, sends the hero's chat back out as a chat server does, and pushes server events when asked.
+// Stand-in for the game server's Photon side: answers every command with OK (but a friend's name no hero has: not found; a draw the draws' warehouse can't hold: too few slots; a command the data refuses: its code, no body) and a response body of the type its handler reads, sends the hero's chat back out as a chat server does, and pushes server events when asked.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -36,7 +36,7 @@ namespace Servers
 	/// story dungeon's difficulty, the lowest play time of the clears pushed (its info's own best records). The current hero's
 	/// values a reply or an event gives are kept for the replies after. A friend's name no hero has is answered 101, the client's
 	/// not found, and a draw the draws' warehouse can't hold 101, its too few slots; a teleport to the town, with no monsters
-	/// (the data's are the regions').
+	/// (the data's are the regions'). A command whose reply values hold a "returnCode" is answered that code alone, with no body.
 	/// </summary>
 	internal class PhotonStandIn
 	{
@@ -192,6 +192,13 @@ namespace Servers
 			catch (JsonException)
 			{
 				// A body of another shape under one of the command's names: nothing is copied.
+			}
+
+			// 데이터가 거절하는 명령은 그 코드로, 본문 없이 답한다 (a command the data refuses is answered its code, with no body)
+			foreach (string sKey in m_replies.Keys)
+			{
+				if (m_replies[sKey].ContainsKey("returnCode") && Enum.TryParse(sKey, out ClientCommandName refused) && (short)refused == nName)
+					return new OperationResponse { OperationCode = 0, ReturnCode = (short)(int)m_replies[sKey]["returnCode"], DebugMessage = string.Empty, Parameters = new Dictionary<byte, object> { { 0, nName }, { 1, request.Parameters[1] } } };
 			}
 
 			ChangeHeroCommandBody changeHero = command as ChangeHeroCommandBody;
