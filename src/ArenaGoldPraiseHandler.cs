@@ -27,14 +27,11 @@ public class ArenaGoldPraiseHandler : PhotonOperationHandler
 	override public void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("ArenaGoldPraiseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		
-		// This is deserialized whatever the return code is, although the body is used only on
-		// success.
-		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
-		ArenaGoldPraiseResponseBody body = Body.DeserializeRaw<ArenaGoldPraiseResponseBody>(rawBody);
 
 		if (response.ReturnCode == (short)ReturnCodes.Success)
 		{
+			byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+			ArenaGoldPraiseResponseBody body = Body.DeserializeRaw<ArenaGoldPraiseResponseBody>(rawBody);
 			_controller.ResponseArenaGoldPraise(body);
 		}
 	}

@@ -28,13 +28,11 @@ public class ArenaUnOwnDiaPraiseHandler : PhotonOperationHandler
 	override public void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("ArenaUnOwnDiaPraiseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		
-		// The body is deserialized before the return code check, even for failed replies.
-		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
-		ArenaUnOwnDiaPraiseResponseBody body = Body.DeserializeRaw<ArenaUnOwnDiaPraiseResponseBody>(rawBody);
 
 		if (response.ReturnCode == (short)ReturnCodes.Success)
 		{
+			byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+			ArenaUnOwnDiaPraiseResponseBody body = Body.DeserializeRaw<ArenaUnOwnDiaPraiseResponseBody>(rawBody);
 			_controller.ResponseArenaUnOwnDiaPraise(body);
 		}
 	}

@@ -27,12 +27,11 @@ public class BattlePowerRankingsHandler : PhotonOperationHandler
 	override public void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("BattlePowerRankingsHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		// The body is deserialized before the return code check, even for failed replies.
-		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
-		BattlePowerRankingsResponseBody body = Body.DeserializeRaw<BattlePowerRankingsResponseBody>(rawBody);
 
 		if (response.ReturnCode == (short)ReturnCodes.Success)
 		{
+			byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+			BattlePowerRankingsResponseBody body = Body.DeserializeRaw<BattlePowerRankingsResponseBody>(rawBody);
 			_controller.ResponseBattlePowerRankings(body);
 		}
 	}

@@ -181,7 +181,7 @@ public class GoldDungeonInfoHandler : PhotonOperationHandler
 }
 
 /// <summary>
-/// Relays gold dungeon rankings; the body is read before the return code is checked.
+/// Relays gold dungeon rankings.
 /// </summary>
 public class GoldRankingsHandler : PhotonOperationHandler
 {
@@ -204,10 +204,9 @@ public class GoldRankingsHandler : PhotonOperationHandler
 	{
 		Debug.Log("GoldRankingsHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
-		ClientCommon.CommandBody.GoldRankingsResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GoldRankingsResponseBody>((byte[])response.Parameters[2]);
-
 		if (response.ReturnCode == (byte)0)
 		{
+			ClientCommon.CommandBody.GoldRankingsResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GoldRankingsResponseBody>((byte[])response.Parameters[2]);
 			_controller.ResponseGoldRankings(body);
 		}
 		else

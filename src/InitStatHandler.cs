@@ -18,11 +18,8 @@ public class InitStatHandler : PhotonOperationHandler {
 	public override void OnHandleResponse(OperationResponse response){
 		Debug.Log("InitStatHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
-		// Deserialized before the return code is checked, so failure replies must also carry a
-		// Body parameter.
-		InitStatResponseBody body = Body.DeserializeRaw<InitStatResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
-		
 		if(response.ReturnCode == (short)ReturnValue.OK){
+			InitStatResponseBody body = Body.DeserializeRaw<InitStatResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			// The reply supplies all four stats, the remaining stat points and the diamond
 			// balance, and all are applied together.
 			_controller.UpdateCharacterStats(body.statStrength, body.statAgility, body.statStamina, body.statIntelligence, body.statPoint,body.dia);

@@ -18,11 +18,8 @@ public class LevelRankingsHandler : PhotonOperationHandler {
 	public override void OnHandleResponse(OperationResponse response){
 		Debug.Log("LevelRankingsHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-		// Deserialized before the return code is checked, so every reply must carry a Body
-		// parameter.
-		LevelRankingsResponseBody body = Body.DeserializeRaw<LevelRankingsResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
-		
 		if(response.ReturnCode == (short)ReturnValue.OK){
+			LevelRankingsResponseBody body = Body.DeserializeRaw<LevelRankingsResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseLevelRankings (body);
 		}else{
 

@@ -42,13 +42,10 @@ public class GuildBattlefieldGoldPraiseHandler : PhotonOperationHandler
         // leave a trace.
         Debug.Log("GuildBattlefieldGoldPraiseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        // This runs before the return code is checked, so every reply, failed ones too, must carry
-        // a byte[] under RESPONSE_DATA. Otherwise the lookup or the cast throws before any branch
-        // runs. On failure the body is discarded.
-        GuildBattlefieldGoldPraiseResponseBody body = Body.DeserializeRaw<GuildBattlefieldGoldPraiseResponseBody>(((byte[])response.Parameters[(byte)ParameterCode.RESPONSE_DATA]));
-
         if (response.ReturnCode == (int)ResultCode.OK)
         {
+            GuildBattlefieldGoldPraiseResponseBody body = Body.DeserializeRaw<GuildBattlefieldGoldPraiseResponseBody>(((byte[])response.Parameters[(byte)ParameterCode.RESPONSE_DATA]));
+
 			_controller.ResponseGuildBattlefieldGoldPraise(body);
         }
     }
@@ -134,13 +131,10 @@ public class GuildBattlefieldUnOwnDiaPraiseHandler : PhotonOperationHandler
     {
         Debug.Log("GuildBattlefieldUnOwnDiaPraiseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        // This runs before the return code is checked, so every reply, failed ones too, must carry
-        // a byte[] under RESPONSE_DATA. Otherwise the lookup or the cast throws before any branch
-        // runs. On failure the body is discarded.
-        GuildBattlefieldUnOwnDiaPraiseResponseBody body = Body.DeserializeRaw<GuildBattlefieldUnOwnDiaPraiseResponseBody>(((byte[])response.Parameters[(byte)ParameterCode.RESPONSE_DATA]));
-
         if (response.ReturnCode == (int)ResultCode.OK)
         {
+            GuildBattlefieldUnOwnDiaPraiseResponseBody body = Body.DeserializeRaw<GuildBattlefieldUnOwnDiaPraiseResponseBody>(((byte[])response.Parameters[(byte)ParameterCode.RESPONSE_DATA]));
+
 			_controller.ResponseGuildBattlefieldUnOwnDiaPraise(body);
         }
     }

@@ -29,10 +29,9 @@ public class SetStatHandler : PhotonOperationHandler
     {
         Debug.Log("SetStatHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        // The body is read before the code check, so failure replies must still carry parameter 2.
-        var data = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.SetStatResponseBody>((byte[])response.Parameters[(byte)2]);
         if (response.ReturnCode == 0)
         {
+            var data = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.SetStatResponseBody>((byte[])response.Parameters[(byte)2]);
             // Minus one is passed as the last argument, next to the stats from the body.
             _controller.UpdateCharacterStats(data.statStrength, data.statAgility, data.statStamina, data.statIntelligence, data.statPoint, -1);
         }

@@ -96,6 +96,31 @@ public class ProtocolTests
         Assert.Equal(4, hero.InventoryList[0].SlotNo);
     }
 
+    [Theory]
+    [InlineData(ClientCommandName.InitStat)]
+    [InlineData(ClientCommandName.SetStat)]
+    [InlineData(ClientCommandName.LevelRankings)]
+    [InlineData(ClientCommandName.BattlePowerRankings)]
+    [InlineData(ClientCommandName.GoldRankings)]
+    [InlineData(ClientCommandName.ArenaGoldPraise)]
+    [InlineData(ClientCommandName.ArenaUnOwnDiaPraise)]
+    [InlineData(ClientCommandName.GuildBattlefieldGoldPraise)]
+    [InlineData(ClientCommandName.GuildBattlefieldUnOwnDiaPraise)]
+    public void ARefusalWithNoBodyIsPassedOver(ClientCommandName name)
+    {
+        EngineHost.Reset();
+        ViewController town = new ViewController(new GameObject("Town").AddComponent<View>(), 1);
+        new GameUIController(new GameObject("GameUI").AddComponent<GameUI>()).RegisterHandlers(town);
+
+        // The server's refusal: its code alone, no body to read.
+        Assert.Null(Record.Exception(() => town.OnOperationResponse(new OperationResponse
+        {
+            OperationCode = 0,
+            ReturnCode = 1,
+            Parameters = new Dictionary<byte, object> { { 0, (short)name }, { 1, 0L } },
+        })));
+    }
+
     [Fact]
     public void PacketDataOfADerivedClassComesBackAsThatClass()
     {
