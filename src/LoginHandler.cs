@@ -24,8 +24,8 @@ public class LoginHandler : PhotonOperationHandler
     {
         Debug.Log("LoginHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage); 
 
-        // Only return code 0 counts as a successful login; any other code is logged above and
-        // dropped here.
+        // Only return code 0 counts as a successful login; any other code gets the game server's
+        // login refusal alert, whose button tries the connection again.
         if(response.ReturnCode == 0)
         {
             // 로그인 응답 처리
@@ -34,6 +34,7 @@ public class LoginHandler : PhotonOperationHandler
         else
         {
             // 로그인에 실패하였습니다.
+            _controller._view.Alert(Config.instance.Dic["A01_TXT_054"], Config.instance.Dic["A01_BTN_016"], _controller._view.TryServerConn);
         }
     }
 }

@@ -83,6 +83,21 @@ public class IntroJobTests
     }
 
     [Fact]
+    public void TheGameServersRefusedLoginAlertTriesTheConnectionAgain()
+    {
+        using (GameRun run = GameRun.Played())
+        {
+            JsonData replies = run.Servers.WebReply("photon", "replies");
+            replies["Login"] = JsonMapper.ToObject("{\"returnCode\": 1}");
+            run.StepUntil(() => AlertShown("A01_TXT_054"));
+
+            replies.Remove("Login");
+            Tap(Alert + "Button Panel/Button1");
+            run.StepUntil(() => GameObject.FindObjectOfType<Town>() != null);
+        }
+    }
+
+    [Fact]
     public void ASecondStartLoadsTheGameDataFromTheCache()
     {
         using (GameRun run = GameRun.InTown())
