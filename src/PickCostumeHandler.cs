@@ -5,7 +5,7 @@ using ClientCommon.CommandBody;
 
 /// <summary>
 /// Handles the reply to drawing a costume; two known failures become toast messages from the text
-/// dictionary.
+/// dictionary, any other failure the general one.
 /// </summary>
 public class PickCostumeHandler : PhotonOperationHandler
 {
@@ -38,6 +38,10 @@ public class PickCostumeHandler : PhotonOperationHandler
 		else if (response.ReturnCode == (short)OperationReturnCode.RefundedPetFairy)
 		{
 			_controller._view.DisplayToastMessage(Config.instance.Dic["A28_TXT_139"], 0, ToastPosition.Center);
+		}
+		else
+		{
+			_controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
 		}
 	}
 }

@@ -88,6 +88,20 @@ public class ShopJobTests
     }
 
     [Fact]
+    public void ACostumeDrawRefusedForAnotherReasonIsToasted()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            run.Servers.WebReply("photon", "replies")["PickCostume"] = JsonMapper.ToObject("{\"returnCode\": 1}");
+            UI.OpenGachaMarketPopup();
+            run.StepUntil(() => Find("Canvas/PanelPopupGachaShop/PopupBackground/Displays/Display0") != null);
+            // the costume draw's x1 (category 6), as its detail's button sends it
+            UI.SendPickGacha(6, 1);
+            run.StepUntil(() => Toasted("A22_TXT_039"));
+        }
+    }
+
+    [Fact]
     public void ADiamondPackAndAPackageBoughtStayUnpaid()
     {
         using (GameRun run = GameRun.InTown())
