@@ -530,15 +530,15 @@ public partial class PopupExchangeShopControl : MonoBehaviour
         {
             KeyValuePair<Attribute, float> keyValue = enumerator.Current;
 
-            // The current row is hidden before any check, so a row left over from a previous pet
-            // stays hidden unless this pet fills it.
-            trnf.Find("TextOption" + nLoopCount).gameObject.SetActive(false);
-
             // When every row is used, remaining attributes are dropped without being shown.
             if (nLoopCount >= nDisabledStartNum)
             {
                 break;
             }
+
+            // The current row is hidden first, so a row left over from a previous pet
+            // stays hidden unless this pet fills it.
+            trnf.Find("TextOption" + nLoopCount).gameObject.SetActive(false);
 
             // Attributes with a value of zero or less get no row. nLoopCount only advances on
             // shown rows, so the visible rows stay packed from row 0.
@@ -606,12 +606,12 @@ public partial class PopupExchangeShopControl : MonoBehaviour
         {
             KeyValuePair<Attribute, float> keyValue = enumerator.Current;
 
-            trnf.Find("TextOption" + nLoopCount).gameObject.SetActive(false);
-
             if (nLoopCount >= nDisabledStartNum)
             {
                 break;
             }
+
+            trnf.Find("TextOption" + nLoopCount).gameObject.SetActive(false);
 
             if (keyValue.Value > 0)
             {
