@@ -1185,11 +1185,11 @@ public class PopupVipControl : MonoBehaviour
         while (reader.MoveNext())
         {
             var option = reader.Current;
-            // The slot at cnt is hidden before the limit check, and shown again only if a positive
-            // value fills it.
-            sectionTrns.Find("TextOption" + cnt).gameObject.SetActive(false); // 별도 비활성화한 뒤, 활성화 시키도록 변경
             // 최대 카운트를 넘기면 종료
             if (cnt >= maxCount) break;
+            // The slot at cnt is hidden once it is within the limit, and shown again only if a
+            // positive value fills it.
+            sectionTrns.Find("TextOption" + cnt).gameObject.SetActive(false); // 별도 비활성화한 뒤, 활성화 시키도록 변경
 
             // Zero and negative values take no slot, so later options move up.
             if (option.Value > 0f)
@@ -1246,9 +1246,9 @@ public class PopupVipControl : MonoBehaviour
         while (reader.MoveNext())
         {
             var option = reader.Current;
-            sectionTrns.Find("TextOption" + cnt).gameObject.SetActive(false); // 별도 비활성화한 뒤, 활성화 시키도록 변경
             // 최대 카운트를 넘기면 종료
             if (cnt >= maxCount) break;
+            sectionTrns.Find("TextOption" + cnt).gameObject.SetActive(false); // 별도 비활성화한 뒤, 활성화 시키도록 변경
 
             if (option.Value > 0f)
             {
