@@ -1101,7 +1101,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.Intelligence > 0 )
+		if( heroGear.Intelligence > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(3);
@@ -1109,7 +1109,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.MaxHp > 0 )
+		if( heroGear.MaxHp > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(5);
@@ -1117,7 +1117,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.MaxMp > 0 )
+		if( heroGear.MaxMp > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(6);
@@ -1125,7 +1125,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.PhysicalOffense > 0 )
+		if( heroGear.PhysicalOffense > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(7);
@@ -1133,7 +1133,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.MagicalOffense > 0 )
+		if( heroGear.MagicalOffense > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(8);
@@ -1141,7 +1141,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.PhysicalDefense > 0 )
+		if( heroGear.PhysicalDefense > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(9);
@@ -1149,7 +1149,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.MagicalDefense > 0 )
+		if( heroGear.MagicalDefense > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(10);
@@ -1157,7 +1157,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.Accuracy > 0 )
+		if( heroGear.Accuracy > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(11);
@@ -1165,7 +1165,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.Dodge > 0 )
+		if( heroGear.Dodge > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(12);
@@ -1173,7 +1173,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.Critical > 0 )
+		if( heroGear.Critical > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(13);
@@ -1181,7 +1181,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.Block > 0 )
+		if( heroGear.Block > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(14);
@@ -1189,7 +1189,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.AttackSpeed > 0 )
+		if( heroGear.AttackSpeed > 0 && nPos < 4 )
 		{
 			Debug.Log (heroGear.AttackSpeed);
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
@@ -1198,7 +1198,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.MoveSpeed > 0 )
+		if( heroGear.MoveSpeed > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(16);
@@ -1206,7 +1206,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.PhysicalOffenseAmp > 0 )
+		if( heroGear.PhysicalOffenseAmp > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(17);
@@ -1214,7 +1214,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.MagicalOffenseAmp > 0 )
+		if( heroGear.MagicalOffenseAmp > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(18);
@@ -1222,7 +1222,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.PhysicalDefenseAmp > 0 )
+		if( heroGear.PhysicalDefenseAmp > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(29);
@@ -1230,7 +1230,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.MagicalDefenseAmp > 0 )
+		if( heroGear.MagicalDefenseAmp > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(30);
@@ -1238,7 +1238,7 @@ public class PopupCharacterPopupControl : MonoBehaviour {
 			nPos++;
 		}
 		
-		if( heroGear.HpAmp > 0 )
+		if( heroGear.HpAmp > 0 && nPos < 4 )
 		{
 			trnfTextOption.Find("TextOpt" + nPos).gameObject.SetActive(true);
 			trnfTextOption.Find("TextOpt" + nPos).GetComponent<Text>().text = Config.instance.GetAttrName(19);

@@ -101,6 +101,24 @@ public class ItemJobTests
     }
 
     [Fact]
+    public void TheNextGearsInfoKeepsNoRowOfAGearOfFourBaseStats()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            // 힘과 민첩을 더한 칼날 (a blade with strength and agility besides its two attacks: four base stats), then the other blade
+            HeroGear blade = (HeroGear)Slot(1).SlotItem;
+            blade.Strength = 5;
+            blade.Agility = 5;
+            OpenBag(run);
+            Tap(Bag + "ImageInventory/List/Grid0/InvenItem001");
+            Tap(Bag + "ImageInventory/List/Grid0/InvenItem003");
+            // 그 정보는 그 두 공격력만 보인다 (its info shows its two attacks only)
+            Transform stats = Info().transform.Find("EquipmentInfo/ImageEquipmentInfo/TextOption");
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
+        }
+    }
+
+    [Fact]
     public void ABagStepOfFewerSecondsThanDiamondsIsExtended()
     {
         using (GameRun run = GameRun.Played())
