@@ -1553,8 +1553,8 @@ public class PopupWarehouseControl : MonoBehaviour
 		for (int i = 0; i < 3; i++) {
 			trnfTextOption.Find ("TextOpt" + (i + 1)).gameObject.SetActive (false);
 		}
-		// j is the next free base stat row, counted from 1. More than three stats above zero would
-		// look for a missing TextOpt4.
+		// j is the next free base stat row, counted from 1. Stats above zero after the third are
+		// not shown.
 		int j = 1;
 
 		if (heroGear.Strength > 0) {
@@ -1578,84 +1578,84 @@ public class PopupWarehouseControl : MonoBehaviour
 			j++;
 		}
 
-		if (heroGear.Intelligence > 0) {
+		if (heroGear.Intelligence > 0 && j < 4) {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text>().text = Config.instance.GetAttrName(3);
 			trnfTextOption.Find ("TextOpt" + j + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(3, heroGear.Intelligence));
 			j++;
 		}
 
-		if (heroGear.MaxHp > 0) {
+		if (heroGear.MaxHp > 0 && j < 4) {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text>().text = Config.instance.GetAttrName(5);
 			trnfTextOption.Find ("TextOpt" + j + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(5, heroGear.MaxHp));
 			j++;
 		}
 
-		if (heroGear.MaxMp > 0) {
+		if (heroGear.MaxMp > 0 && j < 4) {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text>().text = Config.instance.GetAttrName(6);
 			trnfTextOption.Find ("TextOpt" + j + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(6, heroGear.MaxMp));
 			j++;
 		}
 
-		if (heroGear.PhysicalOffense > 0) {
+		if (heroGear.PhysicalOffense > 0 && j < 4) {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text>().text = Config.instance.GetAttrName(7);
 			trnfTextOption.Find ("TextOpt" + j + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(7, heroGear.PhysicalOffense));
 			j++;
 		}
 
-		if (heroGear.MagicalOffense > 0) {
+		if (heroGear.MagicalOffense > 0 && j < 4) {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text>().text = Config.instance.GetAttrName(8);
             trnfTextOption.Find ("TextOpt" + j + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(8, heroGear.MagicalOffense));
 			j++;
         }
 
-		if (heroGear.PhysicalDefense > 0) {
+		if (heroGear.PhysicalDefense > 0 && j < 4) {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text>().text = Config.instance.GetAttrName(9);
 			trnfTextOption.Find ("TextOpt" + j + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(9, heroGear.PhysicalDefense));
 			j++;
 		}
 
-		if (heroGear.MagicalDefense > 0) {
+		if (heroGear.MagicalDefense > 0 && j < 4) {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text>().text = Config.instance.GetAttrName(10);
 			trnfTextOption.Find ("TextOpt" + j + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(10, heroGear.MagicalDefense));
 			j++;
         }
 
-		if (heroGear.Accuracy > 0) {
+		if (heroGear.Accuracy > 0 && j < 4) {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text>().text = Config.instance.GetAttrName(11);
 			trnfTextOption.Find ("TextOpt" + j + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(11, heroGear.Accuracy));
 			j++;
         }
 
-		if (heroGear.Dodge > 0) {
+		if (heroGear.Dodge > 0 && j < 4) {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text> ().text = Config.instance.GetAttrName(12);
 			trnfTextOption.Find ("TextOpt" + j + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(12, heroGear.Dodge));
 			j++;
         }
 
-		if (heroGear.Critical > 0) {
+		if (heroGear.Critical > 0 && j < 4) {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text> ().text = Config.instance.GetAttrName(13);
 			trnfTextOption.Find ("TextOpt" + j + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(13, heroGear.Critical));
 			j++;
         }
 
-		if (heroGear.Block > 0) {
+		if (heroGear.Block > 0 && j < 4) {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text> ().text = Config.instance.GetAttrName(14);
 			trnfTextOption.Find ("TextOpt" + j + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(14, heroGear.Block));
 			j++;
         }
 
-        if (heroGear.AttackSpeed > 0)
+        if (heroGear.AttackSpeed > 0 && j < 4)
         {
             Debug.Log(heroGear.AttackSpeed);
             trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
@@ -1664,7 +1664,7 @@ public class PopupWarehouseControl : MonoBehaviour
 			j++;
         }
 
-        if (heroGear.MoveSpeed > 0)
+        if (heroGear.MoveSpeed > 0 && j < 4)
         {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text> ().text = Config.instance.GetAttrName(16);
@@ -1672,7 +1672,7 @@ public class PopupWarehouseControl : MonoBehaviour
 			j++;
         }
 
-		if (heroGear.PhysicalOffenseAmp > 0)
+		if (heroGear.PhysicalOffenseAmp > 0 && j < 4)
         {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text> ().text = Config.instance.GetAttrName(17);
@@ -1680,7 +1680,7 @@ public class PopupWarehouseControl : MonoBehaviour
 			j++;
         }
 
-		if (heroGear.MagicalOffenseAmp > 0)
+		if (heroGear.MagicalOffenseAmp > 0 && j < 4)
         {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text> ().text = Config.instance.GetAttrName(18);
@@ -1688,7 +1688,7 @@ public class PopupWarehouseControl : MonoBehaviour
 			j++;
 		}
 
-		if (heroGear.PhysicalDefenseAmp > 0)
+		if (heroGear.PhysicalDefenseAmp > 0 && j < 4)
 		{
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text> ().text = Config.instance.GetAttrName(29);
@@ -1696,7 +1696,7 @@ public class PopupWarehouseControl : MonoBehaviour
 			j++;
 		}
 
-		if (heroGear.MagicalDefenseAmp > 0)
+		if (heroGear.MagicalDefenseAmp > 0 && j < 4)
 		{
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text> ().text = Config.instance.GetAttrName(30);
@@ -1704,7 +1704,7 @@ public class PopupWarehouseControl : MonoBehaviour
 			j++;
 		}
 
-        if (heroGear.HpAmp > 0)
+        if (heroGear.HpAmp > 0 && j < 4)
         {
 			trnfTextOption.Find ("TextOpt" + j).gameObject.SetActive (true);
 			trnfTextOption.Find ("TextOpt" + j).GetComponent<Text> ().text = Config.instance.GetAttrName(19);

@@ -311,6 +311,15 @@ public class ItemJobTests
             warehouse.OnArrangeWarehouse();
             run.StepUntil(() => Hero.WarehouseList[0] != first);
             Assert.Equal(before, stored());
+
+            // 기본 능력치 넷의 칼날 다음의 칼날은 그 두 공격력만 보인다 (the blade after a blade of four base stats shows its two attacks only)
+            HeroGear blade = (HeroGear)Slot(1).SlotItem;
+            blade.Strength = 5;
+            blade.Agility = 5;
+            Tap(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem001");
+            Tap(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem003");
+            Transform stats = Find(Warehouse + "PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/TextOption");
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
         }
     }
 
