@@ -163,9 +163,7 @@ public partial class PopupRewardControl : MonoBehaviour
 
         Transform trnfPopupItemOpt = trnfPopupEquipInfo.Find("TextOption");
         // Three option labels are hidden, then numbering starts at TextOpt1 for each positive
-        // stat. The "TextOpt" + nOpt lookups only find a label while fewer than four stats are
-        // positive. A fourth positive stat asks for TextOpt4, which these three labels don't
-        // cover.
+        // stat. Only the first three positive stats take a label.
         for(int n=0; n<3; n++) {
             trnfPopupItemOpt.Find("TextOpt" + (n+1)).gameObject.SetActive(false);
         }
@@ -190,73 +188,73 @@ public partial class PopupRewardControl : MonoBehaviour
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(4, heroGear.Stamina));
             nOpt++;
         }
-        if (heroGear.Intelligence > 0) {
+        if (heroGear.Intelligence > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(3);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(3, heroGear.Intelligence));
             nOpt++;
         }
-        if (heroGear.MaxHp > 0) {
+        if (heroGear.MaxHp > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(5);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(5, heroGear.MaxHp));
             nOpt++;
         }
-        if (heroGear.MaxMp > 0) {
+        if (heroGear.MaxMp > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(6);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(6, heroGear.MaxMp));
             nOpt++;
         }
-        if (heroGear.PhysicalOffense > 0) {
+        if (heroGear.PhysicalOffense > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(7);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(7, heroGear.PhysicalOffense));
             nOpt++;
         }
-        if (heroGear.MagicalOffense > 0) {
+        if (heroGear.MagicalOffense > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(8);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(8, heroGear.MagicalOffense));
             nOpt++;
         }
-        if (heroGear.PhysicalDefense > 0) {
+        if (heroGear.PhysicalDefense > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(9);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(9, heroGear.PhysicalDefense));
             nOpt++;
         }
-        if (heroGear.MagicalDefense > 0) {
+        if (heroGear.MagicalDefense > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(10);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(10, heroGear.MagicalDefense));
             nOpt++;
         }
-        if (heroGear.Accuracy > 0) {
+        if (heroGear.Accuracy > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(11);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(11, heroGear.Accuracy));
             nOpt++;
         }
-        if (heroGear.Dodge > 0) {
+        if (heroGear.Dodge > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(12);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(12, heroGear.Dodge));
             nOpt++;
         }
-        if (heroGear.Critical > 0) {
+        if (heroGear.Critical > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(13);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(13, heroGear.Critical));
             nOpt++;
         }
-        if (heroGear.Block > 0) {
+        if (heroGear.Block > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(14);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(14, heroGear.Block));
             nOpt++;
         }
-        if (heroGear.AttackSpeed > 0) {
+        if (heroGear.AttackSpeed > 0 && nOpt < 4) {
             // Logs the raw attack speed value every time this row is shown.
             Debug.Log(heroGear.AttackSpeed);
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
@@ -264,19 +262,19 @@ public partial class PopupRewardControl : MonoBehaviour
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(15, heroGear.AttackSpeed));
             nOpt++;
         }
-        if (heroGear.MoveSpeed > 0) {
+        if (heroGear.MoveSpeed > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(16);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(16, heroGear.MoveSpeed));
             nOpt++;
         }
-        if (heroGear.PhysicalOffenseAmp > 0) {
+        if (heroGear.PhysicalOffenseAmp > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(17);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(17, heroGear.PhysicalOffenseAmp));
             nOpt++;
         }
-        if (heroGear.MagicalOffenseAmp > 0) {
+        if (heroGear.MagicalOffenseAmp > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(18);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(18, heroGear.MagicalOffenseAmp));
@@ -284,19 +282,19 @@ public partial class PopupRewardControl : MonoBehaviour
         }
         // Physical and magical defense amp use attribute ids 29 and 30, not the next free numbers
         // after 18. They are placed before HP amp (19) in this list.
-        if (heroGear.PhysicalDefenseAmp > 0) {
+        if (heroGear.PhysicalDefenseAmp > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(29);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(29, heroGear.PhysicalDefenseAmp));
             nOpt++;
         }
-        if (heroGear.MagicalDefenseAmp > 0) {
+        if (heroGear.MagicalDefenseAmp > 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(30);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(30, heroGear.MagicalDefenseAmp));
             nOpt++;
         }
-        if (heroGear.HpAmp> 0) {
+        if (heroGear.HpAmp> 0 && nOpt < 4) {
             trnfPopupItemOpt.Find("TextOpt" + nOpt).gameObject.SetActive(true);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt).GetComponent<Text>()).text = Config.instance.GetAttrName(19);
             ((Text)trnfPopupItemOpt.Find("TextOpt" + nOpt + "/Text").GetComponent<Text>()).text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(19, heroGear.HpAmp));

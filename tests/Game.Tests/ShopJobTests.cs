@@ -207,6 +207,28 @@ public class ShopJobTests
     }
 
     [Fact]
+    public void TheNextRewardGearsInfoKeepsNoRowOfAGearOfFourBaseStats()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            // 누적 로그인 보상의 장비 둘: 기본 능력치 넷의 칼날, 그리고 하나의 검 (the accumulated login's two reward gears: a blade of four base stats, then a sword of one)
+            foreach (int nAttr in new[] { 1, 2, 7, 8 })
+                Config.instance.GearAttrList.Add(new GearAttr { GearId = 2301, Type = 1, AttrId = nAttr, MaxValue = 5 });
+            Config.instance.GearAttrList.Add(new GearAttr { GearId = 101, Type = 1, AttrId = 7, MaxValue = 5 });
+            Config.instance.AccumulateLoginRewardList[0].AccumulateLoginRewardItemList.Add(new AccumulateLoginRewardItem(1, 1, 1, Hero.CharacterId, 2301, 2, 0, 0));
+            Config.instance.AccumulateLoginRewardList[0].AccumulateLoginRewardItemList.Add(new AccumulateLoginRewardItem(1, 2, 1, Hero.CharacterId, 101, 1, 0, 0));
+            UI.OpenRewardsPopup();
+            run.Steps(30);
+            Shown<Toggle>(Reward + "Toggles/Toggle5").isOn = true;
+            Tap(Reward + "Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/Items/item0");
+            Tap(Reward + "Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/Items/item1");
+            // 검의 정보는 그 공격력만 보인다 (the sword's info shows its attack only)
+            Transform stats = GameObject.FindObjectOfType<PopupRewardControl>().transform.Find("PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/TextOption");
+            Assert.Equal(new[] { "TextOpt1" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name));
+        }
+    }
+
+    [Fact]
     public void SettingsChangedAndHelpOpenedFromItsMessage()
     {
         using (GameRun run = GameRun.InTown())
