@@ -166,8 +166,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
 
         trnfSection = trnfImageEqmt.Find("TextOption");
         // The three base-stat rows start hidden. nRow is 1-based because the rows are named
-        // TextOpt1 to TextOpt3. A fourth positive stat would look up TextOpt4, which does not
-        // exist among the three rows reset here.
+        // TextOpt1 to TextOpt3. Positive stats after the third are not shown.
         for (int i = 0; i < 3; i++) trnfSection.Find("TextOpt" + (i + 1)).gameObject.SetActive(false);
         nRow = 1;
 
@@ -195,7 +194,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.Intelligence > 0)
+        if (heroGear.Intelligence > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(3);
@@ -203,7 +202,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.MaxHp > 0)
+        if (heroGear.MaxHp > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(5);
@@ -211,7 +210,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.MaxMp > 0)
+        if (heroGear.MaxMp > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(6);
@@ -219,7 +218,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.PhysicalOffense > 0)
+        if (heroGear.PhysicalOffense > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(7);
@@ -227,7 +226,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.MagicalOffense > 0)
+        if (heroGear.MagicalOffense > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(8);
@@ -235,7 +234,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.PhysicalDefense > 0)
+        if (heroGear.PhysicalDefense > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(9);
@@ -243,7 +242,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.MagicalDefense > 0)
+        if (heroGear.MagicalDefense > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(10);
@@ -251,7 +250,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.Accuracy > 0)
+        if (heroGear.Accuracy > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(11);
@@ -259,7 +258,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.Dodge > 0)
+        if (heroGear.Dodge > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(12);
@@ -267,7 +266,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.Critical > 0)
+        if (heroGear.Critical > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(13);
@@ -275,7 +274,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.Block > 0)
+        if (heroGear.Block > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(14);
@@ -283,7 +282,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.AttackSpeed > 0f)
+        if (heroGear.AttackSpeed > 0f && nRow < 4)
         {
             Debug.Log(heroGear.AttackSpeed);
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
@@ -292,7 +291,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.MoveSpeed > 0f)
+        if (heroGear.MoveSpeed > 0f && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(16);
@@ -300,7 +299,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.PhysicalOffenseAmp > 0)
+        if (heroGear.PhysicalOffenseAmp > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(17);
@@ -308,7 +307,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.MagicalOffenseAmp > 0)
+        if (heroGear.MagicalOffenseAmp > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(18);
@@ -316,7 +315,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.PhysicalDefenseAmp > 0)
+        if (heroGear.PhysicalDefenseAmp > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             // The defense amps use attribute ids 29 and 30, not the next ids in sequence, and they
@@ -327,7 +326,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.MagicalDefenseAmp > 0)
+        if (heroGear.MagicalDefenseAmp > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(30);
@@ -335,7 +334,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
             nRow++;
         }
 
-        if (heroGear.HpAmp > 0)
+        if (heroGear.HpAmp > 0 && nRow < 4)
         {
             trnfSection.Find("TextOpt" + nRow).gameObject.SetActive(true);
             trnfSection.Find("TextOpt" + nRow).GetComponent<Text>().text = Config.instance.GetAttrName(19);

@@ -84,6 +84,16 @@ public class ShopJobTests
             Tap(Draws + "WarehouseItem005");
             run.Steps(30);
             Assert.Equal(nPotions + 2, Hero.GetItemCount(2600));
+
+            // 가방의 기본 능력치 넷의 칼날 다음의 칼날은 그 두 공격력만 보인다 (in the bag, the blade after a blade of four base stats shows its two attacks only)
+            const string Bag = "Canvas/PanelPopupGachaShop/PopupBackground/Displays/Display1/ImageRightBg/ImageInventory/List/Grid0/";
+            HeroGear blade = (HeroGear)Hero.InventoryList.Find(a => a.SlotNo == 1).SlotItem;
+            blade.Strength = 5;
+            blade.Agility = 5;
+            Tap(Bag + "InvenItem001");
+            Tap(Bag + "InvenItem003");
+            Transform stats = Find("Canvas2/PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/TextOption");
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
         }
     }
 
