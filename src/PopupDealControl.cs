@@ -1809,63 +1809,63 @@ public class PopupDealControl : MonoBehaviour
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(4, heroGear.Stamina));
             ++nCnt;
         }
-        if (heroGear.Intelligence > 0)
+        if (heroGear.Intelligence > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(3);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(3, heroGear.Intelligence));
             ++nCnt;
         }
-        if (heroGear.MaxHp > 0)
+        if (heroGear.MaxHp > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(5);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(5, heroGear.MaxHp));
             ++nCnt;
         }
-        if (heroGear.MaxMp > 0)
+        if (heroGear.MaxMp > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(6);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(6, heroGear.MaxMp));
             ++nCnt;
         }
-        if (heroGear.PhysicalOffense > 0)
+        if (heroGear.PhysicalOffense > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(7);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(7, heroGear.PhysicalOffense));
             ++nCnt;
         }
-        if (heroGear.MagicalOffense > 0)
+        if (heroGear.MagicalOffense > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(8);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(8, heroGear.MagicalOffense));
             ++nCnt;
         }
-        if (heroGear.PhysicalDefense > 0)
+        if (heroGear.PhysicalDefense > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(9);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(9, heroGear.PhysicalDefense));
             ++nCnt;
         }
-        if (heroGear.MagicalDefense > 0)
+        if (heroGear.MagicalDefense > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(10);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(10, heroGear.MagicalDefense));
             ++nCnt;
         }
-        if (heroGear.Accuracy > 0)
+        if (heroGear.Accuracy > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(11);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(11, heroGear.Accuracy));
             ++nCnt;
         }
-        if (heroGear.Dodge > 0)
+        if (heroGear.Dodge > 0 && nCnt < 4)
         {
             {
                 traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
@@ -1874,21 +1874,21 @@ public class PopupDealControl : MonoBehaviour
                 ++nCnt;
             }
         }
-        if (heroGear.Critical > 0)
+        if (heroGear.Critical > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(13);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(13, heroGear.Critical));
             ++nCnt;
         }
-        if (heroGear.Block > 0)
+        if (heroGear.Block > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(14);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(14, heroGear.Block));
             ++nCnt;
         }
-        if (heroGear.AttackSpeed > 0)
+        if (heroGear.AttackSpeed > 0 && nCnt < 4)
         {
             Debug.Log(heroGear.AttackSpeed);
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
@@ -1896,42 +1896,42 @@ public class PopupDealControl : MonoBehaviour
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(15, heroGear.AttackSpeed));
             ++nCnt;
         }
-        if (heroGear.MoveSpeed > 0)
+        if (heroGear.MoveSpeed > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(16);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(16, heroGear.MoveSpeed));
             ++nCnt;
         }
-        if (heroGear.PhysicalOffenseAmp > 0)
+        if (heroGear.PhysicalOffenseAmp > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(17);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(17, heroGear.PhysicalOffenseAmp));
             ++nCnt;
         }
-        if (heroGear.MagicalOffenseAmp > 0)
+        if (heroGear.MagicalOffenseAmp > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(18);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(18, heroGear.MagicalOffenseAmp));
             ++nCnt;
         }
-        if (heroGear.PhysicalDefenseAmp > 0)
+        if (heroGear.PhysicalDefenseAmp > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(29);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(29, heroGear.PhysicalDefenseAmp));
             ++nCnt;
         }
-        if (heroGear.MagicalDefenseAmp > 0)
+        if (heroGear.MagicalDefenseAmp > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(30);
             traCondition.Find("TextOpt" + nCnt + "/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(30, heroGear.MagicalDefenseAmp));
             ++nCnt;
         }
-        if (heroGear.HpAmp > 0)
+        if (heroGear.HpAmp > 0 && nCnt < 4)
         {
             traCondition.Find("TextOpt" + nCnt).gameObject.SetActive(true);
             traCondition.Find("TextOpt" + nCnt).GetComponent<Text>().text = Config.instance.GetAttrName(19);

@@ -340,6 +340,15 @@ public class ShopJobTests
             Tap("Canvas/PanelPopupDeal/PopupDealRequested/ButtonOk");
             run.StepUntil(() => Find(Deal + "ImageLeft/ImageBottom/ButtonLock") != null);
 
+            // 기본 능력치 넷의 칼날 다음의 칼날은 그 두 공격력만 보인다 (the blade after a blade of four base stats shows its two attacks only)
+            HeroGear blade = (HeroGear)Hero.InventoryList.Find(a => a.SlotNo == 1).SlotItem;
+            blade.Strength = 5;
+            blade.Agility = 5;
+            Tap(Deal + "ImageRight/ImageInventory/List/Grid0/InvenItem001");
+            Tap(Deal + "ImageRight/ImageInventory/List/Grid0/InvenItem003");
+            Transform stats = Find("Canvas/PanelPopupDeal/PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/TextOption");
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
+
             // 잠그기 전의 확인은 거절된다 (confirming before the lock is refused)
             Tap(Deal + "ImageLeft/ImageBottom/ButtonDeal");
             run.StepUntil(() => Toasted("A22_TXT_016"));
