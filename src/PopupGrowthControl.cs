@@ -1304,7 +1304,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(4, heroGear.Stamina));
 			nOption++;
 		}
-		if( heroGear.Intelligence > 0 )
+		if( heroGear.Intelligence > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1312,7 +1312,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(3, heroGear.Intelligence));
 			nOption++;
 		}
-		if( heroGear.MaxHp > 0 )
+		if( heroGear.MaxHp > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1320,7 +1320,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(5, heroGear.MaxHp));
 			nOption++;
 		}
-		if( heroGear.MaxMp > 0 )
+		if( heroGear.MaxMp > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1328,7 +1328,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(6, heroGear.MaxMp));
 			nOption++;
 		}
-		if( heroGear.PhysicalOffense > 0 )
+		if( heroGear.PhysicalOffense > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1336,7 +1336,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(7, heroGear.PhysicalOffense));
 			nOption++;
 		}
-		if( heroGear.MagicalOffense > 0 )
+		if( heroGear.MagicalOffense > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1344,7 +1344,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(8, heroGear.MagicalOffense));
 			nOption++;
 		}
-		if( heroGear.PhysicalDefense > 0 )
+		if( heroGear.PhysicalDefense > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1352,7 +1352,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(9, heroGear.PhysicalDefense));
 			nOption++;
 		}
-		if( heroGear.MagicalDefense > 0 )
+		if( heroGear.MagicalDefense > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1360,7 +1360,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(10, heroGear.MagicalDefense));
 			nOption++;
 		}
-		if( heroGear.Accuracy > 0 )
+		if( heroGear.Accuracy > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1368,7 +1368,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(11, heroGear.Accuracy));
 			nOption++;
 		}
-		if( heroGear.Dodge > 0 )
+		if( heroGear.Dodge > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1376,7 +1376,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(12, heroGear.Dodge));
 			nOption++;
 		}
-		if( heroGear.Critical > 0 )
+		if( heroGear.Critical > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1384,7 +1384,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(13, heroGear.Critical));
 			nOption++;
 		}
-		if( heroGear.Block > 0 )
+		if( heroGear.Block > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1392,7 +1392,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(14, heroGear.Block));
 			nOption++;
 		}
-		if( heroGear.AttackSpeed > 0.0f )
+		if( heroGear.AttackSpeed > 0.0f && nOption < 4 )
 		{
 			Debug.Log( heroGear.AttackSpeed );
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
@@ -1401,7 +1401,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(15, heroGear.AttackSpeed));
 			nOption++;
 		}
-		if( heroGear.MoveSpeed > 0.0f )
+		if( heroGear.MoveSpeed > 0.0f && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1409,7 +1409,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(16, heroGear.MoveSpeed));
 			nOption++;
 		}
-		if( heroGear.PhysicalOffenseAmp > 0 )
+		if( heroGear.PhysicalOffenseAmp > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1417,7 +1417,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(17, heroGear.PhysicalOffenseAmp));
 			nOption++;
 		}
-		if( heroGear.MagicalOffenseAmp > 0 )
+		if( heroGear.MagicalOffenseAmp > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1425,7 +1425,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(18, heroGear.MagicalOffenseAmp));
 			nOption++;
 		}
-		if( heroGear.PhysicalDefenseAmp > 0 )
+		if( heroGear.PhysicalDefenseAmp > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1433,7 +1433,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(29, heroGear.PhysicalDefenseAmp));
 			nOption++;
 		}
-		if( heroGear.MagicalDefenseAmp > 0 )
+		if( heroGear.MagicalDefenseAmp > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
@@ -1441,7 +1441,7 @@ public class PopupGrowthControl : MonoBehaviour
 			trnfTextOption.Find ( "TextOpt" + nOption + "/Text" ).GetComponent<Text>().text = string.Format( Config.instance.Dic[ "A03_TXT_207" ], Config.instance.FormatAttributeValue(30, heroGear.MagicalDefenseAmp));
 			nOption++;
 		}
-		if( heroGear.HpAmp > 0 )
+		if( heroGear.HpAmp > 0 && nOption < 4 )
 		{
 			trnfTextOption.Find ( "TextOpt" + nOption ).gameObject.SetActive( true );
 			text = trnfTextOption.Find ( "TextOpt" + nOption ).GetComponent<Text>();
