@@ -760,7 +760,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr4 : 지능
-		if (heroGear.Intelligence > 0)
+		if (heroGear.Intelligence > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			// Intelligence uses attribute id 3 and stamina uses 4, although they are listed in the
@@ -772,7 +772,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr5 : 최대체력
-		if (heroGear.MaxHp > 0)
+		if (heroGear.MaxHp > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(5);
@@ -782,7 +782,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr6 : 최대마나
-		if (heroGear.MaxMp > 0)
+		if (heroGear.MaxMp > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(6);
@@ -792,7 +792,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr7 : 물리공격력(하나만 보임)
-		if (heroGear.PhysicalOffense > 0)
+		if (heroGear.PhysicalOffense > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(7);			// 물리공격력
@@ -802,7 +802,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr8 : 마법공격력(하나만 보임)
-		if (heroGear.MagicalOffense > 0)
+		if (heroGear.MagicalOffense > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(8);			// 마법공격력
@@ -812,7 +812,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr9 : 물리방어력
-		if (heroGear.PhysicalDefense > 0)
+		if (heroGear.PhysicalDefense > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(9);			// 물리방어력
@@ -822,7 +822,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr10 : 마법방어력
-		if (heroGear.MagicalDefense > 0)
+		if (heroGear.MagicalDefense > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(10);			// 마법방어력
@@ -832,7 +832,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr11 : 명중
-		if (heroGear.Accuracy > 0)
+		if (heroGear.Accuracy > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(11);
@@ -842,7 +842,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr12 : 회피
-		if (heroGear.Dodge > 0)
+		if (heroGear.Dodge > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(12);
@@ -852,7 +852,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr13 : 치명타
-		if (heroGear.Critical > 0)
+		if (heroGear.Critical > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(13);
@@ -862,7 +862,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr14 : 방패막기
-		if (heroGear.Block > 0)
+		if (heroGear.Block > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(14);
@@ -872,7 +872,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr15 : 공격속도
-		if (heroGear.AttackSpeed > 0) 
+		if (heroGear.AttackSpeed > 0 && nCount < 4) 
 		{
 			Debug.Log(heroGear.AttackSpeed);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
@@ -883,7 +883,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr16 : 이동속도
-		if (heroGear.MoveSpeed > 0) 
+		if (heroGear.MoveSpeed > 0 && nCount < 4) 
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(16);
@@ -893,7 +893,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr17 : 물리공격력증폭
-		if (heroGear.PhysicalOffenseAmp > 0)
+		if (heroGear.PhysicalOffenseAmp > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(17);
@@ -903,7 +903,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr18 : 마법공격력증폭
-		if (heroGear.MagicalOffenseAmp > 0)
+		if (heroGear.MagicalOffenseAmp > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(18);
@@ -913,7 +913,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr29 : 물리방어력증폭
-		if (heroGear.PhysicalDefenseAmp > 0)
+		if (heroGear.PhysicalDefenseAmp > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(29);
@@ -923,7 +923,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr30 : 마법방어력증폭
-		if (heroGear.MagicalDefenseAmp > 0)
+		if (heroGear.MagicalDefenseAmp > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(30);
@@ -933,7 +933,7 @@ public class PopupPostControl : MonoBehaviour {
 		}
 		
 		// option - attr19 : HP증폭
-		if (heroGear.HpAmp > 0)
+		if (heroGear.HpAmp > 0 && nCount < 4)
 		{
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).gameObject.SetActive(true);
 			trnfItemOptionsPrimary.Find("TextOpt" + nCount).GetComponent<Text>().text = Config.instance.GetAttrName(19);
