@@ -1370,7 +1370,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.Intelligence > 0)
+        if (heroGear.Intelligence > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.Intelligence);
@@ -1378,7 +1378,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.MaxHp > 0)
+        if (heroGear.MaxHp > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.MaxHp);
@@ -1386,7 +1386,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.MaxMp > 0)
+        if (heroGear.MaxMp > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.MaxMp);
@@ -1394,7 +1394,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.PhysicalOffense > 0)
+        if (heroGear.PhysicalOffense > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.PhysicalOffense);
@@ -1402,7 +1402,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.MagicalOffense > 0)
+        if (heroGear.MagicalOffense > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.MagicalOffense);
@@ -1410,7 +1410,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.PhysicalDefense > 0)
+        if (heroGear.PhysicalDefense > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.PhysicalDefense);
@@ -1418,7 +1418,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.MagicalDefense > 0)
+        if (heroGear.MagicalDefense > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.MagicalDefense);
@@ -1426,7 +1426,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.Accuracy > 0)
+        if (heroGear.Accuracy > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.Accuracy);
@@ -1434,7 +1434,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.Dodge > 0)
+        if (heroGear.Dodge > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.Dodge);
@@ -1442,7 +1442,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.Critical > 0)
+        if (heroGear.Critical > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.Critical);
@@ -1450,7 +1450,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.Block > 0)
+        if (heroGear.Block > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.Block);
@@ -1458,7 +1458,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.AttackSpeed > 0)
+        if (heroGear.AttackSpeed > 0 && index < 4)
         {
             Debug.Log(heroGear.AttackSpeed);
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
@@ -1467,7 +1467,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.MoveSpeed > 0)
+        if (heroGear.MoveSpeed > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.MoveSpeed);
@@ -1475,7 +1475,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.PhysicalOffenseAmp > 0)
+        if (heroGear.PhysicalOffenseAmp > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.PhysicalOffenseAmp);
@@ -1483,7 +1483,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.MagicalOffenseAmp > 0)
+        if (heroGear.MagicalOffenseAmp > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.MagicalOffenseAmp);
@@ -1491,7 +1491,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.PhysicalDefenseAmp > 0)
+        if (heroGear.PhysicalDefenseAmp > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.PhysicalDefenseAmp);
@@ -1499,7 +1499,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.MagicalDefenseAmp > 0)
+        if (heroGear.MagicalDefenseAmp > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.MagicalDefenseAmp);
@@ -1507,7 +1507,7 @@ public class PopupNewGachaShopControl : MonoBehaviour
             index++;
         }
 
-        if (heroGear.HpAmp > 0)
+        if (heroGear.HpAmp > 0 && index < 4)
         {
             trOption.Find("TextOpt" + index).gameObject.SetActive(true);
             trOption.Find("TextOpt" + index).GetComponent<Text>().text = Config.instance.GetAttrName((int)Attribute.HpAmp);
