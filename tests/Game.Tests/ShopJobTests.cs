@@ -84,6 +84,16 @@ public class ShopJobTests
             Tap(Draws + "WarehouseItem005");
             run.Steps(30);
             Assert.Equal(nPotions + 2, Hero.GetItemCount(2600));
+
+            // 가방의 기본 능력치 넷의 칼날 다음의 칼날은 그 두 공격력만 보인다 (in the bag, the blade after a blade of four base stats shows its two attacks only)
+            const string Bag = "Canvas/PanelPopupGachaShop/PopupBackground/Displays/Display1/ImageRightBg/ImageInventory/List/Grid0/";
+            HeroGear blade = (HeroGear)Hero.InventoryList.Find(a => a.SlotNo == 1).SlotItem;
+            blade.Strength = 5;
+            blade.Agility = 5;
+            Tap(Bag + "InvenItem001");
+            Tap(Bag + "InvenItem003");
+            Transform stats = Find("Canvas2/PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/TextOption");
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
         }
     }
 
@@ -221,6 +231,28 @@ public class ShopJobTests
     }
 
     [Fact]
+    public void TheNextRewardGearsInfoKeepsNoRowOfAGearOfFourBaseStats()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            // 누적 로그인 보상의 장비 둘: 기본 능력치 넷의 칼날, 그리고 하나의 검 (the accumulated login's two reward gears: a blade of four base stats, then a sword of one)
+            foreach (int nAttr in new[] { 1, 2, 7, 8 })
+                Config.instance.GearAttrList.Add(new GearAttr { GearId = 2301, Type = 1, AttrId = nAttr, MaxValue = 5 });
+            Config.instance.GearAttrList.Add(new GearAttr { GearId = 101, Type = 1, AttrId = 7, MaxValue = 5 });
+            Config.instance.AccumulateLoginRewardList[0].AccumulateLoginRewardItemList.Add(new AccumulateLoginRewardItem(1, 1, 1, Hero.CharacterId, 2301, 2, 0, 0));
+            Config.instance.AccumulateLoginRewardList[0].AccumulateLoginRewardItemList.Add(new AccumulateLoginRewardItem(1, 2, 1, Hero.CharacterId, 101, 1, 0, 0));
+            UI.OpenRewardsPopup();
+            run.Steps(30);
+            Shown<Toggle>(Reward + "Toggles/Toggle5").isOn = true;
+            Tap(Reward + "Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/Items/item0");
+            Tap(Reward + "Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/Items/item1");
+            // 검의 정보는 그 공격력만 보인다 (the sword's info shows its attack only)
+            Transform stats = GameObject.FindObjectOfType<PopupRewardControl>().transform.Find("PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/TextOption");
+            Assert.Equal(new[] { "TextOpt1" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name));
+        }
+    }
+
+    [Fact]
     public void SettingsChangedAndHelpOpenedFromItsMessage()
     {
         using (GameRun run = GameRun.InTown())
@@ -321,6 +353,15 @@ public class ShopJobTests
             run.StepUntil(() => GameObject.FindObjectOfType<PopupDealControl>() != null && Find("Canvas/PanelPopupDeal/PopupDealRequested/ButtonOk") != null);
             Tap("Canvas/PanelPopupDeal/PopupDealRequested/ButtonOk");
             run.StepUntil(() => Find(Deal + "ImageLeft/ImageBottom/ButtonLock") != null);
+
+            // 기본 능력치 넷의 칼날 다음의 칼날은 그 두 공격력만 보인다 (the blade after a blade of four base stats shows its two attacks only)
+            HeroGear blade = (HeroGear)Hero.InventoryList.Find(a => a.SlotNo == 1).SlotItem;
+            blade.Strength = 5;
+            blade.Agility = 5;
+            Tap(Deal + "ImageRight/ImageInventory/List/Grid0/InvenItem001");
+            Tap(Deal + "ImageRight/ImageInventory/List/Grid0/InvenItem003");
+            Transform stats = Find("Canvas/PanelPopupDeal/PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/TextOption");
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
 
             // 잠그기 전의 확인은 거절된다 (confirming before the lock is refused)
             Tap(Deal + "ImageLeft/ImageBottom/ButtonDeal");
