@@ -348,10 +348,6 @@ public class CursedDockUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
 
         DateTime endTime = Config.instance.GameConfig.GetCurrentServerTime().AddSeconds(nLoseDungeonTime);
         StartCoroutine(m_dungeonUI.ITimeDungeonLoseExitCount(endTime, CursedDockExitEvent));
-
-        // The button is clicked immediately, so the exit event fires at once, in addition to the
-        // timed exit.
-        trnfDungeonLose.Find("Button").GetComponent<Button>().onClick.Invoke();
     }
 
     /// <summary>

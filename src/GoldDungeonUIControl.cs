@@ -202,10 +202,6 @@ public class GoldDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonWaveCount
         DateTime loseTime = Config.instance.GameConfig.GetCurrentServerTime().AddSeconds(loseSeconds);
 
         StartCoroutine(m_dungeonUI.ITimeDungeonLoseExitCount(loseTime, GoldDungeonExitEvent));
-
-        // Invoking the button calls GoldDungeonExitEvent immediately, before the lose countdown
-        // runs out.
-        PopupBackground.Find("Button").GetComponent<Button>().onClick.Invoke();
     }
 
     public void UpdateDungeonAbandon(object responseBody)

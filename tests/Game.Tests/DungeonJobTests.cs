@@ -291,6 +291,24 @@ public class DungeonJobTests
     }
 
     [Fact]
+    public void CursedDockIsFailedItsLoseScreenCountsDownAndLeaves()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            EnterParty(run, "CursedDock");
+            run.Entered<CursedDockController>();
+
+            run.Servers.Push(ServerEventName.CursedDockPlayStartEvent, new SEBCursedDockPlayStartEventBody());
+            run.Servers.Push(ServerEventName.CursedDockFailEvent, new SEBCursedDockFailEventBody());
+            run.Shows("DisplayDungeonLose");
+            // the lose screen stays while its countdown (a sixth of the reward duration, 1 s) runs; then the exit takes the hero out
+            run.Steps(10);
+            Assert.IsType<CursedDockController>(InGameController.Inst);
+            run.BackInTown();
+        }
+    }
+
+    [Fact]
     public void FallenCityIsRefusedWithoutAPartyThenEnteredFoughtClearedAndLeft()
     {
         using (GameRun run = GameRun.InTown())
