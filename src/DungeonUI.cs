@@ -2206,8 +2206,8 @@ public class DungeonUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Exit and auto-exit always use the guild battlefield controller, even when isGuild is false.
-	/// Item0's label is set only for guilds.
+	/// Exit and auto-exit send the guild battlefield's exit only when isGuild is set; a non-guild
+	/// result's timer sends none. Item0's label is set only for guilds.
 	/// </summary>
 	public void OpenBattleFieldResult(bool isWin, string sTeamName, long nExp, int nScore, long nFame, int nRank, long nMagicPowder, bool isGuild, bool isDead = false)
 	{
@@ -2229,7 +2229,7 @@ public class DungeonUI : MonoBehaviour
 			trnfItems.Find("Item4").gameObject.SetActive(false);
 		}
 
-		StartCoroutine(PopupTimer(m_trnfBattleFieldResultPopup, BattlefieldType.GUILD));
+		StartCoroutine(PopupTimer(m_trnfBattleFieldResultPopup, isGuild ? BattlefieldType.GUILD : BattlefieldType.JOB));
 
 		m_trnfBattleFieldResultPopup.gameObject.SetActive(true);
 	}
