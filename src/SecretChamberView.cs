@@ -2,8 +2,7 @@ using ClientCommon.PacketData;
 using UnityEngine;
 
 /// <summary>
-/// Base view; Awake builds a SecretDarknessController, so this view holds that subclass as its
-/// controller.
+/// Base view; Awake builds a SecretChamberController, the controller for this view type.
 /// </summary>
 public class SecretChamberView : InGame
 {
@@ -21,14 +20,14 @@ public class SecretChamberView : InGame
         }
         protected set
         {
-            // Any controller that is not a SecretDarknessController is stored as null.
-            _controller = value as SecretDarknessController;
+            // Any controller that is not a SecretChamberController is stored as null.
+            _controller = value as SecretChamberController;
         }
     }
 
     public override void Awake()
     {
-        Controller = new SecretDarknessController(this); 
+        Controller = new SecretChamberController(this); 
     }
 
     protected override void Start()
