@@ -42,7 +42,10 @@ public class DungeonJobTests
             Hero.HpUpdateTime = System.DateTime.Today.AddHours(15);
             PDAccountHero hero = AccountHero();
             hero.level++;
-            run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonClear, new SEBStoryDungeonClearEventBody { accountHero = hero, clearGradeId = 1, pickEntries = Picks(), playTime = 50 });
+            // its last entry an item the item list lacks: every card is still laid out and can be picked
+            PDPickEntry[] picks = Picks();
+            picks[3].itemId = 9999;
+            run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonClear, new SEBStoryDungeonClearEventBody { accountHero = hero, clearGradeId = 1, pickEntries = picks, playTime = 50 });
             run.Shows("NewDisplayDungeonWin");
             Assert.Equal(hero.level, Hero.Level);
             Assert.Equal(System.DateTime.Today.AddHours(15), Hero.HpUpdateTime);
@@ -53,7 +56,7 @@ public class DungeonJobTests
             run.StepUntil(() => pick.GetComponent<Button>().interactable);
             Tap(pick);
             Assert.False(pick.parent.Find("Toggles/Toggle1").gameObject.activeSelf);
-            Assert.NotEqual(nFirst, run.Pick(2));
+            Assert.NotEqual(nFirst, run.Pick(3));
             Tap(Out);
             run.Servers.Push((ServerEventName)ClientEventName.SEBStoryDungeonExit, new SEBStoryDungeonExitEventBody());
             run.BackInTown();
