@@ -1291,7 +1291,7 @@ public class PopupGuildControl : MonoBehaviour
     {
         if (Config.instance.SelectedPlayCharacter.Guild.GuildMemberList.Find(gm => gm.AccountHeroId == nAccountHeroId).Grade == nGrade)
         {
-            DisplayToasting(Config.instance.Dic[""]);
+            DisplayToasting(Config.instance.Dic["A27_TXT_214"]);
             return;
         }
         CloseMemberManagementPopup();

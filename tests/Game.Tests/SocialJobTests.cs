@@ -292,6 +292,10 @@ public class SocialJobTests
             run.StepUntil(() => other() != before);
             Assert.Equal(3, other().Grade);
             run.Steps(5);
+            // the grade he holds chosen again: refused with the grade change's text, the popup kept open
+            Assign(sMembers + "77", 0);
+            Assert.Equal("A27_TXT_214", Toasts().Last());
+            Tap("Canvas/PanelPopupGuild/PopupMemberManagement/PopupBackground/ButtonCancel");
             Tap(sMembers + "78");
             Tap(sMembers + "ImageMenuBg/ButtonBanish");
             Tap("Canvas/PanelPopupGuild/PopupAlert/PopupBackground/ButtonApply");
