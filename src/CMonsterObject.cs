@@ -67,6 +67,11 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
 	protected bool			m_bInAttack;
 
 	protected bool m_bAbleUseSkill;
+	/// <summary>
+	/// Each entry matches m_monster.MonsterSkillList at the same index: this monster's seconds until
+	/// that skill may be used again. Monsters of one monster id share the config's skills.
+	/// </summary>
+	protected List<float> m_skillRemainCoolTimeList;
 
 	private bool m_bAttackAniPlay;
 	#endregion
@@ -208,6 +213,7 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
 
 		}
 		
+		m_skillRemainCoolTimeList = new List<float>(new float[m_monster.MonsterSkillList.Count]);
 		if (m_monster.MonsterSkillList.Count != 0)
 		{
 			StartCoroutine("AbleUseSkill");
@@ -373,7 +379,7 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
 
 			if (m_monster.MonsterSkillList.Count != 0) {
 				for (int i = 0; i < m_monster.MonsterSkillList.Count; i++) {
-					m_monster.MonsterSkillList [i].UpdateRemainColTime (Time.deltaTime);
+					m_skillRemainCoolTimeList [i] = Mathf.Max (m_skillRemainCoolTimeList [i] - Time.deltaTime, 0f);
 				}
 			}
 
@@ -634,7 +640,7 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
 				int nIdx = EnableSkillIndex()[0];
 				m_ani.SetTrigger("skill" + (nIdx + 1));
 				CastingSkillIndex = nIdx;
-				m_monster.MonsterSkillList[nIdx].ResetMonsterSkill();
+				m_skillRemainCoolTimeList[nIdx] = m_monster.MonsterSkillList[nIdx].CoolTime;
 					
 			} else {
 				Vector3 lookPosition = m_trnfTarget.position;
@@ -782,7 +788,7 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
 		
 		for(int i = 0; i < m_monster.MonsterSkillList.Count; i++)
 		{
-			if (m_monster.MonsterSkillList [i].RemainCooltime <= 0)
+			if (m_skillRemainCoolTimeList [i] <= 0)
 			{
 				returnList.Add (i);
 			}

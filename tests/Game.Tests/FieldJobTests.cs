@@ -76,6 +76,39 @@ public class FieldJobTests
     }
 
     [Fact]
+    public void InARegionTwoMonstersOfOneKindAttackingTheHeroEachCastTheirSkillInTheirOwnCoolTime()
+    {
+        using (GameRun run = GameRun.Played())
+        {
+            // monster 1 given a skill of a long cool time (the data's monsters have none); the server lets a monster that sees the hero attack it
+            LitJson.JsonData datas = run.Servers.WebReply("game", "GamePacketDatas")["gameDatas"];
+            datas["monsters"][0]["monsterSkillId"] = 1;
+            datas["monsterSkills"].Add(LitJson.JsonMapper.ToObject("{\"monsterSkillId\": 1, \"coolTime\": 300.0, \"skillType\": 1, \"hitCount\": 1, \"range\": 2.0, \"castRange\": 2.0}"));
+            object photon = run.Servers.GetType().GetField("m_photon", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(run.Servers);
+            ((LitJson.JsonData)photon.GetType().GetField("m_replies", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(photon))["SetMonsterOwnership"] = LitJson.JsonMapper.ToObject("{\"isSet\": true}");
+            run.StepUntil(() => GameObject.FindObjectOfType<Town>() != null && TownController.Inst.FindPlayer() != null && !UI.IsSceneChanging);
+            run.Steps(30);
+            TownController.Inst.Teleport(1, Vector3.zero, 0f);
+            run.Entered<RegionController>();
+            Vector3 near = InGameController.Inst.FindPlayer().transform.position + new Vector3(1, 0, 1);
+            PDVector3 position = new PDVector3 { x = near.x, y = near.y, z = near.z };
+            foreach (long lnInstanceId in new long[] { 1001, 1002 })
+                run.Servers.Push((ServerEventName)(1 + (short)GameSE.MonsterEnter), new SEBMonsterAddEventBody { monster = new PDMonsterInstance { instanceId = lnInstanceId, monsterId = 1, monsterCharacterId = 1, nameKey = "MONSTER_NAME_0001", hp = 100, maxHP = 100, moveSpeed = 2f, attackRange = 2f, visibilityDistance = 30f, position = position, spawnedPosition = position } });
+            run.StepUntil(() => InGameController.Inst.FindMonster(1001) != null && InGameController.Inst.FindMonster(1002) != null);
+
+            // each casts its skill once it may (3 to 9 s after it came), whatever the other cast
+            Animator[] animators = new long[] { 1001, 1002 }.Select(n => InGameController.Inst.FindMonster(n).GetComponent<Animator>()).ToArray();
+            bool[] cast = new bool[animators.Length];
+            run.StepUntil(() =>
+            {
+                for (int i = 0; i < animators.Length; i++)
+                    cast[i] |= animators[i].GetCurrentAnimatorStateInfo(0).IsName("skill");
+                return cast.All(b => b);
+            }, 900);
+        }
+    }
+
+    [Fact]
     public void InARegionAMonsterTappedShowsItsTargetInfoAndAnotherHeroTappedItsPanelWhichATapOnTheGroundCloses()
     {
         using (GameRun run = GameRun.InTown())
