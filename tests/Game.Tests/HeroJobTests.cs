@@ -228,6 +228,21 @@ public class HeroJobTests
             run.Steps(10);
             string sGrowth = "Canvas/PanelPopupGrowth/PopupBackground/Displays/Display0/ImageBackground/Display0Bottom/Viewport/Content/";
             Assert.Equal("Growth 9: Squire", Find(sGrowth + "Display0Item9/TextGoal").GetComponent<Text>().text);
+            // 1단계 장비: 기본 능력치 넷의 검 다음의 옷은 그 둘만 보인다 (tier 1's set gears: the suit after a sword of four base stats shows its two only)
+            Config.instance.HeroSetGearList.Add(new HeroSetGear(Hero.CharacterId, 1, 101, 1, 0));
+            Config.instance.HeroSetGearList.Add(new HeroSetGear(Hero.CharacterId, 1, 201, 1, 0));
+            foreach (int nAttr in new[] { 1, 2, 7, 8 })
+                Config.instance.GearAttrList.Add(new GearAttr { GearId = 101, Type = 1, AttrId = nAttr, MaxValue = 5 });
+            foreach (int nAttr in new[] { 9, 10 })
+                Config.instance.GearAttrList.Add(new GearAttr { GearId = 201, Type = 1, AttrId = nAttr, MaxValue = 5 });
+            Choose("Canvas/PanelPopupGrowth/PopupBackground/Toggles/Toggle1");
+            string sEquipments = "Canvas/PanelPopupGrowth/PopupBackground/Displays/Display1/ImageCenterBackground/Inventory/Equipments/";
+            Tap(sEquipments + "Eqmt06");
+            Tap(sEquipments + "Eqmt07");
+            Transform stats = Find("Canvas/PanelPopupGrowth/PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/TextOption");
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
+            Tap("Canvas/PanelPopupGrowth/PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/ButtonClose");
+            Choose("Canvas/PanelPopupGrowth/PopupBackground/Toggles/Toggle0");
             Tap(run.Built(sGrowth + "Display0Item10/ButtonImmediatelyMove"));
             run.StepUntil(() => UnityEngine.Object.FindObjectOfType<PopupAchieveControl>() != null);
             Tap("Canvas/PanelPopupAchieve/PopupBackground/ButtonClose");
