@@ -98,6 +98,29 @@ public class SocialJobTests
     }
 
     [Fact]
+    public void AMailsNextGearsInfoKeepsNoRowOfAGearOfFourBaseStats()
+    {
+        using (GameRun run = GameRun.InTown())
+        {
+            run.Steps(30);
+            // 메일의 장비 둘: 기본 능력치 넷의 칼날, 그리고 능력치 둘의 옷 (the mail's two gears: a blade of four base stats, then a suit of two)
+            run.Servers.WebReply("photon", "replies")["MailInfo"]["mail"]["mailAttachments"] = JsonMapper.ToObject("[{\"type\": 1, \"eq_gearId\": 2301, \"eq_grade\": 1, \"eq_identified\": true, \"eq_strength\": 5, \"eq_agility\": 5, \"eq_physicalOffense\": 5, \"eq_magicalOffense\": 5}, {\"type\": 1, \"eq_gearId\": 201, \"eq_grade\": 1, \"eq_identified\": true, \"eq_physicalDefense\": 5, \"eq_magicalDefense\": 5}]");
+            UI.OpenPostPopup();
+            PopupPostControl post = Field<PopupPostControl>(UI, "m_popPostCtrl");
+            string sPopup = "Canvas/PanelPopupPost/PopupBackground/";
+            run.StepUntil(() => Field<List<PostMail>>(post, "m_lMailList").Count == 1);
+            run.Steps(2);
+            Choose(sPopup + "Display0/ImageView/List/Mail0/ImagePost");
+            run.StepUntil(() => Field<PostMail>(post, "m_nMail").lMailAttachments.Count == 2);
+            Tap(sPopup + "Display2/List/Item0");
+            Tap(sPopup + "Display2/List/Item1");
+            // 옷의 정보는 그 둘만 보인다 (the suit's info shows its two only)
+            Transform stats = Find("Canvas/PanelPopupPost/Popup/PopupInfo/ImageEquipmentInfo/TextOption");
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
+        }
+    }
+
+    [Fact]
     public void AFriendIsAddedFromTheRecommendedListAndByNameAKnownNameAndANameNoHeroHasAreRefusedAFriendDeletedAnotherBlockedAndTheListKept()
     {
         using (GameRun run = GameRun.InTown())
