@@ -29,13 +29,10 @@ public class AcquireAchieveHandler : PhotonOperationHandler
 	{
 		Debug.Log("AcquireAchieveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
-		// The body is read before the return code is checked, so a failed reply is deserialized
-		// too, and then nothing is done with it.
-		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
-		AcquireAchieveResponseBody body = Body.DeserializeRaw<AcquireAchieveResponseBody>(rawBody);
-		
 		if (response.ReturnCode == (short)ReturnCodes.Success)
 		{
+			byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+			AcquireAchieveResponseBody body = Body.DeserializeRaw<AcquireAchieveResponseBody>(rawBody);
 			_controller.ResponseAcquireAchieve(body);
 		}
 	}

@@ -29,10 +29,10 @@ public class AcquireConstellationHandler : PhotonOperationHandler
 	{
 		Debug.Log("AcquireConstellationHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
-		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
-		AcquireConstellationResponseBody body = Body.DeserializeRaw<AcquireConstellationResponseBody>(rawBody);
 		if (response.ReturnCode == (short)ReturnCodes.Success)
 		{
+			byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+			AcquireConstellationResponseBody body = Body.DeserializeRaw<AcquireConstellationResponseBody>(rawBody);
 			_controller.ResponseAcquireConstellation(body);
 			// Find returns null when no daily entry has the constellation object type, so the
 			// increment would throw after the UI has already been updated.

@@ -29,13 +29,10 @@ public class AcquireTraditionHandler : PhotonOperationHandler
 	{
 		Debug.Log("AcquireTraditionHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
-		// This is deserialized for every return code, although only the success branch uses the
-		// result.
-		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
-		AcquireTraditionResponseBody body = Body.DeserializeRaw<AcquireTraditionResponseBody>(rawBody);
-		
 		if (response.ReturnCode == (short)ReturnCodes.Success)
 		{
+			byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+			AcquireTraditionResponseBody body = Body.DeserializeRaw<AcquireTraditionResponseBody>(rawBody);
 			_controller.ResponseAcquireTradition(body);
 		}
 		else if(response.ReturnCode == (short)ReturnCodes.CannotProceedRequest)	// Toast: 현재 수행이 불가능한 액션입니다.

@@ -28,12 +28,10 @@ public class ArrangeInventoryHandler : PhotonOperationHandler
 	override public void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("ArrangeInventoryHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        // The body is deserialized for every return code, although only the success branch reads
-        // inventorySlots.
-        byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
-        ArrangeInventoryResponseBody body = Body.DeserializeRaw<ArrangeInventoryResponseBody>(rawBody);
         if (response.ReturnCode == (short)ReturnCodes.Success)
         {
+            byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+            ArrangeInventoryResponseBody body = Body.DeserializeRaw<ArrangeInventoryResponseBody>(rawBody);
             _controller.ResponseArrangeInventory(body.inventorySlots);
         }
         else if (response.ReturnCode == (short)ReturnCodes.CannotProceedRequest)	// Toast: 현재 수행이 불가능한 액션입니다.

@@ -29,12 +29,10 @@ public class ArrangeWarehouseHandler : PhotonOperationHandler
 	{
 		Debug.Log("WarehouseWithdrawItem::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
-		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
-		// This is deserialized for every return code, although only the success path uses it.
-		ArrangeWarehouseResponseBody body = Body.DeserializeRaw<ArrangeWarehouseResponseBody>(rawBody);
-
 		if (response.ReturnCode == (short)ReturnCodes.Success)
 		{
+			byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+			ArrangeWarehouseResponseBody body = Body.DeserializeRaw<ArrangeWarehouseResponseBody>(rawBody);
 			_controller.ResponseArrangeWarehouse(body);
 		}
 	}

@@ -26,13 +26,11 @@ public class ContinuationLoginGetRewardHandler : PhotonOperationHandler
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("continuationLoginGetReward::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        // Parameter 2 is read and deserialized before the return code is checked, so it must be
-        // present as a byte array even on failure replies.
-        CommandBody.ContinuationLoginGetRewardResponseBody responseBody =
-            ClientCommon.Body.DeserializeRaw<CommandBody.ContinuationLoginGetRewardResponseBody>((byte[])response.Parameters[2]);
 
 		if(response.ReturnCode == 0)
 		{
+			CommandBody.ContinuationLoginGetRewardResponseBody responseBody =
+			    ClientCommon.Body.DeserializeRaw<CommandBody.ContinuationLoginGetRewardResponseBody>((byte[])response.Parameters[2]);
 			this._controller.ResponseContinuationLoginGetReward(responseBody, response.ReturnCode);
 		}
 		else

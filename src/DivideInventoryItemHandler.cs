@@ -22,11 +22,9 @@ public class DivideInventoryItemHandler : PhotonOperationHandler
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("DivideInventoryItemHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        // Deserialized before the code check, so every reply, failures included, must carry a
-        // body.
-        var body = Body.DeserializeRaw<CommandBody.DivideInventoryItemResponseBody>((byte[])response.Parameters[(byte)ParameterCode.BODY]);
         if (response.ReturnCode == (short)ClientCommon.ReturnCode.SUCCESS)
         {
+            var body = Body.DeserializeRaw<CommandBody.DivideInventoryItemResponseBody>((byte[])response.Parameters[(byte)ParameterCode.BODY]);
             _controller.ResponseDivideInventoryItem(body);
         }
         else if (response.ReturnCode == 101)

@@ -22,11 +22,10 @@ public class EnchantMountHandler : PhotonOperationHandler
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("EnchantMountHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        // Deserialized before the code check, so every reply must carry a body.
-        var body = Body.DeserializeRaw<CommandBody.EnchantMountResponseBody>((byte[])response.Parameters[(byte)ParameterCode.BODY]);
         if (response.ReturnCode == (short)ClientCommon.ReturnCode.SUCCESS)
 
         {
+            var body = Body.DeserializeRaw<CommandBody.EnchantMountResponseBody>((byte[])response.Parameters[(byte)ParameterCode.BODY]);
             _controller.ResponseEnchantMount(body);
         }
         else if (response.ReturnCode == 102)

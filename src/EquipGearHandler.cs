@@ -22,9 +22,9 @@ public class EquipGearHandler : PhotonOperationHandler
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("EquipGearHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        var body = Body.DeserializeRaw<CommandBody.EquipGearResponseBody>((byte[])response.Parameters[(byte)ParameterCode.BODY]);
         if (response.ReturnCode == (short)ClientCommon.ReturnCode.SUCCESS)
         {
+            var body = Body.DeserializeRaw<CommandBody.EquipGearResponseBody>((byte[])response.Parameters[(byte)ParameterCode.BODY]);
             // Only the placed inventory slots are passed on, not the whole body.
             _controller.ResponseEquipGear(body.placedInventorySlots);
         }

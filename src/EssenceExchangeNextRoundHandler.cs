@@ -22,10 +22,9 @@ public class EssenceExchangeNextRoundHandler : PhotonOperationHandler
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("EssenceExchangeNextRoundHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        // Deserialized before the code check, so every reply must carry a body.
-        var body = Body.DeserializeRaw<CommandBody.EssenceExchangeNextRoundResponseBody>((byte[])response.Parameters[(byte)ParameterCode.BODY]);
         if (response.ReturnCode == (short)ClientCommon.ReturnCode.SUCCESS)
         {
+            var body = Body.DeserializeRaw<CommandBody.EssenceExchangeNextRoundResponseBody>((byte[])response.Parameters[(byte)ParameterCode.BODY]);
             _controller.ResponseEssenceExchangeNextRound(body);
         }
         else

@@ -23,10 +23,9 @@ public class EssenceExchangeSubmitHandler : PhotonOperationHandler
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("EssenceExchangeSubmitHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        // Deserialized before the code check, so every reply must carry a body.
-        var body = Body.DeserializeRaw<CommandBody.EssenceExchangeSubmitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.BODY]);
         if (response.ReturnCode == (short)ClientCommon.ReturnCode.SUCCESS)
         {
+            var body = Body.DeserializeRaw<CommandBody.EssenceExchangeSubmitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.BODY]);
             _controller.ResponseEssenceExchangeSubmit(body);
         }
         else if (response.ReturnCode == 101)

@@ -18,11 +18,8 @@ public class IdentifyGearHandler : PhotonOperationHandler {
 	public override void OnHandleResponse(OperationResponse response){
 		Debug.Log("IdentifyGearHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
-		// Deserialized before the return code is checked, so every reply, including failures, must
-		// carry a Body parameter.
-		IdentifyGearResponseBody body = Body.DeserializeRaw<IdentifyGearResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
-		
 		if(response.ReturnCode == (short)ReturnValue.OK){
+			IdentifyGearResponseBody body = Body.DeserializeRaw<IdentifyGearResponseBody>((byte[])response.Parameters[ParameterKey.Body]);
 			_controller.ResponseIdentifyGear(body);
 		}else if(response.ReturnCode == (short)ReturnValue.Error_NoBelongGuild) {
 			// Same toast text key as the guild shop uses for a no-guild reply.

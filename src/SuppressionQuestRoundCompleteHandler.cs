@@ -32,12 +32,9 @@ public class SuppressionQuestRoundCompleteHandler : PhotonOperationHandler
     {
         Debug.Log("SuppressionQuestRoundComplete::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        // Unlike the other handlers, the body is decoded before the return code is checked, so a
-        // failed reply must still carry a decodable body.
-        SuppressionQuestRoundCompleteResponseBody body = Body.DeserializeRaw<SuppressionQuestRoundCompleteResponseBody>((byte[])response.Parameters[(byte)ParameterKey.ParameterCode.Body]);
-
         if (response.ReturnCode == (short)ProtocolCode.ReturnCode.Success)
         {
+            SuppressionQuestRoundCompleteResponseBody body = Body.DeserializeRaw<SuppressionQuestRoundCompleteResponseBody>((byte[])response.Parameters[(byte)ParameterKey.ParameterCode.Body]);
             _controller.ResponseSuppressionQuestRoundComplete(body);
         }
         else
