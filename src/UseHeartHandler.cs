@@ -27,12 +27,10 @@ public class UseHeartHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("UseHeartHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		// The body is unpacked before the return code is checked, so parameter 2 is read on every
-		// reply.
-		UseHeartResponseBody responseBody = Body.DeserializeRaw<UseHeartResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			UseHeartResponseBody responseBody = Body.DeserializeRaw<UseHeartResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseUseHeart(responseBody);
 			break;
 		case 101:

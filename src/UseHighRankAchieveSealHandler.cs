@@ -27,11 +27,10 @@ public class UseHighRankAchieveSealHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("UseHighRankAchieveSealHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		// Parameter 2 is unpacked for every reply, whatever the return code.
-		UseHighRankAchieveSealResponseBody responseBody = Body.DeserializeRaw<UseHighRankAchieveSealResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			UseHighRankAchieveSealResponseBody responseBody = Body.DeserializeRaw<UseHighRankAchieveSealResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseUseHighRankAchieveSeal(responseBody);
 			break;
 		case 101:

@@ -26,11 +26,10 @@ public class UseHighRankFameSealHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("UseHighRankFameSealHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		// Unpacked for every return code, though only code 0 uses the body.
-		UseHighRankFameSealResponseBody responseBody = Body.DeserializeRaw<UseHighRankFameSealResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			UseHighRankFameSealResponseBody responseBody = Body.DeserializeRaw<UseHighRankFameSealResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseUseHighRankFameSeal(responseBody);
 			break;
 		}

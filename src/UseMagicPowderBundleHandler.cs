@@ -27,11 +27,10 @@ public class UseMagicPowderBundleHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("UseMagicPowderBundleHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		// Parameter 2 is unpacked before the return code is checked.
-		UseMagicPowderBundleResponseBody responseBody = Body.DeserializeRaw<UseMagicPowderBundleResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			UseMagicPowderBundleResponseBody responseBody = Body.DeserializeRaw<UseMagicPowderBundleResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseUseMagicPowderBundle(responseBody);
 			break;
 		case 101:

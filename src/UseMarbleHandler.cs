@@ -27,11 +27,10 @@ public class UseMarbleHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("UseMarbleHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		// Parameter 2 is unpacked for every reply, whatever the return code.
-		UseMarbleResponseBody responseBody = Body.DeserializeRaw<UseMarbleResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			UseMarbleResponseBody responseBody = Body.DeserializeRaw<UseMarbleResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseUseMarble(responseBody);
 			break;
 		case 101:

@@ -27,11 +27,10 @@ public class UseNormalFPPotionHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("UseNormalFPPotionHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		// Unpacked before the return code is checked, so this runs on failures as well.
-		UseNormalFPPotionResponseBody responseBody = Body.DeserializeRaw<UseNormalFPPotionResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			UseNormalFPPotionResponseBody responseBody = Body.DeserializeRaw<UseNormalFPPotionResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseUseNormalFPPotion(responseBody);
 			break;
 		case 101:

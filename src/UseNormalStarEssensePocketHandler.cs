@@ -27,11 +27,10 @@ public class UseNormalStarEssensePocketHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("UseNormalStarEssensePocketHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		// Parameter 2 is unpacked on every reply, not only on success.
-		UseNormalStarEssensePocketResponseBody useData = Body.DeserializeRaw<UseNormalStarEssensePocketResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			UseNormalStarEssensePocketResponseBody useData = Body.DeserializeRaw<UseNormalStarEssensePocketResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseUseNormalStarEssensePocket(useData);
 			break;
 		case 101:

@@ -27,11 +27,10 @@ public class UseOwnDiaPocketHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("UseOwnDiaPocketHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		// Parameter 2 is unpacked before the return code is checked.
-		UseOwnDiaPocketResponseBody responseBody = Body.DeserializeRaw<UseOwnDiaPocketResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			UseOwnDiaPocketResponseBody responseBody = Body.DeserializeRaw<UseOwnDiaPocketResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseUseOwnDiaPocket(responseBody);
 			break;
 		case 101:

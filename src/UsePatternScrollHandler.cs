@@ -27,10 +27,10 @@ public class UsePatternScrollHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("UsePatternScrollHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		UsePatternScrollResponseBody responseBody = Body.DeserializeRaw<UsePatternScrollResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			UsePatternScrollResponseBody responseBody = Body.DeserializeRaw<UsePatternScrollResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseUsePatternScroll(responseBody);
 			break;
 		case 101:

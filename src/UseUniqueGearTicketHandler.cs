@@ -27,11 +27,10 @@ public class UseUniqueGearTicketHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("UseUniqueGearTicketHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		// Parameter 2 is unpacked for every reply, whatever the return code.
-		UseUniqueGearTicketResponseBody responseBody = Body.DeserializeRaw<UseUniqueGearTicketResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			UseUniqueGearTicketResponseBody responseBody = Body.DeserializeRaw<UseUniqueGearTicketResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseUseUniqueGearTicket(responseBody);
 			break;
 		case 101:

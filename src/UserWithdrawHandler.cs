@@ -26,11 +26,11 @@ public class UserWithdrawHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("UserWithdrawHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		// The body is unpacked, but the controller call below does not take it.
-		UserWithdrawResponseBody responseBody = Body.DeserializeRaw<UserWithdrawResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			// The body is unpacked, but the controller call below does not take it.
+			UserWithdrawResponseBody responseBody = Body.DeserializeRaw<UserWithdrawResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseUserWithdraw();
 			break;
 		}

@@ -27,11 +27,10 @@ public class WarehouseDepositGoldHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("WarehouseDepositGoldHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		// Parameter 2 is unpacked before the return code is checked.
-		WarehouseDepositGoldResponseBody responseBody = Body.DeserializeRaw<WarehouseDepositGoldResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			WarehouseDepositGoldResponseBody responseBody = Body.DeserializeRaw<WarehouseDepositGoldResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseWarehouseDepositGold(responseBody);
 			break;
 		case 101:

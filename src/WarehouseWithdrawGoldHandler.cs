@@ -27,11 +27,10 @@ public class WarehouseWithdrawGoldHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("WarehouseWithdrawItem::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		// Parameter 2 is unpacked for every reply, whatever the return code.
-		WarehouseWithdrawGoldResponseBody responseBody = Body.DeserializeRaw<WarehouseWithdrawGoldResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			WarehouseWithdrawGoldResponseBody responseBody = Body.DeserializeRaw<WarehouseWithdrawGoldResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseWarehouseWithdrawGold(responseBody);
 			break;
 		case 101:

@@ -26,12 +26,10 @@ public class WarehouseWithdrawItemHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log((object)("WarehouseWithdrawItem::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage));
-		// Parameter 2 is unpacked even for codes 101 and 102, although their branches do not use
-		// the body.
-		WarehouseWithdrawItemResponseBody responseBody = Body.DeserializeRaw<WarehouseWithdrawItemResponseBody>((byte[])response.Parameters[(byte)2]);
 		switch (response.ReturnCode)
 		{
 		case 0:
+			WarehouseWithdrawItemResponseBody responseBody = Body.DeserializeRaw<WarehouseWithdrawItemResponseBody>((byte[])response.Parameters[(byte)2]);
 			_controller.ResponseWarehouseWithdrawItem(responseBody);
 			break;
 		// Code 101 still reaches the controller, with a null body, so the controller must accept
