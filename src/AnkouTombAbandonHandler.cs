@@ -29,7 +29,7 @@ public class AnkouTombAbandonHandler : PhotonOperationHandler
 	{
 		Debug.Log("AnkouTombAbandonHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+		byte[] rawBody = response.Parameters.ContainsKey((byte)ParameterCode.RawBody) ? (byte[])response.Parameters[(byte)ParameterCode.RawBody] : null;
 		// A reply without a body is dropped whatever its return code is.
 		if (rawBody != null)
 		{

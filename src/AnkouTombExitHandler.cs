@@ -28,7 +28,7 @@ public class AnkouTombExitHandler : PhotonOperationHandler
 	{
 		Debug.Log("AnkouTombExitHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
-		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+		byte[] rawBody = response.Parameters.ContainsKey((byte)ParameterCode.RawBody) ? (byte[])response.Parameters[(byte)ParameterCode.RawBody] : null;
 		// A missing body means no exit is done, even if the return code is Success.
 		if (rawBody != null)
 		{

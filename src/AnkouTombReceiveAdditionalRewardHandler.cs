@@ -29,7 +29,7 @@ public class AnkouTombReceiveAdditionalRewardHandler : PhotonOperationHandler
 	{
 		Debug.Log("AnkouTombReceiveAdditionalRewardHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
-		byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.RawBody];
+		byte[] rawBody = response.Parameters.ContainsKey((byte)ParameterCode.RawBody) ? (byte[])response.Parameters[(byte)ParameterCode.RawBody] : null;
 		// The null check comes before the return code check, so a reply with no body is ignored on
 		// every path.
 		if (rawBody != null)

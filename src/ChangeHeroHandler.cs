@@ -20,13 +20,13 @@ public class ChangeHeroHandler : PhotonOperationHandler
     {
         Debug.Log("ChangeHeroHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage); 
 
-        if(response.Parameters[2] != null)
-        {
-            ChangeHeroResponseBody res = Body.DeserializeRaw<ChangeHeroResponseBody>((byte[])response.Parameters[2]);
-        }
-        
         if (response.ReturnCode == 0)
         {
+            if(response.Parameters[2] != null)
+            {
+                ChangeHeroResponseBody res = Body.DeserializeRaw<ChangeHeroResponseBody>((byte[])response.Parameters[2]);
+            }
+            
             // 캐릭터 변경 성공
 			if(Config.instance.UseTapjoy()) {
 				// These values come from the locally selected character, not from the reply, so

@@ -24,7 +24,7 @@ public class DisassembleGearHandler : PhotonOperationHandler
         Debug.Log("DisassembleGearHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         // The body is read before the return code is checked, so a reply with no body does
         // nothing, even on success.
-        if ((byte[])response.Parameters[(byte)ParameterCode.BODY] != null)
+        if (response.Parameters.ContainsKey((byte)ParameterCode.BODY) && (byte[])response.Parameters[(byte)ParameterCode.BODY] != null)
         {
             var body = Body.DeserializeRaw<CommandBody.DisassembleGearResponseBody>((byte[])response.Parameters[(byte)ParameterCode.BODY]);
             if (response.ReturnCode == (short)ClientCommon.ReturnCode.SUCCESS)

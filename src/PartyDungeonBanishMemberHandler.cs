@@ -27,7 +27,7 @@ public class PartyDungeonBanishMemberHandler : PhotonOperationHandler
 		
 		// The reply is acted on only when a body parameter is present, and then only for OK; any
 		// other outcome produces no call.
-		if (response.Parameters[GameOperationParameterKey.Body] != null)
+		if (response.Parameters.ContainsKey(GameOperationParameterKey.Body) && response.Parameters[GameOperationParameterKey.Body] != null)
 		{
 			UnityEngine.Debug.Log("Here");
 			if (response.ReturnCode == (short) OperationReturnCode.OK)
