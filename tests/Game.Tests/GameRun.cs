@@ -221,6 +221,12 @@ public sealed class GameRun : IDisposable
         return parent.Cast<Transform>().FirstOrDefault(t => t.name == sName);
     }
 
+    /// <summary>The stat rows a gear's info shows (TextOpt1 and on; TextOpt0 is its own line), by name.</summary>
+    public static string[] ShownStatRows(Transform stats)
+    {
+        return stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n).ToArray();
+    }
+
     public static void Press(string sPath)
     {
         Press(Find(sPath));

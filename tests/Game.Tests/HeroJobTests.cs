@@ -240,7 +240,7 @@ public class HeroJobTests
             Tap(sEquipments + "Eqmt06");
             Tap(sEquipments + "Eqmt07");
             Transform stats = Find("Canvas/PanelPopupGrowth/PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/TextOption");
-            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, ShownStatRows(stats));
             Tap("Canvas/PanelPopupGrowth/PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/ButtonClose");
             Choose("Canvas/PanelPopupGrowth/PopupBackground/Toggles/Toggle0");
             Tap(run.Built(sGrowth + "Display0Item10/ButtonImmediatelyMove"));

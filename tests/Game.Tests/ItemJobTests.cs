@@ -114,7 +114,7 @@ public class ItemJobTests
             Tap(Bag + "ImageInventory/List/Grid0/InvenItem003");
             // 그 정보는 그 두 공격력만 보인다 (its info shows its two attacks only)
             Transform stats = Info().transform.Find("EquipmentInfo/ImageEquipmentInfo/TextOption");
-            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, ShownStatRows(stats));
         }
     }
 
@@ -319,7 +319,7 @@ public class ItemJobTests
             Tap(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem001");
             Tap(Warehouse + "PopupBackground/ImageInventory/List/Grid0/InvenItem003");
             Transform stats = Find(Warehouse + "PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/TextOption");
-            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, ShownStatRows(stats));
         }
     }
 

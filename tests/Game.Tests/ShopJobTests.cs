@@ -93,7 +93,7 @@ public class ShopJobTests
             Tap(Bag + "InvenItem001");
             Tap(Bag + "InvenItem003");
             Transform stats = Find("Canvas2/PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/TextOption");
-            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, ShownStatRows(stats));
         }
     }
 
@@ -248,7 +248,7 @@ public class ShopJobTests
             Tap(Reward + "Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/Items/item1");
             // 검의 정보는 그 공격력만 보인다 (the sword's info shows its attack only)
             Transform stats = GameObject.FindObjectOfType<PopupRewardControl>().transform.Find("PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/TextOption");
-            Assert.Equal(new[] { "TextOpt1" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name));
+            Assert.Equal(new[] { "TextOpt1" }, ShownStatRows(stats));
         }
     }
 
@@ -361,7 +361,7 @@ public class ShopJobTests
             Tap(Deal + "ImageRight/ImageInventory/List/Grid0/InvenItem001");
             Tap(Deal + "ImageRight/ImageInventory/List/Grid0/InvenItem003");
             Transform stats = Find("Canvas/PanelPopupDeal/PopupEquipmentInfo/EquipmentInfo/ImageEquipmentInfo/TextOption");
-            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, ShownStatRows(stats));
 
             // 잠그기 전의 확인은 거절된다 (confirming before the lock is refused)
             Tap(Deal + "ImageLeft/ImageBottom/ButtonDeal");

@@ -116,7 +116,7 @@ public class SocialJobTests
             Tap(sPopup + "Display2/List/Item1");
             // 옷의 정보는 그 둘만 보인다 (the suit's info shows its two only)
             Transform stats = Find("Canvas/PanelPopupPost/Popup/PopupInfo/ImageEquipmentInfo/TextOption");
-            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, stats.Cast<Transform>().Where(t => t.name != "TextOpt0" && t.name.StartsWith("TextOpt") && t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
+            Assert.Equal(new[] { "TextOpt1", "TextOpt2" }, ShownStatRows(stats));
         }
     }
 
